@@ -1,0 +1,12 @@
+namespace BRARENEX.DAL.Core
+{
+    /// <summary>
+    /// Scope values are stored as int, so Read must stay 0 and Write 1 for any code or data that
+    /// keeps the number.
+    /// </summary>
+    public enum UnitOfWorkScope : int
+    {
+        Read = 0,
+        Write = 1,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace BRARENEX.Workflow.Apis.Attributes
+{
+    [AttributeUsage(AttributeTargets.Property)]
+    public class EncryptAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,163 @@
+namespace BRARENEX.Workflow.Apis.Attributes.Filters
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Net.Http;
+    using System.Web;
+    using System.Web.Http;
+    using System.Web.Http.Controllers;
+    using System.Web.Http.Filters;
+
+    using BRARENEX.Common.Constants;
+    using BRARENEX.Common.Enum;
+    using BRARENEX.DAL.Contexts;
+    using BRARENEX.DAL.Entities;
+    using BRARENEX.Workflow.Apis.Models.Shared;
+    using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+    /// <summary>
+    /// The attribute <see cref="AuditAttribute"/> used for auditing all the activities passed.
+    /// </summary>
+    public class AuditAttribute : ActionFilterAttribute
+    {
+        #region Backings
+        /// <summary>
+        /// The field <see cref="AuditLogDto.Module"/> backing.
+        /// </summary>
+        private readonly string module;
+
+        /// <summary>
+        /// The field <see cref="AuditLogDto.ActionName"/> backing.
+        /// </summary>
+        private readonly string actionName;
+
+        /// <summary>
+        /// The field <see cref="idPropertyName"/> backing.
+        /// </summary>
+        private readonly string idPropertyName;
+
+        /// <summary>
+        /// The field <see cref="AuditLogDto.Name"/> backing.
+        /// </summary>
+        private readonly string namePropertyName;
+
+        /// <summary>
+        /// The field <see cref="AuditLogDto.ShouldAuditValue"/> backing.
+        /// </summary>
+        private readonly bool shouldAuditValue;
+
+        /// <summary>
+        /// The field <see cref="AuditLogDto.ShouldTrackActivity"/> backing.
+        /// </summary>
+        private readonly bool shouldTrackActivity;
+
+        /// <summary>
+        /// The field <see cref="IAuditLogTransaction"/> backing.
+        /// </summary>
+        private IAuditLogTransaction auditLogTransaction;
+
+        /// <summary>
+        /// The field <see cref="ITokenTransaction"/> backing.
+        /// </summary>
+        private ITokenTransaction tokenTransaction;
+        #endregion
+
+        #region Properties
+        /// <summary>
+        /// Gets or sets the <see cref="IAuditLogTransaction"/>.
+        /// </summary>
+        public IAuditLogTransaction AuditTransaction
+        {
+            // Web API caches filter attribute instances and shares them across requests, so the
+            // transactions set here are shared by concurrent calls and must not hold per-request
+            // state.
+            get { return this.auditLogTransaction; }
+            set { this.auditLogTransaction = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the token transaction.
+        /// </summary>
+        public ITokenTransaction TokenTransaction
+        {
+            // The filter is built from attribute arguments, which can only be constants, so
+            // services such as this one can only be supplied through property assignment after
+            // construction.
+            get { return this.tokenTransaction; }
+            set { this.tokenTransaction = value; }
+        }
+        #endregion
+
+
+        #region Constructors
+        /// <summary>
+        /// Initializes a new instance of the <see cref="AuditAttribute"/> class.
+        /// </summary>
+        /// <param name="module">The module which is accessed.</param>
+        /// <param name="actionName">The name of the operation executed.</param>
+        /// <param name="idPropertyName">The name of the Id Property.</param>
+        /// <param name="namePropertyName">The name of the name Property.</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName, string namePropertyName)
+        {
+            // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
+            // constructor shown, so they stay false for every instance.
+            this.module = module;
+            this.actionName = actionName;
+            this.idPropertyName = idPropertyName;
+            this.namePropertyName = namePropertyName;
+        }
+        #endregion
+
+        #region Methods
+        /// <summary>
+        /// Called before the API action is executed to provide all the necessary values.
+        /// </summary>
+        /// <param name="actionContext">The context of the request.</param>
+        public override void OnActionExecuting(HttpActionContext actionContext)
+        {
+        }
+
+        /// <summary>
+        /// Called upon post API execution to provide additional logging for debugging.
+        /// </summary>
+        /// <param name="actionExecutedContext">The context of the response</param>
+        public override void OnActionExecuted(HttpActionExecutedContext actionExecutedContext)
+        {
+        }
+
+        /// <summary>
+        /// Gets the description of the audit trial.
+        /// </summary>
+        /// <param name="description">The description string.</param>
+        /// <param name="context">The context holding the arguments</param>
+        /// <returns>Returns the fromatted description.</returns>
+        private string GetAuditLogDescription(string description, Dictionary<string, dynamic> context)
+        {
+            // Returns null for any input, so callers must accept a null description.
+            return null;
+        }
+
+        /// <summary>
+        /// Gets the Action name.
+        /// </summary>
+        /// <param name="context">The current context.</param>
+        /// <returns>The string representing the action invoked.</returns>
+        private string GetActionName(HttpActionContext context)
+        {
+            // Returns null for any context, so the action name comes only from the constructor
+            // argument.
+            return null;
+        }
+
+        /// <summary>
+        /// Updates the tracked data with respective <see cref="TrackingCodes"/>
+        /// with defaults assigned.
+        /// </summary>
+        /// <param name="context">The context of the executed execution.</param>
+        /// <param name="log">The log which needs to be updated with tracking.</param>
+        private void UpdateWithActivityTrackCodes(HttpActionContext context, ref AuditLogDto log)
+        {
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,182 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Web.Http.Controllers;
+using System.Web.Http.Filters;
+using Autofac.Integration.WebApi;
+using BRARENEX.Workflow.Apis.Context;
+using BRARENEX.Workflow.Apis.Transactions;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+
+namespace BRARENEX.Workflow.Apis.Attributes.Filters
+{
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Method, AllowMultiple = false)]
+    public class ValidateRightsAttribute : ActionFilterAttribute, IAutofacActionFilter
+    {
+        public IUserPermissionsTransaction UserPermissions { get; set; }
+
+        public override void OnActionExecuting(HttpActionContext actionContext)
+        {
+            //Get Headers
+            int userId = 0;
+            var headers = actionContext.Request.Headers;
+            if (headers.Contains("UserId") && UserPermissions != null)
+            {
+                if (UserPermissions.GetUserPermission(Convert.ToInt32(headers.GetValues("UserId").FirstOrDefault())) != null)
+                {
+                    userId = Convert.ToInt32(headers.GetValues("UserId").FirstOrDefault());
+                }
+            }
+
+            var hasPermission = false;
+            var hasPermission1 = false;
+            var hasPermission2 = false;
+            var hasPermission3 = false;
+            var hasPermission4 = false;
+            var hasPermission5 = false;
+            var hasPermission6 = false;
+            var hasPermission7 = false;
+            var hasPermission8 = false;
+            var hasPermission9 = false;
+            var hasPermission10 = false;
+            var hasPermission11 = false;
+            var hasPermission12 = false;
+            var hasPermission13 = false;
+            var hasPermission14 = false;
+            var hasPermission15 = false;
+            var hasPermission16 = false;
+            var hasPermission17 = false;
+            var hasPermission18 = false;
+            var hasPermission19 = false;
+            var hasPermission20 = false;
+            var hasPermission21 = false;
+            var hasPermission22 = false;
+            var hasPermission23 = false;
+            var hasPermission24 = false;
+            var hasPermission25 = false;
+            var hasPermission26 = false;
+            var hasPermission27 = false;
+            var hasPermission28 = false;
+            var hasPermission29 = false;
+            var hasPermission30 = false;
+            //Only for allow all
+            var allowAll = actionContext.ActionDescriptor.GetCustomAttributes<AllowAllAttribute>().Count > 0;
+            if (UserPermissions != null)
+            {
+                var useRolePermission1 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission1Attribute>().Count > 0;
+                var useRolePermission2 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission2Attribute>().Count > 0;
+                var useRolePermission3 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission3Attribute>().Count > 0;
+                var useRolePermission4 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission4Attribute>().Count > 0;
+                var useRolePermission5 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission5Attribute>().Count > 0;
+                var useRolePermission6 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission6Attribute>().Count > 0;
+                var useRolePermission7 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission7Attribute>().Count > 0;
+                var useRolePermission8 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission8Attribute>().Count > 0;
+                var useRolePermission9 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission9Attribute>().Count > 0;
+                var useRolePermission10 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission10Attribute>().Count > 0;
+                var useRolePermission11 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission11Attribute>().Count > 0;
+                var useRolePermission12 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission12Attribute>().Count > 0;
+                var useRolePermission13 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission13Attribute>().Count > 0;
+                var useRolePermission14 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission14Attribute>().Count > 0;
+                var useRolePermission15 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission15Attribute>().Count > 0;
+                var useRolePermission16 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission16Attribute>().Count > 0;
+                var useRolePermission17 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission17Attribute>().Count > 0;
+                var useRolePermission18 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission18Attribute>().Count > 0;
+                var useRolePermission19 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission19Attribute>().Count > 0;
+                var useRolePermission20 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission20Attribute>().Count > 0;
+                var useRolePermission21 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission21Attribute>().Count > 0;
+                var useRolePermission22 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission22Attribute>().Count > 0;
+                var useRolePermission23 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission23Attribute>().Count > 0;
+                var useRolePermission24 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission24Attribute>().Count > 0;
+                var useRolePermission25 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission25Attribute>().Count > 0;
+                var useRolePermission26 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission26Attribute>().Count > 0;
+                var useRolePermission27 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission27Attribute>().Count > 0;
+                var useRolePermission28 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission28Attribute>().Count > 0;
+                var useRolePermission29 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission29Attribute>().Count > 0;
+                var useRolePermission30 =
+                    actionContext.ActionDescriptor.GetCustomAttributes<UseRolePermission30Attribute>().Count > 0;
+
+                if (userId > 0)
+                {
+                    var permissions = UserPermissions.GetUserPermission(userId);
+
+                    if (permissions != null)
+                    {
+                        hasPermission = (useRolePermission1 && permissions.HasPermission1);
+                        hasPermission1 = (useRolePermission2 && permissions.HasPermission2);
+                        hasPermission2 = (useRolePermission3 && permissions.HasPermission3);
+                        hasPermission3 = (useRolePermission4 && permissions.HasPermission4);
+                        hasPermission4 = (useRolePermission5 && permissions.HasPermission5);
+                        hasPermission5 = (useRolePermission6 && permissions.HasPermission6);
+                        hasPermission6 = (useRolePermission7 && permissions.HasPermission7);
+                        hasPermission7 = (useRolePermission8 && permissions.HasPermission8);
+                        hasPermission8 = (useRolePermission9 && permissions.HasPermission9);
+                        hasPermission9 = (useRolePermission10 && permissions.HasPermission10);
+                        hasPermission10 = (useRolePermission11 && permissions.HasPermission11);
+                        hasPermission11 = (useRolePermission12 && permissions.HasPermission12);
+                        hasPermission12 = (useRolePermission13 && permissions.HasPermission13);
+                        hasPermission13 = (useRolePermission14 && permissions.HasPermission14);
+                        hasPermission14 = (useRolePermission15 && permissions.HasPermission15);
+                        hasPermission15 = (useRolePermission16 && permissions.HasPermission16);
+                        hasPermission16 = (useRolePermission17 && permissions.HasPermission17);
+                        hasPermission17 = (useRolePermission18 && permissions.HasPermission18);
+                        hasPermission18 = (useRolePermission19 && permissions.HasPermission19);
+                        hasPermission19 = (useRolePermission20 && permissions.HasPermission20);
+                        hasPermission20 = (useRolePermission21 && permissions.HasPermission21);
+                        hasPermission21 = (useRolePermission22 && permissions.HasPermission22);
+                        hasPermission22 = (useRolePermission23 && permissions.HasPermission23);
+                        hasPermission23 = (useRolePermission24 && permissions.HasPermission24);
+                        hasPermission24 = (useRolePermission25 && permissions.HasPermission25);
+                        hasPermission25 = (useRolePermission26 && permissions.HasPermission26);
+                        hasPermission26 = (useRolePermission27 && permissions.HasPermission27);
+                        hasPermission27 = (useRolePermission28 && permissions.HasPermission28);
+                        hasPermission28 = (useRolePermission29 && permissions.HasPermission29);
+                        hasPermission29 = (useRolePermission30 && permissions.HasPermission30);
+                    }
+                }
+            }
+
+            // for allowall attribute
+            if (!(allowAll || hasPermission || hasPermission1 || hasPermission2 || hasPermission3 || hasPermission4 || hasPermission5 || hasPermission6 || hasPermission7 || hasPermission8 || hasPermission9 || hasPermission10 || hasPermission11 || hasPermission12 || hasPermission13 || hasPermission14 || hasPermission15 || hasPermission16 || hasPermission17 || hasPermission18 || hasPermission19 || hasPermission20 || hasPermission21 || hasPermission22 || hasPermission23 || hasPermission24 || hasPermission25 || hasPermission26 || hasPermission27 || hasPermission28 || hasPermission29 || hasPermission30
+                ))
+            {
+                actionContext.Response = new HttpResponseMessage(
+                    (HttpStatusCode)int.Parse(UserTransaction.UnAuthorises().Code));
+                actionContext.Response.Content = new ByteArrayContent(
+                    Encoding.ASCII.GetBytes(
+                        new Serializer().Serialize(UserTransaction.UnAuthorises())));
+            }
+        }
+    }
+}

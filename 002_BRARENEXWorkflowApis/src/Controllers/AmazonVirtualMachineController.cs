@@ -1,0 +1,231 @@
+using System.Net.Http;
+using System.Web.Http;
+using AutoMapper;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Models.CloudAccount;
+using BRARENEX.Workflow.Apis.Models.CloudVirtualization;
+using BRARENEX.Workflow.Apis.Models.ServerPackage;
+using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
+using BRARENEX.Workflow.Apis.Models.SnapShot;
+using BRARENEX.Workflow.Apis.ResponseMessages;
+using BRARENEX.Workflow.Apis.Transactions.Implementations;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+
+namespace BRARENEX.Workflow.Apis.Controllers
+{
+    /// <summary>
+    /// Every route below is appended to this prefix, and the class-level ValidateRights filter runs
+    /// for each action, so no action here bypasses the rights check.
+    /// </summary>
+    [RoutePrefix("amazon/virtual-machines")]
+    [ValidateRights]
+    public class AmazonVirtualMachineController : BaseController
+    {
+        private readonly IUserPermissionsTransaction userPermissionsTransaction;
+        private readonly IAmazonVirtualMachinesTransaction amazonVirtualMachinesTransaction;
+        private readonly IServersTransaction serversTransaction;
+        private readonly ICloudOsTemplatesTransaction osCloudTemplatesTransaction;
+        private readonly IUserTransaction userTransaction;
+        private readonly IEmailHelperTransaction emailHelperTransaction;
+        private readonly IServerResourcesReportTransaction serverResourceTransaction;
+        private readonly IProviderTransaction providerTransaction;
+        private readonly ICResourceTransaction cResourceTransaction;
+
+        /// <summary>
+        /// All nine dependencies come from the container, and each is stored once for the life of
+        /// the controller.
+        /// </summary>
+        public AmazonVirtualMachineController(IAmazonVirtualMachinesTransaction amazonVirtualMachinesTransaction, 
+                                              IUserPermissionsTransaction userPermTransaction,
+                                              IServersTransaction serversTransaction,
+                                              ICloudOsTemplatesTransaction osCloudTemplatesTransaction,
+                                              IUserTransaction userTransaction,
+                                              IEmailHelperTransaction emailHelperTransaction,
+                                              IServerResourcesReportTransaction serverResourceTransaction,
+                                              IProviderTransaction providerTransaction,
+                                              ICResourceTransaction cResourceTransaction)
+        {
+            this.amazonVirtualMachinesTransaction = amazonVirtualMachinesTransaction;
+            this.userPermissionsTransaction = userPermTransaction;
+            this.serversTransaction = serversTransaction;
+            this.osCloudTemplatesTransaction = osCloudTemplatesTransaction;
+            this.userTransaction = userTransaction;
+            this.emailHelperTransaction = emailHelperTransaction;
+            this.serverResourceTransaction = serverResourceTransaction;
+            this.providerTransaction = providerTransaction;
+            this.cResourceTransaction = cResourceTransaction;
+        }
+
+        /// <summary>
+        /// The Audit strings name the action's own members: the third names the id parameter and
+        /// the fourth the path into the body. Renaming a parameter or a DTO property means updating
+        /// these strings too. An empty string records no value for that slot.
+        /// </summary>
+        [ValidateModel]
+        [Audit("AmazonVirtualMachines", "AddAmazonVirtualMachine", "", "input.DisplayName")]
+        [Route("")]
+        [HttpPost]
+        public HttpResponseMessage AddAmazonVirtualMachine(CloudAddVmDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The int:min(1) constraint keeps ids of zero, negative ids and non-numeric ids from
+        /// matching this route. Such requests get a not-found response before the action or
+        /// ValidateModel runs.
+        /// </summary>
+        [HttpPut]
+        [ValidateModel]
+        [Route("{virtualMachineId:int:min(1)}")]
+        [Audit("AmazonVirtualMachines", "UpdateAmazonVirtualMachine", "virtualMachineId", "input.DisplayName")]
+        public HttpResponseMessage UpdateAmazonVirtualMachine(int virtualMachineId, CloudAddVmDto input)
+        {
+            return null;
+        }
+        
+
+        /// <summary>
+        /// The route name lets other code generate a link to this resource. Changing the name
+        /// breaks those links, even though the template stays the same.
+        /// </summary>
+        [Route("{virtualMachineId:int:min(1)}", Name = "GetAmazonVirtualMachineDetails")]
+        [HttpGet]
+        public HttpResponseMessage GetAmazonVmDetails(int virtualMachineId)
+        {
+            return null;
+        }
+
+        [Audit("AmazonVirtualMachines", "DeleteAmazonVirtualMachine", "virtualMachineId", "")]
+        [Route("{virtualMachineId:int:min(1)}")]
+        [HttpDelete]
+        public HttpResponseMessage DeleteAmazonVirtualMachine(int virtualMachineId)
+        {            
+            return null;
+        }
+
+        /// <summary>
+        /// FromUri binds the search criteria from the query string, because a GET carries no body.
+        /// ValidateModel then checks the bound object like a body DTO.
+        /// </summary>
+        [Route("")]
+        [HttpGet]
+        [ValidateModel]
+        public HttpResponseMessage ListAmazonVirtualMachines([FromUri] CloudVirtualMachineSearchDto searchDto)
+        {
+            return null;                  
+        }        
+
+        /// <summary>
+        /// The same template serves GET here and PUT in TakeAmazonSnapShot. The HTTP verb alone
+        /// decides which action handles the request.
+        /// </summary>
+        [Route("{virtualMachineId:int:min(1)}/snapshots")]
+        [HttpGet]
+        public HttpResponseMessage ListAmazonSnapShots(int virtualMachineId)
+        {
+            return null;
+        }
+
+        [Audit("AmazonVirtualMachines", "TakeAmazonSnapShot", "virtualMachineId", "input.VirtualMachineName")]
+        [ValidateModel]
+        [HttpPut]
+        [Route("{virtualMachineId:int:min(1)}/snapshots")]
+        public HttpResponseMessage TakeAmazonSnapShot(int virtualMachineId, CloudSnapShotDetailDto snapshot)
+        {
+            return null;
+        }
+
+        [Audit("AmazonVirtualMachines", "ApplyAmazonSnapShot", "virtualMachineId", "input.VirtualMachineName")]
+        [ValidateModel]
+        [HttpPut]
+        [Route("{virtualMachineId:int:min(1)}/snapshots/{snapShotId}")]
+        public HttpResponseMessage ApplyAmazonSnapShot(int virtualMachineId, CloudSnapShotDetailDto snapshot)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// This route sits outside the virtual machine segment, so a snapshot is looked up by its
+        /// own id. No machine id is taken from the route.
+        /// </summary>
+        [HttpGet]
+        [Route("snapshots/{snapShotId:int:min(1)}")]
+        [Audit("AmazonVirtualMachines", "GetAmazonSnapShotDetail", "", "input.VirtualMachineName")]
+        [ValidateModel]
+        public HttpResponseMessage GetAmazonSnapShotDetail(int snapShotId)
+        {
+            return null;
+        }
+
+        [Route("{virtualMachineId:int:min(1)}/snapshots/{snapshotId:int:min(1)}")]
+        [Audit("AmazonVirtualMachines", "DeleteAmazonSnapShot", "virtualMachineId", "")]
+        [HttpDelete]
+        public HttpResponseMessage DeleteAmazonSnapShot(int virtualMachineId, int snapshotId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Start, reboot, shutdown and transfer all use PUT on a fixed sub-path, so repeated
+        /// identical requests reach the same action.
+        /// </summary>
+        [Route("{virtualMachineId:int:min(1)}/start")]
+        [Audit("AmazonVirtualMachines", "StartAmazonVirtualMachine", "virtualMachineId", "")]
+        [HttpPut]
+        public HttpResponseMessage StartAmazonVirtualMachine(int virtualMachineId)
+        {
+            return null;
+        }
+
+        [Route("{virtualMachineId:int:min(1)}/reboot")]
+        [HttpPut]
+        [Audit("AmazonVirtualMachines", "RebootAmazonVirtualMachine", "virtualMachineId", "")]
+        public HttpResponseMessage RebootAmazonVirtualMachine(int virtualMachineId)
+        {
+            return null;
+        }
+
+        [Audit("AmazonVirtualMachines", "ShutdownAmazonVirtualMachine", "virtualMachineId", "")]
+        [Route("{virtualMachineId:int:min(1)}/shutdown")]
+        [HttpPut]
+        public HttpResponseMessage ShutdownAmazonVirtualMachine(int virtualMachineId)
+        {
+            return null;
+        }
+
+        [ValidateModel]
+        [Route("{virtualMachineId:int:min(1)}/transfer")]
+        [Audit("AmazonVirtualMachines", "TransferAmazonVirtualMachine", "virtualMachineId", "")]
+        [HttpPut]
+        public HttpResponseMessage TransferAmazonVirtualMachine(int virtualMachineId, TransferCloudVmDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Named so other responses can link to the state endpoint for polling.
+        /// </summary>
+        [Route("{virtualMachineId:int:min(1)}/state", Name = "GetAmazonVirtualMachineCurrentState")]
+        [HttpGet]
+        public HttpResponseMessage GetAmazonVirtualMachineCurrentState(int virtualMachineId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The route name is part of the link contract, as with the other named routes. The
+        /// password request uses PUT so that it can carry the input DTO in the body.
+        /// </summary>
+        [Route("{virtualMachineId:int:min(1)}/fetchpassword", Name = "FetchAmazonMachinePassword")]
+        [HttpPut]
+        public HttpResponseMessage FetchAmazonMachinePassword(int virtualMachineId, FetchCloudMachinePasswordDto input)
+        {
+            return null;
+        }
+
+    }
+
+}

@@ -1,0 +1,31 @@
+using System.Net.Http;
+using System.Web;
+using System.Web.Http;
+using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Models.Configurations;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+namespace BRARENEX.Workflow.Apis.Controllers
+{
+    [RoutePrefix("panel-configuration")]
+    [ValidateRights]
+    public class PanelConfigurationController : BaseController
+    {
+        private readonly IHcConfigurationsTransaction _hcConfigurationsTransecation;
+        private readonly IClusterConfigurationsTransaction _clusterConfigurationTransaction;
+
+        public PanelConfigurationController(IHcConfigurationsTransaction hcConfigurationsTransection,
+            IClusterConfigurationsTransaction clusterConfigurationTransaction,
+            IServersTransaction serversTransection)
+        {
+
+        }
+
+        [HttpGet]
+        [Route("{serverRoleType}", Name = "GetPanelConfigurations")]
+        public HttpResponseMessage GetPanelConfigurations(string serverRoleType, string platform = "")
+        {
+            return null;
+        }
+    }
+}

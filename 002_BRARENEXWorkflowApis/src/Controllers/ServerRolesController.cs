@@ -1,0 +1,153 @@
+namespace BRARENEX.Workflow.Apis.Controllers
+{
+    using Attributes.Filters;
+    using Common.Constants;
+    using BRARENEX.DAL;
+    using Models.Databases;
+    using Models.ServerRoles;
+    using Models.ServerRoles.Dtos;
+    using Models.Servers.Dtos;
+    using System.Net.Http;
+    using System.Web.Http;
+    using Transactions.Interfaces;
+    using Common.Constants.Constants;
+    using Exceptions;
+    using static Common.Constants.Constants.Enums;
+
+    /// <summary>
+    /// Every action here sits under the servers prefix and is gated by ValidateRights at class
+    /// level, so a new action gets the same rights check without its own attribute.
+    /// </summary>
+    [ValidateRights]
+    [RoutePrefix("servers")]
+    public class ServerRolesController : BaseController
+    {
+        private readonly IServersTransaction _serverRolesTransaction;
+        private readonly IDatabasesTransaction _databasesTransaction;
+        private readonly IVirtualizationServerTransaction _virtualizationServerTransaction;
+        private readonly IServerResourcesReportTransaction _serverResourcesReportTransaction;
+        private readonly IOrganizationTransaction _organizationTransaction;
+
+        public ServerRolesController(IServersTransaction serverRolesTransaction,
+                                         IDatabasesTransaction databasesTransaction,
+                                         IVirtualizationServerTransaction virtualizationServerTransaction,
+                                         IServerResourcesReportTransaction serverResourcesReportTransaction,
+                                         IOrganizationTransaction organizationTransaction)
+        {
+        }
+
+        /// <summary>
+        /// The min(1) constraint means a serverId of 0 or less never matches this route, so such a
+        /// request gets no response from this action.
+        /// </summary>
+        [Route("{serverId:int:min(1)}/roles", Name = "GetServerRoles"), HttpGet]
+        public HttpResponseMessage GetServerRoles(int serverId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// This template is shared with the GET and POST below; only the HTTP verb decides which
+        /// action runs.
+        /// </summary>
+        [Audit("ServerRoles", "DeleteServerRole", "roleId", "")]
+        [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}"), HttpDelete]
+        public HttpResponseMessage DeleteServerRole(int serverId, int roleId)
+        {
+            return null;
+        }
+
+        [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}", Name = "GetServerRoleDetails"), HttpGet]
+        public HttpResponseMessage GetServerRoleDetails(int serverId, int roleId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// One POST route serves both add and update for the same serverId and roleId pair, and
+        /// ValidateModel checks the body before the action runs.
+        /// </summary>
+        [Audit("ServerRoles", "AddUpdateServerRole", "", ""), ValidateModel]
+        [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}"), HttpPost]
+        public HttpResponseMessage AddUpdateServerRole(int serverId, int roleId, Models.ServerRoles.ServerRoleDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The database settings come from the query string through FromUri, not from a body,
+        /// because this is a GET.
+        /// </summary>
+        [Route("{serverId:int:min(1)}/roles/Database/Connect"), HttpGet]
+        public HttpResponseMessage CheckConnectivity(int serverId, [FromUri] DatabaseBaseDto databaseManager)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Here the first segment is a server role id, not a server id, although it sits in the
+        /// same position under the servers prefix as in the routes above.
+        /// </summary>
+        [Route("{serverRoleId:int:min(1)}/weblimitedrole", Name = "GetWebServerLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetWebServerLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/office365role", Name = "GetOffice365ServerLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetOffice365ServerLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/sharepointrole", Name = "GetSharePointServerLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetSharePointServerLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/exchangerole", Name = "GetExchangeServerLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetExchangeServerLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+
+        /// <summary>
+        /// Literal segments with no id; the share path model is bound from the query string.
+        /// </summary>
+        [Route("exchangerole/uncconnection", Name = "CheckSahredNetworkPathConnectivity"), HttpGet]
+        public HttpResponseMessage CheckSahredNetworkPathConnectivity([FromUri] UncModel model)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/skyperole", Name = "GetSkypeServerLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetSkypeServerLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/activedirectoryrole", Name = "GetActiveDirectoryLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetActiveDirectoryLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        [Route("{serverRoleId:int:min(1)}/virtualizationrole", Name = "GetVirtualizationLimitedRoleProperties"), HttpGet]
+        public HttpResponseMessage GetVirtualizationLimitedRoleProperties(int serverRoleId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The roleName segment has no constraint, so any text matches and reaches this action as
+        /// it stands.
+        /// </summary>
+        [Route("roles/{roleName}/configured", Name = "IsRoleConfigured"), HttpGet]
+        public HttpResponseMessage IsRoleConfigured(string roleName)
+        {
+            return null;
+        }
+    }
+}

@@ -1,0 +1,230 @@
+using System;
+using System.Net.Http;
+using System.Web.Http;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Models;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using HCTicketDtos = BRARENEX.Workflow.Apis.Models.Ticket;
+
+namespace BRARENEX.Workflow.Apis.Controllers
+{
+    /// <summary>
+    /// ValidateRights sits on the class, so it covers every action below, including the category
+    /// routes that "~" moves outside the "tickets" prefix.
+    /// </summary>
+    [ValidateRights]
+    [RoutePrefix("tickets")]
+    public class TicketsController : BaseController
+    {
+        private readonly IUserPermissionsTransaction _userPermTransaction;
+        private readonly ITicketTransaction _ticketsTransaction;
+        private readonly IEmailHelperTransaction _emailHelperTransaction;
+        private readonly IUserTransaction _userTransaction;
+
+        /// <summary>
+        /// Web API builds one controller per request and takes these four services through its
+        /// constructor.
+        /// </summary>
+        public TicketsController(IUserPermissionsTransaction userPermTransaction, ITicketTransaction ticketsTransaction,
+            IEmailHelperTransaction emailHelperTransaction, IUserTransaction userTransaction)
+        {
+
+        }
+
+        #region Tickets Methods
+
+        /// <summary>
+        /// Get All Stats for Tickets
+        /// </summary>
+        [ValidateModel]
+        [HttpGet]
+        [Route("summary")]
+        public HttpResponseMessage GetAllStats()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Get All  Tickets
+        /// </summary>
+        /// <param name="input">Filters Model</param>
+        [ValidateModel]
+        [HttpGet]
+        [Route("")]
+        public HttpResponseMessage GetAllTickets([FromUri] HCTicketDtos.TicketSearchDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Get Full Tickets with all Replies
+        /// </summary>
+        [Route("{ticketId:int:min(1)}")]
+        [HttpGet]
+        public HttpResponseMessage GetTicketDetail(int ticketId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Delete Tickets 
+        /// </summary>
+        [HttpDelete]
+        [Route("{ticketId:int:min(1)}")]
+        [Audit("Tickets", "DeleteTicket", "ticketId", "")]
+        public HttpResponseMessage DeleteTicket(int ticketId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Add new ticket message
+        /// </summary>
+        /// <param name="input">Input Ticket message, ticket-typeId and context-typeId</param>
+        [Audit("Tickets", "AddTicket", nameOfPropertyValueForRefrenceId: "", nameOfPropertyValueForTitle: "input.Subject")]
+        [HttpPost]
+        [Route("")]
+        [ValidateModel]
+        public HttpResponseMessage AddTicket(HCTicketDtos.TicketDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Update Ticket
+        /// </summary>
+        [Route("{ticketId:int:min(1)}")]
+        [Audit("Tickets", "UpdateTicket", nameOfPropertyValueForRefrenceId: "", nameOfPropertyValueForTitle: "input.TicketNumber")]
+        [HttpPut]
+        public HttpResponseMessage UpdateTicket(HCTicketDtos.TicketDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Reply To Message
+        /// </summary>
+        [ValidateModel]
+        [Audit("Tickets", "ReplyTicket", "input.TicketResponseId", "")]
+        [HttpPost]
+        [Route("{ticketId:int:min(1)}/replies")]
+        public HttpResponseMessage ReplyTicket(int ticketId, HCTicketDtos.TicketResponseDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Get Ticket All Replys by TicketId
+        /// </summary>
+        [ValidateModel]
+        [Route("{ticketId:int:min(1)}/replies")]
+        [HttpGet]
+        public HttpResponseMessage GetTicketReply(int ticketId)
+        {
+            return null;
+        }
+
+        #endregion
+
+        #region Tickets Categories
+        #region Add/Remove
+
+        /// <summary>
+        /// Add Category
+        /// </summary>
+        [Audit("Tickets", "AddCategory", nameOfPropertyValueForRefrenceId: "", nameOfPropertyValueForTitle: "input.DisplayName")]
+        [Route("~/panel-conf/tickets/categories")]
+        [HttpPost]
+        [ValidateModel]
+        public HttpResponseMessage AddCategory(HCTicketDtos.CategoryDto input)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Delete Category
+        /// </summary>
+        [Audit("Tickets", "DeleteCategory", nameOfPropertyValueForRefrenceId: "", nameOfPropertyValueForTitle: "input.DisplayName")]
+        [Route("~/panel-conf/tickets/categories/{categoryId:int:min(1)}")]
+        [HttpDelete]
+        public HttpResponseMessage DeleteCategory(int categoryId)
+        {
+            return null;
+        }
+        #endregion
+        #region Get All/Detail
+        /// <summary>
+        /// Get All Categories 
+        /// </summary>
+        [Route("~/panel-conf/tickets/categories")]
+        [HttpGet]
+        public HttpResponseMessage GetAllCategory()
+        {
+            return null;
+        }
+        /// <summary>
+        /// Get Category Detail
+        /// </summary>
+        [Route("~/panel-conf/tickets/categories/{categoryId:int:min(1)}")]
+        [HttpGet]
+        public HttpResponseMessage GetCategoryDetail(int categoryId)
+        {
+            return null;
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Update Category
+        /// </summary>
+        [Route("~/panel-conf/tickets/categories/{categoryId:int:min(1)}")]
+        [Audit("Tickets", "UpdateCategory", nameOfPropertyValueForRefrenceId: "", nameOfPropertyValueForTitle: "input.DisplayName")]
+        [HttpPut]
+        [ValidateModel]
+        public HttpResponseMessage UpdateCategory(HCTicketDtos.CategoryDto input)
+        {
+            return null;
+        }
+
+
+
+        #endregion
+
+        #region Attachments
+        /// <summary>
+        /// Upload Attachment
+        /// </summary>
+        [ValidateModel]
+        [HttpPost]
+        [Route("{TicketId:int:min(1)}/attachments")]
+        [Audit("Tickets", "AddTicketAttachment", nameOfPropertyValueForRefrenceId: "input.TicketId", nameOfPropertyValueForTitle: "")]
+        public HttpResponseMessage AddTicketAttachment(HCTicketDtos.AttachmentsDto input)
+        {
+            return null;
+        }
+        /// <summary>
+        /// Get File Attachatachments
+        /// </summary>
+        /// <returns>list of attachments info</returns>
+        [Route("{TicketId:int:min(1)}/attachments")]
+        [HttpGet]
+        public HttpResponseMessage GetAllAttachments(int ticketId)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Get Single Attachment By AttachmentId
+        /// </summary>
+        /// <returns>Attachment Info</returns>
+        [Route("{TicketId:int:min(1)}/attachments/{AttachmentId:int:min(1)}")]
+        [HttpGet]
+        public HttpResponseMessage GetAttachmentDetail(int ticketId, int attachmentId)
+        {
+            return null;
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,98 @@
+using System.Net;
+using System.Net.Http;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System.Net.Http.Headers;
+
+namespace BRARENEX.Workflow.Apis.Helper
+{
+    public static class HttpRequestMessageExtensions
+    {
+        /// <summary>
+        /// Every builder here sends a StatusDto with Success false and the given code. Only the
+        /// HTTP status differs.
+        /// </summary>
+        public static HttpResponseMessage CreateNotFoundResponse(this HttpRequestMessage request,  string errorCode)
+        {
+            var _status = new StatusDto
+            {
+                Code = errorCode,
+                Success = false
+            };
+
+            return request.CreateResponse(HttpStatusCode.NotFound, _status);
+
+        }
+
+        public static HttpResponseMessage CreateInvalidAccessResponse(this HttpRequestMessage request)
+        {
+            var _status = new StatusDto
+            {
+                Code = Enums.ErrorCodes.InvalidAccess,
+                Success = false
+            };
+
+            return request.CreateResponse(HttpStatusCode.Forbidden, _status);
+        }
+
+        /// <summary>
+        /// The errorDetail argument is not copied into the response body. The default code is
+        /// 10001030.
+        /// </summary>
+        public static HttpResponseMessage CreateBadRequestResponse(this HttpRequestMessage request, string errorDetail = null, string errorCode = "10001030")
+        {
+            var _status = new StatusDto
+            {
+                Code = errorCode,
+                Success = false
+            };
+
+            return request.CreateResponse(HttpStatusCode.BadRequest, _status);
+        }
+
+        /// <summary>
+        /// A status passed in by the caller is sent as given. Only when it is null is
+        /// AuthenticationFailed used.
+        /// </summary>
+        public static HttpResponseMessage CreateUnAuthResponse(this HttpRequestMessage request, StatusDto _status = null)
+        {
+            if (_status == null)
+                _status = new StatusDto
+                {
+                    Code = Enums.ErrorCodes.AuthenticationFailed,
+                    Success = false
+                };
+
+            return request.CreateResponse(HttpStatusCode.Unauthorized, _status);
+        }
+
+        /// <summary>
+        /// The default code is 10001060.
+        /// </summary>
+        public static HttpResponseMessage CreateConflictResponse(this HttpRequestMessage request, string errorCode = "10001060")
+        {
+            var _status = new StatusDto
+            {
+                Code = errorCode,
+                Success = false
+            };
+
+            return request.CreateResponse(HttpStatusCode.Conflict, _status);
+        }
+
+        /// <summary>
+        /// The errorDesc argument is not included in the response, so only the code reaches the
+        /// client.
+        /// </summary>
+        public static HttpResponseMessage CreatePreConditionFailedResponse(this HttpRequestMessage request, string errorCode, string errorDesc = "")
+        {
+            var _status = new StatusDto
+            {
+                Code = errorCode,
+                Success = false
+            };
+
+            return request.CreateResponse(HttpStatusCode.PreconditionFailed, _status);
+
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using System;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using Newtonsoft.Json;
+
+namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
+{
+    /// <summary>
+    /// Status fields come from StatusDto, so this shape can carry both the request and its outcome.
+    /// </summary>
+    public class ADUserAccountSettingDto : StatusDto
+    {
+        /// <summary>
+        /// ExpiryDateTime is a non-nullable DateTime, so it always holds a value even when
+        /// SetToNeverExpire is true.
+        /// </summary>
+        public DateTime ExpiryDateTime { get; set; }
+
+        public bool SetToNeverExpire { get; set; }
+
+        public bool RequirePasswordOnNextLogon { get; set; } 
+
+        public int OrganizationId { get; set; }
+
+        public string UserDn { get; set; }
+
+        public string UserPrincipalName { get; set; }
+    }
+}

@@ -1,0 +1,71 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+using System.Web;
+
+namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
+{
+    /// <summary>
+    /// Directory server record; [Required] fields are enforced only where the API validates model
+    /// state, and Required on a non-nullable int never fails, so a missing ServerRoleId binds as 0.
+    /// </summary>
+    public class ActiveDirectoryDto : StatusDto
+    {
+        [Required]
+        public int ServerRoleId { get; set; }
+
+        public int OrganizationId { get; set; }
+
+        public int ActiveDirectoryTrustId { get; set; }
+
+        public string DisplayName { get; set; }
+
+        [Required]
+        public string DomainController { get; set; }
+
+        [Required]
+        public string ADAdmin { get; set; }
+
+        [Required]
+        public string ADAdminPassword { get; set; }
+
+        [Required]
+        public string RootOU { get; set; }
+
+        public string ServerIp { get; set; }
+
+        public string ServerName { get; set; }
+
+        /// <summary>
+        /// [IgnoreDataMember] keeps this out of data-contract serialization, so callers cannot set
+        /// it through the request body.
+        /// </summary>
+        [IgnoreDataMember]
+        public int AddedBy { get; set; }
+
+        public int OrganizationCount { get; set; }
+
+        public bool IsDeleted { get; set; }
+    }
+
+    public class ActiveDirectoryListDto : StatusDto
+    {
+        /// <summary>
+        /// TotalRecords may exceed the list count when the list holds one page.
+        /// </summary>
+        public IList<ActiveDirectoryDto> ActiveDirectoryList { get; set; }
+
+        public int TotalRecords { get; set; }
+    }
+
+    /// <summary>
+    /// Zero in ServerRoleId or OrganizationId is what an omitted filter binds to.
+    /// </summary>
+    public class ActiveDirectorySearchDto : PaginationDto
+    {
+        public int ServerRoleId { get; set; }
+
+        public int OrganizationId { get; set; }
+    }
+}

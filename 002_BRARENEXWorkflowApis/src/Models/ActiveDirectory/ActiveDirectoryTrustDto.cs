@@ -1,0 +1,31 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Web;
+
+namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
+{
+    public class ActiveDirectoryTrustOrganizationDto : StatusDto
+    {
+        /// <summary>
+        /// Required cannot reject a missing value on a non-nullable int; an absent OrganizationId
+        /// arrives as 0.
+        /// </summary>
+        [Required]
+        public int OrganizationId { get; set; }
+
+        public string OrganizationName { get; set; }
+    }
+
+    public class ActiveDirectoryTrustOrganizationListDto : StatusDto
+    {
+        public IList<ActiveDirectoryTrustOrganizationDto> Organizations { get; set; }
+
+        /// <summary>
+        /// Identifies the trust that every organisation in this list is linked to.
+        /// </summary>
+        public int ActiveDirectoryTrustId { get; set; }
+
+        public int TotalRecords { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
+{
+    /// <summary>
+    /// Search criteria; PageSize is taken as given, so zero or negative values pass through
+    /// unchecked.
+    /// </summary>
+    public class OrganizationObjectSearchDto
+    {
+        public int OrganizationId { get; set; }
+        public string OuPath { get; set; }
+        public string ObjectType { get; set; }
+        public string ObjectName { get; set; }
+        public int PageSize { get; set; }
+    }
+}

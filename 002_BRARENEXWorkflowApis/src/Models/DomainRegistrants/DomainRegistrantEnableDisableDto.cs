@@ -1,0 +1,22 @@
+using System.Runtime.Serialization;
+
+namespace BRARENEX.Workflow.Apis.Models.DomainRegistrants
+{
+    public class DomainRegistrantEnableDisableDto
+    {
+        public int DomainRegId { get; set; }
+        public int UserId { get; set; }
+
+        /// <summary>
+        /// Defaults to true, so a request body that omits Activated enables the registrant rather
+        /// than disabling it.
+        /// </summary>
+        public bool Activated { get; set; } = true;
+        /// <summary>
+        /// Skipped by DataContract serialization, so the caller's identity is set on the server,
+        /// not taken from the payload.
+        /// </summary>
+        [IgnoreDataMember]
+        public int ApiUserId { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.DomainRegistrants
+{
+    /// <summary>
+    /// Paging fields come from PaginationDto; these two narrow the privacy records searched.
+    /// </summary>
+    public class DomainRegistrantPrivacySearchDto : PaginationDto
+    {
+        public int UserId { get; set; }
+        public int DomainRegId { get; set; }
+    }
+}

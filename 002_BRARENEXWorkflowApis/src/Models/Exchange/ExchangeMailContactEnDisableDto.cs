@@ -1,0 +1,22 @@
+using BRARENEX.Workflow.Apis.Attributes.Validation;
+
+namespace BRARENEX.Workflow.Apis.Models.Exchange
+{
+    public class ExchangeMailContactEnDisableDto
+    {
+        public ExchangeMailContactEnDisableDto()
+        {
+        }
+        
+        /// <summary>
+        /// Zero is rejected by validation, so a default-valued id never reaches the handler.
+        /// </summary>
+        [NonZero]
+        public int ExchangeMailContactId { get; set; }
+
+        /// <summary>
+        /// Defaults to true: omitting the flag disables the contact.
+        /// </summary>
+        public bool IsDisabled { get; set; } = true;
+    }
+}

@@ -1,0 +1,40 @@
+using BRARENEX.Workflow.Apis.Attributes.Validation;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Exchange
+{
+    /// <summary>
+    /// Signature settings for one mailbox. MailBoxId must be non-zero under NonZero validation;
+    /// both auto-add flags default to true, so a caller that omits them turns them on.
+    /// </summary>
+    public class ExchangeMailboxEmailSignatureDto : StatusDto
+    {
+        /// <summary>
+        /// Gets or sets the mailbox id
+        /// </summary>
+        [NonZero]
+        public int MailBoxId { get; set; }
+
+        /// <summary>
+        /// Gets or sets the signature html
+        /// </summary>
+        public string SignatureHTML { get; set; }
+
+        /// <summary>
+        /// Gets or sets the server type
+        /// Outlook or Outlook Web Access
+        /// </summary>
+        public string ExchangeServerType { get; set; }
+
+        /// <summary>
+        /// Gets or sets AutoAdd
+        /// </summary>
+        public bool AutoAdd { get; set; } = true;
+
+        /// <summary>
+        /// Gets or sets AutoAddOnReply
+        /// </summary>
+        public bool AutoAddOnReply { get; set; } = true;
+    
+    }
+}

@@ -1,0 +1,24 @@
+using System.ComponentModel.DataAnnotations;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Exchange
+{
+    /// <summary>
+    /// [Required] on the int MailboxId cannot catch an omitted value, because a value type binds as
+    /// 0.
+    /// </summary>
+    public class ExchangeMailboxUserPhotoDto : StatusDto
+    {
+        #region  Properties
+
+        [Required]
+        public byte[] PictuureBytes { get; set; }
+
+        public bool IsSet { get; set; }
+
+        [Required]
+        public int MailboxId { get; set; }
+
+        #endregion
+    }
+}

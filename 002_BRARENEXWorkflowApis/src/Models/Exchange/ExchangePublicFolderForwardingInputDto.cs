@@ -1,0 +1,20 @@
+using BRARENEX.Workflow.Apis.Attributes.Validation;
+
+namespace BRARENEX.Workflow.Apis.Models.Exchange
+{
+    public class ExchangePublicFolderForwardingInputDto
+    {
+        public int PublicFolderId { get; set; }
+
+        public bool EnableForwarding { get; set; } = true;
+
+        /// <summary>
+        /// Required only while EnableForwarding is true; with forwarding off the address may be
+        /// left empty.
+        /// </summary>
+        [RequiredIf("EnableForwarding", Operator.EqualTo, true)]
+        public string MailboxForwardAddress { get; set; }
+
+        public bool DeliverToMailboxAndForward { get; set; } = true;
+    }
+}

@@ -1,0 +1,16 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System.Web;
+
+namespace BRARENEX.Workflow.Apis.Models.Exchange
+{
+    public class ExgMbExportReqStatDto : StatusDto
+    {
+        public string SourceAlias { get; set; }
+        public string Name { get; set; }
+        public string StatusDetail { get; set; }
+        /// <summary>
+        /// Progress of the export request, as a percentage.
+        /// </summary>
+        public int PercentComplete { get; set; }
+    }
+}

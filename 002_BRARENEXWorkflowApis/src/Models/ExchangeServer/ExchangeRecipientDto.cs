@@ -1,0 +1,27 @@
+using System.Web;
+using System.ComponentModel.DataAnnotations;
+
+namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
+{
+    public class ExchangeRecipientDto
+    {
+        /// <summary>
+        /// Model validation rejects a request that leaves the address null or empty.
+        /// </summary>
+        [Required]
+        public string EmailAddress { get; set; }
+
+        public string DisplayName { get; set; }
+        
+        /// <summary>
+        /// Held as text, not a flag, so any value passes through unchecked.
+        /// </summary>
+        public string AutoMapping { get; set; }
+
+        public int MailboxSize { get; set; }
+
+        public int CResourceId { get; set; }
+
+        public string MailboxType { get; set; }
+    }
+}

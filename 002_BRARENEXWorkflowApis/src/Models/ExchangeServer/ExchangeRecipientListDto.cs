@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using System.Web;
+using System.Runtime.Serialization;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
+{
+    public class ExchangeRecipientListDto : StatusDto
+    {
+        public IList<ExchangeRecipientDto> ExchangeRecipients { get; set; }
+
+        public int MailboxId { get; set; }
+
+        public int PublicFolderId { get; set; }
+
+        /// <summary>
+        /// Flags are plain bools, so a missing value arrives as false.
+        /// </summary>
+        public bool IsAllSender { get; set; }
+
+        public bool ForwardToDelegates { get; set; }
+
+        public bool AcceptOrDeclineBookingRequestsAutomatically { get; set; }
+
+        public int RecipientId { get; set; }
+
+        /// <summary>
+        /// Left out of data-contract serialization, so a client cannot supply or read the owner.
+        /// </summary>
+        [IgnoreDataMember]
+        public int OwnerId { get; set; }
+
+    }
+}

@@ -1,0 +1,17 @@
+using System.Web;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.FailoverCluster
+{
+    /// <summary>
+    /// Paging fields come from PaginationDto. Each property here narrows the search by one
+    /// criterion.
+    /// </summary>
+    public class FailoverCluterSearchDto : PaginationDto
+    {
+        public int FailoverClusterId { get; set; }
+        public string DisplayName { get; set; }
+        public string FailoverIp { get; set; }
+        public int ServerRoleId { get; set; }
+    }
+}

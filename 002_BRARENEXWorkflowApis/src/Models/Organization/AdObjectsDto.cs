@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Organization
+{
+    /// <summary>
+    ///   Class Ous object data transfer object.
+    /// </summary>
+    public class AdObjectsDto 
+    {
+        /// <summary>
+        ///   Gets or sets AD objects.
+        /// </summary>
+        public IList<AdObjectDto> AdObjects { get; set; }
+
+        /// <summary>
+        ///   Gets or sets object type.
+        /// </summary>
+        public string ObjectType { get; set; }
+
+        /// <summary>
+        ///   Gets or sets ou  path.
+        /// </summary>
+        public string OuPath { get; set; }
+
+        /// <summary>
+        ///   Gets or sets organization Id.
+        /// </summary>
+        public int OrganizationId { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace BRARENEX.Workflow.Apis.Models.Organization
+{    
+    public class OrganizationCredentialsDto
+    {
+        /// <summary>
+        /// OrganizationId is an int, so [Required] is satisfied even when the client omits it and
+        /// it binds as 0.
+        /// </summary>
+        [Required]
+        public int OrganizationId { set; get; }
+        [Required]
+        public string UserName { set; get; }
+        [Required]
+        public string Password { get; set; }
+    }
+}

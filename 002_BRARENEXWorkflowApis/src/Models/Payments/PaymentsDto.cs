@@ -1,0 +1,29 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System;
+using System.Collections.Generic;
+
+namespace BRARENEX.Workflow.Apis.Models.Payments
+{
+    public class PaymentsSearchDto : PaginationDto
+    {
+        public int UserId { get; set; }
+        public string UserName { get; set; }
+        /// <summary>
+        /// Defaults to true, so a request that omits this field still gets the flag set rather than
+        /// false.
+        /// </summary>
+        public bool IncludeUsersPayments { get; set; } = true;
+        public string PaymentType { get; set; }
+        public DateTime? ToDate { get; set; }
+        public DateTime? FromDate { get; set; }
+    }
+
+    public class PaymentsDto : StatusDto
+    {
+        /// <summary>
+        /// Holds one page of results; TotalRecords gives the full match count for paging.
+        /// </summary>
+        public IList<PaymentDto> Payments { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}

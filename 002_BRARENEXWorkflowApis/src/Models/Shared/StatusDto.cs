@@ -1,0 +1,49 @@
+namespace BRARENEX.Workflow.Apis.Models.Shared
+{
+    using System.Net;
+
+    using Newtonsoft.Json;
+    using System.Runtime.Serialization;
+
+    public class StatusDto
+    {
+        /// <summary>
+        /// Success flag and HTTP code are kept out of data-contract output; callers read them from
+        /// the response itself.
+        /// </summary>
+        [IgnoreDataMember]
+        public bool IsSuccess { get; set; }
+
+        [IgnoreDataMember]
+        public HttpStatusCode HttpStatus { get; set; }
+
+        /// <summary>
+        /// Each error field is dropped from the JSON when null, so a successful status serializes
+        /// without error keys.
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string ErrorCode { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string ErrorDesc { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string ErrorDetails { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string IncidentId { get; set; }
+    }
+
+    public class SyncStatusDto : StatusDto
+    {
+        /// <summary>
+        /// Counts are strings and are omitted when null, so only sync results that set them show
+        /// them.
+        /// </summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string TotalSuccessful { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string TotalFailed { get; set; }
+    }
+}

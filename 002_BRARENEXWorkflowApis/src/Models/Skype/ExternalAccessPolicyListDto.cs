@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Skype
+{
+    /// <summary>
+    /// List response for external access policies, with the shared status.
+    /// </summary>
+    public class ExternalAccessPolicyListDto : StatusDto
+    {
+        /// <summary>
+        /// A public field, not a property; null until assigned, so callers should check it before
+        /// use.
+        /// </summary>
+        public List<ExternalAccessPolicyDto> ExternalAccessPolicy;
+    }
+}

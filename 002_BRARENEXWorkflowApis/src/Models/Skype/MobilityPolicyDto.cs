@@ -1,0 +1,16 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Skype
+{
+    /// <summary>
+    /// No validation attributes, so a zero role id or null name is accepted.
+    /// </summary>
+    public class MobilityPolicyDto : StatusDto
+    {
+        public int SkypeServerRoleId { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool EnableMobility { get; set; }
+        public bool EnableOutsideVoice { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Skype
+{
+    public class PinPolicyListDto : StatusDto
+    {
+        /// <summary>
+        /// This is a public field, not a property, and is null unless assigned.
+        /// </summary>
+        public List<PinPolicyDto> PinPolicy;
+    }
+}

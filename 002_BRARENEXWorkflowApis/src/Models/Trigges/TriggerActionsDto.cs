@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Trigges
+{
+    public class TriggerActionsDto : StatusDto
+    {
+        /// <summary>
+        /// One page of actions, with TotalRecords holding the unpaged count.
+        /// </summary>
+        public IList<TriggerActionDto> TriggerActions { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Trigges
+{
+    /// <summary>
+    /// Paged result: TotalRecords counts all matches, not just the entities returned on this page.
+    /// </summary>
+    public class TriggerEntitiesDto : StatusDto
+    {
+        public IList<TriggerEntityDto> TriggerEntities { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}

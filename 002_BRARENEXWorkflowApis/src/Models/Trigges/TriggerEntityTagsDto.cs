@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Trigges
+{
+    public class TriggerEntityTagsDto : StatusDto
+    {
+        /// <summary>
+        /// Only one page of tags; TotalRecords gives the full match count for paging.
+        /// </summary>
+        public IList<TriggerEntityTagDto> TriggersTags { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}

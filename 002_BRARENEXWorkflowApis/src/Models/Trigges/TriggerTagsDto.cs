@@ -1,0 +1,11 @@
+namespace BRARENEX.Workflow.Apis.Models.Trigges
+{
+    /// <summary>
+    /// Pairs a trigger with a trigger entity by their ids.
+    /// </summary>
+    public class TriggerTagsDto
+    {
+        public int TriggerId { get; set; }
+        public int TriggerEntityId { get; set; }
+    }
+}

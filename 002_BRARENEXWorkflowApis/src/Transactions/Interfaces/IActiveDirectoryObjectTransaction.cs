@@ -1,0 +1,66 @@
+using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
+using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.Organization;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Operations on single directory objects. Some methods take a database id, others a DN, a UPN
+    /// or an input DTO. GetActiveDirectoryObjectDetails defaults objectType to 0.
+    /// </summary>
+    public interface IActiveDirectoryObjectTransaction
+    {
+        ActiveDirectoryObjectDto AddActiveDirectoryObject(ActiveDirectoryObjectDto activeDirectoryObjectDto, string guid, int capacity);
+
+        ActiveDirectoryObjectDto GetActiveDirectoryObjectDetails(int adObjectId, int objectType = 0);
+
+        StatusDto DeleteActiveDirectoryObject(int adObjectId);
+
+        ActiveDirectoryObjectListDto GetAllActiveDirectoryObjects(ActiveDirectoryObjectSearchDto searchDetails);
+
+        /// <summary>
+        /// Identifies the user by DN, while ChangeAdUserPassword below takes a DTO. Both change a
+        /// password.
+        /// </summary>
+        StatusDto ChangeUserPassword(string userDn, ActiveDirectoryChangePasswordDto userPassDto);
+
+        StatusDto EnableDisableActiveDirectoryObject(int serverRoleId, string userUPN, string userDN, ActiveDirectoryObjectStatusDto statusDto);
+
+        ActiveDirectoryGeneralProfileDto GetSharePointUserGeneralProfile(EnterpriseUserDto dto);
+
+        ActiveDirectoryGeneralProfileDto GetSkypeUserGeneralProfile(EnterpriseUserDto dto, bool checkExistence);
+
+        ActiveDirectoryGeneralProfileDto GetUserMailboxGeneralProfile(EnterpriseUserDto dto, bool checkExistence);
+
+        UserGeneralProfileDto GetAdObjectGeneralProfile(AdObjectDto input);
+
+        StatusDto UpdateGeneralProperties(UserGeneralProfileDto userProfileDto);
+
+        StatusDto ToggleAdUserState(AdUsersDto input);
+
+        StatusDto ChangeAdUserPassword(AdUserPasswordDto input);
+
+        StatusDto UpdateAccountSettings(ADUserAccountSettingDto accountExpiryDateDto);
+
+        ADUserAccountSettingDto GetAccountSettings(ADUserAccountSettingDto input);
+
+        AdObjectDetailsDto GetObjectDetails(AdObjectDto input);
+
+        StatusDto SetObjectDetails(AdObjectDto input);
+
+        AdObjectsListDto GetGroupMembers(AdObjectDto input);
+
+        GroupMangaedByDto GetGroupAdmin(AdObjectDto input);
+
+        StatusDto UpdateGroupAdmin(GroupMangaedByDto input);
+
+        StatusDto UpdateGroupMembers(AdObjectsListDto input);
+
+        AdObjectsListDto GetObjectMemberOf(AdObjectDto input);
+
+        StatusDto UpdateObjectMemberOf(AdObjectsListDto input);
+
+        StatusDto MoveObjectToOu(ADMoveObjectListDto input);
+    }
+}

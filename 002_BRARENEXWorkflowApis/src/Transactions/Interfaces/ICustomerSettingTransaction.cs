@@ -1,0 +1,27 @@
+using BRARENEX.Web.Models.CustomerSettings;
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for dedicated server and load balancer settings, with DTOs from the web models
+    /// namespace.
+    /// </summary>
+    public interface ICustomerSettingTransaction
+    {
+        /// <summary>
+        /// Saving by server and saving by user both take the plural settings DTO and return a
+        /// single setting.
+        /// </summary>
+        DedicatedServerSettingDto SaveDedicatedServerSettingByServer(DedicatedServerSettingsDto dedicatedServerSetting );
+
+        DedicatedServerSettingDto SaveDedicatedServerSettingByUser(DedicatedServerSettingsDto dedicatedServerSetting);
+
+        DedicatedServerSettingsDto GetAllDedicatedServerSettings(DedicatedServerSettingsDto dedicatedServerSettings);
+
+        LoadBalancerSettingDto SaveLoadBalancerSetting(LoadBalancerSettingDto loadBalancerSetting);
+
+        /// <summary>
+        /// Load balancer settings are looked up per user.
+        /// </summary>
+        LoadBalancerSettingDto GetLoadBalancerSettings(int userId);
+    }
+}

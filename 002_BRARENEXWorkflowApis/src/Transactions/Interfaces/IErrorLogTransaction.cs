@@ -1,0 +1,22 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for writing, reading and deleting error log entries.
+    /// </summary>
+    public interface IErrorLogTransaction
+    {
+        /// <summary>
+        /// Returns a string, not a StatusDto like the other calls here.
+        /// </summary>
+        string LogException(ErrorLogDto loggerDto);
+        ErrorLogDetailDto GetErrorLogDetail(int errorLogId);
+        ErrorLogsDto GetAllErrorLogs(ErrorLogSearchDto error);
+        /// <summary>
+        /// Argument order is apiUserId first, then the log id, unlike most delete calls in these
+        /// contracts.
+        /// </summary>
+        StatusDto DeleteExceptionLog(int apiUserId, int errorLogId);
+    }
+}

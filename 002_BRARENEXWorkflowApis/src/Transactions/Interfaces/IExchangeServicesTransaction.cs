@@ -1,0 +1,41 @@
+using BRARENEX.Workflow.Apis.Models.QueuedOperation;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using System;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    public interface IExchangeServicesTransaction
+    {
+        /// <summary>
+        /// The callback receives a log line and returns a bool, and implementations may call it
+        /// while tasks run.
+        /// </summary>
+        Func<string, bool> LogCallback { get; set; }
+
+        /// <summary>
+        /// To recurring excution of services.
+        /// </summary>
+        StatusDto ExchangeServiceTasks();
+
+        /// <summary>
+        /// To sync exchange resources.
+        /// </summary>
+        StatusDto SyncExchangeResources(int userId, bool logging = false, int orgId = 0
+            , bool syncMbx = true
+            , bool syncContacts = true
+            , bool syncDls = true
+            , bool syncDynamicDls = true);
+
+        /// <summary>
+        /// Cleans up operation table.
+        /// </summary>
+        StatusDto CleanUpOperation();
+
+        /// <summary>
+        /// Cleans up operation.
+        /// </summary>
+        /// <param name="operation"></param>
+        /// <returns></returns>
+        bool CleanUpOperation(OperationsDto operation);
+    }
+}

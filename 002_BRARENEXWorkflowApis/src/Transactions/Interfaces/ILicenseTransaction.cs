@@ -1,0 +1,35 @@
+using BRARENEX.Workflow.Apis.Models.License;
+using BRARENEX.Workflow.Apis.Models.Servers;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// License contract. Servers are identified by GUID plus IP in some calls, and by a server DTO
+    /// or id in others.
+    /// </summary>
+    public interface ILicenseTransaction
+    {
+        LicenseDto SetLicenseKey(LicenseDto licenseDto);
+
+        LicenseDto ActivateLicenseKey(LicenseDto licenseDto);
+ 
+        /// <summary>
+        /// Deactivation identifies the server by GUID and IP, not by a server id.
+        /// </summary>
+        StatusDto DeActivateLicenseKey(string serverGuid, string serverIP);
+
+        LicenseDto GetLicenseDetail(ServerDto severInfo);
+
+        StatusDto CheckServerLisenceStatus(CheckLicenseDto checkLicenseDto);
+
+        StatusDto UpgradeLicense(string serverIp, string serverGuid);
+
+        ClickAppStatusDto GetClickAndInstallAppsStatus();
+
+        /// <summary>
+        /// isBlocked sets the blocked state for the given server id.
+        /// </summary>
+        StatusDto UpdateLicenseStatus(int serverId, bool isBlocked);
+    }
+}

@@ -1,0 +1,21 @@
+using BRARENEX.Workflow.Apis.Models.Notification;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Notification contract. Mark-as-read returns the updated DTO; delete returns a status.
+    /// </summary>
+    public interface INotificationTransaction
+    {
+        NotificationsDto ListAllNotifications(NotificationSearchDto searchDto);
+
+        NotificationDto AddNotification(NotificationDto input);
+
+        NotificationDto GetNotificationDetails(int notificationId);
+
+        UpdateNotificationDto MarkAsReadNotification(UpdateNotificationDto input);
+
+        StatusDto DeleteNotification(int apiUserId, int notificationId);
+    }
+}

@@ -1,0 +1,23 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for bulk sync, import and renewal notices for the hosted services.
+    /// </summary>
+    public interface IOffice365ServicesTransaction
+    {
+        /// <summary>
+        /// By default, orgId 0 and all sync flags true.
+        /// </summary>
+        StatusDto SyncOffice365Resources(int apiUserId, bool logging=false, int orgId=0, bool syncDomains = true, bool syncSubscription = true, bool syncUsers = true);
+        StatusDto ImportOffice365Resources(bool logging = false, string hostUrl = "", bool runOnlySKUSync = false);
+        StatusDto SendSubscriptionRenewalNotifications(int hostId, int renewDays);
+
+        /// <summary>
+        /// A callback that takes a message string and returns a bool. It can be set or replaced by
+        /// callers.
+        /// </summary>
+        System.Func<string, bool> LogCallback { get; set; }
+    }
+}

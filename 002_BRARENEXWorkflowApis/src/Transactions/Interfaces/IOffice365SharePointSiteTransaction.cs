@@ -1,0 +1,28 @@
+using BRARENEX.Workflow.Apis.Models.Office365;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.SharePoint;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for collaboration sites, templates, tenant details and site roles.
+    /// </summary>
+    public interface IOffice365SharePointSiteTransaction
+    {
+        O365SharePointSiteListDto GetAllOffice365SharePointSites(O365SharePointSiteSearchDto searchDetails);
+        O365SharePointSiteDto AddOffice365SharePointSite(O365SharePointSiteDto sharePointSiteDto);
+        /// <summary>
+        /// Available templates are read through a query DTO, which can be used to look them up
+        /// before creating a site.
+        /// </summary>
+        O365SharePointOnlineWebTemplateListDto GetOffice365WebTemplates(O365SharePointGetWebTemplateDto webTemplateDto);
+        SharePointSiteDto GetOffice365SharePointSiteDetails(int sharePointSiteId);
+        StatusDto DeleteOffice365SharePointSite(O365SharePointSiteDeleteDto sharePointSiteDelete);
+        /// <summary>
+        /// Keyed by organization id, not by site id.
+        /// </summary>
+        O365SharePointOnlineTenantDetailsDto GetSharePointTenantDetails(int organizationId);
+
+        SharePointRoleListDto GetOffice365SharePointSiteRoles(GetO365SharePointSiteRolesDto siteRolesDto);
+    }
+}

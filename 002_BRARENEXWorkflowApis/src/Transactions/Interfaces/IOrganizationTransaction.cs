@@ -1,0 +1,194 @@
+using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
+using BRARENEX.Workflow.Apis.Models.Office365;
+using BRARENEX.Workflow.Apis.Models.Office365Skype;
+using BRARENEX.Workflow.Apis.Models.Organization;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.SharePoint;
+using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Service contract for organizations across mail, collaboration, messaging, directory and
+    /// cloud office platforms; most calls return a StatusDto or a DTO rather than signalling
+    /// failure by exception.
+    /// </summary>
+    public interface IOrganizationTransaction
+    {
+        OrganizationsDto GetAllOrganizations(OrganizationSearchDto orgSearch);
+
+        /// <summary>
+        /// isAdmin defaults to true, so callers that omit it get the admin path; pass false
+        /// explicitly for a non-admin request.
+        /// </summary>
+        OrganizationDto AddVirtualOrganization(OrganizationDto orgInfo, ServerRoleDto serverRoleDetails, bool isAdmin = true);
+
+        StatusDto DeleteVirtualOrganization(OrganizationDto organizationDetails);
+
+        StatusDto CheckVirtualOrganizationExistence(OrganizationDto organizationDetails);
+
+        OrganizationDto GetOrganizationDetails(int organizationId);
+
+        StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
+
+        /// <summary>
+        /// orgId defaults to 0, which callers use to mean no single organization is selected.
+        /// </summary>
+        UserOrganizationsListDto GetUserAssignedOrganizations(int userId, int orgId = 0);
+
+        /// <summary>
+        /// Overload of GetOrganizationDetails that also takes a role name; keep both in step when
+        /// changing the returned details.
+        /// </summary>
+        OrganizationDto GetOrganizationDetails(int organizationId, string roleName);
+
+        /// <summary>
+        /// The parameter name "orgnizationName" is part of the contract as written; renaming it
+        /// breaks callers that pass it by name.
+        /// </summary>
+        ExchangeRecipientListDto GetOrganizationADUsers(int serverRoleId, string orgnizationName);
+
+        /// <summary>
+        /// All five ids are required; the signature gives no defaults, so callers must pass a value
+        /// even where an id does not apply.
+        /// </summary>
+        ActiveDirectoryUsersListDto GetExistingOrganizationUsers(int serverRoleId, int orgnizationId, int adTrustId, int sharepointSiteId, int apiUserId);
+
+        ExchangeRecipientListDto GetOrganizationADGroups(OrganizationExistingRecipientsDto recipientsDto);
+
+        StatusDto DeleteExchangeOrganization(OrganizationDeleteDto orgDelDto);
+
+        O365OrganizationDto AddOffice365Organization(O365OrganizationDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        O365OrganizationsDto GetAllO365Organizations(O365OrganizationSearchDto orgSearch);
+
+        StatusDto DeleteOffice365Organization(int organizationId, int apiUserId);
+
+        O365OrganizationDto GetO365OrganizationDetails(int organizationId);
+
+        StatusDto CheckOffice365Connectivity(string serverIp, Office365ServerRole serverDetails);
+
+        ActiveSyncPoliciesDto GetOrganizationAllActiveSyncPolicies(int organizationId);
+
+        ExchangePfMailboxesDto GetAllOffice365OrganizationPfMailboxes(Office365PfMailboxSearchDto o365PfMailboxSearchDto);
+
+        /// <summary>
+        /// As with AddVirtualOrganization, isAdmin defaults to true.
+        /// </summary>
+        SharePointOrganizationDto AddSharePointOrganization(SharePointOrganizationDto orgInfo, ServerRoleDto serverRoleDetails, bool isAdmin = true);
+
+        StatusDto DeleteSharePointOrganization(OrganizationDeleteDto orgDelDto);
+
+        SharePointSiteDto ImportSharePointOrganization(SharePointSiteDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        /// <summary>
+        /// isAdmin defaults to true here as well.
+        /// </summary>
+        SkypeOrganizationDto AddSkypeOrganization(SkypeOrganizationDto orgInfo, ServerRoleDto serverRoleDetails, bool isAdmin = true);
+
+        ImportSkypeOrganizationDto ImportSkypeOrganization(ImportSkypeOrganizationDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        ActiveDirectoryOrganizationDto AddActiveDirectoryOrganization(ActiveDirectoryOrganizationDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        StatusDto DeleteSkypeOrganization(OrganizationDeleteDto orgDelDto);
+
+        Office365OffersDto GetOffice365Offers(string category, int serverRoleId);
+
+        Office365OfferDto AddUpdateOffice365Offers(Office365OffersDto offersList);
+        /// <summary>
+        /// Takes only a category and server role, so it applies to the offers selected by that pair
+        /// rather than to a single offer.
+        /// </summary>
+        StatusDto UpdateOffersBillingCycle(string category, int serverRoleId);
+
+        /// <summary>
+        /// An offer is identified by a string id here, not an int like most other entities.
+        /// </summary>
+        StatusDto DeleteOffice365Offers(string offerId, int ownerId);
+
+        ExchangeRecipientListDto GetAllListsOfUserMailboxWithDetails(int serverRoleId, string organizationName, string OuPath);
+
+        O365CustomerListDto GetAllO365Customers(GetO365CustomerDto customerDto);
+
+        O365OrganizationDto ImportO365Customers(O365CustomerDto customerDto);
+
+        /// <summary>
+        /// customerMSOLId defaults to an empty string; callers that omit it still send the
+        /// confirmation hash alone.
+        /// </summary>
+        O365OrganizationDto AutoImportO365Customers(string confirmationHash, string customerMSOLId = "");
+
+        Office365PartnerListDto GetPartners(int serverRoleId);
+
+        Office365PartnerMpnProfileDto GetPartnerByMpnId(int serverRoleId, string mpnId);
+
+        ImportOrganizationDto ImportOrganization(ImportOrganizationDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        StatusDto DeleteActiveDirectoryOrganization(OrganizationDeleteDto orgDelDto);
+
+        ActiveDirectorySubOrganizationDto AddActiveDirectorySubOrganization(ActiveDirectorySubOrganizationDto orgInfo);
+
+        /// <summary>
+        /// Transfers the organization to the owner given by ownerId.
+        /// </summary>
+        TransferO365OrganizationResponseDto TransferO365Organization(int ownerId, O365OrganizationDto organizationDetails);
+
+        /// <summary>
+        /// Same shape as TransferO365Organization but for the mail platform, and returns the same
+        /// response type.
+        /// </summary>
+        TransferO365OrganizationResponseDto TransferExgOrganization(int newOwnerId, OrganizationDto organization);
+
+        O365ResellerRelationshipUrlDto GetResellerRelationshipUrl(int serverRoleId);
+
+        OrganizationDto GetExchangeOrganizationDetail(int organizationId, int ownerId);
+
+        StatusDto AddOrgGenProfileDefaults(ProfileDefaultDto input);
+
+        OrganizationDto GetSkypeOrganizationDetail(int organizationId);
+
+        OrganizationDto GetSharePointOrganizationDetail(int organizationId);
+
+        StatusDto SetCustomerAgreement(CustomerAgreementDto input, O365OrganizationDto orgDetails);
+
+        CustomerAgreementDto GetCustomerAgreement(int organizationId);
+
+        StatusDto UpdateCustomerAgreementInDb(CustomerAgreementDto inputDto);
+
+        OrganizationOwnersDto GetOrganizationOwners(int organizationId);
+
+        OrganizationSuffixesDto GetOrganizationSuffixes(int organizationId, string orgOuPath);
+
+        StatusDto ImportActiveDirectoryOrganization(ImportADOrganizationDto orgInfo, ServerRoleDto serverRoleDetails);
+
+        ExchangeOrganizationOffersReportsDto GetOrganizationOffersReport(int organizationId);
+
+        /// <summary>
+        /// Takes directory credentials directly rather than an organization id, so the caller must
+        /// resolve them first.
+        /// </summary>
+        StatusDto AddOrganizationSuffixes(string dc, string rootOu, string adAdmin, string adAdminPwd, string orgOuPath, string orgSuffix);
+
+        /// <summary>
+        /// Removes every suffix in the list from the given organization path.
+        /// </summary>
+        StatusDto DeleteOrganizationSuffix(int organizationId, string orgOuPath, List<AdObjectDto> orgSuffix);
+
+        /// <summary>
+        /// orgId defaults to 0, which callers use when no single organization is meant.
+        /// </summary>
+        OrganizationStatsDto SyncOrganizationObjectsCount(int orgId = 0);
+
+        ListObjectDetailsDto IsListObjectModeEnabled(int orgId);
+
+        StatusDto ToggleListObjectMode(ListObjectDetailsDto listObjectDetails);
+        
+        O365OrganizationDto AddOffice365NonCSPOrganization(O365OrganizationDto orgInfo);
+        StatusDto EnableProvisioning(OrganizationCredentialsDto input);
+        UserProfileSettingsTemplateDto GetOrganizationProfileTemplate(int organizationId);
+    }
+}

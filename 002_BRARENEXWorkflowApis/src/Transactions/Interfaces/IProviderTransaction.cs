@@ -1,0 +1,14 @@
+using BRARENEX.Workflow.Apis.Models.Providers;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for looking up provider types and details.
+    /// </summary>
+    public interface IProviderTransaction
+    {
+        ProvidersDto GetProviderTypes(ProviderSearchDto providerType);
+
+        ProviderDto GetProviderDetail(int providerId);
+    }
+}

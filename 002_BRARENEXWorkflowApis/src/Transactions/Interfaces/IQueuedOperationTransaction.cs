@@ -1,0 +1,30 @@
+using BRARENEX.Workflow.Apis.Models.QueuedOperation;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for queued operations; add takes a QueuedOperationDto while update takes an
+    /// OperationsDto.
+    /// </summary>
+    public interface IQueuedOperationTransaction
+    {
+        QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation);
+
+        StatusDto UpdateQueuedOperation(OperationsDto queuedOperation);
+
+        OperationsDto GetQueuedOperationDetails(int queuedOperationId);
+
+        QueuedOperationsDto GetAllQueuedOperations(QueuedOperationSearchDto profileSearch);
+
+        /// <summary>
+        /// Argument order is apiUserId first, then queuedOperationId, unlike most delete methods
+        /// here.
+        /// </summary>
+        StatusDto DeleteQueuedOperation(int apiUserId, int queuedOperationId);
+
+        StatusDto IsUserScheduledForAdvancedDelete(int userId);
+
+        StatusDto IsWebsiteScheduledForMove(int websiteId);
+    }
+}

@@ -1,0 +1,24 @@
+using BRARENEX.Workflow.Apis.Models.BillingConfig;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for recurring billing durations owned by a user.
+    /// </summary>
+    public interface IRecurringDurationsTransaction
+    {
+        /// <summary>
+        /// recurringType filters the owner's durations.
+        /// </summary>
+        RecurringDurationsDto GetRecurringDurationList(int ownerId, string recurringType);
+
+        RecurringDurationDto AddRecurring(RecurringDurationDto recurringDuration);
+
+        StatusDto UpdateRecurring(RecurringDurationDto recurringDuration);
+
+        StatusDto DeleteRecurring(int recurringDurationId, int apiUserId);
+
+        RecurringDurationDto GetRecurringDurationDetails(int recurringDurationId);
+    }
+}

@@ -1,0 +1,47 @@
+using BRARENEX.Workflow.Apis.Models.Rbx;
+using BRARENEX.Workflow.Apis.Models.ServerInfo;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for server information and Windows service control on a server named by IP.
+    /// </summary>
+    public interface IServerInfoTransaction
+    {
+        ServerInfoDto GetServerInfo(ServerInfoDto serverInfo);
+
+        /// <summary>
+        /// isRemote defaults to false.
+        /// </summary>
+        ServerInfoDto GetServerInfoForService(ServerInfoDto serverInfo, bool isRemote = false);
+
+        SystemInfoDto GetSystemInformation();
+
+        SystemServicesDto GetAllsystemServices(string serverIp);
+
+        StatusDto StartSystemServices(string serviceName, string serverIp);
+
+        StatusDto StopSystemServices(string serviceName, string serverIp);
+
+        StatusDto PauseSystemServices(string serviceName, string serverIp);
+
+        StatusDto ContinueSystemServices(string serviceName, string serverIp);
+
+        StatusDto RestartSystemServices(string serviceName, string serverIp);
+
+        /// <summary>
+        /// startupValue sets the service startup mode; only the int is taken.
+        /// </summary>
+        StatusDto SetServiceStatus(string serviceName, string serverIp, int startupValue);
+
+        /// <summary>
+        /// Install path can be looked up by server id or, in the overload below, by IP.
+        /// </summary>
+        SystemInfoDto GetInstallPath(int serverId);
+
+        SystemInfoDto GetInstallPath(string serverIp);
+
+        RbxServerSummaryDto AnalyzeRbxServer(RbxBackupPathsDto backupPathsDto);
+    }
+}

@@ -1,0 +1,15 @@
+using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for the server resources report.
+    /// </summary>
+    public interface IServerResourcesReportTransaction
+    {
+        /// <summary>
+        /// isGroup defaults to true, so results are grouped unless the caller passes false.
+        /// </summary>
+        ServerResourcesReportDto GetServerResources(int serverId, bool isGroup = true);
+    }
+}

@@ -1,0 +1,79 @@
+using BRARENEX.Workflow.Apis.Models.Roles;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Servers;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for servers, their roles, credentials and summaries.
+    /// </summary>
+    public interface IServersTransaction
+    {
+        /// <summary>
+        /// Licensing detail is included by default here but excluded by default in
+        /// GetServerDetails.
+        /// </summary>
+        ServersDto GetAllServers(ServersSearchDto server, bool withLicensingDetail = true);
+
+        DownServersDto GetAllDownServers();
+
+        ServerDto GetServerDetails(int serverId, bool withLicensingDetail = false);
+
+        ServerDto AddUpdateServer(ServerDto server);
+
+        StatusDto DeleteServer(int serverId, int apiUserId);
+
+        /// <summary>
+        /// roleName defaults to empty and clusterEnabled to false.
+        /// </summary>
+        RolesDto GetRolesNew(string rolesType, string roleName = "", bool clusterEnabled = false);
+
+        /// <summary>
+        /// roleId 0 and configuredOnly false are the defaults; flag defaults to empty.
+        /// </summary>
+        ServerRolesDto GetAllServerRoles(int serverId, int roleId = 0, bool configuredOnly = false, string flag = "");
+
+        StatusDto DeleteServerRole(int serverId, int roleId, int apiUserId);
+
+        /// <summary>
+        /// roleId and roleName are passed beside the DTO rather than inside it.
+        /// </summary>
+        ServerRoleDto AddUpdateServerRole(ServerRoleDto serverRole, int roleId, string roleName);
+
+        ServerRoleDto GetServerRoleDetails(int serverId, int roleId);
+
+        /// <summary>
+        /// Overload that finds the role by its server role id instead of server and role ids.
+        /// </summary>
+        ServerRoleDto GetServerRoleDetails(int serverRoleId);
+
+        StatusDto UpdateServerCredentials(ServerUpdateDto updateServerDto);
+
+        string GetRoleNameByRoleId(int userId, int roleId);
+
+        StatusDto UpdateServerInfo(ServerUpdateDto updateServerDto);
+
+        ServersDto LoadBalancerServersList(ServersSearchDto server, bool manualLoadBalancing);
+
+        DotNetFrameworkVersionsDto GetDotNetFrameworkVersions(int serverId);
+
+        ServerRolesStatsListDto ListStats(StatsSearchDto statsSearchDto);
+
+        ServersDto RbxServersList();
+
+        RamSummaryDto GetRamUsageSummary(int serverId);
+
+        SystemSummaryDto GetProcessorUsageSummary(int serverId);
+
+        SystemDto GetServerSummary(int serverId);
+
+        StatusDto RestartServer(int serverId);
+
+        ExchangeNetworkSharedPathDto GetNetworkSharedPathDetails(int serverRoleId);
+
+        ServersDto GetAllLicenseExpiredServers();
+
+        SystemMoniteringDto GetSystemMoniteringDetails();
+    }
+}

@@ -1,0 +1,36 @@
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.SharePoint;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    public interface ISharePointSiteTransaction
+    {
+        /// <summary>
+        /// Creates a site on the server described by the given role details and returns the stored
+        /// site.
+        /// </summary>
+        SharePointSiteDto AddSharePointSite(SharePointSiteDto sharePointSiteDto, ServerRoleDto serverRoleDetails);
+
+        /// <summary>
+        /// Returns the sites that match the search details.
+        /// </summary>
+        SharePointSiteListDto GetAllSharePointSites(SharePointSiteSearchDto searchDetails);
+
+        SharePointSiteDto GetSharePointSiteDetails(int sharePointSiteId);
+
+        /// <summary>
+        /// Delete details travel in their own type rather than as a bare id.
+        /// </summary>
+        StatusDto DeleteSharePointSite(SharePointSiteDeleteDto deleteDto);
+
+        SharePointRoleListDto GetSharePointSiteRoles(SharePointSiteDto sharePointSiteDto);
+
+        SharePointSubSiteDto AddSharePointSubSite(SharePointSubSiteDto sharePointSiteDto);
+
+        /// <summary>
+        /// Returns usage details for one site.
+        /// </summary>
+        SharePointSiteDetailDto GetSharePointSiteStats(SharePointSiteDto sharePointSiteDto);
+    }
+}

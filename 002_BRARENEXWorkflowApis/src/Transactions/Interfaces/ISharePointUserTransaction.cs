@@ -1,0 +1,48 @@
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.SharePoint;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    public interface ISharePointUserTransaction
+    {
+        /// <summary>
+        /// Creates a collaboration user on the server described by the given role details; the
+        /// result reports success or failure.
+        /// </summary>
+        StatusDto AddSharePointUser(SharePointUserDto sharePointUserDto, ServerRoleDto serverRoleDetails);
+
+        SharePointUserListDto GetAllSharePointUsers(SharePointUserSearchDto searchDetails);
+
+        SharePointUserDto GetSharePointUserDetails(int sharePointUserId);
+
+        StatusDto DeleteSharePointUser(SharePointUserDeleteDto deleteDto);
+
+        /// <summary>
+        /// Reads the roles held by the user described in the given details.
+        /// </summary>
+        SharePointRoleListDto GetSharePointUserRoles(SharePointUserDto sharePointUserDto);
+
+        StatusDto UpdateSharePointUser(SharePointUserDto sharePointUserDto);
+
+        /// <summary>
+        /// Password change takes the full user details, not a separate password type.
+        /// </summary>
+        StatusDto ChangeSharePointUserPassword(SharePointUserDto sharePointUserDto);
+
+        /// <summary>
+        /// Profile properties are read and written through the same profile type, so a read can be
+        /// edited and sent back.
+        /// </summary>
+        StatusDto UpdateSharePointUserProperties(SharePointGeneralProfileDto userProfileDto);
+
+        SharePointGeneralProfileDto GetSharePointUserProperties(SharePointGeneralProfileDto userProfileDto);
+
+        /// <summary>
+        /// Lists directory users already known to the collaboration server for the given
+        /// organisation.
+        /// </summary>
+        ActiveDirectoryUsersListDto GetExistingSharePointUsers(ExistingSharePointUserDto orgDto);
+    }
+}

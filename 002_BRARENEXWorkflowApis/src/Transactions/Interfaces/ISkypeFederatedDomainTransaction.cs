@@ -1,0 +1,23 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Skype;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    public interface ISkypeFederatedDomainTransaction
+    {
+        /// <summary>
+        /// Adds a domain that this server federates with.
+        /// </summary>
+        StatusDto AddFederatedSipDomain(SkypeFederatedDomainDto federatedDomainDto);
+
+        /// <summary>
+        /// Delete details come in their own type rather than as a domain name.
+        /// </summary>
+        StatusDto DeleteFederatedSipDomain(DeleteSkypeFederatedDomainDto delFederatedDomainDto);
+
+        /// <summary>
+        /// Lists the federated domains for one server role.
+        /// </summary>
+        SkypeFederatedDomainListDto GetFederatedSipDomains(int serverRoleId);
+    }
+}

@@ -1,0 +1,27 @@
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Skype;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    public interface ISkypeSipDomainTransaction
+    {
+        /// <summary>
+        /// Adds a SIP domain on the server described by the role details and returns the stored
+        /// domain.
+        /// </summary>
+        SkypeSipDomainDto AddSipDomain(SkypeSipDomainDto sipDomainDto, ServerRoleDto serverRoleDetails);
+
+        /// <summary>
+        /// Returns the SIP domains that match the search details.
+        /// </summary>
+        SkypeSipDomainListDto ListSipDomains(SkypeSipDomainSearchDto searchDetails);
+
+        SkypeSipDomainDto GetSipDomainDetails(int sipDomainId);
+
+        /// <summary>
+        /// Delete details come in their own type rather than as a bare id.
+        /// </summary>
+        StatusDto DeleteSipDomain(SkypeSipDomainDeleteDto deleteSipDomain);
+    }
+}

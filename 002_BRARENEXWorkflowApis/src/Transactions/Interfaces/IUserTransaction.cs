@@ -1,0 +1,57 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.User;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for users, their profiles, billing profiles, devices and authentication settings.
+    /// </summary>
+    public interface IUserTransaction
+    {
+        AddUserDto AddUser(AddUserDto user);
+        AddUserDto UpdateUser(AddUserDto user);
+        /// <summary>
+        /// The acting API user id comes first and the target user id second; swapping them compiles
+        /// without error.
+        /// </summary>
+        StatusDto DeleteUser(int apiUserId, int userId);
+        /// <summary>
+        /// addRole defaults to false, so roles are only requested when the caller asks.
+        /// </summary>
+        UserDto GetUserDetails(int userId, bool addRole = false);
+        UserBillingDetailDto GetUserBillingDetails(int userId);
+        UsersDto GetAllUsers(UsersSearchDto user);
+        StatusDto IsLoginNameAvailable(string userName);
+        UserDto AuthenticateUser(string userName, string password);
+        StatusDto ChangeOwnership(int userId);
+        StatusDto UpdateUserProfile(UserProfileDto userProfile);
+        StatusDto UpdateUserMicrosoftProfile(UserMicrosoftProfileDto userProfile);
+        UserProfileDto GetUserProfileDetails(int userId);
+        BillingProfileDto AddBillingProfile(BillingProfileDto profile);
+        StatusDto UpdateBillingProfile(BillingProfileDto profile);
+        StatusDto ActivateDeactivateBillingProfile(int billingProfileId, bool isActivate, int modifiedBy);
+        StatusDto SetDefaultBillingProfile(int UserId, int billingProfileId, int modifiedBy);
+        /// <summary>
+        /// Like DeleteUser, the acting API user id comes before the billing profile id.
+        /// </summary>
+        StatusDto DeleteBillingProfile(int apiUserId, int billingProfileId);
+        BillingProfileDto GetBillingProfileDetails(int billingProfileId);
+        BillingProfilesDto GetAllBillingProfiles(BillingProfileSearchDto profile);
+        /// <summary>
+        /// Returns a nullable date, so callers must handle the case with no start date.
+        /// </summary>
+        System.DateTime? UpdateBilligStatusStartDate(UserBillingDetailDto userDto);
+        string UpdateBilligStatus(UserBillingDetailDto userDto);
+        StatsListDto ListStats(StatsSearchDto statsSearchDto);
+        /// <summary>
+        /// flag defaults to true when the caller passes none.
+        /// </summary>
+        UserDto ReterievePassword(string userName, bool flag = true);
+        int GetHostId();
+        StatusDto VerifyAuthSettings(VerifyAuthSettingsDto settings);
+        UserDevicesDto GetUserDevices(int userId);
+        StatusDto UpdateUserDevice(UserDeviceDto userDevice);
+        StatusDto DeleteUserDevice(string deviceId, int userId);
+        UserProfilesDto GetAllUserGeneralProfiles(UserProfileDto userProfileDto);
+    }
+}

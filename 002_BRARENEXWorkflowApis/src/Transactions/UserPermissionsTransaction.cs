@@ -1,0 +1,355 @@
+using System.Linq;
+using System.Net.Http;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
+using BRARENEX.COMMON;
+using BRARENEX.COMMON.Constants;
+using BRARENEX.DAL;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Models;
+using BRARENEX.Workflow.Apis.Models.PermissionCategory;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using System.Runtime.CompilerServices;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// Answers permission questions for API callers: role grants, personal and organisation grants,
+    /// ownership chains, organisation membership and sub-unit rights.
+    /// </summary>
+    public class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
+    {
+
+        /// <summary>
+        /// Maps an HTTP verb to create, read, update or delete rights for the named resource. A
+        /// role or organisation grant is copied into a personal permission row on first use, so
+        /// this read can write to the database.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public UserPermissionDto ValidateUserRolePermissions(int userId, string userPermisionName, HttpMethod method)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    var user = DAL.User.GetUserById(dbContext, userId);
+                    UserPermission userPermission;
+
+                    // An unknown resource name fails here with the given message instead of
+                    // falling through to a denial.
+                    var apiPermission = DAL.PermissionCategory.GetPermissionByName(dbContext, userPermisionName)
+                        .CheckEntityExistence("Requested Resource is not available");
+                    var permissionAllocationCount = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
+                        apiPermission.Id, user.UserRoleId);
+                    var permissionAllocationCountOrg =
+                        DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                            apiPermission.Id, user.Id, apiPermission.PermissionCategoryGroupId);
+                    // Either source is enough: the role grant or the user's own or organisation
+                    // grant. The lookup that follows is keyed on the specific permission.
+                    if (permissionAllocationCount.AllocatedInput || permissionAllocationCount.AllocatedOutput ||
+                        permissionAllocationCount.AllocatedPrint
+                        || permissionAllocationCountOrg.AllocatedInput || permissionAllocationCountOrg.AllocatedOutput ||
+                        permissionAllocationCountOrg.AllocatedPrint)
+                    {
+                        userPermission =
+                            DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
+                                apiPermission.Id);
+                        if (userPermission == null)
+                        {
+                            // The new row takes its flags from the role grant only. Organisation
+                            // flags are still OR-ed into the result below, so they are never
+                            // stored.
+                            userPermission = new UserPermission
+                            {
+                                UserId = user.Id,
+                                PermissionCategoryId = apiPermission.Id,
+                                OwnerId = user.Id,
+                                AllocatedInput = permissionAllocationCount.AllocatedInput,
+                                EditOnly = permissionAllocationCount.EditOnly,
+                                AllocatedOutput = permissionAllocationCount.AllocatedOutput,
+                                AllocatedPrint = permissionAllocationCount.AllocatedPrint,
+                                EditOnlyPrint = permissionAllocationCount.EditOnlyPrint
+                            };
+                            DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
+                        }
+                        return new UserPermissionDto
+                        {
+                            Create = method == HttpMethod.Post && (userPermission.AllocatedInput || permissionAllocationCountOrg.AllocatedInput),
+                            Read = method == HttpMethod.Get && ((userPermission.AllocatedOutput ||
+                                permissionAllocationCountOrg.AllocatedOutput) || (userPermission.AllocatedPrint ||
+                                permissionAllocationCountOrg.AllocatedPrint)),
+                            Update = (method == HttpMethod.Put || method == HttpMethod.Post) && (userPermission.AllocatedInput || permissionAllocationCountOrg.AllocatedInput),
+                            Delete = method == HttpMethod.Delete && (userPermission.AllocatedInput || permissionAllocationCountOrg.AllocatedInput),
+                        };
+                    }
+                    else
+                    {
+                        // Only these three roles may fall back to a generic permission when the
+                        // role and organisation hold no specific grant.
+                        if (user.UserRoleId == CConstants.TeacherRoleId || user.UserRoleId == CConstants.StudentRoleId ||
+                            user.UserRoleId == CConstants.ClientAdmin)
+                        {
+                            var configKeys = Config.GetAppConfigValues();
+                            // The generic name is the configured prefix plus "/" plus an id. The
+                            // group-level name is tried first, then one built from the
+                            // permission's own id. For example, with group 7 and id 42,
+                            // "<prefix>/7" is tried before "<prefix>/42".
+                            var apiPermissionGeneric = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                configKeys.GenericPermissionPrefix + "/" + apiPermission.PermissionCategoryGroupId) ??
+                                DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                    configKeys.GenericPermissionPrefix + "/" + apiPermission.Id);
+                            if (apiPermissionGeneric != null)
+                            {
+                                var permissionAllocationCountGeneric = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
+                                    apiPermissionGeneric.Id, user.UserRoleId);
+                                if (permissionAllocationCountGeneric.AllocatedInput ||
+                                    permissionAllocationCountGeneric.AllocatedOutput ||
+                                    permissionAllocationCountGeneric.AllocatedPrint)
+                                {
+                                    // The existing-row lookup uses the generic permission's id.
+                                    // The row created below stores the specific permission id, so
+                                    // the two keys differ.
+                                    userPermission =
+                                        DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
+                                            apiPermissionGeneric.Id);
+                                    if (userPermission == null)
+                                    {
+                                        userPermission = new UserPermission
+                                        {
+                                            UserId = user.Id,
+                                            PermissionCategoryId = apiPermission.Id,
+                                            OwnerId = user.Id,
+                                            AllocatedInput = permissionAllocationCountGeneric.AllocatedInput,
+                                            EditOnly = permissionAllocationCountGeneric.EditOnly,
+                                            AllocatedOutput = permissionAllocationCountGeneric.AllocatedOutput,
+                                            AllocatedPrint = permissionAllocationCountGeneric.AllocatedPrint,
+                                            EditOnlyPrint = permissionAllocationCountGeneric.EditOnlyPrint
+                                        };
+                                        DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
+                                    }
+                                    return new UserPermissionDto
+                                    {
+                                        Create = method == HttpMethod.Post && userPermission.AllocatedInput,
+                                        Read = method == HttpMethod.Get && (userPermission.AllocatedOutput || userPermission.AllocatedPrint),
+                                        Update = (method == HttpMethod.Put || method == HttpMethod.Post) && userPermission.AllocatedInput,
+                                        Delete = method == HttpMethod.Delete && userPermission.AllocatedInput,
+                                    };
+                                }
+                            }
+                        }
+                    }
+                    // Reached when no specific, organisation or generic grant applies. Every right
+                    // is denied.
+                    return new UserPermissionDto
+                    {
+                        Create = false,
+                        Read = false,
+                        Update = false,
+                        Delete = false
+                    };
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fills in the allocation result for each named input, output and print entry and returns
+        /// the same object. A null list, or a name with no matching permission, leaves those values
+        /// untouched.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public PanelPermissionsDto ValidateUserRolePermissions(PanelPermissionsDto permissionDto)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+
+                    if (permissionDto.Input != null)
+                    {
+                        foreach (var input in permissionDto.Input)
+                        {
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                input.Input);
+                            if (permissionCategory != null)
+                            {
+                                input.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                            }
+                        }
+                    }
+                    if (permissionDto.Output != null)
+                    {
+                        foreach (var output in permissionDto.Output)
+                        {
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                output.Output);
+                            if (permissionCategory != null)
+                            {
+                                output.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                            }
+                        }
+                    }
+                    if (permissionDto.Print != null)
+                    {
+                        foreach (var print in permissionDto.Print)
+                        {
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                print.Print);
+                            if (permissionCategory != null)
+                            {
+                                print.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                            }
+                        }
+                    }
+                    return permissionDto;
+                }
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool CheckIfAllocated(int userId, int cResourceId)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    var userPermission = DAL.UserPermission.CheckIfAllocated(dbContext, userId, cResourceId, true);
+                    return userPermission;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Walks up the CreatedBy chain from ownerId. Access is granted when the caller is the
+        /// owner or created any user along the chain.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ValidateRights(int conditionalApiUserId, int ownerId)
+        {
+            if (conditionalApiUserId == ownerId)
+                return true;
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    bool validateRights = false;
+                    do
+                    {
+                        // The loop stops when a user is missing or is its own creator. A creation
+                        // cycle between different users would never meet either condition.
+                        var user = DAL.User.GetUserById(dbContext, ownerId);
+                        if (user == null)
+                            break;
+                        if (user.Id == conditionalApiUserId || user.CreatedBy == conditionalApiUserId)
+                            validateRights = true;
+                        if (user.CreatedBy == ownerId)
+                            break;
+                        ownerId = user.CreatedBy;
+                    } while (!validateRights);
+                    return validateRights;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Once the equality check fails, the lookup can only grant if a fetched user's Id differs
+        /// from the id it was fetched by, so this is effectively a self-check.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ValidateRightsOnSpecifiedUser(int apiUserId, int userId)
+        {
+            if (apiUserId == userId)
+                return true;
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    bool validateRights = false;
+                    var user = DAL.User.GetUserById(dbContext, userId);
+                    if (user != null)
+                    {
+                        if (user.Id == apiUserId)
+                            validateRights = true;
+                    }
+                    return validateRights;
+                }
+            }
+        }
+        /// <summary>
+        /// validate that if user organization differ from requested organization
+        /// </summary>
+        /// <param name="apiUserId"></param>
+        /// <param name="orgId"></param>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ValidateOrganization(int apiUserId, int orgId)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
+                    // A user with no active detail records belongs to no organisation.
+                    if (user == null || user.Count == 0)
+                        return false;
+                    return user.Any(detail => detail.OrganizationId == orgId);
+                }
+            }
+        }
+
+        /// <summary>
+        /// validate that the subOU designation for the relevant user
+        /// </summary>
+        /// <param name="apiUserId"></param>
+        /// <param name="orgId"></param>
+        /// <param name="subOu"></param>
+        /// <returns></returns>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool ValidateSubOuRights(int apiUserId, int orgId, string subOu)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
+                    if (user != null && user.Count == 1)
+                    {
+                        var userSubOU = user[0].SyncKey;
+                        if (!string.IsNullOrEmpty(userSubOU) && userSubOU != "0" && userSubOU.Split(CConstants.KeySplit).Length == 1)
+                        {
+                            if (userSubOU == subOu)
+                            {
+                                return true;
+                            }
+                            else
+                            {
+                                // For a different sub-unit, the caller also needs the
+                                // AllowManageAllOuUsers flag.
+                                if (user[0].AllowManageAllOuUsers)
+                                {
+                                    var subOrg = DAL.SubOrganization.GetSubOrganizationById(dbContext, user[0].SuborganizationId);
+                                    // If the caller's sub-organisation has a usable SyncKey, the
+                                    // target sub-unit is checked against the directory user's
+                                    // connector organisation. Otherwise a plain organisation match
+                                    // decides.
+                                    if (subOrg != null && !string.IsNullOrEmpty(subOrg.SyncKey) && subOrg.SyncKey != "0")
+                                    {
+                                        var subUserOU = DAL.AzureDirectoryUser.GetAzureDirectoryUserBySyncKey(dbContext, subOu);
+                                        return (subUserOU != null && subUserOU.AzureConnector.Organizationid == subOrg.Id);
+                                    }
+                                    else
+                                    {
+                                        return user[0].OrganizationId == orgId;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    return false;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System.ComponentModel.DataAnnotations;
+using System.Web.Mvc;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Web.Common.Localizer;
+
+namespace BRARENEX.Web.Attributes.Validation
+{
+    public partial class LocalizedRemoteAttribute : RemoteAttribute
+    {
+        #region Properties
+
+        /// <summary>
+        /// Translates the error caption key used for the message shown when the remote check fails.
+        /// </summary>
+        private CaptionDelegate T { get; set; }
+        #endregion
+
+        #region Public Methods
+
+        /// <summary>
+        /// Formats the error message to display if validation fails.
+        /// </summary>
+        /// <param name="name">The name to include in the formatted message.</param>
+        /// <returns>The formatted error message.</returns>
+        public override string FormatErrorMessage(string name)
+        {
+            // The field name is placed before the translated caption, so the caption has to read
+            // as a continuation after the name.
+            return $"{name} {T(this.ErrorCaption)}";
+        }
+
+        #endregion
+    }
+}

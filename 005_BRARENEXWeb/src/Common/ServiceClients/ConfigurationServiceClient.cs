@@ -1,0 +1,505 @@
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using System.Text;
+using BRARENEX.Web.Models.Configurations;
+using BRARENEX.Web.Models.Shared;
+using BRARENEX.Web.Models.User;
+using BRARENEX.Web.Models.Auth;
+using BRARENEX.Web.Models.ModuleNotification;
+
+namespace BRARENEX.Web.Common.ServiceClients
+{
+    /// <summary>
+    /// Every call in this client sends the same ASCII credential bytes and asks for JSON. Only the
+    /// route, the HTTP helper and the model types differ, so a new endpoint follows the same
+    /// three-line pattern.
+    /// </summary>
+    public class ConfigurationServiceClient : ServiceClientBase
+    {
+        #region Disk Space
+        /// <summary>
+        /// NoInlining keeps each method as its own call frame. The JIT never folds it into its
+        /// caller, so stack traces and anything that inspects the calling method see this name.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetDiskUsageSettings()
+        {
+            // The bytes take the "name:password" form. They go to the base helpers unchanged, and
+            // this class never encodes or checks them.
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";            
+            // A read with no body and no query string, so the result depends only on server-side
+            // state.
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetDiskUsageSettings", accept, byteArray);
+        }
+        #endregion
+        #region Bandwidth
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetBandwidthUsageSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";            
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetBandwidthUsageSettings", accept, byteArray);
+        }
+        #endregion
+        #region Disk Space
+        /// <summary>
+        /// The save routes come in two kinds. Add is used for some and the two-type GetContent for
+        /// others, so keep whichever helper the server route was built against when editing.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveDiskUsageSettings(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // This route ends with a slash but the bandwidth save route does not. Both strings are
+            // passed as written.
+            return Add<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveDiskUsageSettings/", settings, accept, byteArray);
+        }
+        #endregion
+        #region Bandwidth
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveBandwidthUsageSettings(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return Add<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveBandwidthUsageSettings", settings, accept, byteArray);
+        }
+        #endregion
+        #region DiskUsageGraph (Analaysis)
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel ShowGraph()
+        {
+            // This local is named bytearray, not byteArray. It holds the same credential bytes.
+            byte[] bytearray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // An empty StatusModel is posted only because Add needs a body. The server's reply is
+            // the only meaningful output.
+            return Add<StatusModel, StatusModel>("api/configuration/ShowGraph", new StatusModel(), accept, bytearray);
+        } 
+        #endregion
+        #region Disk Usage Report
+        /// <summary>
+        /// Day and UserProfileGuid go into the query string unescaped. Callers must pass values
+        /// without '&amp;', '#', '?' or spaces, or the query splits into other parameters.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public DiskUsageReportModel DiskSpaceGraph(UsageSearchModel graphSearchModel)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // A null Day or null Guid concatenates as an empty string, giving "?day=&UserGuid="
+            // rather than failing here.
+            string urlParameters = "?day=" + graphSearchModel.Day + "&UserGuid=" + graphSearchModel.UserProfileGuid;
+            return GetContent<DiskUsageReportModel>("api/configuration/DiskSpaceGraph" + urlParameters, accept, byteArray);
+        } 
+        #endregion
+        #region Report
+        /// <summary>
+        /// This report is filtered only by day. The user Guid on the same search model is ignored.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UsersUsageReportModel DiskUsageUsersList(UsageSearchModel graphSearchModel)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // With Day = 7 the request is "api/configuration/DiskUsageUsersList?day=7".
+            string urlParameters = "?day=" + graphSearchModel.Day;
+            return GetContent<UsersUsageReportModel>("api/configuration/DiskUsageUsersList" + urlParameters, accept, byteArray);
+        } 
+        #endregion
+        #region Bandwidth Usage Report
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public BandwidthUsageReportModel BandwidthGraph(UsageSearchModel graphSearchModel)
+        {
+            byte[] bytearray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // Same query shape as DiskSpaceGraph, so the two report endpoints must keep matching
+            // parameter names.
+            string urlParameters = "?day=" + graphSearchModel.Day + "&UserGuid=" + graphSearchModel.UserProfileGuid;
+            return GetContent<BandwidthUsageReportModel>("api/configuration/BandwidthGraph" + urlParameters, accept, bytearray);
+        } 
+        #endregion
+        #region Report
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UsersUsageReportModel BandwidthUsageUsersList(UsageSearchModel graphSearchModel)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // Only the day is sent, the same as for the disk users list.
+            string urlParameters = "?day=" + graphSearchModel.Day;
+            return GetContent<UsersUsageReportModel>("api/configuration/BandwidthUsageUsersList" + urlParameters, accept, byteArray);
+        } 
+        #endregion
+        #region PasswordComplexity
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetPasswordComplexity()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetPasswordComplexity", accept, byteArray);
+        }
+        #endregion
+        #region AuthSettings
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public AuthSettingsModel GetAuthSettingTypes()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<AuthSettingsModel>("api/configuration/GetAuthSettingTypes", accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ActiveAuthSettingTypeModel GetActiveAuthSettingType()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ActiveAuthSettingTypeModel>("api/configuration/GetActiveAuthSettingType", accept, byteArray);
+        }
+        /// <summary>
+        /// sectionName becomes a path segment. A null value leaves the route ending at
+        /// "GetAuthSettings/", and a value containing '/' adds extra segments.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetAuthSettings(string sectionName)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            ConfigurationItemsModel itemsModel = GetContent<ConfigurationItemsModel>("api/configuration/GetAuthSettings/" + sectionName, accept, byteArray);
+            return itemsModel;
+        }
+
+        /// <summary>
+        /// authType is appended to the path, and the settings travel in the body through the
+        /// GetContent overload that takes an input model.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveAuthSettings(ConfigurationItemsInputModel settings, string authType)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+
+            var accept = "application/json";
+            // Saves go through the two-type GetContent, not Add, so whatever method that helper
+            // uses is the one this server route expects.
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveAuthSettings/" + authType, settings, accept, byteArray);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel UpdatePasswordComplexity(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // The trailing slash is part of the route string as given.
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/UpdatePasswordComplexity/", settings, accept, byteArray);
+        }
+        #endregion
+        #region SettingsOthers
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetGeneralSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetGeneralSettings", accept, byteArray);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveGeneralSettings(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveGeneralSettings/", settings, accept, byteArray);
+        }
+        /// <summary>
+        /// The method name and the server route name differ: "AddionalServices" here,
+        /// "AdditionalTabSettings" on the server. Renaming one side does not rename the other.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetAddionalServicesSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetAdditionalTabSettings", accept, byteArray);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveAddionalServicesSettings(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveAdditionalTabSettings/", settings, accept, byteArray);
+        }
+        /// <summary>
+        /// Permitting uses Add, while deleting below goes through GetContent with a body. The two
+        /// operations take different helpers.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel PermitHostPanelAccess(HostPanelAccessListModel model)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return Add<HostPanelAccessListModel, StatusModel>("api/configuration/PermitHostPanelAccess/", model, accept, byteArray);
+        }
+        /// <summary>
+        /// The default "" sends "accessType=" with an empty value rather than leaving the parameter
+        /// out.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public HostPanelAccessListModel HostPanelAccess(string accessType = "")
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // accessType is not escaped, so it must not contain '&' or '#'.
+            return GetContent<HostPanelAccessListModel>("api/configuration/HostPanelAccess?accessType=" + accessType, accept, byteArray);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel DeleteHostPanelAccess(HostPanelAccessDeleteModel input)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<HostPanelAccessDeleteModel, StatusModel>("api/configuration/DeleteHostPanelAccess", input, accept, byteArray);
+        }
+        #endregion
+        #region 
+        /// <summary>
+        /// This sends the candidate auth settings in the body for the server to test. Nothing is
+        /// saved by this call.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel CheckAuthConnectivity(VerifyAuthSettingsModel verifyAuthSettingsModel)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<VerifyAuthSettingsModel, StatusModel>("api/configuration/CheckAuthConnectivity", verifyAuthSettingsModel, accept, byteArray);
+        }
+        #endregion
+        #region HostPanelAccessConf
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public HostPanelAccessConfModel GetHostPanelAccessConf()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<HostPanelAccessConfModel>("api/configuration/HostPanelAccessConf", accept, byteArray);
+        }
+
+        /// <summary>
+        /// The server returns the stored configuration, so callers should use the returned model
+        /// rather than the one they passed in.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public HostPanelAccessConfModel AddHostPanelAccessConf(HostPanelAccessConfModel confModel)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return Add<HostPanelAccessConfModel, HostPanelAccessConfModel>("api/configuration/AddHostPanelAccessConf", confModel, accept, byteArray);
+        }
+
+        #endregion
+        #region Device Notification
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel GetDeviceNotificationSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsModel>("api/configuration/GetDeviceNotificationSettings", accept, byteArray);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveDeviceNotificationSettings(ConfigurationItemsInputModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveDeviceNotificationSettings/", settings, accept, byteArray);
+        }
+        #endregion
+        #region TwoFactorAuthentication
+        /// <summary>
+        /// A bool concatenates as "True" or "False", so the default sends "?isActive=False". The
+        /// server must accept that capitalisation.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public AuthSettingsModel Get2FactorAuthTypes(bool isActive = false)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // This route has a slash before the query string, unlike the other query routes in
+            // this class.
+            return GetContent<AuthSettingsModel>("api/configuration/Get2FactorAuthTypes/?isActive=" + isActive, accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public ConfigurationItemsModel Get2FactorAuthSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<ConfigurationItemsModel>("api/configuration/Get2FactorAuthSettings", accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel Save2FactorAuthSettings(TwoFactorAuthConfigurationModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFactorAuthConfigurationModel, StatusModel>("api/configuration/Save2FactorAuthSettings/", settings, accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public TwoFASettingModel GetUser2FactorAuthSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFASettingModel>("api/configuration/GetUser2FactorAuthSettings", accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveUser2FactorAuthSetting(TwoFASettingModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFASettingModel, StatusModel>("api/configuration/SaveUser2FactorAuthSetting/", settings, accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public TwoFASettingModel GetAuthAppSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFASettingModel>("api/configuration/GetAuthAppSettings", accept, byteArray);
+        }
+
+
+        /// <summary>
+        /// Returns a TokenModel rather than a StatusModel. The outcome of verification is carried
+        /// in that token model.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public TokenModel VerifyOTP(TwoFASettingModel model)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFASettingModel, TokenModel>("api/configuration/VerifyOTP", model, accept, byteArray);
+        }
+
+        /// <summary>
+        /// token is appended unescaped. A token holding '+', '&amp;' or '=' changes what the server
+        /// reads, so only pass URL-safe tokens.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public TwoFASettingModel GetSelectedAuthType(string token)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<TwoFASettingModel>("api/configuration/GetSelectedAuthType?token=" + token, accept, byteArray);
+        }
+
+        /// <summary>
+        /// Like ShowGraph, an empty StatusModel is posted as a placeholder body. The auth type
+        /// travels only in the query string.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SendVerificationCode(string authType)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return Add<StatusModel, StatusModel>("api/configuration/SendVerificationCode?authType=" + authType, new StatusModel(), accept, byteArray);
+        }
+        #endregion
+        #region MandatoryFields
+        /// <summary>
+        /// The method name and the server route differ: GetAllMandatoryFields calls
+        /// GetFormMandatoryFields. formName goes into the query string unescaped.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public FormMandatoryFieldsModel GetAllMandatoryFields(string formName)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<FormMandatoryFieldsModel>("api/configuration/GetFormMandatoryFields?formName=" + formName, accept, byteArray);
+        }
+        #endregion
+        #region ModuleNotificationSettings
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public EventNotificationsModel GetModuleNotificationSettings()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<EventNotificationsModel>("api/configuration/GetModuleNotificationSettings", accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel SaveModuleNotificationSettings(EventNotificationsModel settings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<EventNotificationsModel, StatusModel>("api/configuration/SaveModuleNotificationSettings/", settings, accept, byteArray);
+        }
+
+
+        #endregion
+
+        #region DEFAULTS
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UserProfileDefaultsTemplateModel GetGeneralProfileProperties()
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<UserProfileDefaultsTemplateModel>("api/configuration/GetGeneralProfileProperties", accept, byteArray);
+        }
+
+        /// <summary>
+        /// The default templateId of 0 is still sent as "templateId=0". How 0 differs from a real
+        /// id is decided by the server.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UserProfileDefaultsTemplateListModel ListUserProfileTemplates(int templateId = 0)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<UserProfileDefaultsTemplateListModel>("api/configuration/ListUserProfileTemplates?templateId=" + templateId, accept, byteArray);
+        }
+
+        /// <summary>
+        /// Update returns the template model as the server stores it, not a status, so callers can
+        /// read back server-set fields.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UserProfileDefaultsTemplateModel UpdateUserProfileSettings(UserProfileDefaultsTemplateModel profileSettings)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<UserProfileDefaultsTemplateModel, UserProfileDefaultsTemplateModel>("api/configuration/UpdateUserProfileSettings", profileSettings, accept, byteArray);
+        }
+
+        /// <summary>
+        /// A read by template id through the query string. Compare AssignTemplateToOrganizations,
+        /// which posts the whole model.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public UserProfileDefaultsTemplateModel TemplateToOrganizations(int templateId)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return GetContent<UserProfileDefaultsTemplateModel>("api/configuration/TemplateToOrganizations?templateId=" + templateId, accept, byteArray);
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel AssignTemplateToOrganizations(UserProfileDefaultsTemplateModel templateDetails)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            return Add<UserProfileDefaultsTemplateModel, StatusModel>("api/configuration/AssignTemplateToOrganizations", templateDetails, accept, byteArray);
+        }
+
+        /// <summary>
+        /// The route string starts with a space, and it is passed to Delete exactly as written.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public StatusModel DeleteUserProfileTemplate(int templateId)
+        {
+            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
+            var accept = "application/json";
+            // With templateId = 12 the path is "
+            // api/configuration/DeleteUserProfileTemplate?templateId=12".
+            return Delete(" api/configuration/DeleteUserProfileTemplate?templateId=" + templateId, accept, byteArray);
+        }
+
+        #endregion
+    }
+}

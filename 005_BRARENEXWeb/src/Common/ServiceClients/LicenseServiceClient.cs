@@ -1,0 +1,42 @@
+using BRARENEX.Web.Models.License;
+using BRARENEX.Web.Models.Shared;
+
+namespace BRARENEX.Web.Common.ServiceClients
+{
+    /// <summary>
+    /// Licence calls are keyed by server id in the query string, except SetLicenseKey, which posts
+    /// the model.
+    /// </summary>
+    public class LicenseServiceClient : ServiceClientBase
+    {
+        public LicenseModel SetLicenseKey(LicenseModel licenseModel)
+        {
+            return
+                GetDetails<LicensesModel, LicenseModel>("License/SetLicenseKey", licenseModel);
+        }
+
+        /// <summary>
+        /// Returns a status model and not the licence, so callers must reload details themselves if
+        /// they need them.
+        /// </summary>
+        public StatusModel DeActivateLicense(int serverId)
+        {
+            return
+               GetDetails<LicensesModel, StatusModel>("License/DeActivateLicense?serverId=" + serverId);
+        }
+
+        public LicenseModel GetLicenseDetail(int serverId)
+        {
+            // The first type argument differs from the other licence calls, while the result is
+            // still read as LicenseModel.
+            return
+                GetDetails<LicenseDetailModel, LicenseModel>("License/GetLicenseDetail?serverId=" + serverId);
+        }
+
+        public StatusModel UpgradeLicense(int serverId)
+        {
+            return
+              GetDetails<LicensesModel, StatusModel>("License/UpgradeLicense?serverId=" + serverId);
+        }
+    }
+}

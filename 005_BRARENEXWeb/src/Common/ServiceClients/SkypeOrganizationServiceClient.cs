@@ -1,0 +1,146 @@
+using BRARENEX.Web.Models.Exchange;
+using BRARENEX.Web.Models.Shared;
+using BRARENEX.Web.Models.Skype;
+using Newtonsoft.Json;
+using System.Net.Http;
+
+namespace BRARENEX.Web.Common.ServiceClients
+{
+    /// <summary>
+    /// Organization client. It calls the base-class PostAsJsonAsync, GetAsync and DeleteAsync
+    /// helpers, which return the response directly with no .Result, except for the import, which
+    /// uses HttpRequest the same way as the server client. The result contract is the same: 500
+    /// yields the empty default, other failures throw.
+    /// </summary>
+    public class SkypeOrganizationServiceClient : ServiceClientBase
+    {
+
+        //Method is used to get List of Organizations
+        public SkypeOrganizationsModel GetAllSkypeOrganizations(SkypeOrganizationSearchModel orgSearch)
+        {
+            // Empty model returned when the backend answers 500.
+            SkypeOrganizationsModel model = new SkypeOrganizationsModel();
+            // The search is serialized to a string and posted as a string, so the body is a JSON
+            // string containing JSON.
+            HttpResponseMessage response = PostAsJsonAsync<string>(
+                                                      UrlConstants.URL_ORGANIZATIONS_LIST,
+                                                      JsonConvert.SerializeObject(orgSearch));
+
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                model = response.Content.ReadAsAsync<SkypeOrganizationsModel>().Result;
+            }
+            return model;
+        }
+
+        //Method is used to add organization
+        public SkypeOrganizationModel AddOrganizations(SkypeOrganizationModel orgData)
+        {
+            // Default returned on 500. A failed add is not distinguishable by exception.
+            SkypeOrganizationModel result = new SkypeOrganizationModel();
+            // The organization model is posted directly, without string pre-serialization, unlike
+            // the search above.
+            HttpResponseMessage response = PostAsJsonAsync<SkypeOrganizationModel>(
+                                                      UrlConstants.URL_ADD_ORGANIZATION, orgData);
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                result = response.Content.ReadAsAsync<SkypeOrganizationModel>().Result;
+            }
+            return result;
+        }
+
+        //Method is used to delete organizations
+        public StatusModel DeleteOrganization(int organizationId)
+        {
+            // Empty status returned when the backend answers 500.
+            StatusModel result = new StatusModel();
+            HttpResponseMessage response = DeleteAsync(
+                                                       UrlConstants.URL_DELETE_ORGANIZATION +
+                                                       "?organizationId=" + organizationId +
+                                                       "&optionalparammeter=none");
+
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                result = response.Content.ReadAsAsync<StatusModel>().Result;
+            }
+            return result;
+        }
+
+        // Method is used to get skype organization detail
+        public SkypeOrganizationModel GetSkypeOrganizationsDetail(int organizationId)
+        {
+            // Empty model returned when the backend answers 500.
+            SkypeOrganizationModel model = new SkypeOrganizationModel();
+            HttpResponseMessage response = GetAsync(
+                                                    UrlConstants.URL_ORGANIZATION_DETAIL_GET + "?organizationId=" + organizationId +
+                                                   "&optionalparammeter=none");
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                model = response.Content.ReadAsAsync<SkypeOrganizationModel>().Result;
+            }
+            return model;
+        }
+
+        // Method is used to assign organization profile defaults
+        public ExgUserGeneralProfileModel AddOrgGenProfileDefaults(ProfileDefaultModel model)
+        {
+            // The result type is the general-profile model, not the ProfileDefaultModel that was
+            // sent.
+            ExgUserGeneralProfileModel result = new ExgUserGeneralProfileModel();
+            HttpResponseMessage response = PostAsJsonAsync<ProfileDefaultModel>(
+                                                       UrlConstants.URL_ORGSETDEFAULT_ADD, model);
+
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                result = response.Content.ReadAsAsync<ExgUserGeneralProfileModel>().Result;
+            }
+            return result;
+        }
+
+        //Method to Get Organization General-profile values
+        public ExgUserGeneralProfileModel GetOrgGenProfileDefaults(int organizationId)
+        {
+            // Empty profile returned when the backend answers 500.
+            ExgUserGeneralProfileModel result = new ExgUserGeneralProfileModel();
+            // This query ends with recordCount=0 instead of the optionalparammeter=none used
+            // elsewhere.
+            HttpResponseMessage response = GetAsync(
+                                                   UrlConstants.URL_ORGSETDEFAULT_GET + "?organizationId=" + organizationId + "&recordCount=0");
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                result = response.Content.ReadAsAsync<ExgUserGeneralProfileModel>().Result;
+            }
+            return result;
+        }
+
+        // Method is used to import organization on wizard step-1
+        public StatusModel ImportSkypeOrganization(ImportSkypeOrganizationModel input)
+        {
+            StatusModel statusModel = new StatusModel();
+            // Sent inside the HttpRequestModel wrapper, unlike the other organization calls that
+            // post bare models.
+            var request = new HttpRequestModel<ImportSkypeOrganizationModel>
+            {
+                InputModel = input
+            };
+
+            // Uses HttpRequest directly and blocks with .Result, so a transport failure surfaces
+            // as an AggregateException here.
+            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<HttpRequestModel<ImportSkypeOrganizationModel>>(
+                                                   UrlConstants.URL_ORGANIZATION_IMPORT, request).Result;
+
+            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
+            {
+                response.EnsureSuccessStatusCode();
+                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
+            }
+            return statusModel;
+        }
+    }
+}

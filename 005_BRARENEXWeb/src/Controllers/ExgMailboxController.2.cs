@@ -1,0 +1,6 @@
+namespace BRARENEX.Web.Controllers
+{
+    public partial class ExgMailboxController : BaseController
+    {
+    }
+}

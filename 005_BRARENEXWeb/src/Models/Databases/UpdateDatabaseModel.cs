@@ -1,0 +1,33 @@
+#region References
+
+using BRARENEX.Web.Models.Shared;
+
+#endregion
+
+namespace BRARENEX.Web.Models.Databases
+{
+    /// <summary>
+    /// Holds only the fields an update posts back: size limits, owner and the dashboard flag.
+    /// </summary>
+    public class UpdateDatabaseModel : TemplateModel
+    {
+        #region Properties
+
+        public int DatabaseId { get; set; }
+
+        public int OwnerId { get; set; }
+
+        public int DataFileSize { get; set; }
+
+        public int LogFileSize { get; set; }
+
+        public int CResourceId { get; set; }
+
+        /// <summary>
+        /// Defaults to true, matching DatabaseModel.
+        /// </summary>
+        public bool WebSiteDashBoard { get; set; } = true;
+
+        #endregion
+    }
+}

@@ -1,0 +1,26 @@
+using System.Collections.Generic;
+using System.Web;
+using BRARENEX.Web.Models.Shared;
+
+namespace BRARENEX.Web.Models.Exchange
+{
+    /// <summary>
+    /// Holds one bulk import run: the uploaded file name plus every parsed row in MailContacts.
+    /// </summary>
+    public class ExchangeBulkMailContactListModel : TemplateModel
+    {
+        public int OrganizationId { get; set; }
+        public int ServerRoleId { get; set; }
+        public string FileName { get; set; }
+        public string MailboxDatabase { get; set; }
+
+        public ExchangeBulkMailContactListModel()
+        {
+        }
+
+        /// <summary>
+        /// Not set by the constructor, so it is null until rows are assigned.
+        /// </summary>
+        public List<ExchangeBulkMailContactModel> MailContacts { get; set; }
+    }
+}

@@ -1,0 +1,15 @@
+using BRARENEX.Web.Models.Shared;
+using System.Collections.Generic;
+using System.Web;
+
+
+namespace BRARENEX.Web.Models.Organizations
+{
+    /// <summary>
+    /// Tracking events returned together with the status fields inherited from StatusModel.
+    /// </summary>
+    public class TrackingEventListModel : StatusModel
+    {
+        public List<TrackingEventModel> TrackingEvents;
+    }
+}

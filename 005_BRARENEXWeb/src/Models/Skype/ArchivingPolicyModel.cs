@@ -1,0 +1,19 @@
+using BRARENEX.Web.Attributes.Validation;
+using BRARENEX.Web.Models.Shared;
+
+namespace BRARENEX.Web.Models.Skype
+{
+    public class ArchivingPolicyModel : TemplateModel
+    {
+        public int SkypeServerRoleId { get; set; }
+        [LocalizedRequired("manage-sap", "name-req")]
+        public string Name { get; set; }
+        public string Description { get; set; }
+        /// <summary>
+        /// Both archiving flags start true, so a new policy form opens with internal and external
+        /// archiving checked.
+        /// </summary>
+        public bool ArchiveInternal { get; set; } = true;
+        public bool ArchiveExternal { get; set; } = true;
+    }
+}

@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+using BRARENEX.Web.Attributes.Validation;
+using BRARENEX.Web.Models.Shared;
+
+namespace BRARENEX.Web.Models.Skype
+{
+    public class MobilityPolicyModel : TemplateModel
+    {
+        public int SkypeServerRoleId { get; set; }
+
+        /// <summary>
+        /// Name is the only required field; both switches default to false when absent from a post.
+        /// </summary>
+        [LocalizedRequired("manage-smp", "name-req")]
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public bool EnableMobility { get; set; }
+
+        public bool EnableOutsideVoice { get; set; }
+    }
+
+    public class MobilityPolicyListModel : PaginationModel
+    {
+        /// <summary>
+        /// A field, so it is null until assigned; TotalRecords may exceed its count.
+        /// </summary>
+        public List<MobilityPolicyModel> MobilityPolicy;
+
+        public int SkypeServerRoleId { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}

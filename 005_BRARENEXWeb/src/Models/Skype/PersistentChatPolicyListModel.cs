@@ -1,0 +1,30 @@
+using BRARENEX.Web.Models.Shared;
+using System.Collections.Generic;
+
+namespace BRARENEX.Web.Models.Skype
+{
+    /// <summary>
+    /// One page of persistent chat policies for a single server role.
+    /// </summary>
+    public class PersistentChatPolicyListModel : PaginationModel
+    {
+        /// <summary>
+        /// A public field, not a property, and left null by the constructor until it is assigned.
+        /// </summary>
+        public List<PersistentChatPolicyModel> PersistentChatPolicy;
+
+        public int SkypeServerRoleId { get; set; }
+        /// <summary>
+        /// Count across all pages, not the size of this page.
+        /// </summary>
+        public int TotalRecords { get; set; }
+
+        #region constructors
+
+        public PersistentChatPolicyListModel()
+        {
+        }
+
+        #endregion
+    }
+}

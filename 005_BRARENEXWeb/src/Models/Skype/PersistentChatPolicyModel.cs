@@ -1,0 +1,51 @@
+#region references
+
+using BRARENEX.Web.Attributes.Validation;
+using BRARENEX.Web.Models.Shared;
+
+using System.Xml.XPath;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Web.Database.Models;
+using BRARENEX.Web.Models.UserMgmt;
+
+using Newtonsoft.Json;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.ScriptExecution;
+using BRARENEX.Web.Helpers;
+using BRARENEX.Web.Persistance.ScriptParam;
+
+using System.Xml.Serialization;
+
+
+
+using System.Web.Mvc;
+
+#endregion
+
+namespace BRARENEX.Web.Models.Skype
+{
+    /// <summary>
+    /// Persistent chat policy; like the other policy models it pairs a required Name with an
+    /// optional Description.
+    /// </summary>
+    public class PersistentChatPolicyModel : TemplateModel
+    {
+        #region Properties
+
+        public int SkypeServerRoleId { get; set; }
+
+        /// <summary>
+        /// Required check; its error text comes from the "manage-spcp" key set.
+        /// </summary>
+        [LocalizedRequired("manage-spcp", "name-req")]
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>
+        /// Defaults to false when the field is absent from the posted form.
+        /// </summary>
+        public bool EnablePersistentChat { get; set; }
+        #endregion
+    }
+}

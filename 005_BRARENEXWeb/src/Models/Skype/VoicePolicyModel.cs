@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Web;
+using BRARENEX.Web.Attributes.Validation;
+using BRARENEX.Web.Models.Shared;
+using BRARENEX.Web.ViewModels.Shared;
+
+namespace BRARENEX.Web.Models.Skype
+{
+    public class VoicePolicyModel : TemplateModel
+    {
+        public int SkypeServerRoleId { get; set; }
+
+        /// <summary>
+        /// Name is the only field with a localized required check; the other voice policy fields
+        /// may be left empty.
+        /// </summary>
+        [LocalizedRequired("manage-sdvp", "name-req")]
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public bool AllowCallForwarding { get; set; }
+        public bool EnableDelegation { get; set; }
+        public bool EnableCallTransfer { get; set; }
+        public bool EnableCallPark { get; set; }
+        public bool AllowSimulRing { get; set; }
+        public bool EnableTeamCall { get; set; }
+        public bool AllowPSTNReRouting { get; set; }
+        public bool EnableBWPolicyOverride { get; set; }
+        public bool EnableMaliciousCallTracing { get; set; }
+        public bool EnableBusyOptions { get; set; }
+        public List<string> PstnUsages { get; set; }
+        /// <summary>
+        /// Decides how CustomCallForwardingSimulRingUsages below is used alongside PstnUsages for
+        /// forwarding and simultaneous ring.
+        /// </summary>
+        public string CallForwardingSimulRingUsageType { get; set; }
+        public List<string> CustomCallForwardingSimulRingUsages { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace BRARENEX.Web.Models.Virtualization
+{
+    public class VmResourceStatsSearchModel
+    {
+        public int VirtualMachineId { get; set; }
+
+        public string VmResource { get; set; }
+
+        public string Flag { get; set; }
+
+        /// <summary>
+        /// UsageDate is a non-nullable DateTime, so an unset value defaults to DateTime.MinValue
+        /// rather than null.
+        /// </summary>
+        public DateTime UsageDate { get; set; }
+
+        public int OwnerId { get; set; }
+    }
+}
