@@ -6,7 +6,7 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
     using System.ServiceModel.Channels;
     using BRARENEX.Common.Provisioning.Dtos;
     using BRARENEX.Common.Provisioning.Dtos.Exchange;
-    using BRARENEX.Common.Provisioning.Dtos.Exchange.Faults;
+    using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
     
     
     public partial class ExchangeServerServiceClient : System.ServiceModel.ClientBase<IExchangeServerService>, IExchangeServerService
@@ -22,13 +22,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto UpdatePublicFolderSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderSettings(pfInfo, oProperties);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> UpdatePublicFolderSettingsAsync(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderSettingsAsync(pfInfo, oProperties);
         }
         
         /// <summary>
@@ -38,13 +38,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchAdvancePropertiesPDto GetPublicFolderSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderSettings(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchAdvancePropertiesPDto> GetPublicFolderSettingsAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderSettingsAsync(pfInfo);
         }
 
         /// <summary>
@@ -55,25 +55,25 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto UpdatePublicFolderMailSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderMailSettings(pfInfo, oProperties);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> UpdatePublicFolderMailSettingsAsync(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderMailSettingsAsync(pfInfo, oProperties);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchAdvancePropertiesPDto GetPublicFolderMailSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailSettings(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchAdvancePropertiesPDto> GetPublicFolderMailSettingsAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailSettingsAsync(pfInfo);
         }
 
         /// <summary>
@@ -84,49 +84,49 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public EmailAddressListPDto GetPublicFolderEmailAddresses(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderEmailAddresses(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<EmailAddressListPDto> GetPublicFolderEmailAddressesAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderEmailAddressesAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto AddPublicFolderEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.AddPublicFolderEmailAddress(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> AddPublicFolderEmailAddressAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.AddPublicFolderEmailAddressAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto DeletePublicFolderEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.DeletePublicFolderEmailAddress(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> DeletePublicFolderEmailAddressAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.DeletePublicFolderEmailAddressAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto SetPublicFolderPrimaryEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.SetPublicFolderPrimaryEmailAddress(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> SetPublicFolderPrimaryEmailAddressAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.SetPublicFolderPrimaryEmailAddressAsync(pfInfo);
         }
 
         /// <summary>
@@ -136,37 +136,37 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeRecipientListPDto GetPublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderAcceptedSenders(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeRecipientListPDto> GetPublicFolderAcceptedSendersAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderAcceptedSendersAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto AddPublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddPublicFolderAcceptedSenders(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> AddPublicFolderAcceptedSendersAsync(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddPublicFolderAcceptedSendersAsync(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto RemovePublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.RemovePublicFolderAcceptedSenders(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> RemovePublicFolderAcceptedSendersAsync(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.RemovePublicFolderAcceptedSendersAsync(pfInfo, toUsers);
         }
 
         /// <summary>
@@ -176,37 +176,37 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeRecipientListPDto GetPublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderRejectedSenders(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeRecipientListPDto> GetPublicFolderRejectedSendersAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderRejectedSendersAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto AddPublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddPublicFolderRejectedSenders(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> AddPublicFolderRejectedSendersAsync(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddPublicFolderRejectedSendersAsync(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto RemovePublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.RemovePublicFolderRejectedSenders(pfInfo, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> RemovePublicFolderRejectedSendersAsync(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.RemovePublicFolderRejectedSendersAsync(pfInfo, toUsers);
         }
 
         /// <summary>
@@ -217,25 +217,25 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public PfForwardingListPDto GetPublicFolderForwardingAddresses(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderForwardingAddresses(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<PfForwardingListPDto> GetPublicFolderForwardingAddressesAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderForwardingAddressesAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto UpdatePublicFolderForwardingAddresses(ExchangePFSettingPDto pfInfo, ExchangeMailboxForwardingPDto forwardingInfo)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderForwardingAddresses(pfInfo, forwardingInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> UpdatePublicFolderForwardingAddressesAsync(ExchangePFSettingPDto pfInfo, ExchangeMailboxForwardingPDto forwardingInfo)
         {
-            return null;
+            return base.Channel.UpdatePublicFolderForwardingAddressesAsync(pfInfo, forwardingInfo);
         }
 
         /// <summary>
@@ -245,25 +245,25 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CreatePublicFolderMailbox(ExchangePFSettingPDto pfInfo, bool bIsExcludedFromServingHierarchy)
         {
-            return null;
+            return base.Channel.CreatePublicFolderMailbox(pfInfo, bIsExcludedFromServingHierarchy);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CreatePublicFolderMailboxAsync(ExchangePFSettingPDto pfInfo, bool bIsExcludedFromServingHierarchy)
         {
-            return null;
+            return base.Channel.CreatePublicFolderMailboxAsync(pfInfo, bIsExcludedFromServingHierarchy);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto DeletePublicFolderMailbox(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.DeletePublicFolderMailbox(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> DeletePublicFolderMailboxAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.DeletePublicFolderMailboxAsync(pfInfo);
         }
  
         /// <summary>
@@ -274,37 +274,37 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchAdvancePropertiesPDto GetPFMailboxSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPFMailboxSettings(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchAdvancePropertiesPDto> GetPFMailboxSettingsAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPFMailboxSettingsAsync(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto UpdatePFMailboxSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePFMailboxSettings(pfInfo, oProperties);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> UpdatePFMailboxSettingsAsync(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return base.Channel.UpdatePFMailboxSettingsAsync(pfInfo, oProperties);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeRecipientListPDto GetPublicFolderMailboxes(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailboxes(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeRecipientListPDto> GetPublicFolderMailboxesAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailboxesAsync(pfInfo);
         }
         
         /// <summary>
@@ -315,13 +315,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeRecipientListPDto GetPublicFolderMailboxesEx(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailboxesEx(pfInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeRecipientListPDto> GetPublicFolderMailboxesExAsync(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return base.Channel.GetPublicFolderMailboxesExAsync(pfInfo);
         }
 
         /// <summary>
@@ -331,13 +331,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public MailboxStatusPDto CreateResourceMailbox(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return base.Channel.CreateResourceMailbox(mbxSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<MailboxStatusPDto> CreateResourceMailboxAsync(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return base.Channel.CreateResourceMailboxAsync(mbxSettingsPDto);
         }
         
         /// <summary>
@@ -347,13 +347,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CheckPublicFolderExists(OrganizationalUnitPDto orgUnitPDto)
         {
-            return null;
+            return base.Channel.CheckPublicFolderExists(orgUnitPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CheckPublicFolderExistsAsync(OrganizationalUnitPDto orgUnitPDto)
         {
-            return null;
+            return base.Channel.CheckPublicFolderExistsAsync(orgUnitPDto);
         }
  
         /// <summary>
@@ -363,13 +363,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ResourceMailboxListPDto GetResourceMailboxList(ExchangeOrganizationPDto exgOrgPDto)
         {
-            return null;
+            return base.Channel.GetResourceMailboxList(exgOrgPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ResourceMailboxListPDto> GetResourceMailboxListAsync(ExchangeOrganizationPDto exgOrgPDto)
         {
-            return null;
+            return base.Channel.GetResourceMailboxListAsync(exgOrgPDto);
         }
 
         /// <summary>
@@ -380,37 +380,37 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto AddDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> AddDelegatesForResourceMailboxAsync(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.AddDelegatesForResourceMailboxAsync(exgMbxMailboxSettingsPDto, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto UpdateDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.UpdateDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> UpdateDelegatesForResourceMailboxAsync(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return base.Channel.UpdateDelegatesForResourceMailboxAsync(exgMbxMailboxSettingsPDto, toUsers);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ResourceDelegateListPDto GetDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto)
         {
-            return null;
+            return base.Channel.GetDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ResourceDelegateListPDto> GetDelegatesForResourceMailboxAsync(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto)
         {
-            return null;
+            return base.Channel.GetDelegatesForResourceMailboxAsync(exgMbxMailboxSettingsPDto);
         }
  
         /// <summary>
@@ -420,25 +420,25 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CheckConnectivity(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.CheckConnectivity(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CheckConnectivityAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.CheckConnectivityAsync(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public DomainControllerListPDto GetDomainControllers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetDomainControllers(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<DomainControllerListPDto> GetDomainControllersAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetDomainControllersAsync(exchangeSettingsPDto);
         }
  
         /// <summary>
@@ -448,49 +448,49 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeServerListPDto GetClientAccessServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetClientAccessServers(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeServerListPDto> GetClientAccessServersAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetClientAccessServersAsync(exchangeSettingsPDto);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeServerListPDto GetExchangeServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetExchangeServers(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeServerListPDto> GetExchangeServersAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetExchangeServersAsync(exchangeSettingsPDto);
         }
 
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeServerListPDto GetMailboxServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetMailboxServers(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeServerListPDto> GetMailboxServersAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetMailboxServersAsync(exchangeSettingsPDto);
         }
  
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ExchangeServerListPDto GetPublicFolderServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetPublicFolderServers(exchangeSettingsPDto);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<ExchangeServerListPDto> GetPublicFolderServersAsync(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return base.Channel.GetPublicFolderServersAsync(exchangeSettingsPDto);
         }
 
         /// <summary>
@@ -501,37 +501,37 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CreateVirtualOrganization(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.CreateVirtualOrganization(orgInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CreateVirtualOrganizationAsync(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.CreateVirtualOrganizationAsync(orgInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto DeleteVirtualOrganization(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.DeleteVirtualOrganization(orgInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> DeleteVirtualOrganizationAsync(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.DeleteVirtualOrganizationAsync(orgInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CheckVirtualOrganizationExists(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.CheckVirtualOrganizationExists(orgInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CheckVirtualOrganizationExistsAsync(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return base.Channel.CheckVirtualOrganizationExistsAsync(orgInfo);
         }
 
         /// <summary>
@@ -541,13 +541,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusPDto CheckMailDomainExists(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return base.Channel.CheckMailDomainExists(domainInfo);
         }
         
         [System.Runtime.CompilerServices.MethodImplAttribute(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public System.Threading.Tasks.Task<StatusPDto> CheckMailDomainExistsAsync(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return base.Channel.CheckMailDomainExistsAsync(domainInfo);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 
 namespace BRARENEX.Provisioning.Endpoints.Interfaces

@@ -1,5 +1,6 @@
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.Common.FileTransfer.Interface;
 using BRARENEX.Provisioning.Endpoints.Interfaces;

@@ -4,7 +4,7 @@ namespace BRARENEX.DAL.Core
     /// Scope values are stored as int, so Read must stay 0 and Write 1 for any code or data that
     /// keeps the number.
     /// </summary>
-    public enum UnitOfWorkScope : int
+    public enum UnitOfWorkScopeType : int
     {
         Read = 0,
         Write = 1,

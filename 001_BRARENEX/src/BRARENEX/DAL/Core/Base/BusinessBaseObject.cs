@@ -1,0 +1,16 @@
+using System.Data;
+
+namespace BRARENEX.DAL.Core.Base
+{
+    /// <summary>
+    /// Base of every business entity. Entities are plain classes mapped to tables by
+    /// DatabaseSchema; MapData fills one from a row returned by a named procedure.
+    /// </summary>
+    public abstract class BusinessBaseObject
+    {
+        public virtual bool MapData(DataRow row)
+        {
+            return true;
+        }
+    }
+}

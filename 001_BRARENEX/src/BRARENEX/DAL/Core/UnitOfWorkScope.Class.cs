@@ -1,0 +1,67 @@
+using System;
+using System.Data;
+using LinqToDB.Data;
+
+namespace BRARENEX.DAL.Core
+{
+    /// <summary>
+    /// One database transaction around a block of work: every UnitOfWork used inside the block
+    /// reads and writes through it. Complete() marks the work done; Dispose commits only a
+    /// completed outermost scope, otherwise everything done inside is rolled back. A scope opened
+    /// inside another joins it, and an inner scope left uncompleted makes the whole one roll back.
+    /// </summary>
+    public sealed class UnitOfWorkScope : IDisposable
+    {
+        [ThreadStatic] private static UnitOfWorkScope _current;
+
+        private readonly UnitOfWorkScope _outer;
+        private DataConnection _connection;
+        private bool _completed, _rollbackOnly, _disposed;
+
+        public UnitOfWorkScope()
+        {
+            _outer = _current;
+            _current = this;
+        }
+
+        internal static UnitOfWorkScope Current => _current;
+
+        internal bool IsOpen => !_disposed;
+
+        /// <summary>The transaction's connection, opened at first use.</summary>
+        internal DataConnection Connection
+        {
+            get
+            {
+                if (_outer != null) return _outer.Connection;
+                if (_connection == null)
+                {
+                    _connection = new DataConnection(DatabaseSchema.Options);
+                    _connection.BeginTransaction(IsolationLevel.ReadCommitted);
+                }
+                return _connection;
+            }
+        }
+
+        public void Complete()
+        {
+            _completed = true;
+        }
+
+        public void Dispose()
+        {
+            if (_disposed) return;
+            _disposed = true;
+            _current = _outer;
+            if (_outer != null)
+            {
+                if (!_completed) _outer._rollbackOnly = true;
+                return;
+            }
+            if (_connection == null) return;
+            if (_completed && !_rollbackOnly) _connection.CommitTransaction();
+            else _connection.RollbackTransaction();
+            _connection.Dispose();
+        }
+    }
+}

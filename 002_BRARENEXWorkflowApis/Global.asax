@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="BRARENEX.Workflow.Apis.WebApiApplication" Language="C#" %>

@@ -1,0 +1,13 @@
+using System.Web.Http;
+
+namespace BRARENEX.Workflow.Apis
+{
+    public class WebApiApplication : System.Web.HttpApplication
+    {
+        protected void Application_Start()
+        {
+            AutoMapperConfig.Initialize();
+            GlobalConfiguration.Configure(WebApiConfig.Register);
+        }
+    }
+}

@@ -1,0 +1,44 @@
+// Provisioning DTOs of BRARENEX.Common.Provisioning.Dtos.DnsServer, shared by the endpoints (004), the API (002) and the agents' stand-in.
+// Written from their callers: only the members that code reads or sets; the others are empty contracts.
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
+{
+    [DataContract]
+    public class DnsAdvEditorPDto
+    {
+    }
+
+    [DataContract]
+    public class DnsResultPDto
+    {
+    }
+
+    [DataContract]
+    public class DnsSecServerPDto
+    {
+    }
+
+    [DataContract]
+    public class DnsServerPDto
+    {
+    }
+
+    [DataContract]
+    public class DnsServerSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class InputDnsPDto
+    {
+    }
+
+    [DataContract]
+    public class SimpleDnsAuthenticationSettings
+    {
+    }
+
+}

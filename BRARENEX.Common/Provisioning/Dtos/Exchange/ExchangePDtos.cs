@@ -1,0 +1,439 @@
+// Provisioning DTOs of BRARENEX.Common.Provisioning.Dtos.Exchange, shared by the endpoints (004), the API (002) and the agents' stand-in.
+// Written from their callers: only the members that code reads or sets; the others are empty contracts.
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace BRARENEX.Common.Provisioning.Dtos.Exchange
+{
+    [DataContract]
+    public class ActiveSyncPolicyListPDto
+    {
+    }
+
+    [DataContract]
+    public class ActiveSyncPolicyPDto
+    {
+    }
+
+    [DataContract]
+    public class BlockedDomainsRulePDto
+    {
+    }
+
+    [DataContract]
+    public class ContentFilterPDto
+    {
+    }
+
+    [DataContract]
+    public class EmailAddressListPDto
+    {
+    }
+
+    [DataContract]
+    public class EmailAddressPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchAdvancePropertiesPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchGeneralPropertiesPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeArchiveMailboxListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeArchiveMailboxPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeBulkDistributionGroupListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeBulkMailContactListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeBulkUpdateUserListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeBulkUserListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeBulkUserPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeChangeMailboxTypePDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeContactSettingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeContactsListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDatabaseListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDatabasePDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDistributionGroupListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDynamicGroupRulesPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDynamicGroupSettingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDynamicGroupUpdateSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeDynamicListAdvPropPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeGenericReportInputPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeGenericReportListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeGroupSettingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailDisclaimerListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailDisclaimerPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailDomainPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxAdditionalSetingsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxDetailsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxEmailSignaturePDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxExportRequestPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxForwardingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxImportRequestPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxOutOfOfficePDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxPSTCancelRequestPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxPasswordPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxProtocolPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxStatsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxUserPhotoPdto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailboxesProtocolListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMailflowPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMessageTraceReportsSearchPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeMessageTraceSearchPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeOrganizationListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeOrganizationPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePFSettingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePFUsersListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePermissionUserListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePolicySettingPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePublicFolderPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangePublicFoldersListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeRecipientListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeServerListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeSyncMailboxesListPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeUpdateAccountControlPDto
+    {
+    }
+
+    [DataContract]
+    public class ExchangeUpdateAccountExpiryDatePDto
+    {
+    }
+
+    [DataContract]
+    public class ExgMbExportReqStatPDto
+    {
+    }
+
+    [DataContract]
+    public class ExgMbImportExportReqStatInputPDto
+    {
+    }
+
+    [DataContract]
+    public class ExgMbImportReqStatPDto
+    {
+    }
+
+    [DataContract]
+    public class InactiveUserListPDto
+    {
+    }
+
+    [DataContract]
+    public class JournalRulePDto
+    {
+    }
+
+    [DataContract]
+    public class LitigationHoldSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class MailboxActiveSyncSettingsListPDto
+    {
+    }
+
+    [DataContract]
+    public class MailboxActiveSyncSettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class MailboxOWAPolicySettingsPDto
+    {
+    }
+
+    [DataContract]
+    public class MailboxStatusPDto
+    {
+    }
+
+    [DataContract]
+    public class MemberListPDto
+    {
+    }
+
+    [DataContract]
+    public class MessageTrackingListPdto
+    {
+    }
+
+    [DataContract]
+    public class OWAMailboxPolicyListPDto
+    {
+    }
+
+    [DataContract]
+    public class OWAMailboxPolicyPDto
+    {
+    }
+
+    [DataContract]
+    public class OrganizationPDto
+    {
+    }
+
+    [DataContract]
+    public class OrganizationalUnitPDto
+    {
+    }
+
+    [DataContract]
+    public class OutlookAnywhrListPDto
+    {
+    }
+
+    [DataContract]
+    public class OutlookAnywhrPDto
+    {
+    }
+
+    [DataContract]
+    public class PfForwardingListPDto
+    {
+    }
+
+    [DataContract]
+    public class PolicyUserListPDto
+    {
+    }
+
+    [DataContract]
+    public class ResourceDelegateListPDto
+    {
+    }
+
+    [DataContract]
+    public class ResourceMailboxListPDto
+    {
+    }
+
+    [DataContract]
+    public class ResourceMailboxPropertiesPDto
+    {
+    }
+
+    [DataContract]
+    public class TrackingEventListPDto
+    {
+    }
+
+}
