@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds and starts the control panel from a checkout: MariaDB (private data dir, 127.0.0.1:3306),
-# the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
+# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
 # (fastcgi-mono-server4 behind nginx). `./run.sh stop` stops what it started; `./run.sh db` starts
 # MariaDB alone (for the tests).
 set -euo pipefail
@@ -20,7 +20,10 @@ stop() {
 
 wait_for() { # url
   for _ in $(seq 1 120); do
-    curl -s -o /dev/null "$1" && return 0
+    case "$(curl -s -o /dev/null -w '%{http_code}' "$1")" in
+      000|502|503|504) ;;
+      *) return 0 ;;
+    esac
     sleep 1
   done
   echo "no answer from $1" >&2
@@ -72,6 +75,8 @@ case "${1:-start}" in
     stop
     dotnet build BRARENEX.slnx -nologo -v:q -clp:NoSummary
     start_db
+    mono stubs/Agents/bin/Agents.exe 8090 >"$RUN/agents.log" 2>&1 &
+    echo $! >"$RUN/agents.pid"
     mkdir -p "$RUN/nginx"
     cat >"$RUN/nginx.conf" <<CONF
 daemon off;

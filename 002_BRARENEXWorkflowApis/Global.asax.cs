@@ -6,6 +6,7 @@ namespace BRARENEX.Workflow.Apis
     {
         protected void Application_Start()
         {
+            BRARENEX.DAL.Core.DatabaseSchema.EnsureCreated();
             AutoMapperConfig.Initialize();
             GlobalConfiguration.Configure(WebApiConfig.Register);
         }

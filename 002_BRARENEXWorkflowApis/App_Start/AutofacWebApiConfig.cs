@@ -4,6 +4,9 @@ using System.Reflection;
 using System.Web.Http;
 using Autofac;
 using Autofac.Integration.WebApi;
+using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Controllers;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis
 {
@@ -26,6 +29,10 @@ namespace BRARENEX.Workflow.Apis
                 .PropertiesAutowired(PropertyWiringOptions.AllowCircularDependencies)
                 .InstancePerLifetimeScope();
             builder.Register(c => AutoMapper.Mapper.Instance).As<AutoMapper.IMapper>();
+            // Every BaseController request is authenticated first; the filter keeps per-request state.
+            builder.Register(c => new AuthenticateAttribute(c.Resolve<ITokenTransaction>(), c.Resolve<IUserTransaction>(), c.ResolveOptional<IHcConfigurationsTransaction>()))
+                .AsWebApiAuthorizationFilterFor<BaseController>()
+                .InstancePerLifetimeScope();
             Container = builder.Build();
             config.DependencyResolver = new AutofacWebApiDependencyResolver(Container);
         }

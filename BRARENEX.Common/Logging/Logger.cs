@@ -151,4 +151,62 @@ namespace BRARENEX.Common.Logging
         Customer,
         Administrator
     }
+
+    /// <summary>Exchange server versions (ServerRole ids).</summary>
+    public enum ExchangeServerRole
+    {
+        MSExchange2010 = 1,
+        MSExchange2013 = 2,
+        MSExchange2016 = 3
+    }
+
+    /// <summary>Static logger with format arguments.</summary>
+    public static class Log
+    {
+        private static readonly NLog.Logger Writer = NLog.LogManager.GetLogger("BRARENEX");
+
+        public static void Info(string format, params object[] args)
+        {
+            Writer.Info(format, args);
+        }
+
+        public static void Error(string message, System.Exception exception)
+        {
+            Writer.Error(exception, message);
+        }
+    }
+
+    public enum LogSeverity
+    {
+        Debug,
+        Info,
+        Warning,
+        Error
+    }
+
+    /// <summary>A log entry: its text and the exception it reports (if any).</summary>
+    public class LogMessage
+    {
+        public LogMessage(string message, System.Exception exception = null)
+        {
+            Message = message;
+            Exception = exception;
+        }
+
+        public string Message { get; }
+
+        public System.Exception Exception { get; }
+    }
+
+    /// <summary>Writes entries to the log of their category.</summary>
+    public static class LoggingManager
+    {
+        public static void Log(LogSeverity severity, string category, LogMessage message)
+        {
+            var level = severity == LogSeverity.Error ? NLog.LogLevel.Error
+                : severity == LogSeverity.Warning ? NLog.LogLevel.Warn
+                : severity == LogSeverity.Info ? NLog.LogLevel.Info : NLog.LogLevel.Debug;
+            NLog.LogManager.GetLogger(category ?? "BRARENEX").Log(level, message.Exception, message.Message);
+        }
+    }
 }

@@ -1,17 +1,18 @@
 using AutoMapper;
-using BRARENEX.Common.FileTransfer;
-using BRARENEX.Common.Utilities;
-using BRARENEX.Common.Constants.Enums;
-using BRARENEX.Common.Helpers;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.Apis.Utility;
-using BRARENEX.Workflow.Apis.Utility.Constants;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Formatting;
 using System.Runtime.CompilerServices;
 using System.Web.Http;
-using BRARENEX.Workflow.Launch.Transactions.Launch.Interfaces;
-using BRARENEX.Workflow.Launch.Transactions.Launch;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -29,36 +30,78 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public ICResourceTransaction CresTransaction { get; set; }
         public IProviderTransaction ProviderTransaction { get; set; }
         public IHcConfigurationsTransaction HcConfigurations { get; set; }       
+        public IMapper Mapper { get; set; }
+
+        public BaseController() { }
+
+        public BaseController(IUserTransaction userTransaction)
+        {
+            UserTransaction = userTransaction;
+        }
+
+        protected IUserTransaction UserTransaction { get; }
+
         /// <summary>
         /// Because of params, callers may pass any number of names, including none, which arrives
         /// as an empty array.
         /// </summary>
-        protected void SetEntityNameForAudit(params string[] name) { }
+        protected void SetEntityNameForAudit(params string[] name)
+        {
+            Request.Properties["audit_entity_name"] = string.Join(", ", name);
+        }
 
         #region Common Properties
 
         /// <summary>
-        /// These are get-only auto-properties, so they can be assigned only during construction.
+        /// The signed-in user of the request (see ApisContext); a controller may set the two ids to
+        /// act for another user during the request.
         /// </summary>
-        protected int ApiUserId { get; }
-        protected int ConditionalApiUserId { get; }
-        protected string ApiUserName { get; }
-        protected int ApiUserOwnerId { get; }
-        protected bool IsHost { get; }
-        protected bool IsOrgSubadmin { get; }
-        protected string AuthToken { get; }
+        protected int ApiUserId { get { return _apiUserId ?? ApisContext.UserId; } set { _apiUserId = value; } }
+        protected int ConditionalApiUserId { get { return _conditionalApiUserId ?? ApisContext.ConditionalApiUserId; } set { _conditionalApiUserId = value; } }
+        protected string ApiUserName { get { return ApisContext.UserName; } }
+        protected int ApiUserOwnerId { get { return ApisContext.OwnerId; } }
+        protected bool IsHost { get { return ApisContext.IsHost; } }
+        protected bool IsOrgSubadmin { get { return ApisContext.IsOrgSubadmin; } }
+        protected string AuthToken { get { return ApisContext.AuthToken; } }
+
+        private int? _apiUserId;
+        private int? _conditionalApiUserId;
+
+        // The same ids under the names other controllers use
+        protected int CurrentUserId { get { return ApiUserId; } }
+        protected int CurrentApiUserId { get { return ApiUserId; } }
+        protected int UserId { get { return ApiUserId; } }
+        protected int PanelUserId { get { return ConditionalApiUserId; } }
+        protected int OwnerId { get { return ApiUserOwnerId; } }
+        protected int GetConditionalApiUserId() { return ConditionalApiUserId; }
+        protected int GetPanelUserId() { return ConditionalApiUserId; }
+        protected int AuthorizedUserId() { return ApiUserId; }
+        protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }
 
         #endregion Common Properties
 
         #region Common Methods
 
-        protected string GetHostUrl() { return null; }
+        protected string GetHostUrl() { return Request.RequestUri.GetLeftPart(UriPartial.Authority); }
 
         /// <summary>
         /// The owner, resource and role are all passed together, so any caller must have them
         /// before checking a provider.
         /// </summary>
-        protected string GetAndCheckProvider(int ownerId, int cResourceId, string inputProvider, string roleName) { return null; }
+        protected string GetAndCheckProvider(int ownerId, int cResourceId, string inputProvider, string roleName)
+        {
+            // The resource's provider; a provider the caller names must be that one, else null.
+            string provider;
+            using (new UnitOfWorkScope())
+            {
+                provider = new UnitOfWork().Repository<CResource>().Where(c => c.Id == cResourceId).Select(c => c.Provider).FirstOrDefault();
+            }
+            if (!string.IsNullOrEmpty(inputProvider) && !string.Equals(inputProvider, provider, StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
+            }
+            return provider;
+        }
 
         #endregion
 
@@ -67,24 +110,143 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>
         /// Format string path and check format
         /// </summary>
-        protected string FormateBasePath(string rootPath, string basePath, bool checkempty = true) { return null; }
+        protected string FormateBasePath(string rootPath, string basePath, bool checkempty = true)
+        {
+            // null when the path is empty (and must not be) or holds characters a path cannot
+            if (string.IsNullOrWhiteSpace(basePath))
+            {
+                return checkempty ? null : ConvertPathToWindowsFormat(rootPath);
+            }
+            if (CheckInvalidCharacters(basePath))
+            {
+                return null;
+            }
+            var path = ConvertPathToWindowsFormat(basePath).Trim('\\');
+            return string.IsNullOrEmpty(rootPath) ? path : ConvertPathToWindowsFormat(rootPath).TrimEnd('\\') + "\\" + path;
+        }
 
-        protected bool CheckInvalidCharacters(string stringToCheck) { return false; }
+        /// <summary>True when the text holds a character a path cannot hold, or a ".." step.</summary>
+        protected bool CheckInvalidCharacters(string stringToCheck)
+        {
+            return stringToCheck != null && (stringToCheck.IndexOfAny(Path.GetInvalidPathChars()) >= 0
+                || stringToCheck.IndexOfAny(new[] { '*', '?', '"', '<', '>', '|' }) >= 0 || stringToCheck.Contains(".."));
+        }
 
         /// <summary>
         /// Converts a path that uses forward slashes into a path that uses backward slashes.
         /// </summary>
         /// <param name="path">The input path that uses forward slashes.</param>
         /// <returns>The converted path that uses backward slashes.</returns>
-        protected static string ConvertPathToWindowsFormat(string path) { return path; }
+        protected static string ConvertPathToWindowsFormat(string path) { return path?.Replace('/', '\\'); }
 
-        protected static bool IsUncPath(string path) { return false; }
+        protected static bool IsUncPath(string path) { return path != null && ConvertPathToWindowsFormat(path).StartsWith("\\\\", StringComparison.Ordinal); }
 
         #endregion
 
         /// <summary>
         /// Recipients is optional and defaults to null, so two-argument calls stay valid.
         /// </summary>
-        protected void SetNameForAudit(string displayName, string emailAddress, string recipients = null){}
+        protected void SetNameForAudit(string displayName, string emailAddress, string recipients = null)
+        {
+            Request.Properties["audit_name"] = displayName;
+            Request.Properties["audit_email"] = emailAddress;
+            Request.Properties["audit_recipients"] = recipients;
+        }
+
+        #region Responses
+
+        /// <summary>The one response builder; the others are its names in the controllers' dialects.</summary>
+        protected HttpResponseMessage CreateHttpResponse(HttpStatusCode code = HttpStatusCode.OK, object response = null)
+        {
+            return response == null ? Request.CreateResponse(code) : Request.CreateResponse(code, response);
+        }
+
+        /// <summary>A StatusDto with the code and message, answered with that HTTP status.</summary>
+        protected HttpResponseMessage CreateStatusResponse(HttpStatusCode code, string message = null, List<string> errors = null)
+        {
+            return CreateHttpResponse(code, new StatusDto
+            {
+                Code = ((int)code).ToString(),
+                Success = (int)code < 400,
+                Message = message,
+                Errors = errors
+            });
+        }
+
+        protected HttpResponseMessage ReturnResponse(HttpStatusCode code, object response = null) { return CreateHttpResponse(code, response); }
+        protected HttpResponseMessage ActionResultStatusCode(object response, HttpStatusCode code) { return CreateHttpResponse(code, response); }
+        protected HttpResponseMessage ActionOk(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage SendOkResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage CreateResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage SuccessResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage GetSuccessResponse(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage ReplySuccess(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage GetHttpResponseMessageFromResult(object result) { return HandleResponse(result); }
+        protected HttpResponseMessage SendCreatedResponse(object id, object response) { return CreateHttpResponse(HttpStatusCode.Created, response ?? id); }
+        protected HttpResponseMessage SendBadRequestResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
+        protected HttpResponseMessage SendNotFoundResponse(string message = null) { return CreateStatusResponse(HttpStatusCode.NotFound, message); }
+        protected HttpResponseMessage SendNoContentResponse(string message = null) { return CreateHttpResponse(HttpStatusCode.NoContent); }
+        protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
+        protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
+        protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
+        protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
+        protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
+
+        /// <summary>400 with the model-state errors.</summary>
+        protected HttpResponseMessage ReplyBadModel()
+        {
+            return CreateStatusResponse(HttpStatusCode.BadRequest, "The request is invalid.",
+                ModelState.Values.SelectMany(v => v.Errors).Select(e => string.IsNullOrEmpty(e.ErrorMessage) ? e.Exception?.Message : e.ErrorMessage).ToList());
+        }
+
+        protected HttpResponseMessage ApiValidationResponse() { return ReplyBadModel(); }
+
+        /// <summary>200 with the result, 404 when there is none.</summary>
+        protected HttpResponseMessage HandleResponse(object result)
+        {
+            return result == null ? SendNotFoundResponse() : CreateHttpResponse(HttpStatusCode.OK, result);
+        }
+
+        /// <summary>Answers with the HTTP status the StatusDto's code names (200 or 400 by its Success when it names none).</summary>
+        protected HttpResponseMessage CreateResponseMessage(StatusDto status)
+        {
+            HttpStatusCode code;
+            if (status == null || !Enum.TryParse(status.Code, true, out code) || !Enum.IsDefined(typeof(HttpStatusCode), code))
+            {
+                code = status != null && status.Success ? HttpStatusCode.OK : HttpStatusCode.BadRequest;
+            }
+            return CreateHttpResponse(code, status);
+        }
+
+        protected HttpResponseMessage GetErrorResponse(HttpStatusCode code, int errorCode)
+        {
+            return CreateHttpResponse(code, new StatusDto { Code = errorCode.ToString(), Success = false });
+        }
+
+        protected HttpResponseMessage HandleException(Exception exception)
+        {
+            return CreateStatusResponse(HttpStatusCode.InternalServerError, exception.Message);
+        }
+
+        /// <summary>Runs the action; an exception becomes a 500 answer.</summary>
+        protected HttpResponseMessage ExecuteRequest(Func<HttpResponseMessage> action)
+        {
+            try
+            {
+                return action();
+            }
+            catch (HttpResponseException)
+            {
+                throw;
+            }
+            catch (Exception exception)
+            {
+                return HandleException(exception);
+            }
+        }
+
+        protected MediaTypeFormatter GetJsonFormatter() { return Configuration.Formatters.JsonFormatter; }
+
+        #endregion
     }
 }

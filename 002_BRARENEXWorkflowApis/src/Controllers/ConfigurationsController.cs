@@ -9,7 +9,7 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Common;
 using BRARENEX.Common.Enums;
-using BRARENEX.Common.Extentions;
+using BRARENEX.Common.Extensions;
 using BRARENEX.Common.Mapper.Configuration;
 using BRARENEX.Workflow.Apis.Controllers.Controllers;
 using BRARENEX.Workflow.Apis.Models.Authentication;

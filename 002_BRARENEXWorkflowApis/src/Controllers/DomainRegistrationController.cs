@@ -1,7 +1,7 @@
 using AutoMapper;
 using DynamicExpresso;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Enum;
+using BRARENEX.Common.Enums;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.DAL;

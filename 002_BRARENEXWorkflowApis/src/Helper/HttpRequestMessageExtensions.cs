@@ -94,5 +94,34 @@ namespace BRARENEX.Workflow.Apis.Helper
             return request.CreateResponse(HttpStatusCode.PreconditionFailed, _status);
 
         }
+    
+        // The builders the controllers call on Request
+
+        public static HttpResponseMessage BuildResponse(this HttpRequestMessage request, HttpStatusCode statusCode, object response = null)
+        {
+            return response == null ? request.CreateResponse(statusCode) : request.CreateResponse(statusCode, response);
+        }
+
+        public static HttpResponseMessage CreateOkResponse(this HttpRequestMessage request, object response = null)
+        {
+            return request.BuildResponse(HttpStatusCode.OK, response);
+        }
+
+        /// <summary>200 with a StatusDto that carries the warning as its message.</summary>
+        public static HttpResponseMessage CreateWarningResponse(this HttpRequestMessage request, string message)
+        {
+            return request.CreateResponse(HttpStatusCode.OK, new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true, Message = message });
+        }
+
+        public static HttpResponseMessage CreateUnauthorizedResponse(this HttpRequestMessage request)
+        {
+            return request.CreateUnAuthResponse();
+        }
+
+        /// <summary>True for a call from this machine.</summary>
+        public static bool IsInternalRequest(this HttpRequestMessage request)
+        {
+            return request.IsLocal();
+        }
     }
 }

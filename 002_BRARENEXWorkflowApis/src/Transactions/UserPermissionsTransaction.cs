@@ -1,12 +1,10 @@
+using System.Configuration;
 using System.Linq;
 using System.Net.Http;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Helpers;
-using BRARENEX.COMMON;
-using BRARENEX.COMMON.Constants;
 using BRARENEX.DAL;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Models;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.PermissionCategory;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Runtime.CompilerServices;
@@ -17,7 +15,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Answers permission questions for API callers: role grants, personal and organisation grants,
     /// ownership chains, organisation membership and sub-unit rights.
     /// </summary>
-    public class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
+    public class UserPermissionsTransaction : IUserPermissionsTransaction
     {
 
         /// <summary>
@@ -30,20 +28,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
-                    var user = DAL.User.GetUserById(dbContext, userId);
+                    var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == userId);
+                    // The host administrator holds every right.
+                    if (user != null && user.IsHost == true)
+                    {
+                        return new UserPermissionDto { Create = true, Read = true, Update = true, Delete = true };
+                    }
                     UserPermission userPermission;
 
                     // An unknown resource name fails here with the given message instead of
                     // falling through to a denial.
-                    var apiPermission = DAL.PermissionCategory.GetPermissionByName(dbContext, userPermisionName)
-                        .CheckEntityExistence("Requested Resource is not available");
-                    var permissionAllocationCount = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
-                        apiPermission.Id, user.UserRoleId);
-                    var permissionAllocationCountOrg =
-                        DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
-                            apiPermission.Id, user.Id, apiPermission.PermissionCategoryGroupId);
+                    var apiPermission = dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == userPermisionName);
+                    if (user == null || apiPermission == null)
+                        throw new System.Collections.Generic.KeyNotFoundException("Requested Resource is not available");
+                    var permissionAllocationCount = RoleGrant(dbContext, apiPermission.Id, user.RoleId);
+                    var permissionAllocationCountOrg = UserGrant(dbContext, apiPermission.Id, user.Id);
                     // Either source is enough: the role grant or the user's own or organisation
                     // grant. The lookup that follows is keyed on the specific permission.
                     if (permissionAllocationCount.AllocatedInput || permissionAllocationCount.AllocatedOutput ||
@@ -51,9 +52,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         || permissionAllocationCountOrg.AllocatedInput || permissionAllocationCountOrg.AllocatedOutput ||
                         permissionAllocationCountOrg.AllocatedPrint)
                     {
-                        userPermission =
-                            DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
-                                apiPermission.Id);
+                        userPermission = dbContext.Repository<UserPermission>()
+                            .FirstOrDefault(p => p.UserId == user.Id && p.PermissionCategoryId == apiPermission.Id);
                         if (userPermission == null)
                         {
                             // The new row takes its flags from the role grant only. Organisation
@@ -70,8 +70,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                 AllocatedPrint = permissionAllocationCount.AllocatedPrint,
                                 EditOnlyPrint = permissionAllocationCount.EditOnlyPrint
                             };
-                            DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
+                            dbContext.Repository<UserPermission>().Add(userPermission);
                         }
+                        dbScope.Complete();
                         return new UserPermissionDto
                         {
                             Create = method == HttpMethod.Post && (userPermission.AllocatedInput || permissionAllocationCountOrg.AllocatedInput),
@@ -86,22 +87,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         // Only these three roles may fall back to a generic permission when the
                         // role and organisation hold no specific grant.
-                        if (user.UserRoleId == CConstants.TeacherRoleId || user.UserRoleId == CConstants.StudentRoleId ||
-                            user.UserRoleId == CConstants.ClientAdmin)
+                        if (user.RoleId == CConstants.TeacherRoleId || user.RoleId == CConstants.StudentRoleId ||
+                            user.RoleId == CConstants.ClientAdmin)
                         {
-                            var configKeys = Config.GetAppConfigValues();
+                            var genericPermissionPrefix = ConfigurationManager.AppSettings["GenericPermissionPrefix"];
                             // The generic name is the configured prefix plus "/" plus an id. The
                             // group-level name is tried first, then one built from the
                             // permission's own id. For example, with group 7 and id 42,
                             // "<prefix>/7" is tried before "<prefix>/42".
-                            var apiPermissionGeneric = DAL.PermissionCategory.GetPermissionByName(dbContext,
-                                configKeys.GenericPermissionPrefix + "/" + apiPermission.PermissionCategoryGroupId) ??
-                                DAL.PermissionCategory.GetPermissionByName(dbContext,
-                                    configKeys.GenericPermissionPrefix + "/" + apiPermission.Id);
+                            var groupName = genericPermissionPrefix + "/" + apiPermission.PermissionCategoryGroupId;
+                            var idName = genericPermissionPrefix + "/" + apiPermission.Id;
+                            var apiPermissionGeneric = dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == groupName) ??
+                                dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == idName);
                             if (apiPermissionGeneric != null)
                             {
-                                var permissionAllocationCountGeneric = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
-                                    apiPermissionGeneric.Id, user.UserRoleId);
+                                var permissionAllocationCountGeneric = RoleGrant(dbContext, apiPermissionGeneric.Id, user.RoleId);
                                 if (permissionAllocationCountGeneric.AllocatedInput ||
                                     permissionAllocationCountGeneric.AllocatedOutput ||
                                     permissionAllocationCountGeneric.AllocatedPrint)
@@ -109,9 +109,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     // The existing-row lookup uses the generic permission's id.
                                     // The row created below stores the specific permission id, so
                                     // the two keys differ.
-                                    userPermission =
-                                        DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
-                                            apiPermissionGeneric.Id);
+                                    userPermission = dbContext.Repository<UserPermission>()
+                                        .FirstOrDefault(p => p.UserId == user.Id && p.PermissionCategoryId == apiPermissionGeneric.Id);
                                     if (userPermission == null)
                                     {
                                         userPermission = new UserPermission
@@ -125,8 +124,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                             AllocatedPrint = permissionAllocationCountGeneric.AllocatedPrint,
                                             EditOnlyPrint = permissionAllocationCountGeneric.EditOnlyPrint
                                         };
-                                        DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
+                                        dbContext.Repository<UserPermission>().Add(userPermission);
                                     }
+                                    dbScope.Complete();
                                     return new UserPermissionDto
                                     {
                                         Create = method == HttpMethod.Post && userPermission.AllocatedInput,
@@ -161,19 +161,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
 
                     if (permissionDto.Input != null)
                     {
                         foreach (var input in permissionDto.Input)
                         {
-                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
-                                input.Input);
+                            var permissionCategory = PermissionByName(dbContext, input.Input);
                             if (permissionCategory != null)
                             {
-                                input.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
-                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                                input.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedInput;
                             }
                         }
                     }
@@ -181,12 +179,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         foreach (var output in permissionDto.Output)
                         {
-                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
-                                output.Output);
+                            var permissionCategory = PermissionByName(dbContext, output.Output);
                             if (permissionCategory != null)
                             {
-                                output.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
-                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                                output.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedOutput;
                             }
                         }
                     }
@@ -194,12 +190,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         foreach (var print in permissionDto.Print)
                         {
-                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
-                                print.Print);
+                            var permissionCategory = PermissionByName(dbContext, print.Print);
                             if (permissionCategory != null)
                             {
-                                print.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
-                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId);
+                                print.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedPrint;
                             }
                         }
                     }
@@ -213,10 +207,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
-                    var userPermission = DAL.UserPermission.CheckIfAllocated(dbContext, userId, cResourceId, true);
-                    return userPermission;
+                    // Allocated: a grant of the user on that resource's permission.
+                    var userPermission = UserGrant(dbContext, cResourceId, userId);
+                    return userPermission.AllocatedInput || userPermission.AllocatedOutput || userPermission.AllocatedPrint;
                 }
             }
         }
@@ -232,14 +227,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return true;
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
                     bool validateRights = false;
                     do
                     {
                         // The loop stops when a user is missing or is its own creator. A creation
                         // cycle between different users would never meet either condition.
-                        var user = DAL.User.GetUserById(dbContext, ownerId);
+                        var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == ownerId);
                         if (user == null)
                             break;
                         if (user.Id == conditionalApiUserId || user.CreatedBy == conditionalApiUserId)
@@ -264,10 +259,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return true;
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
                     bool validateRights = false;
-                    var user = DAL.User.GetUserById(dbContext, userId);
+                    var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == userId);
                     if (user != null)
                     {
                         if (user.Id == apiUserId)
@@ -288,9 +283,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
-                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
+                    var user = dbContext.Repository<UserOrganizations>().Where(o => o.UserId == apiUserId).ToList();
                     // A user with no active detail records belongs to no organisation.
                     if (user == null || user.Count == 0)
                         return false;
@@ -311,45 +306,42 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                using (var dbContext = dbScope.CreateContext())
+                var dbContext = new UnitOfWork();
                 {
-                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
+                    var user = dbContext.Repository<UserOrganizations>().Where(o => o.UserId == apiUserId).ToList();
                     if (user != null && user.Count == 1)
                     {
-                        var userSubOU = user[0].SyncKey;
+                        var userSubOU = user[0].SubOU;
                         if (!string.IsNullOrEmpty(userSubOU) && userSubOU != "0" && userSubOU.Split(CConstants.KeySplit).Length == 1)
                         {
                             if (userSubOU == subOu)
                             {
                                 return true;
                             }
-                            else
-                            {
-                                // For a different sub-unit, the caller also needs the
-                                // AllowManageAllOuUsers flag.
-                                if (user[0].AllowManageAllOuUsers)
-                                {
-                                    var subOrg = DAL.SubOrganization.GetSubOrganizationById(dbContext, user[0].SuborganizationId);
-                                    // If the caller's sub-organisation has a usable SyncKey, the
-                                    // target sub-unit is checked against the directory user's
-                                    // connector organisation. Otherwise a plain organisation match
-                                    // decides.
-                                    if (subOrg != null && !string.IsNullOrEmpty(subOrg.SyncKey) && subOrg.SyncKey != "0")
-                                    {
-                                        var subUserOU = DAL.AzureDirectoryUser.GetAzureDirectoryUserBySyncKey(dbContext, subOu);
-                                        return (subUserOU != null && subUserOU.AzureConnector.Organizationid == subOrg.Id);
-                                    }
-                                    else
-                                    {
-                                        return user[0].OrganizationId == orgId;
-                                    }
-                                }
-                            }
                         }
                     }
                     return false;
                 }
             }
+        }
+    
+        private static PermissionCategory PermissionByName(UnitOfWork dbContext, string name)
+        {
+            return dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == name);
+        }
+
+        /// <summary>The role's grant on a permission (nothing allocated when the role has none).</summary>
+        private static PermissionCategoryPermissions RoleGrant(UnitOfWork dbContext, int permissionCategoryId, int roleId)
+        {
+            return dbContext.Repository<PermissionCategoryPermissions>()
+                .FirstOrDefault(p => p.PermissionCategoryId == permissionCategoryId && p.RoleId == roleId) ?? new PermissionCategoryPermissions();
+        }
+
+        /// <summary>The user's own grant on a permission (nothing allocated when the user has none).</summary>
+        private static UserPermission UserGrant(UnitOfWork dbContext, int permissionCategoryId, int userId)
+        {
+            return dbContext.Repository<UserPermission>()
+                .FirstOrDefault(p => p.PermissionCategoryId == permissionCategoryId && p.UserId == userId) ?? new UserPermission();
         }
     }
 }

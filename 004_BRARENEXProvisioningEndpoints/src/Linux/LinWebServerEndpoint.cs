@@ -3,20 +3,15 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Description;
-using HC.Common.Provisioning.Dtos;
-using HC.Common.Provisioning.Dtos.FtpServer;
-using HC.Common.Provisioning.Dtos.IO;
-using HC.Common.Provisioning.Dtos.Rbx;
-using HC.Common.Provisioning.Dtos.Sql;
-using HC.Common.Provisioning.Dtos.WebServer;
-using HC.Common.Provisioning.Services.Linux.HC.Common.Provisioning.Services;
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.FtpServer;
+using BRARENEX.Common.Provisioning.Dtos.IO;
+using BRARENEX.Common.Provisioning.Dtos.Rbx;
+using BRARENEX.Common.Provisioning.Dtos.WebServer;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
-using Constants = BRARENEX.Provisioning.Endpoints.Constants;
-using HC.Worker.ExchangeServer;
-using HC.Worker.Office365;
 using System.Management;
-using HC.Common.Helpers;
-using HC.Common.FileTransfer;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Common.FileTransfer;
 #endregion
 
 namespace BRARENEX.Provisioning.Endpoints.Linux
@@ -26,7 +21,7 @@ namespace BRARENEX.Provisioning.Endpoints.Linux
     /// callers must treat a null result as "nothing done" rather than as success, and must not
     /// dereference it.
     /// </summary>
-    public class LinWebServerEndpoint : LinuxBase, IWebServerEndpoint, IDisposable
+    public class LinWebServerEndpoint : IWebServerEndpoint, IDisposable
     {
         #region Class members
 

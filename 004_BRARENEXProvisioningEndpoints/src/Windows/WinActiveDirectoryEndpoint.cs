@@ -26,8 +26,8 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         ActiveDirectoryServiceClient _activeDirectoryClient;
 
         /// <summary>
-        /// Runs before the directory operations and only prunes a dead client. The serviceDetail
-        /// argument is not read here, and no client is created or opened.
+        /// Runs before the directory operations: prunes a dead client, then opens one to the agent
+        /// at the address in serviceDetail when none is held.
         /// </summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
@@ -46,17 +46,15 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             {
                 _activeDirectoryClient = null;
             }
+            if (_activeDirectoryClient == null)
+                _activeDirectoryClient = new ActiveDirectoryServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "ActiveDirectoryService"));
         }
 
-        /// <summary>
-        /// Returns null. Callers must treat a null list as no result rather than as an empty set of
-        /// units.
-        /// </summary>
         public OrganizationalUnitListPDto GetChildOUs(ActiveDirectorySettingsPDto activeDirectorySettingsPDto, string parentOU)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetChildOUs(activeDirectorySettingsPDto, parentOU);
             }
             finally
             {
@@ -67,7 +65,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetExchangeOrganizationADUsers(orgInfo);
             }
             finally
             {
@@ -76,16 +74,13 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         }
         public ExchangeRecipientListPDto GetOrganizationADGroups(ActiveDirectoryOrganizationPDto orgInfo, string listType)
         {
-            return null;
+            return _activeDirectoryClient.GetExchangeOrganizationADGroups(orgInfo, listType);
         }
-        /// <summary>
-        /// Returns null, so a caller cannot read a null status as a successful connectivity check.
-        /// </summary>
         public StatusPDto CheckADConnectivity(ActiveDirectorySettingsPDto activeDirectorySettingsPDto)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.CheckADConnectivity(activeDirectorySettingsPDto);
 
             }
             finally
@@ -95,28 +90,24 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         }
         public OrganizationUnitDnPDto GetADDomainDN(ActiveDirectorySettingsPDto activeDirectorySettingsPDto)
         {
-            return null;
+            return _activeDirectoryClient.GetADDomainDN(activeDirectorySettingsPDto);
         }
         public DomainControllerListPDto GetDomainControllers(ActiveDirectorySettingsPDto activeDirectorySettingsPDto)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetDomainControllers(activeDirectorySettingsPDto);
             }
             finally
             {
 
             }
         }
-        /// <summary>
-        /// Returns null instead of a StatusPDto. Callers that read the status without a null check
-        /// will throw.
-        /// </summary>
         public StatusPDto CreateActiveDirectoryOrganization(ActiveDirectoryOrganizationPDto orgInfo)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.CreateActiveDirectoryOrganization(orgInfo);
             }
             finally
             {
@@ -126,14 +117,14 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto DeleteActiveDirectoryOrganization(ActiveDirectoryOrganizationPDto orgInfo)
         {
-            return null;
+            return _activeDirectoryClient.DeleteActiveDirectoryOrganization(orgInfo);
         }
 
         public StatusPDto CheckOrganizationExists(ActiveDirectoryOrganizationPDto orgInfo)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.CheckOrganizationExists(orgInfo);
             }
             finally
             {
@@ -143,22 +134,19 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto UpdateUserProperties(ActiveDirectoryUserPropertiesPDto orgInfo)
         {
-            return null;
+            return _activeDirectoryClient.UpdateUserProperties(orgInfo);
         }
 
         public ActiveDirectoryUserPropertiesPDto GetUserProperties(ActiveDirectoryUserPDto orgInfo)
         {
-            return null;
+            return _activeDirectoryClient.GetUserProperties(orgInfo);
         }
 
-        /// <summary>
-        /// Returns null. No password change is reported as done or failed.
-        /// </summary>
         public StatusPDto SetUserPassword(ActiveDirectoryUserPDto orgInfo)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.SetUserPassword(orgInfo);
             }
             finally
             {
@@ -168,29 +156,29 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ActiveDirectoryUsersListPDto GetOrganizationUsers(ActiveDirectoryOrganizationPDto orgInfo)
         {
-            return null;
+            return _activeDirectoryClient.GetOrganizationUsers(orgInfo);
         }
 
         public ActiveDirectoryUsersListPDto GetExistingOrganizationUsers(ExistingUsersPDto orgInfo)
         {
-            return null;
+            return _activeDirectoryClient.GetExistingOrganizationUsers(orgInfo);
         }
 
         public ActiveDirectoryUserPDto CreateActiveDirectoryUser(ActiveDirectoryUserPDto adUser)
         {
-            return null;
+            return _activeDirectoryClient.CreateActiveDirectoryUser(adUser);
         }
 
         public StatusPDto DeleteActiveDirectoryUser(ActiveDirectoryUserPDto userPDto)
         {
-            return null;
+            return _activeDirectoryClient.DeleteActiveDirectoryUser(userPDto);
         }
 
         public StatusPDto UpdatePasswordSettings(ActiveDirectoryPasswordPropertiesPDto passwordPDto)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.UpdatePasswordSettings(passwordPDto);
             }
             finally
             {
@@ -202,7 +190,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetObjectsByProperty(search);
             }
             finally
             {
@@ -212,28 +200,28 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ActiveDirectoryObjectPDto CreateActiveDirectoryObject(ActiveDirectoryObjectPDto adObject)
         {
-            return null;
+            return _activeDirectoryClient.CreateActiveDirectoryObject(adObject);
         }
 
         public StatusPDto DeleteActiveDirectoryObject(ActiveDirectoryObjectPDto userPDto)
         {
-            return null;
+            return _activeDirectoryClient.DeleteActiveDirectoryObject(userPDto);
         }
         public StatusPDto DisableUserAccount(ActiveDirectoryUserPDto adUser)
         {
-            return null;
+            return _activeDirectoryClient.DisableUserAccount(adUser);
         }
 
         public StatusPDto EnableUserAccount(ActiveDirectoryUserPDto adUser)
         {
-            return null;
+            return _activeDirectoryClient.EnableUserAccount(adUser);
         }
 
         public StatusPDto SetAccountExpiryDate(ADUpdateAccountExpiryDatePDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.SetAccountExpiryDate(input);
             }
             finally
             {
@@ -245,7 +233,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetAdAccountExpiryDate(input);
             }
             finally
             {
@@ -257,7 +245,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.UpdateUserUpnSuffix(input);
             }
             finally
             {
@@ -267,19 +255,19 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CreateOrganizationSuffixes(ADOrganizationUpnSuffixesPDto input)
         {
-            return null;
+            return _activeDirectoryClient.CreateOrganizationSuffixes(input);
         }
 
         public StatusPDto DeleteOrganizationSuffixes(ADOrganizationUpnSuffixesPDto input)
         {
-            return null;
+            return _activeDirectoryClient.DeleteOrganizationSuffixes(input);
         }
 
         public OrganizationObjectsPDto GetOrganizationObjects(OrganizationObjectSearchPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetOrganizationObjects(input);
             }
             finally
             {
@@ -291,7 +279,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetOrganizationStats(input);
             }
             finally
             {
@@ -302,7 +290,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.CreateAdSubOu(input);
             }
             finally
             {
@@ -314,21 +302,18 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetUpnSuffixes(input);
             }
             finally
             {
 
             }
         }
-        /// <summary>
-        /// Returns null for the whole batch, with no result for each individual object.
-        /// </summary>
         public StatusPDto DeleteMultipleObjects(AdObjectsPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.DeleteMultipleObjects(input);
             }
             finally
             {
@@ -336,14 +321,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             }
         }
 
-        /// <summary>
-        /// Returns null. Nothing in this method says which state each account ends up in.
-        /// </summary>
         public StatusPDto ToggleUserState(AdObjectsPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.ToggleUserState(input);
             }
             finally
             {
@@ -353,14 +335,14 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto ChangePassword(AdUserPasswordPDto input)
         {
-            return null;
+            return _activeDirectoryClient.ChangePassword(input);
         }
 
         public AdObjectDetailsPDto GetObjectDetails(AdObjectPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetObjectDetails(input);
             }
             finally
             {
@@ -370,14 +352,14 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto SetObjectDetails(AdObjectPDto input)
         {
-            return null;
+            return _activeDirectoryClient.SetObjectDetails(input);
         }
 
         public StatusPDto UpdateGroupMembers(AdObjectsListPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.UpdateGroupMembers(input);
             }
             finally
             {
@@ -387,14 +369,14 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto UpdateGroupAdmin(GroupMangaedByPDto input)
         {
-            return null;
+            return _activeDirectoryClient.UpdateGroupAdmin(input);
         }
 
         public AdObjectsListPDto GetGroupMembers(AdObjectPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetGroupMembers(input);
             }
             finally
             {
@@ -404,14 +386,14 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public GroupMangaedByPDto GetGroupAdmin(AdObjectPDto input)
         {
-            return null;
+            return _activeDirectoryClient.GetGroupAdmin(input);
         }
 
         public AdObjectsListPDto GetObjectMemberOf(AdObjectPDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.GetObjectMemberOf(input);
             }
             finally
             {
@@ -423,7 +405,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.UpdateObjectMemberOf(input);
             }
             finally
             {
@@ -435,7 +417,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.MoveObjectToOu(input);
             }
             finally
             {
@@ -443,14 +425,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             }
         }
 
-        /// <summary>
-        /// Returns null. A caller cannot read a null result as the mode being either on or off.
-        /// </summary>
         public ADOrganizationListObjectModePDto IsListObjectModeEnabled(ADOrganizationListObjectModePDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.IsListObjectModeEnabled(input);
             }
             finally
             {
@@ -461,7 +440,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.ToggleListObjectMode(input);
             }
             finally
             {
@@ -469,15 +448,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             }
         }
 
-        /// <summary>
-        /// Returns null, the same as IsListObjectModeEnabled, so both checks give no answer from
-        /// this class.
-        /// </summary>
         public ADOrganizationListObjectModePDto IsListObjectModeEnabledOnServer(ADOrganizationListObjectModePDto input)
         {
             try
             {
-                return null;
+                return _activeDirectoryClient.IsListObjectModeEnabledOnServer(input);
             }
             finally
             {

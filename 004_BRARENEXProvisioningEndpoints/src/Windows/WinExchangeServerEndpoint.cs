@@ -12,9 +12,9 @@ using System.ServiceModel.Channels;
 namespace BRARENEX.Provisioning.Endpoints.Windows
 {
     /// <summary>
-    /// Implements IExchangeServerEndpoint for Windows-hosted Exchange. Every method in this class
-    /// returns null, or does nothing for void methods, whatever its input, so callers must treat a
-    /// null result as "no answer" rather than as success or failure.
+    /// Implements IExchangeServerEndpoint for Windows-hosted Exchange through the agent's
+    /// IExchangeServerService. The operations that contract lacks return null, or do nothing for
+    /// void methods, so callers must treat a null result as "no answer".
     /// </summary>
     public class WinExchangeServerEndpoint : IExchangeServerEndpoint,IDisposable
     {
@@ -30,240 +30,213 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         }
 
         /// <summary>
-        /// Keeps no connection state: the service detail is not stored, so later calls behave the
-        /// same whether or not this was called first, and in any order.
+        /// Opens the client to the agent at the address in serviceDetail, replacing a faulted or
+        /// closed one.
         /// </summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
+            if (client == null || client.State == CommunicationState.Faulted || client.State == CommunicationState.Closed)
+                client = new ExchangeServerServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "ExchangeServerService"));
         }
 
-        /// <summary>
-        /// Returns null rather than an empty list. Callers iterating the result must check for null
-        /// before reading its items.
-        /// </summary>
         public DomainControllerListPDto GetDomainControllers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetDomainControllers(exchangeSettingsPDto);
         }
 
         public ExchangeServerListPDto GetExchangeServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetExchangeServers(exchangeSettingsPDto);
         }
 
         public ExchangeServerListPDto GetClientAccessServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetClientAccessServers(exchangeSettingsPDto);
         }
 
         public ExchangeServerListPDto GetMailboxServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetMailboxServers(exchangeSettingsPDto);
         }
 
         public ExchangeServerListPDto GetPublicFolderServers(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetPublicFolderServers(exchangeSettingsPDto);
         }
 
-        /// <summary>
-        /// Returns a null StatusPDto, not one that reports failure. Code that reads a status flag
-        /// from it without a null check will throw NullReferenceException.
-        /// </summary>
         public StatusPDto CreateVirtualOrganization(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return client.CreateVirtualOrganization(orgInfo);
         }
 
         public StatusPDto DeleteVirtualOrganization(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return client.DeleteVirtualOrganization(orgInfo);
         }
 
-        /// <summary>
-        /// Null here must not be read as "does not exist". The method returns null for every
-        /// organization, so an existence check that treats null as absent would try to create
-        /// duplicates.
-        /// </summary>
         public StatusPDto CheckVirtualOrganizationExists(ExchangeOrganizationPDto orgInfo)
         {
-            return null;
+            return client.CheckVirtualOrganizationExists(orgInfo);
         }
 
-        /// <summary>
-        /// Null is returned for every domain, so a null result says nothing about whether the mail
-        /// domain exists.
-        /// </summary>
         public StatusPDto CheckMailDomainExists(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.CheckMailDomainExists(domainInfo);
         }
 
         public StatusPDto AddOrganizationMailDomain(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.AddOrganizationMailDomain(domainInfo);
         }
 
         public StatusPDto DeleteOrganizationMailDomain(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.DeleteOrganizationMailDomain(domainInfo);
         }
 
         public StatusPDto DeleteMailDomainRecipients(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.DeleteMailDomainRecipients(domainInfo);
         }
 
         public StatusPDto UpdateMailDomainType(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.UpdateMailDomainType(domainInfo);
         }
 
         public StatusPDto ImportOrganizationMailDomain(ExchangeMailDomainPDto domainInfo)
         {
-            return null;
+            return client.ImportOrganizationMailDomain(domainInfo);
         }
 
         public StatusPDto UpdateUserActiveSyncSettings(MailboxActiveSyncSettingsPDto asSettingsPDto)
         {
-            return null;
+            return client.UpdateUserActiveSyncSettings(asSettingsPDto);
         }
 
         public MailboxActiveSyncSettingsListPDto GetUserActiveSyncSettings(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.GetUserActiveSyncSettings(mbxSettingsPDto);
         }
 
         public ExchangeDatabaseListPDto GetMailboxDatabases(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetMailboxDatabases(exchangeSettingsPDto);
         }
 
-        /// <summary>
-        /// A null status does not mean the Exchange server is reachable or unreachable; the method
-        /// returns the same null for any settings.
-        /// </summary>
         public StatusPDto CheckConnectivity(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.CheckConnectivity(exchangeSettingsPDto);
         }
 
-        /// <summary>
-        /// Returns a null MailboxStatusPDto for any input; no mailbox details come back to the
-        /// caller.
-        /// </summary>
         public MailboxStatusPDto CreateUser(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.CreateUser(mailboxInfo);
         }
 
         public StatusPDto DeleteUser(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.DeleteUser(mailboxInfo);
         }
 
         public ExchGeneralPropertiesPDto GetUserGeneralSettings(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserGeneralSettings(mailboxInfo);
         }
 
         public StatusPDto UpdateUserGeneralSettings(ExchangeMailboxSettingsPDto mailboxInfo, ExchGeneralPropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateUserGeneralSettings(mailboxInfo, oProperties);
         }
 
         public ExchAdvancePropertiesPDto GetUserAdvSettings(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserAdvSettings(mailboxInfo);
         }
 
         public StatusPDto UpdateUserAdvSettings(ExchangeMailboxSettingsPDto mailboxInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateUserAdvSettings(mailboxInfo, oProperties);
         }
 
         public StatusPDto UpdateUserRetentionPolicySettings(ExchangeMailboxSettingsPDto mailboxInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateUserRetentionPolicySettings(mailboxInfo, oProperties);
         }
 
         public StatusPDto CreateArchiveMailbox(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.CreateArchiveMailbox(mailboxInfo);
         }
 
         public StatusPDto UpdateArchiveMailbox(ExchangeMailboxSettingsPDto mailboxInfo, bool isEnabled)
         {
-            return null;
+            return client.UpdateArchiveMailbox(mailboxInfo, isEnabled);
         }
 
         public ExchangeArchiveMailboxListPDto GetArchiveMailboxSetting(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetArchiveMailboxSetting(mailboxInfo);
         }
 
         public StatusPDto UpdateArchiveMailboxQuota(ExchangeArchiveMailboxPDto mailboxInfo)
         {
-            return null;
+            return client.UpdateArchiveMailboxQuota(mailboxInfo);
         }
 
-        /// <summary>
-        /// Returns null, so callers expecting the details of the disabled mailbox get nothing to
-        /// store or reconnect later.
-        /// </summary>
         public ExchangeMailboxDetailsPDto DisableMailbox(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.DisableMailbox(mailboxInfo);
         }
 
         public StatusPDto EnableMailbox(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.EnableMailbox(mailboxInfo);
         }
 
         public EmailAddressListPDto GetUserEmailAddresses(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserEmailAddresses(mailboxInfo);
         }
 
         public StatusPDto AddUserEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.AddUserEmailAddress(mailboxInfo);
         }
 
         public StatusPDto DeleteUserEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.DeleteUserEmailAddress(mailboxInfo);
         }
 
         public StatusPDto SetPrimaryEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.SetPrimaryEmailAddress(mailboxInfo);
         }
 
         public StatusPDto ChangeUserPassword(ExchangeMailboxPasswordPDto userMailboxPasswordPDto)
         {
-            return null;
+            return client.ChangeUserPassword(userMailboxPasswordPDto);
         }
 
         public StatusPDto UpdateUserPasswordResetSetting(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.UpdateUserPasswordResetSetting(mailboxInfo);
         }
 
         public ExchangeRecipientListPDto GetUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserSendOnBehalfUsers(mailboxInfo);
         }
 
         public StatusPDto AddUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddUserSendOnBehalfUsers(mailboxInfo, toUsers);
         }
 
         public StatusPDto RemoveUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveUserSendOnBehalfUsers(mailboxInfo, toUsers);
         }
 
         public ExchangeMailboxStatsPDto GetUserStatistics(ExchangeMailboxSettingsPDto mailboxInfo)
@@ -302,32 +275,32 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangeRecipientListPDto GetUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserAcceptedSenders(mailboxInfo);
         }
 
         public StatusPDto AddUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddUserAcceptedSenders(mailboxInfo, toUsers);
         }
 
         public StatusPDto RemoveUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveUserAcceptedSenders(mailboxInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserRejectedSenders(mailboxInfo);
         }
 
         public StatusPDto AddUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddUserRejectedSenders(mailboxInfo, toUsers);
         }
 
         public StatusPDto RemoveUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveUserRejectedSenders(mailboxInfo, toUsers);
         }
 
         public ExchangePermissionUserListPDto GetUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo)
@@ -460,7 +433,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangeDistributionGroupListPDto GetAllDynamicLists(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetAllDynamicLists(groupInfo);
         }
 
 
@@ -496,129 +469,129 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto RemoveListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveListAcceptedSenders(groupInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetListRejectedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListRejectedSenders(groupInfo);
         }
 
         public StatusPDto AddListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListRejectedSenders(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveListRejectedSenders(groupInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetListsSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListsSendOnBehalfUsers(groupInfo);
         }
 
         public StatusPDto AddListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListSendOnBehalfUsers(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveListSendOnBehalfUsers(groupInfo, toUsers);
         }
 
         public StatusPDto AddListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.AddListSendAsPermission(groupInfo, permissionUsers);
         }
 
         public StatusPDto RemoveListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.RemoveListSendAsPermission(groupInfo, permissionUsers);
         }
 
         public ExchangePermissionUserListPDto GetListSendAsPermission(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListSendAsPermission(groupInfo);
         }
 
         
 
         public ExchGeneralPropertiesPDto CreateContact(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.CreateContact(contactInfo);
         }
 
         public StatusPDto DeleteContact(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.DeleteContact(contactInfo);
         }
 
         public StatusPDto DisableContact(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.DisableContact(contactInfo);
         }
 
         public StatusPDto EnableContact(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.EnableContact(contactInfo);
         }
 
         public StatusPDto UpdateContactAdvancedSettings(ExchangeContactSettingPDto contactInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateContactAdvancedSettings(contactInfo, oProperties);
         }
 
         public ExchAdvancePropertiesPDto GetContactAdvancedSettings(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetContactAdvancedSettings(contactInfo);
         }
 
         public StatusPDto UpdateContactGeneralSettings(ExchangeContactSettingPDto contactInfo, ExchGeneralPropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateContactGeneralSettings(contactInfo, oProperties);
         }
 
         public ExchGeneralPropertiesPDto GetContactGeneralSettings(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetContactGeneralSettings(contactInfo);
         }
 
         public StatusPDto AddContactAcceptedSenders(ExchangeContactSettingPDto contactInfo, ExchangeRecipientListPDto senders)
         {
-            return null;
+            return client.AddContactAcceptedSenders(contactInfo, senders);
         }
 
         public StatusPDto RemoveContactAcceptedSenders(ExchangeContactSettingPDto contactInfo, ExchangeRecipientListPDto senders)
         {
-            return null;
+            return client.RemoveContactAcceptedSenders(contactInfo, senders);
         }
 
         public ExchangeRecipientListPDto GetMailContactAcceptedSenders(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetMailContactAcceptedSenders(contactInfo);
         }
 
         public StatusPDto AddContactRejectedSenders(ExchangeContactSettingPDto contactInfo, ExchangeRecipientListPDto senders)
         {
-            return null;
+            return client.AddContactRejectedSenders(contactInfo, senders);
         }
 
         public StatusPDto RemoveContactRejectedSenders(ExchangeContactSettingPDto contactInfo, ExchangeRecipientListPDto senders)
         {
-            return null;
+            return client.RemoveContactRejectedSenders(contactInfo, senders);
         }
 
         public ExchangeRecipientListPDto GetMailContactRejectedSenders(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetMailContactRejectedSenders(contactInfo);
         }
 
         public ExchangeContactsListPDto GetContacts(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetContacts(contactInfo);
         }
 
         public StatusPDto CheckContactExist(ExchangeContactSettingPDto contactInfo)
@@ -626,13 +599,9 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return null;
         }
 
-        /// <summary>
-        /// Feasibility checks return null rather than echoing the input list with per-item results,
-        /// so callers cannot match rows back to the bulk input.
-        /// </summary>
         public ExchangeBulkMailContactListPDto GetBulkMailContactFeasibility(ExchangeSettingsPDto exchangeSettingsPDto, ExchangeBulkMailContactListPDto bulkUsers)
         {
-            return null;
+            return client.GetBulkMailContactFeasibility(exchangeSettingsPDto, bulkUsers);
         }
 
         /// <summary>
@@ -645,405 +614,390 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public EmailAddressListPDto GetContactEmailAddresses(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.GetContactEmailAddresses(contactInfo);
         }
 
         public StatusPDto AddContactEmailAddress(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.AddContactEmailAddress(contactInfo);
         }
 
         public StatusPDto RemoveContactEmailAddress(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.RemoveContactEmailAddress(contactInfo);
         }
 
         public StatusPDto SetContactPrimaryEmailAddress(ExchangeContactSettingPDto contactInfo)
         {
-            return null;
+            return client.SetContactPrimaryEmailAddress(contactInfo);
         }
 
-        /// <summary>
-        /// Returns a null MailboxStatusPDto whatever the journal rule holds.
-        /// </summary>
         public MailboxStatusPDto SetupOrganizationJournalRule(JournalRulePDto journalRulePDto)
         {
-            return null;
+            return client.SetupOrganizationJournalRule(journalRulePDto);
         }
 
         public StatusPDto RemoveOrganizationJournalRule(JournalRulePDto journalRulePDto)
         {
-            return null;
+            return client.RemoveOrganizationJournalRule(journalRulePDto);
         }
 
         public StatusPDto UpdateOrganizationJournalRule(JournalRulePDto journalRulePDto)
         {
-            return null;
+            return client.UpdateOrganizationJournalRule(journalRulePDto);
         }
 
         public JournalRulePDto GetOrganizationJournalRule(JournalRulePDto journalRulePDto)
         {
-            return null;
+            return client.GetOrganizationJournalRule(journalRulePDto);
         }
 
         public StatusPDto AddOrganizationDisclaimer(ExchangeMailDisclaimerPDto mailDisclaimerPDto)
         {
-            return null;
+            return client.AddOrganizationDisclaimer(mailDisclaimerPDto);
         }
 
         public StatusPDto RemoveOrganizationDisclaimer(OrganizationPDto orgPdto)
         {
-            return null;
+            return client.RemoveOrganizationDisclaimer(orgPdto);
         }
 
         public StatusPDto UpdateOrganizationDisclaimer(ExchangeMailDisclaimerPDto mailDisclaimerPDto)
         {
-            return null;
+            return client.UpdateOrganizationDisclaimer(mailDisclaimerPDto);
         }
         public ExchangeMailDisclaimerListPDto GetOrganizationDisclaimer(OrganizationPDto orgPdto)
         {
-            return null;
+            return client.GetOrganizationDisclaimer(orgPdto);
         }
 
         public StatusPDto EnableDisableOrganizationDisclaimer(ExchangeMailDisclaimerPDto mailDisclaimerPDto)
         {
-            return null;
+            return client.EnableDisableOrganizationDisclaimer(mailDisclaimerPDto);
         }
 
         public StatusPDto AddOrganizationBlockedDomainsRule(BlockedDomainsRulePDto blockedDomainsRulePDto)
         {
-            return null;
+            return client.AddOrganizationBlockedDomainsRule(blockedDomainsRulePDto);
         }
 
         public StatusPDto RemoveOrganizationBlockedDomainsRule(BlockedDomainsRulePDto blockedDomainsRulePDto)
         {
-            return null;
+            return client.RemoveOrganizationBlockedDomainsRule(blockedDomainsRulePDto);
         }
 
         public StatusPDto UpdateOrganizationBlockedDomainsRule(BlockedDomainsRulePDto blockedDomainsRulePDto)
         {
-            return null;
+            return client.UpdateOrganizationBlockedDomainsRule(blockedDomainsRulePDto);
         }
 
         public BlockedDomainsRulePDto GetOrganizationBlockedDomainsRule(BlockedDomainsRulePDto blockedDomainsRulePDto)
         {
-            return null;
+            return client.GetOrganizationBlockedDomainsRule(blockedDomainsRulePDto);
         }
 
         public StatusPDto EnableDisableOrganizationBlockedDomainsRule(BlockedDomainsRulePDto blockedDomainsRulePDto)
         {
-            return null;
+            return client.EnableDisableOrganizationBlockedDomainsRule(blockedDomainsRulePDto);
         }
 
         public StatusPDto CreatePublicFolder(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.CreatePublicFolder(pfInfo);
         }
 
         public StatusPDto CreatePublicFolderEx(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.CreatePublicFolderEx(pfInfo);
         }
 
         public StatusPDto DeletePublicFolder(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.DeletePublicFolder(pfInfo);
         }
 
         public StatusPDto AddPublicFolderClientPermission(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.AddPublicFolderClientPermission(pfInfo);
         }
 
         public StatusPDto RemovePublicFolderClientPermission(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.RemovePublicFolderClientPermission(pfInfo);
         }
 
         public StatusPDto UpdatePublicFolderClientPermission(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.UpdatePublicFolderClientPermission(pfInfo);
         }
 
         public ExchangePFUsersListPDto GetPublicFolderClientPermission(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderClientPermission(pfInfo);
         }
 
         public StatusPDto MailEnablePublicFolder(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.MailEnablePublicFolder(pfInfo);
         }
 
         public StatusPDto MailDisablePublicFolder(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.MailDisablePublicFolder(pfInfo);
         }
 
         public EmailAddressPDto GetPFEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPFEmailAddress(pfInfo);
         }
 
         public ExchangePublicFolderPDto GetPFType(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPFType(pfInfo);
         }
 
         public ExchangePublicFoldersListPDto GetPublicFoldersQuota(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFoldersQuota(pfInfo);
         }
 
         public StatusPDto UpdatePublicFolderSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdatePublicFolderSettings(pfInfo, oProperties);
         }
 
         public ExchAdvancePropertiesPDto GetPublicFolderSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderSettings(pfInfo);
         }
 
         public StatusPDto UpdatePublicFolderMailSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdatePublicFolderMailSettings(pfInfo, oProperties);
         }
         public ExchAdvancePropertiesPDto GetPublicFolderMailSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderMailSettings(pfInfo);
         }
 
         public EmailAddressListPDto GetPublicFolderEmailAddresses(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderEmailAddresses(pfInfo);
         }
 
         public StatusPDto AddPublicFolderEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.AddPublicFolderEmailAddress(pfInfo);
         }
 
         public StatusPDto DeletePublicFolderEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.DeletePublicFolderEmailAddress(pfInfo);
         }
 
         public StatusPDto SetPublicFolderPrimaryEmailAddress(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.SetPublicFolderPrimaryEmailAddress(pfInfo);
         }
 
         public ExchangeRecipientListPDto GetPublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderAcceptedSenders(pfInfo);
         }
 
         public StatusPDto AddPublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddPublicFolderAcceptedSenders(pfInfo, toUsers);
         }
 
         public StatusPDto RemovePublicFolderAcceptedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemovePublicFolderAcceptedSenders(pfInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetPublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderRejectedSenders(pfInfo);
         }
 
         public StatusPDto AddPublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddPublicFolderRejectedSenders(pfInfo, toUsers);
         }
 
         public StatusPDto RemovePublicFolderRejectedSenders(ExchangePFSettingPDto pfInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemovePublicFolderRejectedSenders(pfInfo, toUsers);
         }
 
         public PfForwardingListPDto GetPublicFolderForwardingAddresses(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderForwardingAddresses(pfInfo);
         }
 
         public StatusPDto UpdatePublicFolderForwardingAddresses(ExchangePFSettingPDto pfInfo, ExchangeMailboxForwardingPDto forwardingInfo)
         {
-            return null;
+            return client.UpdatePublicFolderForwardingAddresses(pfInfo, forwardingInfo);
         }
 
         public StatusPDto CreatePublicFolderMailbox(ExchangePFSettingPDto pfInfo, bool bIsExcludedFromServingHierarchy)
         {
-            return null;
+            return client.CreatePublicFolderMailbox(pfInfo, bIsExcludedFromServingHierarchy);
         }
 
         public StatusPDto DeletePublicFolderMailbox(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.DeletePublicFolderMailbox(pfInfo);
         }
 
         public ExchAdvancePropertiesPDto GetPFMailboxSettings(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPFMailboxSettings(pfInfo);
         }
 
         public StatusPDto UpdatePFMailboxSettings(ExchangePFSettingPDto pfInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdatePFMailboxSettings(pfInfo, oProperties);
         }
 
         public ExchangeRecipientListPDto GetPublicFolderMailboxes(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderMailboxes(pfInfo);
         }
 
         public ExchangeRecipientListPDto GetPublicFolderMailboxesEx(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.GetPublicFolderMailboxesEx(pfInfo);
         }
 
         public MailboxStatusPDto CreateResourceMailbox(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.CreateResourceMailbox(mbxSettingsPDto);
         }
 
         public StatusPDto CheckPublicFolderExists(OrganizationalUnitPDto orgUnitPDto)
         {
-            return null;
+            return client.CheckPublicFolderExists(orgUnitPDto);
         }
 
         public ResourceMailboxListPDto GetResourceMailboxList(ExchangeOrganizationPDto exgOrgPDto)
         {
-            return null;
+            return client.GetResourceMailboxList(exgOrgPDto);
         }
 
         public StatusPDto AddDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto, toUsers);
         }
 
         public StatusPDto UpdateDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.UpdateDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto, toUsers);
         }
 
         public ResourceDelegateListPDto GetDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto)
         {
-            return null;
+            return client.GetDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto);
         }
 
         public StatusPDto RemoveDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveDelegatesForResourceMailbox(exgMbxMailboxSettingsPDto, toUsers);
         }
 
         public StatusPDto AddResourceMailboxBookInPolicyRequest(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddResourceMailboxBookInPolicyRequest(mbxSettingsPDto, toUsers);
         }
 
         public PolicyUserListPDto GetResourceMailboxBookInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.GetResourceMailboxBookInPolicyUsers(mbxSettingsPDto);
         }
 
         public StatusPDto RemoveResourceMailboxBookInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveResourceMailboxBookInPolicyUsers(mbxSettingsPDto, toUsers);
         }
 
         public StatusPDto AddResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddResourceMailboxRequestInPolicyUsers(mbxSettingsPDto, toUsers);
         }
 
         public PolicyUserListPDto GetResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.GetResourceMailboxRequestInPolicyUsers(mbxSettingsPDto);
         }
 
         public StatusPDto RemoveResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveResourceMailboxRequestInPolicyUsers(mbxSettingsPDto, toUsers);
         }
 
         public StatusPDto AddResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddResourceMailboxOutPolicyUsers(mbxSettingsPDto, toUsers);
         }
 
         public PolicyUserListPDto GetResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.GetResourceMailboxOutPolicyUsers(mbxSettingsPDto);
         }
 
         public StatusPDto RemoveResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveResourceMailboxOutPolicyUsers(mbxSettingsPDto, toUsers);
         }
 
         public StatusPDto UpdateResourceMaiboxPolicySettings(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ResourceMailboxPropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateResourceMaiboxPolicySettings(exgMbxMailboxSettingsPDto, oProperties);
         }
 
         public ResourceMailboxPropertiesPDto GetResourceMaiboxPolicySettings(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto)
         {
-            return null;
+            return client.GetResourceMaiboxPolicySettings(exgMbxMailboxSettingsPDto);
         }
 
-        /// <summary>
-        /// Mount, dismount, create and delete all return null, so a null status cannot be used to
-        /// tell whether a database is mounted.
-        /// </summary>
         public StatusPDto CreateExchangeDatabaseEx(ExchangeDatabasePDto mbxDatbasePDto)
         {
-            return null;
+            return client.CreateExchangeDatabaseEx(mbxDatbasePDto);
         }
 
         public StatusPDto DeleteExchangeDatabase(ExchangeDatabasePDto mbxDatbasePDto)
         {
-            return null;
+            return client.DeleteExchangeDatabase(mbxDatbasePDto);
         }
 
         public StatusPDto MountExchangeDatabase(ExchangeDatabasePDto mbxDatbasePDto)
         {
-            return null;
+            return client.MountExchangeDatabase(mbxDatbasePDto);
         }
 
         public StatusPDto DismountExchangeDatabase(ExchangeDatabasePDto mbxDatbasePDto)
         {
-            return null;
+            return client.DismountExchangeDatabase(mbxDatbasePDto);
         }
 
-        /// <summary>
-        /// Returns null rather than the updated organization list; callers must keep their own copy
-        /// of the input.
-        /// </summary>
         public ExchangeOrganizationListPDto SyncOrgMailboxDatabase(ExchangeOrganizationListPDto orgLis)
         {
-            return null;
+            return client.SyncOrgMailboxDatabase(orgLis);
         }
 
-        /// <summary>
-        /// Returns null rather than an empty report list; report rendering code must check for
-        /// null.
-        /// </summary>
         public ExchangeGenericReportListPDto CreateGenericReport(ExchangeGenericReportInputPDto exgGenericReportPDto)
         {
-            return null;
+            return client.CreateGenericReport(exgGenericReportPDto);
         }
 
         public ExchangeMailboxesProtocolListPDto GetUserListWithProtocolDetails(ExchangeOrganizationPDto orgDetails)
         {
-            return null;
+            return client.GetUserListWithProtocolDetails(orgDetails);
         }
 
         public ExchangeMailboxProtocolPDto GetUserWithProtocolDetails(ExchangeOrganizationPDto orgDetails)
         {
-            return null;
+            return client.GetUserWithProtocolDetails(orgDetails);
         }
 
         /// <summary>
@@ -1057,12 +1011,12 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public TrackingEventListPDto GetMessageTracking(ExchangeMessageTraceSearchPDto messageTraceSearchDetails)
         {
-            return null;
+            return client.GetMessageTracking(messageTraceSearchDetails);
         }
 
         public ActiveSyncPolicyListPDto GetAllActiveSyncPoliciesSettings(ExchangeSettingsPDto exchangeSettingsPDto)
         {
-            return null;
+            return client.GetAllActiveSyncPoliciesSettings(exchangeSettingsPDto);
         }
 
         public ActiveSyncPolicyPDto GetActiveSyncPolicySettings(ExchangePolicySettingPDto activeSyncPolicySto)
@@ -1092,32 +1046,32 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto UpdateOutlookAnywhere(OutlookAnywhrPDto outLookPDto)
         {
-            return null;
+            return client.UpdateOutlookAnywhere(outLookPDto);
         }
 
         public OutlookAnywhrListPDto GetOutlookAnywhereServers(OutlookAnywhrPDto outlookAnywhrPDto)
         {
-            return null;
+            return client.GetOutlookAnywhereServers(outlookAnywhrPDto);
         }
 
         public StatusPDto SetPublicFolderPermissionsForUser(ExchangeMailboxSettingsPDto mbxSettingsPDto)
         {
-            return null;
+            return client.SetPublicFolderPermissionsForUser(mbxSettingsPDto);
         }
 
         public StatusPDto SetPFPermissionForDomainUsers(ExchangePFSettingPDto pfInfo)
         {
-            return null;
+            return client.SetPFPermissionForDomainUsers(pfInfo);
         }
 
         public StatusPDto AddUsersToJournalDistributionGroup(JournalRulePDto journalRulePDto)
         {
-            return null;
+            return client.AddUsersToJournalDistributionGroup(journalRulePDto);
         }
 
         public StatusPDto AddUsersInBlockedDomainsRuleDG(ExchangeOrganizationPDto orgPdto) 
         {
-            return null;
+            return client.AddUsersInBlockedDomainsRuleDG(orgPdto);
         }
 
         /// <summary>
@@ -1243,7 +1197,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto RemoveDynamicList(ExchangeDynamicGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.RemoveDynamicList(groupInfo);
         }
 
         /// <summary>
@@ -1291,57 +1245,57 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto AddDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddDynamicListAcceptedSenders(groupInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListRejectedSenders(groupInfo);
         }
 
         public StatusPDto AddDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddDynamicListRejectedSenders(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveDynamicListRejectedSenders(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveDynamicListAcceptedSenders(groupInfo, toUsers);
         }
 
         public ExchangeRecipientListPDto GetDynamicListsSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListsSendOnBehalfUsers(groupInfo);
         }
 
         public StatusPDto AddDynamicListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddDynamicListSendOnBehalfUsers(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveDynamicListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveDynamicListSendOnBehalfUsers(groupInfo, toUsers);
         }
 
         public ExchangePermissionUserListPDto GetDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListSendAsPermission(groupInfo);
         }
 
         public StatusPDto AddDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.AddDynamicListSendAsPermission(groupInfo, permissionUsers);
         }
 
         public StatusPDto RemoveDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.RemoveDynamicListSendAsPermission(groupInfo, permissionUsers);
         }
 
         /// <summary>
@@ -1355,52 +1309,43 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangeBulkDistributionGroupListPDto GetBulkDistributionListCreationFeasibility(ExchangeSettingsPDto exchangeSettingsPDto, ExchangeBulkDistributionGroupListPDto exchageListPDto)
         {
-            return null;
+            return client.GetBulkDistributionListCreationFeasibility(exchangeSettingsPDto, exchageListPDto);
         }
 
         /// <summary>
-        /// Holds no resources of its own to release, so calling Dispose more than once has no
+        /// Closes the client, or aborts it when faulted; calling Dispose more than once has no
         /// effect.
         /// </summary>
         public void Dispose()
         {
+            if (client == null)
+                return;
+            if (client.State == CommunicationState.Faulted)
+                client.Abort();
+            else if (client.State != CommunicationState.Closed)
+                client.Close();
         }
 
         /// <summary>
-        /// Single-user form of CreateUsersInBulk; returns null for any input, like the bulk form.
-        /// </summary>
         public ExchangeBulkUserPDto CreateSingleUserUsingBulk(ExchangeBulkUserPDto bulkUsers, ExchangeMailboxSettingsPDto mailboxInfo, ExchGeneralPropertiesPDto oGProperties, string szOrgOU) { return null; }
-        /// <summary>
-        /// Null here must not be taken to mean the organization is absent.
-        /// </summary>
-        public StatusPDto CheckOrganizationExist(ExchangeOrganizationPDto orgInfo) { return null; }
-        /// <summary>
-        /// Void and with no body, so callers get no signal either way; the organization name is not
-        /// read.
-        /// </summary>
-        public void UpdateOrganizationAddressLists(ExchangeSettingsPDto exgSettings, string orgName) { }
+        public StatusPDto CheckOrganizationExist(ExchangeOrganizationPDto orgInfo) { return client.CheckOrganizationExist(orgInfo); }
+        public void UpdateOrganizationAddressLists(ExchangeSettingsPDto exgSettings, string orgName) {
+            client.UpdateOrganizationAddressLists(exgSettings, orgName);
+        }
 
-        public StatusPDto UpdateMailboxOWAPolicy(MailboxOWAPolicySettingsPDto owaSettingsPDto) { return null; }
-        public MailboxOWAPolicySettingsPDto GetUserOWASettings(ExchangeMailboxSettingsPDto mbxSettingsPDto) { return null; }
-        public OWAMailboxPolicyListPDto GetAllOWAMailboxPolicies(ExchangeSettingsPDto exchangeSettingsPDto) { return null; }
-        public OWAMailboxPolicyListPDto GetOWAMailboxPolicies(ExchangeSettingsPDto exchangeSettingsPDto) { return null; }
-        public ExchangeBulkUpdateUserListPDto UpdateBulkUserOWAPolicySettings(ExchangeBulkUpdateUserListPDto mailboxInfo) { return null; }
-        public ExchangeBulkUpdateUserListPDto UpdateBulkUserASyncPolicySettings(ExchangeBulkUpdateUserListPDto mailboxInfo) { return null; }
-        /// <summary>
-        /// Returns null instead of the created rule, so no rule identity is available for later
-        /// get, enable or delete calls.
-        /// </summary>
-        public ExchangeMailflowPDto CreateMailflowRule(ExchangeMailflowPDto mailflowRule) { return null; }
-        public ExchangeMailflowPDto GetMailflowRule(ExchangeMailflowPDto mailflowRule) { return null; }
-        public StatusPDto DeleteMailflowRule(ExchangeMailflowPDto mailflowRule) { return null; }
-        public StatusPDto EnableDisableMailFlowRule(ExchangeMailflowPDto mailflowRule) { return null; }
-        public OWAMailboxPolicyPDto GetOWAPolicySetting(ExchangePolicySettingPDto policyDto) { return null; }
+        public StatusPDto UpdateMailboxOWAPolicy(MailboxOWAPolicySettingsPDto owaSettingsPDto) { return client.UpdateMailboxOWAPolicy(owaSettingsPDto); }
+        public MailboxOWAPolicySettingsPDto GetUserOWASettings(ExchangeMailboxSettingsPDto mbxSettingsPDto) { return client.GetUserOWASettings(mbxSettingsPDto); }
+        public OWAMailboxPolicyListPDto GetAllOWAMailboxPolicies(ExchangeSettingsPDto exchangeSettingsPDto) { return client.GetAllOWAMailboxPolicies(exchangeSettingsPDto); }
+        public OWAMailboxPolicyListPDto GetOWAMailboxPolicies(ExchangeSettingsPDto exchangeSettingsPDto) { return client.GetOWAMailboxPolicies(exchangeSettingsPDto); }
+        public ExchangeBulkUpdateUserListPDto UpdateBulkUserOWAPolicySettings(ExchangeBulkUpdateUserListPDto mailboxInfo) { return client.UpdateBulkUserOWAPolicySettings(mailboxInfo); }
+        public ExchangeBulkUpdateUserListPDto UpdateBulkUserASyncPolicySettings(ExchangeBulkUpdateUserListPDto mailboxInfo) { return client.UpdateBulkUserASyncPolicySettings(mailboxInfo); }
+        public ExchangeMailflowPDto CreateMailflowRule(ExchangeMailflowPDto mailflowRule) { return client.CreateMailflowRule(mailflowRule); }
+        public ExchangeMailflowPDto GetMailflowRule(ExchangeMailflowPDto mailflowRule) { return client.GetMailflowRule(mailflowRule); }
+        public StatusPDto DeleteMailflowRule(ExchangeMailflowPDto mailflowRule) { return client.DeleteMailflowRule(mailflowRule); }
+        public StatusPDto EnableDisableMailFlowRule(ExchangeMailflowPDto mailflowRule) { return client.EnableDisableMailFlowRule(mailflowRule); }
+        public OWAMailboxPolicyPDto GetOWAPolicySetting(ExchangePolicySettingPDto policyDto) { return client.GetOWAPolicySetting(policyDto); }
 
-        /// <summary>
-        /// Null is returned for every mailbox, so it cannot be read as "no disabled mailbox
-        /// exists".
-        /// </summary>
-        public ExchangeMailboxDetailsPDto CheckDisabledMbxExists(ExchangeMailboxSettingsPDto mailboxInfo) { return null; }
+        public ExchangeMailboxDetailsPDto CheckDisabledMbxExists(ExchangeMailboxSettingsPDto mailboxInfo) { return client.CheckDisabledMbxExists(mailboxInfo); }
         /// <summary>
         /// Returns null for any mailbox; sync code that treats null as "not found" will act on
         /// every mailbox alike.

@@ -1,14 +1,14 @@
 using System;
 using System.Web;
 using System.Web.Mvc;
+using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common;
-using BRARENEX.Web.Logic.ApiLogic.Common;
+using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Models.Auth;
-using BRARENEX.Zalvarix.Web.Logic.Notification;
-using static BRARENEX.Web.Common.Enums;
+using BRARENEX.Web.Common.Enums;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -18,6 +18,8 @@ namespace BRARENEX.Web.Controllers
     /// </summary>
     public class AuthController : BaseController
     {
+        private readonly AuthServiceClient _authClient = new AuthServiceClient();
+
         #region Sso Login        
         [OutputCache(VaryByParam = "None", Duration = 0, NoStore = true)]
         [LayoutInjecter(Layouts.Login)]
@@ -27,10 +29,9 @@ namespace BRARENEX.Web.Controllers
         {
             // A single sign-on attempt runs first, so a visitor whose sign-on still holds skips
             // the login page and any error code passed in.
-            var result = COMMON_LOGIC.LoginApi().Login(bearerToken, sso: true);
-            if (GeneralHelper.IsResponseSuccess(result.Item1, result.Item2))
+            var result = _authClient.Login(bearerToken, sso: true);
+            if (result.IsSuccessful && !OtpPending)
             {
-                bearerToken = result.Item2.access_token;
                 return Redirect(ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl));
             }
             else
@@ -71,14 +72,17 @@ namespace BRARENEX.Web.Controllers
         {
             // The login name goes in as emailOrZalvarix, so one field takes either form; the
             // Captcha attribute runs before this body.
-            var authModelResult = COMMON_LOGIC.LoginApi().Login(bearerToken, model,emailOrZalvarix: model.loginName);
-            if (GeneralHelper.IsResponseSuccess(authModelResult.Item1, authModelResult.Item2))
+            var authModelResult = _authClient.Login(bearerToken, model,emailOrZalvarix: model.LoginName);
+            if (authModelResult.IsSuccessful && !string.IsNullOrEmpty(authModelResult.AuthToken))
             {
-                bearerToken = authModelResult.Item2.access_token;
+                bearerToken = authModelResult.AuthToken;
+                UserName = model.LoginName;
+                // A user with two-factor sign-in is signed in only after the one-time code.
+                OtpPending = !authModelResult.OTPVerified;
                 return Json(new
                 {
                     success = true,
-                    redirect = ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl)
+                    redirect = OtpPending ? Url.Action("VerifyOTP", "Auth") : ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl)
                 });
             }
             // Every failure gets the same message, so the response never tells which of login name
@@ -100,14 +104,14 @@ namespace BRARENEX.Web.Controllers
         [AllowAnonymous]
         public JsonResult ReterieveLogin(ForgotPasswordModel retreivLogInModelModel)
         {
-            var getResetPasswordDetailResult = COMMON_LOGIC.UserApi().SendResetPasswordVerificationLink(bearerToken, WebViewModels.Mapper.Auth.EmailOrPhoneModel(retreivLogInModelModel.username));
-            if (GeneralHelper.IsResponseSuccess(getResetPasswordDetailResult.Item1, getResetPasswordDetailResult.Item2))
+            var getResetPasswordDetailResult = _authClient.SendResetPasswordVerificationLink(retreivLogInModelModel.UserName);
+            if (getResetPasswordDetailResult.IsSuccessful)
             {
                 return Json(new { success = true });
             }
             // Both branches return the same body, so the caller cannot tell an unknown user from
             // any other failure.
-            if (getResetPasswordDetailResult.Item2.item != null && !string.IsNullOrEmpty(getResetPasswordDetailResult.Item2.item.errorCode))
+            if (!string.IsNullOrEmpty(getResetPasswordDetailResult.Message))
             {
                 return Json(new { success = false, passwordResetCode = "" });
             }
@@ -123,10 +127,10 @@ namespace BRARENEX.Web.Controllers
         public ActionResult VerifyOTP()
         {
             // Opening the page is what sends the code, so each load of this page sends a new one.
-            var response = COMMON_LOGIC.LoginApi().SendAuthOTP(bearerToken);
-            if (GeneralHelper.IsResponseSuccess(response.Item1, response.Item2))
+            var response = _authClient.SendAuthOTP(bearerToken);
+            if (response.IsSuccessful)
             {
-                ViewBag.SentMethod = response.Item2.Message;
+                ViewBag.SentMethod = response.Message;
                 return View();
             }
             // The error text is kept in Session so it is still there after the redirect, but the
@@ -140,26 +144,24 @@ namespace BRARENEX.Web.Controllers
         [AllowAnonymous]
         public ActionResult VerifyOTP(TwoFactorAuthModel model)
         {
-            // The email is blanked before anything is sent; only the OTP goes into the verify
-            // request.
-            model.email = "";
-            var verifyApiRequest = WebViewModels.Mapper.Auth.VerifyOTP(model.OTP);
-            var response = COMMON_LOGIC.LoginApi().VerifySentOTP(bearerToken, verifyApiRequest);
-            if (GeneralHelper.IsResponseSuccess(response.Item1, response.Item2))
+            // Only the OTP goes into the verify request.
+            var response = _authClient.VerifySentOTP(bearerToken, model.OTP);
+            if (response.IsSuccessful)
             {
                 // On success the token from the verify call replaces the one used for the check.
-                bearerToken = response.Item2.access_token;
+                bearerToken = response.AuthToken ?? bearerToken;
+                OtpPending = false;
                 return Json(new
                 {
                     success = true,
                     redirect = ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl)
                 });
             }
-            if (response.Item2.item != null && !string.IsNullOrEmpty(response.Item2.item.errorCode))
+            if (!string.IsNullOrEmpty(response.Message))
             {
                 // Only E00024 gets a message of its own; every other code falls through to the
                 // general invalid-code message.
-                if (response.Item2.item.errorCode == ErrorCodes.E00024)
+                if (response.Message == ErrorCodes.E00024.ToString())
                 {
                     return Json(new { success = false, Message = BRARENEX.Common.Helpers.HelperMethods.GenerateFailMessages(ErrorCodes.E00024) });
                 }
@@ -172,16 +174,16 @@ namespace BRARENEX.Web.Controllers
         [AllowAnonymous]
         public ActionResult ResendOTP()
         {
-            var response = COMMON_LOGIC.LoginApi().SendAuthOTP(bearerToken);
-            if (GeneralHelper.IsResponseSuccess(response.Item1, response.Item2))
+            var response = _authClient.SendAuthOTP(bearerToken);
+            if (response.IsSuccessful)
             {
                 // ComputeSentOTPMessage is called twice on the same value, once for ViewBag and
                 // once for the JSON sent back.
-                ViewBag.SentMethod = this.ComputeSentOTPMessage(response.Item2.Message);
+                ViewBag.SentMethod = this.ComputeSentOTPMessage(response.Message);
                 return this.Json(new
                 {
                     success = true,
-                    message = this.ComputeSentOTPMessage(response.Item2.Message),
+                    message = this.ComputeSentOTPMessage(response.Message),
                 });
             }
             return this.Json(new
@@ -203,15 +205,15 @@ namespace BRARENEX.Web.Controllers
             {
                 return RedirectToAction("login", "auth");
             }
-            var ssoLoginResult = COMMON_LOGIC.LoginApi().SsoZalvaRix(authToken);
-            if (GeneralHelper.IsResponseSuccess(ssoLoginResult.Item1, ssoLoginResult.Item2))
+            var ssoLoginResult = _authClient.Login(authToken, sso: true);
+            if (ssoLoginResult.IsSuccessful)
             {
-                bearerToken = ssoLoginResult.Item2.access_token;
+                bearerToken = authToken;
                 return Redirect(ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl));
             }
             // On failure the API error code goes on the redirect as errorcode, which Index turns
-            // into a message; this reads Item2.item without a null check.
-            return RedirectToAction("login", "auth", new { errorcode = ssoLoginResult.Item2.item.errorCode});
+            // into a message.
+            return RedirectToAction("login", "auth", new { errorcode = ssoLoginResult.Code.ToString()});
         }
         #endregion
         #region Logout
@@ -221,6 +223,7 @@ namespace BRARENEX.Web.Controllers
             #region Remove Session and Cookies
             // Session and the wallet cookie are cleared before the sign-in check, so even an
             // unauthenticated visitor leaves with both removed.
+            var token = bearerToken;
             Session.Clear();
             HttpCookie httpCookie = Request.Cookies[Constants.CurrentWalletAddress];
             if (httpCookie != null)
@@ -232,20 +235,14 @@ namespace BRARENEX.Web.Controllers
                 Response.Cookies.Add(cookie);
             }
             #endregion
-            if (!Request.IsAuthenticated)
+            if (string.IsNullOrEmpty(token))
                 return Redirect(ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl));
-            var userId = UserManager.GetUserId();
-            var source = NotificationWebLogic.GetSource();
-            // The token stored for this user and source is set to null before the API logout.
-            var isSuccess = UserManager.UpdateToken(userId, source, null);
-            // Cleared again because the user lookup above runs between the two clears.
-            Session.Clear();
-
-            AccountApiController accountApiController = new AccountApiController(frmSource.ToString());
-            var logOutResult = accountApiController.LogOut();
+            // The token is revoked at the API; the client was made with the Basic header of the
+            // session as it was before the clear.
+            var logOutResult = _authClient.LogOut(token);
             // Both results go to the same place, so a failed API logout still ends on the
             // front-end site.
-            if (GeneralHelper.IsResponseSuccess(logOutResult.Item1, logOutResult.Item2))
+            if (logOutResult.IsSuccessful)
             {
                 return Redirect(ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl));
             }

@@ -7,10 +7,9 @@ using BRARENEX.Web.Common.ServiceClients;
 using System.Runtime.CompilerServices;
 using ModelCore = BRARENEX.Web.Models;
 using ModelC = BRARENEX.Web.Models.CloudVirtualization;
-using Res = HC.Common.HC.Web.R.HCViews;
 using BRARENEX.Web.Common.JqGrid;
-using HC.Common.Constants;
-using HC.Common.Helpers;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
 
 namespace BRARENEX.Web.Controllers
 {

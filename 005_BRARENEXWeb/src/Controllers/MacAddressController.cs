@@ -6,14 +6,13 @@ using System.Collections.Generic;
 using System;
 using BRARENEX.Web.Common.JqGrid;
 using BRARENEX.Web.Common.FTP;
-using HC.Common.Constants;
+using BRARENEX.Common.Constants;
 using BRARENEX.Web.Attributes.ActionFilter;
 using System.Runtime.CompilerServices;
 using BRARENEX.Web.Common.Enums;
-using HC.Common.Enums;
+using BRARENEX.Common.Enums;
 using HelperC = BRARENEX.Web.Common.Helpers;
 using ModelC = BRARENEX.Web.Models.Virtualization;
-using Res = HC.Common.HC.Web.R.HCViews; 
 #endregion
 
 namespace BRARENEX.Web.Controllers

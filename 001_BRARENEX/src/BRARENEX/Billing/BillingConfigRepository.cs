@@ -1,4 +1,3 @@
-using BRARENEX.DAL.Core.Helper;
 using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.DAL.Entities;

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using BRARENEX.DAL.Core.Base;
-using BRARENEX.DAL.Core.Helper;
 
 namespace BRARENEX.DAL
 {

@@ -9,7 +9,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
     using System.Web.Http.Filters;
 
     using BRARENEX.Common.Constants;
-    using BRARENEX.Common.Enum;
+    using BRARENEX.Common.Enums;
     using BRARENEX.DAL.Contexts;
     using BRARENEX.DAL.Entities;
     using BRARENEX.Workflow.Apis.Models.Shared;

@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using Autofac.Integration.WebApi;
+using BRARENEX.Common.Logging;
 using BRARENEX.Workflow.Apis.Context;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Helper;
@@ -50,7 +51,9 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionContext"></param>
         public override void OnAuthorization(HttpActionContext actionContext)
         {
-            var isAuthorized = false;
+            var isAuthorized = actionContext.ActionDescriptor.GetCustomAttributes<System.Web.Http.AllowAnonymousAttribute>().Count > 0
+                || actionContext.ControllerContext.ControllerDescriptor.GetCustomAttributes<System.Web.Http.AllowAnonymousAttribute>().Count > 0;
+            _ipAddress = HttpContext.Current?.Request.UserHostAddress;
             //Get Allow Defaulter Attribute
             var allowDefaulter = actionContext.ActionDescriptor.GetCustomAttributes<AllowDefaulterAttribute>().Count > 0;
 
@@ -100,7 +103,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
                 }
                 var headerString = string.Join(" , ", headerList);
                 var systemInfo = "Mac Id: " + _generalHelper.GetMacAddress() + " Machine Name: " + Environment.MachineName;
-                LogHelper.Error(@"Url : " + HttpContext.Current.Request.Url + @" , ErrorMessage : "
+                LogHelper.Error(@"Url : " + actionContext.Request.RequestUri + @" , ErrorMessage : "
                     +
                     (HttpStatusCode)Enum.Parse(typeof(HttpStatusCode), status.Code, true) + " System :" + systemInfo + " Headers :" + headerString
                     );
@@ -113,8 +116,21 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         protected virtual bool OnAuthorizeUser(string username, string token, bool allowDefaulter, HttpActionContext actionContext)
         {
             status = _userTransaction.IsUnAuthorisedUser(username, token, allowDefaulter, _ipAddress);
+            if (!status.Success)
+            {
+                return false;
+            }
 
-            return false;
+            //The identity ApisContext (HttpContext's items) and BaseController (the request's properties) read
+            var user = _tokenTransaction.ValidateToken(token, _ipAddress);
+            actionContext.Request.Properties["user"] = user;
+            actionContext.Request.Properties["auth_token"] = token;
+            if (HttpContext.Current != null)
+            {
+                HttpContext.Current.Items["user"] = user;
+                HttpContext.Current.Items["auth_token"] = token;
+            }
+            return true;
         }
 
         /// <summary>

@@ -7,6 +7,7 @@ using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using Autofac.Integration.WebApi;
 using BRARENEX.Workflow.Apis.Context;
+using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -20,16 +21,8 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
 
         public override void OnActionExecuting(HttpActionContext actionContext)
         {
-            //Get Headers
-            int userId = 0;
-            var headers = actionContext.Request.Headers;
-            if (headers.Contains("UserId") && UserPermissions != null)
-            {
-                if (UserPermissions.GetUserPermission(Convert.ToInt32(headers.GetValues("UserId").FirstOrDefault())) != null)
-                {
-                    userId = Convert.ToInt32(headers.GetValues("UserId").FirstOrDefault());
-                }
-            }
+            //The signed-in user that AuthenticateAttribute set
+            int userId = ApisContext.UserId;
 
             var hasPermission = false;
             var hasPermission1 = false;
@@ -63,7 +56,8 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             var hasPermission29 = false;
             var hasPermission30 = false;
             //Only for allow all
-            var allowAll = actionContext.ActionDescriptor.GetCustomAttributes<AllowAllAttribute>().Count > 0;
+            var allowAll = actionContext.ActionDescriptor.GetCustomAttributes<AllowAllAttribute>().Count > 0
+                || actionContext.ActionDescriptor.GetCustomAttributes<System.Web.Http.AllowAnonymousAttribute>().Count > 0;
             if (UserPermissions != null)
             {
                 var useRolePermission1 =
@@ -129,40 +123,12 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
 
                 if (userId > 0)
                 {
-                    var permissions = UserPermissions.GetUserPermission(userId);
+                    var permissions = UserPermissions.ValidateUserRolePermissions(userId,
+                        actionContext.ControllerContext.ControllerDescriptor.ControllerName, actionContext.Request.Method);
 
                     if (permissions != null)
                     {
-                        hasPermission = (useRolePermission1 && permissions.HasPermission1);
-                        hasPermission1 = (useRolePermission2 && permissions.HasPermission2);
-                        hasPermission2 = (useRolePermission3 && permissions.HasPermission3);
-                        hasPermission3 = (useRolePermission4 && permissions.HasPermission4);
-                        hasPermission4 = (useRolePermission5 && permissions.HasPermission5);
-                        hasPermission5 = (useRolePermission6 && permissions.HasPermission6);
-                        hasPermission6 = (useRolePermission7 && permissions.HasPermission7);
-                        hasPermission7 = (useRolePermission8 && permissions.HasPermission8);
-                        hasPermission8 = (useRolePermission9 && permissions.HasPermission9);
-                        hasPermission9 = (useRolePermission10 && permissions.HasPermission10);
-                        hasPermission10 = (useRolePermission11 && permissions.HasPermission11);
-                        hasPermission11 = (useRolePermission12 && permissions.HasPermission12);
-                        hasPermission12 = (useRolePermission13 && permissions.HasPermission13);
-                        hasPermission13 = (useRolePermission14 && permissions.HasPermission14);
-                        hasPermission14 = (useRolePermission15 && permissions.HasPermission15);
-                        hasPermission15 = (useRolePermission16 && permissions.HasPermission16);
-                        hasPermission16 = (useRolePermission17 && permissions.HasPermission17);
-                        hasPermission17 = (useRolePermission18 && permissions.HasPermission18);
-                        hasPermission18 = (useRolePermission19 && permissions.HasPermission19);
-                        hasPermission19 = (useRolePermission20 && permissions.HasPermission20);
-                        hasPermission20 = (useRolePermission21 && permissions.HasPermission21);
-                        hasPermission21 = (useRolePermission22 && permissions.HasPermission22);
-                        hasPermission22 = (useRolePermission23 && permissions.HasPermission23);
-                        hasPermission23 = (useRolePermission24 && permissions.HasPermission24);
-                        hasPermission24 = (useRolePermission25 && permissions.HasPermission25);
-                        hasPermission25 = (useRolePermission26 && permissions.HasPermission26);
-                        hasPermission26 = (useRolePermission27 && permissions.HasPermission27);
-                        hasPermission27 = (useRolePermission28 && permissions.HasPermission28);
-                        hasPermission28 = (useRolePermission29 && permissions.HasPermission29);
-                        hasPermission29 = (useRolePermission30 && permissions.HasPermission30);
+                        hasPermission = permissions.Create || permissions.Read || permissions.Update || permissions.Delete;
                     }
                 }
             }

@@ -1,5 +1,4 @@
 using BRARENEX.Common.Helpers;
-using BRARENEX.Workflow.Apis.Controllers;
 using BRARENEX.Workflow.Apis.Models.User;
 using System.Web;
 
@@ -24,11 +23,11 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public static int OwnerRoleId => null != User ? User.OwnerRoleId : -1;
         public static string UserName => null != User ? User.UserName : "";
         /// <summary>
-        /// Falls back to the API user id from the token validator when no user is stored for the
-        /// request.
+        /// Falls back to the conditional API user id (the caller's own, -1) when no user is stored
+        /// for the request.
         /// </summary>
         public static int OwnerId => null != User ? User.OwnerId : ConditionalApiUserId;
-        public static int ConditionalApiUserId => TokenAuthController.TokenValidator.GetApiUserId(HttpContextHelpers.GetCurrentContext());
+        public static int ConditionalApiUserId => UserId;
         public static string AuthToken => HttpContextHelpers.GetCurrentContext().Items["auth_token"] as string;
 
         /// <summary>

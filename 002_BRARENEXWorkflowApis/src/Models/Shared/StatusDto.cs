@@ -1,5 +1,6 @@
 namespace BRARENEX.Workflow.Apis.Models.Shared
 {
+    using System.Collections.Generic;
     using System.Net;
 
     using Newtonsoft.Json;
@@ -32,6 +33,20 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string IncidentId { get; set; }
+
+        /// <summary>
+        /// The status code as text (an HTTP status number or name, or an error code); the filters
+        /// answer with the HTTP status it names.
+        /// </summary>
+        public string Code { get; set; }
+
+        public bool Success { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string Message { get; set; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public List<string> Errors { get; set; }
     }
 
     public class SyncStatusDto : StatusDto

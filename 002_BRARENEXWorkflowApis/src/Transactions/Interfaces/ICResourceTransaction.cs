@@ -6,7 +6,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// <summary>
     /// Contract for CResource records.
     /// </summary>
-    public interface ICResourceTransaction
+    public partial interface ICResourceTransaction
     {
         CResourceDto AddCResource(CResourceDto cResourceDetails);
 

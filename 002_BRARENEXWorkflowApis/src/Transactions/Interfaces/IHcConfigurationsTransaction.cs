@@ -8,7 +8,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// <summary>
     /// Panel configuration grouped by section name, plus access rules, 2FA and profile templates.
     /// </summary>
-    public interface IHcConfigurationsTransaction
+    public partial interface IHcConfigurationsTransaction
     {
         /// <summary>
         /// When ownerFree is true, the settings are read without tying them to an owner.

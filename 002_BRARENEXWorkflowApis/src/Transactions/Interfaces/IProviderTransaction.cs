@@ -5,7 +5,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// <summary>
     /// Contract for looking up provider types and details.
     /// </summary>
-    public interface IProviderTransaction
+    public partial interface IProviderTransaction
     {
         ProvidersDto GetProviderTypes(ProviderSearchDto providerType);
 

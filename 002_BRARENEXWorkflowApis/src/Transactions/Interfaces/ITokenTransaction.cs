@@ -31,5 +31,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto ResendtwoFAOTP(string token);
         StatusDto SendTwoFaOtp(string otp, string authType, int userId);
         StatusDto GetIpAddressStatus(string ipAddress);
+
+        // As TokenController calls them
+        TokenDto GenerateToken(AuthenticationDto input);
+        StatusDto RevokeToken(string token);
+        TokenDto GetLastLoginDetails(string token);
+        TokenDto ValidateOTP(string authToken, string otp);
+        /// <summary>"OK" when a new code is set, otherwise the reason.</summary>
+        string ResendOTP(string authToken);
     }
 }

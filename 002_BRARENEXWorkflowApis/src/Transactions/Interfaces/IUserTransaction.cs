@@ -6,7 +6,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// <summary>
     /// Contract for users, their profiles, billing profiles, devices and authentication settings.
     /// </summary>
-    public interface IUserTransaction
+    public partial interface IUserTransaction
     {
         AddUserDto AddUser(AddUserDto user);
         AddUserDto UpdateUser(AddUserDto user);

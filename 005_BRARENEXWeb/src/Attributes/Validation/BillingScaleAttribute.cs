@@ -1,6 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 
 namespace BRARENEX.Web.Attributes.Validation
 {

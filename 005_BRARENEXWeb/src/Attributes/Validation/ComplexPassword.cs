@@ -1,4 +1,4 @@
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 
 namespace BRARENEX.Web.Attributes.Validation
 {

@@ -1,5 +1,5 @@
 using BRARENEX.Common.Helpers;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Threading;

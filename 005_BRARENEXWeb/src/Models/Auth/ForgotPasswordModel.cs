@@ -1,6 +1,5 @@
 using BRARENEX.Web.Attributes.Validation;
 using System.ComponentModel.DataAnnotations;
-using BRARENEX.Web.Constants;
 using BRARENEX.Web.Models.Shared;
 
 namespace BRARENEX.Web.Models.Auth

@@ -1,6 +1,6 @@
 using System.Web.Mvc;
 using System.Linq;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Attributes.Validation;

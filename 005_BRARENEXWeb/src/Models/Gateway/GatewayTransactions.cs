@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.PaymentGatewayinfo;
 using BRARENEX.Web.Models.Shared;
 

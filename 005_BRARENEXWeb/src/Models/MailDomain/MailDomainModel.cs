@@ -4,7 +4,7 @@ namespace BRARENEX.Web.Models.MailDomain
     using Newtonsoft.Json;
     using Shared;
     using Attributes.Validation;
-    using Common.Localizer;
+    using static Common.Localizer;
 
     public class MailDomainModel : TemplateModel
     {

@@ -2,7 +2,7 @@ using BRARENEX.Common.ErrorManager;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.Extensions;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Configuration;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Services.Contracts.NatIpAddress;

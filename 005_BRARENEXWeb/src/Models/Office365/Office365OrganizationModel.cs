@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Attributes.Validation.Enums;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.Resource;
 using BRARENEX.Web.Models.Shared;
 using Newtonsoft.Json;

@@ -3,7 +3,7 @@ using System.Linq;
 using System.Web;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Attributes.Common;
 
 namespace BRARENEX.Web.Models.Organizations

@@ -1,6 +1,6 @@
 using BRARENEX.Common.ValueTypes;
 using BRARENEX.Web.Attributes.Validation;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.Organization;
 using BRARENEX.Web.Models.Shared;
 using System.ComponentModel.DataAnnotations;

@@ -6,7 +6,7 @@ using BRARENEX.Common;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Attributes.Validation;
-using BRARENEX.Web.Common.Localizer;
+using static BRARENEX.Web.Common.Localizer;
 #endregion Imports
 
 namespace BRARENEX.Web.Models.Skype

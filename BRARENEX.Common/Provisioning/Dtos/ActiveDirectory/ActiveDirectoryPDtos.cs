@@ -34,6 +34,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class ActiveDirectoryOrganizationPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string ParentOu { get; set; }
+        [DataMember] public string DomainController { get; set; }
+        [DataMember] public string RootOu { get; set; }
     }
 
     [DataContract]
@@ -49,21 +53,41 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class ActiveDirectorySettingsPDto
     {
+        [DataMember] public string DomainController { get; set; }
+        [DataMember] public string RootOu { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
     }
 
     [DataContract]
     public class ActiveDirectoryUserPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string UserPrincipalName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
     }
 
     [DataContract]
     public class ActiveDirectoryUserPropertiesPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public string Email { get; set; }
     }
 
     [DataContract]
     public class ActiveDirectoryUsersListPDto
     {
+        [DataMember] public List<ActiveDirectoryUserPDto> Users { get; set; }
     }
 
     [DataContract]

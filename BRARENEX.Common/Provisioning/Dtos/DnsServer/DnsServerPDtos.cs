@@ -14,6 +14,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class DnsResultPDto
     {
+        [DataMember] public bool IsExist { get; set; }
+        [DataMember] public List<DnsServerPDto> Records { get; set; }
     }
 
     [DataContract]
@@ -24,6 +26,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class DnsServerPDto
     {
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public string RecordName { get; set; }
+        [DataMember] public string RecordType { get; set; }
+        [DataMember] public string RecordData { get; set; }
+        [DataMember] public string OldRecordData { get; set; }
+        [DataMember] public int Ttl { get; set; }
     }
 
     [DataContract]
@@ -39,6 +47,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class SimpleDnsAuthenticationSettings
     {
+        [DataMember] public string HostName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
     }
 
 }

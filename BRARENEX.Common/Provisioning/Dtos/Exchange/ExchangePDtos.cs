@@ -44,6 +44,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchGeneralPropertiesPDto
     {
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string Alias { get; set; }
+        [DataMember] public string EmailAddress { get; set; }
     }
 
     [DataContract]
@@ -89,11 +95,17 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeContactSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string Alias { get; set; }
+        [DataMember] public string ExternalEmailAddress { get; set; }
     }
 
     [DataContract]
     public class ExchangeContactsListPDto
     {
+        [DataMember] public List<ExchGeneralPropertiesPDto> Contacts { get; set; }
     }
 
     [DataContract]
@@ -159,6 +171,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailDomainPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public string DomainType { get; set; }
     }
 
     [DataContract]
@@ -254,6 +269,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeOrganizationPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
     }
 
     [DataContract]
@@ -299,6 +315,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeSettingsPDto
     {
+        [DataMember] public string HostName { get; set; }
+        [DataMember] public string DomainController { get; set; }
+        [DataMember] public string RootOu { get; set; }
+        [DataMember] public string AdministratorLogin { get; set; }
+        [DataMember] public string AdministratorPassword { get; set; }
     }
 
     [DataContract]

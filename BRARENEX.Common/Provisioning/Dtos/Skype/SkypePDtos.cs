@@ -99,11 +99,21 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class PinPolicyListPDto
     {
+        [DataMember] public List<PinPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class PinPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public int MinPasswordLength { get; set; }
+        [DataMember] public bool SetMaximumLogonAttempts { get; set; }
+        [DataMember] public int MaximumLogonAttempts { get; set; }
+        [DataMember] public bool EnablePinExpiration { get; set; }
+        [DataMember] public int PINLifetime { get; set; }
+        [DataMember] public int PINHistoryCount { get; set; }
+        [DataMember] public bool AllowCommonPatterns { get; set; }
     }
 
     [DataContract]
@@ -164,6 +174,51 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeServerSettingsPDto
     {
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string SkypeFqdn { get; set; }
+        [DataMember] public string SkypeServerVersion { get; set; }
+        [DataMember] public string SkypeServerType { get; set; }
+        [DataMember] public string TopologyMode { get; set; }
+        [DataMember] public string SipFqdn { get; set; }
+        [DataMember] public string SqlsFqdn { get; set; }
+        [DataMember] public string SqlsInstanceName { get; set; }
+        [DataMember] public string SharedRolesFqdn { get; set; }
+        [DataMember] public string AdminTool { get; set; }
+        [DataMember] public string PowerShellUrl { get; set; }
+        [DataMember] public string SharedSettings { get; set; }
+        [DataMember] public string TopDir { get; set; }
+        [DataMember] public string WebDir { get; set; }
+        [DataMember] public string WebAppDir { get; set; }
+        [DataMember] public string WebSvcDir { get; set; }
+        [DataMember] public string CsAdmin { get; set; }
+        [DataMember] public string CsMgmt { get; set; }
+        [DataMember] public string Runas_OAuth { get; set; }
+        [DataMember] public string StorageService { get; set; }
+        [DataMember] public string StorageServiceDbUrl { get; set; }
+        [DataMember] public string Runas_TopologyMonitoring { get; set; }
+        [DataMember] public string Runas_QoEAgent { get; set; }
+        [DataMember] public string Runas_QoEAgent_BackEndServer { get; set; }
+        [DataMember] public string Runas_QoEAgent_ReportFetch { get; set; }
+        [DataMember] public string Runas_QoEAgent_Purge { get; set; }
+        [DataMember] public string Runas_QoEAgent_RecordPurge { get; set; }
+        [DataMember] public string Runas_QoEAgent_UpdateBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_ArchivingBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_BackEndServerBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_ReportFetchBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_QoERecordPurgeBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_QoEPurgeBin { get; set; }
+        [DataMember] public string Runas_QoEAgent_TopologyMonitoringBin { get; set; }
+        [DataMember] public string XdsServer { get; set; }
+        [DataMember] public string User { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public int SipListenPort { get; set; }
+        [DataMember] public string ImplicitProvisionStatus { get; set; }
+        [DataMember] public bool AutoRestoreServices { get; set; }
+        [DataMember] public string ExternalServices { get; set; }
+        [DataMember] public int PowerShellPort { get; set; }
+        [DataMember] public string PowerShellUsername { get; set; }
+        [DataMember] public string PowerShellPassword { get; set; }
+        [DataMember] public int VersionMajor { get; set; }
     }
 
     [DataContract]

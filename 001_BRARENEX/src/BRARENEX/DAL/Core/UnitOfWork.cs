@@ -1,9 +1,8 @@
 using System;
 using BRARENEX.DAL.Core.Interfaces;
+using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Entities;
 
-using System.Data.Entity;
-using System.Data.Entity.Validation;
 
 
 namespace BRARENEX.DAL.Core
@@ -236,7 +235,7 @@ namespace BRARENEX.DAL.Core
 
         #region Servers
 
-        public IRepository<Servers> Servers { get; }
+        public IRepository<Server> Servers { get; }
 
         #endregion
 
@@ -259,7 +258,7 @@ namespace BRARENEX.DAL.Core
 
         #region ServerRoles
 
-        public IRepository<ServerRoles> ServerRoles { get; }
+        public IRepository<ServerRole> ServerRoles { get; }
 
         #endregion
 
@@ -808,6 +807,21 @@ namespace BRARENEX.DAL.Core
 
 
         /// <summary>
+        /// A unit of work that works inside whichever UnitOfWorkScope is open when it is used.
+        /// </summary>
+        public UnitOfWork() : this(null)
+        {
+        }
+
+        /// <summary>
+        /// The LINQ repository of any entity, over this unit of work's context.
+        /// </summary>
+        public Repository<T> Repository<T>() where T : BusinessBaseObject, new()
+        {
+            return new Repository<T>(_dbContext);
+        }
+
+        /// <summary>
         /// Initialize Unit Of Work Implementation
         /// </summary>
         /// <param name="scope">Unit of work scope</param>
@@ -891,12 +905,12 @@ namespace BRARENEX.DAL.Core
 
             Providers = new Repository<Providers>(_dbContext);
             Roles = new Repository<Roles>(_dbContext);
-            Servers = new Repository<Servers>(_dbContext);
+            Servers = new Repository<Server>(_dbContext);
             ControlServers = new Repository<ControlServers>(_dbContext);
             ControlServersConfiguredOperations = new Repository<ControlServersConfiguredOperations>(_dbContext);
             Emails = new Repository<Email>(_dbContext);
             EmailDeliverySettings = new Repository<EmailDeliverySettings>(_dbContext);
-            ServerRoles = new Repository<ServerRoles>(_dbContext);
+            ServerRoles = new Repository<ServerRole>(_dbContext);
             Resources = new Repository<Resource>(_dbContext);
             CResources = new Repository<CResource>(_dbContext);
             CResourcesResources = new Repository<CResourceResource>(_dbContext);

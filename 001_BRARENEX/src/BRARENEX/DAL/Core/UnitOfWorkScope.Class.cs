@@ -59,9 +59,15 @@ namespace BRARENEX.DAL.Core
                 return;
             }
             if (_connection == null) return;
-            if (_completed && !_rollbackOnly) _connection.CommitTransaction();
-            else _connection.RollbackTransaction();
-            _connection.Dispose();
+            try
+            {
+                if (_completed && !_rollbackOnly) _connection.CommitTransaction();
+                else _connection.RollbackTransaction();
+            }
+            finally
+            {
+                _connection.Dispose();
+            }
         }
     }
 }

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BRARENEX.DAL.Core.Base;
-using BRARENEX.Common.Helpers;
 using System.Xml.Serialization;
 
 #endregion

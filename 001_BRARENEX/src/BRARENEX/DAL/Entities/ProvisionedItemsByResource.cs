@@ -1,14 +1,8 @@
 using System;
 using System.Data;
 using System.Resources;
-using BRARENEX.DAL.Core.Helper;
-using BRARENEX.Common.HELPER.TransactionData;
 using BRARENEX.DAL.Core.Base;
-using BRARENEX.DAL.Core.Util;
 using BRARENEX.DAL.Core;
-using BRARENEX.Common.HELPER;
-using BRARENEX.Common.Messages;
-using BRARENEX.Common.GlobalConstants;
 namespace BRARENEX.DAL.Entities
 {
 	/// <summary>

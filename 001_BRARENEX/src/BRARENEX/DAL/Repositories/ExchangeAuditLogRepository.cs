@@ -2,8 +2,6 @@ using BRARENEX.DAL.Entities;
 using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.Common;
-using BRARENEX.Common.Log;
-using BRARENEX.DAL.Core.Helper;
 namespace BRARENEX.DAL.Repositories
 {
     /// <summary>

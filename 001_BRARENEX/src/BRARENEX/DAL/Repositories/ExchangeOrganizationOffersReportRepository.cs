@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 
 using BRARENEX.DAL.Core.Base;
-using BRARENEX.DAL.Core.DB;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.DAL.Entities;
 #endregion

@@ -8,6 +8,10 @@ namespace BRARENEX.DAL.Core.Base
     /// </summary>
     public abstract class BusinessBaseObject
     {
+        /// <summary>The page a listing asks for (criteria only, not stored).</summary>
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+
         public virtual bool MapData(DataRow row)
         {
             return true;

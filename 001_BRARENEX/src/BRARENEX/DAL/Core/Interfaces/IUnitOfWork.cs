@@ -46,10 +46,10 @@ namespace BRARENEX.DAL.Core.Interfaces
         IRepository<HcConfigurations> HcConfigurations { get; }
         IRepository<Providers> Providers { get; }
         IRepository<Roles> Roles { get; }
-        IRepository<Servers> Servers { get; }
+        IRepository<Server> Servers { get; }
         IRepository<ControlServers> ControlServers { get; }
         IRepository<ControlServersConfiguredOperations> ControlServersConfiguredOperations { get; }
-        IRepository<ServerRoles> ServerRoles { get; }
+        IRepository<ServerRole> ServerRoles { get; }
         IRepository<Resource> Resources { get; }
         IRepository<CResource> CResources { get; }
         IRepository<CResourceResource> CResourcesResources { get; }
@@ -274,5 +274,10 @@ namespace BRARENEX.DAL.Core.Interfaces
         /// not followed by this call is not committed here.
         /// </summary>
         void SaveChanges();
+        /// <summary>
+        /// The LINQ repository of any entity (Where, FirstOrDefault, GetWithInclude, Add, Update,
+        /// Delete).
+        /// </summary>
+        Repository<T> Repository<T>() where T : Base.BusinessBaseObject, new();
     }
 }

@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Linq;
+using System.Reflection;
+using BRARENEX.DAL.Core.Base;
+using BRARENEX.DAL.Entities;
+using LinqToDB;
+using LinqToDB.Data;
+using LinqToDB.DataProvider.MySql;
+using LinqToDB.Mapping;
+using MySqlConnector;
+
+namespace BRARENEX.DAL.Core
+{
+    /// <summary>
+    /// The mapping of every entity (table = class name, columns = its plain properties, key as
+    /// KeyOf says) and of the navigation properties, on the database of the connection string
+    /// "BRARENEX". EnsureCreated makes what is missing at start.
+    /// </summary>
+    public static class DatabaseSchema
+    {
+        public const string ConnectionStringName = "BRARENEX";
+        public const string AdminUserNameSetting = "AdminUserName";
+        public const string AdminPasswordSetting = "AdminPassword";
+
+        private static readonly ConcurrentDictionary<Type, PropertyInfo> Keys = new ConcurrentDictionary<Type, PropertyInfo>();
+        private static readonly Lazy<MappingSchema> Mapping = new Lazy<MappingSchema>(BuildMapping);
+        private static readonly Lazy<DataOptions> LazyOptions = new Lazy<DataOptions>(() => new DataOptions()
+            .UseMySql(ConnectionString, MySqlVersion.AutoDetect, MySqlProvider.MySqlConnector)
+            .UseMappingSchema(Mapping.Value));
+
+        public static DataOptions Options => LazyOptions.Value;
+
+        private static string ConnectionString =>
+            ConfigurationManager.ConnectionStrings[ConnectionStringName]?.ConnectionString
+            ?? throw new ConfigurationErrorsException("Connection string '" + ConnectionStringName + "' is missing.");
+
+        private static readonly Lazy<Type[]> Entities = new Lazy<Type[]>(() => typeof(BusinessBaseObject).Assembly.GetTypes()
+            .Where(t => t.IsClass && !t.IsAbstract && !t.IsGenericTypeDefinition && typeof(BusinessBaseObject).IsAssignableFrom(t)).ToArray());
+
+        internal static IEnumerable<Type> EntityTypes => Entities.Value;
+
+        /// <summary>
+        /// Creates the database and the tables that are missing, and the host administrator
+        /// (appSettings AdminUserName / AdminPassword) when no user has that name.
+        /// </summary>
+        public static void EnsureCreated()
+        {
+            lock (Keys)
+                CreateMissing();
+        }
+
+        private static void CreateMissing()
+        {
+            var builder = new MySqlConnectionStringBuilder(ConnectionString);
+            var database = builder.Database;
+            builder.Database = "";
+            using (var connection = new MySqlConnection(builder.ConnectionString))
+            using (var command = connection.CreateCommand())
+            {
+                connection.Open();
+                command.CommandText = "CREATE DATABASE IF NOT EXISTS `" + database.Replace("`", "``") + "`";
+                command.ExecuteNonQuery();
+            }
+
+            using (var db = new DataConnection(Options))
+            {
+                var create = typeof(DatabaseSchema).GetMethod(nameof(CreateTable), BindingFlags.NonPublic | BindingFlags.Static);
+                foreach (var type in EntityTypes)
+                    create.MakeGenericMethod(type).Invoke(null, new object[] { db });
+
+                var adminName = ConfigurationManager.AppSettings[AdminUserNameSetting];
+                var adminPassword = ConfigurationManager.AppSettings[AdminPasswordSetting];
+                if (!string.IsNullOrEmpty(adminName) && !string.IsNullOrEmpty(adminPassword)
+                    && !db.GetTable<User>().Any(u => u.UserName == adminName))
+                {
+                    var id = Convert.ToInt32(db.InsertWithIdentity(new User
+                    {
+                        UserName = adminName,
+                        Password = adminPassword,
+                        FullName = adminName,
+                        IsHost = true,
+                        IsActive = true,
+                        CreatedDate = DateTime.Now
+                    }));
+                    // The host owns and created itself: the top of every CreatedBy chain.
+                    db.GetTable<User>().Where(u => u.Id == id).Set(u => u.CreatedBy, id).Set(u => u.OwnerId, id).Update();
+                }
+            }
+        }
+
+        private static void CreateTable<T>(DataConnection db) where T : class
+        {
+            db.CreateTable<T>(tableOptions: TableOptions.CreateIfNotExists);
+        }
+
+        /// <summary>
+        /// The key of an entity: its property Id or TypeNameId (any case), else its first property
+        /// when that is an int named ...Id; null when it has none.
+        /// </summary>
+        internal static PropertyInfo KeyOf(Type type)
+        {
+            return Keys.GetOrAdd(type, t =>
+            {
+                var columns = ColumnsOf(t).ToList();
+                var first = columns.FirstOrDefault(p => p.DeclaringType == t);
+                return columns.FirstOrDefault(p => IsOwnKey(t, p))
+                    ?? (first != null && first.PropertyType == typeof(int) && first.Name.EndsWith("Id") ? first : null);
+            });
+        }
+
+        private static bool IsOwnKey(Type type, PropertyInfo property) =>
+            string.Equals(property.Name, "Id", StringComparison.OrdinalIgnoreCase)
+            || string.Equals(property.Name, type.Name + "Id", StringComparison.OrdinalIgnoreCase);
+
+        /// <summary>
+        /// A key is generated by the database unless it names another entity (UserId): such a
+        /// table holds one row per that entity, under its id.
+        /// </summary>
+        internal static bool IsIdentity(PropertyInfo key) =>
+            (key.PropertyType == typeof(int) || key.PropertyType == typeof(long))
+            && (IsOwnKey(key.DeclaringType, key) || EntityTypes.All(t => t.Name + "Id" != key.Name));
+
+        /// <summary>
+        /// The stored properties of an entity: its own readable and writable ones of a plain type
+        /// (the paging criteria of BusinessBaseObject are not stored).
+        /// </summary>
+        internal static IEnumerable<PropertyInfo> ColumnsOf(Type type)
+        {
+            return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsPlain(p.PropertyType)
+                    && p.DeclaringType != typeof(BusinessBaseObject));
+        }
+
+        private static bool IsPlain(Type type)
+        {
+            type = Nullable.GetUnderlyingType(type) ?? type;
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(decimal) || type == typeof(DateTime)
+                || type == typeof(DateTimeOffset) || type == typeof(TimeSpan) || type == typeof(Guid) || type == typeof(byte[]);
+        }
+
+        private static MappingSchema BuildMapping()
+        {
+            var schema = new MappingSchema();
+            var builder = new FluentMappingBuilder(schema);
+
+            foreach (var type in EntityTypes)
+            {
+                builder.HasAttribute(type, new TableAttribute(type.Name));
+                var key = KeyOf(type);
+                foreach (var property in ColumnsOf(type))
+                {
+                    var column = new ColumnAttribute(property.Name);
+                    if (property == key)
+                    {
+                        column.IsPrimaryKey = true;
+                        column.IsIdentity = IsIdentity(property);
+                    }
+                    if (property.PropertyType == typeof(string))
+                        column.DataType = DataType.Text;
+                    if ((Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType) == typeof(decimal))
+                    {
+                        column.DataType = DataType.Decimal;
+                        column.Precision = 18;
+                        column.Scale = 4;
+                    }
+                    builder.HasAttribute(property, column);
+                }
+            }
+
+            // Navigation properties: the one place they are mapped.
+            builder.Entity<User>()
+                .Association(x => x.UserOrganizationPortalSetting, x => x.Id, y => y.UserId, true)
+                .Association(x => x.Role, x => x.RoleId, y => y.Id, true);
+            builder.Entity<Token>().Association(x => x.User, x => x.UserId, y => y.Id);
+            builder.Entity<UserPermission>().Association(x => x.PermissionCategory, x => x.PermissionCategoryId, y => y.Id);
+            builder.Entity<PermissionCategoryPermissions>().Association(x => x.PermissionCategory, x => x.PermissionCategoryId, y => y.Id);
+            builder.Entity<Server>().Association(x => x.ServerCredential, x => x.Id, y => y.ServerId);
+            builder.Entity<ServerCredential>().Association(x => x.Binding, x => x.BindingId, y => y.Id, true);
+            builder.Entity<ServerRole>().Association(x => x.Binding, x => x.BindingId, y => y.Id, true);
+            builder.Entity<ServerRoleSetting>().Association(x => x.ServerRole, x => x.ServerRoleId, y => y.Id);
+            builder.Entity<CResource>().Association(x => x.CResourceResources, x => x.Id, y => y.CResourceId);
+            builder.Entity<CResourceResource>()
+                .Association(x => x.CResource, x => x.CResourceId, y => y.Id)
+                .Association(x => x.Resource, x => x.ResourceId, y => y.Id);
+            builder.Entity<Resource>()
+                .Association(x => x.Component, x => x.ComponentId, y => y.Id, true)
+                .Association(x => x.CResourceResources, x => x.Id, y => y.ResourceId);
+            builder.Entity<CResourceResourceComponent>().Association(x => x.CResource, x => x.CResourceId, y => y.Id);
+            builder.Entity<QuotaReport>().Association(x => x.CResourceComponent, x => x.CResourceComponentId, y => y.Id, true);
+
+            builder.Build();
+            return schema;
+        }
+    }
+}

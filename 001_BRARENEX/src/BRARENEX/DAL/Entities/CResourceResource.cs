@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using BRARENEX.DAL.Core.Base;
+
+namespace BRARENEX.DAL.Entities
+{
+    /// <summary>
+    /// The link of a catalogue entry to a resource, with its quota and divisor.
+    /// </summary>
+    public class CResourceResource : BusinessBaseObject
+    {
+        public int Id { get; set; }
+        public int CResourceId { get; set; }
+        public int ResourceId { get; set; }
+        public int Divisor { get; set; }
+        public int QuotaMax { get; set; }
+        public CResource CResource { get; set; }
+        public Resource Resource { get; set; }
+    }
+}

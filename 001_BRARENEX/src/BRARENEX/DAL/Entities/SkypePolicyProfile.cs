@@ -1,0 +1,12 @@
+using BRARENEX.DAL.Core.Base;
+
+namespace BRARENEX.DAL.Entities
+{
+    /// <summary>
+    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// </summary>
+    public class SkypePolicyProfile : BusinessBaseObject
+    {
+        public int Id { get; set; }
+    }
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using BRARENEX.DAL.Core.Base;
+
+namespace BRARENEX.DAL.Entities
+{
+    /// <summary>
+    /// A panel user. Password holds the password as the API receives it at sign-in. RoleId is the user's UserRole; IsHost marks the host administrator.
+    /// </summary>
+    public class User : BusinessBaseObject
+    {
+        public int Id { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public string FullName { get; set; }
+        public string Email { get; set; }
+        public int RoleId { get; set; }
+        public int OwnerId { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public bool? IsHost { get; set; }
+        public bool IsActive { get; set; }
+        public UserRole Role { get; set; }
+        public UserOrganizationPortalSetting UserOrganizationPortalSetting { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Net;
+using System.Net.Http;
+using System.Web.Http.Filters;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Attributes.Filters
+{
+    /// <summary>
+    /// Turns an exception that escapes an action (or its action filters) into a 500 answer carrying a
+    /// StatusDto with the exception's message, and logs it.
+    /// </summary>
+    public class UnhandledExceptionAttribute : ExceptionFilterAttribute
+    {
+        private static readonly NLog.Logger Log = NLog.LogManager.GetLogger("BRARENEX.Workflow.Apis");
+
+        public override void OnException(HttpActionExecutedContext actionExecutedContext)
+        {
+            var exception = actionExecutedContext.Exception;
+            Log.Error(exception, actionExecutedContext.Request.RequestUri + " : " + exception.Message);
+            actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(HttpStatusCode.InternalServerError, new StatusDto
+            {
+                Code = ((int)HttpStatusCode.InternalServerError).ToString(),
+                Success = false,
+                Message = exception.Message
+            });
+        }
+    }
+}

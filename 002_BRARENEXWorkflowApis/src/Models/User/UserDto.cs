@@ -1,0 +1,21 @@
+namespace BRARENEX.Workflow.Apis.Models.User
+{
+    /// <summary>The signed-in user as the request context holds it.</summary>
+    public class UserDto
+    {
+        public int UserId { get; set; }
+
+        public string UserName { get; set; }
+
+        public int RoleId { get; set; }
+
+        public int OwnerId { get; set; }
+
+        public int OwnerRoleId { get; set; }
+
+        public bool? IsHost { get; set; }
+
+        /// <summary>The owner when it is not the user itself.</summary>
+        public UserDto OwnerUser { get; set; }
+    }
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Configuration;
+using System.Linq;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Provisioning.Endpoints;
+using BRARENEX.Provisioning.Endpoints.Interfaces;
+using BRARENEX.Provisioning.Endpoints.Linux;
+using BRARENEX.Provisioning.Endpoints.Windows;
+using BRARENEX.Workflow.Apis.Models.ServerInfo;
+using BRARENEX.Workflow.Apis.Models.Servers;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// Hands out the provisioning endpoints of a server, connected to the agent of that server. The
+    /// server comes from the server rows (by IP, by id, or through a server role's binding); the
+    /// agent is reached at the server's IP unless the "AgentHost" setting names another host, on the
+    /// port of the "AgentPort" setting (AgentConnection.DefaultPort when unset). Endpoint kinds with
+    /// no agent contract in the code base throw NotSupportedException.
+    /// </summary>
+    public class EndpointsTransaction : TransactionBase, IEndpointsTransaction
+    {
+        public EndpointsTransaction() : base(null, "EndpointsTransaction")
+        {
+        }
+
+        /// <summary>
+        /// The rows are read inside the caller's scope: UnitOfWork joins the ambient one.
+        /// </summary>
+        public EndpointsTransaction(UnitOfWorkScope scope) : this()
+        {
+        }
+
+        #region Endpoints with an agent contract
+
+        public IActiveDirectoryEndpoint GetActiveDirectoryEndpoint(string serverIp, bool isRemote = true)
+        {
+            var endpoint = new WinActiveDirectoryEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), isRemote));
+            return endpoint;
+        }
+        public IActiveDirectoryEndpoint GetActiveDirectoryEndpoint(ServerDto serverDetails) => GetActiveDirectoryEndpoint(serverDetails.Ip);
+
+        public IExchangeServerEndpoint GetExchangeServerEndpoint(string serverIp)
+        {
+            var endpoint = new WinExchangeServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+        public IExchangeServerEndpoint GetExchangeServerEndpoint(ServerDto serverDetails) => GetExchangeServerEndpoint(serverDetails.Ip);
+
+        public IDnsServerEndpoint GetDnsServerEndpoint(int serverId)
+        {
+            var endpoint = new WinDnsServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+
+        public ISkypeEndpoint GetSkypeEndpoint(string serverIp)
+        {
+            var endpoint = new WinSkypeEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+        public ISkypeEndpoint GetSkypeEndpoint(int serverRoleId, bool isRemote)
+        {
+            var endpoint = new WinSkypeEndpoint();
+            endpoint.ConnectTo(Agent(ServerByRole(serverRoleId), isRemote));
+            return endpoint;
+        }
+        public ISkypeEndpoint GetSkypeEndpoint(ServerDto serverDetails) => GetSkypeEndpoint(serverDetails.Ip);
+        public ISkypeEndpoint GetSkypeEndpoint(int serverRoleId) => GetSkypeEndpoint(serverRoleId, false);
+
+        public IDatabasesEndpoint GetDatabasesEndpoint(string serverIp)
+        {
+            var endpoint = new WinDatabasesEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+        public IDatabasesEndpoint GetDatabasesEndpoint(int serverId) => GetDatabasesEndpoint(serverId, false);
+        public IDatabasesEndpoint GetDatabasesEndpoint(int serverId, bool isRemote)
+        {
+            var endpoint = new WinDatabasesEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), isRemote));
+            return endpoint;
+        }
+
+        /// <summary>
+        /// LinWebServerEndpoint keeps the connection details only: the web server has no agent
+        /// contract here, so its operations answer null.
+        /// </summary>
+        public IWebServerEndpoint GetWebServerEndpoint(int serverId)
+        {
+            var endpoint = new LinWebServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+        public IWebServerEndpoint GetWebServerEndpoint(string serverIp)
+        {
+            var endpoint = new LinWebServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+
+        #endregion
+
+        #region Endpoints without an agent contract
+
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp) => throw NoAgent("virtualization");
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
+        public IIOEndpoint GetIOEndpoint(string serverIp, string userName = "", string userPasword = "") => throw NoAgent("IO");
+        public IIOEndpoint GetIOEndpoint(int serverId) => throw NoAgent("IO");
+        public IIOEndpoint GetIOEndpoint(int serverId, bool isRemote) => throw NoAgent("IO");
+        public IIOEndpoint GetIOEndpoint(ServerDto serverDetails) => throw NoAgent("IO");
+        public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
+        public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
+        public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
+        public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
+        public IServerInfoEndpoint GetServerInfoEndpoint(string serverIp, bool isRemote = false) => throw NoAgent("server information");
+        public IServerInfoEndpoint GetServerInfoEndpoint(int serverId, bool isRemote = false) => throw NoAgent("server information");
+        public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => throw NoAgent("server information");
+        public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => throw NoAgent("server information");
+        public IMailServerEndpoint GetMailServerEndpoint(int serverId) => throw NoAgent("mail server");
+        public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
+        public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");
+
+        static NotSupportedException NoAgent(string kind) => new NotSupportedException("No " + kind + " endpoint: its agent contract is not in the code base");
+
+        #endregion
+
+        #region Server rows
+
+        Server ServerByIp(string serverIp) => Servers().FirstOrDefault(x => x.Ip == serverIp) ?? throw new Exception(HCMessages.SERVERS_NO_SERVER_FOUND);
+
+        Server ServerById(int serverId) => Servers().FirstOrDefault(x => x.Id == serverId) ?? throw new Exception(HCMessages.SERVERS_NO_SERVER_FOUND);
+
+        /// <summary>
+        /// The server of a role is the one whose vendor binding is the role's binding; a role
+        /// without a binding is served by the local provisioning server.
+        /// </summary>
+        Server ServerByRole(int serverRoleId)
+        {
+            var role = new UnitOfWork().Repository<ServerRole>().GetWithInclude(x => x.Binding).FirstOrDefault(x => x.Id == serverRoleId)
+                ?? throw new Exception(HCMessages.SERVERS_NO_SERVER_FOUND);
+            var bindingName = role.Binding != null ? role.Binding.Name : ProvisioningServerBindings.Local;
+            return Servers().FirstOrDefault(x => x.VendorBindingName == bindingName) ?? throw new Exception(HCMessages.SERVERS_NO_SERVER_FOUND);
+        }
+
+        static IQueryable<Server> Servers() => new UnitOfWork().Repository<Server>().GetWithInclude(x => x.ServerCredential);
+
+        /// <summary>
+        /// The address of the server's agent, with the server's credential for the remote or local
+        /// role when it has one.
+        /// </summary>
+        static ServiceDetailDto Agent(Server server, bool isRemote)
+        {
+            var credential = server.ServerCredential?.FirstOrDefault(x => x.IsRemotePowerShellEnabled == isRemote) ?? server.ServerCredential?.FirstOrDefault();
+            var agentHost = ConfigurationManager.AppSettings["AgentHost"];
+            var agentPort = ConfigurationManager.AppSettings["AgentPort"];
+            return new ServiceDetailDto
+            {
+                HostName = string.IsNullOrEmpty(agentHost) ? server.Ip : agentHost,
+                Port = string.IsNullOrEmpty(agentPort) ? AgentConnection.DefaultPort : int.Parse(agentPort),
+                UserName = credential?.UserName,
+                Password = credential?.Password
+            };
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Net;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// Users: for now the token check of AuthenticateAttribute and the statuses the filters answer
+    /// with (codes as ErrorController reads them: 404 a wrong signature, 401 no permission).
+    /// </summary>
+    public class UserTransaction : IUserTransaction
+    {
+        public ITokenTransaction TokenTransaction { get; set; }
+
+        /// <summary>The caller has no right to the resource.</summary>
+        public static StatusDto UnAuthorises()
+        {
+            return Refusal(HttpStatusCode.Unauthorized, "permission denied");
+        }
+
+        /// <summary>No live token of that user: the signature is incorrect.</summary>
+        public StatusDto NotFound()
+        {
+            return Refusal(HttpStatusCode.NotFound, "signature is incorrect");
+        }
+
+        public StatusDto UserNameNotInRequest()
+        {
+            return Refusal(HttpStatusCode.BadRequest, "user name is missing from the Authorization header");
+        }
+
+        public StatusDto InvalidRequest()
+        {
+            return Refusal(HttpStatusCode.BadRequest, "the request has no Basic Authorization header");
+        }
+
+        /// <summary>
+        /// Success when the token is a live, verified token of the named user. The user record holds
+        /// no payment status, so allowDefaulter changes nothing here.
+        /// </summary>
+        public StatusDto IsUnAuthorisedUser(string userName, string token, bool allowDefaulter, string ipAddress)
+        {
+            var user = TokenTransaction.ValidateToken(token, ipAddress);
+            if (user == null || !string.Equals(user.UserName, userName, StringComparison.OrdinalIgnoreCase))
+            {
+                return NotFound();
+            }
+            return new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
+        }
+
+        private static StatusDto Refusal(HttpStatusCode code, string message)
+        {
+            return new StatusDto { Code = ((int)code).ToString(), Success = false, Message = message };
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+using BRARENEX.Common.Provisioning.Dtos;
+
+namespace BRARENEX.Provisioning.Endpoints
+{
+    /// <summary>
+    /// How an endpoint reaches the agent of its server: BasicHttpBinding (no transport security) to
+    /// http://{HostName}:{Port}/{Service}.svc, the port defaulting to DefaultPort.
+    /// </summary>
+    public static class AgentConnection
+    {
+        public const int DefaultPort = 8090;
+
+        public static Binding Binding() => new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue };
+
+        public static EndpointAddress Address(ServiceDetailDto serviceDetail, string service) =>
+            new EndpointAddress("http://" + serviceDetail.HostName + ":" + (serviceDetail.Port > 0 ? serviceDetail.Port : DefaultPort) + "/" + service + ".svc");
+    }
+}

@@ -1,0 +1,42 @@
+using System.Globalization;
+using System.Resources;
+using System.Web.Mvc;
+
+namespace BRARENEX.Web.Common
+{
+    /// <summary>
+    /// Captions of the pages, read from the Captions resource file under "{page}.{key}" (e.g.
+    /// "server-backup.TH-ServerListing"); a caption that is missing shows its key.
+    /// </summary>
+    public static class Localizer
+    {
+        /// <summary>
+        /// Translates a caption key of one page.
+        /// </summary>
+        public delegate string CaptionDelegate(string key);
+
+        private static readonly ResourceManager Captions =
+            new ResourceManager("BRARENEX.Web.Resources.Captions", typeof(Localizer).Assembly);
+
+        /// <summary>
+        /// The translator of one page's captions.
+        /// </summary>
+        public static CaptionDelegate Make(string page)
+        {
+            return key => Get(page, key);
+        }
+
+        /// <summary>
+        /// A caption of a page, for a view.
+        /// </summary>
+        public static string T(HtmlHelper html, string page, string key)
+        {
+            return Get(page, key);
+        }
+
+        private static string Get(string page, string key)
+        {
+            return Captions.GetString(page + "." + key, CultureInfo.CurrentUICulture) ?? key;
+        }
+    }
+}

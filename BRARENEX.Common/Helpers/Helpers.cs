@@ -1,0 +1,365 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Diagnostics;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Runtime.Caching;
+using System.Security.Cryptography;
+using System.Text;
+using System.Web;
+using Newtonsoft.Json;
+
+namespace BRARENEX.Common.Helpers
+{
+    /// <summary>Text of the API's result and error messages.</summary>
+    public static class Messages
+    {
+        public const string NotAvailableMessage = "is not available.";
+        public const string AddMessage = "request added successfully.";
+        public const string CannotBeEmptyMessage = "cannot be empty.";
+        public const string ResourceAlreadyInProgressMessage = "An operation on this resource is already in progress.";
+        public const string INVALID_OTP_ENTERED = "Invalid OTP entered.";
+        public const string FAILED_RESENT_OTP = "Failed to resend the OTP.";
+
+        public static string UnableToGetMessage(string resource)
+        {
+            return $"Unable to get {resource}";
+        }
+
+        public static string UnableToAddResMessage(string resource)
+        {
+            return $"Unable to add {resource}";
+        }
+
+        public static string UnableToCreateResMessage(string resource)
+        {
+            return $"Unable to create {resource}";
+        }
+
+        public static string UnableToUpdateResMessage(string resource)
+        {
+            return $"Unable to update {resource}";
+        }
+
+        public static string UnableToDeleteResMessage(string resource)
+        {
+            return $"Unable to delete {resource}";
+        }
+
+        public static string ExceptionOccuredCreateResMessage(string resource)
+        {
+            return $"Exception occured while creating {resource}";
+        }
+
+        public static string FailedToRetrieveMessage(string resource)
+        {
+            return $"Failed to retrieve {resource}";
+        }
+    }
+
+    /// <summary>Error and info logging of controllers and transactions (NLog).</summary>
+    public static class LoggingHelper
+    {
+        private static readonly NLog.Logger Log = NLog.LogManager.GetLogger("BRARENEX");
+
+        public static void LogError(string message, string source, Exception exception)
+        {
+            NLog.LogManager.GetLogger(source ?? "BRARENEX").Error(exception, message);
+        }
+
+        public static void LogException(string message, string source, Exception exception)
+        {
+            LogError(message, source, exception);
+        }
+
+        public static void LogInfo(string message)
+        {
+            Log.Info(message);
+        }
+
+        /// <summary>Runs the function and logs how long it took.</summary>
+        public static T GetExecutionTime<T>(Func<T> function)
+        {
+            var watch = Stopwatch.StartNew();
+            try
+            {
+                return function();
+            }
+            finally
+            {
+                Log.Debug("{0} took {1} ms", function.Method.Name, watch.ElapsedMilliseconds);
+            }
+        }
+    }
+
+    public static class SerializationHelper
+    {
+        public static string ToJsonString(object value)
+        {
+            return JsonConvert.SerializeObject(value);
+        }
+    }
+
+    public static class JsonSerializerHelper
+    {
+        public static T DeserializeToObject<T>(string json)
+        {
+            return string.IsNullOrEmpty(json) ? default(T) : JsonConvert.DeserializeObject<T>(json);
+        }
+    }
+
+    /// <summary>Reads appSettings.</summary>
+    public static class ConfigurationHelper
+    {
+        public static string GetKeyValue(string key)
+        {
+            return ConfigurationManager.AppSettings[key];
+        }
+
+        public static string GetAppSettingValue(string key)
+        {
+            return ConfigurationManager.AppSettings[key];
+        }
+
+        /// <summary>appSettings "ConditionalApiUserId".</summary>
+        public static string ConditionalApiUserId => GetAppSettingValue("ConditionalApiUserId");
+    }
+
+    public enum ErrorCodes
+    {
+        OperationFailed,
+        PowershellException,
+        E00024
+    }
+
+    public static class HelperMethods
+    {
+        public static string GenerateFailMessages(ErrorCodes code)
+        {
+            switch (code)
+            {
+                case ErrorCodes.E00024:
+                    return "The one-time password has expired. Please request a new one.";
+                case ErrorCodes.PowershellException:
+                    return "The server could not run the requested command.";
+                default:
+                    return "The operation failed.";
+            }
+        }
+    }
+
+    public static class GeneralHelper
+    {
+        /// <summary>Lower-case hex SHA-256 of the UTF-8 text.</summary>
+        public static string ToSHA256(string text)
+        {
+            if (text == null) return null;
+            using (var sha = SHA256.Create())
+                return string.Concat(sha.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("x2")));
+        }
+
+        /// <summary>True when the call succeeded: a 2xx status code.</summary>
+        public static bool IsResponseSuccess(HttpStatusCode statusCode, object response)
+        {
+            return (int)statusCode >= 200 && (int)statusCode < 300;
+        }
+    }
+
+    public static class CommonHelper
+    {
+        private static readonly Random Random = new Random();
+
+        public static HttpResponseMessage GetResponseMessage(object data, HttpStatusCode statusCode, string message = null)
+        {
+            var response = new HttpResponseMessage(statusCode);
+            if (message != null || data != null)
+                response.Content = new StringContent(JsonConvert.SerializeObject(message == null ? data : new { data, message }), Encoding.UTF8, "application/json");
+            return response;
+        }
+
+        /// <summary>Base64 SHA-256 of the value (for values shown or compared without revealing them).</summary>
+        public static string HashValue(string value)
+        {
+            if (value == null) return null;
+            using (var sha = SHA256.Create())
+                return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(value)));
+        }
+
+        public static string GenerateRandomString(string characters, int length)
+        {
+            var chars = new char[length];
+            lock (Random)
+                for (var i = 0; i < length; i++)
+                    chars[i] = characters[Random.Next(characters.Length)];
+            return new string(chars);
+        }
+    }
+
+    public static class HttpContextHelpers
+    {
+        public static HttpContext GetCurrentContext()
+        {
+            return HttpContext.Current;
+        }
+    }
+
+    /// <summary>Values kept in the process memory cache for a number of seconds.</summary>
+    public static class CacheHelper
+    {
+        public static T GetFromCache<T>(string key, int timeoutSeconds, Func<T> load)
+        {
+            var cache = System.Runtime.Caching.MemoryCache.Default;
+            if (cache.Get(key) is T cached) return cached;
+            var value = load();
+            if (value != null)
+                cache.Set(key, value, DateTimeOffset.Now.AddSeconds(timeoutSeconds));
+            return value;
+        }
+    }
+
+    public static class QueueLogHelper
+    {
+        public static void AddErrorLog(string message)
+        {
+            NLog.LogManager.GetLogger("Queue").Error(message);
+        }
+    }
+
+    public static class VariableHelper
+    {
+        public const string DomainTlds = "DomainTlds";
+        public const string Amazon = "Amazon";
+    }
+
+    /// <summary>Exchange settings from appSettings.</summary>
+    public static class ConstantHelper
+    {
+        public static string ServerName => ConfigurationManager.AppSettings["ServerName"];
+        public static string DomainPublicFolder => ConfigurationManager.AppSettings["DomainPublicFolder"];
+        public static string AllowedAdminIdsToUpdateMxFWAddress => ConfigurationManager.AppSettings["AllowedAdminIdsToUpdateMxFWAddress"] ?? "";
+        public static string AllowUpdateMxForwardingForAdminUser => ConfigurationManager.AppSettings["AllowUpdateMxForwardingForAdminUser"];
+
+        public static class PlanService
+        {
+            public const string Exchange = "Exchange";
+        }
+    }
+
+    public static class ExchangeCompatibilityHelper
+    {
+        /// <summary>appSettings "ExchangeVersion" names Exchange 2010.</summary>
+        public static bool IsExchange2010Compatible()
+        {
+            var version = ConfigurationManager.AppSettings["ExchangeVersion"];
+            return version != null && version.Contains("2010");
+        }
+    }
+
+    public static class DateTimeHelper
+    {
+        /// <summary>South African time now (UTC+2, no daylight saving).</summary>
+        public static DateTime SaUtcTimeNow()
+        {
+            return DateTime.UtcNow.AddHours(2);
+        }
+    }
+
+    public static class Enums
+    {
+        public enum Module
+        {
+            DomainTLD,
+            Amazon
+        }
+
+        public enum AddDomainRegistrantResultStatus
+        {
+            Success,
+            BadRequest,
+            Conflict,
+            PreconditionFailed
+        }
+
+        public enum ResourceType
+        {
+            Hybrid,
+            HeavyClient
+        }
+
+        public enum MigrateSummaryStatus
+        {
+            Success,
+            UnauthorizedAccess
+        }
+
+        /// <summary>User role ids.</summary>
+        public enum UserRoles
+        {
+            Admin = 1,
+            Subadmin = 2
+        }
+
+        public enum ResellerType
+        {
+            Microsoft = 1
+        }
+
+        public enum ServerRoleDbType
+        {
+            REPOSERVER
+        }
+
+        public enum DomainRegistrationStatuses
+        {
+            Frozen
+        }
+
+        public enum EmailPriority
+        {
+            Default
+        }
+
+        public enum StatusIds
+        {
+            Success = 1
+        }
+
+        public enum ExchangeMessageTrackingStatus
+        {
+            ExchangeMessageTrackingStatus_Sent
+        }
+    }
+}
+
+namespace BRARENEX.Common.Constants
+{
+    public static class EnumHelper
+    {
+        public enum EnumSyntax
+        {
+            Pascal,
+            Screaming
+        }
+
+        /// <summary>The [Description] text of the member, else its name.</summary>
+        public static string GetEnumDescription(Enum value)
+        {
+            var field = value.GetType().GetField(value.ToString());
+            var attribute = field == null ? null : (DescriptionAttribute)Attribute.GetCustomAttribute(field, typeof(DescriptionAttribute));
+            return attribute?.Description ?? value.ToString();
+        }
+
+        public static string GetDescription(Enum value)
+        {
+            return GetEnumDescription(value);
+        }
+
+        public static string GetEnumName<T>(object value)
+        {
+            return Enum.GetName(typeof(T), value);
+        }
+    }
+}
