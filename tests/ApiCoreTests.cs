@@ -17,7 +17,6 @@ namespace BRARENEX.Tests
     {
         public ApiCoreTests()
         {
-            System.Console.Error.WriteLine("DIAG ctx null=" + (System.Web.HttpContext.Current == null) + " thread " + System.Threading.Thread.CurrentThread.ManagedThreadId);
             DatabaseSchema.EnsureCreated();
         }
 

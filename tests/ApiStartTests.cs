@@ -1,8 +1,6 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Web;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis;
 using Xunit;
@@ -24,14 +22,6 @@ namespace BRARENEX.Tests
                 {
                     if (_client == null)
                     {
-                        // As under ASP.NET: once HttpContext.Current is set, Mono's ConfigurationManager
-                        // reads the application's Web.config, so the application gets a path whose
-                        // Web.config is this test run's own configuration.
-                        var appPath = Path.Combine(Path.GetTempPath(), "brarenex-api-tests-" + Guid.NewGuid().ToString("N"));
-                        Directory.CreateDirectory(appPath);
-                        File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(appPath, "Web.config"));
-                        AppDomain.CurrentDomain.SetData(".appPath", appPath + Path.DirectorySeparatorChar);
-                        AppDomain.CurrentDomain.SetData(".appVPath", "/");
                         AutoMapperConfig.Initialize();
                         var config = new HttpConfiguration();
                         WebApiConfig.Register(config);
@@ -44,21 +34,12 @@ namespace BRARENEX.Tests
         }
 
         /// <summary>
-        /// Sends through the in-memory server. The filters keep the request's identity in
-        /// HttpContext.Current.Items, as under ASP.NET, so each call gets a fresh HttpContext.
+        /// Sends through the in-memory server. There is no HttpContext here (as in any host but
+        /// ASP.NET); the filters keep the identity on the request as well.
         /// </summary>
         internal static HttpResponseMessage Send(HttpRequestMessage request)
         {
-            var uri = new Uri(Client.BaseAddress, request.RequestUri);
-            HttpContext.Current = new HttpContext(new HttpRequest("", uri.GetLeftPart(UriPartial.Path), uri.Query.TrimStart('?')), new HttpResponse(new StringWriter()));
-            try
-            {
-                return Client.SendAsync(request).Result;
-            }
-            finally
-            {
-                HttpContext.Current = null;
-            }
+            return Client.SendAsync(request).Result;
         }
 
         [Fact]

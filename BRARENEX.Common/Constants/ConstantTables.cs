@@ -77,7 +77,8 @@ namespace BRARENEX.Common.Constants
     {
         public const string AccessSecure = "AccessSecure";
         public const string DeniedIpAddresses = "DeniedIpAddresses";
-        public const string DomainRegistrants = "DomainRegistrants";
+        /// <summary>Permission module id of domain registrants.</summary>
+        public const int DomainRegistrants = 1;
         public const string HostPanelConf = "HostPanelConf";
         public const string HostPanelConfDesc = "HostPanelConfDesc";
         public const string IsDomainWise = "IsDomainWise";
@@ -159,8 +160,9 @@ namespace BRARENEX.Common.Constants
 
     public static class EntityTypeConstants
     {
-        public const string APP_ADD_ONS = "APP_ADD_ONS";
-        public const string Project = "Project";
+        /// <summary>Entity type ids (tax assignments, mail entities).</summary>
+        public const int Project = 1;
+        public const int APP_ADD_ONS = 2;
     }
 
     public static class AliasProvConstant
@@ -179,9 +181,6 @@ namespace BRARENEX.Common.Constants
     public static class Products
     {
         public const string Exchange = "Exchange";
-        public const string ProductId = "ProductId";
-        public const string ProductKey = "ProductKey";
-        public const string ProductName = "ProductName";
     }
 
     public static class DataAuditFlowSourceConstants
@@ -191,7 +190,7 @@ namespace BRARENEX.Common.Constants
 
     public static class ProvisioningConstants
     {
-        public const string DateTimeFormat = "DateTimeFormat";
+        public const string DateTimeFormat = "yyyy-MM-dd HH:mm:ss";
     }
 
     public static class ExchangeGroupRoleConstants
@@ -217,42 +216,7 @@ namespace BRARENEX.Common.Constants
 
     public static class Roles
     {
-        public const string ChargingMasterWeb = "ChargingMasterWeb";
-        public const string ChargingMsmqMaster = "ChargingMsmqMaster";
-        public const string ChargingMsmqProduce = "ChargingMsmqProduce";
-        public const string ChargingMsmqRecieve = "ChargingMsmqRecieve";
-        public const string ChargingSlaveWeb = "ChargingSlaveWeb";
-        public const string CsvMasterWeb = "CsvMasterWeb";
-        public const string CsvMsmqMaster = "CsvMsmqMaster";
-        public const string CsvMsmqProduce = "CsvMsmqProduce";
-        public const string CsvMsmqRecieve = "CsvMsmqRecieve";
-        public const string CsvSlaveWeb = "CsvSlaveWeb";
         public const string ExchangeReadOnly = "ExchangeReadOnly";
-        public const string MapMasterWeb = "MapMasterWeb";
-        public const string MapMsmqMaster = "MapMsmqMaster";
-        public const string MapMsmqProduce = "MapMsmqProduce";
-        public const string MapMsmqRecieve = "MapMsmqRecieve";
-        public const string MapSlaveWeb = "MapSlaveWeb";
-        public const string MasterDB = "MasterDB";
-        public const string MasterDBMcc = "MasterDBMcc";
-        public const string MasterWeb = "MasterWeb";
-        public const string MsmqMaster = "MsmqMaster";
-        public const string MsmqNlb = "MsmqNlb";
-        public const string MsmqProduce = "MsmqProduce";
-        public const string MsmqRecieve = "MsmqRecieve";
-        public const string OracleDb = "OracleDb";
-        public const string OracleDbMcc = "OracleDbMcc";
-        public const string Reports = "Reports";
-        public const string SlaveDB = "SlaveDB";
-        public const string SlaveDBMcc = "SlaveDBMcc";
-        public const string SlaveDatabase = "SlaveDatabase";
-        public const string SlaveDatabaseMcc = "SlaveDatabaseMcc";
-        public const string SlaveWeb = "SlaveWeb";
-        public const string VASWeb = "VASWeb";
-        public const string WebServer = "WebServer";
-        public const string WebServerCharging = "WebServerCharging";
-        public const string WebServerCsv = "WebServerCsv";
-        public const string WebServerMap = "WebServerMap";
     }
 
     public static class GandiConstants
@@ -425,12 +389,13 @@ namespace BRARENEX.Common.Constants
         Subnet,
     }
 
+    /// <summary>Status codes of the licence service's answers (HTTP codes).</summary>
     public enum HttpCodes
     {
-        FingerPrintNotMatched,
-        InvalidPage,
-        NotFound,
-        Success,
+        Success = 200,
+        InvalidPage = 400,
+        NotFound = 404,
+        FingerPrintNotMatched = 409
     }
 
     public enum ExceptionTypes

@@ -2,6 +2,7 @@ using AutoMapper;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Helper;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System;
@@ -53,16 +54,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         #region Common Properties
 
         /// <summary>
-        /// The signed-in user of the request (see ApisContext); a controller may set the two ids to
+        /// The signed-in user of the request (as ApisContext gives it under ASP.NET, read from the
+        /// request's properties so that any host serves it); a controller may set the two ids to
         /// act for another user during the request.
         /// </summary>
-        protected int ApiUserId { get { return _apiUserId ?? ApisContext.UserId; } set { _apiUserId = value; } }
-        protected int ConditionalApiUserId { get { return _conditionalApiUserId ?? ApisContext.ConditionalApiUserId; } set { _conditionalApiUserId = value; } }
-        protected string ApiUserName { get { return ApisContext.UserName; } }
-        protected int ApiUserOwnerId { get { return ApisContext.OwnerId; } }
-        protected bool IsHost { get { return ApisContext.IsHost; } }
-        protected bool IsOrgSubadmin { get { return ApisContext.IsOrgSubadmin; } }
-        protected string AuthToken { get { return ApisContext.AuthToken; } }
+        protected int ApiUserId { get { return _apiUserId ?? Request.GetApiUser()?.UserId ?? -1; } set { _apiUserId = value; } }
+        protected int ConditionalApiUserId { get { return _conditionalApiUserId ?? ApiUserId; } set { _conditionalApiUserId = value; } }
+        protected string ApiUserName { get { return Request.GetApiUser()?.UserName ?? ""; } }
+        protected int ApiUserOwnerId { get { return Request.GetApiUser()?.OwnerId ?? ConditionalApiUserId; } }
+        protected bool IsHost { get { return Request.GetApiUser()?.IsHost == true; } }
+        protected bool IsOrgSubadmin { get { return Request.GetApiUser()?.OwnerUser != null; } }
+        protected string AuthToken { get { return Request.GetAuthToken(); } }
 
         private int? _apiUserId;
         private int? _conditionalApiUserId;
@@ -78,11 +80,79 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected int AuthorizedUserId() { return ApiUserId; }
         protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }
 
+        private ApiUserContext _apiUserContext;
+
+        /// <summary>The signed-in user with its organizations, read once per request.</summary>
+        protected ApiUserContext ApiUserInfo
+        {
+            get
+            {
+                if (_apiUserContext == null)
+                {
+                    var user = Request.GetApiUser();
+                    _apiUserContext = new ApiUserContext { UserId = -1, OwnerId = -1 };
+                    if (user != null)
+                    {
+                        _apiUserContext = new ApiUserContext
+                        {
+                            UserId = user.UserId,
+                            UserName = user.UserName,
+                            OwnerId = user.OwnerId,
+                            ConditionalApiUserId = ConditionalApiUserId,
+                            CurrentUserRoleTypeId = user.RoleId,
+                            IsHost = user.IsHost == true,
+                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin
+                        };
+                        using (new UnitOfWorkScope())
+                        {
+                            var uow = new UnitOfWork();
+                            _apiUserContext.Email = uow.Repository<User>().Where(u => u.Id == user.UserId).Select(u => u.Email).FirstOrDefault();
+                            _apiUserContext.OrganizationIdsList = uow.Repository<UserOrganizations>().Where(o => o.UserId == user.UserId).Select(o => o.OrganizationId).ToList();
+                        }
+                        _apiUserContext.OrganizationId = _apiUserContext.OrganizationIdsList.Count > 0 ? _apiUserContext.OrganizationIdsList[0] : (int?)null;
+                    }
+                }
+                return _apiUserContext;
+            }
+        }
+
+        // The same user under the names other controllers use
+        protected ApiUserContext ApiContext { get { return ApiUserInfo; } }
+        protected ApiUserContext CurrentUser { get { return ApiUserInfo; } }
+        protected ApiUserContext CurrentApiUser { get { return ApiUserInfo; } }
+        protected ApiUserContext CurrentPrincipal { get { return ApiUserInfo; } }
+        protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
+        protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
+        protected ApiUserContext Identity { get { return ApiUserInfo; } }
+        protected ApiUserContext RtUser { get { return ApiUserInfo; } }
+        protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
+        protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
+        protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
+
+        /// <summary>The host reaches every organization; other users those they belong to.</summary>
+        protected bool CheckUserOrganizationAccessWithOrgId(int organizationId)
+        {
+            return IsHost || ApiUserInfo.OrganizationIdsList.Contains(organizationId);
+        }
+
+        protected void ThrowEntityNotFoundException(string message = null)
+        {
+            throw new HttpResponseException(CreateStatusResponse(HttpStatusCode.NotFound, message));
+        }
+
         #endregion Common Properties
 
         #region Common Methods
 
         protected string GetHostUrl() { return Request.RequestUri.GetLeftPart(UriPartial.Authority); }
+
+        /// <summary>The caller's address (ASP.NET's view of the request; null under other hosts).</summary>
+        protected string GetClientIpAddress()
+        {
+            object context;
+            return Request.Properties.TryGetValue("MS_HttpContext", out context) ? (context as System.Web.HttpContextBase)?.Request.UserHostAddress : null;
+        }
 
         /// <summary>
         /// The owner, resource and role are all passed together, so any caller must have them

@@ -33,6 +33,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GenerateToken(AuthenticationDto input)
         {
+            if (input != null)
+            {
+                input.ipAddress = GetClientIpAddress();
+            }
             return Request.CreateResponse(HttpStatusCode.OK, _tokenTransaction.GenerateToken(input));
         }
 

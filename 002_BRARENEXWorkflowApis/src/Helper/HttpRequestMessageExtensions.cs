@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.User;
 using System.Net.Http.Headers;
 
 namespace BRARENEX.Workflow.Apis.Helper
@@ -122,6 +123,20 @@ namespace BRARENEX.Workflow.Apis.Helper
         public static bool IsInternalRequest(this HttpRequestMessage request)
         {
             return request.IsLocal();
+        }
+    
+        /// <summary>The signed-in user AuthenticateAttribute put on the request (null when none).</summary>
+        public static UserDto GetApiUser(this HttpRequestMessage request)
+        {
+            object user;
+            return request != null && request.Properties.TryGetValue("user", out user) ? user as UserDto : null;
+        }
+
+        /// <summary>The token the request was authenticated with (null when none).</summary>
+        public static string GetAuthToken(this HttpRequestMessage request)
+        {
+            object token;
+            return request != null && request.Properties.TryGetValue("auth_token", out token) ? token as string : null;
         }
     }
 }

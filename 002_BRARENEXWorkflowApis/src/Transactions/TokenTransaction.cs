@@ -43,6 +43,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public TokenDto GetToken(AuthenticationDto input)
         {
             TokenDto tokenDto;
+            input = input ?? new AuthenticationDto();
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();

@@ -7,7 +7,7 @@ using System.Web.Http.Controllers;
 using System.Web.Http.Filters;
 using Autofac.Integration.WebApi;
 using BRARENEX.Workflow.Apis.Context;
-using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Helper;
 using BRARENEX.Workflow.Apis.Transactions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -22,7 +22,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         public override void OnActionExecuting(HttpActionContext actionContext)
         {
             //The signed-in user that AuthenticateAttribute set
-            int userId = ApisContext.UserId;
+            int userId = actionContext.Request.GetApiUser()?.UserId ?? -1;
 
             var hasPermission = false;
             var hasPermission1 = false;

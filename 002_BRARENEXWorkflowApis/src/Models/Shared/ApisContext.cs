@@ -28,11 +28,12 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         /// </summary>
         public static int OwnerId => null != User ? User.OwnerId : ConditionalApiUserId;
         public static int ConditionalApiUserId => UserId;
-        public static string AuthToken => HttpContextHelpers.GetCurrentContext().Items["auth_token"] as string;
+        public static string AuthToken => HttpContextHelpers.GetCurrentContext()?.Items["auth_token"] as string;
 
         /// <summary>
-        /// Reads the per-request item "user"; null when absent or not a UserDto.
+        /// Reads the per-request item "user"; null when absent or not a UserDto, or outside ASP.NET
+        /// (no HttpContext; the request's properties hold the same items, see BaseController).
         /// </summary>
-        private static UserDto User => HttpContext.Current.Items["user"] as UserDto;
+        private static UserDto User => HttpContext.Current?.Items["user"] as UserDto;
     }
 }

@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+
+namespace BRARENEX.Workflow.Apis.Models.Shared
+{
+    /// <summary>
+    /// The signed-in API user as the controllers read it through BaseController (ApiUserInfo,
+    /// ApiContext, CurrentUser, Identity, RtUser... are all this one object): ids, owner, the
+    /// organizations the user belongs to and whether the user administers the panel.
+    /// </summary>
+    public class ApiUserContext
+    {
+        public int UserId { get; set; }
+
+        public int ApiUserId => UserId;
+
+        public int Id => UserId;
+
+        public string UserName { get; set; }
+
+        public string Email { get; set; }
+
+        public int OwnerId { get; set; }
+
+        /// <summary>The reseller the user belongs to: its owner.</summary>
+        public int PartnerId => OwnerId;
+
+        /// <summary>The user the caller acts for (the caller itself unless a controller sets another).</summary>
+        public int? ConditionalApiUserId { get; set; }
+
+        public int CurrentUserRoleTypeId { get; set; }
+
+        public bool IsHost { get; set; }
+
+        /// <summary>The host or a user of the Admin role.</summary>
+        public bool IsAdmin { get; set; }
+
+        /// <summary>The user's first organization, null when it belongs to none.</summary>
+        public int? OrganizationId { get; set; }
+
+        public List<int> OrganizationIdsList { get; set; } = new List<int>();
+
+        public ApiUserContext User => this;
+
+        public ApiUserContext ApiUser => this;
+
+        public int GetApiUserId()
+        {
+            return UserId;
+        }
+    }
+}
