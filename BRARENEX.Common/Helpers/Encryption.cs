@@ -83,7 +83,7 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
-    public class Encryptor
+    public static class Encryptor
     {
         /// <summary>Ids carried in links (e.g. confirmation hashes).</summary>
         public static class Helper

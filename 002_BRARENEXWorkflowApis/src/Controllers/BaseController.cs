@@ -315,6 +315,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
         }
 
+        protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
+
+        // Runs an action that builds its own response (handed null to start from)
+        protected HttpResponseMessage HandleRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return ExecuteRequest(() => action(null)); }
+        protected HttpResponseMessage HandleGetRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
+        protected HttpResponseMessage HandlePutRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
+        protected HttpResponseMessage HandleTransactionsWithTransactionAuditsLog(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
+
         protected MediaTypeFormatter GetJsonFormatter() { return Configuration.Formatters.JsonFormatter; }
 
         #endregion

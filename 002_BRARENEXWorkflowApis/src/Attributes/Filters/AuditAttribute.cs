@@ -10,7 +10,6 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
 
     using BRARENEX.Common.Constants;
     using BRARENEX.Common.Enums;
-    using BRARENEX.DAL.Contexts;
     using BRARENEX.DAL.Entities;
     using BRARENEX.Workflow.Apis.Models.Shared;
     using BRARENEX.Workflow.Apis.Transactions.Interfaces;

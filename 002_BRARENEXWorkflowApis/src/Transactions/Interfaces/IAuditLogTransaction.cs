@@ -7,7 +7,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// GetExchnageAuditLogsReport takes a flag string and an action name, and returns the daily
     /// resource usage report type.
     /// </summary>
-    public interface IAuditLogTransaction
+    public partial interface IAuditLogTransaction
     {
         /// <summary>
         /// This method would
