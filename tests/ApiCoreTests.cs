@@ -20,7 +20,7 @@ namespace BRARENEX.Tests
             DatabaseSchema.EnsureCreated();
         }
 
-        private static JObject SignIn(string userName, string password)
+        internal static JObject SignIn(string userName, string password)
         {
             var request = new HttpRequestMessage(HttpMethod.Post, "auth-tokens")
             {
@@ -31,7 +31,7 @@ namespace BRARENEX.Tests
             return JObject.Parse(response.Content.ReadAsStringAsync().Result);
         }
 
-        private static HttpResponseMessage Get(string url, string userName, string token)
+        internal static HttpResponseMessage Get(string url, string userName, string token)
         {
             var request = new HttpRequestMessage(HttpMethod.Get, url);
             if (userName != null)

@@ -43,16 +43,15 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void Custom_error_refuses_a_caller_without_identity_with_the_rights_status()
+        public void Custom_error_maps_the_code_for_a_signed_in_caller()
         {
-            // ErrorController is not a BaseController, so no authentication filter sets a user for it;
-            // its [ValidateRights] finds none and answers with UserTransaction.UnAuthorises().
-            var response = Send(new HttpRequestMessage(HttpMethod.Get, "error/custom-error?code=404"));
+            BRARENEX.DAL.Core.DatabaseSchema.EnsureCreated();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
 
-            Assert.Equal(HttpStatusCode.Unauthorized, response.StatusCode);
-            var body = response.Content.ReadAsStringAsync().Result;
-            Assert.Contains("\"Code\":\"401\"", body);
-            Assert.Contains("permission denied", body);
+            var response = ApiCoreTests.Get("error/custom-error?code=404", "host", token);
+
+            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
+            Assert.Contains("signature is incorrect", response.Content.ReadAsStringAsync().Result);
         }
     }
 }

@@ -5,7 +5,6 @@ using System.Web.Http;
 using Autofac;
 using Autofac.Integration.WebApi;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Controllers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis
@@ -29,9 +28,9 @@ namespace BRARENEX.Workflow.Apis
                 .PropertiesAutowired(PropertyWiringOptions.AllowCircularDependencies)
                 .InstancePerLifetimeScope();
             builder.Register(c => AutoMapper.Mapper.Instance).As<AutoMapper.IMapper>();
-            // Every BaseController request is authenticated first; the filter keeps per-request state.
+            // Every request to a controller is authenticated first; the filter keeps per-request state.
             builder.Register(c => new AuthenticateAttribute(c.Resolve<ITokenTransaction>(), c.Resolve<IUserTransaction>(), c.ResolveOptional<IHcConfigurationsTransaction>()))
-                .AsWebApiAuthorizationFilterFor<BaseController>()
+                .AsWebApiAuthorizationFilterFor<ApiController>()
                 .InstancePerLifetimeScope();
             Container = builder.Build();
             config.DependencyResolver = new AutofacWebApiDependencyResolver(Container);
