@@ -155,6 +155,22 @@ namespace BRARENEX.Common.Constants
         {
             public const string CommaSeparator = ",";
         }
+
+        public static class Regex
+        {
+            /// <summary>Group 1: the domain of a controller path (what follows the host name, up to a port or path).</summary>
+            public const string ExtractDomainRegex = @"^(?:LDAP://)?[^./]+\.([^/:]+)";
+        }
+
+        public static class EmailAddressConstants
+        {
+            public const string CN = "cn";
+        }
+
+        public static class ActiveDirectoryConstants
+        {
+            public const string AD_ObjectClass_User = "user";
+        }
     }
 
     /// <summary>Holder of the feature permission enums.</summary>

@@ -11,6 +11,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Web;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace BRARENEX.Common.Helpers
 {
@@ -188,6 +189,18 @@ namespace BRARENEX.Common.Helpers
                 return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(value)));
         }
 
+        /// <summary>
+        /// A response with the (mapped) data as body; when the unmapped result is a page (it has
+        /// Results), its other fields (page number, size, totals) go into the X-Pagination header.
+        /// </summary>
+        public static HttpResponseMessage GetResponseMsgWithPageList(object data, object pagedResult, HttpStatusCode statusCode)
+        {
+            var response = GetResponseMessage(data, statusCode);
+            if (pagedResult != null && JToken.FromObject(pagedResult) is JObject paging && paging.Remove("Results"))
+                response.Headers.Add("X-Pagination", paging.ToString(Formatting.None));
+            return response;
+        }
+
         public static string GenerateRandomString(string characters, int length)
         {
             var chars = new char[length];
@@ -220,6 +233,99 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
+    /// <summary>Maps between two DTO types with the same member names (one mapper per pair).</summary>
+    public static class PropertyMappingHelper
+    {
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<Tuple<Type, Type>, AutoMapper.IMapper> Mappers =
+            new System.Collections.Concurrent.ConcurrentDictionary<Tuple<Type, Type>, AutoMapper.IMapper>();
+
+        public static AutoMapper.IMapper Mapper<TSource, TDestination>()
+        {
+            return Mappers.GetOrAdd(Tuple.Create(typeof(TSource), typeof(TDestination)),
+                key => new AutoMapper.MapperConfiguration(cfg => cfg.CreateMap<TSource, TDestination>()).CreateMapper());
+        }
+    }
+
+    public class MessageModel
+    {
+        public int MessageId { get; set; }
+
+        public string Message { get; set; }
+    }
+
+    /// <summary>
+    /// Numbered messages: appSettings "Message{id}" is the text, a format whose {0}, {1}... take
+    /// the arguments. A message that is not configured gives null.
+    /// </summary>
+    public static class MessageHelper
+    {
+        public static MessageModel GetMessage(int messageId, params string[] arguments)
+        {
+            var text = ConfigurationManager.AppSettings["Message" + messageId];
+            if (text == null) return null;
+            return new MessageModel
+            {
+                MessageId = messageId,
+                Message = arguments.Length == 0 ? text : string.Format(text, arguments)
+            };
+        }
+    }
+
+    /// <summary>Mails to the support address (appSettings "ErrorMailTo") through the SMTP settings of the config.</summary>
+    public class EmailHelper
+    {
+        public static void SendHcUserActionLogErrorMail(ErrorLog.HcUserActionLog log, string url, string message, string stackTrace, string source)
+        {
+            var to = ConfigurationManager.AppSettings["ErrorMailTo"];
+            if (string.IsNullOrEmpty(to)) return;
+            var body = new StringBuilder()
+                .AppendLine("Action: " + log.ActionName)
+                .AppendLine("User: " + log.FkUserId)
+                .AppendLine("From: " + log.FromWhere + " (" + log.ServiceType + ", " + log.Platform + ")")
+                .AppendLine("Browser: " + log.Browser)
+                .AppendLine("Environment: " + log.Environment)
+                .AppendLine("Url: " + url)
+                .AppendLine("Source: " + source)
+                .AppendLine("Error: " + message)
+                .AppendLine(stackTrace);
+            using (var client = new System.Net.Mail.SmtpClient())
+            using (var mail = new System.Net.Mail.MailMessage())
+            {
+                mail.To.Add(to);
+                mail.Subject = "Error in " + log.ActionName;
+                mail.Body = body.ToString();
+                client.Send(mail);
+            }
+        }
+    }
+
+    /// <summary>Claims of the signed-in user.</summary>
+    public static class UserClaimHelper
+    {
+        public static int GetUserId()
+        {
+            return Convert.ToInt32(Constants.TokenUtil.GetClaim("UserId"));
+        }
+
+        public static bool GetIsMobile()
+        {
+            return Convert.ToBoolean(Constants.TokenUtil.GetClaim("IsMobile") ?? false);
+        }
+    }
+
+    /// <summary>The program's service container: Resolver is set at start (the API's Autofac container).</summary>
+    public static class DependencyResolver
+    {
+        public static Func<Type, object> Resolver { get; set; }
+
+        public static T Resolve<T>()
+        {
+            if (Resolver == null)
+                throw new InvalidOperationException("DependencyResolver.Resolver is not set.");
+            return (T)Resolver(typeof(T));
+        }
+    }
+
     public static class QueueLogHelper
     {
         public static void AddErrorLog(string message)
@@ -228,10 +334,12 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
-    public static class VariableHelper
+    /// <summary>Module names of the permission checks (Amazon is read from an instance).</summary>
+    public class VariableHelper
     {
         public const string DomainTlds = "DomainTlds";
-        public const string Amazon = "Amazon";
+
+        public string Amazon => "Amazon";
     }
 
     /// <summary>Exchange settings from appSettings.</summary>

@@ -209,4 +209,14 @@ namespace BRARENEX.Common.Logging
             NLog.LogManager.GetLogger(category ?? "BRARENEX").Log(level, message.Exception, message.Message);
         }
     }
+
+    /// <summary>An error logged against the audit log entry of the operation that failed.</summary>
+    public class AuditedException : System.Exception
+    {
+        public AuditedException(System.Exception exception) : base(exception.Message, exception)
+        {
+        }
+
+        public int AuditLogID { get; set; }
+    }
 }

@@ -8,9 +8,6 @@ using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.BillingConfig;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.DataAccess.Criteria;
-using BRARENEX.Common.DataAccess.Criteria.Enums;
-using BRARENEX.Common.DataAccess.Interfaces;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 

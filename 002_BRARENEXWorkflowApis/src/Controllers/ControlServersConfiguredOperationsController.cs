@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Common.Hooks.Utilities;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.ControlServers;

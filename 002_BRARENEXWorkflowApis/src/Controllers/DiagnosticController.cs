@@ -2,7 +2,7 @@ using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Structure;
+using BRARENEX.Workflow.Apis.Models.Diagnostic;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Controllers
@@ -18,7 +18,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         private readonly IServersTransaction _serversTransaction;
 
         /// <summary>
-        /// Both transactions come from the dependency resolver; neither is used by any action yet.
+        /// Both transactions come from the dependency resolver; the actions use the diagnostic one.
         /// </summary>
         public DiagnosticController(IDiagnosticTransaction diagnosticTransaction,
             IServersTransaction serversTransaction)
@@ -35,58 +35,56 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetGeneralInfo(int serverId)
         {
-            // Returning null from an HttpResponseMessage action gives the client an empty
-            // response.
-            return null;
+            return Reply(_diagnosticTransaction.GetGeneralInfo(serverId));
         }
 
         [Route("database-info")]
         [HttpGet]
         public HttpResponseMessage GetDatabaseInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetDatabaseInfo());
         }
 
         [Route("portalandapi-info")]
         [HttpGet]
         public HttpResponseMessage GetPortalAndApiInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetHcPortalAndApiInfo());
         }
 
         [Route("primaryserver-info")]
         [HttpGet]
         public HttpResponseMessage GetPrimaryServerInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetGeneralInfo(PrimaryServer));
         }
 
         [Route("winservice-info")]
         [HttpGet]
         public HttpResponseMessage GetWinServicesInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetWindowsServicesDetails());
         }
 
         [Route("wcfservice-info")]
         [HttpGet]
         public HttpResponseMessage GetWcfServicesInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetWorkerServicesDetails());
         }
 
         [Route("hcport-info")]
         [HttpGet]
         public HttpResponseMessage GetHcPortInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetPortDetails());
         }
 
         [Route("hccom-info")]
         [HttpGet]
         public HttpResponseMessage GetHcComInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetComComponentsDetail());
         }
 
         /// <summary>
@@ -98,14 +96,31 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetPrimaryServerInfo(int serverId)
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetTaskSchedulerDetails(serverId));
         }
 
         [Route("servers-info")]
         [HttpGet]
         public HttpResponseMessage GetServersInfo()
         {
-            return null;
+            return Reply(_diagnosticTransaction.GetServerDetails());
+        }
+
+        /// <summary>
+        /// The control server id that the routes' min(1) constraint never gives: the primary
+        /// server, the machine the API runs on.
+        /// </summary>
+        private const int PrimaryServer = 0;
+
+        /// <summary>
+        /// One check's items, answered as the list of item groups that the web client reads, with
+        /// the HTTP status the check's code names.
+        /// </summary>
+        private HttpResponseMessage Reply(DiagnosticItems items)
+        {
+            var list = new ListDiagnosticItems { Code = items.Code, Success = items.Success, Message = items.Message };
+            list.DiagnosticItems.Add(items);
+            return CreateResponseMessage(list);
         }
     }
 }

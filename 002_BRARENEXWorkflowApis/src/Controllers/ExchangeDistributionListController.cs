@@ -5,8 +5,6 @@ using System.Net.Http;
 using System.Web.Http;
 using AutoMapper;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Constants.Workflow;
-using BRARENEX.Common.FileTransfer.RalmefenExchange.Interfaces;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.DAL.UserManagement.User;
@@ -121,7 +119,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     }
                     catch (System.Exception ex)
                     {
-                        Logger.Error("Error ocured during provisioning.", new BRARENEX.Common.Logging.Exception(ex) { AuditLogID = AuditLogObject.ID });
+                        Logger.Error("Error ocured during provisioning.", new BRARENEX.Common.Logging.AuditedException(ex) { AuditLogID = AuditLogObject.ID });
                         return GetExchangeDLDetails(retDto.Id);
                     }
                 }

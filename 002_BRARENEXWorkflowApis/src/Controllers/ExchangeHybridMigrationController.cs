@@ -14,7 +14,6 @@ using BRARENEX.Common.Helpers;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BRARENEX.Common;
-using BRARENEX.Common.Logging.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Web.Http;
 using AutoMapper;
 using BRARENEX.Common.Logging;
-using BRARENEX.Common.Validator;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Factories;
 using BRARENEX.Workflow.Apis.Http;

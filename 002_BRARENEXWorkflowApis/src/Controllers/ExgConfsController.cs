@@ -8,9 +8,6 @@ using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Exceptions.ExchangeServer;
-using BRARENEX.Common.Provisioning.Dtos.ExchangeServer;
-using BRARENEX.Common.Provisioning.Response;
 using BRARENEX.Provisioning.Endpoints.InfraApi.Request.ExgMailBoxesDB;
 
 namespace BRARENEX.Workflow.Apis.Controllers

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Common.Hooks.Utilities;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Dtos.Input;
 using BRARENEX.Workflow.Apis.Models.FtpServer;

@@ -7,7 +7,6 @@ using System.Web;
 using System.Web.Http;
 using AutoMapper;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Exceptions;
 using BRARENEX.Workflow.Amazon.OffersService.Models;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Internals;

@@ -1,6 +1,5 @@
 using AutoMapper;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Exceptions;
 using BRARENEX.Common.Helpers;
 using BRARENEX.DAL.CommonModel;
 using BRARENEX.Provisioning.Endpoints.MSExchange;

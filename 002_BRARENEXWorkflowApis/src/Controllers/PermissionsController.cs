@@ -26,7 +26,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             ValidateUserType();
 
-            if (ValidateUserPermissionResult.UserType == Common.Constants.UserType.Client)
+            if (ValidateUserPermissionResult.UserType == Common.Logging.UserType.Client)
             {
                 if (SessionHelper.UserPermissions.Length > 0)
                 {

@@ -10,9 +10,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
     using System.Net.Http;
     using System.Web.Http;
     using Transactions.Interfaces;
-    using Common.Constants.Constants;
     using Exceptions;
-    using static Common.Constants.Constants.Enums;
 
     /// <summary>
     /// Every action here sits under the servers prefix and is gated by ValidateRights at class

@@ -8,7 +8,6 @@ using BRARENEX.Common.Logging;
 using System.Web.Http.Description;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Common.Provisioning.Dtos;
-using BRARENEX.Common.Provisioning.Reports;
 using BRARENEX.Workflow.Apis.Attributes.Hooks;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.SharePoint;

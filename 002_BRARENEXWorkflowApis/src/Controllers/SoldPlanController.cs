@@ -3,7 +3,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.EventTypes;
 using BRARENEX.Common.Helpers;
 using BRARENEX.DAL;
 using BRARENEX.Workflow.Apis.Attributes.Filters;

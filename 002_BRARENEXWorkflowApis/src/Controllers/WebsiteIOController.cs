@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Web.Http;
 using AutoMapper;
-using BRARENEX.Common.Context;
 using BRARENEX.Common.FileTransfer;
 using BRARENEX.Workflow.Apis.Attributes.Filters.ValidateRights;
 using BRARENEX.Workflow.Apis.Constants;

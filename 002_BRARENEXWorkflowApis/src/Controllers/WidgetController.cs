@@ -11,7 +11,6 @@ using AutoMapper;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Common.Models.Common;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.ViewModels.Apis;
 using BRARENEX.Workflow.Apis.ViewModels.Virtualisation;

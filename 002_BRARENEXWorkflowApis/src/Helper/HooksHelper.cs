@@ -1,4 +1,3 @@
-using BRARENEX.Common.Hooks.Interfaces;
 using BRARENEX.Common.Logging;
 using BRARENEX.DAL.Entities;
 using System;

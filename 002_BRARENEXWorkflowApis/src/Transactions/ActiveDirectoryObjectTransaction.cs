@@ -7,13 +7,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Constants.ActiveDirectory;
-using BRARENEX.Common.Constants.Exchange;
-using BRARENEX.Common.Contracts.ActiveDirectory;
-using BRARENEX.Common.Contracts.Exchange;
-using BRARENEX.Common.Contracts.Provisioning;
-using BRARENEX.Common.FileTransfer.BitsFileTransfer;
-using BRARENEX.Common.FileTransfer.Contracts;
-using BRARENEX.Common.FileTransfer.SharePointFileTransfer;
 using BRARENEX.Common.Logging;
 using BRARENEX.Common.Models;
 using BRARENEX.Common.Models.ActiveDirectory;
@@ -27,12 +20,9 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
-using BRARENEX.Common.Contracts.Hybrid;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.User;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
-using BRARENEX.Common.Contracts.ExchangeServer;
-using BRARENEX.Common.Constants.Database;
 using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.Workflow.Apis.Transactions

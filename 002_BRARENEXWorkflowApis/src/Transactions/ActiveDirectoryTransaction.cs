@@ -9,7 +9,6 @@ using System.Linq;
 using BRARENEX.Workflow.Apis.Provisioning.Interfaces;
 using BRARENEX.Common.Logging;
 using MyProvider = BRARENEX.Provisioning.Endpoints.Providers.MyProvider;
-using DataModels = BRARENEX.Common.Models.Provisioning.Providers.MyProvider;
 using Channel = BRARENEX.Provisioning.Endpoints.Providers.MyProviderChannel;
 using System.DirectoryServices;
 using BRARENEX.Common.Constants;
@@ -21,7 +20,6 @@ using BRARENEX.Workflow.Apis.Models.Organization;
 using System.Net.NetworkInformation;
 using System.DirectoryServices.ActiveDirectory;
 using BRARENEX.Common.Models;
-using BRARENEX.Common.Models.OnBoarding;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -222,18 +220,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             // Each configured controller is reduced to the first capture group of
             // ExtractDomainRegex. The target path's domain, extracted the same way, is looked up
             // in that list.
-            List<string> replaceableDomains = organizationalUnitDto.DomainControllerConfiguredOu.Select(c => Regex.Match(c.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value).ToList();
+            List<string> replaceableDomains = organizationalUnitDto.DomainControllerConfiguredOu.Select(c => Regex.Match(c.DomainControllerPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value).ToList();
 
-            var targetDomain = Regex.Match(ouPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value;
+            var targetDomain = Regex.Match(ouPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value;
             if (replaceableDomains.Contains(targetDomain))
             {
                 // FirstOrDefault followed by .DomainControllerPath requires a controller whose
                 // extracted domain equals targetDomain; otherwise a NullReferenceException is
                 // thrown.
-                remoteDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
+                remoteDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
                 // The local controller is the first configured controller whose domain equals that
                 // of the first configured entry. In practice this is the first entry itself.
-                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == Regex.Match(organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value).DomainControllerPath;
+                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value == Regex.Match(organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value).DomainControllerPath;
                 // remoteDC is used as a regex pattern, and the replacement ignores case. Every
                 // occurrence of the remote controller in the path is rewritten to the local one
                 // before binding.
@@ -249,7 +247,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // local-controller lookup still requires a matching domain, or the next line
                 // throws.
                 remoteDC = ouPath;
-                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
+                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
                 string tempOuPath = ouPath;
                 ouList = GetActiveDirectoryChildOUs(organizationalUnitDto, tempOuPath, localDC);
                 ouList.OrganizationalUnitPath = ouPath;
@@ -709,7 +707,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     {
                                         // result is replaced for each matching site link, so only
                                         // the last check decides the removal below.
-                                        if (childsite.Properties[Constants.Constants.EmailAddressConstants.CN].Value.ToString().ToLower() == siteLink.ToLower())
+                                        if (childsite.Properties[Constants.EmailAddressConstants.CN].Value.ToString().ToLower() == siteLink.ToLower())
                                             result = CheckPostSubnetDeletion(ApplicationConstants.SchemaSubnetContainer, siteLink, childsite, item.DomainControllerAdmin, item.DomainControllerAdminPassword);
                                     }
                                 }
@@ -815,7 +813,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var adList = new AdObjectsListDto();
 
-            adList = Helper.GetADGroupMembers(new DirectoryEntry(GetLdapPrefix(dc, true) + rootOu, adAdmin, adAdminPwd), groupName, Constants.Constants.ActiveDirectoryConstants.AD_ObjectClass_User);
+            adList = Helper.GetADGroupMembers(new DirectoryEntry(GetLdapPrefix(dc, true) + rootOu, adAdmin, adAdminPwd), groupName, Constants.ActiveDirectoryConstants.AD_ObjectClass_User);
 
             // Throws only when the list is empty and an error was flagged. An error together with
             // members still returns the members.

@@ -2,7 +2,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
 {
     #region Imports
 
-    using BRARENEX.Common.Hooks.Interfaces;
     using BRARENEX.DAL;
     using BRARENEX.DAL.Core;
     using BRARENEX.DAL.Entities;

@@ -28,6 +28,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
         }
 
+        public EndpointsTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
         /// <summary>
         /// The rows are read inside the caller's scope: UnitOfWork joins the ambient one.
         /// </summary>

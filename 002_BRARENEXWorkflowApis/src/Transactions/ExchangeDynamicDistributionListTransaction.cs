@@ -16,11 +16,8 @@ using AutoMapper;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Net.Http;
-using BRARENEX.Common.Provisioning.Dtos.Resource;
 using BRARENEX.Provisioning.Endpoints;
 using System.Net.Mail;
-using BRARENEX.Common.Provisioning.Dtos.Group;
-using BRARENEX.Common.Hooks.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Triggers;
 using TriggerValueType = BRARENEX.Workflow.Apis.Models.Triggers.TriggerValueType;
 

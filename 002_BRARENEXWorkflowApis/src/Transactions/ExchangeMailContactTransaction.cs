@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using BRARENEX.Common.Hooks;
-using BRARENEX.Common.Hooks.Models;
 using BRARENEX.DAL.Enums;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Workflow.Apis.Infrastructure.ExceptionHandling.Exceptions;

@@ -12,7 +12,6 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Logging;
-using BRARENEX.Common.Constants.Provisioning;
 
 #endregion
 

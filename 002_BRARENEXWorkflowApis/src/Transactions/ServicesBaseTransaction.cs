@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Common.Helpers.Utilities.Interfaces;
 using BRARENEX.Common.Logging;
 using BRARENEX.Workflow.Apis.Models.Notification;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;

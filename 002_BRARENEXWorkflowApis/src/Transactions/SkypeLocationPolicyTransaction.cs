@@ -3,7 +3,6 @@ using System.ServiceModel;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Common.Provisioning.Dtos;
-using BRARENEX.Common.Provisioning.Dtos.Enums;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.Workflow.Apis.Models.Shared;

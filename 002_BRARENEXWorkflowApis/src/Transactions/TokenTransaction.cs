@@ -19,8 +19,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// seconds (appSettings). For a user with two-factor authentication on, a token is issued
     /// unverified (LastUsedOn stays empty) and only serves once its OTP is validated.
     /// </summary>
-    public class TokenTransaction : ITokenTransaction
+    public class TokenTransaction : TransactionBase, ITokenTransaction
     {
+        public TokenTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
         /// <summary>Seconds a token lives from its last use when appSettings has no TokenTimeOut.</summary>
         private const int DefaultTokenTimeOut = 3600;
 

@@ -2,11 +2,7 @@ using AutoMapper;
 using Autofac;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Common.Logging;
 using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
-using BRARENEX.WorkFlow.Apis.Models.ActiveDirectory;
-using BRARENEX.Workflow.Amazon;
-using BRARENEX.Workflow.Apis.Models.CloudVirtualization;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Servers;
@@ -20,7 +16,6 @@ using BRARENEX.DAL.Entities;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
-using System.Data.Entity;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -30,8 +25,6 @@ using System.Text.RegularExpressions;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Web;
-using BRARENEX.Common.Provisioning.AzureCompute;
-using BRARENEX.Workflow.Apis.Models.Shared.VirtualMachines;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -40,9 +33,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     {
         protected string _transectionName;
         protected IErrorLogTransaction _logger;
-        public IOrganizationTransaction _organizationTransaction;
         public IServersTransaction _serversTransaction;
-        public IO365SubscriptionTransaction _subscriptionTransaction;
         public IServerResourcesReportTransaction _serverResourceTransaction;
         private IMapper _mapper;
         public IMapper Mapper
@@ -137,7 +128,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         protected ServerDto GetServerDetailsByServerIp(string serverIp, string bindingName, bool isRemoteRole)
         {
             var uow = new UnitOfWork();
-            var servers = uow.Repository<Server>().GetWithInclude(x => x.ServerCredential);
+            var servers = uow.Repository<Server>().GetWithInclude(x => x.ServerCredential, x => x.ServerCredential.First().Binding);
             var server = servers.FirstOrDefault(x => x.Ip == serverIp);
             // A matching credential needs both the binding name and the remote-PowerShell flag to
             // match the request.
@@ -168,7 +159,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         protected ServerDto GetServerDetailsByServerBinding(string bindingName)
         {
             var uow = new UnitOfWork();
-            var servers = uow.Repository<Server>().GetWithInclude(x => x.ServerCredential);
+            var servers = uow.Repository<Server>().GetWithInclude(x => x.ServerCredential, x => x.ServerCredential.First().Binding);
             if (!String.IsNullOrEmpty(bindingName))
             {
                 var server = servers.FirstOrDefault(x => x.VendorBindingName == bindingName);
@@ -316,7 +307,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Returns true when the owner has no quota reports for the resource, because the
                 // loop then never runs. A missing link row throws a NullReferenceException on the
                 // next line.
-                var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component).FirstOrDefault(x => x.CResourceId == cResourceId);
+                var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component, x => x.Resource.CResourceResources.First().CResource).FirstOrDefault(x => x.CResourceId == cResourceId);
                 var defaultProvider = ProvisioningSetting.SetGlobalProvider(cResourceResource.CResource.Provider);
                 // The link's provider must map to the component's provider type; otherwise the
                 // check throws instead of returning false.
@@ -497,7 +488,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                     if (cResource != null)
                     {
-                        var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component).FirstOrDefault(x => x.CResourceId == cResource.Id && x.Resource.Name == resourceName);
+                        var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component, x => x.Resource.CResourceResources.First().CResource).FirstOrDefault(x => x.CResourceId == cResource.Id && x.Resource.Name == resourceName);
                         var defaultProvider = ProvisioningSetting.SetGlobalProvider(cResourceResource.CResource.Provider);
                         if (defaultProvider == cResourceResource.Resource.Component.ResourceProviderType)
                         {
@@ -525,7 +516,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             // limit below.
                             var quantityArr = existingQtyStr.Split(':');
                             var quantitiesList = quantityArr[1];
-                            var quotaReports = uow.Repository<QuotaReport>().Where(x => x.AppOwnerId == ownerId &&
+                            var quotaReports = uow.Repository<QuotaReport>().GetWithInclude(x => x.CResourceComponent.CResource).Where(x => x.AppOwnerId == ownerId &&
                                  cResourceResourceIds.Contains(x.CResourceResourceId)).ToList();
 
                             var pIds = quotaReports.Select(x => x.Id);
@@ -583,7 +574,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                             // A report tied to this exact link is preferred; otherwise the first
                             // report for the sibling links supplies the QuotaMax multiplier.
-                            var qd = uow.Repository<QuotaReport>().Where(x => x.CResourceResourceId == cResourceResource.Id && x.AppOwnerId == ownerId).FirstOrDefault();
+                            var qd = uow.Repository<QuotaReport>().GetWithInclude(x => x.CResourceComponent.CResource).Where(x => x.CResourceResourceId == cResourceResource.Id && x.AppOwnerId == ownerId).FirstOrDefault();
                             if (qd != null)
                             {
 
@@ -754,8 +745,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var uow = new UnitOfWork();
             var p = new T();
 
-            // Only ServerRole is included here, so reading Binding below depends on lazy loading.
-            var serverRole = uow.Repository<ServerRoleSetting>().GetWithInclude(x => x.ServerRole).FirstOrDefault(x => x.ServerRole.Id == serverRoleId);
+            var serverRole = uow.Repository<ServerRoleSetting>().GetWithInclude(x => x.ServerRole, x => x.ServerRole.Binding).FirstOrDefault(x => x.ServerRole.Id == serverRoleId);
             #region p
             switch (serverRole.ServerRole.Name)
             {
@@ -918,9 +908,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Resource GetResourceDetails(string provider, int id)
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
             var defaultProvider = ProvisioningSetting.SetGlobalProvider(provider);
-            var cRes = uow.Repository<CResourceResource>().Where(x =>
+            var cRes = uow.Repository<CResourceResource>().GetWithInclude(x => x.Resource).Where(x =>
                             x.Resource.ProviderResourceId == id && x.Resource.Component.ResourceProviderType == defaultProvider).FirstOrDefault();
             // A null link throws here when no resource has that provider id for the provider type.
             return cRes.Resource;
@@ -932,7 +922,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public T GetOffice365SettingsObject<T>(int organizationId) where T : new()
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
 
             var orgSettings = uow.Repository<BRARENEX.DAL.Entities.Office365Setting>().Where(x => x.OrgId == organizationId).FirstOrDefault();
             #region p
@@ -958,7 +948,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public T GetOffice365ExchangeSettingsObject<T>(int organizationId) where T : new()
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
             #region p
             var p = new T();
             var setting = ServerRoleNames.Office365Exchange;
@@ -992,7 +982,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
         public T GetOffice365SharePointSettingsObject<T>(int organizationId) where T : new()
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
             #region p
             var p = new T();
             var setting = ServerRoleNames.Office365SharePoint;
@@ -1011,7 +1001,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
         public T GetOffice365SkypeSettingsObject<T>(int organizationId, string domainSuffix) where T : new()
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
             #region p
             var p = new T();
             #endregion
@@ -1036,7 +1026,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         protected T GetNonCSPOrgCredentials<T>(object someObject, string orgData)
         {
-            var uow = new HCOrganizationUnitOfWork();
+            var uow = new UnitOfWork();
             var orgSettings = uow.Repository<BRARENEX.DAL.Entities.Office365Setting>().Where(ox => ox.OrgId == ((IOffice365SubscriptionTransaction)someObject).organizationId
                                                                                             && ox.Setting.ToUpper() == ServerRoleNames.Office365Exchange).FirstOrDefault();
 

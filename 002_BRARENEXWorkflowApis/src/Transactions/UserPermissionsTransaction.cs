@@ -15,8 +15,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Answers permission questions for API callers: role grants, personal and organisation grants,
     /// ownership chains, organisation membership and sub-unit rights.
     /// </summary>
-    public class UserPermissionsTransaction : IUserPermissionsTransaction
+    public class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
     {
+        public UserPermissionsTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
 
         /// <summary>
         /// Maps an HTTP verb to create, read, update or delete rights for the named resource. A

@@ -9,8 +9,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Users: for now the token check of AuthenticateAttribute and the statuses the filters answer
     /// with (codes as ErrorController reads them: 404 a wrong signature, 401 no permission).
     /// </summary>
-    public class UserTransaction : IUserTransaction
+    public class UserTransaction : TransactionBase, IUserTransaction
     {
+        public UserTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
         public ITokenTransaction TokenTransaction { get; set; }
 
         /// <summary>The caller has no right to the resource.</summary>

@@ -1,5 +1,4 @@
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Models.Common;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;

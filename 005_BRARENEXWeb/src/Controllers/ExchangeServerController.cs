@@ -6,7 +6,6 @@ using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.ViewModels;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
-using BRARENEX.Common.Infrastructure;
 using BRARENEX.Common.Models;
 using System.Web;
 using BRARENEX.Common;

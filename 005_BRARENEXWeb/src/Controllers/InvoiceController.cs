@@ -18,7 +18,6 @@ using System.Web;
 using Zen.Barcode;
 using BRARENEX.Web.Models.Task;
 using Newtonsoft.Json;
-using BRARENEX.Common.Constants.ErrorMessages;
 using BRARENEX.Models.Invoice;
 using BRARENEX.Models.Task;
 using System.Threading.Tasks;

@@ -8,7 +8,6 @@ using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common;
 using BRARENEX.Web.Common.CacheHelpers;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Common.FileTransfer.Model;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Models;

@@ -7,7 +7,6 @@ namespace BRARENEX.Web.Controllers
     using System.Web;
     using System.Web.Mvc;
     using BRARENEX.Common.Constants;
-    using BRARENEX.Common.Helpers.Files;
     using BRARENEX.Common.LocalizationResources;
     using BRARENEX.Common.Logging;
     using BRARENEX.Library.Extensions;
@@ -28,7 +27,6 @@ namespace BRARENEX.Web.Controllers
     using BRARENEX.Web.Models.Servers;
     using BRARENEX.Web.Models.Providers;
     using BRARENEX.Web.Models.Shared;
-    using BRARENEX.Common.Helpers.Extensions;
 
     [SessionState(System.Web.SessionState.SessionStateBehavior.ReadOnly)]
     public class ServersController : BaseController

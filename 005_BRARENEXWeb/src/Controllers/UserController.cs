@@ -34,7 +34,6 @@ using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.MailDomain;
 using BRARENEX.Web.Models.MessageCenter;
 using BRARENEX.Web.Services;
-using BRARENEX.Common.Sessions;
 using UserModel = BRARENEX.Web.Models.User.UserModel;
 using BillingProfileModel = BRARENEX.Web.Models.User.BillingProfileModel;
 using BillingProfileSearchModel = BRARENEX.Web.Models.User.BillingProfileSearchModel;

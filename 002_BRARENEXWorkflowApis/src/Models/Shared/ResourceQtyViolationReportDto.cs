@@ -5,6 +5,22 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
     public class ResourceQtyViolationReportDto : StatusDto
     {
         public List<ResourceQtyViolationDto> ViolatedResources { get; set; }
+
+        // The first violation TransactionBase.IsQuotaOk finds ("Inventory", "Quota" or
+        // "ResourceNameMismatch" in Type).
+        public string Type { get; set; }
+        public string ComponentName { get; set; }
+        public string ComponentValue { get; set; }
+        public string ResourceName { get; set; }
+        public string ResourceValue { get; set; }
+        public int ProductQtyAllowed { get; set; }
+        public int ResourceQtyAllowed { get; set; }
+        public string ProductQtyCurrent { get; set; }
+        public string ResourceQtyCurrent { get; set; }
+        public string ApplicationName { get; set; }
+        public string FriendlyName { get; set; }
+        public string Provider { get; set; }
+        public string FQDN { get; set; }
     }
 
     public class QuotaViolationResponseDto : StatusDto

@@ -1,4 +1,3 @@
-using BRARENEX.Common.Provisioning.Dtos.Backup;
 using BRARENEX.Common.Provisioning.Dtos.DnsServer;
 using BRARENEX.Workflow.Apis.Models.Dns;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;

@@ -1,5 +1,3 @@
-using BRARENEX.Common.Constants.ErrorCode;
-using BRARENEX.Common.Constants.Error;
 using BRARENEX.Common.FileTransfer;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Management;

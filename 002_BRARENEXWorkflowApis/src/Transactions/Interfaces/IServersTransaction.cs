@@ -20,6 +20,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         ServerDto GetServerDetails(int serverId, bool withLicensingDetail = false);
 
+        /// <summary>
+        /// The server with its credential of the given binding and remote-PowerShell role.
+        /// </summary>
+        ServerDto GetServerDetailsByServerId(int serverId, string bindingName, bool isRemote);
+
         ServerDto AddUpdateServer(ServerDto server);
 
         StatusDto DeleteServer(int serverId, int apiUserId);

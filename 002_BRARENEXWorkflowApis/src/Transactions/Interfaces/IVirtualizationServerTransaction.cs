@@ -1,4 +1,3 @@
-using BRARENEX.Common.Hooks;
 using BRARENEX.Common.Provisioning.Dtos.VirtualizationServer;
 using BRARENEX.Workflow.Apis.Models.BandWidthUsage;
 using BRARENEX.Workflow.Apis.Models.Firewall;

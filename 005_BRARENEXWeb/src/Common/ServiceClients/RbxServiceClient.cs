@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Newtonsoft.Json.Linq;
+using System.Linq;
+using BRARENEX.Web.Models.Diagnostic;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
@@ -9,11 +10,13 @@ namespace BRARENEX.Web.Common.ServiceClients
     public class RbxServiceClient : ServiceClientBase
     {
         /// <summary>
-        /// The servers as the API lists them (GET diagnostic/servers-info), one object of fields each.
+        /// The servers as the API lists them (GET diagnostic/servers-info): one item per server
+        /// (name, status, address) in the answer's item groups.
         /// </summary>
-        public List<JObject> ListRbxServers()
+        public List<DiagnosticItemDetailModel> ListRbxServers()
         {
-            return GetAsJsonAndDeserialize<List<JObject>>("diagnostic/servers-info") ?? new List<JObject>();
+            var servers = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/servers-info");
+            return servers == null ? new List<DiagnosticItemDetailModel>() : servers.DiagnosticItems.SelectMany(g => g.Items).ToList();
         }
     }
 }

@@ -1,4 +1,5 @@
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.ErrorManager;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Configuration;

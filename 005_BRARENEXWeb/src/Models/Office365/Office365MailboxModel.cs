@@ -7,7 +7,6 @@ using BRARENEX.Web.Attributes.Validation.Enums;
 using BRARENEX.BusinessVault.Models.Shared;
 using System.Web.Mvc;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.Constants.Formats;
 
 namespace BRARENEX.Web.Models.Office365
 {

@@ -9,7 +9,6 @@ using BRARENEX.Web.HttpRequests.Profile;
 using BRARENEX.Web.Models.Profile;
 
 using BRARENEX.Web.HttpRequests.Organization;
-using BRARENEX.Common.Abstract.Enums;
 using BRARENEX.Common.Caching;
 using BRARENEX.Web.HttpRequests.AD;
 using BRARENEX.Web.Models.Enums;

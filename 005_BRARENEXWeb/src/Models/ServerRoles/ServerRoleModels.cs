@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Attributes.Validation;
 using System.Web.Mvc;
-using BRARENEX.Common.Constants.KeyConstants.Config;
 using BRARENEX.Web.Models.Iaas;
 
 namespace BRARENEX.Web.Models.ServerRoles

@@ -10,7 +10,6 @@ using BRARENEX.Web.Models.UserMgmt;
 
 using Newtonsoft.Json;
 using BRARENEX.Common.Constants;
-using BRARENEX.Common.ScriptExecution;
 using BRARENEX.Web.Helpers;
 using BRARENEX.Web.Persistance.ScriptParam;
 

@@ -1,4 +1,3 @@
-using BRARENEX.Common.ValueTypes.Skype;
 using BRARENEX.Web.Models.Shared;
 using System.Collections.Generic;
 

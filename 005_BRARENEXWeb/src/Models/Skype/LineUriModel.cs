@@ -1,4 +1,3 @@
-using BRARENEX.Common.ValueTypes;
 using BRARENEX.Web.Attributes.Validation;
 using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.Organization;

@@ -1,4 +1,3 @@
-using BRARENEX.Common.ValueTypes;
 using BRARENEX.Web.Models.Shared;
 
 namespace BRARENEX.Web.Models.Skype

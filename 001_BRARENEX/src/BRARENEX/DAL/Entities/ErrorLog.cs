@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,10 @@ namespace BRARENEX.DAL.Entities
     public class ErrorLog : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Source { get; set; }
+        public string Message { get; set; }
+        public string Details { get; set; }
+        public int UserId { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 }

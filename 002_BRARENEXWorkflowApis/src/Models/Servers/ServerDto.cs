@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Servers
+{
+    /// <summary>
+    /// A server row as the transactions hand it on (mapped from the Server entity); the credential
+    /// list holds the credentials the lookup kept.
+    /// </summary>
+    public class ServerDto : StatusDto
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string Ip { get; set; }
+        public string InternalIpAddress { get; set; }
+        public string ExternalIpAddress { get; set; }
+        public string Domain { get; set; }
+        public bool IsRemotePowerShellEnabled { get; set; }
+        public BindingDto VendorBinding { get; set; }
+
+        /// <summary>The entity's binding name; mapping it fills VendorBinding.</summary>
+        public string VendorBindingName
+        {
+            get { return VendorBinding?.Name; }
+            set { VendorBinding = value == null ? null : new BindingDto { Name = value }; }
+        }
+
+        public List<ServerCredentialDto> ServerCredential { get; set; }
+    }
+
+    public class ServerCredentialDto
+    {
+        public int Id { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public bool IsRemotePowerShellEnabled { get; set; }
+        public BindingDto Binding { get; set; }
+    }
+
+    public class BindingDto
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Linq;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// Error log entries, stored in the ErrorLog rows.
+    /// </summary>
+    public class ErrorLogTransaction : TransactionBase, IErrorLogTransaction
+    {
+        /// <summary>
+        /// The error log is its own logger: it cannot be handed one without depending on itself.
+        /// </summary>
+        public ErrorLogTransaction(string transectionName) : base(null, transectionName)
+        {
+            _logger = this;
+        }
+
+        /// <summary>Stores the entry and returns its id.</summary>
+        public string LogException(ErrorLogDto loggerDto)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var errorLog = new UnitOfWork().Repository<ErrorLog>().Add(new ErrorLog
+                {
+                    Source = loggerDto.Source,
+                    Message = loggerDto.Message,
+                    Details = loggerDto.Details,
+                    UserId = loggerDto.UserId,
+                    CreatedDate = DateTime.Now
+                });
+                scope.Complete();
+                return errorLog.Id.ToString();
+            }
+        }
+
+        /// <summary>Null when there is no entry with that id.</summary>
+        public ErrorLogDetailDto GetErrorLogDetail(int errorLogId)
+        {
+            var errorLog = new UnitOfWork().Repository<ErrorLog>().FirstOrDefault(x => x.Id == errorLogId);
+            return errorLog == null ? null : ToDetail(errorLog);
+        }
+
+        /// <summary>Newest first; a Limit of 0 gives every entry from Offset on.</summary>
+        public ErrorLogsDto GetAllErrorLogs(ErrorLogSearchDto error)
+        {
+            var errorLogs = new UnitOfWork().Repository<ErrorLog>().OrderByDescending(x => x.Id);
+            var page = errorLogs.Skip(error.Offset);
+            if (error.Limit > 0)
+            {
+                page = page.Take(error.Limit);
+            }
+            return new ErrorLogsDto
+            {
+                Success = true,
+                TotalRecords = errorLogs.Count(),
+                ErrorLogs = page.ToList().Select(ToDetail).ToList()
+            };
+        }
+
+        public StatusDto DeleteExceptionLog(int apiUserId, int errorLogId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<ErrorLog>();
+                var found = repository.Any(x => x.Id == errorLogId);
+                if (found)
+                {
+                    repository.Delete(errorLogId, apiUserId);
+                }
+                scope.Complete();
+                return new StatusDto { Success = found, Message = found ? null : "No error log " + errorLogId };
+            }
+        }
+
+        private static ErrorLogDetailDto ToDetail(ErrorLog errorLog)
+        {
+            return new ErrorLogDetailDto
+            {
+                Id = errorLog.Id,
+                Source = errorLog.Source,
+                Message = errorLog.Message,
+                Details = errorLog.Details,
+                UserId = errorLog.UserId,
+                CreatedDate = errorLog.CreatedDate,
+                Success = true
+            };
+        }
+    }
+}

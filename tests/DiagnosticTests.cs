@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading;
+using System.Web.Mvc;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Web.Controllers;
+using BRARENEX.Web.Models.Diagnostic;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>The API's diagnostic checks and the web server-backup grid that lists their servers.</summary>
+    public class DiagnosticTests
+    {
+        private static string AddServer()
+        {
+            DatabaseSchema.EnsureCreated();
+            var name = "diag-" + Guid.NewGuid().ToString("N");
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<Server>().Add(new Server { Name = name, Ip = "127.0.0.1", Domain = "example.local" });
+                scope.Complete();
+            }
+            return name;
+        }
+
+        [Fact]
+        public void Servers_info_lists_a_recorded_server()
+        {
+            var name = AddServer();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+
+            var response = ApiCoreTests.Get("diagnostic/servers-info", "host", token);
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            var items = JObject.Parse(response.Content.ReadAsStringAsync().Result)["DiagnosticItems"].Single()["Items"];
+            var server = items.Single(i => (string)i["ComponentName"] == name);
+            Assert.Equal("127.0.0.1 (example.local)", (string)server["Description"]);
+        }
+
+        /// <summary>
+        /// RbxController's child action in a web domain whose API base URL is a listener handing the
+        /// request, with the host's token, to the in-memory API.
+        /// </summary>
+        [Fact]
+        public void The_server_backup_grid_shows_the_servers_of_the_API()
+        {
+            var name = AddServer();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            const string apiUrl = "http://127.0.0.1:9282/";
+            var config = Path.Combine(Path.GetTempPath(), "diagnostic-tests-web.config");
+            File.WriteAllText(config, File.ReadAllText(typeof(DiagnosticTests).Assembly.Location + ".config").Replace("http://127.0.0.1:9281/", apiUrl));
+            var domain = AppDomain.CreateDomain("rbx", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            var api = new HttpListener();
+            api.Prefixes.Add(apiUrl);
+            api.Start();
+            new Thread(() =>
+            {
+                var context = api.GetContext();
+                var request = new HttpRequestMessage(HttpMethod.Get, context.Request.Url.PathAndQuery.TrimStart('/'));
+                request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+                var answer = ApiStartTests.Send(request);
+                var body = answer.Content.ReadAsByteArrayAsync().Result;
+                context.Response.StatusCode = (int)answer.StatusCode;
+                context.Response.ContentType = "application/json";
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }) { IsBackground = true }.Start();
+            try
+            {
+                var grid = (RbxGrid)domain.CreateInstanceAndUnwrap(typeof(RbxGrid).Assembly.FullName, typeof(RbxGrid).FullName);
+
+                Assert.Contains(name + " | 127.0.0.1 (example.local)", grid.Rows());
+            }
+            finally
+            {
+                api.Close();
+                AppDomain.Unload(domain);
+            }
+        }
+
+        public class RbxGrid : MarshalByRefObject
+        {
+            public string[] Rows()
+            {
+                var result = (PartialViewResult)new RbxController().ListRbxServers();
+                Assert.Equal("_ListRbxServers", result.ViewName);
+                return ((System.Collections.Generic.List<DiagnosticItemDetailModel>)result.Model).Select(s => s.ComponentName + " | " + s.Description).ToArray();
+            }
+        }
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Configuration;
+using System.ServiceModel;
+using System.Threading;
+using System.Web.Http;
+using Autofac;
+using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Core.Interfaces;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Transactions;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>
+    /// The agents' stand-in on the AgentPort of App.config, where EndpointsTransaction looks. It is
+    /// opened on a thread of its own: under Mono, opening a ServiceHost leaves an ambient
+    /// System.Transactions transaction on the opening thread, which MySqlConnector would enlist in.
+    /// </summary>
+    public class ConfiguredAgentsFixture : IDisposable
+    {
+        readonly ServiceHost[] _hosts;
+
+        public ConfiguredAgentsFixture()
+        {
+            var opening = new Thread(() => _hosts = Agents.Program.Start(int.Parse(ConfigurationManager.AppSettings["AgentPort"])));
+            opening.Start();
+            opening.Join();
+        }
+
+        public void Dispose()
+        {
+            foreach (var host in _hosts) host.Close();
+        }
+    }
+
+    public class TransactionTests : IClassFixture<ConfiguredAgentsFixture>
+    {
+        /// <summary>Opens TransactionBase's quota rule to the test.</summary>
+        class QuotaCheck : TransactionBase
+        {
+            public QuotaCheck() : base(null, nameof(QuotaCheck)) { }
+
+            public bool IsQuotaOk(IUnitOfWork uow, int ownerId, int cResourceId, string existingQuantity) => IsQuotaOk(uow, ownerId, cResourceId, existingQuantity, 0);
+        }
+
+        public TransactionTests()
+        {
+            DatabaseSchema.EnsureCreated();
+        }
+
+        [Fact]
+        public void Endpoint_built_from_a_server_row_creates_and_reads_at_the_agent()
+        {
+            AutofacWebApiConfig.Initialize(new HttpConfiguration());
+            using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+            using (new UnitOfWorkScope()) // never completed: the server row is not kept
+            {
+                new UnitOfWork().Repository<Server>().Add(new Server { Name = "dc1", Ip = "127.0.0.77" });
+                var endpoints = lifetime.Resolve<IEndpointsTransaction>();
+
+                using (var activeDirectory = endpoints.GetActiveDirectoryEndpoint("127.0.0.77"))
+                {
+                    Assert.True(activeDirectory.CreateActiveDirectoryOrganization(new ActiveDirectoryOrganizationPDto { OrganizationName = "Northwind" }).IsSucceed);
+                    activeDirectory.CreateActiveDirectoryUser(new ActiveDirectoryUserPDto { OrganizationName = "Northwind", UserName = "asmith", FirstName = "Ann", LastName = "Smith", DisplayName = "Ann Smith", Password = "Secret1!" });
+
+                    var properties = activeDirectory.GetUserProperties(new ActiveDirectoryUserPDto { OrganizationName = "Northwind", UserName = "asmith" });
+                    Assert.Equal("Ann Smith", properties.DisplayName);
+                }
+            }
+        }
+
+        [Fact]
+        public void Quota_holds_up_to_the_smaller_maximum_and_fails_above_it()
+        {
+            using (new UnitOfWorkScope()) // never completed: the rows are not kept
+            {
+                var uow = new UnitOfWork();
+                var component = uow.Repository<ResourceComponent>().Add(new ResourceComponent { Name = "Mailboxes", ResourceProviderType = "quota-test" });
+                var resource = uow.Repository<Resource>().Add(new Resource { Name = "Mailbox", ComponentId = component.Id, Divisor = 1, MaxQty = 100 });
+                var cResource = uow.Repository<CResource>().Add(new CResource { Provider = "quota-test", FQDN = "acme.example.com" });
+                var link = uow.Repository<CResourceResource>().Add(new CResourceResource { CResourceId = cResource.Id, ResourceId = resource.Id, Divisor = 1, QuotaMax = 10 });
+                uow.Repository<QuotaReport>().Add(new QuotaReport { AppOwnerId = 4711, CResourceResourceId = link.Id, Quantities = "2", QuotaMax = 15 });
+
+                // 2 products held: the link allows 10 x 2 = 20, the report 15, so 2 + 13 is the most.
+                Assert.True(new QuotaCheck().IsQuotaOk(uow, 4711, cResource.Id, "13"));
+                Assert.False(new QuotaCheck().IsQuotaOk(uow, 4711, cResource.Id, "14"));
+            }
+        }
+    }
+}
