@@ -21,7 +21,6 @@ namespace BRARENEX.Tests
     {
         private static string AddServer()
         {
-            DatabaseSchema.EnsureCreated();
             var name = "diag-" + Guid.NewGuid().ToString("N");
             using (var scope = new UnitOfWorkScope())
             {
@@ -31,18 +30,52 @@ namespace BRARENEX.Tests
             return name;
         }
 
+        private static void RemoveServer(string name)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var servers = new UnitOfWork().Repository<Server>();
+                foreach (var server in servers.Where(x => x.Name == name).ToList())
+                {
+                    servers.Delete(server);
+                }
+                scope.Complete();
+            }
+        }
+
         [Fact]
         public void Servers_info_lists_a_recorded_server()
         {
-            var name = AddServer();
+            DatabaseSchema.EnsureCreated();
             var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = AddServer();
+            HttpResponseMessage response;
+            try
+            {
+                response = ApiCoreTests.Get("diagnostic/servers-info", "host", token);
+            }
+            finally
+            {
+                RemoveServer(name);
+            }
 
-            var response = ApiCoreTests.Get("diagnostic/servers-info", "host", token);
-
-            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
-            var items = JObject.Parse(response.Content.ReadAsStringAsync().Result)["DiagnosticItems"].Single()["Items"];
+            var body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.StatusCode == HttpStatusCode.OK, body);
+            var items = JObject.Parse(body)["DiagnosticItems"].Single()["Items"];
             var server = items.Single(i => (string)i["ComponentName"] == name);
             Assert.Equal("127.0.0.1 (example.local)", (string)server["Description"]);
+        }
+
+        [Fact]
+        public void General_info_of_an_unknown_control_server_is_not_found()
+        {
+            DatabaseSchema.EnsureCreated();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+
+            var response = ApiCoreTests.Get("diagnostic/" + int.MaxValue + "/general-info", "host", token);
+
+            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
+            Assert.Contains("control server not found", response.Content.ReadAsStringAsync().Result);
         }
 
         /// <summary>
@@ -52,7 +85,7 @@ namespace BRARENEX.Tests
         [Fact]
         public void The_server_backup_grid_shows_the_servers_of_the_API()
         {
-            var name = AddServer();
+            DatabaseSchema.EnsureCreated();
             var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
             const string apiUrl = "http://127.0.0.1:9282/";
             var config = Path.Combine(Path.GetTempPath(), "diagnostic-tests-web.config");
@@ -73,6 +106,7 @@ namespace BRARENEX.Tests
                 context.Response.OutputStream.Write(body, 0, body.Length);
                 context.Response.Close();
             }) { IsBackground = true }.Start();
+            var name = AddServer();
             try
             {
                 var grid = (RbxGrid)domain.CreateInstanceAndUnwrap(typeof(RbxGrid).Assembly.FullName, typeof(RbxGrid).FullName);
@@ -83,6 +117,7 @@ namespace BRARENEX.Tests
             {
                 api.Close();
                 AppDomain.Unload(domain);
+                RemoveServer(name);
             }
         }
 

@@ -2,13 +2,14 @@ using System;
 using System.Configuration;
 using System.ServiceModel;
 using System.Threading;
-using System.Web.Http;
 using Autofac;
+using BRARENEX.Common.Constants;
 using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Transactions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Xunit;
@@ -17,8 +18,8 @@ namespace BRARENEX.Tests
 {
     /// <summary>
     /// The agents' stand-in on the AgentPort of App.config, where EndpointsTransaction looks. It is
-    /// opened on a thread of its own: under Mono, opening a ServiceHost leaves an ambient
-    /// System.Transactions transaction on the opening thread, which MySqlConnector would enlist in.
+    /// opened on a thread of its own: opening its service hosts leaves an ambient System.Transactions
+    /// transaction on the opening thread (seen under Mono), which MySqlConnector would enlist in.
     /// </summary>
     public class ConfiguredAgentsFixture : IDisposable
     {
@@ -26,9 +27,11 @@ namespace BRARENEX.Tests
 
         public ConfiguredAgentsFixture()
         {
-            var opening = new Thread(() => _hosts = Agents.Program.Start(int.Parse(ConfigurationManager.AppSettings["AgentPort"])));
+            ServiceHost[] hosts = null;
+            var opening = new Thread(() => hosts = Agents.Program.Start(int.Parse(ConfigurationManager.AppSettings["AgentPort"])));
             opening.Start();
             opening.Join();
+            _hosts = hosts;
         }
 
         public void Dispose()
@@ -39,7 +42,7 @@ namespace BRARENEX.Tests
 
     public class TransactionTests : IClassFixture<ConfiguredAgentsFixture>
     {
-        /// <summary>Opens TransactionBase's quota rule to the test.</summary>
+        /// <summary>Opens TransactionBase's rules to the test.</summary>
         class QuotaCheck : TransactionBase
         {
             public QuotaCheck() : base(null, nameof(QuotaCheck)) { }
@@ -55,7 +58,7 @@ namespace BRARENEX.Tests
         [Fact]
         public void Endpoint_built_from_a_server_row_creates_and_reads_at_the_agent()
         {
-            AutofacWebApiConfig.Initialize(new HttpConfiguration());
+            Assert.NotNull(ApiStartTests.Client); // the program started as its WebApiConfig does: AutofacWebApiConfig.Container is its container
             using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
             using (new UnitOfWorkScope()) // never completed: the server row is not kept
             {
@@ -88,6 +91,27 @@ namespace BRARENEX.Tests
                 // 2 products held: the link allows 10 x 2 = 20, the report 15, so 2 + 13 is the most.
                 Assert.True(new QuotaCheck().IsQuotaOk(uow, 4711, cResource.Id, "13"));
                 Assert.False(new QuotaCheck().IsQuotaOk(uow, 4711, cResource.Id, "14"));
+            }
+        }
+
+        [Fact]
+        public void Role_on_a_remote_PowerShell_server_is_reached_at_its_external_address()
+        {
+            Assert.NotNull(ApiStartTests.Client); // AutoMapper configured as the program does
+            using (new UnitOfWorkScope()) // never completed: the rows are not kept
+            {
+                var uow = new UnitOfWork();
+                var binding = uow.Repository<Binding>().Add(new Binding { Name = "exchange-" + Guid.NewGuid().ToString("N") });
+                var server = uow.Repository<Server>().Add(new Server { VendorBindingName = binding.Name, IsRemotePowerShellEnabled = true, InternalIpAddress = "10.0.0.5", ExternalIpAddress = "192.0.2.5" });
+                uow.Repository<ServerCredential>().Add(new ServerCredential { ServerId = server.Id, BindingId = binding.Id, IsRemotePowerShellEnabled = true });
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = ServerRoleNames.Exchange, BindingId = binding.Id });
+                uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<ExchangeServerRole />" });
+
+                string targetServerIp = null;
+                var settings = new QuotaCheck { Mapper = AutoMapper.Mapper.Instance }.GetServerRoleDetails<ExchangeServerRole>(role.Id, ref targetServerIp);
+
+                Assert.NotNull(settings);
+                Assert.Equal("192.0.2.5", targetServerIp);
             }
         }
     }

@@ -33,6 +33,7 @@ namespace BRARENEX.Workflow.Apis
                 .AsWebApiAuthorizationFilterFor<ApiController>()
                 .InstancePerLifetimeScope();
             Container = builder.Build();
+            BRARENEX.Common.Helpers.DependencyResolver.Resolver = t => Container.Resolve(t);
             config.DependencyResolver = new AutofacWebApiDependencyResolver(Container);
         }
     }

@@ -19,9 +19,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         /// <summary>
         /// Both transactions come from the dependency resolver; the actions use the diagnostic one.
+        /// The servers one is optional: nothing implements IServersTransaction yet.
         /// </summary>
         public DiagnosticController(IDiagnosticTransaction diagnosticTransaction,
-            IServersTransaction serversTransaction)
+            IServersTransaction serversTransaction = null)
         {
             _diagnosticTransaction = diagnosticTransaction;
             _serversTransaction = serversTransaction;

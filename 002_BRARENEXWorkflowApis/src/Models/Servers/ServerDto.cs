@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.Servers
 {
@@ -7,7 +6,7 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
     /// A server row as the transactions hand it on (mapped from the Server entity); the credential
     /// list holds the credentials the lookup kept.
     /// </summary>
-    public class ServerDto : StatusDto
+    public class ServerDto
     {
         public int Id { get; set; }
         public string Name { get; set; }
@@ -16,14 +15,10 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
         public string ExternalIpAddress { get; set; }
         public string Domain { get; set; }
         public bool IsRemotePowerShellEnabled { get; set; }
-        public BindingDto VendorBinding { get; set; }
+        public string VendorBindingName { get; set; }
 
-        /// <summary>The entity's binding name; mapping it fills VendorBinding.</summary>
-        public string VendorBindingName
-        {
-            get { return VendorBinding?.Name; }
-            set { VendorBinding = value == null ? null : new BindingDto { Name = value }; }
-        }
+        /// <summary>The vendor binding, by its name.</summary>
+        public BindingDto VendorBinding => VendorBindingName == null ? null : new BindingDto { Name = VendorBindingName };
 
         public List<ServerCredentialDto> ServerCredential { get; set; }
     }
