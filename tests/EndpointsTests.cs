@@ -25,13 +25,27 @@ namespace BRARENEX.Tests
             listener.Start();
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            _hosts = Agents.Program.Start(port);
+            _hosts = OnOwnThread(() => Agents.Program.Start(port));
             Agent = new ServiceDetailDto { HostName = "127.0.0.1", Port = port };
         }
 
         public void Dispose()
         {
-            foreach (var host in _hosts) host.Close();
+            OnOwnThread(() => { foreach (var host in _hosts) host.Close(); return _hosts; });
+        }
+
+        /// <summary>
+        /// Opening or closing the stand-in's service hosts leaves a completed System.Transactions
+        /// scope on that thread under Mono, which the data layer would then trip over: do it on a
+        /// thread of its own.
+        /// </summary>
+        internal static T OnOwnThread<T>(Func<T> work)
+        {
+            var result = default(T);
+            var thread = new System.Threading.Thread(() => result = work());
+            thread.Start();
+            thread.Join();
+            return result;
         }
     }
 

@@ -27,16 +27,12 @@ namespace BRARENEX.Tests
 
         public ConfiguredAgentsFixture()
         {
-            ServiceHost[] hosts = null;
-            var opening = new Thread(() => hosts = Agents.Program.Start(int.Parse(ConfigurationManager.AppSettings["AgentPort"])));
-            opening.Start();
-            opening.Join();
-            _hosts = hosts;
+            _hosts = AgentsFixture.OnOwnThread(() => Agents.Program.Start(int.Parse(ConfigurationManager.AppSettings["AgentPort"])));
         }
 
         public void Dispose()
         {
-            foreach (var host in _hosts) host.Close();
+            AgentsFixture.OnOwnThread(() => { foreach (var host in _hosts) host.Close(); return _hosts; });
         }
     }
 
