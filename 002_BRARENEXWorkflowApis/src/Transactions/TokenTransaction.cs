@@ -1,198 +1,220 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Linq;
-using System.Net;
-using System.Security.Cryptography;
+using Autofac;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Hooks.v1;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
-using BRARENEX.Workflow.Apis.Helper;
+using BRARENEX.Workflow.Apis.Constants;
+using BRARENEX.Workflow.Apis.Core;
+using BRARENEX.Workflow.Apis.GlobalSettings;
+using BRARENEX.Workflow.Apis.GlobalSettings.HcConfigurations;
 using BRARENEX.Workflow.Apis.Models.Authentication;
+using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.User;
+using BRARENEX.Workflow.Apis.Services;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Google.Authenticator;
+using BRARENEX.Workflow.Apis.Hooks.v1.Api.Models;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// Login tokens: issued for a user whose password matches, kept alive by use for TokenTimeOut
-    /// seconds (appSettings). For a user with two-factor authentication on, a token is issued
-    /// unverified (LastUsedOn stays empty) and only serves once its OTP is validated.
-    /// </summary>
     public class TokenTransaction : TransactionBase, ITokenTransaction
     {
+        private readonly IHcConfigurationsTransaction _hcConfigurationTransaction;
+        private readonly IEmailHelperTransaction _emailHelperTransaction;
+        private readonly IUserTransaction _userTransaction;
+        private IHcConfigurationsTransaction _hcConfigurationsTransaction;
+
+        public IHcConfigurationsTransaction HcConfigurationsTransaction { get; set; }
+
         public TokenTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
+            // No class implements IEmailHelperTransaction yet: it stays null until one is registered.
+            _emailHelperTransaction = AutofacWebApiConfig.Container?.ResolveOptional<IEmailHelperTransaction>();
         }
 
-        /// <summary>Seconds a token lives from its last use when appSettings has no TokenTimeOut.</summary>
-        private const int DefaultTokenTimeOut = 3600;
-
-        private readonly TwoFactorAuthHelper _twoFactorAuthHelper = new TwoFactorAuthHelper();
-
-        private static int TokenTimeOut
+        private IUnitOfWorkScope GetUnitOfWorkScope()
         {
-            get
-            {
-                int timeOut;
-                return int.TryParse(ConfigurationManager.AppSettings["TokenTimeOut"], out timeOut) && timeOut > 0 ? timeOut : DefaultTokenTimeOut;
-            }
+            return new UnitOfWorkScopeService();
         }
 
+        /// <summary>
+        /// GetToken, with the failed or valid attempt counted; a refused sign-in answers 401.
+        /// </summary>
         public TokenDto GenerateToken(AuthenticationDto input)
         {
-            return GetToken(input);
+            var tokenDto = GetToken(input);
+            if (tokenDto == null)
+            {
+                UpdateFailedLoginAttempts(input.UserName, input.ipAddress);
+                return new TokenDto { Code = "401", Success = false, Message = "Invalid user name or password" };
+            }
+            UpdateValidLoginAttempt(input.UserName, input.ipAddress);
+            return tokenDto;
         }
 
         public TokenDto GetToken(AuthenticationDto input)
         {
-            TokenDto tokenDto;
-            input = input ?? new AuthenticationDto();
-            using (var scope = new UnitOfWorkScope())
+            // Stays null when the call fails or the model is not a TokenDto, and null is then
+            // returned to the caller.
+            TokenDto tokenDto = null;
+
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new TokenRequest
             {
-                var uow = new UnitOfWork();
-                var user = uow.Repository<User>().FirstOrDefault(u => u.UserName == input.UserName);
-                if (user == null || !user.IsActive || user.Password != input.Password)
+                UserName = input.UserName,
+                ApplicationId = input.ApplicationId,
+                BrowserId = input.BrowserId,
+                Password = input.Password
+            });
+            var response = unitOfWorkScope.GetToken(input);
+
+            if (response.IsSuccessful)
+            {
+                tokenDto = response.Model as TokenDto;
+                if (tokenDto != null)
                 {
-                    tokenDto = new TokenDto
+                    tokenDto.IpAddress = input.ipAddress;
+                    // A token whose IsPasswordUpdated is null or false goes back at once, so its
+                    // expiry is not extended and no token email is sent. Only a token with
+                    // IsPasswordUpdated set to true reaches the steps below.
+                    if ( (tokenDto.IsPasswordUpdated==null || tokenDto.IsPasswordUpdated==false) && !string.IsNullOrEmpty(tokenDto.Token))
                     {
-                        Code = ((int)HttpStatusCode.Unauthorized).ToString(),
-                        Success = false,
-                        Message = "Invalid user name or password"
-                    };
-                }
-                else
-                {
-                    var twoFa = uow.Repository<TwoFASetting>().FirstOrDefault(s => s.UserId == user.Id && s.IsEnabled);
-                    var now = DateTime.Now;
-                    var token = uow.Repository<Token>().Add(new Token
-                    {
-                        UserId = user.Id,
-                        AuthToken = NewToken(),
-                        ApplicationId = input.ApplicationId,
-                        BrowserId = input.BrowserId,
-                        IpAddress = input.ipAddress,
-                        IssuedOn = now,
-                        ExpiresOn = now.AddSeconds(TokenTimeOut),
-                        LastUsedOn = twoFa == null ? now : (DateTime?)null
-                    });
-                    // A code sent by e-mail or SMS is kept until it is validated; the app makes its own.
-                    if (twoFa != null && !twoFa.IsAppEnabled)
-                    {
-                        twoFa.VerificationOtp = NewOtp();
-                        uow.Repository<TwoFASetting>().Update(twoFa);
+
+                        return tokenDto;
                     }
-                    tokenDto = ToTokenDto(token, user);
+                    if (tokenDto.Token != null)
+                    {
+
+
+                        // The expiry update runs only when the TokenTimeOut property is found.
+                        // Convert.ToInt32 returns 0 for a null value and throws on text that is
+                        // not a number, so a bad setting stops the whole token request.
+                        var expiryData = unitOfWorkScope.GetPropertyValue(new GetPropertyRequest { PropertyName = ApplicationConstants.TokenTimeOut });
+                        if (expiryData != null)
+                        {
+
+                            var tk = expiryData.ModelAs<ConfigurationItemDto>();
+                            int timeOutInSec = Convert.ToInt32(tk.Value);
+                            // The request is stored in the repository before the call, the same
+                            // pattern every method here follows, and it carries the same values
+                            // that are passed to UpdateLastUseOfToken.
+                            unitOfWorkScope.RequestRepository.Set(new UpdateLastUseOfTokenRequest
+                            {
+                                Token = tokenDto.Token,
+                                IpAddress = input.ipAddress,
+                                TimeOut = timeOutInSec - 100
+                            });
+                            var response1 = unitOfWorkScope.UpdateLastUseOfToken(tokenDto.Token, timeOutInSec - 100,
+                                input.ipAddress);
+                        }
+                        var getPropertyRequestEmail = new GetPropertyRequest { PropertyName = ApplicationConstants.SendTokenEmail };
+                        var sendTokenEmail = unitOfWorkScope.GetPropertyValue(getPropertyRequestEmail);
+
+                        if (sendTokenEmail != null)
+                        {
+                            var sendTokenEmailItem = sendTokenEmail.ModelAs<ConfigurationItemDto>();
+                            var sendTokenEmailValue = Convert.ToInt32(sendTokenEmailItem.Value);
+                            // The token is emailed only when SendTokenEmail equals exactly 1; any
+                            // other number leaves the email unsent.
+                            if (sendTokenEmailValue == 1)
+                            {
+                                
+                        // TokenTimeOut is read a second time here because the email needs the full
+                        // setting in minutes, not the value reduced by 100.
+                        var getPropertyRequest = new GetPropertyRequest {PropertyName = ApplicationConstants.TokenTimeOut};
+                        var tokenExpiryData = unitOfWorkScope.GetPropertyValue(getPropertyRequest);
+
+                        if (tokenExpiryData != null)
+                        {
+                            var item = tokenExpiryData.ModelAs<ConfigurationItemDto>();
+                            int timeOutInSec = Convert.ToInt32(item.Value);
+                            // Keeps only the part of the timeout under one day and turns it into
+                            // whole minutes: 31536000 is 365 days and 86400 is one day, both in
+                            // seconds. A timeout of 7200 gives 120 minutes, but 90000 (25 hours)
+                            // gives 60, and anything under 60 seconds gives 0.
+                            int minutes = ((timeOutInSec%31536000)%86400)/60;
+                            _emailHelperTransaction.SendAuthenticationEmail(input.UserName, tokenDto.Token, minutes,
+                                input.ipAddress);
+                        }
+                    }
+                            }
+                    }
                 }
-                scope.Complete();
             }
-            if (tokenDto.Success)
-            {
-                UpdateValidLoginAttempt(input.UserName, input.ipAddress);
-            }
-            else
-            {
-                UpdateFailedLoginAttempts(input.UserName, input.ipAddress);
-            }
+
             return tokenDto;
         }
 
-        public StatusDto RevokeToken(string token)
+
+
+        public Models.Shared.StatusDto RevokeToken(string token, int userId)
         {
-            using (var scope = new UnitOfWorkScope())
+            Models.Shared.StatusDto status = null;
+
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new RevokeTokenRequest
             {
-                var tokens = new UnitOfWork().Repository<Token>();
-                var row = tokens.FirstOrDefault(t => t.AuthToken == token);
-                if (row != null)
-                {
-                    tokens.Delete(row);
-                }
-                scope.Complete();
-                return Status(row != null, row != null ? "Token revoked" : "Token not found");
+                Token = token,
+                UserId = userId
+            });
+            // Only userId reaches the scope call, so the token string is kept in the stored
+            // request alone.
+            var response = unitOfWorkScope.RevokeToken(userId);
+
+            if (response.IsSuccessful)
+            {
+                status = response.Model as Models.Shared.StatusDto;
             }
+
+            return status;
         }
 
-        public StatusDto RevokeToken(string token, int userId)
+        public Models.Shared.StatusDto RevokeToken(string token)
         {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var tokens = new UnitOfWork().Repository<Token>();
-                var row = tokens.FirstOrDefault(t => t.AuthToken == token && t.UserId == userId);
-                if (row != null)
-                {
-                    tokens.Delete(row);
-                }
-                scope.Complete();
-                return Status(row != null, row != null ? "Token revoked" : "Token not found");
-            }
+            var tokenDto = GetTokenDetails(token);
+            return tokenDto == null ? null : RevokeToken(token, tokenDto.UserId);
         }
 
-        /// <summary>
-        /// The user of a live, verified token, with its life extended from now; null otherwise.
-        /// </summary>
-        public UserDto ValidateToken(string token, string ipAddress)
+        public Models.User.UserDto ValidateToken(string token,string ipAddress)
         {
-            using (var scope = new UnitOfWorkScope())
+            Models.User.UserDto obj = null;
+
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new ValidateTokenRequest
             {
-                var uow = new UnitOfWork();
-                var now = DateTime.Now;
-                var row = uow.Repository<Token>().FirstOrDefault(t => t.AuthToken == token && t.ExpiresOn > now && t.LastUsedOn != null);
-                var user = row == null ? null : uow.Repository<User>().FirstOrDefault(u => u.Id == row.UserId && u.IsActive);
-                if (user == null)
-                {
-                    return null;
-                }
-                row.LastUsedOn = now;
-                row.ExpiresOn = now.AddSeconds(TokenTimeOut);
-                uow.Repository<Token>().Update(row);
-                var owner = user.OwnerId == user.Id || user.OwnerId == 0 ? null : uow.Repository<User>().FirstOrDefault(u => u.Id == user.OwnerId);
-                scope.Complete();
-                return new UserDto
-                {
-                    UserId = user.Id,
-                    UserName = user.UserName,
-                    RoleId = user.RoleId,
-                    OwnerId = user.OwnerId,
-                    OwnerRoleId = owner != null ? owner.RoleId : user.RoleId,
-                    IsHost = user.IsHost,
-                    OwnerUser = owner == null ? null : new UserDto
-                    {
-                        UserId = owner.Id,
-                        UserName = owner.UserName,
-                        RoleId = owner.RoleId,
-                        OwnerId = owner.OwnerId,
-                        IsHost = owner.IsHost
-                    }
-                };
+                Token = token
+            });
+            var response = unitOfWorkScope.ValidateToken(token, ipAddress);
+
+            if (response.IsSuccessful)
+            {
+                obj = response.Model as Models.User.UserDto;
             }
+
+            return obj;
         }
 
-        /// <summary>
-        /// The token's details; with isLastLogin, the sign-in before it (the user's previous token)
-        /// fills LastLoginOn and LastLoginIpAddress.
-        /// </summary>
         public TokenDto GetTokenDetails(string token, bool isLastLogin = false)
         {
-            using (var scope = new UnitOfWorkScope())
+            TokenDto tokenDto = null;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new GetTokenDetailsRequest
             {
-                var uow = new UnitOfWork();
-                var row = uow.Repository<Token>().FirstOrDefault(t => t.AuthToken == token);
-                if (row == null)
-                {
-                    return new TokenDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Success = false, Message = "Token not found" };
-                }
-                var user = uow.Repository<User>().FirstOrDefault(u => u.Id == row.UserId);
-                var tokenDto = ToTokenDto(row, user);
-                if (isLastLogin)
-                {
-                    var previous = uow.Repository<Token>().Where(t => t.UserId == row.UserId && t.IssuedOn < row.IssuedOn)
-                        .OrderByDescending(t => t.IssuedOn).FirstOrDefault();
-                    tokenDto.LastLoginOn = previous?.IssuedOn;
-                    tokenDto.LastLoginIpAddress = previous?.IpAddress;
-                }
-                scope.Complete();
-                return tokenDto;
+                Token = token
+            });
+
+
+            var response = unitOfWorkScope.GetTokenDetails(token, isLastLogin);
+
+            if (response.IsSuccessful)
+            {
+                tokenDto = response.Model as TokenDto;
             }
+
+            return tokenDto;
         }
 
         public TokenDto GetLastLoginDetails(string token)
@@ -200,17 +222,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return GetTokenDetails(token, true);
         }
 
-        /// <summary>Deletes every token of the user (signs the user out everywhere).</summary>
-        public StatusDto DeleteToken(int userId, int deletedBy)
+        public Models.Shared.StatusDto DeleteToken(int userId, int deletedBy)
         {
-            using (var scope = new UnitOfWorkScope())
+            Models.Shared.StatusDto status = null;
+
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new DeleteTokenRequest
             {
-                var tokens = new UnitOfWork().Repository<Token>();
-                var rows = tokens.Where(t => t.UserId == userId).ToList();
-                rows.ForEach(tokens.Delete);
-                scope.Complete();
-                return Status(rows.Count > 0, rows.Count + " token(s) deleted");
+                UserId = userId
+            });
+            // DeleteToken uses the same RevokeToken call as RevokeToken, and deletedBy is not
+            // passed on anywhere.
+            var response = unitOfWorkScope.RevokeToken(userId);
+
+            if (response.IsSuccessful)
+            {
+                status = response.Model as Models.Shared.StatusDto;
             }
+
+            return status;
         }
 
         /// <summary>
@@ -218,36 +248,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public bool UpdateFailedLoginAttempts(string userName,string ip)
         {
-            using (var scope = new UnitOfWorkScope())
+            bool isSuccessful = false;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            // TimeOut 0 and a null IsFirstTimeFail are stored with the request, while the scope
+            // call itself receives only the user name and ip.
+            unitOfWorkScope.RequestRepository.Set(new UpdateUserLockModel
             {
-                var uow = new UnitOfWork();
-                var user = uow.Repository<User>().FirstOrDefault(u => u.UserName == userName);
-                if (user == null)
-                {
-                    return false;
-                }
-                var attempts = uow.Repository<LoginAttempt>();
-                var attempt = attempts.FirstOrDefault(a => a.UserId == user.Id);
-                if (attempt == null)
-                {
-                    attempts.Add(new LoginAttempt { UserId = user.Id, FailedLoginAttempts = 1, FirstFailedAttemptAt = DateTime.Now, IpAddresses = ip });
-                }
-                else
-                {
-                    if (attempt.FailedLoginAttempts == 0)
-                    {
-                        attempt.FirstFailedAttemptAt = DateTime.Now;
-                    }
-                    attempt.FailedLoginAttempts++;
-                    if (!string.IsNullOrEmpty(ip) && !(attempt.IpAddresses ?? "").Split(',').Contains(ip))
-                    {
-                        attempt.IpAddresses = string.IsNullOrEmpty(attempt.IpAddresses) ? ip : attempt.IpAddresses + "," + ip;
-                    }
-                    attempts.Update(attempt);
-                }
-                scope.Complete();
-                return true;
+                UserName = userName,
+                TimeOut = 0,
+                IsFirstTimeFail = null
+            });
+            var response = unitOfWorkScope.UpdateFailedLoginAttempts(userName, ip);
+            if (response.IsSuccessful)
+            {
+                isSuccessful = true;
             }
+            return isSuccessful;
         }
 
         /// <summary>
@@ -257,20 +273,20 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <returns></returns>
         public bool UpdateValidLoginAttempt(string userName,string ip)
         {
-            using (var scope = new UnitOfWorkScope())
+            bool isSuccessful = false;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new UpdateUserLockModel
             {
-                var uow = new UnitOfWork();
-                var user = uow.Repository<User>().FirstOrDefault(u => u.UserName == userName);
-                var attempt = user == null ? null : uow.Repository<LoginAttempt>().FirstOrDefault(a => a.UserId == user.Id);
-                if (attempt != null)
-                {
-                    attempt.FailedLoginAttempts = 0;
-                    attempt.IpAddresses = null;
-                    uow.Repository<LoginAttempt>().Update(attempt);
-                }
-                scope.Complete();
-                return user != null;
+                UserName = userName,
+                TimeOut = 0,
+                IsFirstTimeFail = null
+            });
+            var response = unitOfWorkScope.UpdateValidLoginAttempt(userName, ip);
+            if (response.IsSuccessful)
+            {
+                isSuccessful = true;
             }
+            return isSuccessful;
         }
 
         /// <summary>
@@ -324,168 +340,188 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return false;
         }
 
-        /// <summary>Sets the code the user's next sign-in must give, for the channel authType names.</summary>
-        public StatusDto SendTwoFaOtp(string otp, string authType, int userId)
+        public Models.Shared.StatusDto SendTwoFaOtp(string otp, string authType, int userId)
         {
-            string errorMessage = null;
-            int type;
-            if (int.TryParse(authType, out type) && !ValidateTwoFaOtpParams(type, ref errorMessage) && string.IsNullOrEmpty(otp))
+            Models.Shared.StatusDto status = null;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new SendTwoFaOtpRequest
             {
-                return Status(false, errorMessage);
-            }
-            using (var scope = new UnitOfWorkScope())
+                OTP = otp,
+                AuthType = authType,
+                UserId = userId
+            });
+
+            var response = unitOfWorkScope.SendTwoFaOtp(otp, authType, userId);
+
+            if (response.IsSuccessful)
             {
-                var settings = new UnitOfWork().Repository<TwoFASetting>();
-                var setting = settings.FirstOrDefault(s => s.UserId == userId);
-                if (setting != null)
+                var user = unitOfWorkScope.GetUser(userId);
+
+                if (user != null)
                 {
-                    setting.VerificationOtp = otp;
-                    setting.AuthType = authType;
-                    settings.Update(setting);
+                    // If the model is not a UserDto the cast gives null and reading UserProfile
+                    // throws; a null UserProfile throws in the switch cases.
+                    var model = user.Model as UserDto;
+                    var userProfile = model.UserProfile;
+                    var userName = model.UserName;
+
+                    // int.Parse throws when authType is not a whole number, but only after
+                    // SendTwoFaOtp has already succeeded. Codes other than 30 and 31 send no
+                    // notice and still return the status.
+                    switch (int.Parse(authType))
+                    {
+                        case 30:
+                            _emailHelperTransaction.SendMobileNumberUpdateEmail(userName,
+                                userProfile.PrimaryMobile);
+                            break;
+                        case 31:
+                            _emailHelperTransaction.SendEmailAddressUpdateEmail(userName,
+                                userProfile.EmailPrimary);
+                            break;
+                    }
                 }
-                scope.Complete();
-                return Status(setting != null, setting != null ? "OTP set" : "The user has no two-factor settings");
+
+                status = response.Model as Models.Shared.StatusDto;
             }
-        }
 
-        public string ResendOTP(string authToken)
-        {
-            var status = ResendtwoFAOTP(authToken);
-            return status.Success ? "OK" : status.Message;
-        }
-
-        /// <summary>A new e-mail/SMS code for an unverified token.</summary>
-        public StatusDto ResendtwoFAOTP(string token)
-        {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                var now = DateTime.Now;
-                var row = uow.Repository<Token>().FirstOrDefault(t => t.AuthToken == token && t.ExpiresOn > now && t.LastUsedOn == null);
-                var setting = row == null ? null : uow.Repository<TwoFASetting>().FirstOrDefault(s => s.UserId == row.UserId && s.IsEnabled);
-                if (setting == null)
-                {
-                    return Status(false, "No OTP is awaited for this token");
-                }
-                if (setting.IsAppEnabled)
-                {
-                    return Status(false, "The code comes from the authenticator app");
-                }
-                setting.VerificationOtp = NewOtp();
-                uow.Repository<TwoFASetting>().Update(setting);
-                scope.Complete();
-                return Status(true, "A new OTP is set");
-            }
-        }
-
-        public StatusDto UpdateTwoFAOTP(TokenDto input, string ipAddress)
-        {
-            return ValidateOTP(input.Token, input.TwoFAOTP);
+            return status;
         }
 
         /// <summary>
-        /// Checks the OTP of an unverified token (the authenticator app's code, or the code set for
-        /// e-mail/SMS); a right code makes the token serve.
+        /// Sends the same code by email and by SMS and always returns true, whatever the two sends
+        /// do.
+        /// </summary>
+        private bool SendTwoFaOtp(string email, string mobile, string controlValue,
+            UserProfileDto userProfile)
+        {
+            _emailHelperTransaction.SendTwoFaOtpEmail("Authentication OTP",
+                string.Concat("<html>Your OTP for Login Authentication is ", controlValue,
+                              "<br><br>Orbitline Team"), email);
+            _emailHelperTransaction.SendTwoFaOtpSmsEmail("Helix_LoginOTP",
+                string.Concat("Your OTP for Login Authentication is ", controlValue),
+                mobile);
+            return true;
+        }
+
+        public Models.Shared.StatusDto ResendtwoFAOTP(string token)
+        {
+            Models.Shared.StatusDto status = null;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new ResendTwoFAOTPRequest
+            {
+                Token = token,
+            });
+
+            var response = unitOfWorkScope.ResendtwoFAOTP(token);
+
+            if (response.IsSuccessful)
+            {
+                status = response.Model as Models.Shared.StatusDto;
+            }
+            return status;
+        }
+
+        /// <summary>"OK" when a new code is set, otherwise the reason.</summary>
+        public string ResendOTP(string authToken)
+        {
+            return ResendtwoFAOTP(authToken) != null ? "OK" : "No OTP is awaited for this token";
+        }
+
+        /// <summary>
+        /// UpdateTwoFAOTP on the token with the given code; a right code answers the token's
+        /// details, now verified.
         /// </summary>
         public TokenDto ValidateOTP(string authToken, string otp)
         {
             var errors = new List<string>();
             CheckIsEmpty(errors, otp);
-            if (errors.Count > 0)
+            var status = errors.Count == 0 ? UpdateTwoFAOTP(new TokenDto { Token = authToken, TwoFAOTP = otp }, null) : null;
+            return status != null ? GetTokenDetails(authToken)
+                : new TokenDto { Code = errors.Count > 0 ? "400" : "401", Success = false, Message = errors.Count > 0 ? errors[0] : "Invalid OTP", Errors = errors };
+        }
+
+        public Models.Shared.StatusDto VerifyAuthAppOTP(string key, string otp)
+        {
+            var valid = new TwoFactorAuthenticator().ValidateTwoFactorPIN(key, otp);
+            return new Models.Shared.StatusDto { Code = valid ? "200" : "401", Success = valid, Message = valid ? "Successfully verified code" : "Invalid OTP" };
+        }
+
+        public Models.Shared.StatusDto UpdateTwoFAOTP(TokenDto input, string ipAddress)
+        {
+            Models.Shared.StatusDto status = null;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new UpdateTwoFAOTPRequest
             {
-                return new TokenDto { Code = ((int)HttpStatusCode.BadRequest).ToString(), Success = false, Message = errors[0], Errors = errors };
-            }
-            using (var scope = new UnitOfWorkScope())
+                UserName = input.UserName,
+                ApplicationId = input.ApplicationId,
+                TwoFAOTP = input.TwoFAOTP
+            });
+            var response = unitOfWorkScope.UpdateTwoFAOTP(input, ipAddress);
+            if (response.IsSuccessful)
             {
-                var uow = new UnitOfWork();
-                var now = DateTime.Now;
-                var row = uow.Repository<Token>().FirstOrDefault(t => t.AuthToken == authToken && t.ExpiresOn > now);
-                var setting = row == null ? null : uow.Repository<TwoFASetting>().FirstOrDefault(s => s.UserId == row.UserId && s.IsEnabled);
-                var valid = setting != null && (setting.IsAppEnabled
-                    ? VerifyAuthAppOTP(setting.AuthKey, otp).Success
-                    : setting.VerificationOtp == otp);
-                if (!valid)
+                var result = response.Model as TokenDto;
+                if (result != null)
                 {
-                    return new TokenDto { Code = ((int)HttpStatusCode.Unauthorized).ToString(), Success = false, Message = "Invalid OTP" };
+                    if (result.AuthenticationType != null)
+                    {
+                        // Type ids other than Email and Sms send nothing, though the status below
+                        // still reports success with that id as its code.
+                        switch (result.AuthenticationType.AuthenticationTypeId)
+                        {
+                            case (int)AuthenticationType.Email:
+                                // The property is fetched before the email goes out, but it is
+                                // read only after; if the lookup returns null, line 373 throws
+                                // after the email has been sent.
+                                var picData = unitOfWorkScope.GetPropertyValue(
+                                       new GetPropertyRequest
+                                       {
+                                           PropertyName = ApplicationConstants.UserPicPath
+                                       });
+                                _emailHelperTransaction.SendAuthenticationEmail(result.UserName, result.Token);
+                                // Writes a process-wide setting, so every later request sees this
+                                // value, not just the current user.
+                                GlobalConfig.UserPicPath = picData.ModelAs<ConfigurationItemDto>().Value;
+                                break;
+                            case (int)AuthenticationType.Sms:
+                                _emailHelperTransaction.SendTokenSmsEmail(result.MobileNumber, result.Token);
+                                break;
+                        }
+
+                    }
+                    else
+                    {
+                        // Without an authentication type the token is always sent by email.
+                        _emailHelperTransaction.SendAuthenticationEmail(result.UserName, result.Token);
+                    }
+                    // Code is the type id when a type is present and 0 when it is not. A failed
+                    // call or a model that is not a TokenDto leaves status null instead.
+                    status = new Models.Shared.StatusDto
+                    {
+                        Code = (result.AuthenticationType != null ? result.AuthenticationType.AuthenticationTypeId : 0).ToString(),
+                        Success = true,
+                        Message = "Successfully verified code",
+
+                    };
                 }
-                row.LastUsedOn = now;
-                row.ExpiresOn = now.AddSeconds(TokenTimeOut);
-                uow.Repository<Token>().Update(row);
-                setting.VerificationOtp = null;
-                uow.Repository<TwoFASetting>().Update(setting);
-                var tokenDto = ToTokenDto(row, uow.Repository<User>().FirstOrDefault(u => u.Id == row.UserId));
-                scope.Complete();
-                return tokenDto;
             }
+
+            return status;
         }
 
-        public StatusDto VerifyAuthAppOTP(string key, string otp)
+        public Models.Shared.StatusDto GetIpAddressStatus(string ipAddress)
         {
-            var valid = _twoFactorAuthHelper.ValidateOTP(key, otp);
-            return Status(valid, valid ? "Successfully verified code" : "Invalid OTP");
-        }
-
-        /// <summary>Refused while a failed-sign-in block listing the address still runs.</summary>
-        public StatusDto GetIpAddressStatus(string ipAddress)
-        {
-            using (var scope = new UnitOfWorkScope())
+            Models.Shared.StatusDto status = null;
+            IUnitOfWorkScope unitOfWorkScope = GetUnitOfWorkScope();
+            unitOfWorkScope.RequestRepository.Set(new GetIpAddressStatus
             {
-                var now = DateTime.Now;
-                var blocked = new UnitOfWork().Repository<LoginAttempt>().Where(a => a.BlockedForMinutes > 0 && a.IpAddresses != null).ToList()
-                    .Any(a => a.IpAddresses.Split(',').Contains(ipAddress) && a.FirstFailedAttemptAt.AddMinutes(a.BlockedForMinutes) > now);
-                scope.Complete();
-                return blocked
-                    ? new StatusDto { Code = ((int)HttpStatusCode.Forbidden).ToString(), Success = false, Message = "The address is blocked" }
-                    : Status(true, "The address is not blocked");
+                IpAddress = ipAddress,
+            });
+            var response = unitOfWorkScope.GetIpAddressStatus(ipAddress);
+            if (response.IsSuccessful)
+            {
+                status = response.Model as Models.Shared.StatusDto;
             }
-        }
-
-        private static TokenDto ToTokenDto(Token token, User user)
-        {
-            return new TokenDto
-            {
-                Code = ((int)HttpStatusCode.OK).ToString(),
-                Success = true,
-                UserId = token.UserId,
-                UserName = user?.UserName,
-                Token = token.AuthToken,
-                IssuedOn = token.IssuedOn,
-                ExpiresOn = token.ExpiresOn,
-                ExpiresIn = TokenTimeOut,
-                IpAddress = token.IpAddress,
-                ApplicationId = token.ApplicationId,
-                OTPVerified = token.LastUsedOn != null
-            };
-        }
-
-        private static StatusDto Status(bool success, string message)
-        {
-            return new StatusDto
-            {
-                Code = ((int)(success ? HttpStatusCode.OK : HttpStatusCode.BadRequest)).ToString(),
-                Success = success,
-                Message = message
-            };
-        }
-
-        private static string NewToken()
-        {
-            var bytes = new byte[32];
-            using (var rng = RandomNumberGenerator.Create())
-            {
-                rng.GetBytes(bytes);
-            }
-            return string.Concat(bytes.Select(b => b.ToString("x2")));
-        }
-
-        private static string NewOtp()
-        {
-            var bytes = new byte[4];
-            using (var rng = RandomNumberGenerator.Create())
-            {
-                rng.GetBytes(bytes);
-            }
-            return (BitConverter.ToUInt32(bytes, 0) % 1000000).ToString("D6");
+            return status;
         }
     }
 }

@@ -34,5 +34,10 @@ namespace BRARENEX.Workflow.Apis.Models.Authentication
         public DateTime? LastLoginOn { get; set; }
 
         public string LastLoginIpAddress { get; set; }
+
+        /// <summary>The user's second-factor channel; null when the user has none.</summary>
+        public AuthenticationTypeDto AuthenticationType { get; set; }
+
+        public string MobileNumber { get; set; }
     }
 }

@@ -17,5 +17,7 @@ namespace BRARENEX.Workflow.Apis.Models.User
 
         /// <summary>The owner when it is not the user itself.</summary>
         public UserDto OwnerUser { get; set; }
+
+        public UserProfileDto UserProfile { get; set; }
     }
 }

@@ -23,5 +23,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         int GetLanguageId(string langName);
         bool SendNotificationEmail(EventNotificationDetailsDto input);
         void SendNotification(EventNotificationDetailsDto notificationDetails);
+
+        // As TokenTransaction calls them
+        /// <summary>Sends a sign-in token; minutes is its life and ipAddress where it was asked from, when known.</summary>
+        bool SendAuthenticationEmail(string userName, string token, int minutes = 0, string ipAddress = null);
+        bool SendTokenSmsEmail(string mobileNumber, string token);
+        bool SendMobileNumberUpdateEmail(string userName, string mobileNumber);
+        bool SendEmailAddressUpdateEmail(string userName, string emailAddress);
+        bool SendTwoFaOtpEmail(string subject, string body, string emailAddress);
+        bool SendTwoFaOtpSmsEmail(string templateName, string text, string mobileNumber);
     }
 }

@@ -1,0 +1,10 @@
+namespace BRARENEX.Workflow.Apis.Models.User
+{
+    /// <summary>The contact details of a user.</summary>
+    public class UserProfileDto
+    {
+        public string EmailPrimary { get; set; }
+
+        public string PrimaryMobile { get; set; }
+    }
+}
