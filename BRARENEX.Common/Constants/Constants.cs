@@ -59,7 +59,7 @@ namespace BRARENEX.Common.Constants
         public const string VmHDDUsage = "VmHDDUsage";
         public const string VmCPUUsage = "VmCPUUsage";
         public const string VmBandwidthUsage = "VmBandwidthUsage";
-        public const string UserPicPath = "~/Content/UserPics";
+        public const string UserPicPath = "UserPicPath";
         public const string SharePointSiteUrlTemplate = "https://{0}.sharepoint.com";
         public const string MimetypeImageJpg = "image/jpeg";
         public const string MimeConentTypeOctetStream = "application/octet-stream";

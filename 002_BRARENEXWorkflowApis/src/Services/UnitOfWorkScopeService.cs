@@ -3,6 +3,7 @@ using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
+using Autofac;
 using BRARENEX.Common.Hooks.v1;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -14,6 +15,7 @@ using BRARENEX.Workflow.Apis.Hooks.v1.Api.Models;
 using BRARENEX.Workflow.Apis.Models.Authentication;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.User;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Services
 {
@@ -69,6 +71,7 @@ namespace BRARENEX.Workflow.Apis.Services
                 {
                     twoFa.VerificationOtp = NewOtp();
                     uow.Repository<TwoFASetting>().Update(twoFa);
+                    SendOtp(user, twoFa);
                 }
                 scope.Complete();
                 return Response(true, ToTokenDto(token, user, twoFa));
@@ -221,6 +224,7 @@ namespace BRARENEX.Workflow.Apis.Services
                 }
                 setting.VerificationOtp = NewOtp();
                 uow.Repository<TwoFASetting>().Update(setting);
+                SendOtp(uow.Repository<User>().FirstOrDefault(u => u.Id == row.UserId), setting);
                 scope.Complete();
                 return Response(true, Status(HttpStatusCode.OK, "A new OTP is set"));
             }
@@ -305,6 +309,19 @@ namespace BRARENEX.Workflow.Apis.Services
                 }
                 scope.Complete();
                 return Response(user != null, Status(user != null ? HttpStatusCode.OK : HttpStatusCode.NotFound, user != null ? "Failed attempts cleared" : "User not found"));
+            }
+        }
+
+        /// <summary>
+        /// Mails the code set for an e-mail second factor. An SMS code is not sent: the data layer
+        /// holds no mobile number.
+        /// </summary>
+        private static void SendOtp(User user, TwoFASetting setting)
+        {
+            if (!setting.IsSMSEnabled)
+            {
+                AutofacWebApiConfig.Container?.ResolveOptional<IEmailHelperTransaction>()?.SendTwoFaOtpEmail("Authentication OTP",
+                    string.Concat("<html>Your OTP for Login Authentication is ", setting.VerificationOtp, "</html>"), user?.Email);
             }
         }
 

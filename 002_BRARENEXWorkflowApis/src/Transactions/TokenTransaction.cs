@@ -31,7 +31,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public TokenTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
-            // No class implements IEmailHelperTransaction yet: it stays null until one is registered.
+            // EmailHelperTransaction, registered with the other transactions (null before the container is built).
             _emailHelperTransaction = AutofacWebApiConfig.Container?.ResolveOptional<IEmailHelperTransaction>();
         }
 

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 namespace BRARENEX.Workflow.Apis.Attributes.Validation
 {
     /// <summary>
-    /// No values are given, so the members are numbered 0 to 7 in the order listed. Reordering or
+    /// No values are given, so the members are numbered 0 to 9 in the order listed. Reordering or
     /// inserting members changes the meaning of any stored number.
     /// </summary>
     public enum Operator
@@ -19,6 +19,8 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
         /// plain value.
         /// </summary>
         RegExMatch,
-        NotRegExMatch
+        NotRegExMatch,
+        Contains,
+        DoesNotContain
     }
 }

@@ -52,7 +52,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
             operators = new Dictionary<Operator, OperatorMetadata>
             {
                 {
-                    Operator.Equal,
+                    Operator.EqualTo,
                     new OperatorMetadata
                     {
                         IsValid = (value, dependentValue) =>
@@ -60,7 +60,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
                     }
                 },
                 {
-                    Operator.NotEqual,
+                    Operator.NotEqualTo,
                     new OperatorMetadata
                     {
                         IsValid = (value, dependentValue) =>

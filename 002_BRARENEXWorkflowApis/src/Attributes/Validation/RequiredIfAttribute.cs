@@ -99,13 +99,13 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
 
         /// <summary>
         /// Initializes a new instance of the <see cref="RequiredIfAttribute"/> class.
-        /// This defaults the comparision to <see cref="Operator.Equal"/>.
+        /// This defaults the comparision to <see cref="Operator.EqualTo"/>.
         /// </summary>
         /// <param name="dependentProperty">The dependent Property.</param>
         /// <param name="dependentValue">The value of the dependent property.</param>
         /// <param name="errorCode">The error message.</param>
         public RequiredIfAttribute(string dependentProperty, object dependentValue, string errorCode)
-            : this(dependentProperty, Operator.Equal, dependentValue, errorCode)
+            : this(dependentProperty, Operator.EqualTo, dependentValue, errorCode)
         {
         }
         #endregion

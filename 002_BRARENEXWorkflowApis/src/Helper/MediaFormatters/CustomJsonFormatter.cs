@@ -1,4 +1,3 @@
-using BRARENEX.Workflow.Apis.Helper.Diagnostics.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System;

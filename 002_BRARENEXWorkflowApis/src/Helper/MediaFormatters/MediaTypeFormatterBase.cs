@@ -1,6 +1,4 @@
 using BRARENEX.Common.Constants;
-using BRARENEX.Job.Apis.StaticClasses;
-using BRARENEX.Workflow.Apis.Helper.Diagnostics.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;
 using System;

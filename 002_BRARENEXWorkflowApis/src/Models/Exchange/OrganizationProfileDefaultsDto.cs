@@ -4,6 +4,7 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
     using System.Collections.Generic;
     using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
     using BRARENEX.Workflow.Apis.Models.Shared;
+    using BRARENEX.Workflow.Apis.Models.UserProfile;
     using Newtonsoft.Json;
 
     public class OrganizationProfileDefaultsDto : StatusDto

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BRARENEX.Common.Helpers;
-using BRARENEX.DAL.Models;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Runtime.Serialization;
 

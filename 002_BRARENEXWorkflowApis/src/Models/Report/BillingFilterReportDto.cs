@@ -1,4 +1,3 @@
-using BRARENEX.Workflow.Apis.Models.Customer;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.Report

@@ -1,5 +1,4 @@
 using System;
-using BRARENEX.Workflow.Apis.Models.Customer;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.Report

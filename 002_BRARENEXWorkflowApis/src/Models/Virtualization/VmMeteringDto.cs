@@ -1,8 +1,6 @@
 using System.ComponentModel.DataAnnotations;
-using BRARENEX.Workflow.Apis.Models.Users;
 using BRARENEX.Workflow.Apis.Models.Invoice;
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Amazon.Ec2.Models;
 
 namespace BRARENEX.Workflow.Apis.Models.Virtualization
 {

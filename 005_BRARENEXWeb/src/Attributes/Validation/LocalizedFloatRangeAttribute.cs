@@ -36,9 +36,7 @@ namespace BRARENEX.Web.Attributes.Validation
             // "1,000.5", turns into two separators and fails.
             if (!decimal.TryParse(value.ToString().Replace('.', Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0]).Replace(',', Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator[0]), out temp))
                 return false;
-            // Any value that parses as a decimal passes here, whatever Minimum and Maximum are set
-            // to.
-            return true;
+            return temp >= Convert.ToDecimal(this.Minimum) && temp <= Convert.ToDecimal(this.Maximum);
         }
 
         /// <summary>

@@ -26,9 +26,7 @@ namespace BRARENEX.Web.Attributes.Validation
         /// <param name="value">The value of the object to validate.</param>
         public override bool IsValid(object value)
         {
-            // Every value, including null and values outside Minimum and Maximum, is reported as
-            // valid here.
-            return true;
+            return base.IsValid(value);
         }
 
         /// <summary>

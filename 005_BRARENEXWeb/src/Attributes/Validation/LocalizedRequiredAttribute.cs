@@ -4,23 +4,30 @@ using BRARENEX.Web.Common;
 namespace BRARENEX.Web.Attributes.Validation
 {
     /// <summary>
-    /// Required field whose message is the caption ErrorCaption of the page.
+    /// Required field whose message is the caption ErrorCaption of the page (also given as
+    /// LocalizedDisplayPath / LocalizedDisplayKey).
     /// </summary>
     public class LocalizedRequiredAttribute : RequiredAttribute
     {
-        public LocalizedRequiredAttribute(string page, string errorCaption)
+        public LocalizedRequiredAttribute(string resourceKey, string jsIdentification)
         {
-            T = Localizer.Make(page);
-            ErrorCaption = errorCaption;
+            LocalizedDisplayPath = resourceKey;
+            LocalizedDisplayKey = jsIdentification;
         }
 
-        public string ErrorCaption { get; }
+        public LocalizedRequiredAttribute()
+        {
+        }
 
-        private Localizer.CaptionDelegate T { get; }
+        public string LocalizedDisplayPath { get; set; }
+
+        public string LocalizedDisplayKey { get; set; }
+
+        public string ErrorCaption => LocalizedDisplayKey;
 
         public override string FormatErrorMessage(string name)
         {
-            return T(ErrorCaption);
+            return Localizer.Make(LocalizedDisplayPath)(ErrorCaption);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Common.Helpers;
 using static BRARENEX.Web.Common.Localizer;
-using BRARENEX.Web.Common.Validation;
 
 namespace BRARENEX.Web.Attributes.Validation
 {

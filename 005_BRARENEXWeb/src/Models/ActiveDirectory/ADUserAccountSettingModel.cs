@@ -2,13 +2,10 @@ namespace BRARENEX.Web.Models.ActiveDirectory
 {
     using Attributes.Validation;
     using Attributes.Validation.Enums;
-    using Common.Extensions;
-    using Infrastructure;
     using Shared;
     using System;
     using System.ComponentModel.DataAnnotations;
     using System.Web.Mvc;
-    using Common.Constants;
 
     /// <summary>
     /// Settings for one directory account, identified by UserId, UserDn and UserPrincipalName.

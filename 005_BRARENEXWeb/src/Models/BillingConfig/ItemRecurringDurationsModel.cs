@@ -5,8 +5,7 @@ namespace BRARENEX.Web.Models.BillingConfig
     using System.Web.Mvc;
 
     using BRARENEX.Web.Attributes.Validation;
-    using BRARENEX.Web.Common.Localizer;
-    using BRARENEX.Web.Common.UI.Helpers;
+    using static BRARENEX.Web.Common.Localizer;
     using BRARENEX.Web.Models.Shared;
     using Newtonsoft.Json;
 

@@ -4,12 +4,9 @@ namespace BRARENEX.Web.Models.ClusterSetting
 
     using System.Collections.Generic;
     using System.Web.Mvc;
-    using Framework.Constants;
-    using Framework.Services.Model;
     using BRARENEX.Common;
     using BRARENEX.Common.Helpers;
     using BRARENEX.Common.Models.ClusterSetting;
-    using Resources;
     using Shared;
 
     #endregion

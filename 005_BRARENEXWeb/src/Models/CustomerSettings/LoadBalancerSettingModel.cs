@@ -2,7 +2,6 @@ using System.Web;
 using System.Web.Mvc;
 
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Models.Servers;
 
 namespace BRARENEX.Web.Models.CustomerSettings
 {

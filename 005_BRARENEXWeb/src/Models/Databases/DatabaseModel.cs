@@ -195,7 +195,7 @@ namespace BRARENEX.Web.Models.Databases
         /// password field.
         /// </summary>
         [EqualTo("DbUserPassword", "add-user", "JS3")]
-        [RequiredIf("CreateDbUser", Operator.EqualTo, "add-user", "JS15")]
+        [RequiredIf("CreateDbUser", Operator.EqualTo, "True", "add-user", "JS15")]
         [AllowHtml]
         [UIHint("Password")]
         public string ConfirmPassword { get; set; }

@@ -1,5 +1,4 @@
 using BRARENEX.Web.Attributes.Validation;
-using BRARENEX.Web.Helpers;
 using BRARENEX.Web.Models.Shared;
 using System.ComponentModel.DataAnnotations;
 using System.Web;

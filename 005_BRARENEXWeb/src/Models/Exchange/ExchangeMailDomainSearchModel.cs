@@ -3,7 +3,6 @@ using BRARENEX.Web.Models.Shared;
 using System.Web;
 
 using System.Web.Mvc;
-using BRARENEX.Model.Domain.Entities.SysUser;
 
 namespace BRARENEX.Web.Models.Exchange
 {

@@ -1,10 +1,5 @@
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Models.SysUserModule;
 using System.Web;
-using BRARENEX.Services.Configuration;
-using BRARENEX.Services.Security;
-using BRARENEX.Services.SysUser;
-using BRARENEX.Web.Models.Shared.Base;
 using System.Web.Mvc;
 namespace BRARENEX.Web.Models.Exchange
 {

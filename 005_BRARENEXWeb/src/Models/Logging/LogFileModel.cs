@@ -5,11 +5,7 @@ using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Models;
 using BRARENEX.Common.FileTransfer;
 using BRARENEX.Web.Models.Logging;
-using BRARENEX.Web.Models.Configuration;
 using BRARENEX.Common.Extensions;
-using BRARENEX.Web.HttpRequests.Logging;
-using BRARENEX.Web.HttpRequests.Framework;
-using BRARENEX.Web.HttpRequests.Service;
 using Newtonsoft.Json.Linq;
 using BRARENEX.Web.Models.Shared;
 #pragma warning disable 1591

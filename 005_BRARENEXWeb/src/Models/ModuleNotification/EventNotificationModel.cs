@@ -2,7 +2,6 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.ErrorManager;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Configuration;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web;

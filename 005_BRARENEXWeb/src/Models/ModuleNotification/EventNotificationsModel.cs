@@ -1,7 +1,6 @@
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Configuration;
 using BRARENEX.Web.Models.Shared;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;

@@ -1,11 +1,8 @@
 using BRARENEX.Common.ErrorManager;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Common.Extensions;
 using static BRARENEX.Web.Common.Localizer;
-using BRARENEX.Web.Configuration;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Services.Contracts.NatIpAddress;
 using System;
 
 namespace BRARENEX.Web.Models.NatIpAddress

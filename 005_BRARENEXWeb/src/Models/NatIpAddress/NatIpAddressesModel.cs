@@ -1,4 +1,3 @@
-using BRARENEX.Web.Models.ModuleProfile;
 using BRARENEX.Web.Models.Shared;
 using System.Collections.Generic;
 using System.Web;

@@ -1,10 +1,8 @@
 using System;
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.BusinessVault.Constants;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Attributes.Validation.Enums;
-using BRARENEX.BusinessVault.Models.Shared;
 using System.Web.Mvc;
 using BRARENEX.Common.Constants;
 

@@ -3,7 +3,6 @@ using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.ActiveDirectory;
 using BRARENEX.Web.Models.Skype;
-using BRARENEX.Web.Models.SharePoint;
 
 namespace BRARENEX.Web.Models.Organizations
 {

@@ -4,7 +4,6 @@ using System.Web;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
 using static BRARENEX.Web.Common.Localizer;
-using BRARENEX.Web.Attributes.Common;
 
 namespace BRARENEX.Web.Models.Organizations
 {

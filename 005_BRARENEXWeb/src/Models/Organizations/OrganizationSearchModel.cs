@@ -4,14 +4,8 @@ using BRARENEX.Common.Extensions;
 using BRARENEX.Common.Helpers;
 using NLog;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.HttpRequests.Framework;
-using BRARENEX.Web.HttpRequests.Profile;
-using BRARENEX.Web.Models.Profile;
 
-using BRARENEX.Web.HttpRequests.Organization;
 using BRARENEX.Common.Caching;
-using BRARENEX.Web.HttpRequests.AD;
-using BRARENEX.Web.Models.Enums;
 
 namespace BRARENEX.Web.Models.Organizations
 {

@@ -1,5 +1,4 @@
 using BRARENEX.Web.Attributes.Validation;
-using BRARENEX.Web.Framework.UI.Grid;
 using BRARENEX.Web.Models.Shared;
 using System.Collections.Generic;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
-using BRARENEX.Web.Resources.App_GlobalResources;
 
 namespace BRARENEX.Web.Models.ServerRoles
 {

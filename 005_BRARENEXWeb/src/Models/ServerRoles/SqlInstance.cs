@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 using BRARENEX.Web.Attributes.Validation;
-using BRARENEX.Web.Resources.App_GlobalResources;
 
 namespace BRARENEX.Web.Models.ServerRoles
 {

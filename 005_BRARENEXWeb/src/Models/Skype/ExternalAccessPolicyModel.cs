@@ -5,13 +5,9 @@ using BRARENEX.Web.Models.Shared;
 
 using System.Xml.XPath;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Web.Database.Models;
-using BRARENEX.Web.Models.UserMgmt;
 
 using Newtonsoft.Json;
 using BRARENEX.Common.Constants;
-using BRARENEX.Web.Helpers;
-using BRARENEX.Web.Persistance.ScriptParam;
 
 using System.Xml.Serialization;
 

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Web.Models.Exchange;
-using BRARENEX.Web.Models.Organization;
 using BRARENEX.Web.Models.Shared;
 using System.Web.Mvc;
 namespace BRARENEX.Web.Models.Skype

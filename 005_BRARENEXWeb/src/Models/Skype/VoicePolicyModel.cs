@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Web;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.ViewModels.Shared;
 
 namespace BRARENEX.Web.Models.Skype
 {

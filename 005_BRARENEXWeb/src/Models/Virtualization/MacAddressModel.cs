@@ -2,7 +2,7 @@ namespace BRARENEX.Web.Models.Virtualization
 {
 	#region
 
-	using BRARENEX.Web.Common.Localizer;
+	using static BRARENEX.Web.Common.Localizer;
 	using BRARENEX.Web.Models.Shared;
 	using BRARENEX.Web.Attributes.Validation;
 

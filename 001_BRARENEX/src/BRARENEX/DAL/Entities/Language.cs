@@ -8,5 +8,6 @@ namespace BRARENEX.DAL.Entities
     public class Language : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
     }
 }
