@@ -286,13 +286,20 @@ namespace BRARENEX.Common.ErrorLog
     {
         /// <summary>appSettings "EnvType": the environment (development, test, production...).</summary>
         public string EnvType { get; set; }
+
+        /// <summary>appSettings "GenericPermissionPrefix": the name prefix of the generic permissions.</summary>
+        public string GenericPermissionPrefix { get; set; }
     }
 
     public static class Config
     {
         public static AppConfigValues GetAppConfigValues()
         {
-            return new AppConfigValues { EnvType = ConfigurationManager.AppSettings["EnvType"] };
+            return new AppConfigValues
+            {
+                EnvType = ConfigurationManager.AppSettings["EnvType"],
+                GenericPermissionPrefix = ConfigurationManager.AppSettings["GenericPermissionPrefix"]
+            };
         }
     }
 }

@@ -1,10 +1,12 @@
-using System.Configuration;
 using System.Linq;
 using System.Net.Http;
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Common.ErrorLog;
+using BRARENEX.Common.Constants;
 using BRARENEX.DAL;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
+using UserPermission = BRARENEX.DAL.Entities.UserPermission;
 using BRARENEX.Workflow.Apis.Models.PermissionCategory;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Runtime.CompilerServices;
@@ -31,9 +33,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
-                    var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == userId);
+                    var user = DAL.User.GetUserById(dbContext, userId);
                     // The host administrator holds every right.
                     if (user != null && user.IsHost == true)
                     {
@@ -43,11 +45,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                     // An unknown resource name fails here with the given message instead of
                     // falling through to a denial.
-                    var apiPermission = dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == userPermisionName);
-                    if (user == null || apiPermission == null)
-                        throw new System.Collections.Generic.KeyNotFoundException("Requested Resource is not available");
-                    var permissionAllocationCount = RoleGrant(dbContext, apiPermission.Id, user.RoleId);
-                    var permissionAllocationCountOrg = UserGrant(dbContext, apiPermission.Id, user.Id);
+                    var apiPermission = DAL.PermissionCategory.GetPermissionByName(dbContext, userPermisionName)
+                        .CheckEntityExistence("Requested Resource is not available");
+                    var permissionAllocationCount = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
+                        apiPermission.Id, user.UserRoleId);
+                    var permissionAllocationCountOrg =
+                        DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                            apiPermission.Id, user.Id, apiPermission.PermissionCategoryGroupId);
                     // Either source is enough: the role grant or the user's own or organisation
                     // grant. The lookup that follows is keyed on the specific permission.
                     if (permissionAllocationCount.AllocatedInput || permissionAllocationCount.AllocatedOutput ||
@@ -55,8 +59,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         || permissionAllocationCountOrg.AllocatedInput || permissionAllocationCountOrg.AllocatedOutput ||
                         permissionAllocationCountOrg.AllocatedPrint)
                     {
-                        userPermission = dbContext.Repository<UserPermission>()
-                            .FirstOrDefault(p => p.UserId == user.Id && p.PermissionCategoryId == apiPermission.Id);
+                        userPermission =
+                            DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
+                                apiPermission.Id);
                         if (userPermission == null)
                         {
                             // The new row takes its flags from the role grant only. Organisation
@@ -73,7 +78,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                 AllocatedPrint = permissionAllocationCount.AllocatedPrint,
                                 EditOnlyPrint = permissionAllocationCount.EditOnlyPrint
                             };
-                            dbContext.Repository<UserPermission>().Add(userPermission);
+                            DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
                         }
                         dbScope.Complete();
                         return new UserPermissionDto
@@ -90,21 +95,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         // Only these three roles may fall back to a generic permission when the
                         // role and organisation hold no specific grant.
-                        if (user.RoleId == CConstants.TeacherRoleId || user.RoleId == CConstants.StudentRoleId ||
-                            user.RoleId == CConstants.ClientAdmin)
+                        if (user.UserRoleId == CConstants.TeacherRoleId || user.UserRoleId == CConstants.StudentRoleId ||
+                            user.UserRoleId == CConstants.ClientAdmin)
                         {
-                            var genericPermissionPrefix = ConfigurationManager.AppSettings["GenericPermissionPrefix"];
+                            var configKeys = Config.GetAppConfigValues();
                             // The generic name is the configured prefix plus "/" plus an id. The
                             // group-level name is tried first, then one built from the
                             // permission's own id. For example, with group 7 and id 42,
                             // "<prefix>/7" is tried before "<prefix>/42".
-                            var groupName = genericPermissionPrefix + "/" + apiPermission.PermissionCategoryGroupId;
-                            var idName = genericPermissionPrefix + "/" + apiPermission.Id;
-                            var apiPermissionGeneric = dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == groupName) ??
-                                dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == idName);
+                            var apiPermissionGeneric = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                configKeys.GenericPermissionPrefix + "/" + apiPermission.PermissionCategoryGroupId) ??
+                                DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                    configKeys.GenericPermissionPrefix + "/" + apiPermission.Id);
                             if (apiPermissionGeneric != null)
                             {
-                                var permissionAllocationCountGeneric = RoleGrant(dbContext, apiPermissionGeneric.Id, user.RoleId);
+                                var permissionAllocationCountGeneric = DAL.PermissionCategoryUserRole.GetPermissionByUserRoleId(dbContext,
+                                    apiPermissionGeneric.Id, user.UserRoleId);
                                 if (permissionAllocationCountGeneric.AllocatedInput ||
                                     permissionAllocationCountGeneric.AllocatedOutput ||
                                     permissionAllocationCountGeneric.AllocatedPrint)
@@ -112,8 +118,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     // The existing-row lookup uses the generic permission's id.
                                     // The row created below stores the specific permission id, so
                                     // the two keys differ.
-                                    userPermission = dbContext.Repository<UserPermission>()
-                                        .FirstOrDefault(p => p.UserId == user.Id && p.PermissionCategoryId == apiPermissionGeneric.Id);
+                                    userPermission =
+                                        DAL.UserPermission.GetUserPermissionByPermissionCategoryId(dbContext, user.Id,
+                                            apiPermissionGeneric.Id);
                                     if (userPermission == null)
                                     {
                                         userPermission = new UserPermission
@@ -127,7 +134,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                             AllocatedPrint = permissionAllocationCountGeneric.AllocatedPrint,
                                             EditOnlyPrint = permissionAllocationCountGeneric.EditOnlyPrint
                                         };
-                                        dbContext.Repository<UserPermission>().Add(userPermission);
+                                        DAL.UserPermission.CreateUserPermission(dbContext, userPermission);
                                     }
                                     dbScope.Complete();
                                     return new UserPermissionDto
@@ -164,17 +171,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
 
                     if (permissionDto.Input != null)
                     {
                         foreach (var input in permissionDto.Input)
                         {
-                            var permissionCategory = PermissionByName(dbContext, input.Input);
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                input.Input);
                             if (permissionCategory != null)
                             {
-                                input.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedInput;
+                                input.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId).AllocatedInput;
                             }
                         }
                     }
@@ -182,10 +191,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         foreach (var output in permissionDto.Output)
                         {
-                            var permissionCategory = PermissionByName(dbContext, output.Output);
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                output.Output);
                             if (permissionCategory != null)
                             {
-                                output.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedOutput;
+                                output.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId).AllocatedOutput;
                             }
                         }
                     }
@@ -193,10 +204,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     {
                         foreach (var print in permissionDto.Print)
                         {
-                            var permissionCategory = PermissionByName(dbContext, print.Print);
+                            var permissionCategory = DAL.PermissionCategory.GetPermissionByName(dbContext,
+                                print.Print);
                             if (permissionCategory != null)
                             {
-                                print.Value = UserGrant(dbContext, permissionCategory.Id, permissionDto.UserId).AllocatedPrint;
+                                print.Value = DAL.UserPermission.GetUserPermissionsAllocatedCount(dbContext,
+                                    permissionCategory.Id, permissionDto.UserId, permissionCategory.PermissionCategoryGroupId).AllocatedPrint;
                             }
                         }
                     }
@@ -210,11 +223,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
-                    // Allocated: a grant of the user on that resource's permission.
-                    var userPermission = UserGrant(dbContext, cResourceId, userId);
-                    return userPermission.AllocatedInput || userPermission.AllocatedOutput || userPermission.AllocatedPrint;
+                    var userPermission = DAL.UserPermission.CheckIfAllocated(dbContext, userId, cResourceId, true);
+                    return userPermission;
                 }
             }
         }
@@ -230,14 +242,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return true;
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
                     bool validateRights = false;
                     do
                     {
                         // The loop stops when a user is missing or is its own creator. A creation
                         // cycle between different users would never meet either condition.
-                        var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == ownerId);
+                        var user = DAL.User.GetUserById(dbContext, ownerId);
                         if (user == null)
                             break;
                         if (user.Id == conditionalApiUserId || user.CreatedBy == conditionalApiUserId)
@@ -262,10 +274,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return true;
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
                     bool validateRights = false;
-                    var user = dbContext.Repository<User>().FirstOrDefault(u => u.Id == userId);
+                    var user = DAL.User.GetUserById(dbContext, userId);
                     if (user != null)
                     {
                         if (user.Id == apiUserId)
@@ -286,9 +298,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
-                    var user = dbContext.Repository<UserOrganizations>().Where(o => o.UserId == apiUserId).ToList();
+                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
                     // A user with no active detail records belongs to no organisation.
                     if (user == null || user.Count == 0)
                         return false;
@@ -309,42 +321,45 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var dbScope = new UnitOfWorkScope())
             {
-                var dbContext = new UnitOfWork();
+                using (var dbContext = dbScope.CreateContext())
                 {
-                    var user = dbContext.Repository<UserOrganizations>().Where(o => o.UserId == apiUserId).ToList();
+                    var user = DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, apiUserId);
                     if (user != null && user.Count == 1)
                     {
-                        var userSubOU = user[0].SubOU;
+                        var userSubOU = user[0].SyncKey;
                         if (!string.IsNullOrEmpty(userSubOU) && userSubOU != "0" && userSubOU.Split(CConstants.KeySplit).Length == 1)
                         {
                             if (userSubOU == subOu)
                             {
                                 return true;
                             }
+                            else
+                            {
+                                // For a different sub-unit, the caller also needs the
+                                // AllowManageAllOuUsers flag.
+                                if (user[0].AllowManageAllOuUsers)
+                                {
+                                    var subOrg = DAL.SubOrganization.GetSubOrganizationById(dbContext, user[0].SuborganizationId);
+                                    // If the caller's sub-organisation has a usable SyncKey, the
+                                    // target sub-unit is checked against the directory user's
+                                    // connector organisation. Otherwise a plain organisation match
+                                    // decides.
+                                    if (subOrg != null && !string.IsNullOrEmpty(subOrg.SyncKey) && subOrg.SyncKey != "0")
+                                    {
+                                        var subUserOU = DAL.AzureDirectoryUser.GetAzureDirectoryUserBySyncKey(dbContext, subOu);
+                                        return (subUserOU != null && subUserOU.AzureConnector.Organizationid == subOrg.Id);
+                                    }
+                                    else
+                                    {
+                                        return user[0].OrganizationId == orgId;
+                                    }
+                                }
+                            }
                         }
                     }
                     return false;
                 }
             }
-        }
-    
-        private static PermissionCategory PermissionByName(UnitOfWork dbContext, string name)
-        {
-            return dbContext.Repository<PermissionCategory>().FirstOrDefault(p => p.Name == name);
-        }
-
-        /// <summary>The role's grant on a permission (nothing allocated when the role has none).</summary>
-        private static PermissionCategoryPermissions RoleGrant(UnitOfWork dbContext, int permissionCategoryId, int roleId)
-        {
-            return dbContext.Repository<PermissionCategoryPermissions>()
-                .FirstOrDefault(p => p.PermissionCategoryId == permissionCategoryId && p.RoleId == roleId) ?? new PermissionCategoryPermissions();
-        }
-
-        /// <summary>The user's own grant on a permission (nothing allocated when the user has none).</summary>
-        private static UserPermission UserGrant(UnitOfWork dbContext, int permissionCategoryId, int userId)
-        {
-            return dbContext.Repository<UserPermission>()
-                .FirstOrDefault(p => p.PermissionCategoryId == permissionCategoryId && p.UserId == userId) ?? new UserPermission();
         }
     }
 }

@@ -14,6 +14,7 @@ using MySqlConnector;
 
 namespace BRARENEX.DAL.Core
 {
+    using BRARENEX.DAL.Entities; // before the static helpers of BRARENEX.DAL named like entities
     /// <summary>
     /// The mapping of every entity (table = class name, columns = its plain properties, key as
     /// KeyOf says) and of the navigation properties, on the database of the connection string

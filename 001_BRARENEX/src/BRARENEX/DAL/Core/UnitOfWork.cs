@@ -7,6 +7,7 @@ using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.DAL.Core
 {
+    using BRARENEX.DAL.Entities; // before the static helpers of BRARENEX.DAL named like entities
     /// <summary>
     /// Every repository below is built over the single context held in _dbContext. Entities loaded,
     /// added or changed through different repositories are tracked together, and SaveChanges

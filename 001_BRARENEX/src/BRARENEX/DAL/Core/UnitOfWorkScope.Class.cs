@@ -43,6 +43,15 @@ namespace BRARENEX.DAL.Core
             }
         }
 
+        /// <summary>
+        /// A context working in this scope's transaction (Repository&lt;T&gt;() and the static DAL
+        /// helpers); dispose it before the scope.
+        /// </summary>
+        public UnitOfWork CreateContext()
+        {
+            return new UnitOfWork(this);
+        }
+
         public void Complete()
         {
             _completed = true;

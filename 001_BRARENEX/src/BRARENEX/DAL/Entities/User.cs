@@ -15,6 +15,8 @@ namespace BRARENEX.DAL.Entities
         public string FullName { get; set; }
         public string Email { get; set; }
         public int RoleId { get; set; }
+        /// <summary>The role under the name the permission checks read (not a column of its own).</summary>
+        public int UserRoleId => RoleId;
         public int OwnerId { get; set; }
         public int CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }

@@ -3,6 +3,7 @@ using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.DAL.Core.Interfaces
 {
+    using BRARENEX.DAL.Entities; // before the static helpers of BRARENEX.DAL named like entities
     /// <summary>
     /// A Unit Of Work Pattern interface, we define all the entities here.
     /// </summary>
