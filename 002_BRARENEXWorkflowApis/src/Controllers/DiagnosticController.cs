@@ -19,10 +19,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         /// <summary>
         /// Both transactions come from the dependency resolver; the actions use the diagnostic one.
-        /// The servers one is optional: nothing implements IServersTransaction yet.
         /// </summary>
         public DiagnosticController(IDiagnosticTransaction diagnosticTransaction,
-            IServersTransaction serversTransaction = null)
+            IServersTransaction serversTransaction)
         {
             _diagnosticTransaction = diagnosticTransaction;
             _serversTransaction = serversTransaction;

@@ -1,4 +1,5 @@
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Net.Http;
 using System.Web.Http;
@@ -34,7 +35,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Every query parameter is optional, so an empty string or false is used when a
             // parameter is left out.
-            return null;
+            return CreateResponseMessage(_serverRolesTransaction.GetRolesNew(rolesType ?? "", roleName ?? "", clusterEnabled));
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllStats()
         {
-            return null;
+            return CreateResponseMessage(_serversTransaction.ListStats(new StatsSearchDto()));
         }
 
     }

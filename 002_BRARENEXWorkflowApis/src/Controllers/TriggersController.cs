@@ -30,7 +30,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllTriggers([FromUri]TriggerSearchDto searchDto)
         {
             
-            return null;
+            return CreateResponseMessage(_triggersTransaction.GetAllTriggers(searchDto));
         }
 
 
@@ -42,7 +42,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddTrigger(TriggerDto input)
         {
             
-            return null;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_triggersTransaction.AddTrigger(input));
         }
         
         [HttpPut]
@@ -52,7 +53,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage UpdateTrigger(int triggerId, TriggerDto input)
         {
             
-            return null;
+            input.TriggerId = triggerId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_triggersTransaction.UpdateTrigger(input));
         }
 
         
@@ -67,7 +70,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage EnableDisableTrigger(int triggerId, TriggerDto inputDto)
         {
             
-            return null;
+            inputDto.TriggerId = triggerId;
+            inputDto.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_triggersTransaction.EnableDisableTrigger(inputDto));
         }
 
 
@@ -77,7 +82,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetTriggerDetails(int triggerId)
         {
             
-            return null;
+            var trigger = _triggersTransaction.GetTriggerDetails(triggerId);
+            return trigger == null ? SendNotFoundResponse("trigger not found") : CreateResponseMessage(trigger);
         }
 
 
@@ -88,7 +94,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage DeleteTrigger(int triggerId)
         {
             
-            return null;
+            return CreateResponseMessage(_triggersTransaction.DeleteTrigger(triggerId, ApiUserId));
         }
 
         
@@ -97,7 +103,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllTriggerEntities()
         {
             
-            return null;
+            return CreateResponseMessage(_triggersTransaction.GetAllTriggerEntities());
 
         }
 
@@ -113,7 +119,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetTriggerTags(int triggerEntityId, [FromUri]TriggerEntityTagsSearchDto searchDto)
         {
             
-            return null;
+            searchDto = searchDto ?? new TriggerEntityTagsSearchDto();
+            searchDto.TriggerEntityId = triggerEntityId;
+            return CreateResponseMessage(_triggersTransaction.GetAllTriggerTags(searchDto));
         }
         
         /// <summary>
@@ -125,7 +133,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetTriggerActions(int triggerEntityId, [FromUri]TriggerSearchDto searchDto)
         {
             
-            return null;
+            searchDto = searchDto ?? new TriggerSearchDto();
+            searchDto.TriggerEntityId = triggerEntityId;
+            return CreateResponseMessage(_triggersTransaction.GetAllTriggerActions(searchDto));
         }
     }
 }

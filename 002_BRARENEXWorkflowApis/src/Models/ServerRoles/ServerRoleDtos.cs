@@ -1,10 +1,35 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.ServerRoles
 {
     // The DTOs IServersTransaction names; members come with the callers that use them.
-    public class ServerRoleDto : StatusDto { }
-    public class ServerRolesDto : StatusDto { }
-    public class ServerRolesStatsListDto : StatusDto { }
-    public class ExchangeNetworkSharedPathDto : StatusDto { }
+
+    /// <summary>A role configured on a server (a ServerRoleSetting row): Id is the setting's id.</summary>
+    public class ServerRoleDto : StatusDto
+    {
+        public int Id { get; set; }
+        public int ServerId { get; set; }
+        public string ServerName { get; set; }
+        public int RoleId { get; set; }
+        public string RoleName { get; set; }
+        public string BindingName { get; set; }
+        public string Settings { get; set; }
+    }
+
+    public class ServerRolesDto : StatusDto
+    {
+        public List<ServerRoleDto> ServerRoles { get; set; }
+    }
+
+    public class ServerRolesStatsListDto : StatusDto
+    {
+        public List<StatsDto> Stats { get; set; }
+        public int TotalRecords { get; set; }
+    }
+
+    public class ExchangeNetworkSharedPathDto : StatusDto
+    {
+        public string NetworkSharedPath { get; set; }
+    }
 }

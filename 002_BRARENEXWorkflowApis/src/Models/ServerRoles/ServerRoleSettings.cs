@@ -3,7 +3,10 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
     // The settings of a server role, stored as XML in ServerRoleSetting.Settings (or
     // Office365Setting.Settings) and read back by TransactionBase.GetServerRoleDetails /
     // GetOffice365*SettingsObject; members come with the callers that use them.
-    public class ExchangeServerRole { }
+    public class ExchangeServerRole
+    {
+        public string NetworkSharedPath { get; set; }
+    }
     public class SharepointServerRole { }
     public class ActiveDirectoryServerRole { }
     public class HyperVServerRole { }

@@ -191,6 +191,7 @@ namespace BRARENEX.DAL.Core
                 .Association(x => x.CResourceResources, x => x.Id, y => y.ResourceId);
             builder.Entity<CResourceResourceComponent>().Association(x => x.CResource, x => x.CResourceId, y => y.Id);
             builder.Entity<QuotaReport>().Association(x => x.CResourceComponent, x => x.CResourceComponentId, y => y.Id, true);
+            builder.Entity<Triggers>().Association(x => x.TriggerEntity, x => x.TriggerEntityId, y => y.Id, true);
 
             builder.Build();
             return schema;

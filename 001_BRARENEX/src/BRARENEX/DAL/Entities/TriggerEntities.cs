@@ -3,10 +3,12 @@ using BRARENEX.DAL.Core.Base;
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// What a trigger can watch (a mailbox, a contact...), under the server role it belongs to.
     /// </summary>
     public class TriggerEntities : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int RoleId { get; set; }
+        public string EntityName { get; set; }
     }
 }
