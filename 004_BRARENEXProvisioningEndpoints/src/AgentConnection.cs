@@ -16,5 +16,20 @@ namespace BRARENEX.Provisioning.Endpoints
 
         public static EndpointAddress Address(ServiceDetailDto serviceDetail, string service) =>
             new EndpointAddress("http://" + serviceDetail.HostName + ":" + (serviceDetail.Port > 0 ? serviceDetail.Port : DefaultPort) + "/" + service + ".svc");
+
+        /// <summary>True when there is no client yet or the one there can no longer be used.</summary>
+        public static bool NeedsNew(ICommunicationObject client) =>
+            client == null || client.State == CommunicationState.Faulted || client.State == CommunicationState.Closed;
+
+        /// <summary>Aborts a faulted client (Close would throw on it) and closes an open one.</summary>
+        public static void Release(ICommunicationObject client)
+        {
+            if (client == null)
+                return;
+            if (client.State == CommunicationState.Faulted)
+                client.Abort();
+            else if (client.State != CommunicationState.Closed)
+                client.Close();
+        }
     }
 }

@@ -20,7 +20,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         /// </summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
-            if (_client == null || _client.State == CommunicationState.Faulted || _client.State == CommunicationState.Closed)
+            if (AgentConnection.NeedsNew(_client))
                 _client = new DnsServerServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "DnsServerService"));
         }
 
@@ -156,12 +156,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public void Dispose()
         {
-            if (_client == null)
-                return;
-            if (_client.State == CommunicationState.Faulted)
-                _client.Abort();
-            else if (_client.State != CommunicationState.Closed)
-                _client.Close();
+            AgentConnection.Release(_client);
         }
     }
 }

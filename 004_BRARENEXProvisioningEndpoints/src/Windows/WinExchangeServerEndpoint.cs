@@ -35,7 +35,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         /// </summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
-            if (client == null || client.State == CommunicationState.Faulted || client.State == CommunicationState.Closed)
+            if (AgentConnection.NeedsNew(client))
                 client = new ExchangeServerServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "ExchangeServerService"));
         }
 
@@ -1318,12 +1318,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         /// </summary>
         public void Dispose()
         {
-            if (client == null)
-                return;
-            if (client.State == CommunicationState.Faulted)
-                client.Abort();
-            else if (client.State != CommunicationState.Closed)
-                client.Close();
+            AgentConnection.Release(client);
         }
 
         /// <summary>
