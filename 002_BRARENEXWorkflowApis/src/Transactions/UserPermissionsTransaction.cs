@@ -219,6 +219,27 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
+        {
+            var report = new BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto();
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var planResources = uow.Repository<BRARENEX.DAL.Entities.PlanResource>().Where(x => x.PlanId == planId).ToList();
+                foreach (var planResource in planResources)
+                {
+                    var resource = uow.Repository<BRARENEX.DAL.Entities.Resource>().Get(planResource.ResourceId);
+                    if (resource != null && resource.MaxQty > 0 && planResource.Quantity > resource.MaxQty)
+                    {
+                        report.Resources.Add(resource.Name);
+                    }
+                }
+                dbScope.Complete();
+            }
+            report.Exceeded = report.Resources.Count > 0;
+            return report;
+        }
+
         public bool CheckIfAllocated(int userId, int cResourceId)
         {
             using (var dbScope = new UnitOfWorkScope())

@@ -1,5 +1,8 @@
 using System;
+using System.Linq;
 using System.Net;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -51,6 +54,63 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return NotFound();
             }
             return new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
+        }
+
+        public ApiUserContext GetOwnerByUsername(string userName)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var users = new UnitOfWork().Repository<User>();
+                var user = string.IsNullOrEmpty(userName)
+                    ? users.Where(u => u.IsHost == true).OrderBy(u => u.Id).FirstOrDefault()
+                    : users.Where(u => u.UserName == userName).FirstOrDefault();
+                scope.Complete();
+                return user == null ? new ApiUserContext { UserId = -1, OwnerId = -1 }
+                    : new ApiUserContext { UserId = user.Id, UserName = user.UserName, OwnerId = user.OwnerId, IsHost = user.IsHost == true };
+            }
+        }
+
+        public int GetConditionalRequestApiUserId(int apiUserId)
+        {
+            return apiUserId;
+        }
+
+        public bool IsUserUnderParent(int parentId, int userId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var users = new UnitOfWork().Repository<User>();
+                var user = users.Get(userId);
+                // The host owns itself: the chain ends where a user is its own owner.
+                for (var depth = 0; user != null && user.OwnerId != user.Id && depth < 32; depth++)
+                {
+                    if (user.OwnerId == parentId)
+                    {
+                        return true;
+                    }
+                    user = users.Get(user.OwnerId);
+                }
+                scope.Complete();
+                return false;
+            }
+        }
+
+        public bool IsSubUser(int userId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var users = new UnitOfWork().Repository<User>();
+                var user = users.Get(userId);
+                var owner = user == null ? null : users.Get(user.OwnerId);
+                scope.Complete();
+                return owner != null && owner.IsHost != true;
+            }
+        }
+
+        /// <summary>No approval store is kept: nothing waits for an approval here.</summary>
+        public bool AddApproval(object approval)
+        {
+            return false;
         }
 
         private static StatusDto Refusal(HttpStatusCode code, string message)

@@ -85,10 +85,20 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             get { return this.tokenTransaction; }
             set { this.tokenTransaction = value; }
         }
+
+        /// <summary>The module, action, id parameter and permission when named as properties.</summary>
+        public string Controller { get; set; }
+        public string Action { get; set; }
+        public string ParameterNames { get; set; }
+        public string Permission { get; set; }
         #endregion
 
 
         #region Constructors
+        public AuditAttribute()
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AuditAttribute"/> class.
         /// </summary>

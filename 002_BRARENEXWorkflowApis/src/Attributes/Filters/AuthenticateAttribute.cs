@@ -125,6 +125,11 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             var user = _tokenTransaction.ValidateToken(token, _ipAddress);
             actionContext.Request.Properties["user"] = user;
             actionContext.Request.Properties["auth_token"] = token;
+            // The claims UserClaimHelper reads
+            var principal = new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(
+                new[] { new System.Security.Claims.Claim("UserId", user.UserId.ToString()) }, "Basic"));
+            actionContext.RequestContext.Principal = principal;
+            System.Threading.Thread.CurrentPrincipal = principal;
             if (HttpContext.Current != null)
             {
                 HttpContext.Current.Items["user"] = user;

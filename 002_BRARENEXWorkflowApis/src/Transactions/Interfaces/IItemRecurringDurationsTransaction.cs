@@ -8,5 +8,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     public interface IItemRecurringDurationsTransaction
     {
         ItemBillingDetailsDto GetItemRecurringDurations(int sourceItemId, string itemType, int ownerId);
+
+        void AddItemRecurringDurationsForNewPlan(int planId);
+
+        void AddItemRecurringDurationsForExistingPlan(BRARENEX.Workflow.Apis.Models.Plan.PlanDto plan);
+
+        void DeleteItemRecurringDurationsForExistingPlan(int planId);
+
+        ItemBillingDetailsDto GetPlanRecurringDurations(int planId);
     }
 }

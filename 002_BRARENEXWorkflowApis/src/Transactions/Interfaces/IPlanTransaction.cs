@@ -8,32 +8,36 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IPlanTransaction
     {
-        PlanDto AddPlan(PlanDto planDetails);
+        PlanDto PlanAdd(PlanDto planDetails, int? copiedFromPlanId);
 
-        PlanDto UpdatePlan(PlanDto planDetails);
+        PlanDto PlanUpdate(int planId, PlanDto planDetails);
 
-        PlanDto GetPlanDetails(int planId);
+        PlanDto GetPlan(int planId);
 
-        StatusDto DeletePlan(int planId, int apiUserId);
+        StatusDto PlanDelete(int planId);
 
-        PlansDto GetAllPlans(PlanSearchDto searchDetails);
+        PlanListDto GetAllPlansList(PlanSearchDto searchDetails, int apiUserId, int conditionalApiUserId);
 
-        PlansStatsDto ListStats(StatsSearchDto statsSearchDto);
+        PlanStatsDto GetPlanStats(int apiUserId, int conditionalApiUserId);
 
-        PlansStatsListDto ListStatsUsersList(StatsUserSearchDto statsSearchDto);
+        StatsListDto GetPlanStatsForUserList(int ownerId, StatsUserSearchDto statsSearchDto, int apiUserId, int conditionalApiUserId);
 
         /// <summary>
         /// conditionalApiUser scopes the name check to that user.
         /// </summary>
-        StatusDto IsPlanNameAvailable(string planName, int conditionalApiUser);
+        StatusDto IsPlanNameAvailable(string planName, int conditionalApiUser = 0);
 
-        PlansVisibilityDto GetAllVisiblePlans(PlansVisibilitySearchDto searchDetails);
+        bool? IsUserAuthorizedToManagePlan(int planId, int userId);
 
-        PlanDto SaveImportPlan(PlanDto planDetails);
+        bool? IsUserAuthorizedToViewPlan(int planId, int userId);
 
-        ResourcePropertiesDto GetAllResourceProperties(ResourcePropertySearchDto searchDto);
+        PlanListDto SaveImportPlan(string selectedPlans, int apiUserId, int conditionalApiUserId);
 
-        ResourcePropertiesDto SetResourceProperties(ResourcePropertiesDto searchDto);
+        PlanDto CopyPlan(int planId, int apiUserId);
+
+        void IncreasePlanUsage(int planId);
+
+        void DecreasePlanUsage(int planId);
 
         bool IsPlanVisibletoUser(int planId, int userId);
 

@@ -8,44 +8,37 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>
         /// Records a plan sold to a customer and returns the stored sale.
         /// </summary>
-        SoldPlanDto AddSoldPlan(SoldPlanDto soldPlanDetails);
+        SellPlanDto AddSoldPlan(SellPlanDto soldPlanDetails);
 
-        SoldPlanDto GetSoldPlanDetails(int soldPlanId);
+        SellPlanDto GetSellPlanDto(int soldPlanId);
+
+        SoldPlan GetSoldPlan(int soldPlanId);
+
+        System.Collections.Generic.List<int> GetSoldPlanIds(int userId);
 
         /// <summary>
         /// Delete returns a plan-specific status type, not the shared status.
         /// </summary>
-        SoldPlanStatusDto DeleteSoldPlan(int apiUserId, int soldPlanId);
+        void DeleteSoldPlan(int soldPlanId);
 
         SoldPlansDto GetAllSoldPlans(SoldPlanSearchDto searchDetails);
 
         /// <summary>
         /// Takes a separate type that carries the disabled flag.
         /// </summary>
-        StatusDto UpdateSoldPlan(SoldPlansIsDisabled soldPlans);
+        void UpDateSoldPlanStatus(int soldPlanId, bool isDisabled);
+
+        void UpDateSoldPlan(SoldPlan soldPlan);
 
         /// <summary>
         /// Billing details are updated on their own, apart from the rest of the plan.
         /// </summary>
-        StatusDto UpdateSoldPlanBillingDetails(SoldPlanBillingDetailDto soldPlanBillingDetailDto);
+        void UpdateSoldPlanBillingDetails(int soldPlanId, SoldPlanBillingDetailDto soldPlanBillingDetailDto);
 
         /// <summary>
         /// True when the given plan has been sold to the given user under the given owner.
         /// </summary>
         bool IsPlanSoldtoUser(int planId, int userId, int ownerId);
 
-        /// <summary>
-        /// A single call either adds or updates the consumed resource record for a sold plan.
-        /// </summary>
-        ConsumedRes2SoldPlanDto AddUpdateConsumedRes2SoldPlan(ConsumedRes2SoldPlanDto consumedRes2SoldPlanDto);
-
-        ConsumedRes2SoldPlanDto GetConsumedSoldPlanDetails(int id);
-
-        ConsumedRes2SoldPlansDto GetConsumedRes2SoldPlans(ConsumedRes2SoldPlanSearchDto searchDetails);
-
-        /// <summary>
-        /// Groups the items provisioned under one sold plan by resource.
-        /// </summary>
-        ProvisionedItemsByResourceDto GetProvisionedItemsByResource(int soldPlanId);
     }
 }

@@ -1,12 +1,24 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// A billed line of an invoice: a sold plan's period, one of its resources or add-ons, or a manual item.
     /// </summary>
     public class InvoiceItems : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int InvoiceId { get; set; }
+        public int UserId { get; set; }
+        public int OwnerId { get; set; }
+        public int SoldPlanId { get; set; }
+        public string Description { get; set; }
+        public int Quantity { get; set; }
+        public decimal UnitPrice { get; set; }
+        public decimal Amount { get; set; }
+        public decimal TaxAmount { get; set; }
+        public string Status { get; set; }
+        public DateTime ItemDate { get; set; }
     }
 }

@@ -1,12 +1,19 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// A tax applied to an invoice item by a tax rule.
     /// </summary>
     public class InvoiceTaxDetails : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int InvoiceId { get; set; }
+        public int InvoiceItemId { get; set; }
+        public int TaxRuleId { get; set; }
+        public string TaxName { get; set; }
+        public decimal Rate { get; set; }
+        public decimal Amount { get; set; }
     }
 }

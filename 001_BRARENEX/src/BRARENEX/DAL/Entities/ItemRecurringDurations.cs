@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class ItemRecurringDurations : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ItemId { get; set; }
+        public string ItemType { get; set; }
+        public int RecurringDurationId { get; set; }
+        public decimal Price { get; set; }
     }
 }

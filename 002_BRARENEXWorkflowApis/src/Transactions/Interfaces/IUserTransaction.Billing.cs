@@ -1,0 +1,21 @@
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// The user look-ups that the plan and sold-plan routes make.
+    /// </summary>
+    public partial interface IUserTransaction
+    {
+        /// <summary>The user of that name, or the caller's owner chain top (the host) when no name is given.</summary>
+        ApiUserContext GetOwnerByUsername(string userName);
+        /// <summary>The user the request acts for: the user itself.</summary>
+        int GetConditionalRequestApiUserId(int apiUserId);
+        /// <summary>True when parentId is userId's owner, or its owner's owner and so on.</summary>
+        bool IsUserUnderParent(int parentId, int userId);
+        /// <summary>True when the user's owner is not the host.</summary>
+        bool IsSubUser(int userId);
+        /// <summary>Records an approval request; true when stored.</summary>
+        bool AddApproval(object approval);
+    }
+}

@@ -1,0 +1,24 @@
+namespace BRARENEX.Common.Constants
+{
+    /// <summary>What a user does to an item (ItemHelpers checks it).</summary>
+    public enum UserActions
+    {
+        Read,
+        Update,
+        Delete
+    }
+
+    /// <summary>Whom a mail's values are about.</summary>
+    public enum AttributeType
+    {
+        Indivitual,
+        Collective
+    }
+
+    /// <summary>Names of the e-mail templates the billing routes send.</summary>
+    public static class EmailTemplates
+    {
+        public const string PlanPurchased = "PlanPurchased";
+        public const string SubUserPlanPurchased = "SubUserPlanPurchased";
+    }
+}
