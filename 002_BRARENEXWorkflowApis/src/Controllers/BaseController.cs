@@ -119,6 +119,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         // The same user under the names other controllers use
         protected ApiUserContext ApiContext { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentPrincipal { get { return ApiUserInfo; } }
         protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }

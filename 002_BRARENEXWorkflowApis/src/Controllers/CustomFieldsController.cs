@@ -7,7 +7,6 @@ using BRARENEX.Workflow.Apis.Transactions.ViewModels;
 using System.Net;
 using System.Net.Http;
 using System.Web.Http;
-using Audit = BRARENEX.Workflow.Apis.Attributes.Filters.Audit;
 using BRARENEX.Workflow.Apis.Transactions.ServiceModels.Results;
 
 using System.Runtime.CompilerServices;

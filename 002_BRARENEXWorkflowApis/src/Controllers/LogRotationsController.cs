@@ -38,8 +38,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("LogRotations", "AddLogRotation", "", "")]
         public HttpResponseMessage AddLogRotation(LogRotationDto input)
         {
-            
-            return null;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_logRotationTransaction.AddLogRotation(input));
         }
 
         /// <summary>
@@ -51,8 +51,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("LogRotation", "GetLogRotationDetail", "platForm", "")]
         public HttpResponseMessage GetLogRotationDetail(string platForm)
         {
-            
-            return null;
+            return CreateResponseMessage(_logRotationTransaction.GetLogRotationSettings(platForm));
 
         }
         [HttpPut]
@@ -61,8 +60,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("LogRotation", "UpdateLogRotation", "", "")]
         public HttpResponseMessage UpdateLogRotation(LogRotationDto input)
         {
-            
-            return null;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_logRotationTransaction.UpdateLogRotation(input));
         }
         /// <summary>
         /// Delete and detail share the empty route and are told apart only by HTTP verb, so both
@@ -73,8 +72,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("LogRotation", "DeleteLogRotation", "", "")]
         public HttpResponseMessage DeleteLogRotation(string platForm)
         {
-            
-            return null;
+            return CreateResponseMessage(_logRotationTransaction.DeleteLogRotation(ApiUserId, platForm));
         }
 
 

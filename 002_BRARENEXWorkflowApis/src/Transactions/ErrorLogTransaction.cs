@@ -1,4 +1,5 @@
 using System;
+using LinqToDB;
 using System.Linq;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -74,6 +75,48 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
                 scope.Complete();
                 return new StatusDto { Success = found, Message = found ? null : "No error log " + errorLogId };
+            }
+        }
+
+        /// <summary>The host sees every entry, any other user only the entries logged under its id.</summary>
+        private static IQueryable<ErrorLog> VisibleTo(ApiUserContext apiUser)
+        {
+            var errorLogs = new UnitOfWork().Repository<ErrorLog>().AsQueryable();
+            return apiUser.IsHost ? errorLogs : errorLogs.Where(x => x.UserId == apiUser.UserId);
+        }
+
+        /// <summary>Null when the entry does not exist or is not the user's to see.</summary>
+        public ErrorLogDetailDto GetErrorLogDetail(ApiUserContext apiUser, int errorLogId)
+        {
+            var errorLog = VisibleTo(apiUser).FirstOrDefault(x => x.Id == errorLogId);
+            return errorLog == null ? null : ToDetail(errorLog);
+        }
+
+        public ErrorLogsDto GetAllErrorLogs(ApiUserContext apiUser, ErrorLogSearchDto error)
+        {
+            error = error ?? new ErrorLogSearchDto();
+            var errorLogs = VisibleTo(apiUser).OrderByDescending(x => x.Id);
+            var page = errorLogs.Skip(error.Offset);
+            if (error.Limit > 0)
+            {
+                page = page.Take(error.Limit);
+            }
+            return new ErrorLogsDto
+            {
+                Success = true,
+                TotalRecords = errorLogs.Count(),
+                ErrorLogs = page.ToList().Select(ToDetail).ToList()
+            };
+        }
+
+        /// <summary>Deletes every entry the user sees; false when there was none.</summary>
+        public bool DeleteExceptionLog(ApiUserContext apiUser)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var deleted = VisibleTo(apiUser).Delete() > 0;
+                scope.Complete();
+                return deleted;
             }
         }
 

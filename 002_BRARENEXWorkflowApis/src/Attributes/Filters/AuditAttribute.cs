@@ -96,14 +96,15 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionName">The name of the operation executed.</param>
         /// <param name="idPropertyName">The name of the Id Property.</param>
         /// <param name="namePropertyName">The name of the name Property.</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName, string namePropertyName)
+        /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = module;
             this.actionName = actionName;
             this.idPropertyName = idPropertyName;
-            this.namePropertyName = namePropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? auditLogMessageVariable : namePropertyName;
         }
         #endregion
 

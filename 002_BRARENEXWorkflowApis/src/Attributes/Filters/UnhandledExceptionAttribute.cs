@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http;
 using System.Web.Http.Filters;
+using BRARENEX.Workflow.Apis.Helper;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Attributes.Filters
@@ -17,6 +18,14 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         {
             var exception = actionExecutedContext.Exception;
             Log.Error(exception, actionExecutedContext.Request.RequestUri + " : " + exception.Message);
+            // The error log (error-logs) lists what the API hit, under the caller's id.
+            new Transactions.ErrorLogTransaction(nameof(UnhandledExceptionAttribute)).LogException(new ErrorLogDto
+            {
+                Source = actionExecutedContext.Request.Method + " " + actionExecutedContext.Request.RequestUri.AbsolutePath,
+                Message = exception.Message,
+                Details = exception.ToString(),
+                UserId = actionExecutedContext.Request.GetApiUser()?.UserId ?? 0
+            });
             actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(HttpStatusCode.InternalServerError, new StatusDto
             {
                 Code = ((int)HttpStatusCode.InternalServerError).ToString(),

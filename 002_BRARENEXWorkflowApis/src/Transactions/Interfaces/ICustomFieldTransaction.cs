@@ -1,5 +1,8 @@
 using BRARENEX.Workflow.Apis.Models.CustomField;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Transactions.ServiceModels.Results;
+using BRARENEX.Workflow.Apis.Transactions.ViewModels;
+using System.Collections.Generic;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -16,9 +19,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         CustomFieldDto UpdateCustomField(CustomFieldDto input);
 
-        /// <summary>
-        /// Unlike most delete methods here, the API user id comes first and the field id second.
-        /// </summary>
-        StatusDto DeleteCustomField(int apiUserId, int customFieldId);
+        ResultMessage DeleteCustomField(int customFieldId, int apiUserId);
+
+        CustomFieldsListResult ListAllCustomFields(Dictionary<string, object> searchParams, out int totalCount);
+
+        ResultMessage AddCustomField(CustomFieldVM input, int apiUserId);
+
+        CustomFieldResult GetCustomFieldById(int customFieldId);
+
+        ResultMessage UpdateCustomField(CustomFieldVM input, int apiUserId);
     }
 }

@@ -18,5 +18,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// contracts.
         /// </summary>
         StatusDto DeleteExceptionLog(int apiUserId, int errorLogId);
+        ErrorLogDetailDto GetErrorLogDetail(ApiUserContext apiUser, int errorLogId);
+        ErrorLogsDto GetAllErrorLogs(ApiUserContext apiUser, ErrorLogSearchDto error);
+        bool DeleteExceptionLog(ApiUserContext apiUser);
     }
 }

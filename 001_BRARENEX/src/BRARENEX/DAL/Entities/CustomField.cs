@@ -8,5 +8,12 @@ namespace BRARENEX.DAL.Entities
     public class CustomField : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OwnerId { get; set; }
+        public string FieldName { get; set; }
+        public bool Optional { get; set; }
+        public string Tag { get; set; }
+        public bool IsBilling { get; set; }
+        public bool IsGeneral { get; set; }
+        public int CreatedBy { get; set; }
     }
 }

@@ -1,0 +1,83 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using BRARENEX.DAL.Core;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>The panel's configuration, messages, licence and logs through the API's own pipeline.</summary>
+    public class PanelConfigurationTests
+    {
+        private readonly string _token;
+
+        public PanelConfigurationTests()
+        {
+            DatabaseSchema.EnsureCreated();
+            _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+        }
+
+        private HttpResponseMessage Send(HttpMethod method, string url, object body = null)
+        {
+            var request = new HttpRequestMessage(method, url);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
+            if (body != null)
+            {
+                request.Content = new StringContent(JObject.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+            }
+            return ApiStartTests.Send(request);
+        }
+
+        private JToken Read(HttpResponseMessage response, HttpStatusCode expected = HttpStatusCode.OK)
+        {
+            var body = response.Content == null ? "" : response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.StatusCode == expected, response.StatusCode + " " + body);
+            return body.Length == 0 ? null : JToken.Parse(body);
+        }
+
+        [Fact]
+        public void A_custom_field_is_added_listed_changed_and_deleted()
+        {
+            var name = "field-" + Guid.NewGuid().ToString("N");
+            var id = (int)Read(Send(HttpMethod.Post, "panel-conf/custom-fields", new { FieldName = name, IsGeneral = true }))["CustomFieldId"];
+
+            Assert.Contains(Read(Send(HttpMethod.Get, "panel-conf/custom-fields?IsGeneral=true"))["Items"], x => (string)x["FieldName"] == name);
+            Assert.Equal(name + "-2", (string)Read(Send(HttpMethod.Put, "panel-conf/custom-fields/" + id, new { FieldName = name + "-2" }))["FieldName"]);
+            Read(Send(HttpMethod.Delete, "panel-conf/custom-fields/" + id));
+            Read(Send(HttpMethod.Get, "panel-conf/custom-fields/" + id), HttpStatusCode.NotFound);
+        }
+
+        [Fact]
+        public void A_custom_field_without_a_name_is_refused()
+        {
+            Read(Send(HttpMethod.Post, "panel-conf/custom-fields", new { FieldName = "" }), HttpStatusCode.BadRequest);
+        }
+
+        [Fact]
+        public void A_log_rotation_is_added_read_changed_and_deleted()
+        {
+            var platform = "os-" + Guid.NewGuid().ToString("N");
+            Read(Send(HttpMethod.Post, "log-rotation", new { PlatformName = platform, DaysLimit = 7 }));
+            Read(Send(HttpMethod.Post, "log-rotation", new { PlatformName = platform }), HttpStatusCode.Conflict);
+            Read(Send(HttpMethod.Put, "log-rotation", new { PlatformName = platform, DaysLimit = 30 }));
+            Assert.Equal(30, (int)Read(Send(HttpMethod.Get, "log-rotation?platForm=" + platform))["DaysLimit"]);
+            Read(Send(HttpMethod.Delete, "log-rotation?platForm=" + platform));
+            Read(Send(HttpMethod.Get, "log-rotation?platForm=" + platform), HttpStatusCode.NotFound);
+        }
+
+        [Fact]
+        public void The_error_log_lists_an_error_the_api_hit()
+        {
+            // A change with no body reaches the transaction with no input: the API answers 500 and logs it.
+            var message = (string)Read(Send(HttpMethod.Put, "log-rotation"), HttpStatusCode.InternalServerError)["Message"];
+            var logs = Read(Send(HttpMethod.Get, "error-logs?Limit=5"));
+            var logged = logs["ErrorLogs"].First(x => (string)x["Source"] == "PUT /log-rotation");
+            Assert.Equal(message, (string)logged["Message"]);
+            Assert.Equal(message, (string)Read(Send(HttpMethod.Get, "error-logs/" + logged["Id"]))["Message"]);
+        }
+    }
+}
