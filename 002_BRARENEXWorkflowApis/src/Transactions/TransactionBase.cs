@@ -33,8 +33,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
     {
         protected string _transectionName;
         protected IErrorLogTransaction _logger;
-        public IServersTransaction _serversTransaction;
-        public IServerResourcesReportTransaction _serverResourceTransaction;
+        public IServersTransaction _serversTransaction { get; set; }
+        public IServerResourcesReportTransaction _serverResourceTransaction { get; set; }
         private IMapper _mapper;
         public IMapper Mapper
         {

@@ -10,5 +10,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ProvidersDto GetProviderTypes(ProviderSearchDto providerType);
 
         ProviderDto GetProviderDetail(int providerId);
+
+        ProviderDto[] GetPublicProviders(int roleTypeId);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
@@ -26,5 +27,29 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto IsUserScheduledForAdvancedDelete(int userId);
 
         StatusDto IsWebsiteScheduledForMove(int websiteId);
+
+        QueuedOperationDto GetQueuedOperationByHashId(string hashId);
+
+        QueuedOperationDto GetOperationByQueuedOperationIdAndOperationType(int queuedOperationId, string operationType);
+
+        QueuedOperationDto GetQueuedOperationByQueueOperationIdAndApi(int apiUserId, int queuedOperationId);
+
+        QueuedOperationDto LoadModelById(int queuedOperationId);
+
+        bool SaveQueuedOperation(QueuedOperationDto queuedOperation);
+
+        bool CheckValidOperationForBreak(int queuedOperationId);
+
+        bool CancelQueuedOperation(int queuedOperationId);
+
+        void AddLogEntry(int queuedOperationId, string entry);
+
+        QueuedOperationDto SingleQueuedOperationDetail(int queuedOperationId, int apiUserId);
+
+        List<OperationDto> GetAllOperationsDetail(int queuedOperationId);
+
+        QueuedOperationsDto GetAllQueuedOperations(int apiUserId, QueuedOperationSearchDto searchDto);
+
+        bool DeleteQueuedOperation(int queuedOperationId);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
@@ -11,5 +12,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// isGroup defaults to true, so results are grouped unless the caller passes false.
         /// </summary>
         ServerResourcesReportDto GetServerResources(int serverId, bool isGroup = true);
+
+        /// <summary>The report of every server.</summary>
+        List<ServerResourcesReportDto> GetServerResoucesReport();
     }
 }

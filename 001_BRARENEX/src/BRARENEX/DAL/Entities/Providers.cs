@@ -3,10 +3,14 @@ using BRARENEX.DAL.Core.Base;
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// A provider of resources (a data centre, a cloud) for a role type; public ones are offered
+    /// to customers.
     /// </summary>
     public class Providers : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
+        public int RoleTypeId { get; set; }
+        public bool IsPublic { get; set; }
     }
 }
