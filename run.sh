@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds and starts the control panel from a checkout: MariaDB (private data dir, 127.0.0.1:3306),
-# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
+# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the registry stand-in (stubs/Registrars, EPP on 127.0.0.1:8700), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
 # (fastcgi-mono-server4 behind nginx). `./run.sh stop` stops what it started; `./run.sh db` starts
 # MariaDB alone (for the tests).
 set -euo pipefail
@@ -77,6 +77,8 @@ case "${1:-start}" in
     start_db
     mono stubs/Agents/bin/Agents.exe 8090 >"$RUN/agents.log" 2>&1 &
     echo $! >"$RUN/agents.pid"
+    mono stubs/Registrars/bin/Registrars.exe 8700 >"$RUN/registrars.log" 2>&1 &
+    echo $! >"$RUN/registrars.pid"
     mkdir -p "$RUN/nginx"
     cat >"$RUN/nginx.conf" <<CONF
 daemon off;
