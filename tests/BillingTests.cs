@@ -68,5 +68,61 @@ namespace BRARENEX.Tests
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
         }
+
+        /// <summary>A customer of the host, and a tax rule of the host at 10% for the customer's state.</summary>
+        internal static (User customer, TaxRule rule) NewCustomer()
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var hostId = uow.Repository<User>().Where(u => u.UserName == "host").Select(u => u.Id).First();
+                var customer = uow.Repository<User>().Add(new User
+                {
+                    UserName = "customer-" + Guid.NewGuid().ToString("N"), Password = "secret", OwnerId = hostId, CreatedBy = hostId, IsActive = true, CreatedDate = DateTime.Now
+                });
+                var rule = uow.Repository<TaxRule>().Add(new TaxRule { OwnerId = hostId, TaxName = "VAT", State = Guid.NewGuid().ToString("N"), Rate = 10 });
+                scope.Complete();
+                return (customer, rule);
+            }
+        }
+
+        /// <summary>Sells a new plan to a new customer and generates the day's invoices: the customer's invoice.</summary>
+        internal JObject SellAndInvoice(out int userId)
+        {
+            var (customer, rule) = NewCustomer();
+            userId = customer.Id;
+            var planId = (int)AddPlan("plan-" + Guid.NewGuid().ToString("N"))["PlanId"];
+            var sold = Send(HttpMethod.Post, "sold-plans", "{\"PlanId\":" + planId + ",\"UserId\":" + customer.Id + ",\"State\":\"" + rule.State + "\"}");
+            Assert.Equal(HttpStatusCode.Created, sold.StatusCode);
+            var pending = Body(Send(HttpMethod.Put, "billing/Invoices/generatetodayinvoices", "{}"));
+            var invoiceId = (int)pending["Invoices"].Single(x => (int)x["UserId"] == customer.Id)["InvoiceId"];
+            return Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId));
+        }
+
+        [Fact]
+        public void A_sold_plan_is_invoiced_with_its_items_and_tax()
+        {
+            var invoice = SellAndInvoice(out var userId);
+
+            // 10 for the plan, 2 x 1.50 for the disk, 3 for the add-on; 10% tax
+            Assert.Equal(3, invoice["Items"].Count());
+            Assert.Equal(16m, (decimal)invoice["Amount"]);
+            Assert.Equal(1.6m, (decimal)invoice["TaxAmount"]);
+            Assert.Equal(17.6m, (decimal)invoice["Total"]);
+            Assert.Equal("Unpaid", (string)invoice["Status"]);
+            Assert.Equal("VAT", (string)invoice["Items"][0]["Taxes"][0]["TaxName"]);
+            // The next period is not due yet: a second run makes no invoice for the customer
+            var again = Body(Send(HttpMethod.Put, "billing/Invoices/generatetodayinvoices", "{}"));
+            Assert.Single(again["Invoices"].Where(x => (int)x["UserId"] == userId));
+        }
+
+        [Fact]
+        public void An_unknown_sold_plan_is_not_found()
+        {
+            var response = Send(HttpMethod.Get, "sold-plans/987654321");
+
+            Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
+            Assert.Contains("SOLD_PLAN_NOT_FOUND", response.Content.ReadAsStringAsync().Result);
+        }
     }
 }

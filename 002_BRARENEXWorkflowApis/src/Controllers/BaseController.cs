@@ -260,6 +260,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
+
+        // The refusals of the sold-plan routes
+        protected const string SOLD_PLAN_NOT_FOUND = "SOLD_PLAN_NOT_FOUND";
+        protected const string SOLD_PLAN_EXCEEDS_RESOURCES = "SOLD_PLAN_EXCEEDS_RESOURCES";
+        protected const string SOLD_PLAN_INPUT_OWNER_NOT_FOUND = "SOLD_PLAN_INPUT_OWNER_NOT_FOUND";
+        protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
 

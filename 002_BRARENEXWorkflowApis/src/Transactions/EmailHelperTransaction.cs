@@ -51,6 +51,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return user != null && SendTemplate(emailTemplateName, user.Id, user.Email, mailData, ownerId, subject);
         }
 
+        public bool SendEmail(string emailTemplateName, int userId, BRARENEX.Common.Constants.AttributeType attributeType, int toUserId, object mailData)
+        {
+            return SendEmail(emailTemplateName, toUserId, mailData, userId);
+        }
+
+        public void SendPlanChangedNotification(BRARENEX.Workflow.Apis.Models.Plan.PlanNotificationEvent planEvent)
+        {
+            SendEmail("PlanChanged", planEvent.UserId, planEvent);
+        }
+
+        public bool SendWithGenericEmails(BRARENEX.Workflow.Apis.Transactions.Enum.EmailSystemCode code, object attachment, System.Collections.Generic.List<int> userIds, object mailData)
+        {
+            return userIds.Select(userId => SendEmail(code.ToString(), userId, mailData)).ToList().All(sent => sent);
+        }
+
         public bool SendEmail(string emailTemplateName, UserDto userDetails, object mailData, int ownerId = 0, string subject = "")
         {
             return userDetails != null

@@ -65,7 +65,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 foreach (var operation in queuedOperation.Operations ?? new List<OperationDto>())
                 {
                     var row = rows.FirstOrDefault(x => x.Id == operation.Id);
-                    if (row == null || !Enum.TryParse(operation.Status, true, out QueuedOperationStatus status))
+                    if (row == null || !System.Enum.TryParse(operation.Status, true, out QueuedOperationStatus status))
                     {
                         return Status(HttpStatusCode.BadRequest, "unknown operation or status: " + operation.Id + " " + operation.Status);
                     }
@@ -156,7 +156,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public QueuedOperationDto GetOperationByQueuedOperationIdAndOperationType(int queuedOperationId, string operationType)
         {
             var operation = LoadModelById(queuedOperationId);
-            return operation != null && Enum.TryParse(operationType, out OperationTypes type) && operation.OperationTypeId == (int)type ? operation : null;
+            return operation != null && System.Enum.TryParse(operationType, out OperationTypes type) && operation.OperationTypeId == (int)type ? operation : null;
         }
 
         /// <summary>The operation when the user queued it, else null.</summary>

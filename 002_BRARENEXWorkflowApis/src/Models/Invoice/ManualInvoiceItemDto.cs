@@ -41,5 +41,6 @@ namespace BRARENEX.Workflow.Apis.Models.Invoice
         /// Gets or sets the invoice type id.
         /// </summary>
         public int InvoiceTypeId { get; set; }
+        public long? InvoiceId { get; set; }
     }
 }

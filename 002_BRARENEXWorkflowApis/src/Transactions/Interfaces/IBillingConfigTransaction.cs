@@ -7,20 +7,22 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IBillingConfigTransaction
     {
-        BillingConfigDto AddOrUpdateBillingConfig(BillingConfigDto billingConfig);
+        int AddOrUpdateBillingConfig(BillingConfigDto billingConfig, int apiUserId);
+
+        int UpdateBillingConfig(BillingConfigDto billingConfig, int billingConfigId, int ownerId);
 
         /// <summary>
         /// Looked up by owner, while the user methods below are looked up by user.
         /// </summary>
-        BillingConfigDto GetBillingConfig(int ownerId);
+        BillingConfigDto GetBillingConfig(int ownerId, string currency = null);
 
-        BillingSettingsDto GetUserBillingSettings(int userId);
+        BillingSettingsDto GetUserBillingSettings(int userId, string currency = null);
 
-        UserBillingConfigDto GetUserBillingConfig(int userId);
+        UserBillingConfigDto GetUserBillingConfig(int userId, int apiUserId);
 
         UserBillingConfigDto GetUserBillingStateDurations(int userId);
 
-        UserBillingCreditDto UpdateUserBillingConfig(UserBillingCreditDto userBillingConfig);
+        UserBillingConfigDto UpdateUserBillingConfig(UserBillingConfigDto userBillingConfig);
 
         PurchaseLimitDto GetUserPurchaseLimit(int userId);
 
@@ -28,17 +30,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Each of the three toggles takes an owner id and an enabled flag, and returns the owner's
         /// whole config.
         /// </summary>
-        BillingConfigDto SetBillingStatus(bool enabled, int ownerId);
+        BillingConfigDto SetBillingStatus(int ownerId, string status);
 
-        BillingConfigDto SetGatewaysStatus(bool enabled, int ownerId);
+        BillingConfigDto SetGatewaysStatus(int ownerId, string status);
 
-        BillingConfigDto SetTaxStatus(bool enabled, int ownerId);
+        BillingConfigDto SetTaxStatus(int ownerId, string status);
 
         /// <summary>
         /// Currency config is kept per owner and sits beside the billing config.
         /// </summary>
         CurrencyConfigDto GetCurrencyConfig(int ownerId);
 
-        CurrencyConfigDto UpdateCurrencyConfig(CurrencyConfigDto currencyConfig);
+        CurrencyConfigDto UpdateCurrencyConfig(CurrencyConfigDto currencyConfig, int ownerId);
     }
 }

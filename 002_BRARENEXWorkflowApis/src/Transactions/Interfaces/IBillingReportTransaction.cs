@@ -49,5 +49,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         BillingFilterReportDto GetBillingReportFilterDetail(int reportId);
 
         UserTaxReportsDto GetUserTaxReports(UserTaxReportSearchDto searchDto);
+
+        /// <summary>The resources and add-ons of a sold plan's plan.</summary>
+        System.Collections.Generic.List<BRARENEX.Workflow.Apis.Models.Plan.PlanResourceDto> GetUserPlanResources(int soldPlanId);
+
+        CancelRequestApprovalDto CheckIfCancelRequestNeedsApproval(int invoiceId, int apiUserId);
     }
 }

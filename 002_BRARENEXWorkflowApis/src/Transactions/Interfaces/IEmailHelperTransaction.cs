@@ -32,5 +32,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool SendEmailAddressUpdateEmail(string userName, string emailAddress);
         bool SendTwoFaOtpEmail(string subject, string body, string emailAddress);
         bool SendTwoFaOtpSmsEmail(string templateName, string text, string mobileNumber);
+
+        // As the billing routes call them
+        /// <summary>Sends the template of userId (the seller) to toUserId with the mail data.</summary>
+        bool SendEmail(string emailTemplateName, int userId, BRARENEX.Common.Constants.AttributeType attributeType, int toUserId, object mailData);
+        /// <summary>Sends the "PlanChanged" template to the customer.</summary>
+        void SendPlanChangedNotification(BRARENEX.Workflow.Apis.Models.Plan.PlanNotificationEvent planEvent);
+        /// <summary>Sends the template named by the code to each user; true when every mail went.</summary>
+        bool SendWithGenericEmails(BRARENEX.Workflow.Apis.Transactions.Enum.EmailSystemCode code, object attachment, System.Collections.Generic.List<int> userIds, object mailData);
     }
 }

@@ -18,9 +18,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         InvoiceDto ChargeBackInvoice(int invoiceId, int updatedBy);
 
-        InvoicesListDto GetInvoices(InvoiceSearchDto invoiceSearch);
+        InvoicesListDto GetUserInvoices(InvoiceSearchDto invoiceSearch, int apiUserId);
 
-        InvoiceDto GetInvoiceDetail(int invoiceId);
+        InvoiceDto GetInvoiceDetailByInvoiceId(int invoiceId);
 
         /// <summary>
         /// Batch run started on behalf of an API user. It returns a string, not a DTO, so callers
@@ -33,7 +33,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         string GenerateTodayInvoices(int apiUserId);
 
-        ManualInvoiceDto ManualInvoice(ManualInvoiceDto invoiceDto);
+        ManualInvoiceDto AddManualInvoice(ManualInvoiceDto invoiceDto, int apiUserId);
 
         /// <summary>
         /// The status filter defaults to an empty string, so omitting it is a distinct call from
@@ -47,15 +47,15 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         InvoiceItemsDto GetInvoiceItems(InvoiceItemDto model);
 
-        InvoiceItemsDto GetUserUnbilledInvoiceItems(InvoiceItemSearchDto invoiceItemSearchDto);
+        InvoiceItemsDto GetUnbilledInvoiceItems(InvoiceItemSearchDto invoiceItemSearchDto);
 
         string GenerateUsageBasedInvoiceItem(int apiUserId);
 
-        UnbilledUsersDto GetUnbilledUsers(InvoiceItemSearchDto invoiceItemSearchDto);
+        UnbilledUsersDto GetUnbilledUsers(InvoiceItemSearchDto invoiceItemSearchDto, int apiUserId);
 
-        InvoiceDetailDto GetInvoiceItemDetail(int invoiceItemId);
+        InvoiceItemDto GetInvoiceItem(int invoiceItemId);
 
-        ManualInvoiceItemDto GenerateManualInvoiceItem(ManualInvoiceItemDto manualInvoiceItem);
+        bool AddManualInvoiceItem(ManualInvoiceItemDto manualInvoiceItem, int apiUserId);
 
         InvoiceItemTaxDetailsDto GetInvoiceItemTaxRules(InvoiceItemTaxDetailDto userTaxRuleDto);
 
@@ -63,8 +63,30 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Item-level cancel returns only a status, unlike whole-invoice cancel, which returns the
         /// invoice.
         /// </summary>
-        StatusDto CancelInvoiceItem(InvoiceItemDto invoiceItem, int updatedBy);
+        bool CancelInvoiceItem(int invoiceItemId, int updatedBy, int apiUserId);
 
-        StatusDto ChargeBackInvoiceItem(InvoiceItemDto invoiceItem, int updatedBy);
+        bool ChargebackInvoiceItem(int invoiceItemId, int updatedBy, int apiUserId);
+
+        /// <summary>Invoices the sold plan's period now (after a plan switch).</summary>
+        InvoiceDto GenerateCollectiveInvoice(int soldPlanId);
+
+        /// <summary>Records a request to cancel the invoice that waits for approval.</summary>
+        bool AddCancelRequestExtended(int invoiceId, int apiUserId, bool isApproved);
+
+        /// <summary>Recomputes the item's taxes from the rules of the state (none once cancelled or charged back).</summary>
+        bool AddOrUpdateInvoiceItemTax(int invoiceItemId, int updatedBy, int apiUserId, string taxStateCode, bool isChargeBack);
+
+        /// <summary>Generates the invoices due today, then lists the unpaid invoices of that month.</summary>
+        InvoicesListDto GetInvoicesPending(int month);
+
+        InvoiceDto GetApiInvoiceByUserId(int userId);
+
+        InvoiceDto AddManualApiInvoice(ManualInvoiceItemDto manualInvoiceItem, int apiUserId);
+
+        bool UpdateManualInvoice(int userId, int updatedBy);
+
+        System.Collections.Generic.List<InvoiceDto> GetDraftInvoices(int userId);
+
+        System.Collections.Generic.List<InvoiceDto> GetApiInvoices(int userId);
     }
 }

@@ -8,20 +8,23 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>
         /// Creates a tax rule and returns the stored rule.
         /// </summary>
-        TaxRuleDto AddTaxRule(TaxRuleDto taxRule);
+        TaxRuleDto AddTaxRule(TaxRuleDto taxRule, int apiUserId, int ownerId);
 
-        StatusDto UpdateTaxRule(TaxRuleDto taxRule);
+        StatusDto UpdateTaxRule(int taxRuleId, TaxRuleDto taxRule, int apiUserId, int ownerId);
 
         /// <summary>
         /// The calling user's id is passed with the rule id for the delete.
         /// </summary>
-        StatusDto DeleteTaxRule(int taxRuleId, int apiUserId);
+        StatusDto DeleteTaxRule(int taxRuleId, int apiUserId, int ownerId);
 
-        TaxRuleDto GetTaxRuleDetails(int taxRuleId);
+        TaxRuleDto GetTaxRuleDetails(int taxRuleId, int apiUserId, string currency);
+
+        /// <summary>The owner's rules that apply to a customer of that state.</summary>
+        System.Collections.Generic.List<TaxRuleDto> GetTaxRuleDetails(string state, int ownerId = 0);
 
         /// <summary>
         /// The rule type doubles as the search filter for the listing.
         /// </summary>
-        TaxRulesDto GetAllTaxRules(TaxRuleDto taxRulesDto);
+        TaxRulesDto GetAllTaxRules(int ownerId);
     }
 }

@@ -8,5 +8,12 @@ namespace BRARENEX.DAL.Entities
     public class BillingConfig : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OwnerId { get; set; }
+        public int BillingStatus { get; set; }
+        public bool TaxStatus { get; set; }
+        public bool GatewayStatus { get; set; }
+        public int InvoiceDueDays { get; set; }
+        public int CurrencyId { get; set; }
+        public string CurrencyCode { get; set; }
     }
 }

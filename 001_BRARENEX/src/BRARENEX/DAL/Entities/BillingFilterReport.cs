@@ -8,5 +8,14 @@ namespace BRARENEX.DAL.Entities
     public class BillingFilterReport : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public int BillingReportGroupId { get; set; }
+        public string ReportName { get; set; }
+        public string DisplayName { get; set; }
+        public string ReportDescription { get; set; }
+        public string FilterUrl { get; set; }
+        public string ReportUrl { get; set; }
+        public int DisplayIndex { get; set; }
+        public bool IsDefault { get; set; }
     }
 }

@@ -202,11 +202,20 @@ namespace BRARENEX.DAL.Entities
 			}
 			set { _flag = value; }
 		}
+        // Per-user limits and billing state (UsersController)
+        public int ResourceCapacity { get; set; }
+        public int KeyResourceMaxDiskSpaceInMb { get; set; }
+        public int KeyResourceMaxDatabaseSizeInMb { get; set; }
+        public decimal PurchaseLimit { get; set; }
+        public int ModifiedBy { get; set; }
+        public bool IsInBillingCycle { get; set; }
+        public bool IsDefaulter { get; set; }
+
 		/// <summary>
 		/// Ignores the row and returns true, so nullable fields stay null, bools false and decimals
 		/// 0 unless set elsewhere.
 		/// </summary>
-		public override bool MapData(DataRow row) {
+        public override bool MapData(DataRow row) {
 			return true;
 		}
     } //End of class UserBillingConfig
