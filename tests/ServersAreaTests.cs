@@ -1,5 +1,9 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using Autofac;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
@@ -8,13 +12,78 @@ using BRARENEX.Workflow.Apis;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;
 using BRARENEX.Workflow.Apis.Transactions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace BRARENEX.Tests
 {
-    /// <summary>Servers and infrastructure: the shared transactions as the API's container joins them.</summary>
-    public class ServersAreaTests
+    /// <summary>Servers and infrastructure: the routes and transactions as the API joins them, the agents' stand-in on AgentPort.</summary>
+    public class ServersAreaTests : IClassFixture<ConfiguredAgentsFixture>
     {
+        internal static HttpResponseMessage Send(HttpMethod method, string url, string json = null)
+        {
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var request = new HttpRequestMessage(method, url);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+            if (json != null)
+                request.Content = new StringContent(json, Encoding.UTF8, "application/json");
+            return ApiStartTests.Send(request);
+        }
+
+        internal static JToken Body(HttpResponseMessage response) => JToken.Parse(response.Content.ReadAsStringAsync().Result);
+
+        [Fact]
+        public void A_server_is_recorded_read_and_refused_without_a_name_through_control_servers()
+        {
+            DatabaseSchema.EnsureCreated();
+            var name = "srv-" + Guid.NewGuid().ToString("N");
+            var added = Send(HttpMethod.Post, "control-servers", "{\"SystemName\":\"" + name + "\",\"ServerIp\":\"127.0.0.1\",\"UserName\":\"admin\",\"Password\":\"pw\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(added)["Id"];
+            var server = new Server { Id = id };
+            try
+            {
+                var read = Body(Send(HttpMethod.Get, "control-servers/" + id));
+                Assert.Equal(name, (string)read["SystemName"]);
+                Assert.Equal("admin", (string)read["UserName"]);
+                Assert.Contains(Body(Send(HttpMethod.Get, "control-servers?SystemName=" + name))["ControlServers"], x => (int)x["Id"] == id);
+                Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "control-servers", "{\"ServerIp\":\"127.0.0.1\"}").StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "control-servers/" + int.MaxValue).StatusCode);
+            }
+            finally
+            {
+                Resolve<IServersTransaction>().DeleteServer(id, 0);
+            }
+        }
+
+        [Fact]
+        public void Stopping_then_starting_a_service_of_a_server_changes_what_the_agent_lists()
+        {
+            var (server, role, _) = Record(0);
+            var ip = "127.0.0." + (server.Id % 200 + 2);
+            using (var scope = new UnitOfWorkScope())
+            {
+                server.Ip = ip;
+                new UnitOfWork().Repository<Server>().Update(server);
+                scope.Complete();
+            }
+            try
+            {
+                Func<string> status = () => (string)Body(Send(HttpMethod.Get, "server-info/" + ip + "/system-services")).Single(x => (string)x["ServiceName"] == "ServerInfoService")["Status"];
+                Assert.Equal("Running", status());
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "server-info/" + ip + "/system-services/stop", "{\"ServiceName\":\"ServerInfoService\"}").StatusCode);
+                Assert.Equal("Stopped", status());
+                var again = Send(HttpMethod.Put, "server-info/" + ip + "/system-services/stop", "{\"ServiceName\":\"ServerInfoService\"}");
+                Assert.Equal(HttpStatusCode.InternalServerError, again.StatusCode);
+                Assert.Contains("Stopped", again.Content.ReadAsStringAsync().Result);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "server-info/" + ip + "/system-services/start", "{\"ServiceName\":\"ServerInfoService\"}").StatusCode);
+                Assert.Equal("Running", status());
+            }
+            finally
+            {
+                Forget(server, role);
+            }
+        }
         internal static T Resolve<T>()
         {
             ApiCoreTests.SignIn("host", "host-password");

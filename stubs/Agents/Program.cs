@@ -2,7 +2,7 @@
 // Directory, Exchange, DNS, Skype for Business, SQL) and command those servers; they are not rebuilt
 // here. This one plain console process takes their place: it hosts the WCF service contracts that the
 // 004 proxies call (IActiveDirectoryService, IExchangeServerService, IDnsServerService, ISkypeService,
-// IDatabasesService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
+// IDatabasesService, IServerInfoService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
 // in memory, and answers only for what it models (see the *Agent classes). Any other operation answers
 // with a failed StatusPDto, or with a SOAP fault when the operation returns no status: it never reports
 // work it did not do. Run: mono stubs/Agents/bin/Agents.exe [port]   (port 8090 by default)
@@ -45,11 +45,16 @@ namespace Agents
                 Open(port, "SkypeService", typeof(BRARENEX.Provisioning.Endpoints.SkypeService.ISkypeService), new SkypeAgent()),
                 // Nothing of the database servers is modelled: every operation answers failed.
                 Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new object()),
+                Open(port, "ServerInfoService", typeof(BRARENEX.Provisioning.Endpoints.ServerInfoService.IServerInfoService), new ServerInfoAgent()),
             };
         }
 
+        /// <summary>The names of the agent services hosted: the server-information agent lists them.</summary>
+        internal static readonly System.Collections.Generic.SortedSet<string> Hosted = new System.Collections.Generic.SortedSet<string>();
+
         static ServiceHost Open(int port, string name, Type contract, object agent)
         {
+            Hosted.Add(name);
             var host = new ServiceHost(new AgentDispatcher(contract, agent), new Uri("http://127.0.0.1:" + port + "/" + name + ".svc"));
             // Mono sends a thrown FaultException as an internal fault: the details carry its message.
             host.Description.Behaviors.Find<System.ServiceModel.Description.ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;

@@ -101,7 +101,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                             ConditionalApiUserId = ConditionalApiUserId,
                             CurrentUserRoleTypeId = user.RoleId,
                             IsHost = user.IsHost == true,
-                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin
+                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin,
+                            CacheToken = AuthToken
                         };
                         using (new UnitOfWorkScope())
                         {
@@ -125,6 +126,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
+        protected ApiUserContext HCUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }

@@ -107,7 +107,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("provisioning-servers", Name = "GetProvisioningServers")]
         public HttpResponseMessage GetProvisioningServers([FromUri]ProvisioningServersSearchDto serversSearch)
         {
-            return null;
+            return GetHttpResponseMessageFromResult(_controlserversTransaction.GetProvisioningServers(serversSearch));
         }
     }
 }

@@ -1,5 +1,4 @@
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.Models.Providers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Net;

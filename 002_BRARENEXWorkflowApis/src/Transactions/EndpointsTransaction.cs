@@ -110,6 +110,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
 
+        public IServerInfoEndpoint GetServerInfoEndpoint(string serverIp, bool isRemote = false)
+        {
+            var endpoint = new WinServerInfoEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), isRemote));
+            return endpoint;
+        }
+        public IServerInfoEndpoint GetServerInfoEndpoint(int serverId, bool isRemote = false)
+        {
+            var endpoint = new WinServerInfoEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), isRemote));
+            return endpoint;
+        }
+        public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => GetServerInfoEndpoint(serverDetails.Ip);
+        public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => GetServerInfoEndpoint(serverInfo.ServerIp);
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -125,10 +140,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
-        public IServerInfoEndpoint GetServerInfoEndpoint(string serverIp, bool isRemote = false) => throw NoAgent("server information");
-        public IServerInfoEndpoint GetServerInfoEndpoint(int serverId, bool isRemote = false) => throw NoAgent("server information");
-        public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => throw NoAgent("server information");
-        public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => throw NoAgent("server information");
         public IMailServerEndpoint GetMailServerEndpoint(int serverId) => throw NoAgent("mail server");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
         public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");

@@ -9,6 +9,7 @@ using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Workflow.Apis.Models.Roles;
+using BRARENEX.Workflow.Apis.Models.ServerInfo;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -219,6 +220,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SystemMoniteringDto GetSystemMoniteringDetails()
         {
             return Fail(new SystemMoniteringDto(), HttpStatusCode.NotImplemented, NoServerInfoAgent);
+        }
+
+        /// <summary>
+        /// The server of the IP (the local provisioning server, of the Local binding, when it is
+        /// empty) with the user name and password of its credential; throws when there is none.
+        /// </summary>
+        public RdpServerDto GetRdpServer(string cacheToken, string serverIp)
+        {
+            var server = Search(null).FirstOrDefault(x => string.IsNullOrEmpty(serverIp) ? x.VendorBindingName == ProvisioningServerBindings.Local : x.Ip == serverIp)
+                ?? throw new Exception(HCMessages.SERVERS_NO_SERVER_FOUND);
+            var credential = server.ServerCredential.FirstOrDefault();
+            return new RdpServerDto { ServerIp = server.Ip, UsernameRdp = credential?.UserName, PasswordRdp = credential?.Password };
         }
 
         #endregion

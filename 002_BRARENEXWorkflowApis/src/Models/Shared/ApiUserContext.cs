@@ -24,6 +24,12 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         /// <summary>The reseller the user belongs to: its owner.</summary>
         public int PartnerId => OwnerId;
 
+        /// <summary>The company the user belongs to: its owner's.</summary>
+        public int CompanyId => OwnerId;
+
+        /// <summary>The token the caller signed in with.</summary>
+        public string CacheToken { get; set; }
+
         /// <summary>The user the caller acts for (the caller itself unless a controller sets another).</summary>
         public int? ConditionalApiUserId { get; set; }
 

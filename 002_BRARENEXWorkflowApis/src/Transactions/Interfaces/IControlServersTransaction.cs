@@ -31,5 +31,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// credentials for reaching it.
         /// </summary>
         ControlServerDto GetControlServerToServerCredentials(int serverid);
+
+        ControlServerDto AddControlServer(ControlServerDto controlserver);
+
+        StatusDto ControlServerCredentialsUpate(int controlserverId, ControlServerCredentialsUpdateDto updateCredentialsDto);
+
+        StatusDto UpdateControlServer(int controlserverId, ControlServerUpdateDto controlserverUpdateDto);
+
+        ControlServersDto GetAllLicensingControlServers();
     }
 }

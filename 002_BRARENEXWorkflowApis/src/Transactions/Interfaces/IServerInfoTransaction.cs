@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Rbx;
 using BRARENEX.Workflow.Apis.Models.ServerInfo;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -43,5 +44,25 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         SystemInfoDto GetInstallPath(string serverIp);
 
         RbxServerSummaryDto AnalyzeRbxServer(RbxBackupPathsDto backupPathsDto);
+
+        ServerInfoDto GetServerSessionInformation(string cacheToken, SessionInformation sessionInformation);
+
+        List<SystemServiceDto> GetAllSystemServices(string cacheToken, string serverIp);
+
+        void StartSystemService(string cacheToken, string serverIp, UpdateSystemServiceDto serviceInfo);
+
+        void StopSystemService(string cacheToken, string serverIp, UpdateSystemServiceDto serviceInfo);
+
+        void PauseSystemService(string cacheToken, string serverIp, UpdateSystemServiceDto serviceInfo);
+
+        void ContinueSystemService(string cacheToken, string serverIp, UpdateSystemServiceDto serviceInfo);
+
+        void RestartSystemService(string cacheToken, string serverIp, UpdateSystemServiceDto serviceInfo);
+
+        void SetServiceStatusManual(string cacheToken, string serverIp, string serviceName);
+
+        void SetServiceStatusAutomatic(string cacheToken, string serverIp, string serviceName);
+
+        void SetServiceStatusDisable(string cacheToken, string serverIp, string serviceName);
     }
 }

@@ -1,5 +1,6 @@
 using BRARENEX.Workflow.Apis.Models.Roles;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.ServerInfo;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
@@ -80,5 +81,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ServersDto GetAllLicenseExpiredServers();
 
         SystemMoniteringDto GetSystemMoniteringDetails();
+
+        /// <summary>
+        /// The server of the IP (the local provisioning server when it is empty) with its
+        /// remote-desktop account.
+        /// </summary>
+        RdpServerDto GetRdpServer(string cacheToken, string serverIp);
     }
 }

@@ -89,6 +89,18 @@ namespace BRARENEX.DAL.Core
                     // The host owns and created itself: the top of every CreatedBy chain.
                     db.GetTable<User>().Where(u => u.Id == id).Set(u => u.CreatedBy, id).Set(u => u.OwnerId, id).Update();
                 }
+
+                // The server roles, the binding of the local provisioning server and the platforms
+                // that servers are recorded with.
+                if (!db.GetTable<ServerRole>().Any())
+                    foreach (var role in new[] { Common.Constants.ServerRoleNames.ActiveDirectory, Common.Constants.ServerRoleNames.Exchange, Common.Constants.ServerRoleNames.SharePoint,
+                        Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal })
+                        db.Insert(new ServerRole { Name = role });
+                if (!db.GetTable<Binding>().Any(b => b.Name == Common.Constants.ProvisioningServerBindings.Local))
+                    db.Insert(new Binding { Name = Common.Constants.ProvisioningServerBindings.Local });
+                if (!db.GetTable<Platform>().Any())
+                    foreach (var platform in new[] { "Windows", "Linux" })
+                        db.Insert(new Platform { Name = platform });
             }
         }
 

@@ -3,10 +3,11 @@ using BRARENEX.DAL.Core.Base;
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// A platform servers run (Windows, Linux).
     /// </summary>
     public class Platform : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
     }
 }
