@@ -43,8 +43,7 @@ namespace Agents
                 Open(port, "ExchangeServerService", typeof(BRARENEX.Provisioning.Endpoints.ExchangeServerService.IExchangeServerService), new ExchangeAgent()),
                 Open(port, "DnsServerService", typeof(BRARENEX.Provisioning.Endpoints.DnsServerService.IDnsServerService), new DnsAgent()),
                 Open(port, "SkypeService", typeof(BRARENEX.Provisioning.Endpoints.SkypeService.ISkypeService), new SkypeAgent()),
-                // Nothing of the database servers is modelled: every operation answers failed.
-                Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new object()),
+                Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new DatabasesAgent()),
             };
         }
 

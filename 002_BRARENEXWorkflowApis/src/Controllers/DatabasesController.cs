@@ -35,6 +35,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
             , IEmailHelperTransaction emailHelperTransaction, IServersTransaction serversTransaction
             , IProviderTransaction providerTransaction, ICustomerSettingTransaction customerSettingTransaction)
         {
+            _databaseTransaction = databaseTransaction;
+            _userPermTransaction = userPermTransaction;
+            _userTransaction = userTransaction;
+            _websitesTransaction = websitesTransaction;
+            _emailHelperTransaction = emailHelperTransaction;
+            _serversTransaction = serversTransaction;
+            _providerTransaction = providerTransaction;
+            _customerSettingTransaction = customerSettingTransaction;
         }
 
         // GET api/databases?Name=DBName&Type=MYSQL&UserId=1
@@ -46,7 +54,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // Query binding fills DatabaseSearchDto from the URI, for example
             // ?Name=DBName&Type=MYSQL&UserId=1. ValidateModel runs against that bound object
             // before this body.
-            return null;
+            searchDto = searchDto ?? new DatabaseSearchDto();
+            if (!IsHost) searchDto.OwnerId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.ListAllDatabases(searchDto));
         }
 
         // To fetch database user's assigned databases
@@ -58,7 +68,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The int:min(1) constraint means ids of 0 or less match no route, so such requests
             // never reach this action. The same holds for every {…:int:min(1)} segment in this
             // controller.
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            if (!IsHost && user.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.GetAssignedDatabaseUsers(new DatabaseSearchDto { DatabaseUserId = databaseUserId }));
         }
 
         // post a database
@@ -69,7 +82,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDatabase(DatabaseDto input)
         {
-            return null;
+            input.ApiUserId = ApiUserId;
+            if (!IsHost) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.AddDatabase(input));
         }
 
         // get database by id
@@ -80,7 +95,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The int constraint keeps literal segments such as "system", "import" and "users"
             // from binding as a databaseId. Those paths go to their own actions instead.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            return !IsHost && database.OwnerId != ApiUserId ? ReplyForbidden() : CreateResponseMessage(database);
         }
 
         // put a database
@@ -93,7 +110,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The id comes from the route, while the Audit attribute reads input.DatabaseId from
             // the body. The two values are separate bindings.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            input.DatabaseId = databaseId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.UpdateDatabase(input, database));
         }
 
         // delete a database
@@ -103,7 +125,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Database", "DeleteDatabase", "databaseId", "")]
         public HttpResponseMessage DeleteDatabase(int databaseId)
         {
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.DeleteDatabase(ApiUserId, database));
         }
 
         //To assign users to database
@@ -122,7 +147,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This shares the "{databaseId}/…" prefix with connectivity, backup, shrink, restore
             // and action-history. Only the final literal segment and the HTTP verb tell these
             // routes apart.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            input.DatabaseId = databaseId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.AssignUsersToDatabase(input));
         }
 
         /// <summary>
@@ -138,7 +168,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage TestDatabaseConnectivity(int databaseId
             , DatabaseConnectivityDto input)
         {
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            input.ServerId = database.ServerId;
+            input.DatabaseName = database.DatabaseName;
+            input.Provider = input.Provider ?? database.Provider;
+            return CreateResponseMessage(_databaseTransaction.CheckConnectivity(input));
         }
 
         /// <summary>
@@ -153,7 +189,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // System databases use ImportDatabaseSearchDto, the same search type as
             // ListSystemDatabaseUsers, so changing that DTO affects both listings.
-            return null;
+            return CreateResponseMessage(_databaseTransaction.ListSystemDatabases(searchDto ?? new ImportDatabaseSearchDto()));
         }
 
         /// <summary>
@@ -167,7 +203,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ImportDatabase(ImportDatabaseDto input)
         {
-            return null;
+            input.ApiUserId = ApiUserId;
+            if (!IsHost || input.CreateForMe) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.ImportDatabase(input));
         }
 
         /// <summary>
@@ -180,7 +218,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("users")]
         public HttpResponseMessage ListAllDatabaseUsers([FromUri] DatabaseUserSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new DatabaseUserSearchDto();
+            if (!IsHost) searchDto.OwnerId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.ListAllDatabaseUsers(searchDto));
         }
 
         /// <summary>
@@ -192,7 +232,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetDatabasesAssignedUser(int databaseId)
         {
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.GetAssignedDatabases(new DatabaseUserSearchDto { DatabaseId = databaseId }));
         }
 
         /// <summary>
@@ -206,7 +249,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDatabaseUser(DatabaseUserDto input)
         {
-            return null;
+            input.ApiUserId = ApiUserId;
+            if (!IsHost) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.AddDatabaseUser(input));
         }
 
         /// <summary>
@@ -220,7 +265,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // "users/system" cannot reach this action because "system" fails the int constraint on
             // databaseUserId.
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            return !IsHost && user.OwnerId != ApiUserId ? ReplyForbidden() : CreateResponseMessage(user);
         }
 
         /// <summary>
@@ -237,7 +284,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // A PUT on a sub-path such as change-password leaves PUT on "users/{id}" itself
             // unbound in this controller.
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            if (!IsHost && user.OwnerId != ApiUserId) return ReplyForbidden();
+            user.Password = input.Password;
+            return CreateResponseMessage(_databaseTransaction.UpdateDatabaseUser(user));
         }
 
         /// <summary>
@@ -250,7 +301,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Database", "DeleteDatabase", "databaseUserId", "")]
         public HttpResponseMessage DeleteDatabaseUser(int databaseUserId)
         {
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            if (!IsHost && user.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.DeleteDatabaseUser(ApiUserId, user));
         }
 
         [HttpPut]
@@ -260,7 +314,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This follows the same users/{databaseUserId} pattern as the other user routes, with
             // the id at 1 or more, and it is audited by databaseUserId.
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            if (!IsHost && user.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.AVGSyncDatabaseUser(ApiUserId, user));
         }
 
         //To assign database to user
@@ -278,7 +335,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This is the mirror of AssignUserstoDatabase: here the route id names the database
             // user, and the body lists databases.
-            return null;
+            var user = _databaseTransaction.GetDatabaseUserDetails(databaseUserId);
+            if (user == null) return SendNotFoundResponse("database user not found");
+            if (!IsHost && user.OwnerId != ApiUserId) return ReplyForbidden();
+            input.DatabaseUserId = databaseUserId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_databaseTransaction.AssignDatabasestoUser(input));
         }
 
         // GET api/databases/users/system?type=MYSQL
@@ -287,7 +349,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ListSystemDatabaseUsers([FromUri] ImportDatabaseSearchDto searchDto)
         {
-            return null;
+            return CreateResponseMessage(_databaseTransaction.ListSystemDatabaseUsers(searchDto ?? new ImportDatabaseSearchDto()));
         }
 
         /// <summary>
@@ -303,7 +365,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // databaseId comes from the route, and the paging and filter values come from the
             // query through searchDto.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            searchDto = searchDto ?? new DatabaseTaskSearchDto();
+            searchDto.DatabaseId = databaseId;
+            return CreateResponseMessage(_databaseTransaction.ListAllDatabaseTasks(searchDto));
         }
 
         /// <summary>
@@ -318,7 +385,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage BackupDatabase(int databaseId)
         {
             // No body is bound here, so ValidateModel has only the route id to check.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            _databaseTransaction.AddDatabaseTask(new DatabaseTaskDto { DatabaseId = databaseId, TaskName = "Backup", SourceServerId = database.ServerId, AddedBy = ApiUserId });
+            return CreateResponseMessage(_databaseTransaction.BackupDatabase(ApiUserId));
         }
 
         /// <summary>
@@ -332,7 +403,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{databaseId:int:min(1)}/shrink")]
         public HttpResponseMessage ShrinkDatabase(int databaseId)
         {
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_databaseTransaction.ShrinkDatabase(new DatabaseTaskDto { DatabaseId = databaseId, SourceServerId = database.ServerId, AddedBy = ApiUserId }, database));
         }
 
         /// <summary>
@@ -349,7 +423,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Unlike backup and shrink, restore also binds a body, RestoreDatabaseDto, which
             // ValidateModel checks.
-            return null;
+            var database = _databaseTransaction.GetDatabaseDetails(databaseId);
+            if (database == null) return SendNotFoundResponse("database not found");
+            if (!IsHost && database.OwnerId != ApiUserId) return ReplyForbidden();
+            _databaseTransaction.AddDatabaseTask(new DatabaseTaskDto { DatabaseId = databaseId, TaskName = "Restore", DatabaseFilePath = input.BackupFilePath, SourceServerId = database.ServerId, AddedBy = ApiUserId });
+            return CreateResponseMessage(_databaseTransaction.RestoreDatabase(ApiUserId));
         }
 
         /// <summary>
@@ -364,7 +442,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This GET shares its URL with AddInstanceToUser, and only the verb selects between
             // them. [FromUri] on userid still takes the value from the route segment.
-            return null;
+            searchDto = searchDto ?? new InstanceToUserSearchDto();
+            searchDto.UserId = userid;
+            return CreateResponseMessage(_databaseTransaction.GetInstanceToUser(searchDto));
         }
 
         /// <summary>
@@ -381,7 +461,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The Audit attribute records instanceToUserDto.UserName from the body, not the userid
             // taken from the route.
-            return null;
+            instanceToUserDto.UserId = userid;
+            return CreateResponseMessage(_databaseTransaction.AddInstanceToUser(instanceToUserDto));
         }
     }
 }

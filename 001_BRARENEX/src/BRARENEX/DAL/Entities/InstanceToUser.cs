@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,11 @@ namespace BRARENEX.DAL.Entities
     public class InstanceToUser : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public int ServerId { get; set; }
+        public int ServerRoleId { get; set; }
+        public string InstanceName { get; set; }
+        public string InstanceIpAddress { get; set; }
+        public string Port { get; set; }
     }
 }

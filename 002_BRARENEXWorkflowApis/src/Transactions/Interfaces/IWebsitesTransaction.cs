@@ -1,0 +1,13 @@
+using BRARENEX.Workflow.Apis.Models.Website;
+
+namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
+{
+    /// <summary>
+    /// Contract for the websites of the panel, with the members its callers use.
+    /// </summary>
+    public interface IWebsitesTransaction
+    {
+        /// <summary>Null when there is no website of that id.</summary>
+        WebsiteDto GetWebsiteDetails(int websiteId);
+    }
+}
