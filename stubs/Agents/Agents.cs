@@ -183,7 +183,7 @@ namespace Agents
     }
 
     /// <summary>DNS zones and their records.</summary>
-    public class DnsAgent
+    public partial class DnsAgent
     {
         readonly Dictionary<string, List<DnsServerPDto>> _zones = Names.Map<List<DnsServerPDto>>();
 

@@ -33,7 +33,18 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public DnsController(IDnsTransaction dnsTransaction, IUserPermissionsTransaction userPermTransaction,
             IWebsitesTransaction webSiteTransaction, ICustomerSettingTransaction customerSettingTransaction, IServersTransaction serversTransaction,
             ICResourceTransaction cresTransaction, IProviderTransaction providerTransaction) {
+            _dnsTransaction = dnsTransaction;
+            _userPermTransaction = userPermTransaction;
+            _webSiteTransaction = webSiteTransaction;
+            _customerSettingTransaction = customerSettingTransaction;
+            _serversTransaction = serversTransaction;
+        }
 
+        /// <summary>The zone, or the answer that refuses it: 404 when there is none, 403 when it is another owner's.</summary>
+        DnsZoneDto OwnZone(int dnsZoneId, out HttpResponseMessage refusal) {
+            var zone = _dnsTransaction.GetDnsZoneDetails(dnsZoneId);
+            refusal = zone == null ? SendNotFoundResponse("DNS zone not found") : !IsHost && zone.OwnerId != ApiUserId ? ReplyForbidden() : null;
+            return zone;
         }
 
         /// <summary>
@@ -52,7 +63,9 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage ListAllDnsZones([FromUri] DnsZoneSearchDto searchDto) {
             // FromUri binds the search fields from the query string rather than the body.
             // ValidateModel then checks the bound DTO.
-            return null;
+            searchDto = searchDto ?? new DnsZoneSearchDto();
+            if (!IsHost) searchDto.OwnerId = ApiUserId;
+            return CreateResponseMessage(_dnsTransaction.ListAllDnsZones(searchDto));
         }
 
         /// <summary>
@@ -68,7 +81,11 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage AddDnsZone(DnsZoneDto input) {
             // The audit entry names the new zone by input.DnsZoneName, because no id exists yet
             // when the request arrives.
-            return null;
+            var role = _serversTransaction.GetServerRoleDetails(input.ServerRoleId);
+            if (!role.Success) return CreateResponseMessage(role);
+            input.ApiUserId = ApiUserId;
+            if (!IsHost || input.OwnerId <= 0) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_dnsTransaction.AddDnsZone(input, role, null, null, null, false, !string.IsNullOrEmpty(input.IpAddress)));
         }
 
         /// <summary>
@@ -82,7 +99,8 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage GetDnsZoneDetail(int dnsZoneId) {
             // The min(1) constraint means an id of 0 or less does not match this route, so such a
             // request never reaches the action.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            return refusal ?? CreateResponseMessage(zone);
         }
 
         /// <summary>
@@ -100,7 +118,9 @@ namespace BRARENEX.Workflow.Apis.Controllers {
             // The zone id comes from the route, but the audit message reads input.DnsZoneId from
             // the body. The audit entry therefore records the body's id, which may differ from the
             // id in the URL.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            if (refusal != null) return refusal;
+            return CreateResponseMessage(_dnsTransaction.UpdateDnsZone(zone, input, _serversTransaction.GetServerRoleDetails(zone.ServerRoleId)));
         }
 
         /// <summary>
@@ -115,7 +135,9 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         [HttpDelete]
         public HttpResponseMessage DeleteDnsZone(int dnsZoneId) {
             // The audit message names the deleted zone by the route argument dnsZoneId.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            if (refusal != null) return refusal;
+            return CreateResponseMessage(_dnsTransaction.DeleteDnsZone(ApiUserId, zone, _serversTransaction.GetServerRoleDetails(zone.ServerRoleId), null, null, null));
         }
 
         /// <summary>
@@ -132,7 +154,10 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage AddResellerDns(ResellerDnsDto input) {
             // The audit entry names the reseller settings by input.PNameServer, and the message
             // has no id.
-            return null;
+            input.ApiUserId = ApiUserId;
+            if (input.OwnerId <= 0) input.OwnerId = ApiUserId;
+            if (!IsHost && input.OwnerId != ApiUserId) return ReplyForbidden();
+            return CreateResponseMessage(_dnsTransaction.AddResellerNsSettings(input));
         }
 
         /// <summary>
@@ -144,7 +169,9 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         [Route("reseller-dns/{ownerId:int:min(1)}")]
         [HttpGet]
         public HttpResponseMessage GetResellerDnsDetail(int ownerId) {
-            return null;
+            if (!IsHost && ownerId != ApiUserId) return ReplyForbidden();
+            var settings = _dnsTransaction.GetResellerNsSettings(ownerId);
+            return settings == null ? SendNotFoundResponse("reseller DNS settings not found") : CreateResponseMessage(settings);
         }
 
         /// <summary>
@@ -160,7 +187,10 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage UpdateResellerDns(int ownerId, ResellerDnsDto input) {
             // The owner comes from the route, but the audit message reads input.ResellerDnsId from
             // the body. The audit entry therefore records the body's id, not the route's ownerId.
-            return null;
+            if (!IsHost && ownerId != ApiUserId) return ReplyForbidden();
+            input.OwnerId = ownerId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_dnsTransaction.UpdateResellerNsSettings(input));
         }
 
         /// <summary>
@@ -174,7 +204,9 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         [HttpDelete]
         public HttpResponseMessage DeleteResellerDns(int ownerId) {
             // The audit message names what was removed by the route argument ownerId.
-            return null;
+            if (!IsHost && ownerId != ApiUserId) return ReplyForbidden();
+            var settings = _dnsTransaction.GetResellerNsSettings(ownerId);
+            return settings == null ? SendNotFoundResponse("reseller DNS settings not found") : CreateResponseMessage(_dnsTransaction.DeleteResellerNsSettings(ApiUserId, settings.ResellerDnsId));
         }
 
         /// <summary>
@@ -192,7 +224,8 @@ namespace BRARENEX.Workflow.Apis.Controllers {
             // This shares its route with UpdateDnsZoneStructure and is told apart from it only by
             // the HTTP verb. Callers fetch this structure first and then send it back through the
             // PUT.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            return refusal ?? CreateResponseMessage(_dnsTransaction.GetDnsZoneStructure(zone.ServerId, null, zone.DnsZoneName, null, null, null, null, null));
         }
 
         /// <summary>
@@ -210,7 +243,10 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage UpdateDnsZoneStructure(int dnsZoneId, DnsAdvEditorDto input) {
             // The audit entry names the zone by input.DnsZoneName from the body, not by the
             // dnsZoneId in the route.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            if (refusal != null) return refusal;
+            return CreateResponseMessage(_dnsTransaction.UpdateZoneStructure(zone.DnsZoneId, zone.ServerId, zone.WebsiteId, zone.DnsZoneName, input.DnsPath, !input.IpBased,
+                zone.IsDNSSECInstalled, input.DnsServerType, null, null, null, input));
         }
 
         /// <summary>
@@ -226,7 +262,7 @@ namespace BRARENEX.Workflow.Apis.Controllers {
             // The route starts with "~", so it skips the dns-zones prefix and the full path is
             // simpledns/{serverId}/connectivity. Unlike most actions that change or sign data
             // here, this one carries no Audit attribute, so connection tests are not audited.
-            return null;
+            return CreateResponseMessage(_dnsTransaction.TestConnectivity(serverId, input));
         }
 
         /// <summary>
@@ -242,7 +278,8 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage DnsZoneInstallDnsSec(int dnsZoneId) {
             // ValidateModel is applied even though the only input is the route id, so it has no
             // body to check. The audit entry names the zone by its dnsZoneId argument.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            return refusal ?? CreateResponseMessage(_dnsTransaction.DnsZoneInstallDnsSec(zone, _serversTransaction.GetServerRoleDetails(zone.ServerRoleId)));
         }
 
         /// <summary>
@@ -258,7 +295,8 @@ namespace BRARENEX.Workflow.Apis.Controllers {
         public HttpResponseMessage DnsZoneGetDnsSecKey(int dnsZoneId) {
             // The Audit attribute is on a GET, so each read of a DS key is logged, not just
             // changes.
-            return null;
+            var zone = OwnZone(dnsZoneId, out var refusal);
+            return refusal ?? CreateResponseMessage(_dnsTransaction.DnsZoneGetDnsSecKey(zone, _serversTransaction.GetServerRoleDetails(zone.ServerRoleId)));
         }
     }
 }

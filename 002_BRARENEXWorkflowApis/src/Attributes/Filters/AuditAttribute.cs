@@ -23,22 +23,22 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <summary>
         /// The field <see cref="AuditLogDto.Module"/> backing.
         /// </summary>
-        private readonly string module;
+        private string module;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.ActionName"/> backing.
         /// </summary>
-        private readonly string actionName;
+        private string actionName;
 
         /// <summary>
         /// The field <see cref="idPropertyName"/> backing.
         /// </summary>
-        private readonly string idPropertyName;
+        private string idPropertyName;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.Name"/> backing.
         /// </summary>
-        private readonly string namePropertyName;
+        private string namePropertyName;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.ShouldAuditValue"/> backing.
@@ -105,6 +105,22 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             this.idPropertyName = idPropertyName;
             this.namePropertyName = namePropertyName;
         }
+
+        /// <summary>
+        /// The named form, [Audit(Controller = .., Action = .., Message = .., StringResourceParameters = ..)]:
+        /// the same module, action name, id path and name path as the constructor's arguments.
+        /// </summary>
+        public AuditAttribute()
+        {
+        }
+
+        public string Controller { get { return this.module; } set { this.module = value; } }
+
+        public string Action { get { return this.actionName; } set { this.actionName = value; } }
+
+        public string Message { get { return this.idPropertyName; } set { this.idPropertyName = value; } }
+
+        public string StringResourceParameters { get { return this.namePropertyName; } set { this.namePropertyName = value; } }
         #endregion
 
         #region Methods

@@ -9,6 +9,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class DnsAdvEditorPDto
     {
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public string SoaAdminEmail { get; set; }
+        [DataMember] public uint SoaSerial { get; set; }
+        [DataMember] public uint SoaTtl { get; set; }
+        [DataMember] public List<DnsServerPDto> Records { get; set; }
     }
 
     [DataContract]
@@ -21,6 +26,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class DnsSecServerPDto
     {
+        [DataMember] public string DomainName { get; set; }
     }
 
     [DataContract]
@@ -42,6 +48,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.DnsServer
     [DataContract]
     public class InputDnsPDto
     {
+        [DataMember] public string DomainName { get; set; }
     }
 
     [DataContract]
