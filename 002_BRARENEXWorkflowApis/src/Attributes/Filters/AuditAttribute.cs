@@ -85,10 +85,24 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             get { return this.tokenTransaction; }
             set { this.tokenTransaction = value; }
         }
+
+        /// <summary>The module, action, id parameter and permission when named as properties.</summary>
+        // The named form, [Audit(Controller = .., Action = .., Message = .., StringResourceParameters = ..)]:
+        // the same module, action name, id path and name path as the constructor's arguments.
+        public string Controller { get { return this.module; } set { this.module = value; } }
+        public string Action { get { return this.actionName; } set { this.actionName = value; } }
+        public string Message { get { return this.idPropertyName; } set { this.idPropertyName = value; } }
+        public string StringResourceParameters { get { return this.namePropertyName; } set { this.namePropertyName = value; } }
+        public string ParameterNames { get; set; }
+        public string Permission { get; set; }
         #endregion
 
 
         #region Constructors
+        public AuditAttribute()
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AuditAttribute"/> class.
         /// </summary>
@@ -96,31 +110,16 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionName">The name of the operation executed.</param>
         /// <param name="idPropertyName">The name of the Id Property.</param>
         /// <param name="namePropertyName">The name of the name Property.</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName, string namePropertyName)
+        /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = module;
             this.actionName = actionName;
             this.idPropertyName = idPropertyName;
-            this.namePropertyName = namePropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? auditLogMessageVariable : namePropertyName;
         }
-
-        /// <summary>
-        /// The named form, [Audit(Controller = .., Action = .., Message = .., StringResourceParameters = ..)]:
-        /// the same module, action name, id path and name path as the constructor's arguments.
-        /// </summary>
-        public AuditAttribute()
-        {
-        }
-
-        public string Controller { get { return this.module; } set { this.module = value; } }
-
-        public string Action { get { return this.actionName; } set { this.actionName = value; } }
-
-        public string Message { get { return this.idPropertyName; } set { this.idPropertyName = value; } }
-
-        public string StringResourceParameters { get { return this.namePropertyName; } set { this.namePropertyName = value; } }
         #endregion
 
         #region Methods
