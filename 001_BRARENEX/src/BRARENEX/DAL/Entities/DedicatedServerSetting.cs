@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class DedicatedServerSetting : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ServerId { get; set; }
+        public int UserId { get; set; }
+        public bool IsShared { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class LoadBalancerSetting : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public int UserLBSId { get; set; }
+        public int DefaultLBSId { get; set; }
     }
 }

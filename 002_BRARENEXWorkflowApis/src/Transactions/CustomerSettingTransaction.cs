@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Web.Models.CustomerSettings;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using LinqToDB;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// Which users a server is dedicated to (DedicatedServerSetting rows) and each user's load
+    /// balancer servers (LoadBalancerSetting rows).
+    /// </summary>
+    public class CustomerSettingTransaction : TransactionBase, ICustomerSettingTransaction
+    {
+        public CustomerSettingTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        /// <summary>The server's users become the AssignedUsers listed.</summary>
+        public DedicatedServerSettingDto SaveDedicatedServerSettingByServer(DedicatedServerSettingsDto dedicatedServerSetting)
+        {
+            return Save(x => x.ServerId == dedicatedServerSetting.ServerId,
+                (dedicatedServerSetting.AssignedUsers ?? new List<DedicatedServerSettingDto>()).Select(x => new DedicatedServerSetting { ServerId = dedicatedServerSetting.ServerId, UserId = x.UserId, IsShared = x.IsShared }));
+        }
+
+        /// <summary>The user's servers become the AssignedServers listed.</summary>
+        public DedicatedServerSettingDto SaveDedicatedServerSettingByUser(DedicatedServerSettingsDto dedicatedServerSetting)
+        {
+            return Save(x => x.UserId == dedicatedServerSetting.UserId,
+                (dedicatedServerSetting.AssignedServers ?? new List<DedicatedServerSettingDto>()).Select(x => new DedicatedServerSetting { ServerId = x.ServerId, UserId = dedicatedServerSetting.UserId, IsShared = x.IsShared }));
+        }
+
+        DedicatedServerSettingDto Save(System.Linq.Expressions.Expression<System.Func<DedicatedServerSetting, bool>> current, IEnumerable<DedicatedServerSetting> rows)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var settings = new UnitOfWork().Repository<DedicatedServerSetting>();
+                settings.Where(current).Delete();
+                foreach (var row in rows)
+                {
+                    settings.Add(row);
+                }
+                scope.Complete();
+                return new DedicatedServerSettingDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
+            }
+        }
+
+        /// <summary>The servers of the user (UserId) and the users of the server (ServerId).</summary>
+        public DedicatedServerSettingsDto GetAllDedicatedServerSettings(DedicatedServerSettingsDto dedicatedServerSettings)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var servers = uow.Repository<Server>().ToList();
+                var users = uow.Repository<User>().Select(x => new { x.Id, x.UserName }).ToList();
+                var settings = uow.Repository<DedicatedServerSetting>().Where(x => x.UserId == dedicatedServerSettings.UserId || x.ServerId == dedicatedServerSettings.ServerId).ToList();
+                System.Func<DedicatedServerSetting, DedicatedServerSettingDto> toDto = x => new DedicatedServerSettingDto
+                {
+                    ServerId = x.ServerId, ServerName = servers.FirstOrDefault(s => s.Id == x.ServerId)?.Name,
+                    UserId = x.UserId, Username = users.FirstOrDefault(u => u.Id == x.UserId)?.UserName, IsShared = x.IsShared
+                };
+                var result = new DedicatedServerSettingsDto
+                {
+                    UserId = dedicatedServerSettings.UserId,
+                    ServerId = dedicatedServerSettings.ServerId,
+                    AssignedServers = settings.Where(x => x.UserId == dedicatedServerSettings.UserId).Select(toDto).ToList(),
+                    AssignedUsers = settings.Where(x => x.ServerId == dedicatedServerSettings.ServerId).Select(toDto).ToList(),
+                    Code = ((int)HttpStatusCode.OK).ToString(),
+                    Success = true
+                };
+                result.TotalRecords = result.AssignedServers.Count + result.AssignedUsers.Count;
+                scope.Complete();
+                return result;
+            }
+        }
+
+        public LoadBalancerSettingDto SaveLoadBalancerSetting(LoadBalancerSettingDto loadBalancerSetting)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var settings = new UnitOfWork().Repository<LoadBalancerSetting>();
+                var row = settings.FirstOrDefault(x => x.UserId == loadBalancerSetting.UserId);
+                if (row == null)
+                {
+                    settings.Add(new LoadBalancerSetting { UserId = loadBalancerSetting.UserId, UserLBSId = loadBalancerSetting.UserLBSId, DefaultLBSId = loadBalancerSetting.DefaultLBSId });
+                }
+                else
+                {
+                    row.UserLBSId = loadBalancerSetting.UserLBSId;
+                    row.DefaultLBSId = loadBalancerSetting.DefaultLBSId;
+                    settings.Update(row);
+                }
+                scope.Complete();
+            }
+            return GetLoadBalancerSettings(loadBalancerSetting.UserId);
+        }
+
+        public LoadBalancerSettingDto GetLoadBalancerSettings(int userId)
+        {
+            var uow = new UnitOfWork();
+            var row = uow.Repository<LoadBalancerSetting>().FirstOrDefault(x => x.UserId == userId);
+            if (row == null)
+            {
+                return new LoadBalancerSettingDto { UserId = userId, Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "no load balancer setting" };
+            }
+            return new LoadBalancerSettingDto
+            {
+                UserId = userId, UserLBSId = row.UserLBSId, DefaultLBSId = row.DefaultLBSId,
+                UserLBSName = uow.Repository<Server>().Where(x => x.Id == row.UserLBSId).Select(x => x.Name).FirstOrDefault(),
+                DefaultLBSName = uow.Repository<Server>().Where(x => x.Id == row.DefaultLBSId).Select(x => x.Name).FirstOrDefault(),
+                Code = ((int)HttpStatusCode.OK).ToString(), Success = true
+            };
+        }
+    }
+}

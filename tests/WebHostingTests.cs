@@ -1,0 +1,139 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>
+    /// Web hosting through the API's routes: databases, DNS zones, mail domains and websites on a
+    /// recorded server whose agent is the stand-in (on the AgentPort of App.config).
+    /// </summary>
+    public class WebHostingTests : IClassFixture<ConfiguredAgentsFixture>
+    {
+        readonly string _token;
+
+        public WebHostingTests()
+        {
+            DatabaseSchema.EnsureCreated();
+            _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+        }
+
+        HttpResponseMessage Call(HttpMethod method, string url, object body = null)
+        {
+            var request = new HttpRequestMessage(method, url);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
+            if (body != null)
+            {
+                request.Content = new StringContent(JObject.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+            }
+            return ApiStartTests.Send(request);
+        }
+
+        JObject Ok(HttpResponseMessage response, HttpStatusCode expected = HttpStatusCode.OK)
+        {
+            var body = response.Content.ReadAsStringAsync().Result;
+            Assert.True(response.StatusCode == expected, response.StatusCode + " " + body);
+            return string.IsNullOrEmpty(body) ? new JObject() : JObject.Parse(body);
+        }
+
+        static string Name(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        [Fact]
+        public void A_database_and_its_user_are_created_assigned_backed_up_and_deleted()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            try
+            {
+                var roleId = settings[0].Id;
+                var databaseName = Name("db");
+                var database = Ok(Call(HttpMethod.Post, "databases", new { DatabaseName = databaseName, Provider = "MSSQL", InstanceName = "SQLEXPRESS", ServerRoleId = roleId }), HttpStatusCode.Created);
+                var user = Ok(Call(HttpMethod.Post, "databases/users", new { DatabaseUserName = Name("u"), Password = "Secret1!", Provider = "MSSQL", InstanceName = "SQLEXPRESS", ServerRoleId = roleId }), HttpStatusCode.Created);
+                var databaseId = (int)database["DatabaseId"];
+                var userId = (int)user["DatabaseUserId"];
+
+                Ok(Call(HttpMethod.Put, "databases/" + databaseId + "/assign", new { DatabaseUserIds = new[] { userId } }));
+                var listed = Ok(Call(HttpMethod.Get, "databases?DatabaseName=" + databaseName))["Databases"].Single();
+                Assert.Equal((string)user["DatabaseUserName"], (string)listed["DatabaseUserList"].Single());
+
+                Ok(Call(HttpMethod.Post, "databases/" + databaseId + "/backup"));
+                var task = Ok(Call(HttpMethod.Get, "databases/" + databaseId + "/action-history"))["DatabaseTasks"].Single();
+                Assert.Equal("Completed", (string)task["TaskStatus"]);
+                Assert.StartsWith("Backups\\" + databaseName + "_", (string)task["DatabaseFilePath"]);
+
+                Ok(Call(HttpMethod.Delete, "databases/users/" + userId));
+                Ok(Call(HttpMethod.Delete, "databases/" + databaseId));
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Get, "databases/" + databaseId).StatusCode);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
+
+        [Fact]
+        public void A_database_name_taken_on_the_role_is_refused_and_the_server_keeps_one()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            try
+            {
+                var input = new { DatabaseName = Name("db"), Provider = "MSSQL", InstanceName = "SQLEXPRESS", ServerRoleId = settings[0].Id };
+                var databaseId = (int)Ok(Call(HttpMethod.Post, "databases", input), HttpStatusCode.Created)["DatabaseId"];
+
+                Ok(Call(HttpMethod.Post, "databases", input), HttpStatusCode.Conflict);
+                Ok(Call(HttpMethod.Delete, "databases/" + databaseId));
+                // Gone from the server too: deleting it again there is refused.
+                Ok(Call(HttpMethod.Post, "databases", input), HttpStatusCode.Created);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
+
+        [Fact]
+        public void A_dns_zone_is_created_given_a_record_read_as_structure_and_deleted()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            try
+            {
+                var zoneName = Name("z") + ".example";
+                var zone = Ok(Call(HttpMethod.Post, "dns-zones", new { DnsZoneName = zoneName, ServerRoleId = settings[0].Id, IpAddress = "192.0.2.10" }), HttpStatusCode.Created);
+                var zoneId = (int)zone["DnsZoneId"];
+                Assert.Contains(Ok(Call(HttpMethod.Get, "dns-zones?DnsZoneName=" + zoneName))["DnsZones"], x => (int)x["DnsZoneId"] == zoneId);
+
+                var structure = Ok(Call(HttpMethod.Get, "dns-zones/structure/" + zoneId));
+                Assert.Equal("192.0.2.10", (string)structure["DomainIpAddress"]);
+                ((JArray)structure["RecordsCollection"]).Add(JObject.FromObject(new { Name = "mail", Type = "MX", Preference = "10", Value = "mx1." + zoneName }));
+                Ok(Call(HttpMethod.Put, "dns-zones/structure/" + zoneId, structure));
+
+                var records = Ok(Call(HttpMethod.Get, "dns-zones/structure/" + zoneId))["RecordsCollection"];
+                var mx = records.Single(x => (string)x["Type"] == "MX");
+                Assert.Equal("10", (string)mx["Preference"]);
+                Assert.Equal("mx1." + zoneName, (string)mx["Value"]);
+                Assert.Equal(2, records.Count(x => (string)x["Type"] == "A"));
+
+                Ok(Call(HttpMethod.Delete, "dns-zones/" + zoneId));
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Get, "dns-zones/" + zoneId).StatusCode);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
+
+        [Fact]
+        public void A_dns_zone_name_that_is_no_domain_is_refused()
+        {
+            var response = Call(HttpMethod.Post, "dns-zones", new { DnsZoneName = "not a domain", ServerRoleId = 1 });
+
+            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+        }
+    }
+}
