@@ -1,14 +1,10 @@
+using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Apis.Models.Appeals.Output;
-using BRARENEX.Workflow.Apis.Models.AuditLogs;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.Common.Constants.Enums;
-using SessionKeys = BRARENEX.Workflow.Apis.Utility.Constants.SessionKeys;
 using AutoMapper;
-using BRARENEX.Workflow.Apis.Models.AuditLogs.Output;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -23,7 +19,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         private readonly IUserPermissionsTransaction _userPermissionsTransaction;
         private readonly IAuditLogTransaction _auditTransaction;
 
-        public AuditLogsController(IAuditLogTransaction auditTransaction, IUserPermissionsTransaction userPermTransaction) { }
+        public AuditLogsController(IAuditLogTransaction auditTransaction, IUserPermissionsTransaction userPermTransaction)
+        {
+            _auditTransaction = auditTransaction;
+            _userPermissionsTransaction = userPermTransaction;
+        }
 
         #region Read
 
@@ -34,7 +34,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         [HttpGet]
         [ValidateModel]
-        public HttpResponseMessage GetAllAuditLogs([FromUri] AuditLogSearchDto searchDto) { return null; }
+        public HttpResponseMessage GetAllAuditLogs([FromUri] AuditLogSearchDto searchDto)
+        {
+            return Request.CreateResponse(HttpStatusCode.OK, _auditTransaction.GetAllAuditLogs(searchDto));
+        }
 
         /// <summary>
         /// The int:min(1) constraint keeps zero, negative and non-numeric ids from ever matching
@@ -42,7 +45,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("{auditLogId:int:min(1)}")]
         [HttpGet]
-        public HttpResponseMessage GetAuditLogDetail(int auditLogId) { return null; }
+        public HttpResponseMessage GetAuditLogDetail(int auditLogId)
+        {
+            var auditLog = _auditTransaction.GetAuditLogDetail(auditLogId);
+            return auditLog == null ? Request.CreateResponse(HttpStatusCode.NotFound, new StatusDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "audit log not found" })
+                : Request.CreateResponse(HttpStatusCode.OK, auditLog);
+        }
 
         /// <summary>
         /// The daily, monthly and weekly report routes share the free-text actionName segment and
@@ -50,17 +58,31 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [HttpGet]
         [Route("{actionName}/daily-created")]
-        public HttpResponseMessage GetDailyActivityObjectReport(string actionName) { return null; }
+        public HttpResponseMessage GetDailyActivityObjectReport(string actionName)
+        {
+            return ActivityReport("daily", actionName);
+        }
 
         [HttpGet]
         [Route("{actionName}/monthly-created")]
-        public HttpResponseMessage GetMonthlyActivityObjectReport(string actionName) { return null; }
+        public HttpResponseMessage GetMonthlyActivityObjectReport(string actionName)
+        {
+            return ActivityReport("monthly", actionName);
+        }
 
         [HttpGet]
         [Route("{actionName}/weekly-created")]
-        public HttpResponseMessage GetWeeklyActivityObjectReport(string actionName) { return null; }
+        public HttpResponseMessage GetWeeklyActivityObjectReport(string actionName)
+        {
+            return ActivityReport("weekly", actionName);
+        }
 
         #endregion
 
+        private HttpResponseMessage ActivityReport(string period, string actionName)
+        {
+            var report = _auditTransaction.GetExchnageAuditLogsReport(period, actionName);
+            return Request.CreateResponse(report.Success ? HttpStatusCode.OK : HttpStatusCode.BadRequest, report);
+        }
     }
 }

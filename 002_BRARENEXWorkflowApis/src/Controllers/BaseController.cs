@@ -322,8 +322,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage HandleGetRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
         protected HttpResponseMessage HandlePutRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
         protected HttpResponseMessage HandleTransactionsWithTransactionAuditsLog(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
+        // Runs an action that returns a result or its own response; the result is answered with 200
+        protected HttpResponseMessage CreateResponse<T>(Func<T> action) { return ExecuteRequest(() => { var result = action(); return result as HttpResponseMessage ?? CreateHttpResponse(HttpStatusCode.OK, (object)result); }); }
+        protected HttpResponseMessage CreateResponse(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
 
         protected MediaTypeFormatter GetJsonFormatter() { return Configuration.Formatters.JsonFormatter; }
+
+        /// <summary>The kind of user of the request, as ValidateUserType() found it.</summary>
+        protected Services.ValidateUserTypeResult ValidateUserPermissionResult { get; private set; }
+
+        /// <summary>
+        /// Finds whether the caller administers the panel or is a client, and keeps that with the
+        /// caller's id and permission categories in SessionHelper for the rest of the request.
+        /// </summary>
+        protected void ValidateUserType()
+        {
+            ValidateUserPermissionResult = Services.SessionHelper.Load(ApiUserInfo);
+        }
 
         #endregion
     }

@@ -5,7 +5,6 @@ using BRARENEX.Workflow.Apis.Models.PermissionCategory;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Constants;
 using System.Net;
-using BRARENEX.Workflow.Apis.Extensions;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {

@@ -49,6 +49,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Helpers
 
+        /// <summary>A status with the HTTP code it answers with; success only for 200.</summary>
+        protected static StatusDto Status(System.Net.HttpStatusCode code, string message)
+        {
+            return new StatusDto { Code = ((int)code).ToString(), Success = code == System.Net.HttpStatusCode.OK, Message = message };
+        }
+
+        /// <summary>Page is 1-based; a PageSize of 0 means every row.</summary>
+        protected static IQueryable<T> Page<T>(IQueryable<T> query, PaginationDto paging)
+        {
+            if (paging == null || paging.PageSize <= 0)
+            {
+                return query;
+            }
+            return query.Skip(paging.PageSize * (paging.Page > 0 ? paging.Page - 1 : 0)).Take(paging.PageSize);
+        }
+
         /// <summary>
         /// True only when the message contains "BRARENEX" followed by exactly six digits, for
         /// example "BRARENEX000123"; a null message throws.

@@ -247,16 +247,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Helpers
 
-        /// <summary>Page is 1-based; a PageSize of 0 means every row.</summary>
-        private static IQueryable<T> Page<T>(IQueryable<T> query, PaginationDto paging)
-        {
-            if (paging == null || paging.PageSize <= 0)
-            {
-                return query;
-            }
-            return query.Skip(paging.PageSize * (paging.Page > 0 ? paging.Page - 1 : 0)).Take(paging.PageSize);
-        }
-
         private static void Copy(TriggerDto dto, Triggers trigger)
         {
             trigger.TriggerName = dto.TriggerName;
@@ -322,11 +312,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
             dto.Success = false;
             dto.Message = message;
             return dto;
-        }
-
-        private static StatusDto Status(HttpStatusCode code, string message)
-        {
-            return new StatusDto { Code = ((int)code).ToString(), Success = code == HttpStatusCode.OK, Message = message };
         }
 
         #endregion

@@ -361,5 +361,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
             }
         }
+
+        /// <summary>
+        /// The read right of the user on each named permission category, as ValidateRights checks
+        /// it for a GET.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller)
+        {
+            return (permissions ?? new System.Collections.Generic.List<string>()).Distinct()
+                .ToDictionary(name => name, name => ValidateUserRolePermissions(userId, name, HttpMethod.Get).Read);
+        }
+
+        /// <summary>
+        /// Every check above reads the role and user grants from the database, so nothing is held
+        /// that a change of permissions could leave stale.
+        /// </summary>
+        public void Refresh(int userId)
+        {
+        }
     }
 }

@@ -7,9 +7,7 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.ErrorLog;
 using BRARENEX.DAL;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Models;
 using BRARENEX.Workflow.Apis.Models;
-using BRARENEX.Workflow.Apis.Models.Permission;
 using BRARENEX.Workflow.Apis.Models.User;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Runtime.CompilerServices;
@@ -18,6 +16,33 @@ namespace BRARENEX.Workflow.Apis.Transactions
 {
     public class UserRoleTransaction : TransactionBase, IUserRoleTransaction
     {
+        public UserRoleTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        /// <summary>Every role, or the role of the name the flag gives.</summary>
+        public UserRolesDto GetRoles(string flag)
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                using (var dbContext = dbScope.CreateContext())
+                {
+                    return ToDto(DAL.UserRole.G8etAllUserRoles(dbContext, 0, flag, true));
+                }
+            }
+        }
+
+        private static UserRolesDto ToDto(System.Collections.Generic.List<BRARENEX.DAL.Entities.UserRole> roles)
+        {
+            return new UserRolesDto
+            {
+                UserRoles = roles.ConvertAll(r => new UserRoleDto { UserRoleId = r.Id, Name = r.Name }),
+                TotalRecords = roles.Count,
+                Code = ((int)System.Net.HttpStatusCode.OK).ToString(),
+                Success = true
+            };
+        }
+
         /// <summary>
         /// Lists the roles visible to ownerId. The platform-admin flag tells the data layer whether
         /// SuperAdmin and Admin scope applies.
@@ -38,7 +63,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             var userDetails = DAL.UserDetail.GetUserDetailByUserId(dbContext, ownerId,"","GET_USER_ROLE");
                             var IsPlateformAdmin = userDetails.UserRoleId == CConstants.SuperAdmin ||
                                             userDetails.UserRoleId == CConstants.Admin;
-                            return DAL.UserRole.G8etAllUserRoles(dbContext, ownerId, flag, IsPlateformAdmin);
+                            return ToDto(DAL.UserRole.G8etAllUserRoles(dbContext, ownerId, flag, IsPlateformAdmin));
                         }
                         catch (System.Exception ex)
                         {

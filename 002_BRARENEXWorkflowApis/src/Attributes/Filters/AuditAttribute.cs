@@ -122,6 +122,57 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionExecutedContext">The context of the response</param>
         public override void OnActionExecuted(HttpActionExecutedContext actionExecutedContext)
         {
+            if (this.auditLogTransaction == null)
+            {
+                return;
+            }
+            var request = actionExecutedContext.Request;
+            var arguments = actionExecutedContext.ActionContext.ActionArguments;
+            var user = BRARENEX.Workflow.Apis.Helper.HttpRequestMessageExtensions.GetApiUser(request);
+            object entityName;
+            object context;
+            int id;
+            int.TryParse(Convert.ToString(ArgumentValue(arguments, this.idPropertyName)), out id);
+            this.auditLogTransaction.AddAuditLog(new AuditLogDto
+            {
+                Module = this.module,
+                ActionName = this.actionName,
+                Name = request.Properties.TryGetValue("audit_entity_name", out entityName)
+                    ? entityName as string
+                    : Convert.ToString(ArgumentValue(arguments, this.namePropertyName)),
+                ActionObjectId = id,
+                UserId = user?.UserId ?? 0,
+                UserName = user?.UserName,
+                RequestUri = request.RequestUri?.PathAndQuery,
+                HttpMethod = request.Method.Method,
+                HttpResponseCode = actionExecutedContext.Response != null
+                    ? ((int)actionExecutedContext.Response.StatusCode).ToString()
+                    : actionExecutedContext.Exception != null ? "500" : null,
+                IPAddress = request.Properties.TryGetValue("MS_HttpContext", out context) ? (context as HttpContextBase)?.Request.UserHostAddress : null
+            });
+        }
+
+        /// <summary>
+        /// The value a path such as "userId" or "input.UserName" names among the action's
+        /// arguments: the argument, then its properties; null when any step is missing.
+        /// </summary>
+        private static object ArgumentValue(Dictionary<string, object> arguments, string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return null;
+            }
+            var parts = path.Split('.');
+            object value;
+            if (!arguments.TryGetValue(parts[0], out value))
+            {
+                return null;
+            }
+            for (var i = 1; i < parts.Length && value != null; i++)
+            {
+                value = value.GetType().GetProperty(parts[i])?.GetValue(value);
+            }
+            return value;
         }
 
         /// <summary>

@@ -21,5 +21,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         CustomMenuDto GetCustomItemDetails(int menuItemId);
 
         StatusDto DeleteCustomItem(int menuItemId, int apiUserId);
+
+        MenuItemsDto GetAllMenuItems(MenuItemSearchDto input);
+
+        CustomMenusDto GetAllCustomMenus(CustomMenuSearchDto input);
+
+        CustomMenuDto AddCustomMenu(CustomMenuDto menuItem);
+
+        StatusDto UpdateCustomMenuItem(int menuItemId, CustomMenuDto menuItem);
+
+        CustomMenuDto GetCustomMenuItemDetails(int menuItemId);
+
+        StatusDto DeleteCustomMenu(int menuItemId);
     }
 }

@@ -11,5 +11,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         PermissionCategoriesDto GetAllPermisssionCategories(PermissionCategorySearchDto searchDto);
 
         StatusDto UpdatePermissions(PermissionCategoryDto permissionsCategoryDto);
+
+        PermissionCategoriesDto GetAllPermisssionCategories(PermissionCategorySearchDto searchDto, int apiUserId);
+
+        StatusDto UpdatePermissions(PermissionCategoryDto permissionsCategoryDto, int apiUserId);
     }
 }

@@ -18,5 +18,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
+        /// <summary>Each named permission category with whether the user may read it.</summary>
+        System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);
+        /// <summary>Makes the user's next checks see changed role permissions.</summary>
+        void Refresh(int userId);
     }
 }

@@ -11,5 +11,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// flag defaults to an empty string when the caller passes none.
         /// </summary>
         UserRolesDto GetAllUserRoles(int ownerId, string flag = "");
+
+        UserRolesDto GetRoles(string flag);
     }
 }

@@ -12,5 +12,14 @@ namespace BRARENEX.DAL
         {
             return dbContext.Repository<Entities.UserDetail>().Where(d => d.UserId == userId && d.IsActive).ToList();
         }
+
+        /// <summary>
+        /// The user with its role (UserRoleId); the name and action are the stored procedure's
+        /// filters and select nothing else here.
+        /// </summary>
+        public static Entities.User GetUserDetailByUserId(UnitOfWork dbContext, int userId, string name, string action)
+        {
+            return dbContext.Repository<Entities.User>().FirstOrDefault(u => u.Id == userId);
+        }
     }
 }
