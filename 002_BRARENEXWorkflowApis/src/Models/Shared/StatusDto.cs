@@ -18,6 +18,15 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [IgnoreDataMember]
         public HttpStatusCode HttpStatus { get; set; }
 
+        /// <summary>HttpStatus under the names some controllers answer with.</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public HttpStatusCode StatusCode { get => HttpStatus; set => HttpStatus = value; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public HttpStatusCode LogStatus { get => HttpStatus; set => HttpStatus = value; }
+
         /// <summary>
         /// Each error field is dropped from the JSON when null, so a successful status serializes
         /// without error keys.

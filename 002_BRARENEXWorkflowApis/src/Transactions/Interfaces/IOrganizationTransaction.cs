@@ -9,6 +9,7 @@ using BRARENEX.Workflow.Apis.Models.SharePoint;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
+using BRARENEX.Workflow.Apis.Models.UserProfile;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -190,5 +191,37 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         O365OrganizationDto AddOffice365NonCSPOrganization(O365OrganizationDto orgInfo);
         StatusDto EnableProvisioning(OrganizationCredentialsDto input);
         UserProfileSettingsTemplateDto GetOrganizationProfileTemplate(int organizationId);
+
+        // The forms in which OrganizationsController calls the transaction; apiUserId is the caller.
+        OrganizationsDto GetOrganizationsByFilter(int apiUserId, OrganizationSearchDto orgSearch);
+        OrganizationDto GetOrganizationDetails(int apiUserId, int organizationId);
+        ImportOrganizationDto ImportOrganization(ImportOrganizationDto orgInfo, int apiUserId);
+        OrganizationDto SaveExchangeOrganization(OrganizationDto orgInfo, int apiUserId);
+        StatusDto DeleteExchangeOrganization(int organizationId, int apiUserId);
+        OrganizationsDto GetExchangeOrganizations(OrganizationSearchDto orgSearch, int apiUserId);
+        StatusDto TransferExgOrganization(OrganizationSearchDto search, int apiUserId);
+        StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input, int apiUserId);
+        UserOrganizationsListDto GetUserOrganizations(int userId, int apiUserId);
+        OrganizationsDto GetSharePointOrganizations(OrganizationSearchDto orgSearch, int apiUserId);
+        SharePointOrganizationDto SaveSharePointOrganization(SharePointOrganizationDto orgInfo, int apiUserId);
+        StatusDto DeleteSharePointOrganization(int organizationId, int apiUserId);
+        OrganizationsDto GetSkypeOrganizations(OrganizationSearchDto orgSearch, int apiUserId);
+        SkypeOrganizationDto SaveSkypeOrganization(SkypeOrganizationDto orgInfo, int apiUserId);
+        StatusDto DeleteSkypeOrganization(int organizationId, int apiUserId);
+        ActiveDirectoryUsersListDto GetOrganizationADUsers(int organizationId, int apiUserId, OrganizationAdUsersSearchDto search);
+        ExchangeRecipientListDto GetOrganizationADGroups(int organizationId, int apiUserId, string searchKey);
+        OrganizationsDto GetActiveDirectoryOrganizations(OrganizationSearchDto orgSearch, int apiUserId);
+        ActiveDirectoryOrganizationDto SaveActiveDirectoryOrganization(ActiveDirectoryOrganizationDto orgInfo, int apiUserId);
+        ActiveDirectorySubOrganizationDto SaveActiveDirectorySubOrganization(ActiveDirectorySubOrganizationDto orgInfo, int apiUserId);
+        StatusDto DeleteActiveDirectoryOrganization(int organizationId, int apiUserId);
+        StatusDto TriggerOrganizationSync(int organizationId, int apiUserId);
+        StatusDto ImportADOrganization(ImportADOrganizationDto orgInfo, int apiUserId);
+        OrganizationSuffixesDto GetOrganizationDomainSuffixList(int apiUserId, int organizationId, OrganizationSuffixSearchDto input);
+        StatusDto AddOrganizationDomainSuffix(int apiUserId, int organizationId, OrganizationSuffixSearchDto input);
+        StatusDto DeleteOrganizationDomainSuffix(int apiUserId, int organizationId, OrganizationSuffixSearchDto input);
+        ListObjectDetailsDto IsListObjectModeEnabled(int apiUserId, int organizationId);
+        StatusDto ToggleListObjectMode(int apiUserId, ListObjectDetailsDto listObjectDetails);
+        List<UserOrganizationsDto> GetUserAssignedSubOu(int organizationId, int apiUserId);
+        UserProfileSettingsTemplateDto GetOrganizationProfileTemplate(int apiUserId, int organizationId);
     }
 }

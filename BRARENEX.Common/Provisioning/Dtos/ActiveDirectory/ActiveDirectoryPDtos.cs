@@ -9,11 +9,16 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class ADOrganizationListObjectModePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
     }
 
     [DataContract]
     public class ADOrganizationUpnSuffixesPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string OuPath { get; set; }
+        [DataMember] public List<string> Suffixes { get; set; }
     }
 
     [DataContract]
@@ -98,11 +103,25 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class AdObjectPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string OuPath { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string ObjectType { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public string UserPrincipalName { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
     }
 
     [DataContract]
     public class AdObjectsListPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string TargetOu { get; set; }
+        [DataMember] public List<AdObjectPDto> Objects { get; set; }
     }
 
     [DataContract]
@@ -133,31 +152,47 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class OrganizationObjectSearchPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string OuPath { get; set; }
+        [DataMember] public string ObjectType { get; set; }
+        [DataMember] public string SearchKey { get; set; }
     }
 
     [DataContract]
     public class OrganizationObjectsPDto
     {
+        [DataMember] public List<AdObjectPDto> Objects { get; set; }
     }
 
     [DataContract]
     public class OrganizationStatsInputPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string OuPath { get; set; }
     }
 
     [DataContract]
     public class OrganizationStatsPDto
     {
+        [DataMember] public string OrganizationDn { get; set; }
+        [DataMember] public int TotalUsers { get; set; }
+        [DataMember] public int TotalGroups { get; set; }
+        [DataMember] public int TotalContacts { get; set; }
+        [DataMember] public int TotalSubOus { get; set; }
     }
 
     [DataContract]
     public class OrganizationSubOuPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string ParentOu { get; set; }
+        [DataMember] public string Name { get; set; }
     }
 
     [DataContract]
     public class OrganizationSuffixesPDto
     {
+        [DataMember] public List<string> Suffixes { get; set; }
     }
 
     [DataContract]

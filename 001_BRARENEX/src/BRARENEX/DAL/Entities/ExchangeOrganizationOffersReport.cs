@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class ExchangeOrganizationOffersReport : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public int CResourceId { get; set; }
+        public string CResourceName { get; set; }
+        public int CResourceUsedQty { get; set; }
     }
 }

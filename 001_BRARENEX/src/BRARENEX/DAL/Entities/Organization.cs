@@ -1,12 +1,34 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
 {
     /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
+    /// A tenant of one service (OrganizationType: Exchange, SharePoint, Skype, ActiveDirectory or
+    /// Office365) on the server role that hosts it. SystemName is its name on that server (unique per
+    /// type); OrganizationData, CustomerAgreement and ProfileTemplate hold XML of their DTOs.
     /// </summary>
     public class Organization : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string SystemName { get; set; }
+        public string DisplayName { get; set; }
+        public string OrganizationType { get; set; }
+        public int OwnerId { get; set; }
+        public int AddedBy { get; set; }
+        public int ServerRoleId { get; set; }
+        public int ParentId { get; set; }
+        public string OuPath { get; set; }
+        public string DefaultDomain { get; set; }
+        public string Provider { get; set; }
+        public string OrganizationMSOLId { get; set; }
+        public string OrganizationData { get; set; }
+        public string BillingCycleType { get; set; }
+        public bool AgreementAccepted { get; set; }
+        public string CustomerAgreement { get; set; }
+        public string ProfileTemplate { get; set; }
+        public bool IsListObjectEnabled { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public DateTime? UTCLastSyncedDate { get; set; }
     }
 }

@@ -2,11 +2,12 @@ using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
 {
-    /// <summary>
-    /// Named by IUnitOfWork; holds the members code in the build uses.
-    /// </summary>
+    /// <summary>A UPN suffix of an organization's OU.</summary>
     public class OrganizationSuffix : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public string OuPath { get; set; }
+        public string Suffix { get; set; }
     }
 }

@@ -23,6 +23,8 @@ namespace BRARENEX.DAL.Entities
         #endregion
 
         #region Public Properties
+        public int Id { get; set; }
+
         public int UserId {
         get { return _UserId; }
         set { _UserId = value; }

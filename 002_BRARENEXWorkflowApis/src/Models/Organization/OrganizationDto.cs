@@ -1,0 +1,155 @@
+using System;
+using System.ComponentModel.DataAnnotations;
+using System.Runtime.Serialization;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.Organization
+{
+    /// <summary>
+    /// An organization (tenant) of one service on the server role that hosts it.
+    /// </summary>
+    public class OrganizationDto : StatusDto
+    {
+        public int OrganizationId { get; set; }
+        [Required]
+        [RegularExpression(@"^[A-Za-z0-9][A-Za-z0-9._-]*$")]
+        public string SystemName { get; set; }
+        public string DisplayName { get; set; }
+        public string OrganizationType { get; set; }
+        public int OwnerId { get; set; }
+        public string OwnerName { get; set; }
+        public int ServerRoleId { get; set; }
+        public int ParentId { get; set; }
+        public string OuPath { get; set; }
+        public string DefaultDomain { get; set; }
+        public bool IsListObjectEnabled { get; set; }
+        public bool IsManagedAndConfigured { get; set; }
+        public DateTime CreatedDate { get; set; }
+        [IgnoreDataMember]
+        public int AddedBy { get; set; }
+        [IgnoreDataMember]
+        public int ApiUserId { get; set; }
+    }
+
+    public class SharePointOrganizationDto : OrganizationDto
+    {
+    }
+
+    public class SkypeOrganizationDto : OrganizationDto
+    {
+        public string SipDomain { get; set; }
+    }
+
+    public class ActiveDirectoryOrganizationDto : OrganizationDto
+    {
+        public string OrganizationSuffix { get; set; }
+    }
+
+    /// <summary>A sub-OU under an Active Directory organization.</summary>
+    public class ActiveDirectorySubOrganizationDto : StatusDto
+    {
+        [Range(1, int.MaxValue)]
+        public int OrganizationId { get; set; }
+        [Required]
+        public string SystemName { get; set; }
+        public string ParentOu { get; set; }
+        /// <summary>Outcome of the creation; its LogStatus is the HTTP status answered.</summary>
+        [IgnoreDataMember]
+        public StatusDto AdSubOuUserCreationResult { get; set; } = new StatusDto();
+    }
+
+    /// <summary>Brings an organization that already exists on the server under the panel.</summary>
+    public class ImportOrganizationDto : StatusDto
+    {
+        public int OrganizationId { get; set; }
+        [Required]
+        public string SystemName { get; set; }
+        public string DisplayName { get; set; }
+        public int OwnerId { get; set; }
+        public int ServerRoleId { get; set; }
+        [IgnoreDataMember]
+        public int AddedBy { get; set; }
+    }
+
+    public class OrganizationSearchDto
+    {
+        public int OrganizationId { get; set; }
+        public int OwnerId { get; set; }
+        /// <summary>The owner an organization is transferred to.</summary>
+        public int NewOwnerId { get; set; }
+        public string SearchTerm { get; set; }
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+    }
+
+    public class OrganizationDeleteDto
+    {
+        public int OrganizationId { get; set; }
+        public int ApiUserId { get; set; }
+    }
+
+    public class OrganizationAdUsersSearchDto
+    {
+        public string SearchKey { get; set; }
+    }
+
+    public class OrganizationExistingRecipientsDto
+    {
+        public int ServerRoleId { get; set; }
+        public string OrganizationName { get; set; }
+        public string SearchKey { get; set; }
+    }
+
+    /// <summary>An object (user, contact, group or OU) of an organization's directory.</summary>
+    public class AdObjectDto
+    {
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string ObjectType { get; set; }
+        public string OuPath { get; set; }
+        public string UserPrincipalName { get; set; }
+        public string EmailAddress { get; set; }
+        public bool IsEnabled { get; set; }
+    }
+
+    public class ProfileDefaultDto
+    {
+        public int OrganizationId { get; set; }
+        public string Company { get; set; }
+        public string Department { get; set; }
+        public string Office { get; set; }
+        public string Country { get; set; }
+    }
+
+    public class CustomerAgreementDto : StatusDto
+    {
+        public int OrganizationId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string EmailAddress { get; set; }
+        public string PhoneNumber { get; set; }
+        public DateTime DateAgreed { get; set; }
+    }
+
+    public class SubscriptionDto
+    {
+        public string ProductId { get; set; }
+        public string OfferId { get; set; }
+        public string OfferName { get; set; }
+        public bool OfferActive { get; set; }
+        public string AddOnOfferId { get; set; }
+        public string AddOnOfferName { get; set; }
+        public bool AddOnOfferActive { get; set; }
+        public int Quantity { get; set; }
+    }
+
+    public class O365OrganizationSearchDto : OrganizationSearchDto
+    {
+    }
+
+    public class O365OrganizationsDto : StatusDto
+    {
+        public System.Collections.Generic.IList<O365OrganizationDto> Organizations { get; set; }
+        public int TotalRecords { get; set; }
+    }
+}
