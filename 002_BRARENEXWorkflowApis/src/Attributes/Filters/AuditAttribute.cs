@@ -85,10 +85,20 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             get { return this.tokenTransaction; }
             set { this.tokenTransaction = value; }
         }
+
+        /// <summary>The module, action, id parameter and permission when named as properties.</summary>
+        public string Controller { get; set; }
+        public string Action { get; set; }
+        public string ParameterNames { get; set; }
+        public string Permission { get; set; }
         #endregion
 
 
         #region Constructors
+        public AuditAttribute()
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AuditAttribute"/> class.
         /// </summary>
@@ -96,14 +106,15 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionName">The name of the operation executed.</param>
         /// <param name="idPropertyName">The name of the Id Property.</param>
         /// <param name="namePropertyName">The name of the name Property.</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName, string namePropertyName)
+        /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = module;
             this.actionName = actionName;
             this.idPropertyName = idPropertyName;
-            this.namePropertyName = namePropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? auditLogMessageVariable : namePropertyName;
         }
         #endregion
 
