@@ -219,6 +219,27 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
+        {
+            var report = new BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto();
+            using (var dbScope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var planResources = uow.Repository<BRARENEX.DAL.Entities.PlanResource>().Where(x => x.PlanId == planId).ToList();
+                foreach (var planResource in planResources)
+                {
+                    var resource = uow.Repository<BRARENEX.DAL.Entities.Resource>().Get(planResource.ResourceId);
+                    if (resource != null && resource.MaxQty > 0 && planResource.Quantity > resource.MaxQty)
+                    {
+                        report.Resources.Add(resource.Name);
+                    }
+                }
+                dbScope.Complete();
+            }
+            report.Exceeded = report.Resources.Count > 0;
+            return report;
+        }
+
         public bool CheckIfAllocated(int userId, int cResourceId)
         {
             using (var dbScope = new UnitOfWorkScope())
@@ -360,6 +381,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     return false;
                 }
             }
+        }
+
+        /// <summary>
+        /// The read right of the user on each named permission category, as ValidateRights checks
+        /// it for a GET.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller)
+        {
+            return (permissions ?? new System.Collections.Generic.List<string>()).Distinct()
+                .ToDictionary(name => name, name => ValidateUserRolePermissions(userId, name, HttpMethod.Get).Read);
+        }
+
+        /// <summary>
+        /// Every check above reads the role and user grants from the database, so nothing is held
+        /// that a change of permissions could leave stale.
+        /// </summary>
+        public void Refresh(int userId)
+        {
         }
     }
 }

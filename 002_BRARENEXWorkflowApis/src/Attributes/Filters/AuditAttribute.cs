@@ -23,22 +23,22 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <summary>
         /// The field <see cref="AuditLogDto.Module"/> backing.
         /// </summary>
-        private readonly string module;
+        private string module;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.ActionName"/> backing.
         /// </summary>
-        private readonly string actionName;
+        private string actionName;
 
         /// <summary>
         /// The field <see cref="idPropertyName"/> backing.
         /// </summary>
-        private readonly string idPropertyName;
+        private string idPropertyName;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.Name"/> backing.
         /// </summary>
-        private readonly string namePropertyName;
+        private string namePropertyName;
 
         /// <summary>
         /// The field <see cref="AuditLogDto.ShouldAuditValue"/> backing.
@@ -85,10 +85,24 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             get { return this.tokenTransaction; }
             set { this.tokenTransaction = value; }
         }
+
+        /// <summary>The module, action, id parameter and permission when named as properties.</summary>
+        // The named form, [Audit(Controller = .., Action = .., Message = .., StringResourceParameters = ..)]:
+        // the same module, action name, id path and name path as the constructor's arguments.
+        public string Controller { get { return this.module; } set { this.module = value; } }
+        public string Action { get { return this.actionName; } set { this.actionName = value; } }
+        public string Message { get { return this.idPropertyName; } set { this.idPropertyName = value; } }
+        public string StringResourceParameters { get { return this.namePropertyName; } set { this.namePropertyName = value; } }
+        public string ParameterNames { get; set; }
+        public string Permission { get; set; }
         #endregion
 
 
         #region Constructors
+        public AuditAttribute()
+        {
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="AuditAttribute"/> class.
         /// </summary>
@@ -96,14 +110,15 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionName">The name of the operation executed.</param>
         /// <param name="idPropertyName">The name of the Id Property.</param>
         /// <param name="namePropertyName">The name of the name Property.</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName, string namePropertyName)
+        /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = module;
             this.actionName = actionName;
             this.idPropertyName = idPropertyName;
-            this.namePropertyName = namePropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? auditLogMessageVariable : namePropertyName;
         }
         #endregion
 
@@ -122,6 +137,57 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="actionExecutedContext">The context of the response</param>
         public override void OnActionExecuted(HttpActionExecutedContext actionExecutedContext)
         {
+            if (this.auditLogTransaction == null)
+            {
+                return;
+            }
+            var request = actionExecutedContext.Request;
+            var arguments = actionExecutedContext.ActionContext.ActionArguments;
+            var user = BRARENEX.Workflow.Apis.Helper.HttpRequestMessageExtensions.GetApiUser(request);
+            object entityName;
+            object context;
+            int id;
+            int.TryParse(Convert.ToString(ArgumentValue(arguments, this.idPropertyName)), out id);
+            this.auditLogTransaction.AddAuditLog(new AuditLogDto
+            {
+                Module = this.module,
+                ActionName = this.actionName,
+                Name = request.Properties.TryGetValue("audit_entity_name", out entityName)
+                    ? entityName as string
+                    : Convert.ToString(ArgumentValue(arguments, this.namePropertyName)),
+                ActionObjectId = id,
+                UserId = user?.UserId ?? 0,
+                UserName = user?.UserName,
+                RequestUri = request.RequestUri?.PathAndQuery,
+                HttpMethod = request.Method.Method,
+                HttpResponseCode = actionExecutedContext.Response != null
+                    ? ((int)actionExecutedContext.Response.StatusCode).ToString()
+                    : actionExecutedContext.Exception != null ? "500" : null,
+                IPAddress = request.Properties.TryGetValue("MS_HttpContext", out context) ? (context as HttpContextBase)?.Request.UserHostAddress : null
+            });
+        }
+
+        /// <summary>
+        /// The value a path such as "userId" or "input.UserName" names among the action's
+        /// arguments: the argument, then its properties; null when any step is missing.
+        /// </summary>
+        private static object ArgumentValue(Dictionary<string, object> arguments, string path)
+        {
+            if (string.IsNullOrEmpty(path))
+            {
+                return null;
+            }
+            var parts = path.Split('.');
+            object value;
+            if (!arguments.TryGetValue(parts[0], out value))
+            {
+                return null;
+            }
+            for (var i = 1; i < parts.Length && value != null; i++)
+            {
+                value = value.GetType().GetProperty(parts[i])?.GetValue(value);
+            }
+            return value;
         }
 
         /// <summary>
