@@ -110,7 +110,7 @@ namespace Agents
     }
 
     /// <summary>Virtual organizations with their mail domains and mail contacts.</summary>
-    public class ExchangeAgent
+    public partial class ExchangeAgent
     {
         class Organization
         {

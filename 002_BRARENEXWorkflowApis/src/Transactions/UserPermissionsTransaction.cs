@@ -361,5 +361,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
             }
         }
+
+        /// <summary>The Exchange policies assigned to the user on the server role (ExgConfTransaction keeps them).</summary>
+        public BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId)
+        {
+            return new ExgConfTransaction(_logger, nameof(ExgConfTransaction)).GetUserPolicies(userId, serverRoleId);
+        }
     }
 }

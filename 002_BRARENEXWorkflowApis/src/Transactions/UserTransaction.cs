@@ -53,6 +53,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
         }
 
+        /// <summary>The user's Exchange policies on the server role become those handed in (ExgConfTransaction keeps them).</summary>
+        public BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto AssignExchangePolicies(int apiUserId, int userId, BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPoliciesDto policies)
+        {
+            policies.UserId = userId;
+            policies.ApiUserId = apiUserId;
+            return new ExgConfTransaction(_logger, nameof(ExgConfTransaction)).AssignUserPolicies(policies);
+        }
+
         private static StatusDto Refusal(HttpStatusCode code, string message)
         {
             return new StatusDto { Code = ((int)code).ToString(), Success = false, Message = message };

@@ -7,7 +7,7 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
     [System.ServiceModel.ServiceContractAttribute(ConfigurationName="ExchangeServerService.IExchangeServerService")]
-    public interface IExchangeServerService {
+    public partial interface IExchangeServerService {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/UpdateBulkUserOWAPolicySettings", ReplyAction="http://tempuri.org/IExchangeServerService/UpdateBulkUserOWAPolicySettingsResponse")]
         BRARENEX.Common.Provisioning.Dtos.Exchange.ExchangeBulkUpdateUserListPDto UpdateBulkUserOWAPolicySettings(BRARENEX.Common.Provisioning.Dtos.Exchange.ExchangeBulkUpdateUserListPDto mailboxInfo);

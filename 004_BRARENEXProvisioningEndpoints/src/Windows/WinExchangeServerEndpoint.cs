@@ -241,7 +241,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangeMailboxStatsPDto GetUserStatistics(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserStatistics(mailboxInfo);
         }
 
         public  ExchangeRecipientListPDto GetAllListsOfUser(ExchangeMailboxSettingsPDto mailboxInfo)
@@ -320,27 +320,27 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto AddUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.AddUserSendAsPermission(mailboxInfo, permissionUsers);
         }
 
         public StatusPDto RemoveUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.RemoveUserSendAsPermission(mailboxInfo, permissionUsers);
         }
 
         public ExchangePermissionUserListPDto GetUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserSendAsPermission(mailboxInfo);
         }
 
         public ExchangeMailboxForwardingPDto GetUserForwardingAddress(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserForwardingAddress(mailboxInfo);
         }
 
         public StatusPDto UpdateUserForwardingAddress(ExchangeMailboxForwardingPDto forwardingInfo)
         {
-            return null;
+            return client.UpdateUserForwardingAddress(forwardingInfo);
         }
 
         public StatusPDto CreateList(ExchangeGroupSettingPDto groupInfo)
@@ -374,11 +374,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public LitigationHoldSettingsPDto GetMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo) 
         {
-            return null;
+            return client.GetMailboxLitigationHoldSettings(mailboxInfo);
         }
         public StatusPDto UpdateMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo, LitigationHoldSettingsPDto settings)
         {
-            return null;
+            return client.UpdateMailboxLitigationHoldSettings(mailboxInfo, settings);
         }
 
         public StatusPDto RemoveMemberFromList(ExchangeGroupSettingPDto groupInfo)
@@ -1021,27 +1021,27 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ActiveSyncPolicyPDto GetActiveSyncPolicySettings(ExchangePolicySettingPDto activeSyncPolicySto)
         {
-            return null;
+            return client.GetActiveSyncPolicySettings(activeSyncPolicySto);
         }
 
         public StatusPDto UpdateActiveSyncPolicySettings(ExchangePolicySettingPDto activeSyncPolicySto, ActiveSyncPolicyPDto asProperties)
         {
-            return null;
+            return client.UpdateActiveSyncPolicySettings(activeSyncPolicySto, asProperties);
         }
 
         public StatusPDto CreateActiveSyncPolicy(ExchangePolicySettingPDto activeSyncPolicySto, ActiveSyncPolicyPDto asProperties)
         {
-            return null;
+            return client.CreateActiveSyncPolicy(activeSyncPolicySto, asProperties);
         }
 
         public StatusPDto DeleteActiveSyncPolicy(ExchangePolicySettingPDto activeSyncPolicySto)
         {
-            return null;
+            return client.DeleteActiveSyncPolicy(activeSyncPolicySto);
         }
 
         public StatusPDto MakeActiveSyncPolicyAsDefault(ExchangePolicySettingPDto activeSyncPolicySto)
         {
-            return null;
+            return client.MakeActiveSyncPolicyAsDefault(activeSyncPolicySto);
         }
 
         public StatusPDto UpdateOutlookAnywhere(OutlookAnywhrPDto outLookPDto)

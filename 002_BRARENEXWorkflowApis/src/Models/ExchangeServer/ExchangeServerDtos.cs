@@ -24,6 +24,10 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int ServerRoleId { get; set; }
         public int UserId { get; set; }
         public bool SyncPolicies { get; set; }
+        public string Filters { get; set; }
+        public string Sorts { get; set; }
+        public int Page { get; set; }
+        public int PageSize { get; set; }
     }
 
     public class ExchangeSettingsDto

@@ -4,6 +4,7 @@ using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Collections.Generic;
 using System.Linq;
+using BRARENEX.Provisioning.Endpoints.InfraApi.Request.ExgMailBoxesDB;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -229,6 +230,33 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="exchangePfMailboxDto"></param>
         /// <returns></returns>
         StatusDto DeleteMailboxDatabasePool(ExgUpdateMailboxDatabasePoolDto exchangePfMailboxDto);
+        #endregion
+
+        #region As ExgConfsController calls them (apiUserId first, the server role from the route)
+        ExgMailBoxesDBDto GetAllExgMailbaoxesDB(int apiUserId, int serverRoleId, int organizationId, int userId, string filters, string sorts, int page, int pageSize);
+        StatusDto AssignMailboxDatabasesToUser(int apiUserId, int userId, AssignExchangeDatabases input);
+        StatusDto CreateMailBoxesDB(int apiUserId, int serverRoleId, ExgAddMailboxDatabaseDto input);
+        StatusDto UpdateMailBoxesDB(int apiUserId, int serverRoleId, UpdateMailBoxDb input);
+        StatusDto DeleteMailBoxDB(int apiUserId, int serverRoleId, string mailboxDatabaseName);
+        ExchangePfMailboxesDto GetAllExgPublicMailbaoxes(int apiUserId, int serverRoleId, int userId);
+        StatusDto CreatePublicMailBox(int apiUserId, int serverRoleId, ExchangePfMailboxDto input);
+        StatusDto UpdatePublicMailBox(int apiUserId, int serverRoleId, UpdateExchangePfMailboxDto input);
+        StatusDto DeletePublicMailBox(int apiUserId, int serverRoleId, string pfMailboxName);
+        StatusDto PublicMailboxPermissions(int apiUserId, int serverRoleId, AssignPfMailBoxUsers input);
+        ActiveSyncPoliciesDto GetAllPolicies(int apiUserId, int serverRoleId, string filters, string sorts, int page, int pageSize);
+        StatusDto CreateActiveSyncPolicy(int apiUserId, int serverRoleId, ActiveSyncPolicyDto input);
+        StatusDto UpdateActiveSyncPolicy(int apiUserId, int serverRoleId, ActiveSyncPolicyDto input);
+        StatusDto SetActiveSyncPolicyAsDefault(int apiUserId, int serverRoleId, DefaultExchangePolicyDto input);
+        StatusDto DeleteActiveSyncPolicy(int apiUserId, int serverRoleId, string policyName);
+        ActiveSyncPolicyDto GetActiveSyncPolicy(int apiUserId, int serverRoleId, string policyName);
+        OutlookAnywhrListDto GetAllOutlookAnywhareServers(int apiUserId, int serverRoleId, string casServer);
+        StatusDto UpdateOutlookAnywhare(int apiUserId, int serverRoleId, OutlookAnywhrDto input);
+        OwaMailboxPolicyDto GetAllOwaMailPolicies(int apiUserId, int serverRoleId);
+        ExgMailBoxesDBPoolsDto GetAllExgMailbaoxesDBPools(int apiUserId, int serverRoleId, int organizationId, string filters, string sorts, int page, int pageSize);
+        ExgMailBoxesDBPoolsDto GetExgMailbaoxesDBPool(int apiUserId, int serverRoleId, int organizationId, int mailboxDatabasePoolId, string filters, string sorts, int page, int pageSize);
+        StatusDto CreateExchngeMbdbPool(int apiUserId, int serverRoleId, ExgAssignMailboxDatabaseToPoolDto input);
+        StatusDto AssignMailBoxDatabasesToPool(int apiUserId, int serverRoleId, int mailboxDatabasePoolId, ExgAssignMailboxDatabaseToPoolDto input);
+        StatusDto DeleteExchngeMbdbPool(int apiUserId, int mailboxDatabasePoolId);
         #endregion
     }
 }

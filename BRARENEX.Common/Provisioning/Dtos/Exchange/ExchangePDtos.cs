@@ -9,11 +9,26 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ActiveSyncPolicyListPDto
     {
+        [DataMember] public List<ActiveSyncPolicyPDto> Policies { get; set; } = new List<ActiveSyncPolicyPDto>();
     }
 
     [DataContract]
     public class ActiveSyncPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool IsDefault { get; set; }
+        [DataMember] public string DevicePolicyRefreshInterval { get; set; }
+        [DataMember] public bool AllowNonProvisionableDevices { get; set; }
+        [DataMember] public bool DevicePasswordEnabled { get; set; }
+        [DataMember] public bool AlphanumericDevicePasswordRequired { get; set; }
+        [DataMember] public string MaxInactivityTimeDeviceLock { get; set; }
+        [DataMember] public string MinDevicePasswordLength { get; set; }
+        [DataMember] public bool PasswordRecoveryEnabled { get; set; }
+        [DataMember] public bool RequireDeviceEncryption { get; set; }
+        [DataMember] public bool AttachmentsEnabled { get; set; }
+        [DataMember] public bool AllowSimpleDevicePassword { get; set; }
+        [DataMember] public string DevicePasswordExpiration { get; set; }
+        [DataMember] public string DevicePasswordHistory { get; set; }
     }
 
     [DataContract]
@@ -111,11 +126,17 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeDatabaseListPDto
     {
+        [DataMember] public List<ExchangeDatabasePDto> Databases { get; set; } = new List<ExchangeDatabasePDto>();
     }
 
     [DataContract]
     public class ExchangeDatabasePDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string ServerName { get; set; }
+        [DataMember] public string EdbFilePath { get; set; }
+        [DataMember] public string LogFolderPath { get; set; }
+        [DataMember] public bool IsMounted { get; set; }
     }
 
     [DataContract]
@@ -290,6 +311,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangePolicySettingPDto
     {
+        [DataMember] public string PolicyName { get; set; }
     }
 
     [DataContract]
@@ -400,11 +422,14 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class OWAMailboxPolicyListPDto
     {
+        [DataMember] public List<OWAMailboxPolicyPDto> Policies { get; set; } = new List<OWAMailboxPolicyPDto>();
     }
 
     [DataContract]
     public class OWAMailboxPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool IsDefault { get; set; }
     }
 
     [DataContract]
@@ -420,11 +445,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class OutlookAnywhrListPDto
     {
+        [DataMember] public List<OutlookAnywhrPDto> Servers { get; set; } = new List<OutlookAnywhrPDto>();
     }
 
     [DataContract]
     public class OutlookAnywhrPDto
     {
+        [DataMember] public string CasServer { get; set; }
+        [DataMember] public string HostName { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]

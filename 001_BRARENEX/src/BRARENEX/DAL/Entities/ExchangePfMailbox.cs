@@ -8,5 +8,7 @@ namespace BRARENEX.DAL.Entities
     public class ExchangePfMailbox : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
+        public int OrganizationId { get; set; }
     }
 }

@@ -8,5 +8,11 @@ namespace BRARENEX.DAL.Entities
     public class ExgMailboxDatabase : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string MailboxDatabaseName { get; set; }
+        public int ServerRoleId { get; set; }
+        public string ServerName { get; set; }
+        public int UserId { get; set; }
+        public string DatabasePath { get; set; }
+        public string LogFolderPath { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class ExgMailboxDatabasePools : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string MailBoxDatabasePoolName { get; set; }
+        public int ServerRoleId { get; set; }
+        public int UserId { get; set; }
     }
 }

@@ -8,5 +8,7 @@ namespace BRARENEX.DAL.Entities
     public class ExgMailboxDatabaseToDatabasePool : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int MailboxDatabasePoolId { get; set; }
+        public int MailboxDatabaseId { get; set; }
     }
 }
