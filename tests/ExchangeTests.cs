@@ -74,7 +74,7 @@ namespace BRARENEX.Tests
         public void Host_adds_lists_and_deletes_a_mailbox_database_and_refuses_its_name_twice()
         {
             var name = "db-" + Guid.NewGuid().ToString("N");
-            var url = "exchange/" + _setting.Id + "/mailbox-databases";
+            var url = "exchange/" + _role.Id + "/mailbox-databases";
 
             Expect(HttpStatusCode.NoContent, Send(HttpMethod.Post, url, "{\"MailboxDatabaseName\":\"" + name + "\",\"DatabasePath\":\"D:\\\\db\"}"));
             var again = Send(HttpMethod.Post, url, "{\"MailboxDatabaseName\":\"" + name + "\"}");
@@ -94,7 +94,7 @@ namespace BRARENEX.Tests
         public void Host_adds_reads_and_deletes_an_activesync_policy()
         {
             var name = "as-" + Guid.NewGuid().ToString("N");
-            var url = "exchange/" + _setting.Id + "/activesync-policies";
+            var url = "exchange/" + _role.Id + "/activesync-policies";
 
             Expect(HttpStatusCode.NoContent, Send(HttpMethod.Post, url, "{\"Name\":\"" + name + "\",\"DevicePasswordEnabled\":true,\"MinDevicePasswordLength\":\"6\"}"));
             var policy = Body(Send(HttpMethod.Get, url + "/" + name));

@@ -23,7 +23,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Exchange configuration of a server role: mailbox databases (made on the Exchange server, recorded
     /// with the user they are assigned to in ExgMailboxDatabase), database pools, public-folder mailboxes,
     /// ActiveSync and OWA mailbox policies and Outlook Anywhere, through the Exchange endpoint of the
-    /// server that holds the role. A server role here is a recorded role of a server (ServerRoleSetting).
+    /// server that holds the role (the server of a ServerRoleSetting row of that ServerRole).
     /// A refusal of the Exchange server or an unknown name throws an HttpResponseException with its
     /// status (409 for a name in use, 404 for an unknown one, 400 otherwise).
     /// </summary>
@@ -565,7 +565,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Ok("organization settings updated");
         }
 
-        public OrganizationSyncDto UpdateOrgMailboxDatabaseName(OrganizationSearchDto dto) => GetOrganizationDetails(dto.OrganizationId);
+        /// <summary>The organization's mailbox database becomes the first one of its server role assigned to its owner.</summary>
+        public OrganizationSyncDto UpdateOrgMailboxDatabaseName(OrganizationSearchDto dto)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var org = uow.Repository<Organization>().Get(dto.OrganizationId) ?? throw Refusal(HttpStatusCode.NotFound, "organization not found");
+                var database = uow.Repository<ExgMailboxDatabase>().Where(x => x.ServerRoleId == org.ServerRoleId && x.UserId == org.OwnerId).OrderBy(x => x.Id).FirstOrDefault()
+                    ?? throw Refusal(HttpStatusCode.NotFound, "no mailbox database of the organization's server role is assigned to its owner");
+                org.MailboxDatabaseName = database.MailboxDatabaseName;
+                uow.Repository<Organization>().Update(org);
+                scope.Complete();
+                return ToSyncDto(org);
+            }
+        }
 
         private static OrganizationSyncDto ToSyncDto(Organization x) => new OrganizationSyncDto
         {
@@ -582,13 +596,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Server role and status helpers
 
-        /// <summary>The server that holds the recorded server role.</summary>
+        /// <summary>The server that holds the server role (a ServerRoleSetting row of that role).</summary>
         private static Server ServerOf(int serverRoleId)
         {
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
-                var role = uow.Repository<ServerRoleSetting>().Get(serverRoleId) ?? throw Refusal(HttpStatusCode.NotFound, "server role not found");
+                var role = uow.Repository<ServerRoleSetting>().FirstOrDefault(x => x.ServerRoleId == serverRoleId) ?? throw Refusal(HttpStatusCode.NotFound, "no server holds the server role");
                 var server = uow.Repository<Server>().Get(role.ServerId) ?? throw Refusal(HttpStatusCode.NotFound, "server not found");
                 scope.Complete();
                 return server;
