@@ -79,5 +79,19 @@ namespace BRARENEX.Tests
             Assert.Equal(message, (string)logged["Message"]);
             Assert.Equal(message, (string)Read(Send(HttpMethod.Get, "error-logs/" + logged["Id"]))["Message"]);
         }
+
+        [Fact]
+        public void An_email_template_is_added_listed_changed_and_deleted()
+        {
+            var name = "template-" + Guid.NewGuid().ToString("N");
+            Read(Send(HttpMethod.Post, "panel-email-conf/email-templates/advance-settings", new { TemplateName = name, Subject = "Hello", TemplateBody = "Body" }));
+            var template = Read(Send(HttpMethod.Get, "panel-email-conf/email-templates?TemplateName=" + name))["data"]["EmailTemplates"].Single();
+            var id = (int)template["EmailTemplateId"];
+
+            Read(Send(HttpMethod.Put, "panel-email-conf/email-templates/" + id, new { TemplateName = name, Subject = "Changed", TemplateBody = "Body" }));
+            Assert.Equal("Changed", (string)Read(Send(HttpMethod.Get, "panel-email-conf/email-templates/advance-settings/" + name))["data"]["Subject"]);
+            Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id));
+            Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id), HttpStatusCode.Forbidden);
+        }
     }
 }

@@ -50,6 +50,34 @@ namespace BRARENEX.Workflow.Apis.Transactions
         #region Helpers
 
         /// <summary>
+        /// The settings of a configuration section (HcConfigurations rows), the owner's over the
+        /// panel's (OwnerId 0), by setting name.
+        /// </summary>
+        protected static List<GlobalSettings.HcConfigurations.ConfigurationItemDto> GetSectionSettings(string section, int ownerId = 0)
+        {
+            return new UnitOfWork().Repository<HcConfigurations>().Where(x => x.Section == section && (x.OwnerId == 0 || x.OwnerId == ownerId))
+                .OrderBy(x => x.OwnerId).ToList().GroupBy(x => x.SettingName)
+                .Select(g => new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = g.Key, Value = g.Last().Value }).ToList();
+        }
+
+        /// <summary>Stores each setting of the section for the owner, replacing its value.</summary>
+        protected static void SaveSectionSettings(string section, IEnumerable<GlobalSettings.HcConfigurations.ConfigurationItemDto> settings, int ownerId = 0)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<HcConfigurations>();
+                foreach (var setting in settings)
+                {
+                    var row = repository.FirstOrDefault(x => x.Section == section && x.SettingName == setting.SettingName && x.OwnerId == ownerId)
+                              ?? new HcConfigurations { Section = section, SettingName = setting.SettingName, OwnerId = ownerId };
+                    row.Value = setting.Value;
+                    repository.AddOrUpdate(row);
+                }
+                scope.Complete();
+            }
+        }
+
+        /// <summary>
         /// True only when the message contains "BRARENEX" followed by exactly six digits, for
         /// example "BRARENEX000123"; a null message throws.
         /// </summary>

@@ -218,6 +218,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        /// <summary>The user's rights on each module (a permission category of that name), read when asked for.</summary>
+        public AssignedModulesDto GetAssignedModules(int userId)
+        {
+            return new AssignedModulesDto(moduleName => new UserPermissionDto
+            {
+                Create = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Post).Create,
+                Read = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Get).Read,
+                Update = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Put).Update,
+                Delete = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Delete).Delete
+            });
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CheckIfAllocated(int userId, int cResourceId)
         {

@@ -125,6 +125,13 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
             var user = _tokenTransaction.ValidateToken(token, _ipAddress);
             actionContext.Request.Properties["user"] = user;
             actionContext.Request.Properties["auth_token"] = token;
+            // The claims TokenUtil.GetClaim reads
+            var userId = (user?.UserId ?? 0).ToString();
+            actionContext.RequestContext.Principal = new System.Security.Claims.ClaimsPrincipal(new System.Security.Claims.ClaimsIdentity(new[]
+            {
+                new System.Security.Claims.Claim("ApiUserId", userId), new System.Security.Claims.Claim("UserId", userId)
+            }, "Basic"));
+            System.Threading.Thread.CurrentPrincipal = actionContext.RequestContext.Principal;
             if (HttpContext.Current != null)
             {
                 HttpContext.Current.Items["user"] = user;

@@ -10,5 +10,9 @@ namespace BRARENEX.Workflow.Apis.Models.PermissionCategory
         public bool Update { get; set; }
 
         public bool Delete { get; set; }
+
+        public bool HasAnyPermissions() { return Create || Read || Update || Delete; }
+
+        public bool HasDeletePermissions() { return Delete; }
     }
 }

@@ -11,16 +11,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         EmailTemplatesDto GetAllEmailTemplates(EmailTemplateSearchDto emailTemplateSearch);
         StatusDto UpdateEmailTemplate(EmailTemplateDto emailTemplate);
-        StatusDto DeleteEmailTemplate(int emailTemplateId, int apiUserId);
+        bool DeleteEmailTemplate(int emailTemplateId, int apiUserId);
         EmailTemplateDto GetMailTemplateDetails(int emailTemplateId);
         MailSettingsListDto GetEmailTemplatesSettings(MailSettingsSearchDto searchDto);
         /// <summary>
         /// defaultOn is false unless the caller passes true.
         /// </summary>
         MailSettingsListDto GetAdvanceMailSettings(int userId, string templateName, bool defaultOn = false);
-        StatusDto SaveMailSettings(MailSettingsListDto mailSettingsList);
-        StatusDto SaveAdvanceMailSettings(AdvanceMailSettingsDto mailSettings);
-        StatusDto SaveMailDeliverySettings(MailDeliverySettingsDto mailSettings);
+        bool SaveMailSettings(MailSettingsListDto mailSettingsList);
+        bool SaveAdvanceMailSettings(AdvanceMailSettingsDto mailSettings);
+        bool SaveMailDeliverySettings(MailDeliverySettingsDto mailSettings);
         /// <summary>
         /// Delivery settings are looked up per user id.
         /// </summary>
@@ -29,6 +29,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>
         /// This method send email using the delivery settings
         /// </summary>
-        StatusDto SendMail(MailDeliverySettingsDto mailSettings);
+        bool SendMail(MailDeliverySettingsDto mailSettings);
+
+        // As EmailTemplatesController calls them
+        EmailTemplatesDto GetEmailTemplates(EmailTemplateSearchDto searchDto);
+        EmailTemplateDto LoadModelByIdAndApiUserId(int emailTemplateId, int apiUserId);
+        bool SaveEmailTemplate(EmailTemplateDto emailTemplate);
+        MailSettingsListDto GetEmailTemplatesSettings();
+        AdvanceMailSettingsDto GetAdvanceMailSettings(string templateName);
+        MailDeliverySettingsDto GetMailDeliverySettings();
     }
 }

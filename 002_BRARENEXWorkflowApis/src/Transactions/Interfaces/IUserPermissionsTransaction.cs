@@ -18,5 +18,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
+        AssignedModulesDto GetAssignedModules(int userId);
     }
 }
