@@ -25,5 +25,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);
         /// <summary>Makes the user's next checks see changed role permissions.</summary>
         void Refresh(int userId);
+        AssignedModulesDto GetAssignedModules(int userId);
     }
 }
