@@ -223,5 +223,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto ToggleListObjectMode(int apiUserId, ListObjectDetailsDto listObjectDetails);
         List<UserOrganizationsDto> GetUserAssignedSubOu(int organizationId, int apiUserId);
         UserProfileSettingsTemplateDto GetOrganizationProfileTemplate(int apiUserId, int organizationId);
+        OrganizationsSyncDto GetExchangeOrganizationSettings(int apiUserId, string filters, string sorts, int page, int pageSize);
+        OrganizationSyncDto GetExchangeOrganizationSyncDetails(int apiUserId, int organizationId);
+        StatusDto UpdateExchangeOrganizationSyncDetails(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
+        StatusDto UpdateResourceSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
+        StatusDto UpdateADSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
+        OrganizationSyncDto UpdateMailboxDatabaseName(int apiUserId, int organizationId);
     }
 }
