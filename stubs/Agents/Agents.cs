@@ -110,7 +110,7 @@ namespace Agents
     }
 
     /// <summary>Virtual organizations with their mail domains and mail contacts.</summary>
-    public class ExchangeAgent
+    public partial class ExchangeAgent
     {
         class Organization
         {
@@ -183,7 +183,7 @@ namespace Agents
     }
 
     /// <summary>DNS zones and their records.</summary>
-    public class DnsAgent
+    public partial class DnsAgent
     {
         readonly Dictionary<string, List<DnsServerPDto>> _zones = Names.Map<List<DnsServerPDto>>();
 
