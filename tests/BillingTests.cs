@@ -124,5 +124,49 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.NotFound, response.StatusCode);
             Assert.Contains("SOLD_PLAN_NOT_FOUND", response.Content.ReadAsStringAsync().Result);
         }
+
+        [Fact]
+        public void A_gateway_payment_stays_unpaid_and_a_manual_payment_pays_the_invoice()
+        {
+            var invoice = SellAndInvoice(out var userId);
+            var invoiceId = (int)invoice["InvoiceId"];
+
+            var paid = Body(Send(HttpMethod.Post, "billing/payments", "{\"InvoiceId\":" + invoiceId + ",\"Channel\":\"Card\"}"));
+            var key = (string)paid["Vads_trans_id"];
+            // A callback the gateway did not sign changes nothing
+            var forged = Body(Send(HttpMethod.Post, "billing/payments/payment-response", "{\"Vads_trans_id\":\"" + key + "\",\"ResponseData\":\"" + key + "|Paid|x\"}"));
+            Assert.False((bool)forged["Success"]);
+            Assert.Equal("Unpaid", (string)Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId))["Status"]);
+
+            Body(Send(HttpMethod.Post, "billing/payments/registerpayment", "{\"UserId\":" + userId + ",\"AmountToPay\":17.6,\"ChequeNo\":\"42\"}"));
+
+            var after = Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId));
+            Assert.Equal("Paid", (string)after["Status"]);
+            Assert.Equal(17.6m, (decimal)after["PaidAmount"]);
+            int hostId;
+            using (new UnitOfWorkScope())
+            {
+                hostId = new UnitOfWork().Repository<User>().Where(u => u.UserName == "host").Select(u => u.Id).First();
+            }
+            var payments = Body(Send(HttpMethod.Get, "billing/payments/all-payments?UserId=" + userId + "&OwnerId=" + hostId))["Payments"];
+            Assert.Equal(new[] { "Paid", "Pending" }, payments.Select(x => (string)x["Status"]).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void The_gateway_callback_pays_the_invoice_once_the_gateway_confirms()
+        {
+            var invoiceId = (int)SellAndInvoice(out _)["InvoiceId"];
+            var key = (string)Body(Send(HttpMethod.Post, "billing/payments", "{\"InvoiceId\":" + invoiceId + "}"))["Vads_trans_id"];
+
+            var data = PaymentGateway.Gateway.Confirm(key);
+            var request = new HttpRequestMessage(HttpMethod.Post, "billing/payments/payment-response")
+            {
+                Content = new StringContent("{\"Vads_trans_id\":\"" + key + "\",\"ResponseData\":\"" + data + "\"}", Encoding.UTF8, "application/json")
+            };
+            var callback = ApiStartTests.Send(request);
+
+            Assert.True((bool)Body(callback)["Success"]);
+            Assert.Equal("Paid", (string)Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId))["Status"]);
+        }
     }
 }

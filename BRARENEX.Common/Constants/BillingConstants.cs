@@ -21,4 +21,10 @@ namespace BRARENEX.Common.Constants
         public const string PlanPurchased = "PlanPurchased";
         public const string SubUserPlanPurchased = "SubUserPlanPurchased";
     }
+
+    /// <summary>Names of the permission categories the billing routes check.</summary>
+    public static class Permissions
+    {
+        public const string MakePayment = "MakePayment";
+    }
 }

@@ -299,7 +299,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
-                var payments = uow.Repository<Payment>().Where(x => x.Status == InvoiceTransaction.Paid).ToList();
+                var payments = uow.Repository<Payment>().Where(x => x.Status == PaymentTransaction.Paid).ToList();
                 if (!Owned(-1, ownerId))
                 {
                     var invoiceIds = uow.Repository<Invoice>().Where(x => x.OwnerId == ownerId).Select(x => x.Id).ToList();

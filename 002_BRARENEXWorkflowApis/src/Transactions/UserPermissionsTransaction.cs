@@ -231,6 +231,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user)
+        {
+            return ValidateUserRolePermissions(user.User.UserId, permission, HttpMethod.Get).Read;
+        }
+
         public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
         {
             var report = new BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto();

@@ -16,6 +16,8 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         public string PaymentType { get; set; }
         public DateTime? ToDate { get; set; }
         public DateTime? FromDate { get; set; }
+        public int OwnerId { get; set; }
+        public bool CanShowAllRecords { get; set; }
     }
 
     public class PaymentsDto : StatusDto

@@ -32,5 +32,7 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         public string BankName { get; set; }
         public string AccountNo { get; set; }
         public string RoutingNo { get; set; }
+        [IgnoreDataMember]
+        public bool IsRegisteredByAdmin { get; set; }
     }
 }

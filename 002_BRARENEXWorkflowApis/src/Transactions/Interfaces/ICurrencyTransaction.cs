@@ -8,10 +8,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface ICurrencyTransaction
     {
-        CurrencyDto GetCurrencyDetails(int currencyId);
+        CurrencyDto GetCurrencyById(int currencyId);
 
-        CurrenciesDto GetCurrencies(CurrencySearchDto currency);
+        CurrenciesDto GetCurrencyList(CurrencySearchDto currency);
 
-        StatusDto UpdateCurrency(CurrencyDto currency);
+        StatusDto AddOrUpdateCurrency(CurrencyDto currency, int apiUserId);
+
+        CurrencyAuthorizationDto HasAcccessToCurrency(int ownerId, int currencyId);
     }
 }

@@ -9,12 +9,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IPaymentTransaction
     {
-        PaymentResponseDto PayNow(PaymentDto paymentDto);
+        PaymentResponseDto PaymentNow(PaymentDto paymentDto);
 
         /// <summary>
-        /// Handles the gateway's reply, matched to the payment by transKey.
+        /// Handles the gateway's reply, matched to the payment by its transaction key.
         /// </summary>
-        StatusDto PaymentResponse(string transKey, string responsedata);
+        StatusDto AddPayment(PaymentResponseDto paymentResponseDto);
 
         PaymentsDto GetAllPayments(PaymentsSearchDto payment);
 
@@ -25,8 +25,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         StatusDto AdjustInvoiceItems(int userId, int modifiedBy);
 
-        PaymentDto GetPaymentDetails(int paymentId);
+        PaymentDto getPaymentDetail(int paymentId);
 
-        GatewayTransactionsDto GetAllGatewayTransactions(GatewayTransactionsSearchDto searchDto);
+        GatewayTransactionsDto GetGatewayTransectionsHistory(GatewayTransactionsSearchDto searchDto);
     }
 }

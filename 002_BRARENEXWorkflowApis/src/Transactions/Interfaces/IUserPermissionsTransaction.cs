@@ -15,6 +15,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UserPermissionDto ValidateUserRolePermissions(int userId, string menuItemName, HttpMethod method);
         PanelPermissionsDto ValidateUserRolePermissions(PanelPermissionsDto permissionDto);
         bool CheckIfAllocated(int userId, int cResourceId);
+        /// <summary>The user's read right on the named permission category.</summary>
+        bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user);
         /// <summary>Whether selling the plan would pass a resource's MaxQty.</summary>
         BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);

@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,14 @@ namespace BRARENEX.DAL.Entities
     public class GatewayTransactions : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public int PaymentId { get; set; }
+        public string GatewayName { get; set; }
+        public decimal Amount { get; set; }
+        public string TransactionKey { get; set; }
+        public string Status { get; set; }
+        public string Request { get; set; }
+        public string Response { get; set; }
+        public DateTime DateAdded { get; set; }
     }
 }
