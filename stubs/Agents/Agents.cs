@@ -18,7 +18,7 @@ namespace Agents
     }
 
     /// <summary>Organizations (OUs) and their user accounts.</summary>
-    public class ActiveDirectoryAgent
+    public partial class ActiveDirectoryAgent
     {
         class Account
         {
@@ -42,7 +42,7 @@ namespace Agents
             _organizations.ContainsKey(organization.OrganizationName) ? Program.Succeeded() : Program.Failed("Organization " + organization.OrganizationName + " does not exist");
 
         public StatusPDto DeleteActiveDirectoryOrganization(ActiveDirectoryOrganizationPDto organization) =>
-            _organizations.Remove(organization.OrganizationName) ? Program.Succeeded() : Program.Failed("Organization " + organization.OrganizationName + " does not exist");
+            _organizations.Remove(organization.OrganizationName) && (_directories.Remove(organization.OrganizationName) || true) ? Program.Succeeded() : Program.Failed("Organization " + organization.OrganizationName + " does not exist");
 
         public ActiveDirectoryUserPDto CreateActiveDirectoryUser(ActiveDirectoryUserPDto adUser)
         {

@@ -342,5 +342,64 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         #endregion
+
+        #region Active Directory
+
+        public IUserPermissionsTransaction UserPermissionsTransaction { get; set; }
+
+        /// <summary>Settings of the Active Directory jobs (appSetting RemoteQueuePowershellPort).</summary>
+        protected ComposerConfig composerConfig { get; } = new ComposerConfig();
+
+        public class ComposerConfig
+        {
+            public int? RemoteQueuePowershellPort =>
+                int.TryParse(System.Configuration.ConfigurationManager.AppSettings["RemoteQueuePowershellPort"], out var port) ? port : (int?)null;
+        }
+
+        protected bool HasUserPermission(string applicationObject, Common.Constants.AuthorizationTypes authorizationType) =>
+            UserPermissionsTransaction.ValidateUserPermission(applicationObject, authorizationType, ApiUserInfo);
+
+        /// <summary>Writes the error to the error log under the caller's id.</summary>
+        protected void HandleError(Common.Constants.ExceptionTypes exceptionType, string message)
+        {
+            new Transactions.ErrorLogTransaction(GetType().Name).LogException(new ErrorLogDto
+            {
+                Source = Request.Method + " " + Request.RequestUri.AbsolutePath,
+                Message = exceptionType + ": " + message,
+                UserId = ApiUserId
+            });
+        }
+
+        /// <summary>The server of the request: the one its "serverId" query names, else the first holding the Active Directory role.</summary>
+        protected Models.Servers.ServerDto GetReferrerServerInfo()
+        {
+            var uow = new UnitOfWork();
+            int.TryParse(Request.GetQueryNameValuePairs().FirstOrDefault(x => x.Key == "serverId").Value, out var serverId);
+            if (serverId == 0)
+            {
+                var roles = uow.Repository<ServerRole>().Where(x => x.Name == Common.Constants.ServerRoleNames.ActiveDirectory).Select(x => x.Id).ToList();
+                serverId = uow.Repository<ServerRoleSetting>().Where(x => roles.Contains(x.ServerRoleId)).Select(x => x.ServerId).FirstOrDefault();
+            }
+            return ServerInfo(uow.Repository<Server>().GetWithInclude(x => x.ServerCredential).FirstOrDefault(x => x.Id == serverId));
+        }
+
+        /// <summary>The server holding the role of the organization (the route's organizationId when none is given).</summary>
+        protected Models.Servers.ServerDto GetOrgServerInfo(int organizationId = 0)
+        {
+            if (organizationId == 0)
+            {
+                int.TryParse(Request.GetRouteData()?.Values["organizationId"]?.ToString(), out organizationId);
+            }
+            var uow = new UnitOfWork();
+            var roleId = uow.Repository<Organization>().Where(x => x.Id == organizationId).Select(x => x.ServerRoleId).FirstOrDefault();
+            var serverId = uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).Select(x => x.ServerId).FirstOrDefault();
+            return ServerInfo(uow.Repository<Server>().GetWithInclude(x => x.ServerCredential).FirstOrDefault(x => x.Id == serverId));
+        }
+
+        /// <summary>An empty server (no address) when there is none.</summary>
+        private Models.Servers.ServerDto ServerInfo(Server server) =>
+            server == null ? new Models.Servers.ServerDto() : Mapper.Map<Models.Servers.ServerDto>(server);
+
+        #endregion
     }
 }

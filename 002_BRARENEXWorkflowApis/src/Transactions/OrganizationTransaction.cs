@@ -20,6 +20,7 @@ using BRARENEX.Workflow.Apis.Models.SharePoint;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.UserProfile;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -833,7 +834,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         static IQueryable<Organization> Rows(UnitOfWork uow) => uow.Repository<Organization>();
 
-        static Organization Find(int organizationId) => Rows(new UnitOfWork()).FirstOrDefault(x => x.Id == organizationId);
+        static Organization Find(int organizationId) => OrganizationDirectory.Find(organizationId);
 
         static User UserById(int userId) => new UnitOfWork().Repository<User>().FirstOrDefault(x => x.Id == userId);
 
@@ -936,22 +937,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return roles.FirstOrDefault(held.Contains);
         }
 
-        /// <summary>The address of the server that holds the role (a ServerRoleSetting row).</summary>
-        static string ServerIpOf(int serverRoleId)
-        {
-            var uow = new UnitOfWork();
-            var setting = uow.Repository<ServerRoleSetting>().FirstOrDefault(x => x.ServerRoleId == serverRoleId);
-            var server = setting == null ? null : uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId);
-            return server?.Ip;
-        }
-
         /// <summary>Runs an agent operation on the server of the role; its failure or fault becomes a failed status.</summary>
         StatusDto OnServer(int serverRoleId, Func<string, StatusPDto> operation)
         {
-            var ip = ServerIpOf(serverRoleId);
+            var ip = OrganizationDirectory.ServerIp(serverRoleId);
             if (ip == null)
             {
-                return Fail(new StatusDto(), HttpStatusCode.BadRequest, "No server holds the organization's server role");
+                return Fail(new StatusDto(), HttpStatusCode.BadRequest, OrganizationDirectory.NoServer);
             }
             try
             {
@@ -1140,22 +1132,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return status.Success ? Ok(list) : Fail(list, status.HttpStatus, status.Message);
         }
 
-        static T Ok<T>(T status) where T : StatusDto
-        {
-            status.HttpStatus = HttpStatusCode.OK;
-            status.Code = ((int)HttpStatusCode.OK).ToString();
-            status.Success = true;
-            return status;
-        }
-
-        static T Fail<T>(T status, HttpStatusCode code, string message) where T : StatusDto
-        {
-            status.HttpStatus = code;
-            status.Code = ((int)code).ToString();
-            status.Success = false;
-            status.Message = message;
-            return status;
-        }
 
         #endregion
     }

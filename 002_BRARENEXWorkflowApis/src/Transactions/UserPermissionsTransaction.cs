@@ -315,6 +315,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <param name="orgId"></param>
         /// <returns></returns>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        /// <summary>
+        /// The right the user's role grants over the application object (the host holds every right)
+        /// and, when an organization is given, the user's membership of it or ownership.
+        /// </summary>
+        public bool ValidateUserPermission(string applicationObject, AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0)
+        {
+            if (user == null)
+            {
+                return false;
+            }
+            var method = authorizationType == AuthorizationTypes.Create ? HttpMethod.Post : authorizationType == AuthorizationTypes.Update ? HttpMethod.Put
+                : authorizationType == AuthorizationTypes.Delete ? HttpMethod.Delete : HttpMethod.Get;
+            var rights = ValidateUserRolePermissions(user.UserId, applicationObject, method);
+            var granted = authorizationType == AuthorizationTypes.Create ? rights.Create : authorizationType == AuthorizationTypes.Update ? rights.Update
+                : authorizationType == AuthorizationTypes.Delete ? rights.Delete : rights.Read;
+            return granted && (organizationId == 0 || user.IsHost || ValidateOrganization(user.UserId, organizationId)
+                || new UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>().Any(x => x.Id == organizationId && x.OwnerId == user.UserId));
+        }
+
         public bool ValidateOrganization(int apiUserId, int orgId)
         {
             using (var dbScope = new UnitOfWorkScope())

@@ -9,6 +9,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
     /// </summary>
     public class ADUserAccountSettingDto : StatusDto
     {
+        /// <summary>The user's id in the panel (its ActiveDirectoryObject row) or its distinguished name.</summary>
+        public string DdObjectGudId { get; set; }
+
         /// <summary>
         /// ExpiryDateTime is a non-nullable DateTime, so it always holds a value even when
         /// SetToNeverExpire is true.

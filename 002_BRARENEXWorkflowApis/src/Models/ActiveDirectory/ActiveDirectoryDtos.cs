@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -12,6 +13,13 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
     /// </summary>
     public class ActiveDirectoryDto : StatusDto
     {
+        /// <summary>ActiveDirectoryTrustId, OrganizationId and DomainController under the names the trust jobs use.</summary>
+        [JsonIgnore]
+        public int Id { get => ActiveDirectoryTrustId; set => ActiveDirectoryTrustId = value; }
+        [JsonIgnore]
+        public int DefaultOrgId { get => OrganizationId; set => OrganizationId = value; }
+        [JsonIgnore]
+        public string ActiveDirectoryServerFQDN { get => DomainController; set => DomainController = value; }
         [Required]
         public int ServerRoleId { get; set; }
 
@@ -67,5 +75,7 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public int ServerRoleId { get; set; }
 
         public int OrganizationId { get; set; }
+
+        public int DefaultOrgId { get; set; }
     }
 }

@@ -21,6 +21,10 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
     {
         public IList<ActiveDirectoryTrustOrganizationDto> Organizations { get; set; }
 
+        /// <summary>Organizations under the name the trust job posts.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public IList<ActiveDirectoryTrustOrganizationDto> ActiveDirectoryTrustOrganizationDtos { get => Organizations; set => Organizations = value; }
+
         /// <summary>
         /// Identifies the trust that every organisation in this list is linked to.
         /// </summary>

@@ -10,6 +10,10 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public string OuPath { get; set; }
         public string ObjectType { get; set; }
         public string ObjectName { get; set; }
+
+        /// <summary>ObjectName under the name the single-object search uses.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Name { get => ObjectName; set => ObjectName = value; }
         public int PageSize { get; set; }
     }
 }

@@ -61,6 +61,12 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public string ADAdminPassword { get; set; }
         public string DomainController { get; set; }
         public string RootOrganizationalUnitPath { get; set; }
+
+        /// <summary>ServerIp and DomainController under the names the Active Directory jobs use.</summary>
+        [JsonIgnore]
+        public string ServerIPAddress { get => ServerIp; set => ServerIp = value; }
+        [JsonIgnore]
+        public string ControllerFQDN { get => DomainController; set => DomainController = value; }
     }
 
     public class DomainControllerListDto:StatusDto

@@ -27,5 +27,10 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         ///   Gets or sets organization Id.
         /// </summary>
         public int OrganizationId { get; set; }
+
+        /// <summary>
+        ///   Gets or sets the group whose objects are deleted (all objects of the list when empty).
+        /// </summary>
+        public string ADGroupName { get; set; }
     }
 }

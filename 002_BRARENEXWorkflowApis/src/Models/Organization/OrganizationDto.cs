@@ -103,6 +103,13 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
     /// <summary>An object (user, contact, group or OU) of an organization's directory.</summary>
     public class AdObjectDto
     {
+        /// <summary>The object's id in the panel (its ActiveDirectoryObject row).</summary>
+        public string DdObjectGudId { get; set; }
+        public int OrganizationId { get; set; }
+        public string DistinguishedName { get; set; }
+        public string GroupName { get; set; }
+        /// <summary>In a membership list: true to add the object, false to remove it.</summary>
+        public bool IsActive { get; set; }
         public string Name { get; set; }
         public string DisplayName { get; set; }
         public string ObjectType { get; set; }

@@ -21,6 +21,9 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
         public BindingDto VendorBinding => VendorBindingName == null ? null : new BindingDto { Name = VendorBindingName };
 
         public List<ServerCredentialDto> ServerCredential { get; set; }
+
+        /// <summary>The port of the server's remote shell when it is not the panel's default (null).</summary>
+        public int? RemotePowerShellPort { get; set; }
     }
 
     public class ServerCredentialDto

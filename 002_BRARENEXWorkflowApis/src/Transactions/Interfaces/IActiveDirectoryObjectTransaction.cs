@@ -62,5 +62,38 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateObjectMemberOf(AdObjectsListDto input);
 
         StatusDto MoveObjectToOu(ADMoveObjectListDto input);
+
+        // The forms in which ActiveDirectoryObjectController calls the transaction.
+        ActiveDirectoryObjectDto GetActiveDirectoryObject(int adObjectId);
+
+        StatusDto ChangeActiveDirectoryPassword(ActiveDirectoryObjectDto adObject, ActiveDirectoryChangePasswordDto userPassDto);
+
+        StatusDto UpdateActiveDirectoryUserStatus(ActiveDirectoryObjectDto adObject, ActiveDirectoryObjectStatusDto statusDto);
+
+        UserGeneralProfileDto GetActiveDirectoryGeneralProperties(string subOu, string userName, bool checkExistence);
+
+        UserGeneralProfileDto GetADObjectGeneralProperties(int organizationId, string adObjectId);
+
+        StatusDto UpdateADObjectGeneralProperties(int organizationId, UserGeneralProfileDto userProfileDto);
+
+        AdObjectsListDto GetObjectMemberDetails(AdObjectDto input);
+
+        GroupMangaedByDto GetObjectAdmin(AdObjectDto input);
+
+        StatusDto UpdateObjectAdmin(GroupMangaedByDto input);
+
+        StatusDto UpdateObjectAdmin(string groupDn, GroupMangaedByDto input);
+
+        AdObjectsListDto GetObjectMemberOfDetails(AdObjectDto input);
+
+        StatusDto UpdateObjectMemberOfDetails(AdObjectsListDto input);
+
+        AdObjectDetailsDto GetObjectDetails(int organizationId, AdObjectDto input);
+
+        StatusDto SetObjectDetails(int organizationId, AdObjectDto input);
+
+        ADUserAccountSettingDto GetObjectAccountSettings(int organizationId, ADUserAccountSettingDto input);
+
+        StatusDto SetObjectAccountSettings(int organizationId, ADUserAccountSettingDto input);
     }
 }

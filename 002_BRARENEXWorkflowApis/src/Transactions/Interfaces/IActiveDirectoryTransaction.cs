@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Organization;
@@ -168,5 +169,32 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="input">AdObjectsDto as input</param>
         /// <returns>Success/Failure message in StatusDto</returns>
         StatusDto DeleteMultipleAdObjects(AdObjectsDto input);
+
+        // The forms in which ActiveDirectoryController calls the transaction.
+        OrganizationalUnitListDto GetAllOrganizationalUnits(ActiveDirectorySettingsDto adSettings);
+
+        StatusDto CheckADConnectivity(ActiveDirectorySettingsDto adSettings);
+
+        OrganizationalUnitListDto GetAllChildOrganizationalUnits(int organizationId, ActiveDirectorySettingsDto adSettings, OrganizationalUnitDto organizationalUnitDto);
+
+        DomainControllerListDto GetActiveDirectoryDomainControllers(ActiveDirectorySettingsDto adSettings);
+
+        ActiveDirectoryDto AddTrustedActiveDirectory(string displayName, string domainController, ApiUserContext apiUser, int defaultOrgId);
+
+        ActiveDirectoryDto EditTrustedActiveDirectory(int adTrustId, string displayName, string domainController);
+
+        ActiveDirectoryDto GetTrustedActiveDirectoryServerFqdn(int adTrustId);
+
+        StatusDto AddRemoveTrustOrganizations(int adTrustId, IList<ActiveDirectoryTrustOrganizationDto> organizations);
+
+        AdObjectsListDto GetAdGroupMembers(int organizationId, ActiveDirectorySettingsDto adSettings, string groupName);
+
+        StatusDto UpdateADGroupMembers(string groupName, int organizationId, ActiveDirectorySettingsDto adSettings, IList<AdObjectDto> members);
+
+        OrganizationObjectsDto GetADSingleUserDetails(int organizationId, ActiveDirectorySettingsDto adSettings, string name);
+
+        OrganizationObjectsDto GetAdOrganizationObjects(int organizationId, ActiveDirectorySettingsDto adSettings, OrganizationObjectSearchDto input);
+
+        StatusDto DeleteMadObjects(int organizationId, string groupName, int remotePowerShellPort);
     }
 }

@@ -19,6 +19,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
+
+        /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
+        bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
         /// <summary>Each named permission category with whether the user may read it.</summary>
         System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);

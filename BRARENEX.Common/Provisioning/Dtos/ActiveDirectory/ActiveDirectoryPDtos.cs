@@ -24,6 +24,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class ADUpdateAccountExpiryDatePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
+        [DataMember] public DateTime ExpiryDateTime { get; set; }
+        [DataMember] public bool SetToNeverExpire { get; set; }
+        [DataMember] public bool RequirePasswordOnNextLogon { get; set; }
     }
 
     [DataContract]
@@ -34,6 +39,18 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class ActiveDirectoryObjectPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string OuPath { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string ObjectType { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public string UserPrincipalName { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
     }
 
     [DataContract]
@@ -98,6 +115,22 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class AdObjectDetailsPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string ObjectType { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public string UserPrincipalName { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
+        [DataMember] public bool IsActive { get; set; }
+        [DataMember] public string Office { get; set; }
+        [DataMember] public string Department { get; set; }
+        [DataMember] public string Company { get; set; }
+        [DataMember] public string JobTitle { get; set; }
+        [DataMember] public string PhoneNumber { get; set; }
+        [DataMember] public string ManagedBy { get; set; }
     }
 
     [DataContract]
@@ -107,19 +140,26 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
         [DataMember] public string OuPath { get; set; }
         [DataMember] public string Name { get; set; }
         [DataMember] public string ObjectType { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
         [DataMember] public string DisplayName { get; set; }
         [DataMember] public string FirstName { get; set; }
         [DataMember] public string LastName { get; set; }
         [DataMember] public string EmailAddress { get; set; }
         [DataMember] public string UserPrincipalName { get; set; }
         [DataMember] public bool IsEnabled { get; set; }
+        [DataMember] public bool IsActive { get; set; }
+        [DataMember] public string Office { get; set; }
+        [DataMember] public string Department { get; set; }
+        [DataMember] public string Company { get; set; }
+        [DataMember] public string JobTitle { get; set; }
+        [DataMember] public string PhoneNumber { get; set; }
     }
 
     [DataContract]
     public class AdObjectsListPDto
     {
         [DataMember] public string OrganizationName { get; set; }
-        [DataMember] public string Name { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
         [DataMember] public string TargetOu { get; set; }
         [DataMember] public List<AdObjectPDto> Objects { get; set; }
     }
@@ -127,16 +167,22 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class AdObjectsPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public List<string> DistinguishedNames { get; set; }
     }
 
     [DataContract]
     public class AdUserPasswordPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
+        [DataMember] public string NewPassword { get; set; }
     }
 
     [DataContract]
     public class DomainControllerListPDto
     {
+        [DataMember] public List<string> DomainControllers { get; set; }
     }
 
     [DataContract]
@@ -147,6 +193,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class GroupMangaedByPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string DistinguishedName { get; set; }
+        [DataMember] public string ManagedBy { get; set; }
     }
 
     [DataContract]
@@ -198,11 +247,13 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
     [DataContract]
     public class OrganizationUnitDnPDto
     {
+        [DataMember] public string DistinguishedName { get; set; }
     }
 
     [DataContract]
     public class OrganizationalUnitListPDto
     {
+        [DataMember] public List<string> OrganizationalUnits { get; set; }
     }
 
 }
