@@ -218,6 +218,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        /// <summary>The user's rights on each module (a permission category of that name), read when asked for.</summary>
+        public AssignedModulesDto GetAssignedModules(int userId)
+        {
+            return new AssignedModulesDto(moduleName => new UserPermissionDto
+            {
+                Create = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Post).Create,
+                Read = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Get).Read,
+                Update = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Put).Update,
+                Delete = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Delete).Delete
+            });
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
         {
@@ -400,6 +412,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     return false;
                 }
             }
+        }
+
+        /// <summary>The Exchange policies assigned to the user on the server role (ExgConfTransaction keeps them).</summary>
+        public BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId)
+        {
+            return new ExgConfTransaction(_logger, nameof(ExgConfTransaction)).GetUserPolicies(userId, serverRoleId);
         }
 
         /// <summary>

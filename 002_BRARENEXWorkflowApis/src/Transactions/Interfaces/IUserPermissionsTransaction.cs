@@ -23,9 +23,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
         bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
+        BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId);
         /// <summary>Each named permission category with whether the user may read it.</summary>
         System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);
         /// <summary>Makes the user's next checks see changed role permissions.</summary>
         void Refresh(int userId);
+        AssignedModulesDto GetAssignedModules(int userId);
     }
 }

@@ -30,5 +30,9 @@ namespace BRARENEX.DAL.Entities
         public bool IsListObjectEnabled { get; set; }
         public DateTime CreatedDate { get; set; }
         public DateTime? UTCLastSyncedDate { get; set; }
+        /// <summary>Exchange settings of the organization (ExgConfTransaction): the mailbox database its mailboxes go to, and whether its AD objects and resources are synchronised.</summary>
+        public string MailboxDatabaseName { get; set; }
+        public bool IsADSync { get; set; }
+        public bool IsResourceSync { get; set; }
     }
 }
