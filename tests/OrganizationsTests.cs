@@ -6,7 +6,9 @@ using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.Organization;
+using Newtonsoft.Json.Linq;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Xunit;
 
@@ -54,6 +56,75 @@ namespace BRARENEX.Tests
                 Assert.Equal("Organization " + name + " already exists", again.Message);
                 Assert.True(deleted.Success, deleted.Message);
                 Assert.Equal(HttpStatusCode.NotFound, organizations.GetOrganizationDetails(host, added.OrganizationId).HttpStatus);
+            }
+        }
+
+        [Fact]
+        public void Directory_objects_are_made_joined_changed_listed_and_deleted()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = "ad" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int roleId, host;
+            using (var scope = new UnitOfWorkScope())
+            {
+                roleId = DirectoryRole(new UnitOfWork());
+                host = new UnitOfWork().Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                scope.Complete();
+            }
+            using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+            {
+                var organizations = lifetime.Resolve<IOrganizationTransaction>();
+                var objects = lifetime.Resolve<IActiveDirectoryObjectTransaction>();
+                var organization = organizations.SaveActiveDirectoryOrganization(new ActiveDirectoryOrganizationDto { SystemName = name, ServerRoleId = roleId }, host);
+                try
+                {
+                    var sub = organizations.SaveActiveDirectorySubOrganization(new ActiveDirectorySubOrganizationDto { OrganizationId = organization.OrganizationId, SystemName = "Sales" }, host);
+                    ActiveDirectoryObjectDto Add(ActiveDirectoryObjectType type, string systemName, string upn, string email) => objects.AddActiveDirectoryObject(new ActiveDirectoryObjectDto
+                    {
+                        OrganizationId = organization.OrganizationId, ActiveDirectoryObjectType = (int)type, SystemName = systemName, DisplayName = systemName, UPN = upn, Email = email, Password = "Secret1!"
+                    }, Guid.NewGuid().ToString(), 0);
+                    var user = Add(ActiveDirectoryObjectType.User, "asmith", "asmith@" + name + ".example", null);
+                    var contact = Add(ActiveDirectoryObjectType.Contact, "partner", null, "partner@elsewhere.example");
+                    var group = Add(ActiveDirectoryObjectType.Group, "staff", null, "staff@" + name + ".example");
+                    var again = Add(ActiveDirectoryObjectType.User, "asmith2", "asmith@" + name + ".example", null);
+
+                    objects.UpdateGroupMembers(new AdObjectsListDto { DistinguishedName = group.DistinguishedName, Items = new[] { new AdObjectDto { DistinguishedName = user.DistinguishedName, IsActive = true } } });
+                    objects.ChangeAdUserPassword(new AdUserPasswordDto { DistinguishedName = user.DistinguishedName, NewPassword = "Secret2!" });
+                    objects.ToggleAdUserState(new AdUsersDto { DistinguishedName = user.DistinguishedName });
+                    var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);
+                    var body = listed.Content.ReadAsStringAsync().Result;
+
+                    Assert.True(sub.Success, sub.Message);
+                    Assert.Equal(HttpStatusCode.Created, user.HttpStatus);
+                    Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
+                    Assert.Equal(user.DistinguishedName, Assert.Single(objects.GetGroupMembers(new AdObjectDto { DistinguishedName = group.DistinguishedName }).Items).DistinguishedName);
+                    Assert.True(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId).IsDisabled);
+                    Assert.True(listed.StatusCode == HttpStatusCode.OK, body);
+                    var items = JObject.Parse(body)["OrganizationObjects"];
+                    Assert.Equal(new[] { "OU=Sales," + organization.OuPath, user.DistinguishedName, contact.DistinguishedName, group.DistinguishedName }.OrderBy(x => x),
+                        items.Select(x => (string)x["DistinguishedName"]).OrderBy(x => x));
+                    Assert.False(items.Single(x => (string)x["Name"] == "asmith")["Enabled"].Value<bool>());
+
+                    foreach (var made in new[] { user, contact, group })
+                        Assert.True(objects.DeleteActiveDirectoryObject(made.ActiveDirectoryObjectId).Success);
+                    Assert.Equal(HttpStatusCode.NotFound, objects.DeleteActiveDirectoryObject(user.ActiveDirectoryObjectId).HttpStatus);
+                }
+                finally
+                {
+                    organizations.DeleteActiveDirectoryOrganization(organization.OrganizationId, host);
+                    using (var scope = new UnitOfWorkScope())
+                    {
+                        var uow = new UnitOfWork();
+                        foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
+                        {
+                            uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId));
+                            uow.Repository<ServerRoleSetting>().Delete(setting);
+                        }
+                        uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
+                        scope.Complete();
+                    }
+                }
             }
         }
     }

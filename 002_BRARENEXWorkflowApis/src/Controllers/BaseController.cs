@@ -350,13 +350,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         public IUserPermissionsTransaction UserPermissionsTransaction { get; set; }
 
-        /// <summary>Settings of the Active Directory jobs (appSetting RemoteQueuePowershellPort).</summary>
+        /// <summary>Settings of the Active Directory jobs (appSetting RemoteQueuePowershellPort, else the remote shell's default port 5985).</summary>
         protected ComposerConfig composerConfig { get; } = new ComposerConfig();
 
         public class ComposerConfig
         {
             public int? RemoteQueuePowershellPort =>
-                int.TryParse(System.Configuration.ConfigurationManager.AppSettings["RemoteQueuePowershellPort"], out var port) ? port : (int?)null;
+                int.TryParse(System.Configuration.ConfigurationManager.AppSettings["RemoteQueuePowershellPort"], out var port) ? port : 5985;
         }
 
         protected bool HasUserPermission(string applicationObject, Common.Constants.AuthorizationTypes authorizationType) =>

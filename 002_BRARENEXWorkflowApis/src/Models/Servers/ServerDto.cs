@@ -22,8 +22,8 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
 
         public List<ServerCredentialDto> ServerCredential { get; set; }
 
-        /// <summary>The port of the server's remote shell when it is not the panel's default (null).</summary>
-        public int? RemotePowerShellPort { get; set; }
+        /// <summary>The port of the server's remote shell when it is not the panel's default: the server rows hold none, so the default applies.</summary>
+        public int? RemotePowerShellPort => null;
     }
 
     public class ServerCredentialDto
