@@ -1,4 +1,12 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using BRARENEX.DAL.Core;
+using Newtonsoft.Json.Linq;
 using Registrars;
 using Xunit;
 using ZARegistry;
@@ -7,9 +15,88 @@ using ZARegistry.Interfaces;
 
 namespace BRARENEX.Tests
 {
-    /// <summary>The .za registry client (006) against the registry's stand-in (stubs/Registrars).</summary>
+    /// <summary>
+    /// The .za registry client (006) against the registry's stand-in (stubs/Registrars), and the
+    /// API's domain jobs as the host, through the Reflex registrant.
+    /// </summary>
     public class DomainRegistrationTests
     {
+        private string _token;
+
+        private HttpResponseMessage Send(HttpMethod method, string url, object body = null)
+        {
+            var request = new HttpRequestMessage(method, url);
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
+            if (body != null)
+            {
+                request.Content = new StringContent(JObject.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+            }
+            return ApiStartTests.Send(request);
+        }
+
+        private JToken Call(HttpMethod method, string url, object body = null, HttpStatusCode expected = HttpStatusCode.OK)
+        {
+            var response = Send(method, url, body);
+            var text = response.Content?.ReadAsStringAsync().Result ?? "";
+            Assert.True(response.StatusCode == expected, method + " " + url + ": " + response.StatusCode + " " + text);
+            return text.Length == 0 ? null : JToken.Parse(text);
+        }
+
+        /// <summary>Signs in and points the Reflex registrant at a registry stand-in; adds a TLD of its own with a price.</summary>
+        private JToken Setup(EppRegistry registry, out string tld)
+        {
+            DatabaseSchema.EnsureCreated();
+            _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var settings = new Dictionary<string, object> { ["ZACoZAHost"] = "127.0.0.1", ["ZACoZAPort"] = registry.Port, ["ZACoZAUsername"] = "registrar", ["ZACoZAPassword"] = "secret" };
+            JToken registrant = null;
+            foreach (var setting in settings)
+            {
+                registrant = Call(HttpMethod.Post, "domain-registrant/configuration", new { RegistrantName = "Reflex", VariableName = setting.Key, Value = setting.Value.ToString() });
+            }
+            tld = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".za";
+            var added = Call(HttpMethod.Post, "domain-tlds", new { TLDName = tld, RegistrantId = (int)registrant["RegistrantId"], Prices = new[] { new { Year = 1, Price = 99.5m } } });
+            Assert.Equal(99.5m, (decimal)added["Prices"][0]["Price"]);
+            return added;
+        }
+
+        [Fact]
+        public void Api_registers_and_manages_a_za_domain()
+        {
+            var registry = EppRegistry.Start(0);
+            try
+            {
+                var tldId = (int)Setup(registry, out var tld)["Id"];
+                var name = "shop." + tld;
+                Assert.True((bool)Call(HttpMethod.Get, "domain-registration/check-availabilty/" + name)["DomailAvailability"]);
+                Assert.True((bool)Call(HttpMethod.Post, "domain-registration/Reflex/contact", new { Handle = "h" + tld.Substring(1, 8), FullName = "Ann", Address1 = "1 Main", City = "Durban", CountryAbbrevation = "ZA", Phone = "+27.1", EmailAddress = "a@example.co.za" })["success"]);
+
+                var id = (int)Call(HttpMethod.Post, "domain-registration", new { DomainName = name, Years = 1, NameServers = new[] { "ns1.example.com" }, RegistrantContactId = "h" + tld.Substring(1, 8) })["data"]["Id"];
+                Assert.Contains("already registered", (string)Call(HttpMethod.Post, "domain-registration", new { DomainName = name }, HttpStatusCode.Forbidden)["message"]);
+                Assert.False((bool)Call(HttpMethod.Get, "domain-registration/check-availabilty/" + name)["DomailAvailability"]);
+
+                Call(HttpMethod.Put, "domain-registration/" + id + "/change-nameservers", new { PNameServer = "ns2.example.com", SNameServer = "ns3.example.com" });
+                Call(HttpMethod.Put, "domain-registration/" + id + "/change-lock", new { LockStatus = "Locked" });
+                Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
+                Assert.Equal(16, ((string)Call(HttpMethod.Get, "domain-registration/" + id + "/auth-info")["AuthInfo"]).Length);
+                Call(HttpMethod.Put, "domain-registration/Reflex/contact", new { Handle = "h" + tld.Substring(1, 8), FullName = "Ann B", Address1 = "2 Main", City = "Durban", CountryAbbrevation = "ZA", Phone = "+27.1", EmailAddress = "b@example.co.za" });
+
+                var details = Call(HttpMethod.Get, "domain-registration/" + id);
+                Assert.True((bool)details["IsLocked"]);
+                Assert.Equal(new[] { "ns2.example.com", "ns3.example.com" }, details["NameServers"].Select(x => (string)x));
+                Assert.Equal(DateTime.UtcNow.Year + 3, ((DateTime)details["ExpirationDate"]).Year);
+                Assert.Equal("b@example.co.za", (string)Call(HttpMethod.Get, "domain-registration/" + id + "/whois-contact")["RegistrantContact"]["EmailAddress"]);
+
+                Assert.NotEqual(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
+                Call(HttpMethod.Delete, "domain-registration/" + id);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Delete, "domain-registration/" + id).StatusCode);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
+            }
+            finally
+            {
+                registry.Stop();
+            }
+        }
+
         private static IZARegistryClient Client(EppRegistry registry, string password = "secret")
         {
             var client = new ZARegistryClient();

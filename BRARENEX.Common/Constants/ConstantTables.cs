@@ -204,6 +204,30 @@ namespace BRARENEX.Common.Constants
         public const string DOMAINTLDS = "DOMAINTLDS";
     }
 
+    /// <summary>The registrant names (registrars) the domain registration factory knows.</summary>
+    public static class RegistrantConstants
+    {
+        public const string Reflex = "Reflex";
+        public const string Gandi = "Gandi";
+        public const string NbsOperatorName = "NbsOperatorName";
+    }
+
+    /// <summary>What a registrar operation reports.</summary>
+    public static class DomainRegistrationStatus
+    {
+        public const string Success = "Success";
+        public const string Available = "Available";
+        public const string NotAvalaible = "Not available";
+        public const string FailedToLogin = "Failed to log in";
+        public const string InvalidDomainContactId = "Invalid domain contact id";
+    }
+
+    public static class BillingConstants
+    {
+        public const string Success = "Success";
+        public const string Failed = "Failed";
+    }
+
     public static class HookConstants
     {
         public const string MIGRATERESOURCES = "MIGRATERESOURCES";

@@ -234,6 +234,24 @@ namespace BRARENEX.Common.Helpers
     }
 
     /// <summary>Maps between two DTO types with the same member names (one mapper per pair).</summary>
+    /// <summary>The collection a response carries, as a list.</summary>
+    public static class Link
+    {
+        public static List<T> ToCollection<T>(IEnumerable<T> items)
+        {
+            return items?.ToList() ?? new List<T>();
+        }
+    }
+
+    /// <summary>Forbidden when the request carries no signed-in user (AuthenticateAttribute's "user").</summary>
+    public static class RequestValidator
+    {
+        public static HttpStatusCode ValidateRequest(HttpRequestMessage request)
+        {
+            return request.Properties.TryGetValue("user", out var user) && user != null ? HttpStatusCode.OK : HttpStatusCode.Forbidden;
+        }
+    }
+
     public static class PropertyMappingHelper
     {
         private static readonly System.Collections.Concurrent.ConcurrentDictionary<Tuple<Type, Type>, AutoMapper.IMapper> Mappers =
@@ -242,7 +260,7 @@ namespace BRARENEX.Common.Helpers
         public static AutoMapper.IMapper Mapper<TSource, TDestination>()
         {
             return Mappers.GetOrAdd(Tuple.Create(typeof(TSource), typeof(TDestination)),
-                key => new AutoMapper.MapperConfiguration(cfg => cfg.CreateMap<TSource, TDestination>()).CreateMapper());
+                key => new AutoMapper.MapperConfiguration(cfg => { cfg.CreateMissingTypeMaps = true; cfg.CreateMap<TSource, TDestination>(); }).CreateMapper());
         }
     }
 

@@ -20,4 +20,11 @@ namespace BRARENEX.Common.Enums
         public const string UpdateUserProfileSettings = "UpdateUserProfileSettings";
         public const string VerifyAuthSettings = "VerifyAuthSettings";
     }
+
+    /// <summary>The action a permission check asks about.</summary>
+    public enum ResourceActionEnum
+    {
+        List,
+        Import
+    }
 }

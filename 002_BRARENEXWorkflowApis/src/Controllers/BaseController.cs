@@ -316,6 +316,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
+        protected HttpResponseMessage StatusCode(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
+
+        /// <summary>Announces the outcome of background work (no hook subscribers are kept here: it is logged).</summary>
+        protected void BroadcastHook(object hook)
+        {
+            BRARENEX.Common.Logging.LogHelper.LogActionResult(BRARENEX.Common.Logging.LogLevel.Info, "Hook", GetType().Name,
+                Newtonsoft.Json.JsonConvert.SerializeObject(hook), ApiUserId, Request?.RequestUri?.AbsoluteUri);
+        }
 
         // Runs an action that builds its own response (handed null to start from)
         protected HttpResponseMessage HandleRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return ExecuteRequest(() => action(null)); }

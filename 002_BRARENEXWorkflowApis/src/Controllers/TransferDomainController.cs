@@ -34,7 +34,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllTransferDomain([FromUri]TransferedDomainSearchDto searchDto)
         {
             
-            return null;
+            searchDto = searchDto ?? new TransferedDomainSearchDto();
+            searchDto.ApiUserId = GetApiUserId(Request);
+            return ReplySuccess(_transferedDomainTransaction.GetAllTransferedDomains(searchDto));
         }
 
         
@@ -45,7 +47,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddTransferDomain(TransferedDomainDto input)
         {
             
-            return null;
+            input.ApiUserId = GetApiUserId(Request);
+            return CreateResponseMessage(_transferedDomainTransaction.AddTransferedDomain(input));
         }
 
 
@@ -60,7 +63,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage DeleteTransferedDomain(int domainId)
         {
             
-            return null;
+            return HandleResponse(_transferedDomainTransaction.DeleteTransferedDomain(domainId, GetApiUserId(Request)));
         }
 
         
@@ -73,7 +76,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetTransferedDomainDetails(int domainId)
         {
             
-            return null;
+            return HandleResponse(_transferedDomainTransaction.GetTransferedDomainDetails(domainId));
         }
 
 

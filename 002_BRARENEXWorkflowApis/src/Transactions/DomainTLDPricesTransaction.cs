@@ -2,14 +2,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
 {
     #region Imports
 
+    using System;
+    using System.Linq;
     using BRARENEX.DAL;
     using BRARENEX.DAL.Core;
     using BRARENEX.DAL.Entities;
-    using BRARENEX.DAL.Interfaces;
     using BRARENEX.Provisioning.Endpoints;
-    using BRARENEX.Workflow.Apis.Enums;
     using BRARENEX.Workflow.Apis.Models;
-    using BRARENEX.Workflow.Apis.Models.DomainServices;
     using BRARENEX.Workflow.Apis.Models.DomainTLDs;
     using BRARENEX.Workflow.Apis.Transactions.Interfaces;
     using BRARENEX.Workflow.Apis.Utilities;
@@ -25,6 +24,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// </summary>
     public class DomainTLDPricesTransaction : TransactionBase, IDomainTLDPricesTransaction
     {
+        public DomainTLDPricesTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
         #region Properties
 
         /// <summary>
@@ -41,7 +44,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public DomainTLDPricesDto GetTLDAllPrices(DomainTLDSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new DomainTLDSearchDto();
+            return DomainRegistrantsTransaction.Read(uow =>
+            {
+                var tlds = uow.Repository<DomainTLDs>().Where(x => searchDto.IncludeInactive || x.IsActive);
+                if (searchDto.RegistrantId > 0)
+                {
+                    tlds = tlds.Where(x => x.DomainRegistrantId == searchDto.RegistrantId);
+                }
+                if (!string.IsNullOrEmpty(searchDto.TLDName))
+                {
+                    tlds = tlds.Where(x => x.TLDName == searchDto.TLDName.TrimStart('.'));
+                }
+                var prices = tlds.OrderBy(x => x.TLDName).ToList().SelectMany(x => DomainTLDsTransaction.PricesOf(uow, x)).ToList();
+                var result = new DomainTLDPricesDto { TotalRecords = prices.Count, Page = searchDto.Page, PageSize = searchDto.PageSize };
+                result.Results.AddRange(searchDto.PageSize > 0 ? prices.Skip(Math.Max(searchDto.Page - 1, 0) * searchDto.PageSize).Take(searchDto.PageSize) : prices);
+                return result;
+            });
         }
 
         /// <summary>

@@ -41,6 +41,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
             get { return _mapper; }
             set { _mapper = value; }
         }
+        /// <summary>The signed-in user of the current request (ApisContext), for work started outside it.</summary>
+        public static ApiUserContext LoggedInUser => new ApiUserContext { UserId = ApisContext.UserId, UserName = ApisContext.UserName, OwnerId = ApisContext.OwnerId, IsHost = ApisContext.IsHost };
+
         public TransactionBase(IErrorLogTransaction logger, string transectionName)
         {
             _logger = logger;

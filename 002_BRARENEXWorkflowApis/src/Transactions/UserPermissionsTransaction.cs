@@ -17,7 +17,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Answers permission questions for API callers: role grants, personal and organisation grants,
     /// ownership chains, organisation membership and sub-unit rights.
     /// </summary>
-    public class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
+    public partial class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
     {
         public UserPermissionsTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {

@@ -10,6 +10,9 @@ namespace ZARegistry.Interfaces
     {
         string ErrorMsg { get; set; }
 
+        /// <summary>Sets the registry address and login that the operations use.</summary>
+        void Init(Settings settings);
+
         /// <summary>
         /// On success the signed-in EppLib.Service comes back through the out parameter.
         /// </summary>

@@ -9,5 +9,8 @@ namespace BRARENEX.Workflow.Apis.Models.DomainRegistrants
     {
         public int UserId { get; set; }
         public int DomainRegId { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember]
+        public int ApiUserId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.Runtime.Serialization;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -26,5 +27,17 @@ namespace BRARENEX.Workflow.Apis.Models.DomainRegistration
         public int ApiUserId { get; set; }
 
         public int UserId { get; set; }
+
+        public List<string> Languages { get; set; }
+
+        public int NoOfYears { get; set; } = 1;
+
+        public List<string> TLDs { get; set; }
+
+        public string SourceName { get; set; }
+
+        public string RegistrantName { get; set; }
+
+        public int OwnerId { get; set; }
     }
 }

@@ -15,6 +15,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         public int Id => UserId;
 
+        public int Identity => UserId;
+
         public string UserName { get; set; }
 
         public string Email { get; set; }

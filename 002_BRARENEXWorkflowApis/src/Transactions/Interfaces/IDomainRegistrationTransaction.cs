@@ -11,7 +11,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         StatusDto CheckConnectivity(ConnectivityDto input);
         DomainAvailabilityReturnDto CheckDomain(DomainAvailabilityDto inputDto);
-        RegisteredDomainDto RegisterDomain(RegisteredDomainDto inputDto);
+        ProcessResultDto RegisterDomain(RegisteredDomainDto inputDto);
         DomainDto GetDomainLockStatus(DomainDto inputDto);
         StatusDto SetDomainLockStatus(DomainLockStatusDto inputDto);
         DomainDto RenewServices(DomainDto inputDto);
@@ -37,7 +37,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// registration it removes.
         /// </summary>
         StatusDto DeleteRegisteredDomain(int registrationId, int apiUserId);
-        AddRegisteredDomainDto AddDomain(AddRegisteredDomainDto inputDto);
+        ProcessResultDto AddDomain(AddRegisteredDomainDto inputDto);
         DomainAuthInfoDto GetAuthInfo(int registeredDomainId);
         DomainAuthInfoDto ResetAuthInfo(int registeredDomainId);
         StatusDto VerifyAuthInfo(DomainAuthInfoDto input);
@@ -72,5 +72,25 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         void MigrateDomains(string fileName, int domainRegId, string domainRegistrar, int userId, int apiUserId);
         void MigrateContacts(string fileName, int tldId, int userId, int apiUserId);
+
+        RegisteredDomainsDto GetAllRegisteredDomains(RegisteredDomainSearchDto searchDto, string baseUrl);
+        DomainAvailabilityReturnDto CheckDomainAvailability(string domainName);
+        StatusDto ChangePassword(int registrationId, DomainChangePasswordDto inputDto);
+        StatusDto ChangeNameServers(int registrationId, DomainNameServersDto inputDto);
+        StatusDto ChangeDomainLockStatus(int registrationId, DomainLockStatusDto inputDto);
+        StatusDto EmailEPPCode(int registrationId);
+        StatusDto DeleteRegisteredDomain(int registrationId);
+        StatusDto RenewDomain(int registrationId, DomainRenewDto inputDto);
+        DomainContactsDto GetWhoIsDetails(int registrationId);
+        DomainContactDto ManageAdministrativeContact(int registrationId, DomainContactDto inputDto);
+        DomainContactDto ManageTechnicalContact(int registrationId, DomainContactDto inputDto);
+        DomainContactDto ManageRegistrantContact(int registrationId, DomainContactDto inputDto);
+        DomainContactDto ManageBillContact(int registrationId, DomainContactDto inputDto);
+        Models.DomainRegistrants.DomainRegistrantExistenceDto CheckRegistrantExistence(Models.DomainRegistrants.DomainRegistrantExistenceDto input);
+        StatusDto VerifyAuthInfo(int registeredDomainId, DomainAuthInfoDto input);
+        DomainRegistrationDto GetRegisteredDomainByName(string registrantName, string domainName);
+        ProcessResultDto MigrateRegisteredDomain(string registrantName, string domainName, System.Collections.Generic.List<string> tlds);
+        ProcessResultDto AddRegisteredDomain(AddRegisteredDomainDto inputDto);
+        ProcessResultDto MigrateRegisteredDomainContacts(MigrateDomainRegistrationContactsInputDto input);
     }
 }

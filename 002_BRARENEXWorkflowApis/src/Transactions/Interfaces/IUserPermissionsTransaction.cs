@@ -18,5 +18,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
+        System.Threading.Tasks.Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function);
+        Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);
+        System.Threading.Tasks.Task<Models.Users.UserPermissionResultDto> CheckIfUserHasAuthorization(BRARENEX.Common.Enums.ResourceActionEnum action, string permissionName);
     }
 }

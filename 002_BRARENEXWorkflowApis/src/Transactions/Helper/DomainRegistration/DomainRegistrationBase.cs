@@ -3,12 +3,10 @@ using System.CodeDom;
 using System.Net;
 using AutoMapper;
 using BRARENEX.Common.Logging;
-using BRARENEX.Workflow.Apis.Models.Orders;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.DomainRegistration;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Models.TransferedDomain;
-using BRARENEX.Model;
 using XmlRpcExtensions = BRARENEX.Workflow.Apis.Transactions.Helper;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
@@ -50,6 +48,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
         {
             var logger = Common.Helpers.DependencyResolver.Resolve<IErrorLogTransaction>();
 
+            _log = new HcLogger(logger);
+        }
+
+        protected DomainRegistrationBase(DomainRegistrationSettingsDto settings, IErrorLogTransaction logger)
+        {
             _log = new HcLogger(logger);
         }
         public abstract string ChangeContacts(DomainDto inputDto);

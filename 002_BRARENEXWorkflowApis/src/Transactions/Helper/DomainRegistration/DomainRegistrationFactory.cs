@@ -1,5 +1,4 @@
-using BRARENEX.Model;
-using BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration.Enom;
+using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Models.DomainRegistration;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -8,12 +7,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
     public class DomainRegistrationFactory
     {
         /// <summary>
-        /// Ignores registrantName and always returns the Enom implementation, whatever settings are
-        /// passed.
+        /// The registrar that the registrant's name names: Reflex for the .za registry; null for a
+        /// registrar whose client is not built (Gandi, Enom).
         /// </summary>
         public static DomainRegistrationBase Create(string registrantName, DomainRegistrationSettingsDto settingsDto, IErrorLogTransaction _logger)
         {
-            return new EnomDomainRegistrationTransaction(settingsDto, _logger);
+            return registrantName == RegistrantConstants.Reflex ? new Reflex(settingsDto, _logger) : null;
         }
     }
 }

@@ -1,19 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.DAL;
-using BRARENEX.Workflow.Apis.Globals;
 using BRARENEX.Workflow.Apis.Models.DomainRegistration;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.TransferedDomain;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Newtonsoft.Json;
 using System.Net.Http;
-using BRARENEX.Workflow.Apis.Resources;
+using Za = ZARegistry.Dtos;
+using ContactDto = BRARENEX.Workflow.Apis.Models.DomainRegistration.DomainContactDto;
+using ContactsOfDomainDto = BRARENEX.Workflow.Apis.Models.DomainRegistration.DomainContactsDto;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
 {
     /// <summary>
-    /// Adapter for the ZA registry. Every override below returns null and never calls the client,
-    /// so callers get null, not an error string, for every operation.
+    /// Adapter for the ZA registry through 006's IZARegistryClient. The string operations answer
+    /// DomainRegistrationStatus.Success or the registry's message; the Enom-only operations
+    /// (purchase, privacy, WPPS, orders, account listing) have no .za command and answer null.
     /// </summary>
     public class Reflex : DomainRegistrationBase
     {
@@ -43,101 +49,145 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
 
         public override string CheckDomain(DomainAvailabilityDto inputDto)
         {
-            return null;
+            return _zaRegistryClient.CheckDomainAvailability(inputDto.Name) ? DomainRegistrationStatus.Available
+                : _zaRegistryClient.ErrorMsg ?? DomainRegistrationStatus.NotAvalaible;
         }
         public override string RegisterDomain(RegisteredDomainDto inputDto)
         {
-            return null;
+            return Status(_zaRegistryClient.RegisterDomain(new Za.RegisterDomainDto
+            {
+                DomainName = inputDto.DomainName,
+                RegistrationPeriod = inputDto.Years,
+                RegistrantContactId = inputDto.RegistrantContactId,
+                AdminContactId = inputDto.AdminContactId,
+                TechContactId = inputDto.TechContactId,
+                BillContactId = inputDto.BillContactId,
+                NameServers = inputDto.NameServers
+            }));
         }
 
-        public override DomainContactsDto GetWhoisInfo(DomainDto inputDto)
+        public override ContactsOfDomainDto GetWhoisInfo(DomainDto inputDto)
         {
-            return null;
+            var info = _zaRegistryClient.GetDomainInfo(inputDto.Name, true, inputDto.Password ?? "");
+            if (!info.IsSuccess)
+            {
+                return new ContactsOfDomainDto { DomainName = inputDto.Name, Message = _zaRegistryClient.ErrorMsg };
+            }
+            var contacts = (info.Contacts ?? new List<Za.DomainContactDto>()).Select(ToContact).ToList();
+            ContactDto Find(string id) => contacts.FirstOrDefault(c => c.Handle == id);
+            return new ContactsOfDomainDto
+            {
+                Success = true,
+                DomainName = inputDto.Name,
+                RegistrantContact = Find(info.RegistrantContactId),
+                AdministrativeContact = Find(info.AdminContactId),
+                TechnicalContact = Find(info.TechContactId),
+                BillContact = Find(info.BillContactId),
+                PNameServer = info.PNameServer,
+                SNameServer = info.SNameServer,
+                TNameServer = info.TNameServer,
+                RegistrationDate = info.RegistrationDate,
+                ExpirationDate = info.ExpirationDate,
+                RegistrationYear = info.RegistrationYear,
+                ExpirationYear = info.ExpirationYear,
+                Contacts = contacts
+            };
         }
 
         public override string ChangeContacts(DomainDto inputDto)
         {
-            return null;
+            return Status(_zaRegistryClient.UpdateDomainContacts(new Za.DomainContactsDto
+            {
+                DomainName = inputDto.Name,
+                RegistrantContactId = inputDto.Contacts?.RegistrantContact?.Handle,
+                AdminContactId = inputDto.Contacts?.AdministrativeContact?.Handle,
+                TechContactId = inputDto.Contacts?.TechnicalContact?.Handle,
+                BillContactId = inputDto.Contacts?.BillContact?.Handle
+            }));
         }
 
-        /// <summary>
-        /// isLocked is never assigned, so the caller's value comes back unchanged.
-        /// </summary>
         public override string GetDomainLockStatus(string domainName, ref bool isLocked)
         {
-            return null;
+            var status = _zaRegistryClient.GetDomainLockStatus(domainName);
+            isLocked = status.IsLocked;
+            return Status(status.IsSuccess);
         }
 
         public override string SetDomainLockStatus(DomainDto inputDto)
         {
-            return null;
+            return Status(_zaRegistryClient.SetDomainLockStatus(new Za.DomainLockDto { DomainName = inputDto.Name, LockDomain = inputDto.Lock }));
         }
 
         public override string RenewServices(DomainDto inputDto)
         {
-            return null;
+            return Status(_zaRegistryClient.RenewDomain(new Za.DomainRenewDto { DomainName = inputDto.Name, RenewPeriod = inputDto.Period }));
         }
 
         public override string ExtendDuration(DomainDto inputDto)
         {
-            return null;
+            return RenewServices(inputDto);
         }
 
         public override string ChangeNameServer(DomainDto inputDto)
         {
-            return null;
+            return Status(_zaRegistryClient.UpdateDomainNameServers(new Za.DomainNameServersDto { DomainName = inputDto.Name, NameServers = inputDto.NameServers }));
         }
 
         public override TransferedDomainDto TransferDomain(DomainDto inputDto)
         {
-            return null;
+            var result = _zaRegistryClient.TransferDomain(new Za.RegisterDomainDto { DomainName = inputDto.Name, RegistrationPeriod = inputDto.Period }, inputDto.Password);
+            return new TransferedDomainDto
+            {
+                DomainName = inputDto.Name,
+                Success = result.IsSuccess,
+                Status = result.IsSuccess ? result.TransferStatus : null,
+                Message = result.IsSuccess ? DomainRegistrationStatus.Success : _zaRegistryClient.ErrorMsg
+            };
         }
 
         public override DomainAuthInfoDto ResetAuthInfo(string domainName)
         {
-            return null;
+            // The registry client reads the transfer secret but has no command that changes it.
+            return new DomainAuthInfoDto { DomainName = domainName, Success = false, Message = "The .za registry client cannot reset the EPP code." };
         }
 
         public override DomainAuthInfoDto GetAuthInfo(string domainName)
         {
-            return null;
+            var info = _zaRegistryClient.GetAuthInfo(domainName);
+            return new DomainAuthInfoDto { DomainName = domainName, AuthInfo = info.AuthInfo, Success = info.IsSuccess, Message = info.IsSuccess ? null : _zaRegistryClient.ErrorMsg };
         }
 
         public override string EmailEppKeyToRegistrant(DomainDto inputDto)
         {
-            return null;
+            // The EPP code that the caller mails to the registrant.
+            var info = _zaRegistryClient.GetAuthInfo(inputDto.Name);
+            return info.IsSuccess ? info.AuthInfo : null;
         }
 
-        /// <summary>
-        /// Returns null, not a StatusDto, even though the constructor already ran Init, so callers
-        /// must treat null as no result.
-        /// </summary>
         public override StatusDto CheckConnectivity()
         {
-            return null;
+            return Result(_zaRegistryClient.CheckConnectivity());
         }
 
-        /// <summary>
-        /// handle is left as passed in; no contact is created and no new handle is returned.
-        /// </summary>
-        public override StatusDto CreateContact(DomainContactDto input, ref string handle)
+        public override StatusDto CreateContact(ContactDto input, ref string handle)
         {
-            return null;
+            return Result(_zaRegistryClient.CreateContact(ToContact(input, handle)));
         }
 
-        public override StatusDto UpdateContact(DomainContactDto input, ref string handle)
+        public override StatusDto UpdateContact(ContactDto input, ref string handle)
         {
-            return null;
+            return Result(_zaRegistryClient.UpdateContact(ToContact(input, handle)));
         }
 
-        public override DomainContactDto GetContactDetails(string handle)
+        public override ContactDto GetContactDetails(string handle)
         {
-            return null;
+            var contact = _zaRegistryClient.GetContactInfo(handle);
+            return contact == null ? null : ToContact(contact);
         }
 
         public override StatusDto DeleteContact(string handle)
         {
-            return null;
+            return Result(_zaRegistryClient.DeleteContact(handle));
         }
 
         public override string PurchaseService(DomainDto inputDto)
@@ -171,11 +221,59 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
         }
 
         /// <summary>
-        /// Both arguments are ignored; null is returned whatever page or detail flag is asked for.
+        /// EPP has no command that lists a registrar's contacts: null, the caller lists those it
+        /// keeps.
         /// </summary>
         public override ContactsDto ListContacts(bool withDetails = false, PaginationDto input = null)
         {
             return null;
+        }
+
+        private string Status(bool done)
+        {
+            return done ? DomainRegistrationStatus.Success : _zaRegistryClient.ErrorMsg;
+        }
+
+        private StatusDto Result(bool done)
+        {
+            return new StatusDto { Success = done, Message = Status(done) };
+        }
+
+        private static Za.DomainContactDto ToContact(ContactDto input, string handle)
+        {
+            return new Za.DomainContactDto
+            {
+                ContactId = handle,
+                Name = input.FullName ?? (input.FName + " " + input.LName).Trim(),
+                Organization = input.Organization ?? input.CompanyName,
+                Street = input.Address1,
+                City = input.City,
+                Province = input.StateProvince ?? input.State,
+                PostalCode = input.PostalCode ?? input.Zip,
+                CountryCode = input.CountryAbbrevation ?? input.Country,
+                Phone = input.Phone ?? input.Telephone,
+                Fax = input.Fax,
+                Email = input.EmailAddress
+            };
+        }
+
+        private static ContactDto ToContact(Za.DomainContactDto contact)
+        {
+            return new ContactDto
+            {
+                Handle = contact.ContactId,
+                ContactId = contact.ContactId,
+                FullName = contact.Name,
+                Organization = contact.Organization,
+                Address1 = contact.Street,
+                City = contact.City,
+                StateProvince = contact.Province,
+                PostalCode = contact.PostalCode,
+                CountryAbbrevation = contact.CountryCode,
+                Phone = contact.Phone,
+                Fax = contact.Fax,
+                EmailAddress = contact.Email
+            };
         }
     }
 }

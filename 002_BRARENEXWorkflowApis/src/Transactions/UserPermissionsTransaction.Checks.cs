@@ -1,0 +1,59 @@
+using System;
+using System.Net;
+using System.Net.Http;
+using System.Threading.Tasks;
+using BRARENEX.Common.Enums;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Users;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// The permission checks of the controllers that ask by permission name or category id: the
+    /// read right of ValidateUserRolePermissions. A user or permission that is not found has none.
+    /// </summary>
+    public partial class UserPermissionsTransaction
+    {
+        public Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function)
+        {
+            string name;
+            using (var scope = new UnitOfWorkScope())
+            {
+                name = new UnitOfWork().Repository<PermissionCategory>().Get(permissionCategoryId)?.Name;
+                scope.Complete();
+            }
+            return Task.FromResult(CanRead(apiUserId, name));
+        }
+
+        public UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName)
+        {
+            var allowed = CanRead(userId ?? ApisContext.UserId, permissionName);
+            return new UserPermissionResultDto
+            {
+                HasPermission = allowed,
+                HttpStatusCode = allowed ? HttpStatusCode.OK : HttpStatusCode.Forbidden,
+                NoPermissionMessage = allowed ? null : "permission denied",
+                Code = ApisContext.OwnerId
+            };
+        }
+
+        public Task<UserPermissionResultDto> CheckIfUserHasAuthorization(ResourceActionEnum action, string permissionName)
+        {
+            return Task.FromResult(CheckUserPermissions(null, permissionName));
+        }
+
+        private bool CanRead(int userId, string permissionName)
+        {
+            try
+            {
+                return ValidateUserRolePermissions(userId, permissionName, HttpMethod.Get)?.Read == true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}
