@@ -93,5 +93,19 @@ namespace BRARENEX.Tests
             Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id));
             Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id), HttpStatusCode.Forbidden);
         }
+
+        [Fact]
+        public void A_ticket_is_opened_and_replied_to()
+        {
+            var ticket = Read(Send(HttpMethod.Post, "tickets", new { Subject = "Disk full", Description = "help" }));
+            var id = (int)ticket["TicketId"];
+            Assert.Equal("Open", (string)ticket["Status"]);
+
+            Read(Send(HttpMethod.Post, "tickets/" + id + "/replies", new { Message = "Cleaned up" }));
+            Assert.Equal("Cleaned up", (string)Read(Send(HttpMethod.Get, "tickets/" + id + "/replies"))["Responses"].Single()["Message"]);
+            Read(Send(HttpMethod.Post, "tickets/" + id + "/replies", new { Message = "" }), HttpStatusCode.BadRequest);
+            Read(Send(HttpMethod.Delete, "tickets/" + id));
+            Read(Send(HttpMethod.Get, "tickets/" + id), HttpStatusCode.NotFound);
+        }
     }
 }

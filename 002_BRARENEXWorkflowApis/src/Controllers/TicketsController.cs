@@ -4,7 +4,7 @@ using System.Web.Http;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Models;
+using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using HCTicketDtos = BRARENEX.Workflow.Apis.Models.Ticket;
 
@@ -30,7 +30,22 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public TicketsController(IUserPermissionsTransaction userPermTransaction, ITicketTransaction ticketsTransaction,
             IEmailHelperTransaction emailHelperTransaction, IUserTransaction userTransaction)
         {
+            _userPermTransaction = userPermTransaction;
+            _ticketsTransaction = ticketsTransaction;
+            _emailHelperTransaction = emailHelperTransaction;
+            _userTransaction = userTransaction;
+        }
 
+        /// <summary>The ticket when the caller opened it or is the host; null otherwise.</summary>
+        private HCTicketDtos.TicketDto OwnTicket(int ticketId)
+        {
+            var ticket = _ticketsTransaction.GetTicketDetail(ticketId);
+            return ticket != null && (IsHost || ticket.UserId == ApiUserId) ? ticket : null;
+        }
+
+        private int RouteId(string name)
+        {
+            return System.Convert.ToInt32(Request.GetRouteData().Values[name]);
         }
 
         #region Tickets Methods
@@ -43,7 +58,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("summary")]
         public HttpResponseMessage GetAllStats()
         {
-            return null;
+            return CreateResponseMessage(_ticketsTransaction.ListStats(new StatsSearchDto { OwnerId = IsHost ? 0 : ApiUserId }));
         }
 
         /// <summary>
@@ -55,7 +70,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         public HttpResponseMessage GetAllTickets([FromUri] HCTicketDtos.TicketSearchDto input)
         {
-            return null;
+            input = input ?? new HCTicketDtos.TicketSearchDto();
+            input.UserId = IsHost ? input.UserId : ApiUserId;
+            return CreateResponseMessage(_ticketsTransaction.GetAllTickets(input));
         }
 
         /// <summary>
@@ -65,7 +82,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetTicketDetail(int ticketId)
         {
-            return null;
+            var ticket = OwnTicket(ticketId);
+            return ticket == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(ticket);
         }
 
         /// <summary>
@@ -76,7 +94,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Tickets", "DeleteTicket", "ticketId", "")]
         public HttpResponseMessage DeleteTicket(int ticketId)
         {
-            return null;
+            return OwnTicket(ticketId) == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(_ticketsTransaction.DeleteTicket(ticketId, ApiUserId));
         }
 
         /// <summary>
@@ -89,7 +107,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddTicket(HCTicketDtos.TicketDto input)
         {
-            return null;
+            input.UserId = ApiUserId;
+            var ticket = _ticketsTransaction.AddTicket(input);
+            _emailHelperTransaction.SendEmail("NewTicket", ApiUserId, ticket);
+            return CreateResponseMessage(ticket);
         }
 
         /// <summary>
@@ -100,7 +121,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage UpdateTicket(HCTicketDtos.TicketDto input)
         {
-            return null;
+            input.TicketId = RouteId("ticketId");
+            return OwnTicket(input.TicketId) == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(_ticketsTransaction.UpdateTicket(input));
         }
 
         /// <summary>
@@ -112,7 +134,16 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{ticketId:int:min(1)}/replies")]
         public HttpResponseMessage ReplyTicket(int ticketId, HCTicketDtos.TicketResponseDto input)
         {
-            return null;
+            var ticket = OwnTicket(ticketId);
+            if (ticket == null)
+            {
+                return SendNotFoundResponse("ticket not found");
+            }
+            input.TicketId = ticketId;
+            input.UserId = ApiUserId;
+            var reply = _ticketsTransaction.ReplyTicket(input);
+            _emailHelperTransaction.SendEmail("TicketReply", ticket.UserId, reply);
+            return CreateResponseMessage(reply);
         }
 
         /// <summary>
@@ -123,7 +154,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetTicketReply(int ticketId)
         {
-            return null;
+            return OwnTicket(ticketId) == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(_ticketsTransaction.GetTicketReply(ticketId));
         }
 
         #endregion
@@ -140,7 +171,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddCategory(HCTicketDtos.CategoryDto input)
         {
-            return null;
+            return CreateResponseMessage(_ticketsTransaction.AddCategory(input));
         }
 
         /// <summary>
@@ -151,7 +182,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteCategory(int categoryId)
         {
-            return null;
+            return CreateResponseMessage(_ticketsTransaction.DeleteCategory(categoryId, ApiUserId));
         }
         #endregion
         #region Get All/Detail
@@ -162,7 +193,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllCategory()
         {
-            return null;
+            return CreateResponseMessage(_ticketsTransaction.GetAllCategory());
         }
         /// <summary>
         /// Get Category Detail
@@ -171,7 +202,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetCategoryDetail(int categoryId)
         {
-            return null;
+            return HandleResponse(_ticketsTransaction.GetCategoryDetail(categoryId));
         }
 
         #endregion
@@ -185,7 +216,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateCategory(HCTicketDtos.CategoryDto input)
         {
-            return null;
+            input.CategoryId = RouteId("categoryId");
+            return CreateResponseMessage(_ticketsTransaction.UpdateCategory(input));
         }
 
 
@@ -202,7 +234,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Tickets", "AddTicketAttachment", nameOfPropertyValueForRefrenceId: "input.TicketId", nameOfPropertyValueForTitle: "")]
         public HttpResponseMessage AddTicketAttachment(HCTicketDtos.AttachmentsDto input)
         {
-            return null;
+            input.TicketId = RouteId("TicketId");
+            input.UserId = ApiUserId;
+            return OwnTicket(input.TicketId) == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(_ticketsTransaction.AddTicketAttachment(input));
         }
         /// <summary>
         /// Get File Attachatachments
@@ -212,7 +246,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllAttachments(int ticketId)
         {
-            return null;
+            return OwnTicket(ticketId) == null ? SendNotFoundResponse("ticket not found") : CreateResponseMessage(_ticketsTransaction.GetAllAttachments(ticketId));
         }
 
         /// <summary>
@@ -223,7 +257,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAttachmentDetail(int ticketId, int attachmentId)
         {
-            return null;
+            var attachment = OwnTicket(ticketId) == null ? null : _ticketsTransaction.GetAttachmentData(attachmentId);
+            return attachment == null || attachment.TicketId != ticketId ? SendNotFoundResponse("attachment not found") : CreateResponseMessage(attachment);
         }
         #endregion
     }

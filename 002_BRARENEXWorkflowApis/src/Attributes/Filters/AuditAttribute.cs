@@ -111,14 +111,16 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="idPropertyName">The name of the Id Property.</param>
         /// <param name="namePropertyName">The name of the name Property.</param>
         /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "")
+        /// <param name="nameOfPropertyValueForRefrenceId">The id property under the tickets controller's name.</param>
+        /// <param name="nameOfPropertyValueForTitle">The name property under the tickets controller's name.</param>
+        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "", string nameOfPropertyValueForRefrenceId = "", string nameOfPropertyValueForTitle = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = module;
             this.actionName = actionName;
-            this.idPropertyName = idPropertyName;
-            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? auditLogMessageVariable : namePropertyName;
+            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? nameOfPropertyValueForRefrenceId : idPropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? nameOfPropertyValueForTitle : auditLogMessageVariable) : namePropertyName;
         }
         #endregion
 

@@ -23,6 +23,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto DeleteCategory(int categoryId, int userId);
         CategoriesDto GetAllCategory();
         CategoryDto GetCategoryDetail(int categoryId);
+        CategoryDto UpdateCategory(CategoryDto input);
         /// <summary>
         /// Attachments are added as a batch DTO and the same batch type is returned.
         /// </summary>

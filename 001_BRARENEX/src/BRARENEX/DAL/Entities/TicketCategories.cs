@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class TicketCategories : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public int OwnerId { get; set; }
     }
 }

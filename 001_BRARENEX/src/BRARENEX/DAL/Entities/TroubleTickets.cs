@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,15 @@ namespace BRARENEX.DAL.Entities
     public class TroubleTickets : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string TicketNumber { get; set; }
+        public string Subject { get; set; }
+        public string Description { get; set; }
+        public string Status { get; set; }
+        public string Priority { get; set; }
+        public int CategoryId { get; set; }
+        public int UserId { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
+        public DateTime? ModifiedDate { get; set; }
     }
 }
