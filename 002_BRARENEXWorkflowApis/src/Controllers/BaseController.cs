@@ -101,7 +101,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                             ConditionalApiUserId = ConditionalApiUserId,
                             CurrentUserRoleTypeId = user.RoleId,
                             IsHost = user.IsHost == true,
-                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin
+                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin,
+                            CacheToken = AuthToken
                         };
                         using (new UnitOfWorkScope())
                         {
@@ -119,12 +120,15 @@ namespace BRARENEX.Workflow.Apis.Controllers
         // The same user under the names other controllers use
         protected ApiUserContext ApiContext { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentPrincipal { get { return ApiUserInfo; } }
         protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
+        protected ApiUserContext HCUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
@@ -259,6 +263,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
+
+        // The refusals of the sold-plan routes
+        protected const string SOLD_PLAN_NOT_FOUND = "SOLD_PLAN_NOT_FOUND";
+        protected const string SOLD_PLAN_EXCEEDS_RESOURCES = "SOLD_PLAN_EXCEEDS_RESOURCES";
+        protected const string SOLD_PLAN_INPUT_OWNER_NOT_FOUND = "SOLD_PLAN_INPUT_OWNER_NOT_FOUND";
+        protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
 
@@ -330,8 +340,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage HandleGetRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
         protected HttpResponseMessage HandlePutRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
         protected HttpResponseMessage HandleTransactionsWithTransactionAuditsLog(Func<HttpResponseMessage, HttpResponseMessage> action) { return HandleRequest(action); }
+        // Runs an action that returns a result or its own response; the result is answered with 200
+        protected HttpResponseMessage CreateResponse<T>(Func<T> action) { return ExecuteRequest(() => { var result = action(); return result as HttpResponseMessage ?? CreateHttpResponse(HttpStatusCode.OK, (object)result); }); }
+        protected HttpResponseMessage CreateResponse(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
 
         protected MediaTypeFormatter GetJsonFormatter() { return Configuration.Formatters.JsonFormatter; }
+
+        /// <summary>The kind of user of the request, as ValidateUserType() found it.</summary>
+        protected Services.ValidateUserTypeResult ValidateUserPermissionResult { get; private set; }
+
+        /// <summary>
+        /// Finds whether the caller administers the panel or is a client, and keeps that with the
+        /// caller's id and permission categories in SessionHelper for the rest of the request.
+        /// </summary>
+        protected void ValidateUserType()
+        {
+            ValidateUserPermissionResult = Services.SessionHelper.Load(ApiUserInfo);
+        }
 
         #endregion
     }

@@ -33,8 +33,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
     {
         protected string _transectionName;
         protected IErrorLogTransaction _logger;
-        public IServersTransaction _serversTransaction;
-        public IServerResourcesReportTransaction _serverResourceTransaction;
+        public IServersTransaction _serversTransaction { get; set; }
+        public IServerResourcesReportTransaction _serverResourceTransaction { get; set; }
         private IMapper _mapper;
         public IMapper Mapper
         {
@@ -51,6 +51,50 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #region Helpers
+
+        /// <summary>A status with the HTTP code it answers with; success only for 200.</summary>
+        protected static StatusDto Status(System.Net.HttpStatusCode code, string message)
+        {
+            return new StatusDto { Code = ((int)code).ToString(), Success = code == System.Net.HttpStatusCode.OK, Message = message };
+        }
+
+        /// <summary>Page is 1-based; a PageSize of 0 means every row.</summary>
+        protected static IQueryable<T> Page<T>(IQueryable<T> query, PaginationDto paging)
+        {
+            if (paging == null || paging.PageSize <= 0)
+            {
+                return query;
+            }
+            return query.Skip(paging.PageSize * (paging.Page > 0 ? paging.Page - 1 : 0)).Take(paging.PageSize);
+        }
+
+        /// <summary>
+        /// The settings of a configuration section (HcConfigurations rows), the owner's over the
+        /// panel's (OwnerId 0), by setting name.
+        /// </summary>
+        protected static List<GlobalSettings.HcConfigurations.ConfigurationItemDto> GetSectionSettings(string section, int ownerId = 0)
+        {
+            return new UnitOfWork().Repository<HcConfigurations>().Where(x => x.Section == section && (x.OwnerId == 0 || x.OwnerId == ownerId))
+                .OrderBy(x => x.OwnerId).ToList().GroupBy(x => x.SettingName)
+                .Select(g => new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = g.Key, Value = g.Last().Value }).ToList();
+        }
+
+        /// <summary>Stores each setting of the section for the owner, replacing its value.</summary>
+        protected static void SaveSectionSettings(string section, IEnumerable<GlobalSettings.HcConfigurations.ConfigurationItemDto> settings, int ownerId = 0)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<HcConfigurations>();
+                foreach (var setting in settings)
+                {
+                    var row = repository.FirstOrDefault(x => x.Section == section && x.SettingName == setting.SettingName && x.OwnerId == ownerId)
+                              ?? new HcConfigurations { Section = section, SettingName = setting.SettingName, OwnerId = ownerId };
+                    row.Value = setting.Value;
+                    repository.AddOrUpdate(row);
+                }
+                scope.Complete();
+            }
+        }
 
         /// <summary>
         /// True only when the message contains "BRARENEX" followed by exactly six digits, for

@@ -15,11 +15,19 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UserPermissionDto ValidateUserRolePermissions(int userId, string menuItemName, HttpMethod method);
         PanelPermissionsDto ValidateUserRolePermissions(PanelPermissionsDto permissionDto);
         bool CheckIfAllocated(int userId, int cResourceId);
+        /// <summary>Whether selling the plan would pass a resource's MaxQty.</summary>
+        BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
         System.Threading.Tasks.Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function);
         Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);
         System.Threading.Tasks.Task<Models.Users.UserPermissionResultDto> CheckIfUserHasAuthorization(BRARENEX.Common.Enums.ResourceActionEnum action, string permissionName);
+        BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId);
+        /// <summary>Each named permission category with whether the user may read it.</summary>
+        System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);
+        /// <summary>Makes the user's next checks see changed role permissions.</summary>
+        void Refresh(int userId);
+        AssignedModulesDto GetAssignedModules(int userId);
     }
 }
