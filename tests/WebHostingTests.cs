@@ -135,5 +135,32 @@ namespace BRARENEX.Tests
 
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
         }
+            [Fact]
+        public void A_mail_domain_is_created_with_a_mailbox_and_an_alias_outside_it_is_refused()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            try
+            {
+                var domainName = Name("m") + ".example";
+                var domain = Ok(Call(HttpMethod.Post, "mail-domains", new { MailDomainName = domainName, ServerRoleId = settings[0].Id, MailServerType = "SmarterMail" }), HttpStatusCode.Created);
+                var domainId = (int)domain["MailDomainId"];
+                var mailBox = Ok(Call(HttpMethod.Post, "mail-domains/" + domainId + "/mailboxes", new { MailBoxName = "info", Password = "Secret1!", QuotaMB = 100 }), HttpStatusCode.Created);
+                var mailBoxId = (int)mailBox["MailBoxId"];
+                Assert.Equal("info@" + domainName, (string)mailBox["EmailAddress"]);
+
+                Ok(Call(HttpMethod.Post, "mail-domains/" + domainId + "/mailboxes/" + mailBoxId + "/email-aliases", new { EmailAddress = "sales@" + domainName }));
+                Ok(Call(HttpMethod.Post, "mail-domains/" + domainId + "/mailboxes/" + mailBoxId + "/email-aliases", new { EmailAddress = "sales@elsewhere.example" }), HttpStatusCode.BadRequest);
+                Assert.Equal("sales@" + domainName, (string)Ok(Call(HttpMethod.Get, "mail-domains/" + domainId + "/mailboxes/" + mailBoxId + "/email-aliases"))["EmailAddresses"].Single());
+
+                var listed = Ok(Call(HttpMethod.Get, "mail-domains?MailDomainName=" + domainName))["MailDomains"].Single();
+                Assert.Equal(1, (int)listed["TotalMailboxes"]);
+                Ok(Call(HttpMethod.Delete, "mail-domains/" + domainId));
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Get, "mail-domains/" + domainId + "/mailboxes/" + mailBoxId).StatusCode);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }

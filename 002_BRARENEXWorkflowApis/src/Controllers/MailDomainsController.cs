@@ -48,6 +48,24 @@ namespace BRARENEX.Workflow.Apis.Controllers
             this._customerSettingTrans = customerSettingTransaction;
         }
 
+        /// <summary>The mail domain, or the answer that refuses it: 404 when there is none, 403 when it is another owner's.</summary>
+        MailDomainDto OwnDomain(int mailDomainId, out HttpResponseMessage refusal)
+        {
+            var domain = this._mailDomainTrans.GetMailDomainDetails(mailDomainId);
+            refusal = domain == null ? SendNotFoundResponse("mail domain not found") : !IsHost && domain.OwnerId != ApiUserId ? ReplyForbidden() : null;
+            return domain;
+        }
+
+        /// <summary>The mailbox of the mail domain, or the answer that refuses it (as OwnDomain, and 404 for a mailbox of another domain).</summary>
+        MailBoxDto OwnMailBox(int mailDomainId, int mailBoxId, out MailDomainDto domain, out HttpResponseMessage refusal)
+        {
+            domain = OwnDomain(mailDomainId, out refusal);
+            if (refusal != null) return null;
+            var mailBox = this._mailDomainTrans.GetMailBoxDetails(mailBoxId);
+            if (mailBox == null || mailBox.MailDomainId != mailDomainId) refusal = SendNotFoundResponse("mailbox not found");
+            return mailBox;
+        }
+
         #region Mail Domain APIs
 
 
@@ -64,7 +82,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // Filters and paging come from the query string because the search object is bound
             // with FromUri. ValidateModel rejects the request before this body if that object
             // fails validation.
-            return null;
+            searchDto = searchDto ?? new MailDomainSearchDto();
+            if (!IsHost) searchDto.OwnerId = ApiUserId;
+            return CreateResponseMessage(_mailDomainTrans.ListAllMailDomains(searchDto));
         }
 
         /// <summary>
@@ -80,7 +100,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit entry is keyed on "input.MailDomainName". Renaming the parameter "input"
             // or that property would leave the audit string naming a value that no longer exists.
-            return null;
+            var mailRole = _serversTrans.GetServerRoleDetails(input.ServerRoleId);
+            if (!mailRole.Success) return CreateResponseMessage(mailRole);
+            ServerRoleDto dnsRole = null;
+            if (input.AddDns)
+            {
+                dnsRole = _serversTrans.GetServerRoleDetails(input.DnsServerRoleId);
+                if (!dnsRole.Success) return CreateResponseMessage(dnsRole);
+            }
+            input.ApiUserId = ApiUserId;
+            if (!IsHost || input.OwnerId <= 0) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_mailDomainTrans.AddMailDomain(input, mailRole, dnsRole));
         }
 
         /// <summary>
@@ -94,7 +124,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Because of the "min(1)" constraint, a request with id 0 or a negative id does not
             // match this route, so such ids never reach the action.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(domain);
         }
 
 
@@ -110,7 +141,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit key here is the route parameter "mailDomainId", so its name must stay the
             // same as the string in the attribute.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.DeleteMailDomain(domain, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -126,7 +158,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // No key is given to the audit attribute, so the entry for an import names the action
             // only.
-            return null;
+            var mailRole = _serversTrans.GetServerRoleDetails(input.ServerRoleId);
+            if (!mailRole.Success) return CreateResponseMessage(mailRole);
+            input.ApiUserId = ApiUserId;
+            if (!IsHost || input.OwnerId <= 0) input.OwnerId = ApiUserId;
+            return CreateResponseMessage(_mailDomainTrans.ImportMailDomain(input, null, 0, 0, mailRole));
         }
 
 
@@ -140,7 +176,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The leading "~" makes this URL absolute, outside the mail-domains prefix. The route
             // name lets other code build links by name, so renaming it breaks those links.
-            return null;
+            return CreateResponseMessage(_mailDomainTrans.ListSystemMailDomains(serverId, null, null));
         }
 
         /// <summary>
@@ -157,7 +193,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The domain comes from the URL and the target server from the body. Both must be
             // present for model validation to pass.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.TransferMailDomain(input.NewOwnerId, domain));
         }
 
         #endregion
@@ -177,7 +214,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The mailbox list is scoped by the domain id in the path, and the search terms come
             // from the query string.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            if (refusal != null) return refusal;
+            searchDto = searchDto ?? new MailBoxSearchDto();
+            searchDto.MailDomainId = mailDomainId;
+            return CreateResponseMessage(_mailDomainTrans.ListAllMailBoxes(searchDto));
         }
 
         /// <summary>
@@ -193,7 +234,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddMailBox(int mailDomainId, MailBoxDto input)
         {
             // The audit key is "input.MailBoxName" from the body, not the domain id from the path.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            if (refusal != null) return refusal;
+            input.MailDomainId = mailDomainId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_mailDomainTrans.AddMailBox(domain.MailServerType, input, domain, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -206,7 +251,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetMailBoxDetail(int mailDomainId, int mailBoxId)
         {
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out _, out var refusal);
+            return refusal ?? CreateResponseMessage(mailBox);
         }
 
 
@@ -225,7 +271,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The mailbox id appears both in the path and in the audited "input.MailBoxId". The
             // audit records the body value.
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out var domain, out var refusal);
+            if (refusal != null) return refusal;
+            input.MailBoxId = mailBoxId;
+            input.MailDomainId = mailDomainId;
+            return CreateResponseMessage(_mailDomainTrans.UpdateMailBox(domain.MailServerType, input, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -241,7 +291,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Both ids must be 1 or greater for the route to match. The audit records only
             // "mailBoxId".
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out var domain, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.DeleteMailBox(ApiUserId, mailBoxId, domain.MailServerId, mailBox.MailBoxName, domain.MailDomainName, domain.MailServerType, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         #endregion
@@ -262,7 +313,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The alias list sits two levels deep, so both the domain id and the mailbox id
             // constrain the route.
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out var domain, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.ListMailboxEmailAddress(domain.MailServerType, mailBox, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -280,7 +332,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This action reuses the "MailBoxes"/"AddMailBox" audit labels, so in the audit trail
             // alias additions are indistinguishable from mailbox additions.
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out var domain, out var refusal);
+            if (refusal != null) return refusal;
+            if (!MailAddressUtil.IsInDomain(input.EmailAddress, domain.MailDomainName)) return SendBadRequestResponse("the address must be in the mail domain " + domain.MailDomainName);
+            mailBox.EmailAlias = input.EmailAddress;
+            return CreateResponseMessage(_mailDomainTrans.AddMailboxEmailAddress(domain.MailServerType, mailBox, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -297,7 +353,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The alias is taken as an unconstrained string path segment, so any value that fits
             // in one segment matches. The audit records the mailbox id, not the alias.
-            return null;
+            var mailBox = OwnMailBox(mailDomainId, mailBoxId, out var domain, out var refusal);
+            if (refusal != null) return refusal;
+            if (!MailAddressUtil.IsInDomain(emailAddress, domain.MailDomainName)) return SendBadRequestResponse("the address must be in the mail domain " + domain.MailDomainName);
+            mailBox.EmailAlias = emailAddress;
+            return CreateResponseMessage(_mailDomainTrans.DeleteMailboxEmailAddress(domain.MailServerType, mailBox, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         #endregion
@@ -317,7 +377,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // ValidateModel is applied here, although the only input is the route id, which the
             // route constraint already limits.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.ListAllDistributionList(domain.MailServerId, domain.MailDomainName, domain.MailServerType, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -333,7 +394,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddDistributionList(int mailDomainId, DistributionListDto input)
         {
             // The list name for the audit comes from "input.DistributionListName" in the body.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            if (refusal != null) return refusal;
+            input.MailDomainName = domain.MailDomainName;
+            return CreateResponseMessage(_mailDomainTrans.AddDistributionList(domain.MailServerId, null, domain.MailServerType, input, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -348,7 +412,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The list is addressed by name rather than by numeric id, so the name must be
             // URL-safe to fit in a single segment.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.GetDistributionListDetails(domain.MailServerId, domain.MailDomainName, listName, domain.MailServerType, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
 
@@ -367,7 +432,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit records both "mailDomainId" and "listName" from the path. A rename inside
             // the body is not part of the audit key.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            if (refusal != null) return refusal;
+            input.MailDomainName = domain.MailDomainName;
+            input.DistributionListName = listName;
+            return CreateResponseMessage(_mailDomainTrans.UpdateDistributionList(domain.MailServerId, domain.MailServerType, input, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         /// <summary>
@@ -382,7 +451,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage DeleteDistributionList(int mailDomainId, string listName)
         {
             // The delete action uses the same two audit keys as the update, taken from the path.
-            return null;
+            var domain = OwnDomain(mailDomainId, out var refusal);
+            return refusal ?? CreateResponseMessage(_mailDomainTrans.DeleteDistributionList(domain.MailServerId, domain.MailDomainName, listName, domain.MailServerType, _serversTrans.GetServerRoleDetails(domain.ServerRoleId)));
         }
 
         #endregion
@@ -402,7 +472,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // No verb attribute is present, so Web API's naming convention maps this
             // "Get"-prefixed action to GET. Renaming the method without that prefix changes which
             // verbs reach it.
-            return null;
+            inputDto = inputDto ?? new InputMailServerSettingsDto();
+            inputDto.ServerId = serverId;
+            return CreateResponseMessage(_mailDomainTrans.GetMailServerInfo(inputDto));
         }
 
       

@@ -110,6 +110,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
 
+        public IMailServerEndpoint GetMailServerEndpoint(int serverId)
+        {
+            var endpoint = new WinMailServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -129,7 +136,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IServerInfoEndpoint GetServerInfoEndpoint(int serverId, bool isRemote = false) => throw NoAgent("server information");
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => throw NoAgent("server information");
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => throw NoAgent("server information");
-        public IMailServerEndpoint GetMailServerEndpoint(int serverId) => throw NoAgent("mail server");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
         public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");
 

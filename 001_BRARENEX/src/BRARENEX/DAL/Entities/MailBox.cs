@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,12 @@ namespace BRARENEX.DAL.Entities
     public class MailBox : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int MailDomainId { get; set; }
+        public string MailBoxName { get; set; }
+        public string Password { get; set; }
+        public int QuotaMB { get; set; }
+        public bool IsAdmin { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,9 @@ namespace BRARENEX.DAL.Entities
     public class SiteproConfig : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public string ApiUrl { get; set; }
+        public string UserName { get; set; }
+        public string Password { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,7 @@ namespace BRARENEX.DAL.Entities
     public class SpamExpertsDomain : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int MailDomainId { get; set; }
+        public int UserId { get; set; }
     }
 }
