@@ -1158,5 +1158,37 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        #region Exchange settings of the organizations (ExgConfTransaction keeps them)
+
+        ExgConfTransaction ExchangeSettings => new ExgConfTransaction(_logger, nameof(ExgConfTransaction));
+
+        public OrganizationsSyncDto GetExchangeOrganizationSettings(int apiUserId, string filters, string sorts, int page, int pageSize) =>
+            ExchangeSettings.GetAllExchangeOrganizations(new OrganizationSyncSearchDto { Filters = filters, Sorts = sorts, Page = page, PageSize = pageSize });
+
+        public OrganizationSyncDto GetExchangeOrganizationSyncDetails(int apiUserId, int organizationId) => ExchangeSettings.GetOrganizationDetails(organizationId);
+
+        public StatusDto UpdateExchangeOrganizationSyncDetails(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input)
+        {
+            var org = ExchangeSettings.GetOrganizationDetails(organizationId);
+            return ExchangeSettings.UpdateOrganizationSyncStatus(new ExgUpdateOrganizationADSyncDto { OrganizationId = organizationId, MailboxDatabaseName = input.MailboxDatabaseName, IsADSync = org.IsADSync, IsResourceSync = org.IsResourceSync });
+        }
+
+        public StatusDto UpdateResourceSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input)
+        {
+            var org = ExchangeSettings.GetOrganizationDetails(organizationId);
+            return ExchangeSettings.UpdateOrganizationSyncStatus(new ExgUpdateOrganizationADSyncDto { OrganizationId = organizationId, IsADSync = org.IsADSync, IsResourceSync = input.IsResourceSync });
+        }
+
+        public StatusDto UpdateADSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input)
+        {
+            var org = ExchangeSettings.GetOrganizationDetails(organizationId);
+            return ExchangeSettings.UpdateOrganizationSyncStatus(new ExgUpdateOrganizationADSyncDto { OrganizationId = organizationId, IsADSync = input.IsADSync, IsResourceSync = org.IsResourceSync });
+        }
+
+        public OrganizationSyncDto UpdateMailboxDatabaseName(int apiUserId, int organizationId) =>
+            ExchangeSettings.UpdateOrgMailboxDatabaseName(new OrganizationSearchDto { OrganizationId = organizationId });
+
+        #endregion
     }
 }
