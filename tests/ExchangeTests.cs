@@ -6,6 +6,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -68,6 +69,61 @@ namespace BRARENEX.Tests
         private static JObject Body(HttpResponseMessage response)
         {
             return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>An Exchange organization of the recorded server with a mail domain, made on its agent.</summary>
+        private Organization NewOrganization(out string domain)
+        {
+            var name = "org-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            domain = name + ".example";
+            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
+            Assert.True(exchange.CreateVirtualOrganization(new ExchangeOrganizationPDto { OrganizationName = name }).IsSucceed);
+            Assert.True(exchange.AddOrganizationMailDomain(new ExchangeMailDomainPDto { OrganizationName = name, DomainName = domain }).IsSucceed);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var org = new UnitOfWork().Repository<Organization>().Add(new Organization { SystemName = name, DisplayName = name, OrganizationType = "Exchange", ServerRoleId = _role.Id, CreatedDate = DateTime.Now });
+                scope.Complete();
+                return org;
+            }
+        }
+
+        [Fact]
+        public void Host_creates_a_room_mailbox_with_a_booking_policy_and_its_address_is_not_taken_twice()
+        {
+            var org = NewOrganization(out var domain);
+            var room = "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"Room 1\",\"UserName\":\"room1\",\"DomainName\":\"" + domain + "\",\"MailboxType\":\"RoomMailbox\",\"ResourceCapacity\":8}";
+
+            var added = Send(HttpMethod.Post, "exchange/resource-mailboxes", room);
+            Expect(HttpStatusCode.Created, added);
+            var id = (int)Body(added)["ID"];
+            var taken = Send(HttpMethod.Post, "exchange/resource-mailboxes", room);
+            Expect(HttpStatusCode.Conflict, taken);
+            Assert.Contains("room1@" + domain + " is already in use", (string)Body(taken)["Message"]);
+
+            var list = Body(Send(HttpMethod.Get, "exchange/resource-mailboxes?OrganizationId=" + org.Id));
+            Assert.Equal(1, (int)list["TotalRecords"]);
+            Assert.Equal("room1@" + domain, (string)list["ResourceMailboxes"][0]["EmailAddress"]);
+
+            var policy = "exchange/resource-mailboxes/" + id + "/resource-mailbox-policy-settings";
+            Assert.Equal(8, (int)Body(Send(HttpMethod.Get, policy))["ResourceCapacity"]);
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), policy, "{\"AutomateProcessing\":\"AutoAccept\",\"BookingWindowInDays\":90,\"ResourceCapacity\":10}"));
+            var changed = Body(Send(HttpMethod.Get, policy));
+            Assert.Equal("AutoAccept", (string)changed["AutomateProcessing"]);
+            Assert.Equal(90, (int)changed["BookingWindowInDays"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/resource-mailboxes/" + id));
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, "exchange/resource-mailboxes/" + id));
+        }
+
+        [Fact]
+        public void A_mailbox_on_a_domain_the_organization_does_not_have_is_refused()
+        {
+            var org = NewOrganization(out _);
+
+            var response = Send(HttpMethod.Post, "exchange/resource-mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"Van\",\"UserName\":\"van\",\"DomainName\":\"elsewhere.example\",\"MailboxType\":\"EquipmentMailbox\"}");
+
+            Expect(HttpStatusCode.BadRequest, response);
+            Assert.Contains("not a domain of the organization", (string)Body(response)["Message"]);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 // The Exchange agent's stand-in, part two (see Program.cs and Agents.cs): the server-wide configuration
 // that the Exchange configuration jobs command (mailbox databases, ActiveSync and OWA mailbox
-// policies), kept in memory by name like the rest of the agent.
+// policies, Outlook Anywhere) and the mailboxes of the organizations (user, room and equipment
+// mailboxes with their addresses, permissions, forwarding, holds and booking policies), kept in
+// memory by name like the rest of the agent.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -112,6 +114,225 @@ namespace Agents
 
         public OWAMailboxPolicyListPDto GetAllOWAMailboxPolicies(ExchangeSettingsPDto exchangeSettingsPDto) =>
             new OWAMailboxPolicyListPDto { Policies = _owaPolicies.Values.ToList() };
+
+        #endregion
+
+        #region Mailboxes of the organizations
+
+        class Mailbox
+        {
+            public ExchangeMailboxSettingsPDto Settings;
+            public ExchGeneralPropertiesPDto General;
+            public ExchAdvancePropertiesPDto Advanced = new ExchAdvancePropertiesPDto();
+            public readonly List<string> Addresses = new List<string>();
+            public readonly Dictionary<string, List<string>> Lists = Names.Map<List<string>>();
+            public ExchangeMailboxForwardingPDto Forwarding;
+            public LitigationHoldSettingsPDto Hold = new LitigationHoldSettingsPDto();
+            public ResourceMailboxPropertiesPDto Resource = new ResourceMailboxPropertiesPDto();
+            public bool Enabled = true;
+
+            public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
+        }
+
+        // Keyed by the mailbox identity (its user principal name); a mailbox lives in one organization.
+        readonly Dictionary<string, Mailbox> _mailboxes = Names.Map<Mailbox>();
+
+        public MailboxStatusPDto CreateUser(ExchangeMailboxSettingsPDto mailboxInfo) => Create(mailboxInfo, "UserMailbox");
+
+        public MailboxStatusPDto CreateResourceMailbox(ExchangeMailboxSettingsPDto mbxSettingsPDto) => Create(mbxSettingsPDto, mbxSettingsPDto.MailboxType ?? "RoomMailbox");
+
+        MailboxStatusPDto Create(ExchangeMailboxSettingsPDto settings, string type)
+        {
+            var identity = settings.Identity ?? settings.EmailAddress;
+            string error = null;
+            if (!_organizations.ContainsKey(settings.OrganizationName ?? ""))
+                error = "Organization " + settings.OrganizationName + " does not exist";
+            else if (string.IsNullOrEmpty(identity) || string.IsNullOrEmpty(settings.EmailAddress))
+                error = "A mailbox needs a name and an e-mail address";
+            else if (_mailboxes.ContainsKey(identity))
+                error = "Mailbox " + identity + " already exists";
+            else if (AddressTaken(settings.EmailAddress))
+                error = "The e-mail address " + settings.EmailAddress + " is already in use";
+            if (error != null)
+                return new MailboxStatusPDto { IsSucceed = false, Errors = new List<string> { error } };
+            settings.Identity = identity;
+            settings.MailboxType = type;
+            settings.Password = null;
+            var mailbox = new Mailbox
+            {
+                Settings = settings,
+                General = new ExchGeneralPropertiesPDto { Identity = identity, DisplayName = settings.DisplayName, FirstName = settings.FirstName, LastName = settings.LastName, Alias = settings.Alias, EmailAddress = settings.EmailAddress }
+            };
+            mailbox.Advanced.MailboxSize = settings.MailboxSize;
+            mailbox.Addresses.Add(settings.EmailAddress);
+            _mailboxes[identity] = mailbox;
+            return new MailboxStatusPDto { IsSucceed = true, Errors = new List<string>(), Identity = identity };
+        }
+
+        bool AddressTaken(string address) => _mailboxes.Values.Any(m => m.Addresses.Contains(address, StringComparer.OrdinalIgnoreCase));
+
+        Mailbox Find(ExchangeMailboxSettingsPDto mailboxInfo) =>
+            _mailboxes.TryGetValue(mailboxInfo.Identity ?? "", out var mailbox) ? mailbox : throw new InvalidOperationException("Mailbox " + mailboxInfo.Identity + " does not exist");
+
+        StatusPDto Change(ExchangeMailboxSettingsPDto mailboxInfo, Func<Mailbox, string> change)
+        {
+            if (!_mailboxes.TryGetValue(mailboxInfo.Identity ?? "", out var mailbox))
+                return Program.Failed("Mailbox " + mailboxInfo.Identity + " does not exist");
+            var error = change(mailbox);
+            return error == null ? Program.Succeeded() : Program.Failed(error);
+        }
+
+        public StatusPDto DeleteUser(ExchangeMailboxSettingsPDto mailboxInfo) =>
+            _mailboxes.Remove(mailboxInfo.Identity ?? "") ? Program.Succeeded() : Program.Failed("Mailbox " + mailboxInfo.Identity + " does not exist");
+
+        public ExchangeMailboxDetailsPDto DisableMailbox(ExchangeMailboxSettingsPDto mailboxInfo)
+        {
+            var mailbox = Find(mailboxInfo);
+            mailbox.Enabled = false;
+            return new ExchangeMailboxDetailsPDto { Identity = mailbox.Settings.Identity, IsEnabled = false };
+        }
+
+        public StatusPDto EnableMailbox(ExchangeMailboxSettingsPDto mailboxInfo) => Change(mailboxInfo, m => { m.Enabled = true; return null; });
+
+        public ExchGeneralPropertiesPDto GetUserGeneralSettings(ExchangeMailboxSettingsPDto mailboxInfo) => Find(mailboxInfo).General;
+
+        public StatusPDto UpdateUserGeneralSettings(ExchangeMailboxSettingsPDto mailboxInfo, ExchGeneralPropertiesPDto oProperties) => Change(mailboxInfo, m =>
+        {
+            oProperties.Identity = m.General.Identity;
+            oProperties.EmailAddress = m.Addresses[0];
+            m.General = oProperties;
+            return null;
+        });
+
+        public ExchAdvancePropertiesPDto GetUserAdvSettings(ExchangeMailboxSettingsPDto mailboxInfo) => Find(mailboxInfo).Advanced;
+
+        public StatusPDto UpdateUserAdvSettings(ExchangeMailboxSettingsPDto mailboxInfo, ExchAdvancePropertiesPDto oProperties) => Change(mailboxInfo, m => { m.Advanced = oProperties; return null; });
+
+        public EmailAddressListPDto GetUserEmailAddresses(ExchangeMailboxSettingsPDto mailboxInfo)
+        {
+            var mailbox = Find(mailboxInfo);
+            return new EmailAddressListPDto { PrimaryEmailAddress = mailbox.Addresses[0], EmailAddresses = mailbox.Addresses.ToList() };
+        }
+
+        /// <summary>EmailAddress names the address to add, delete or make primary.</summary>
+        public StatusPDto AddUserEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo) => Change(mailboxInfo, m =>
+        {
+            if (string.IsNullOrEmpty(mailboxInfo.EmailAddress) || !mailboxInfo.EmailAddress.Contains("@"))
+                return "Not an e-mail address: " + mailboxInfo.EmailAddress;
+            if (AddressTaken(mailboxInfo.EmailAddress))
+                return "The e-mail address " + mailboxInfo.EmailAddress + " is already in use";
+            m.Addresses.Add(mailboxInfo.EmailAddress);
+            return null;
+        });
+
+        public StatusPDto DeleteUserEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo) => Change(mailboxInfo, m =>
+        {
+            var i = m.Addresses.FindIndex(a => string.Equals(a, mailboxInfo.EmailAddress, StringComparison.OrdinalIgnoreCase));
+            if (i < 0)
+                return "The mailbox has no address " + mailboxInfo.EmailAddress;
+            if (i == 0)
+                return "The primary address cannot be deleted";
+            m.Addresses.RemoveAt(i);
+            return null;
+        });
+
+        public StatusPDto SetPrimaryEmailAddress(ExchangeMailboxSettingsPDto mailboxInfo) => Change(mailboxInfo, m =>
+        {
+            var i = m.Addresses.FindIndex(a => string.Equals(a, mailboxInfo.EmailAddress, StringComparison.OrdinalIgnoreCase));
+            if (i < 0)
+                return "The mailbox has no address " + mailboxInfo.EmailAddress;
+            var address = m.Addresses[i];
+            m.Addresses.RemoveAt(i);
+            m.Addresses.Insert(0, address);
+            m.General.EmailAddress = address;
+            return null;
+        });
+
+        // Permission lists hold mailboxes of the organization; sender lists hold any address.
+        StatusPDto AddTo(ExchangeMailboxSettingsPDto mailboxInfo, string list, List<string> addresses, bool mailboxesOnly) => Change(mailboxInfo, m =>
+        {
+            foreach (var address in addresses ?? new List<string>())
+            {
+                var other = _mailboxes.Values.FirstOrDefault(x => x.Addresses.Contains(address, StringComparer.OrdinalIgnoreCase));
+                if (mailboxesOnly && (other == null || other.Settings.OrganizationName != m.Settings.OrganizationName))
+                    return "No mailbox of the organization has the address " + address;
+                if (!m.List(list).Contains(address, StringComparer.OrdinalIgnoreCase))
+                    m.List(list).Add(address);
+            }
+            return null;
+        });
+
+        StatusPDto RemoveFrom(ExchangeMailboxSettingsPDto mailboxInfo, string list, List<string> addresses) => Change(mailboxInfo, m =>
+        {
+            foreach (var address in addresses ?? new List<string>())
+                if (m.List(list).RemoveAll(x => string.Equals(x, address, StringComparison.OrdinalIgnoreCase)) == 0)
+                    return address + " is not in the list";
+            return null;
+        });
+
+        List<string> ListOf(ExchangeMailboxSettingsPDto mailboxInfo, string list) => Find(mailboxInfo).List(list).ToList();
+
+        public ExchangeRecipientListPDto GetUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangeRecipientListPDto { EmailAddresses = ListOf(mailboxInfo, "SendOnBehalf") };
+        public StatusPDto AddUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => AddTo(mailboxInfo, "SendOnBehalf", toUsers.EmailAddresses, true);
+        public StatusPDto RemoveUserSendOnBehalfUsers(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => RemoveFrom(mailboxInfo, "SendOnBehalf", toUsers.EmailAddresses);
+        public ExchangeRecipientListPDto GetUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangeRecipientListPDto { EmailAddresses = ListOf(mailboxInfo, "AcceptedSenders") };
+        public StatusPDto AddUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => AddTo(mailboxInfo, "AcceptedSenders", toUsers.EmailAddresses, false);
+        public StatusPDto RemoveUserAcceptedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => RemoveFrom(mailboxInfo, "AcceptedSenders", toUsers.EmailAddresses);
+        public ExchangeRecipientListPDto GetUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangeRecipientListPDto { EmailAddresses = ListOf(mailboxInfo, "RejectedSenders") };
+        public StatusPDto AddUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => AddTo(mailboxInfo, "RejectedSenders", toUsers.EmailAddresses, false);
+        public StatusPDto RemoveUserRejectedSenders(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto toUsers) => RemoveFrom(mailboxInfo, "RejectedSenders", toUsers.EmailAddresses);
+        public ExchangePermissionUserListPDto GetUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangePermissionUserListPDto { EmailAddresses = ListOf(mailboxInfo, "FullAccess") };
+        public StatusPDto AddUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangePermissionUserListPDto permissionUsers) => AddTo(mailboxInfo, "FullAccess", permissionUsers.EmailAddresses, true);
+        public StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers) => RemoveFrom(mailboxInfo, "FullAccess", permissionUsers.EmailAddresses);
+        public ExchangePermissionUserListPDto GetUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangePermissionUserListPDto { EmailAddresses = ListOf(mailboxInfo, "SendAs") };
+        public StatusPDto AddUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers) => AddTo(mailboxInfo, "SendAs", permissionUsers.EmailAddresses, true);
+        public StatusPDto RemoveUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers) => RemoveFrom(mailboxInfo, "SendAs", permissionUsers.EmailAddresses);
+        public ResourceDelegateListPDto GetDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto) => new ResourceDelegateListPDto { EmailAddresses = ListOf(exgMbxMailboxSettingsPDto, "Delegates") };
+        public StatusPDto AddDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers) => AddTo(exgMbxMailboxSettingsPDto, "Delegates", toUsers.EmailAddresses, true);
+        public StatusPDto RemoveDelegatesForResourceMailbox(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ExchangeRecipientListPDto toUsers) => RemoveFrom(exgMbxMailboxSettingsPDto, "Delegates", toUsers.EmailAddresses);
+        public PolicyUserListPDto GetResourceMailboxBookInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto) => new PolicyUserListPDto { EmailAddresses = ListOf(mbxSettingsPDto, "BookInPolicy") };
+        public StatusPDto AddResourceMailboxBookInPolicyRequest(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => AddTo(mbxSettingsPDto, "BookInPolicy", toUsers.EmailAddresses, true);
+        public StatusPDto RemoveResourceMailboxBookInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => RemoveFrom(mbxSettingsPDto, "BookInPolicy", toUsers.EmailAddresses);
+        public PolicyUserListPDto GetResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto) => new PolicyUserListPDto { EmailAddresses = ListOf(mbxSettingsPDto, "RequestInPolicy") };
+        public StatusPDto AddResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => AddTo(mbxSettingsPDto, "RequestInPolicy", toUsers.EmailAddresses, true);
+        public StatusPDto RemoveResourceMailboxRequestInPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => RemoveFrom(mbxSettingsPDto, "RequestInPolicy", toUsers.EmailAddresses);
+        public PolicyUserListPDto GetResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto) => new PolicyUserListPDto { EmailAddresses = ListOf(mbxSettingsPDto, "RequestOutOfPolicy") };
+        public StatusPDto AddResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => AddTo(mbxSettingsPDto, "RequestOutOfPolicy", toUsers.EmailAddresses, true);
+        public StatusPDto RemoveResourceMailboxOutPolicyUsers(ExchangeMailboxSettingsPDto mbxSettingsPDto, ExchangeRecipientListPDto toUsers) => RemoveFrom(mbxSettingsPDto, "RequestOutOfPolicy", toUsers.EmailAddresses);
+
+        public ExchangeMailboxForwardingPDto GetUserForwardingAddress(ExchangeMailboxSettingsPDto mailboxInfo) =>
+            Find(mailboxInfo).Forwarding ?? new ExchangeMailboxForwardingPDto { OrganizationName = mailboxInfo.OrganizationName, Identity = mailboxInfo.Identity };
+
+        /// <summary>An empty forwarding address stops forwarding.</summary>
+        public StatusPDto UpdateUserForwardingAddress(ExchangeMailboxForwardingPDto forwardingInfo) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = forwardingInfo.Identity }, m =>
+            {
+                if (!string.IsNullOrEmpty(forwardingInfo.ForwardingAddress) && !forwardingInfo.ForwardingAddress.Contains("@"))
+                    return "Not an e-mail address: " + forwardingInfo.ForwardingAddress;
+                m.Forwarding = forwardingInfo;
+                return null;
+            });
+
+        /// <summary>Nothing delivers mail to the stand-in: the statistics are those of the mailbox as it stands.</summary>
+        public ExchangeMailboxStatsPDto GetUserStatistics(ExchangeMailboxSettingsPDto mailboxInfo)
+        {
+            Find(mailboxInfo);
+            return new ExchangeMailboxStatsPDto { ItemCount = 0, TotalItemSize = "0 B" };
+        }
+
+        public LitigationHoldSettingsPDto GetMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo) => Find(mailboxInfo).Hold;
+
+        public StatusPDto UpdateMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo, LitigationHoldSettingsPDto settings) => Change(mailboxInfo, m => { m.Hold = settings; return null; });
+
+        public ResourceMailboxPropertiesPDto GetResourceMaiboxPolicySettings(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto) => Find(exgMbxMailboxSettingsPDto).Resource;
+
+        public StatusPDto UpdateResourceMaiboxPolicySettings(ExchangeMailboxSettingsPDto exgMbxMailboxSettingsPDto, ResourceMailboxPropertiesPDto oProperties) => Change(exgMbxMailboxSettingsPDto, m =>
+        {
+            if (m.Settings.MailboxType == "UserMailbox")
+                return "Mailbox " + m.Settings.Identity + " is not a resource mailbox";
+            m.Resource = oProperties;
+            return null;
+        });
 
         #endregion
     }

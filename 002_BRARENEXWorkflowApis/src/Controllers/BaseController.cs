@@ -257,6 +257,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendBadRequestResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
         protected HttpResponseMessage SendNotFoundResponse(string message = null) { return CreateStatusResponse(HttpStatusCode.NotFound, message); }
         protected HttpResponseMessage SendNoContentResponse(string message = null) { return CreateHttpResponse(HttpStatusCode.NoContent); }
+        /// <summary>The response a transaction built, answered as it is.</summary>
+        protected new HttpResponseMessage ResponseMessage(HttpResponseMessage response) { return response; }
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }

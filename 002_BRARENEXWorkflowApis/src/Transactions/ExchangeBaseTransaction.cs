@@ -12,8 +12,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Base for Exchange transactions; each lookup opens its own unit-of-work scope and returns an
     /// entity, id or path straight from the data layer.
     /// </summary>
-    public class ExchangeBaseTransaction : ServicesBaseTransaction
+    public class ExchangeBaseTransaction : TransactionBase
     {
+        /// <summary>A derived transaction sets its logger and name itself.</summary>
+        protected ExchangeBaseTransaction() : base(null, nameof(ExchangeBaseTransaction))
+        {
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected ExchangeMailDomain GetMailDomainDetail(string maildomainName, int ownerId)
         {
@@ -22,7 +27,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Argument order must match the stored procedure's parameter order: domain name
                 // first, then owner id.
                 var args = new List<object> { maildomainName,ownerId };
-                return Dal.spGetExchangeMailDomainById(args);
+                return new UnitOfWork().Repository<ExchangeMailDomain>().FirstOrDefault(x => x.DomainName == (string)args[0] && x.OwnerId == (int)args[1]);
             }
         }
 
@@ -31,7 +36,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (new UnitOfWorkScope())
             {
-                return Repos.OrganizationRepository.GetById(organizationId);
+                return new UnitOfWork().Repository<Organization>().Get(organizationId);
             }
         }
 
@@ -40,7 +45,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (new UnitOfWorkScope())
             {
-                return Repos.CountryRepository.GetById(countryId);
+                return new UnitOfWork().Repository<Country>().Get(countryId);
             }
         }
 
@@ -50,7 +55,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (new UnitOfWorkScope())
             {
                 var arg = new List<object> { countryName };
-                return Dal.spGetCountryIdByCountryName(arg);
+                return new UnitOfWork().Repository<Country>().Where(x => x.Name == (string)arg[0]).Select(x => x.Id).FirstOrDefault();
             }
         }
 
@@ -63,7 +68,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (new UnitOfWorkScope())
             {
                 var arg = new List<object> { abbreviation };
-                return Dal.spGetCountryIdByCountryAbbreviation(arg);
+                return new UnitOfWork().Repository<Country>().Where(x => x.Abbreviation == (string)arg[0]).Select(x => x.Id).FirstOrDefault();
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -71,7 +76,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (new UnitOfWorkScope())
             {
-                var ouPath = Dal.GetOuPath(subOu, organizationId);
+                var ouPath = new UnitOfWork().Repository<Organization>().Where(x => x.Id == organizationId && x.OuPath != null).Select(x => new OrganizationalUnitPathDto { OUPath = x.OuPath }).FirstOrDefault();
 
                 // Returns null when no base path exists, so callers must check before using the
                 // result.
@@ -105,13 +110,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected string MbxFromDbPool(int mailboxSize, int serverRoleId)
         {
-            using (var dalObj = new DAL.DALContainer())
+            using (var dalObj = new UnitOfWorkScope())
             {
                 var args = new List<object> { mailboxSize, serverRoleId };
 
-                // The query runs through Dal, not the DALContainer created in the using block,
-                // which is only disposed here.
-                return Dal.spGetStorageGroupForMailboxSize(args);
+                // The first mailbox database of the server role answers.
+                return new UnitOfWork().Repository<ExgMailboxDatabase>().Where(x => x.ServerRoleId == (int)args[1]).OrderBy(x => x.Id).Select(x => x.MailboxDatabaseName).FirstOrDefault();
             }
         }
 
@@ -144,7 +148,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Organization id goes before the API user id, the reverse of the method's
                 // parameters.
                 var args = new List<object>(){orgId,apiUserId};
-                return Dal.spGetOuPathForAdmin(args);
+                return new UnitOfWork().Repository<Organization>().Where(x => x.Id == (int)args[0]).Select(x => x.OuPath).FirstOrDefault();
             }
         }
 

@@ -597,7 +597,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         #region Server role and status helpers
 
         /// <summary>The server that holds the server role (a ServerRoleSetting row of that role).</summary>
-        private static Server ServerOf(int serverRoleId)
+        internal static Server ServerOf(int serverRoleId)
         {
             using (var scope = new UnitOfWorkScope())
             {
@@ -612,7 +612,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         private IExchangeServerEndpoint Exchange(Server server) => (Endpoints ?? new EndpointsTransaction()).GetExchangeServerEndpoint(server.Ip);
 
         /// <summary>A refusal of the Exchange server answers with the status given and the server's errors.</summary>
-        private static void Check(StatusPDto status, HttpStatusCode refusal)
+        internal static void Check(StatusPDto status, HttpStatusCode refusal)
         {
             if (status == null || !status.IsSucceed)
                 throw Refusal(refusal, status == null ? "the Exchange server did not answer" : string.Join("; ", status.Errors ?? new List<string>()));

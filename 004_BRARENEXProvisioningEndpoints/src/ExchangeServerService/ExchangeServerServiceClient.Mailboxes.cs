@@ -56,5 +56,17 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         public StatusPDto UpdateMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo, LitigationHoldSettingsPDto settings) {
             return base.Channel.UpdateMailboxLitigationHoldSettings(mailboxInfo, settings);
         }
+
+        public ExchangePermissionUserListPDto GetUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo) {
+            return base.Channel.GetUserFullAccessPermission(mailboxInfo);
+        }
+
+        public StatusPDto AddUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangePermissionUserListPDto permissionUsers) {
+            return base.Channel.AddUserFullAccessPermission(mailboxInfo, permissionUsers);
+        }
+
+        public StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers) {
+            return base.Channel.RemoveUserFullAccessPermission(mailboxInfo, permissionUsers);
+        }
     }
 }

@@ -43,5 +43,14 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/UpdateMailboxLitigationHoldSettings", ReplyAction="http://tempuri.org/IExchangeServerService/UpdateMailboxLitigationHoldSettingsResponse")]
         StatusPDto UpdateMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo, LitigationHoldSettingsPDto settings);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetUserFullAccessPermission", ReplyAction="http://tempuri.org/IExchangeServerService/GetUserFullAccessPermissionResponse")]
+        ExchangePermissionUserListPDto GetUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/AddUserFullAccessPermission", ReplyAction="http://tempuri.org/IExchangeServerService/AddUserFullAccessPermissionResponse")]
+        StatusPDto AddUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangePermissionUserListPDto permissionUsers);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/RemoveUserFullAccessPermission", ReplyAction="http://tempuri.org/IExchangeServerService/RemoveUserFullAccessPermissionResponse")]
+        StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers);
     }
 }

@@ -305,17 +305,17 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangePermissionUserListPDto GetUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetUserFullAccessPermission(mailboxInfo);
         }
 
         public StatusPDto AddUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangePermissionUserListPDto permissionUsers)
         {
-            return null;
+            return client.AddUserFullAccessPermission(mailboxInfo, permissionUsers);
         }
 
         public StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers)
         {
-            return null;
+            return client.RemoveUserFullAccessPermission(mailboxInfo, permissionUsers);
         }
 
         public StatusPDto AddUserSendAsPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers)

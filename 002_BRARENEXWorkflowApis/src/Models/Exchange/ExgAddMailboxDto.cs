@@ -1,6 +1,4 @@
 using AutoMapper;
-using BRARENEX.Workflow.Amazon.LambdaFunctions.Models.Exchange;
-using BRARENEX.Workflow.Services.LambdaFunctions.Models.Exchange;
 using System.Runtime.Serialization;
 
 namespace BRARENEX.Workflow.Apis.Models.Exchange

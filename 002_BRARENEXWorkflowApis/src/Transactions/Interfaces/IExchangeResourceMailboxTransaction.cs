@@ -1,6 +1,9 @@
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Error;
+using BRARENEX.Workflow.Core.DBIContext;
+using System.Net.Http;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -47,5 +50,59 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// rather than a status.
         /// </summary>
         UserMailboxAdvancedPropertiesDto UpdateResourceMailboxAdvancedProperties(UserMailboxAdvancedPropertiesDto mailboxAdvancedProperties);
+
+        #region As ExchangeResourceMailboxController calls them: each answers the HTTP response, ApiStatus tells its outcome
+        ApiStatusDto ApiStatus { get; }
+        RestResult restResult { get; }
+        int OrganizationId { get; }
+        HttpResponseMessage AddExchangeResourceMailbox(ExchangeResourceMailboxDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetExchangeResourceMailboxByExgMailboxId(int exgMailboxId, int apiUserId, int organizationId, ApiUserContext userPermissions);
+        HttpResponseMessage GetAllExchangeResourceMailboxes(ExchangeResourceMailboxSearchDto searchDto, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateExchangeResourceMailbox(int exgMailboxId, ExgMailboxEnableDisableDto input, int apiUserId, ApiUserContext userPermissions, string reason);
+        HttpResponseMessage DeleteExchangeResourceMailbox(int exgMailboxId, int apiUserId, int organizationId, ApiUserContext userPermissions);
+        HttpResponseMessage AddArchiveMailbox(int mailboxId, CreateArchiveMailboxDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetArchiveMailboxSettings(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateArchiveMailbox(int mailboxId, UpdateArchiveMailboxDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateArchiveMailboxStatus(int mailboxId, bool isDisabledArchiveMailbox, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateExchangeResourceMailboxGeneralProperties(int mailboxId, UpdateUserGeneralPropertiesDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetExchangeResourceMailboxGeneralProperties(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetResourceMailboxAdvancedProperties(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateExchangeResourceMailboxAdvancedProperties(int mailboxId, UserMailboxAdvancedPropertiesDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetExchangeResourceMailEmailAddresses(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddResourceMailboxEmailAddresses(int mailboxId, string emailAddress, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage DeleteResourceMailboxEmailAddresses(int mailboxId, string emailAddress, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage SetPrimaryEmailAddresses(int mailboxId, string emailAddress, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetSendOnBehalfUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddSendOnBehalfUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveSendOnBehalfUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetAcceptedSenders(int mailboxId, int apiUserId, ApiUserContext userPermissions, bool accepted);
+        HttpResponseMessage AddAcceptedSenders(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveAcceptedSenders(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddRejectedSenders(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveRejectedSenders(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetUserFullAccessPermission(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddUserFullAccessPermission(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveUserFullAccessPermission(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetUserSendAsPermission(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddUserSendAsPermission(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveUserSendAsPermission(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetUserForwardingAddress(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateUserForwardingAddress(int mailboxId, ExchangeMailboxForwardingDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetResourceMailboxStatistics(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetAllListsOfUserMailbox(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddUserMailboxToList(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveUserMailboxFromList(int mailboxId, ExchangeRecipientListDto input, int apiUserId);
+        HttpResponseMessage AddDelegatesForResourceMailbox(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions, bool isAdd = false, bool isUpdate = true);
+        HttpResponseMessage GetDelegatesForResourceMailbox(int mailboxId, int apiUserId, ApiUserContext userPermissions, bool withBookingSettings);
+        HttpResponseMessage RemoveDelegatesForResourceMailbox(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions, bool bookIn, bool requestIn);
+        HttpResponseMessage GetResourceMailboxRequestInPolicyUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions, bool requestIn);
+        HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage AddResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage UpdateResourceMaiboxPolicySettings(int mailboxId, ResourceMailboxPropertiesDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage GetResourceMaiboxPolicySettings(int mailboxId, int apiUserId, ApiUserContext userPermissions);
+        #endregion
     }
 }

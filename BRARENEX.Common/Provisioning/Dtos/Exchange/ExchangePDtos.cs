@@ -44,6 +44,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class EmailAddressListPDto
     {
+        [DataMember] public string PrimaryEmailAddress { get; set; }
+        [DataMember] public List<string> EmailAddresses { get; set; }
     }
 
     [DataContract]
@@ -54,6 +56,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchAdvancePropertiesPDto
     {
+        [DataMember] public int MailboxSize { get; set; }
+        [DataMember] public string IssueWarningQuota { get; set; }
+        [DataMember] public string ProhibitSendQuota { get; set; }
+        [DataMember] public string MaxSendSize { get; set; }
+        [DataMember] public string MaxReceiveSize { get; set; }
+        [DataMember] public bool HiddenFromAddressLists { get; set; }
     }
 
     [DataContract]
@@ -205,6 +213,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxDetailsPDto
     {
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
     }
 
     [DataContract]
@@ -220,6 +230,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxForwardingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string ForwardingAddress { get; set; }
+        [DataMember] public bool DeliverToMailboxAndForward { get; set; }
     }
 
     [DataContract]
@@ -250,11 +264,25 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxSettingsPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string FirstName { get; set; }
+        [DataMember] public string LastName { get; set; }
+        [DataMember] public string Alias { get; set; }
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public string MailboxType { get; set; }
+        [DataMember] public string MailboxDatabase { get; set; }
+        [DataMember] public int MailboxSize { get; set; }
     }
 
     [DataContract]
     public class ExchangeMailboxStatsPDto
     {
+        [DataMember] public int ItemCount { get; set; }
+        [DataMember] public string TotalItemSize { get; set; }
+        [DataMember] public string LastLogonTime { get; set; }
     }
 
     [DataContract]
@@ -306,6 +334,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangePermissionUserListPDto
     {
+        [DataMember] public List<string> EmailAddresses { get; set; }
     }
 
     [DataContract]
@@ -327,6 +356,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeRecipientListPDto
     {
+        [DataMember] public List<string> EmailAddresses { get; set; }
     }
 
     [DataContract]
@@ -387,6 +417,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class LitigationHoldSettingsPDto
     {
+        [DataMember] public bool LitigationHoldEnabled { get; set; }
+        [DataMember] public string LitigationHoldDuration { get; set; }
+        [DataMember] public string RetentionComment { get; set; }
+        [DataMember] public string RetentionUrl { get; set; }
     }
 
     [DataContract]
@@ -407,6 +441,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class MailboxStatusPDto
     {
+        [DataMember] public bool IsSucceed { get; set; }
+        [DataMember] public List<string> Errors { get; set; }
+        [DataMember] public string Identity { get; set; }
     }
 
     [DataContract]
@@ -464,11 +501,13 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class PolicyUserListPDto
     {
+        [DataMember] public List<string> EmailAddresses { get; set; }
     }
 
     [DataContract]
     public class ResourceDelegateListPDto
     {
+        [DataMember] public List<string> EmailAddresses { get; set; }
     }
 
     [DataContract]
@@ -479,6 +518,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ResourceMailboxPropertiesPDto
     {
+        [DataMember] public string AutomateProcessing { get; set; }
+        [DataMember] public bool AllowConflicts { get; set; }
+        [DataMember] public int BookingWindowInDays { get; set; }
+        [DataMember] public int MaximumDurationInMinutes { get; set; }
+        [DataMember] public bool AllowRecurringMeetings { get; set; }
+        [DataMember] public int ResourceCapacity { get; set; }
+        [DataMember] public bool AllBookInPolicy { get; set; }
+        [DataMember] public bool AllRequestInPolicy { get; set; }
+        [DataMember] public bool AllRequestOutOfPolicy { get; set; }
     }
 
     [DataContract]

@@ -8,5 +8,7 @@ namespace BRARENEX.DAL.Entities
     public class Country : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
+        public string Abbreviation { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class ExchangeMailDomain : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string DomainName { get; set; }
+        public int OrganizationId { get; set; }
+        public int OwnerId { get; set; }
     }
 }
