@@ -20,6 +20,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
+        System.Threading.Tasks.Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function);
+        Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);
+        System.Threading.Tasks.Task<Models.Users.UserPermissionResultDto> CheckIfUserHasAuthorization(BRARENEX.Common.Enums.ResourceActionEnum action, string permissionName);
         BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId);
         /// <summary>Each named permission category with whether the user may read it.</summary>
         System.Collections.Generic.Dictionary<string, bool> HavePermissionInBulk(System.Collections.Generic.List<string> permissions, int userId, bool isLogin, bool isReseller);
