@@ -418,21 +418,29 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Helpers
 
-        /// <summary>The registrar of a registrant: the factory's class for its name, built from its settings.</summary>
+        /// <summary>
+        /// The registrar of a registrant: the factory's class for its name, built from its settings
+        /// (the appSettings of the same names, then its own).
+        /// </summary>
         public static DomainRegistrationBase RegistrarOf(DomainRegistrants registrant, IErrorLogTransaction logger)
         {
             var settings = new DomainRegistrationSettingsDto();
+            var values = typeof(DomainRegistrationSettingsDto).GetProperties().ToDictionary(p => p.Name, p => System.Configuration.ConfigurationManager.AppSettings[p.Name]);
             using (var scope = new UnitOfWorkScope())
             {
                 foreach (var row in new UnitOfWork().Repository<DomainRegistrantConfiguration>().Where(x => x.DomainRegistrantId == registrant.Id).ToList())
                 {
-                    var property = typeof(DomainRegistrationSettingsDto).GetProperty(row.VariableName ?? "");
-                    if (property != null && !string.IsNullOrEmpty(row.Value))
+                    if (values.ContainsKey(row.VariableName ?? "") && !string.IsNullOrEmpty(row.Value))
                     {
-                        property.SetValue(settings, Convert.ChangeType(row.Value, property.PropertyType));
+                        values[row.VariableName] = row.Value;
                     }
                 }
                 scope.Complete();
+            }
+            foreach (var value in values.Where(x => !string.IsNullOrEmpty(x.Value)))
+            {
+                var property = typeof(DomainRegistrationSettingsDto).GetProperty(value.Key);
+                property.SetValue(settings, Convert.ChangeType(value.Value, property.PropertyType));
             }
             return DomainRegistrationFactory.Create(registrant.Name, settings, logger);
         }

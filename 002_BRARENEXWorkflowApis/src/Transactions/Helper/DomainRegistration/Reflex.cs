@@ -272,7 +272,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                 CountryAbbrevation = contact.CountryCode,
                 Phone = contact.Phone,
                 Fax = contact.Fax,
-                EmailAddress = contact.Email
+                EmailAddress = contact.Email,
+                Success = true
             };
         }
     }
