@@ -4,6 +4,8 @@ using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Controllers;
 using System;
+using BRARENEX.Web.Common;
+using BRARENEX.Web.Models.Shared;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -15,13 +17,12 @@ namespace BRARENEX.Web.Controllers
     public class DiagnosticController : BaseController
     {
         private readonly DiagnosticServiceClient _diagnosticServiceClient;
-        private readonly ControlServerServiceClient _controlServerServiceObject;
 
         #region Construction
 
         public DiagnosticController()
         {
-
+            _diagnosticServiceClient = new DiagnosticServiceClient();
         }
         #endregion
 
@@ -31,7 +32,7 @@ namespace BRARENEX.Web.Controllers
         public ActionResult Index()
         {
 
-            return null;
+            return View(new TemplateModel { Title = Localizer.Make("diagnostic")("Title") });
         }
 
         /// <summary>
@@ -41,43 +42,43 @@ namespace BRARENEX.Web.Controllers
         public PartialViewResult GeneralInfo(int controlServerId)
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetGeneralInfo(controlServerId));
         }
         public PartialViewResult DatabaseInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetDatabaseInfo());
         }
         public PartialViewResult PortalAndApiInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetPortalAndApiInfo());
         }
         public PartialViewResult PrimaryServerInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetPrimaryServerInfo());
         }
         public PartialViewResult WinServiceInfo()
         {
 
 
-            return null;
+            return Section(_diagnosticServiceClient.GetWinServiceInfo());
         }
         public PartialViewResult WcfServiceInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetWcfServiceInfo());
         }
         public PartialViewResult HcPortInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GethcPortInfo());
         }
         public PartialViewResult HcComInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetHcComInfo());
         }
         /// <summary>
         /// The action name is used as part of the URL, so renaming it changes the route that
@@ -86,17 +87,23 @@ namespace BRARENEX.Web.Controllers
         public PartialViewResult TaskSchedularInfo(int controlServerId)
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.TaskInfo(controlServerId));
         }
         public PartialViewResult ServerInfo()
         {
 
-            return null;
+            return Section(_diagnosticServiceClient.GetServersInfo());
         }
 
         #endregion
 
         #region Helpers
+
+        /// <summary>One section of the diagnostic page: what the API's diagnostic route answered.</summary>
+        private PartialViewResult Section(BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel items)
+        {
+            return PartialView("_DiagnosticItems", items ?? new BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel());
+        }
         #endregion
     }
 }

@@ -17,8 +17,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ListDiagnosticItemsModel GetPrimaryServerInfo()
         {
             // Takes no arguments; the route alone selects which diagnostic set is returned.
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.DiagnosticServerInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/primaryserver-info");
         }
 
 
@@ -27,8 +26,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GetDatabaseInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.DatabaseInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/database-info");
         }
 
         /// <summary>
@@ -36,8 +34,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GetPortalAndApiInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.PortalApiInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/portalandapi-info");
         }
 
         /// <summary>
@@ -47,8 +44,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The control server id is put into the route with string.Format, so the GeneralInfo
             // entry must hold a {0} placeholder.
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(string.Format(WebApiUrls.GeneralInfo, controlServerId));
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(string.Format("diagnostic/{0}/general-info", controlServerId));
         }
 
 
@@ -57,8 +53,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GetWinServiceInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.WinServiceInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/winservice-info");
         }
 
         /// <summary>
@@ -66,8 +61,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GetWcfServiceInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.WcfServiceInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/wcfservice-info");
         }
 
         /// <summary>
@@ -77,8 +71,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Each of these routes returns the same list model, so the shape of the reply does not
             // tell which source it came from.
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.GetHcComInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/hccom-info");
         }
 
         /// <summary>
@@ -86,8 +79,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GethcPortInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.GetHcPortInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/hcport-info");
         }
 
         /// <summary>
@@ -95,8 +87,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ListDiagnosticItemsModel GetServersInfo()
         {
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(WebApiUrls.ServersInfo);
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>("diagnostic/servers-info");
         }
 
 
@@ -107,8 +98,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Like GetGeneralInfo, the id goes into the route through a {0} placeholder rather
             // than a query string or body.
-            Task<ListDiagnosticItemsModel> response = GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(string.Format(WebApiUrls.TaskInfo, controlServerId));
-            return response.Result;
+            return GetAsJsonAndDeserialize<ListDiagnosticItemsModel>(string.Format("diagnostic/{0}/taskscheduler-info", controlServerId));
         }
 
 
