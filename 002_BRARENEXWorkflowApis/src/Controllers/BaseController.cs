@@ -260,6 +260,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendBadRequestResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
         protected HttpResponseMessage SendNotFoundResponse(string message = null) { return CreateStatusResponse(HttpStatusCode.NotFound, message); }
         protected HttpResponseMessage SendNoContentResponse(string message = null) { return CreateHttpResponse(HttpStatusCode.NoContent); }
+        /// <summary>The response a transaction built, answered as it is.</summary>
+        protected new HttpResponseMessage ResponseMessage(HttpResponseMessage response) { return response; }
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
@@ -326,6 +328,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
+        protected HttpResponseMessage StatusCode(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
+
+        /// <summary>Announces the outcome of background work (no hook subscribers are kept here: it is logged).</summary>
+        protected void BroadcastHook(object hook)
+        {
+            BRARENEX.Common.Logging.LogHelper.LogActionResult(BRARENEX.Common.Logging.LogLevel.Info, "Hook", GetType().Name,
+                Newtonsoft.Json.JsonConvert.SerializeObject(hook), ApiUserId, Request?.RequestUri?.AbsoluteUri);
+        }
 
         // Runs an action that builds its own response (handed null to start from)
         protected HttpResponseMessage HandleRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return ExecuteRequest(() => action(null)); }

@@ -125,6 +125,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => GetServerInfoEndpoint(serverDetails.Ip);
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => GetServerInfoEndpoint(serverInfo.ServerIp);
 
+        public IMailServerEndpoint GetMailServerEndpoint(int serverId)
+        {
+            var endpoint = new WinMailServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -140,7 +147,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
-        public IMailServerEndpoint GetMailServerEndpoint(int serverId) => throw NoAgent("mail server");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
         public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");
 
