@@ -260,6 +260,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendBadRequestResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
         protected HttpResponseMessage SendNotFoundResponse(string message = null) { return CreateStatusResponse(HttpStatusCode.NotFound, message); }
         protected HttpResponseMessage SendNoContentResponse(string message = null) { return CreateHttpResponse(HttpStatusCode.NoContent); }
+        /// <summary>The response a transaction built, answered as it is.</summary>
+        protected new HttpResponseMessage ResponseMessage(HttpResponseMessage response) { return response; }
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
@@ -326,6 +328,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
+        protected HttpResponseMessage StatusCode(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
+
+        /// <summary>Announces the outcome of background work (no hook subscribers are kept here: it is logged).</summary>
+        protected void BroadcastHook(object hook)
+        {
+            BRARENEX.Common.Logging.LogHelper.LogActionResult(BRARENEX.Common.Logging.LogLevel.Info, "Hook", GetType().Name,
+                Newtonsoft.Json.JsonConvert.SerializeObject(hook), ApiUserId, Request?.RequestUri?.AbsoluteUri);
+        }
 
         // Runs an action that builds its own response (handed null to start from)
         protected HttpResponseMessage HandleRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return ExecuteRequest(() => action(null)); }
@@ -349,6 +359,65 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             ValidateUserPermissionResult = Services.SessionHelper.Load(ApiUserInfo);
         }
+
+        #endregion
+
+        #region Active Directory
+
+        public IUserPermissionsTransaction UserPermissionsTransaction { get; set; }
+
+        /// <summary>Settings of the Active Directory jobs (appSetting RemoteQueuePowershellPort, else the remote shell's default port 5985).</summary>
+        protected ComposerConfig composerConfig { get; } = new ComposerConfig();
+
+        public class ComposerConfig
+        {
+            public int? RemoteQueuePowershellPort =>
+                int.TryParse(System.Configuration.ConfigurationManager.AppSettings["RemoteQueuePowershellPort"], out var port) ? port : 5985;
+        }
+
+        protected bool HasUserPermission(string applicationObject, Common.Constants.AuthorizationTypes authorizationType) =>
+            UserPermissionsTransaction.ValidateUserPermission(applicationObject, authorizationType, ApiUserInfo);
+
+        /// <summary>Writes the error to the error log under the caller's id.</summary>
+        protected void HandleError(Common.Constants.ExceptionTypes exceptionType, string message)
+        {
+            new Transactions.ErrorLogTransaction(GetType().Name).LogException(new ErrorLogDto
+            {
+                Source = Request.Method + " " + Request.RequestUri.AbsolutePath,
+                Message = exceptionType + ": " + message,
+                UserId = ApiUserId
+            });
+        }
+
+        /// <summary>The server of the request: the one its "serverId" query names, else the first holding the Active Directory role.</summary>
+        protected Models.Servers.ServerDto GetReferrerServerInfo()
+        {
+            var uow = new UnitOfWork();
+            int.TryParse(Request.GetQueryNameValuePairs().FirstOrDefault(x => x.Key == "serverId").Value, out var serverId);
+            if (serverId == 0)
+            {
+                var roles = uow.Repository<ServerRole>().Where(x => x.Name == Common.Constants.ServerRoleNames.ActiveDirectory).Select(x => x.Id).ToList();
+                serverId = uow.Repository<ServerRoleSetting>().Where(x => roles.Contains(x.ServerRoleId)).Select(x => x.ServerId).FirstOrDefault();
+            }
+            return ServerInfo(uow.Repository<Server>().GetWithInclude(x => x.ServerCredential).FirstOrDefault(x => x.Id == serverId));
+        }
+
+        /// <summary>The server holding the role of the organization (the route's organizationId when none is given).</summary>
+        protected Models.Servers.ServerDto GetOrgServerInfo(int organizationId = 0)
+        {
+            if (organizationId == 0)
+            {
+                int.TryParse(Request.GetRouteData()?.Values["organizationId"]?.ToString(), out organizationId);
+            }
+            var uow = new UnitOfWork();
+            var roleId = uow.Repository<Organization>().Where(x => x.Id == organizationId).Select(x => x.ServerRoleId).FirstOrDefault();
+            var serverId = uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).Select(x => x.ServerId).FirstOrDefault();
+            return ServerInfo(uow.Repository<Server>().GetWithInclude(x => x.ServerCredential).FirstOrDefault(x => x.Id == serverId));
+        }
+
+        /// <summary>An empty server (no address) when there is none.</summary>
+        private Models.Servers.ServerDto ServerInfo(Server server) =>
+            server == null ? new Models.Servers.ServerDto() : Mapper.Map<Models.Servers.ServerDto>(server);
 
         #endregion
     }
