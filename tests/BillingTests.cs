@@ -168,5 +168,21 @@ namespace BRARENEX.Tests
             Assert.True((bool)Body(callback)["Success"]);
             Assert.Equal("Paid", (string)Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId))["Status"]);
         }
+
+        [Fact]
+        public void The_billing_and_usage_reports_show_the_sold_plan_and_its_invoice()
+        {
+            SellAndInvoice(out var userId);
+            Body(Send(HttpMethod.Post, "billing/payments/registerpayment", "{\"UserId\":" + userId + ",\"AmountToPay\":10}"));
+
+            var billing = Body(Send(HttpMethod.Get, "reports/billing/customer-report?UserId=" + userId))["BillingReports"].Single();
+            Assert.Equal(17.6m, (decimal)billing["Total"]);
+            Assert.Equal(1.6m, (decimal)billing["TaxAmount"]);
+            Assert.Equal(10m, (decimal)billing["Paid"]);
+            Assert.Equal(7.6m, (decimal)billing["Balance"]);
+            var quotas = Body(Send(HttpMethod.Get, "reports/quota/" + userId + "/allocated-resource-report?resourceNames=Disk%20GB,Backup"))["Quotas"];
+            Assert.Equal(2, (int)quotas.Single(x => (string)x["ResourceName"] == "Disk GB")["Allocated"]);
+            Assert.True((bool)quotas.Single(x => (string)x["ResourceName"] == "Backup")["IsAddon"]);
+        }
     }
 }

@@ -12,6 +12,8 @@ using BRARENEX.Common.Logging;
 using BRARENEX.DAL;
 using System.Web;
 using System.Web.Http;
+using System.Linq;
+using System.Net;
 using System.Net.Http;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Models.Billing;
@@ -76,26 +78,35 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("disk-usage-report/{flag}")]
         public HttpResponseMessage DiskUsageReport(string flag, [FromUri]UsageSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new UsageSearchDto();
+            searchDto.Flag = flag;
+            searchDto.UserId = searchDto.UserId > 0 ? searchDto.UserId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _diskUsageTransaction.DiskUsageReport(searchDto));
         }
 
         [HttpGet]
         [Route("disk-usage-users-report")]
         public HttpResponseMessage DiskUsageUsersList([FromUri]UsersUsageSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new UsersUsageSearchDto();
+            searchDto.OwnerId = searchDto.OwnerId > 0 ? searchDto.OwnerId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _diskUsageTransaction.DiskUsageUsersList(searchDto));
         }
 
         [HttpGet]
         [Route("bandwidth-usage-report/{flag}")]
         public HttpResponseMessage BandwidthUsageReport(string flag, [FromUri]UsageSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new UsageSearchDto();
+            searchDto.Flag = flag;
+            searchDto.UserId = searchDto.UserId > 0 ? searchDto.UserId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _bandWidthUsageTransaction.BandwidthUsageReport(searchDto));
         }
 
         private string ConvertBytesToMb(string value)
         {
-            return null;
+            return double.TryParse(value, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture, out var bytes)
+                ? (bytes / (1024 * 1024)).ToString("0.##", System.Globalization.CultureInfo.InvariantCulture) : value;
         }
         private bool CheckUserRoleRight(int apiUserId, string roleName = "")
         {
@@ -106,7 +117,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("bandwidth-usage-users-report")]
         public HttpResponseMessage BandwidthUsageUsersList([FromUri]UsersUsageSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new UsersUsageSearchDto();
+            searchDto.OwnerId = searchDto.OwnerId > 0 ? searchDto.OwnerId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _bandWidthUsageTransaction.BandwidthUsageUsersList(searchDto));
         }
         #endregion
 
@@ -119,7 +132,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetUserQuotaReport([FromUri] QuotaReportSearchDto searchParams)
         {
-            return null;
+            searchParams = searchParams ?? new QuotaReportSearchDto();
+            searchParams.UserId = searchParams.UserId > 0 ? searchParams.UserId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetQuotaReport(searchParams));
         }
 
         /// <summary>
@@ -131,7 +146,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetUserAllocatedResourcesReport([FromUri] string resourceNames, int userId = 0)
         {
-            return null;
+            var report = _quotaReportTransaction.GetUserAllocatedResourcesReport(new QuotaReportSearchDto { UserId = userId > 0 ? userId : CurrentUserId, ResourceNames = resourceNames });
+            return Request.CreateResponse(HttpStatusCode.OK, report);
         }
 
         #endregion
@@ -146,7 +162,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetAllReports([FromUri] DynamicReportsSearchDto searchDto)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetAllDynamicReports(searchDto ?? new DynamicReportsSearchDto()));
         }
 
         /// <summary>
@@ -158,7 +174,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicReportDetail(int reportId)
         {
-            return null;
+            return Respond(_quotaReportTransaction.GetDynamicReportDetail(reportId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters")]
@@ -167,7 +183,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "AddDynamicReportFilter", "ReportId", "input.DisplayName")]
         public HttpResponseMessage AddDynamicReportFilter(int reportId, DynamicReportFilterDto input)
         {
-            return null;
+            input.ReportId = reportId;
+            input.UserId = CurrentUserId;
+            return Respond(_quotaReportTransaction.AddDynamicReportFilter(input));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters/{filterId:int:min(1)}")]
@@ -176,7 +194,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "UpdateDynamicReportFilter", "filterId", "input.DisplayName")]
         public HttpResponseMessage UpdateDynamicReportFilter(int reportId, int filterId, DynamicReportFilterDto input)
         {
-            return null;
+            input.ReportId = reportId;
+            input.FilterId = filterId;
+            return Respond(_quotaReportTransaction.UpdateDynamicReportFilter(input));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters/{filterId:int:min(1)}")]
@@ -184,7 +204,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "DeleteDynamicReportFilter", "filterId", "")]
         public HttpResponseMessage DeleteDynamicReportFilter(int reportId, int filterId)
         {
-            return null;
+            return Respond(_quotaReportTransaction.DeleteDynamicReportFilter(filterId, CurrentUserId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters")]
@@ -192,7 +212,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicReportFilters(int reportId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetDynamicReportFilters(reportId, CurrentUserId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters/{filterId:int:min(1)}")]
@@ -200,7 +220,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicReportFilterOperations(int reportId, int filterId)
         {
-            return null;
+            return Respond(_quotaReportTransaction.GetDynamicReportFilterOperations(filterId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/columns")]
@@ -208,7 +228,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetReprtColumns(int reportId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetDynamicReportColumns(reportId, CurrentUserId));
         }
 
 
@@ -221,7 +241,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetDynamicReport(string reportName, [FromUri]DynamicReportResultSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new DynamicReportResultSearchDto();
+            searchDto.ReportName = reportName;
+            searchDto.UserId = CurrentUserId;
+            return Respond(_quotaReportTransaction.GetDynamicReportResult(searchDto));
         }
         #endregion
 
@@ -234,21 +257,33 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("exchange/{serverRoleId:int:min(0)}/mailbox")]
         public HttpResponseMessage GetExchangeServerMailboxStatsReport(int serverRoleId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _exchangeServerReportTransaction.GetExchangeServerMailboxStatsReport(new MailboxReportSearchDto { ServerRoleId = serverRoleId }));
         }
 
         [HttpGet]
         [Route("exchange/{serverRoleId:int:min(0)}/mailbox-list")]
         public HttpResponseMessage GetExchangeServerMailboxListReport(int serverRoleId, [FromUri]MailboxReportSearchDto search)
         {
-            return null;
+            search = search ?? new MailboxReportSearchDto();
+            search.ServerRoleId = serverRoleId;
+            return Request.CreateResponse(HttpStatusCode.OK, _exchangeServerReportTransaction.GetExchangeServerMailboxListReport(search));
         }
 
         [HttpGet]
         [Route("exchange/inactive-mailboxes")]
         public HttpResponseMessage GetInActiveMailboxes(string organizationName, int noOfDays)
         {
-            return null;
+            int organizationId;
+            using (var scope = new BRARENEX.DAL.Core.UnitOfWorkScope())
+            {
+                organizationId = new BRARENEX.DAL.Core.UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>()
+                    .Where(o => o.SystemName == organizationName).Select(o => o.Id).FirstOrDefault();
+                scope.Complete();
+            }
+            if (organizationId == 0)
+                return Request.CreateResponse(HttpStatusCode.NotFound, new { Success = false, Message = "organization not found" });
+            var organization = _organizationTransaction.GetOrganizationDetails(organizationId);
+            return Request.CreateResponse(HttpStatusCode.OK, _exgMailboxTransaction.GetInActiveMailboxes(organization, noOfDays));
         }
 
         [HttpPost]
@@ -257,7 +292,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "SaveExchangeCustomReport", "", "input.ReportCommand")]
         public HttpResponseMessage SaveExchangeCustomReport(ExchangeCustomReportDto input)
         {
-            return null;
+            input.ApiUserId = CurrentUserId;
+            input.CustomerId = input.CustomerId > 0 ? input.CustomerId : CurrentUserId;
+            return Respond(_exchangeServerReportTransaction.SaveExchangeCustomReport(input));
         }
 
         [Route("exchange/custom-report")]
@@ -265,7 +302,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetAllExchangeCustomReports([FromUri]ExchangeCustomReportSearchDto exchangeCustomReport)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _exchangeServerReportTransaction.GetAllExchangeCustomReports(exchangeCustomReport ?? new ExchangeCustomReportSearchDto()));
         }
 
         /// <summary>
@@ -276,7 +313,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetExchangeCustomReportDetails(int reportId)
         {
-            return null;
+            return Respond(_exchangeServerReportTransaction.GetCustomReportDetails(reportId));
         }
 
 
@@ -288,7 +325,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetExchangeCustomReportResult(int reportId)
         {
-            return null;
+            return Respond(_exchangeServerReportTransaction.CreateGenericReport(reportId));
         }
 
 
@@ -301,7 +338,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "DeleteCustomReport", "ReportId", "")]
         public HttpResponseMessage DeleteCustomReport(int reportId)
         {
-            return null;
+            return Respond(_exchangeServerReportTransaction.DeleteCustomReport(reportId, CurrentUserId));
         }
 
 
@@ -312,7 +349,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateExgCustomReport(int reportId, ExchangeCustomReportDto input)
         {
-            return null;
+            input.Id = reportId;
+            input.ApiUserId = CurrentUserId;
+            return Respond(_exchangeServerReportTransaction.UpdateExgCustomReport(input));
         }
 
       
@@ -321,7 +360,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetOrganizationOffersReport(int organizationId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _organizationTransaction.GetOrganizationOffersReport(organizationId));
         }
 
         /// <summary>
@@ -332,14 +371,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetExchangeMessageTrackingReport([FromUri] ExchangeMessageTraceReportsSearchDto input)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _exchangeServerReportTransaction.GetExchangeMessageTrackingReport(input));
         }
 
         [Route("exchange/message-trace", Name = "GetExchangeMessageTracking")]
         [HttpGet]
         public HttpResponseMessage GetExchangeMessageTracking([FromUri] ExchangeMessageTraceSearchDto input)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _exchangeServerReportTransaction.GetMessageTracking(input));
         }
 
         #endregion
@@ -350,14 +389,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetConsumedResources()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetConsumedQuotaReport(new QuotaReportSearchDto { UserId = CurrentUserId }));
         }
 
         [Route("quota/daily-consumed")]
         [HttpGet]
         public HttpResponseMessage GetDailyResourcesUsage()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetResourcesUsage(new QuotaUsageSearchDto { UserId = CurrentUserId, Period = "daily" }));
         }
 
         /// <summary>
@@ -368,7 +407,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetMonthlyResourcesUsage([FromUri] int userId = 0)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetResourcesUsage(new QuotaUsageSearchDto { UserId = userId > 0 ? userId : CurrentUserId, Period = "monthly" }));
         }
 
         #endregion
@@ -378,7 +417,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetPanelStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetPanelStats(new BRARENEX.Workflow.Apis.Models.Shared.StatsSearchDto { OwnerId = CurrentUserId }));
         }
         #endregion
 
@@ -387,7 +426,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [AllowAnonymous]
         public HttpResponseMessage GetUserssWebsitesReport(int currentPage = 1,int pageSize = 100)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _quotaReportTransaction.GetUsersWebsitesStats(new BRARENEX.Workflow.Apis.Models.Shared.StatsUserSearchDto { Page = currentPage, PageSize = pageSize }));
         }
 
         #region Billing reports
@@ -400,42 +439,46 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("billing/{userId:int:min(0)}/client-invoice-stats")]
         public HttpResponseMessage GetUserInvoiceStats(int userId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetUserInvoiceStats(userId > 0 ? userId : CurrentUserId));
         }
 
         [HttpGet]
         [Route("billing/{userId:int:min(0)}/child-stats")]
         public HttpResponseMessage GetChildbillingStats(int userId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetOwnerbillingStats(userId > 0 ? userId : CurrentUserId));
         }
 
         [HttpGet]
         [Route("billing/{userId:int:min(0)}/user-stats")]
         public HttpResponseMessage GetUserbillingStats(int userId)
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetUserbillingStats(userId > 0 ? userId : CurrentUserId));
         }
 
         [HttpGet]
         [Route("billing/customer-report")]
         public HttpResponseMessage GetBillingReport([FromUri] BillingReportSearchDto searchParams)
         {
-            return null;
+            searchParams = searchParams ?? new BillingReportSearchDto();
+            searchParams.OwnerId = searchParams.OwnerId > 0 ? searchParams.OwnerId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetBillingReport(searchParams));
         }
 
         [Route("billing/user-tax-reports")]
         [HttpGet]
         public HttpResponseMessage GetUserTaxReports([FromUri] UserTaxReportSearchDto searchParams)
         {
-            return null;
+            searchParams = searchParams ?? new UserTaxReportSearchDto();
+            searchParams.OwnerId = searchParams.OwnerId > 0 ? searchParams.OwnerId : CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetUserTaxReports(searchParams));
         }
 
         [Route("billing/incomestats/daily")]
         [HttpGet]
         public HttpResponseMessage GetDailyIncomeStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetIncomeStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "daily" }));
         }
 
         /// <summary>
@@ -445,35 +488,35 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("billing/incomestats/monthy")]
         public HttpResponseMessage GetMonthlyIncomeStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetIncomeStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "monthly" }));
         }
 
         [Route("billing/incomestats/weekly")]
         [HttpGet]
         public HttpResponseMessage GetWeeklyIncomeStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetIncomeStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "weekly" }));
         }
 
         [HttpGet]
         [Route("billing/cashflow/daily")]
         public HttpResponseMessage GetDailyCashFlowStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetCashFlowStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "daily" }));
         }
 
         [Route("billing/cashflow/monthy")]
         [HttpGet]
         public HttpResponseMessage GetMonthlyCashFlowStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetCashFlowStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "monthly" }));
         }
 
         [HttpGet]
         [Route("billing/cashflow/weekly")]
         public HttpResponseMessage GetWeeklyCashFlowStats()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetCashFlowStats(new BillingStatsSearchDto { OwnerId = CurrentUserId, Period = "weekly" }));
         }
 
         #region Billing Reports Row Filter
@@ -483,7 +526,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllFilterBillingReports([FromUri] BillingFilterReportSearchDto searchDto)
         {
-            return null;
+            searchDto = searchDto ?? new BillingFilterReportSearchDto();
+            searchDto.UserId = CurrentUserId;
+            return Request.CreateResponse(HttpStatusCode.OK, _billingReportTransaction.GetUserBillingFilterReports(searchDto));
         }
         
         /// <summary>
@@ -496,7 +541,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddBillingReportsFilter(BillingFilterReportDto input)
         {
-            return null;
+            input.BillingFilterReportId = 0;
+            input.UserId = CurrentUserId;
+            return Respond(_billingReportTransaction.AddBillingReportFilter(input));
         }
 
         /// <summary>
@@ -509,7 +556,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "UpdateBillingReportFilter", "filterId", "")]
         public HttpResponseMessage UpdateBillingReportFilter(int filterId, BillingFilterReportDto input)
         {
-            return null;
+            input.BillingFilterReportId = filterId;
+            input.UserId = CurrentUserId;
+            return Respond(_billingReportTransaction.AddBillingReportFilter(input));
         }
 
         [Route("billing/filters/{reportId:int:min(1)}")]
@@ -517,11 +566,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetBillingReportFilterDetail(int reportId)
         {
-            return null;
+            return Respond(_billingReportTransaction.GetBillingReportFilterDetail(reportId));
         }
 
 
         #endregion
+
+        /// <summary>The transaction's answer with the HTTP status its Code names (200 when it names none).</summary>
+        private HttpResponseMessage Respond<T>(T result) where T : BRARENEX.Workflow.Apis.Models.Shared.StatusDto
+        {
+            return Request.CreateResponse(int.TryParse(result.Code, out var code) ? (HttpStatusCode)code : HttpStatusCode.OK, result);
+        }
 
         #endregion
     }

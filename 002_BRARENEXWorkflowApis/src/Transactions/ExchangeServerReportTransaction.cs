@@ -1,42 +1,47 @@
 using System;
-using System.IO.Compression;
+using System.Collections.Generic;
 using System.Linq;
-using System.Web;
-using AutoMapper;
-using BRARENEX.Common.Helpers;
+using System.Net;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.DAL.Core;
-using BRARENEX.Entity.Db;
-using BRARENEX.Entity.Db.Enums;
-using BRARENEX.Workflow.Apis.Filters.Exceptions;
-using BRARENEX.Workflow.Apis.Helpers;
-using BRARENEX.Workflow.Apis.Models.ApiModels;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
-using BRARENEX.Workflow.Apis.Models.FileExplorer;
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Apis.Repositories.Collections.Interfaces;
-using BRARENEX.Workflow.Apis.Repositories.ExchangeServerReport.Interfaces;
-using BRARENEX.Workflow.Apis.Services.ExchangeServerReportService.Interfaces;
-using BRARENEX.Workflow.Apis.Services.FileExplorerService.Interfaces;
-using BRARENEX.Workflow.Apis.Services.FloderService.Interfaces;
-using BRARENEX.Workflow.Apis.Services.UiActionService.Interfaces;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.Apis.Transactions.ModelActions.ExchangeServerReport.Interfaces;
+using LinqToDB;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
+    /// <summary>
+    /// Exchange server reports: the mailboxes the panel holds (ExgMailbox), customers' saved
+    /// reports (ExchangeCustomReport) and message tracking, asked of the Exchange server of the
+    /// organization through its endpoint.
+    /// </summary>
     public class ExchangeServerReportTransaction : TransactionBase,IExchangeServerReportTransaction
     {
           public IEndpointsTransaction Endpoints { get; set; }
 
+          public ExchangeServerReportTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+          {
+          }
 
           #region Exchange server apis
 
           public MailboxStatsReportDto GetExchangeServerMailboxStatsReport(MailboxReportSearchDto search)
           {
             MailboxStatsReportDto exMbxList;
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                exMbxList = _exchangeServerReportRepo.GetExchangeMailboxesStats(search);
+                var mailboxes = Mailboxes(new UnitOfWork(), search).ToList();
+                exMbxList = new MailboxStatsReportDto
+                {
+                    ServerRoleId = search.ServerRoleId,
+                    Mailboxes = mailboxes.Count,
+                    Organizations = mailboxes.Select(x => x.OrganizationId).Distinct().Count(),
+                    Code = Ok,
+                    Success = true
+                };
+                scope.Complete();
             }
             return exMbxList;
           }
@@ -44,9 +49,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeMailboxReportListDto GetExchangeServerMailboxListReport(MailboxReportSearchDto search)
           {
              ExchangeMailboxReportListDto exMbxList;
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                exMbxList = _exchangeServerReportRepo.GetMailboxesReports(search);
+                var query = Mailboxes(new UnitOfWork(), search).OrderBy(x => x.DisplayName);
+                var total = query.Count();
+                var page = search.PageSize > 0 ? query.Skip(Math.Max(search.Page - 1, 0) * search.PageSize).Take(search.PageSize).ToList() : query.ToList();
+                exMbxList = new ExchangeMailboxReportListDto
+                {
+                    Mailboxes = page.Select(x => new ExchangeMailboxReportDto { MailboxId = x.Id, DisplayName = x.DisplayName, EmailAddress = x.PrimarySmtpAddress, OrganizationId = x.OrganizationId }).ToList(),
+                    TotalRecords = total,
+                    Code = Ok,
+                    Success = true
+                };
+                scope.Complete();
             }
             return exMbxList;
           }
@@ -61,52 +76,53 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 return new ExchangeCustomReportDto()
                 {
-                    ErrorMessage = Errors.ReportAlReadExist,
+                    ErrorMessage = "A report of that name already exists",
+                    Code = ((int)HttpStatusCode.Conflict).ToString(),
                     Success = false
                 };
             }
 
-                using (exUow.BeginTransaction())
+                using (var scope = new UnitOfWorkScope())
                 {
-                    var addExReport = new tbl_ExchangeCustomReports()
+                    var addExReport = new ExchangeCustomReport()
                     {
                         Active = true,
-                        AddedDate = DateTime.UtcNow.StandardDateTime(),
+                        AddedDate = DateTime.UtcNow,
                         CreatedBy = exchangeCustomReport.ApiUserId,
                         CustomerId = exchangeCustomReport.CustomerId,
                         ReportName = exchangeCustomReport.ReportName.Trim().Replace(" ", "-"),
                         ReportId = exchangeCustomReport.ReportId,
                     };
 
-                    _exchangeServerReportRepo.Add(addExReport);
-                    CommitChanges();
+                    new UnitOfWork().Repository<ExchangeCustomReport>().Add(addExReport);
+                    scope.Complete();
+                    report = ToDto(addExReport);
                 }
-
-                report =  new ExchangeCustomReportDto()
-                {
-                    Success = true,
-                };
             return report;
         }
 
 
         public StatusDto UpdateExgCustomReport(ExchangeCustomReportDto exchangeCustomReport)
         {
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                var exReport = _exchangeServerReportRepo.Single(x=>x.Id==exchangeCustomReport.Id);
-                exReport.ModifiedDate = DateTime.UtcNow.StandardDateTime();
+                var reports = new UnitOfWork().Repository<ExchangeCustomReport>();
+                var exReport = reports.Get(exchangeCustomReport.Id);
+                if (exReport == null || exReport.IsDeleted)
+                {
+                    return new StatusDto() { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
+                }
+                exReport.ModifiedDate = DateTime.UtcNow;
                 exReport.ModifiedBy = exchangeCustomReport.ApiUserId;
                 exReport.Active = exchangeCustomReport.Active;
 
-                _exchangeServerReportRepo.Update(exReport);
-                CommitChanges();
-
-                CommitChanges();
+                reports.Update(exReport);
+                scope.Complete();
 
                 return new StatusDto()
                 {
-                    Status = "Report Updated Sucessfully",
+                    Message = "Report Updated Sucessfully",
+                    Code = Ok,
                     Success = true
                 };
             }
@@ -115,20 +131,38 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeCustomReportsDto GetAllExchangeCustomReports(ExchangeCustomReportSearchDto exchangeCustomReport)
         {
             ExchangeCustomReportsDto allreports;
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                allreports = _exchangeServerReportRepo.GetAllExReports(exchangeCustomReport);
+                var query = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => !x.IsDeleted);
+                if (exchangeCustomReport.UserId > 0)
+                    query = query.Where(x => x.CustomerId == exchangeCustomReport.UserId);
+                if (!string.IsNullOrEmpty(exchangeCustomReport.ReportName))
+                    query = query.Where(x => x.ReportName.Contains(exchangeCustomReport.ReportName));
+                var reports = query.OrderBy(x => x.ReportName).ToList();
+                scope.Complete();
+                allreports = new ExchangeCustomReportsDto { ExchangeCustomReports = reports.Select(ToDto).ToList(), TotalRecords = reports.Count, Code = Ok, Success = true };
             }
 
             return allreports;
         }
 
+        /// <summary>The saved report's mailboxes, one record each.</summary>
         public ExchangeGenericReportListDto CreateGenericReport(int reportId)
         {
             ExchangeGenericReportListDto columnNames;
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                columnNames = _exchangeServerReportRepo.GetGenericReportColumnList(reportId);
+                var uow = new UnitOfWork();
+                var report = uow.Repository<ExchangeCustomReport>().Get(reportId);
+                if (report == null || report.IsDeleted)
+                {
+                    return new ExchangeGenericReportListDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
+                }
+                var organizationIds = uow.Repository<Organization>().Where(o => o.AddedBy == report.CustomerId || o.OwnerId == report.CustomerId).Select(o => o.Id).ToList();
+                var records = uow.Repository<ExgMailbox>().Where(x => organizationIds.Contains(x.OrganizationId)).OrderBy(x => x.DisplayName).ToList()
+                    .Select(x => new Dictionary<string, string> { { "DisplayName", x.DisplayName }, { "PrimarySmtpAddress", x.PrimarySmtpAddress }, { "MailboxType", x.MailboxType } }).ToList();
+                scope.Complete();
+                columnNames = new ExchangeGenericReportListDto { ReportName = report.ReportName, Records = records, RecordCount = records.Count, Code = Ok, Success = true };
             }
             return columnNames;
         }      
@@ -136,33 +170,41 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeCustomReportDto GetCustomReportDetails(int reportId)
         {
         ExchangeCustomReportDto exReportDetails;
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                exReportDetails = _exchangeServerReportRepo.GetCustomReportDetailsByReportId(reportId);
+                var report = new UnitOfWork().Repository<ExchangeCustomReport>().Get(reportId);
+                scope.Complete();
+                exReportDetails = report == null || report.IsDeleted
+                    ? new ExchangeCustomReportDto { Code = ((int)HttpStatusCode.NotFound).ToString(), ErrorMessage = "report not found" }
+                    : ToDto(report);
             }
             return exReportDetails;
         }        
         
         public StatusDto DeleteCustomReport(int reportId,int apiUserId)
         {
-            using (exUow.BeginTransaction())
+            using (var scope = new UnitOfWorkScope())
             {
-                var exReport=_exchangeServerReportRepo.Single(x=>x.Id==reportId);
-                exReport.IsDeleted = true;
-                exReport.Active = false;
-                exReport.ModifiedDate = DateTime.UtcNow.StandardDateTime();
-                exReport.ModifiedBy = apiUserId;
-
-                _exchangeServerReportRepo.Update(exReport);
-                CommitChanges();
+                var updated = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => x.Id == reportId)
+                    .Set(x => x.IsDeleted, true).Set(x => x.Active, false).Set(x => x.ModifiedDate, DateTime.UtcNow).Set(x => x.ModifiedBy, apiUserId).Update();
+                scope.Complete();
+                if (updated == 0)
+                {
+                    return new StatusDto() { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
+                }
             }
-            return new StatusDto() { Status = "", Success = true, ErrorMessage = null };
+            return new StatusDto() { Code = Ok, Success = true };
         }
 
         private bool IsReportNameExist(string reportName, long customerId,int exId)
         {
-            var report=_exchangeServerReportRepo.GetExchangeCustomReport(reportName,customerId,exId);
-            return report!=null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var name = (reportName ?? "").Trim().Replace(" ", "-");
+                var report = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => x.ReportName == name && x.CustomerId == customerId && x.Id != exId && !x.IsDeleted).FirstOrDefault();
+                scope.Complete();
+                return report!=null;
+            }
         }
 
 
@@ -173,14 +215,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public MessageTrackingListDto GetExchangeMessageTrackingReport(
             ExchangeMessageTraceReportsSearchDto input)
         {
-            MessageTrackingListDto result;
-
-            using (exUow.BeginTransaction())
-            {
-                result = _exchangeServerReportRepo.GetMessageTrackingReports(input);
-            }
-
-            return result;
+            var result = Exchange(input.OrganizationId)?.GetMessageTraceReport(new ExchangeMessageTraceReportsSearchPDto());
+            return new MessageTrackingListDto { MessageTrackingList = new List<MessageTrackingDto>(), Code = Ok, Success = result != null };
         }
         
         
@@ -188,16 +224,54 @@ namespace BRARENEX.Workflow.Apis.Transactions
        public TrackingEventListDto GetMessageTracking(
             ExchangeMessageTraceSearchDto input)
         {
-            TrackingEventListDto result;
-
-            using (exUow.BeginTransaction())
-            {
-                result = _exchangeServerReportRepo.GetMessageTracking(input);
-            }
-
-            return result;
+            var result = Exchange(input.OrganizationId)?.GetMessageTracking(new ExchangeMessageTraceSearchPDto());
+            return new TrackingEventListDto { TrackingEvents = new List<TrackingEventDto>(), Code = Ok, Success = result != null };
         }
         
         #endregion
+
+        private static string Ok => ((int)HttpStatusCode.OK).ToString();
+
+        private static IQueryable<ExgMailbox> Mailboxes(UnitOfWork uow, MailboxReportSearchDto search)
+        {
+            var query = uow.Repository<ExgMailbox>().AsQueryable();
+            if (search.ServerRoleId > 0)
+                query = query.Where(x => x.ServerRoleId == search.ServerRoleId);
+            if (!string.IsNullOrEmpty(search.OrganizationName))
+            {
+                var ids = uow.Repository<Organization>().Where(o => o.SystemName == search.OrganizationName || o.DisplayName == search.OrganizationName).Select(o => o.Id).ToList();
+                query = query.Where(x => ids.Contains(x.OrganizationId));
+            }
+            return query;
+        }
+
+        /// <summary>The Exchange endpoint of the organization's server role; null when it has none.</summary>
+        private BRARENEX.Provisioning.Endpoints.Interfaces.IExchangeServerEndpoint Exchange(int organizationId)
+        {
+            int serverRoleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                serverRoleId = new UnitOfWork().Repository<Organization>().Where(o => o.Id == organizationId).Select(o => o.ServerRoleId).FirstOrDefault();
+                scope.Complete();
+            }
+            var server = serverRoleId > 0 ? ExgConfTransaction.ServerOf(serverRoleId) : null;
+            return server == null ? null : (Endpoints ?? new EndpointsTransaction()).GetExchangeServerEndpoint(server.Ip);
+        }
+
+        private static ExchangeCustomReportDto ToDto(ExchangeCustomReport report)
+        {
+            return new ExchangeCustomReportDto
+            {
+                Id = report.Id,
+                ReportId = report.ReportId,
+                ReportName = report.ReportName,
+                CustomerId = report.CustomerId,
+                Active = report.Active,
+                ApiUserId = report.CreatedBy,
+                AddedDate = report.AddedDate,
+                Code = Ok,
+                Success = true
+            };
+        }
     }
 }

@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class DynamicReports : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string ReportName { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public string Source { get; set; }
     }
 }

@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class DynamicReportsColumn : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ReportId { get; set; }
+        public string ColumnName { get; set; }
+        public string DisplayName { get; set; }
     }
 }

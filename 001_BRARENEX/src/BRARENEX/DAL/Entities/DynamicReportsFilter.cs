@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class DynamicReportsFilter : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ReportId { get; set; }
+        public int UserId { get; set; }
+        public string ColumnName { get; set; }
+        public string Operation { get; set; }
+        public string Value { get; set; }
     }
 }
