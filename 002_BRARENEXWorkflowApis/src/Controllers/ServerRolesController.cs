@@ -6,11 +6,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
     using Models.Databases;
     using Models.ServerRoles;
     using Models.ServerRoles.Dtos;
-    using Models.Servers.Dtos;
     using System.Net.Http;
     using System.Web.Http;
     using Transactions.Interfaces;
-    using Exceptions;
 
     /// <summary>
     /// Every action here sits under the servers prefix and is gated by ValidateRights at class
@@ -32,6 +30,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
                                          IServerResourcesReportTransaction serverResourcesReportTransaction,
                                          IOrganizationTransaction organizationTransaction)
         {
+            _serverRolesTransaction = serverRolesTransaction;
+            _databasesTransaction = databasesTransaction;
+            _virtualizationServerTransaction = virtualizationServerTransaction;
+            _serverResourcesReportTransaction = serverResourcesReportTransaction;
+            _organizationTransaction = organizationTransaction;
         }
 
         /// <summary>
@@ -41,7 +44,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{serverId:int:min(1)}/roles", Name = "GetServerRoles"), HttpGet]
         public HttpResponseMessage GetServerRoles(int serverId)
         {
-            return null;
+            return CreateResponseMessage(_serverRolesTransaction.GetAllServerRoles(serverId));
         }
 
         /// <summary>
@@ -52,13 +55,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}"), HttpDelete]
         public HttpResponseMessage DeleteServerRole(int serverId, int roleId)
         {
-            return null;
+            return CreateResponseMessage(_serverRolesTransaction.DeleteServerRole(serverId, roleId, ApiUserId));
         }
 
         [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}", Name = "GetServerRoleDetails"), HttpGet]
         public HttpResponseMessage GetServerRoleDetails(int serverId, int roleId)
         {
-            return null;
+            return CreateResponseMessage(_serverRolesTransaction.GetServerRoleDetails(serverId, roleId));
         }
 
         /// <summary>
@@ -69,7 +72,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{serverId:int:min(1)}/roles/{roleId:int:min(1)}"), HttpPost]
         public HttpResponseMessage AddUpdateServerRole(int serverId, int roleId, Models.ServerRoles.ServerRoleDto input)
         {
-            return null;
+            input.ServerId = serverId;
+            return CreateResponseMessage(_serverRolesTransaction.AddUpdateServerRole(input, roleId, input.RoleName));
         }
 
         /// <summary>
@@ -79,7 +83,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{serverId:int:min(1)}/roles/Database/Connect"), HttpGet]
         public HttpResponseMessage CheckConnectivity(int serverId, [FromUri] DatabaseBaseDto databaseManager)
         {
-            return null;
+            databaseManager = databaseManager ?? new DatabaseBaseDto();
+            databaseManager.ServerId = serverId;
+            return CreateResponseMessage(_databasesTransaction.CheckConnectivity(databaseManager));
         }
 
         /// <summary>
@@ -89,25 +95,25 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{serverRoleId:int:min(1)}/weblimitedrole", Name = "GetWebServerLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetWebServerLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, "Web");
         }
 
         [Route("{serverRoleId:int:min(1)}/office365role", Name = "GetOffice365ServerLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetOffice365ServerLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, "Office365");
         }
 
         [Route("{serverRoleId:int:min(1)}/sharepointrole", Name = "GetSharePointServerLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetSharePointServerLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, ServerRoleNames.SharePoint);
         }
 
         [Route("{serverRoleId:int:min(1)}/exchangerole", Name = "GetExchangeServerLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetExchangeServerLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, ServerRoleNames.Exchange);
         }
 
 
@@ -117,25 +123,28 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("exchangerole/uncconnection", Name = "CheckSahredNetworkPathConnectivity"), HttpGet]
         public HttpResponseMessage CheckSahredNetworkPathConnectivity([FromUri] UncModel model)
         {
-            return null;
+            // The share is looked for from this server, as the panel itself reaches it.
+            return !string.IsNullOrEmpty(model?.SharedNetworkPath) && System.IO.Directory.Exists(model.SharedNetworkPath)
+                ? CreateStatusResponse(System.Net.HttpStatusCode.OK, "connected")
+                : CreateStatusResponse(System.Net.HttpStatusCode.Conflict, "the shared network path cannot be reached");
         }
 
         [Route("{serverRoleId:int:min(1)}/skyperole", Name = "GetSkypeServerLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetSkypeServerLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, ServerRoleNames.Lync);
         }
 
         [Route("{serverRoleId:int:min(1)}/activedirectoryrole", Name = "GetActiveDirectoryLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetActiveDirectoryLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, ServerRoleNames.ActiveDirectory);
         }
 
         [Route("{serverRoleId:int:min(1)}/virtualizationrole", Name = "GetVirtualizationLimitedRoleProperties"), HttpGet]
         public HttpResponseMessage GetVirtualizationLimitedRoleProperties(int serverRoleId)
         {
-            return null;
+            return LimitedRoleProperties(serverRoleId, ServerRoleNames.HyperV);
         }
 
         /// <summary>
@@ -145,7 +154,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("roles/{roleName}/configured", Name = "IsRoleConfigured"), HttpGet]
         public HttpResponseMessage IsRoleConfigured(string roleName)
         {
-            return null;
+            var roles = _serverRolesTransaction.GetRolesNew("", roleName);
+            return roles.Success ? CreateHttpResponse(System.Net.HttpStatusCode.OK, roles.Roles.Count > 0) : CreateResponseMessage(roles);
+        }
+
+        /// <summary>
+        /// The role of a server (by its server role id) when it is of the type named (a role name
+        /// beginning so), without its settings; 404 otherwise.
+        /// </summary>
+        private HttpResponseMessage LimitedRoleProperties(int serverRoleId, string roleType)
+        {
+            var role = _serverRolesTransaction.GetServerRoleDetails(serverRoleId);
+            if (role.Success && !(role.RoleName ?? "").StartsWith(roleType, System.StringComparison.OrdinalIgnoreCase))
+            {
+                return CreateStatusResponse(System.Net.HttpStatusCode.NotFound, roleType + " server role not found");
+            }
+            role.Settings = null;
+            return CreateResponseMessage(role);
         }
     }
 }
