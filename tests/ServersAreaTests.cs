@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -160,6 +162,78 @@ namespace BRARENEX.Tests
             finally
             {
                 Assert.True(queue.DeleteQueuedOperation(added.Id));
+            }
+        }
+    }
+    /// <summary>
+    /// The web servers page in a web domain whose API base URL is a listener handing each request,
+    /// with the host's token, to the in-memory API.
+    /// </summary>
+    public class ServersWebTests
+    {
+        [Fact]
+        public void A_server_recorded_through_the_web_client_is_listed_on_the_servers_page()
+        {
+            DatabaseSchema.EnsureCreated();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            const string apiUrl = "http://127.0.0.1:9283/";
+            var config = Path.Combine(Path.GetTempPath(), "servers-tests-web.config");
+            File.WriteAllText(config, File.ReadAllText(typeof(ServersWebTests).Assembly.Location + ".config").Replace("http://127.0.0.1:9281/", apiUrl));
+            var domain = AppDomain.CreateDomain("servers", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            var api = new HttpListener();
+            api.Prefixes.Add(apiUrl);
+            api.Start();
+            new Thread(() =>
+            {
+                while (api.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = api.GetContext(); } catch (Exception) { return; }
+                    var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url.PathAndQuery.TrimStart('/'));
+                    request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+                    if (context.Request.HasEntityBody)
+                        request.Content = new StringContent(new StreamReader(context.Request.InputStream).ReadToEnd(), Encoding.UTF8, "application/json");
+                    var answer = ApiStartTests.Send(request);
+                    var body = answer.Content.ReadAsByteArrayAsync().Result;
+                    context.Response.StatusCode = (int)answer.StatusCode;
+                    context.Response.ContentType = "application/json";
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            }) { IsBackground = true }.Start();
+            var name = "web-" + Guid.NewGuid().ToString("N");
+            int id = 0;
+            try
+            {
+                var page = (ServersPage)domain.CreateInstanceAndUnwrap(typeof(ServersPage).Assembly.FullName, typeof(ServersPage).FullName);
+
+                id = page.Add(name, "127.0.0.1");
+                Assert.True(id > 0);
+                Assert.Equal(new[] { name + " | 127.0.0.1" }, page.Rows(name));
+                Assert.Equal(0, page.Add("", "127.0.0.1"));
+            }
+            finally
+            {
+                api.Close();
+                AppDomain.Unload(domain);
+                if (id > 0) ServersAreaTests.Resolve<IServersTransaction>().DeleteServer(id, 0);
+            }
+        }
+
+        public class ServersPage : MarshalByRefObject
+        {
+            /// <summary>Records the server as the servers page's client does; its id, 0 when the API refuses it.</summary>
+            public int Add(string name, string ip)
+            {
+                var response = new BRARENEX.Web.Common.ServiceClients.ServersServiceClient()
+                    .AddServerDetailApi<BRARENEX.Web.Models.Servers.ServerApiResponse>(new BRARENEX.Web.Models.Servers.ServerModel { ServerName = name, ServerIp = ip, UserName = "admin", Password = "pw" });
+                return response.IsSuccess ? response.Model.ServerId : 0;
+            }
+
+            public string[] Rows(string name)
+            {
+                var result = new BRARENEX.Web.Controllers.ServersController().ListServers(new BRARENEX.Web.Models.Servers.ServersSearchModel { ServerName = name });
+                return ((BRARENEX.Web.Common.GridHelpers.GridOptionModel<BRARENEX.Web.Models.Servers.ServerModel>)result.Model).Rows.Select(s => s.ServerName + " | " + s.ServerIp).ToArray();
             }
         }
     }

@@ -49,5 +49,42 @@ namespace BRARENEX.Web.Controllers
         {
             return string.Format(Localizer.Make("login")("OTPSentBy"), sentMethod);
         }
+
+        /// <summary>
+        /// The signed-in user as the service clients name it; the API knows the user from the
+        /// session's token, so no directory id or password is kept.
+        /// </summary>
+        protected Models.Shared.CrudUserModel CrudUser
+        {
+            get { return new Models.Shared.CrudUserModel { UserName = UserName }; }
+        }
+
+        /// <summary>The state of the page the request came from (its statename parameter).</summary>
+        protected string StateName
+        {
+            get { return Request?["statename"]; }
+        }
+
+        /// <summary>The organization chosen in the session (CurrentOrgId), 0 when none is.</summary>
+        protected int CurrentOrgId
+        {
+            get { return Session?["CurrentOrgId"] as int? ?? 0; }
+        }
+
+        /// <summary>The rows of a list page with their total count and the search that chose them.</summary>
+        protected Common.GridHelpers.GridOptionModel<T> BuildGridOption<T>(System.Collections.Generic.List<T> rows, int totalRecords, object search)
+        {
+            return new Common.GridHelpers.GridOptionModel<T> { Rows = rows, TotalRecords = totalRecords, Search = search };
+        }
+
+        protected JsonResult ShowErrorJson(string message)
+        {
+            return Json(new { success = false, message }, JsonRequestBehavior.AllowGet);
+        }
+
+        protected JsonResult ShowErrorJson(System.Exception exception)
+        {
+            return ShowErrorJson(exception.Message);
+        }
     }
 }

@@ -7,22 +7,18 @@ namespace BRARENEX.Web.Controllers
     using System.Web;
     using System.Web.Mvc;
     using BRARENEX.Common.Constants;
+    using BRARENEX.Common.Helpers;
     using BRARENEX.Common.LocalizationResources;
     using BRARENEX.Common.Logging;
     using BRARENEX.Library.Extensions;
     using BRARENEX.Web.Attributes.ActionFilter;
-    using BRARENEX.Web.Attributes.ExceptionFilter;
-    using BRARENEX.Web.Common.Annotations;
     using BRARENEX.Web.Common.Enums;
-    using BRARENEX.Web.Common.ApiRequests;
     using BRARENEX.Web.Common.Communication;
     using BRARENEX.Web.Common.GridHelpers;
     using BRARENEX.Web.Common.ServiceClients;
-    using BRARENEX.Web.Extensions;
     using BRARENEX.Web.Models;
     using BRARENEX.Web.Models.Databases;
     using BRARENEX.Web.Models.FailoverCluster;
-    using BRARENEX.Web.Models.RoleTypes;
     using BRARENEX.Web.Models.Security;
     using BRARENEX.Web.Models.Servers;
     using BRARENEX.Web.Models.Providers;
@@ -684,6 +680,12 @@ namespace BRARENEX.Web.Controllers
                 server.Model.OSType == "WINDOWS" ? Resources.InfoMachineRbootDisabled : Resources.InfoLinuxMachineRebootDisabled),
                 JsonRequestBehavior.AllowGet);
             }
+        }
+
+        /// <summary>Every server role, with those configured on the server marked (none for a server not recorded yet).</summary>
+        private void BindServerRoles(ServerModel serverModel)
+        {
+            serverModel.ServerRoles = serverModel.ServerId > 0 ? _serverClient.GetServerRoles(serverModel.ServerId) : new List<ServerRoleItemModel>();
         }
 
         #region Servers

@@ -61,6 +61,28 @@ namespace BRARENEX.Web.Common.ServiceClients
             return JsonConvert.DeserializeObject<RepositoryModel>(response.Content.ReadAsStringAsync().Result);
         }
 
+        /// <summary>Whether the control service (the agent) of the server answers: its services are listed (server-info).</summary>
+        public T CheckcontrolserviceExistsonRepo<T>(int activeDirectoryId, string server, string username, string password, string providerName)
+            where T : BRARENEX.Web.Models.Security.FileTransferApiResponse, new()
+        {
+            var webClient = CreateWebClient();
+            var uri = new Uri(GetFullWebApiServiceUri("server-info/" + Uri.EscapeDataString(server ?? "") + "/system-services"));
+            var response = webClient.GetAsync(uri).Result;
 
+            return new T { StatusCode = response.StatusCode, IsSuccess = response.IsSuccessStatusCode, ErrorMessage = response.IsSuccessStatusCode ? null : response.ReasonPhrase };
+        }
+
+        /// <summary>What the agent of the server tells of its machine, as the servers page reads it.</summary>
+        public T GetServerInfoApi<T>(int activeDirectoryId, string serverIp, string platform, string userName, string userPassword, string providerCode)
+            where T : BRARENEX.Web.Models.Servers.ServerApiResponse, new()
+        {
+            return new ServersServiceClient().GetServerInfoApi<T>(activeDirectoryId, serverIp, platform, userName, userPassword);
+        }
+
+        /// <summary>The API has no route that restarts a server: a failed answer saying so.</summary>
+        public T RebootServerApi<T>(int serverId) where T : BRARENEX.Web.Models.Servers.ServerApiResponse, new()
+        {
+            return new T { StatusCode = System.Net.HttpStatusCode.NotImplemented, IsSuccess = false, ErrorMessage = "The API has no route that restarts a server" };
+        }
     }
 }

@@ -37,9 +37,15 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         protected HttpClient HttpRequest { get; }
 
-        protected Uri GetFullWebApiServiceUri(string relativeUri)
+        /// <summary>The client of the API (the clients that build their own URIs call it so).</summary>
+        protected HttpClient CreateWebClient()
         {
-            return new Uri(HttpRequest.BaseAddress, relativeUri);
+            return HttpRequest;
+        }
+
+        protected string GetFullWebApiServiceUri(string relativeUri)
+        {
+            return new Uri(HttpRequest.BaseAddress, relativeUri).ToString();
         }
 
         /// <summary>

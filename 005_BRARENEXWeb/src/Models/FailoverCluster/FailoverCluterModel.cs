@@ -23,6 +23,9 @@ namespace BRARENEX.Web.Models.FailoverCluster
         [LocalizedRequired("virtualization-server", "JS22")]
         public string DisplayName { get; set; }
 
+        /// <summary>The cluster's name as pages show it: its display name.</summary>
+        public string Name { get { return DisplayName; } }
+
         [LocalizedRequired("virtualization-server", "JS18")]
         public string FailoverIp { get; set; }
 

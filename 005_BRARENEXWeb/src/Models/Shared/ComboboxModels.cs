@@ -1,0 +1,30 @@
+namespace BRARENEX.Web.Models.Shared
+{
+    /// <summary>An option of a combo box: the text shown and the value posted.</summary>
+    public class ComboboxDataOption
+    {
+        public string DataTextField { get; set; }
+        public string DataValueField { get; set; }
+    }
+
+    /// <summary>An option of a combo box filled by an ajax call.</summary>
+    public class AyncComboboxDataOptionModel
+    {
+        public AyncComboboxDataOptionModel()
+        {
+        }
+
+        public AyncComboboxDataOptionModel(string id, string name)
+        {
+            Id = id;
+            Value = id;
+            Name = name;
+            Text = name;
+        }
+
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Text { get; set; }
+        public object Value { get; set; }
+    }
+}
