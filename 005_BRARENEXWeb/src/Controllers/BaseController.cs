@@ -1,6 +1,8 @@
 using System.Web.Mvc;
 using BRARENEX.Web.Common;
 using BRARENEX.Web.Common.ServiceClients;
+using BRARENEX.Web.Models.Shared;
+using BRARENEX.Common.Helpers;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -40,6 +42,51 @@ namespace BRARENEX.Web.Controllers
         {
             get { return Session?[OtpPendingSessionKey] != null; }
             set { if (value) Session[OtpPendingSessionKey] = true; else Session.Remove(OtpPendingSessionKey); }
+        }
+
+        /// <summary>
+        /// The id of the signed-in user: the API tells it for the session's token once, the session keeps it.
+        /// </summary>
+        protected int CurrentUserId
+        {
+            get
+            {
+                if (Session?["UserId"] == null && !string.IsNullOrEmpty(bearerToken))
+                {
+                    Session["UserId"] = new AuthServiceClient().Login(bearerToken, sso: true).UserId;
+                }
+                return Session?["UserId"] as int? ?? 0;
+            }
+        }
+
+        /// <summary>The role id of the signed-in user, when the session holds one (else 0).</summary>
+        protected int CurrentUserRole
+        {
+            get { return Session?["RoleId"] as int? ?? 0; }
+        }
+
+        /// <summary>The API token of the session, as the calls that name an API key take it.</summary>
+        protected string ApiKey
+        {
+            get { return bearerToken; }
+        }
+
+        /// <summary>The message the next page shows as done.</summary>
+        protected void SetConfirmationMessage(string message)
+        {
+            TempData["ConfirmationMessage"] = message;
+        }
+
+        /// <summary>The message the next page shows as failed.</summary>
+        protected void SetFailureNotificationMessage(string message)
+        {
+            TempData["FailureMessage"] = message;
+        }
+
+        /// <summary>The panel's settings that pages show beside their data.</summary>
+        protected AdminHostSettingsModel FetchAdminHostSettings()
+        {
+            return new AdminHostSettingsModel { FrontEndWebsiteUrl = ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl) };
         }
 
         /// <summary>

@@ -1,9 +1,6 @@
 using System;
 using System.Net;
 using System.Web.Mvc;
-using BRARENEX.Web.Common.Table;
-using BRARENEX.Web.Common.Table.Cell;
-using BRARENEX.Web.Common.Table.Row;
 using BRARENEX.Web.Models.Websites;
 using BRARENEX.Web.Models.Dns;
 using BRARENEX.Web.Common;
@@ -13,6 +10,8 @@ using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Models.Support;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Common.Helpers;
+using BRARENEX.Common.Helpers;
+using UserRoles = BRARENEX.Common.Helpers.Enums.UserRoles;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -252,7 +251,7 @@ namespace BRARENEX.Web.Controllers
 
         public JsonResult CheckSimpleDnsConnectivity(int serverId, string apiUrl, string userId, string password)
         {
-            bool isSuccess = _dnsServiceClient.CheckSimpleDnsConnectivity(apiUrl, userId, password);
+            bool isSuccess = _dnsServiceClient.CheckSimpleDnsConnectivity(apiUrl, userId, password, serverId);
             return Json(isSuccess, JsonRequestBehavior.AllowGet);
         }
 

@@ -46,5 +46,8 @@ namespace BRARENEX.Web.Models.Dns
         public bool SaveReload { get; set; }
 
         public string DnsServerType { get; set; }
+
+        /// <summary>Whether the page lets the zone's records be edited.</summary>
+        public bool AllowEditZoneFile { get; set; }
     }
 }

@@ -23,5 +23,7 @@ namespace BRARENEX.Web.Models.Dns
         [Display(Name = "Save and Reload")]
 		public bool SaveReload { get; set; } = true;
 
+        public Support.SystemLogModel SystemLog { get; set; }
+
     }
 }
