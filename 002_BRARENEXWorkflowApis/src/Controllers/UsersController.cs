@@ -4,7 +4,6 @@ using BRARENEX.Common.Constants.Middleware;
 using BRARENEX.Common.ErrorMessages.Workflow;
 using BRARENEX.Common.Hooks.UserTypes.Workflow;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Common;
 using BRARENEX.Workflow.Apis.Models.BillingConfig;
 using BRARENEX.Workflow.Apis.Models.User;
 using BRARENEX.Workflow.Apis.Services;
@@ -77,7 +76,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="input">Instance of User (AddUserDto) with {UserName,Password,FullName, OrganizationId, TimeZone} properties</param>
         /// <returns>Success(201-Creted), or 401(Unauthorized), 424 (Error while admin configuration), 409 - Conflict (Duplicate name),  OR 400 - Bad Reuqest (if user name is not unique)</returns>        
         [ValidateModel]
-        [Audit("Users", "AddUser", string.Empty, "input.UserName")]
+        [Audit("Users", "AddUser", "", "input.UserName")]
         [HttpPost]
         [Route("")]
         public HttpResponseMessage AddUser(AddUserDto input)
@@ -123,7 +122,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{userId:int:min(0)}")]
         [ValidateModel]
         [HttpPut]
-        [Audit("Users", "UpdateUser", "userId", string.Empty)]
+        [Audit("Users", "UpdateUser", "userId", "")]
         public HttpResponseMessage UpdateUser(int userId, UserUpdateDto user)
         {
             var response = ExecuteRequest(() =>
@@ -149,7 +148,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="disableOptionDto">disableOptionDto contains options to disable user.</param>
         [Route("{userId:int:min(1)}/disable")]
         [HttpPut]
-        [Audit("Users", "DisableUser", "userId", string.Empty)]
+        [Audit("Users", "DisableUser", "userId", "")]
         public HttpResponseMessage DisableUser(int userId, UserDisableOptionDto disableOptionDto)
         {
             var response = ExecuteRequest(() =>
@@ -178,7 +177,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{userId:int:min(1)}/enable")]
         [ValidateModel]
         [HttpPut]
-        [Audit("Users", "EnableUser", "userId", string.Empty)]
+        [Audit("Users", "EnableUser", "userId", "")]
         public HttpResponseMessage EnableUser(int userId)
         {
             var response = ExecuteRequest(() =>
@@ -203,7 +202,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("{userId:int:min(0)}/change-password")]
         [ValidateModel]
-        [Audit("Users", "ChangePassword", "userId", string.Empty)]
+        [Audit("Users", "ChangePassword", "userId", "")]
         [HttpPut]
         public HttpResponseMessage ChangePassword(int userId, UserChangePasswordDto userPasswordDto)
         {
@@ -258,7 +257,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>
         /// Used to delete a user
         /// </summary>
-        [Audit("Users", "DeleteUser", "userId", string.Empty)]
+        [Audit("Users", "DeleteUser", "userId", "")]
         [Route("{userId:int:min(1)}")]        
         [HttpDelete]
         public HttpResponseMessage DeleteUser(int userId,bool advanceDelete=false)
@@ -336,7 +335,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{userId:int:min(0)}/description")]        
         [HttpPut]
         [ValidateModel]
-        [Audit("Users", "EditUserDetails", "userId", string.Empty)]
+        [Audit("Users", "EditUserDetails", "userId", "")]
         public HttpResponseMessage EditUserDetails(int userId, UserChangeDescriptionDto userDetail)
         {
             return this.ExecuteRequest(() => Request.CreateResponse(HttpStatusCode.OK,
@@ -395,7 +394,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// Used to update a user's billing config
         /// </summary>
         [Route("{userId:int:min(1)}/user-billing-config",Name="UpdateUserBillingConfig")]
-        [Audit("Users","UpdateUserBillingConfig","userId",string.Empty)]
+        [Audit("Users","UpdateUserBillingConfig","userId","")]
         [HttpPut]
         public HttpResponseMessage UpdateUserBillingConfig(int userId, UserBillingCreditDto userBillingConfig)
         {
@@ -423,7 +422,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("{userId:int:min(1)}/resumebillingcycle")]
         [ValidateModel, HttpPost]
-        [Audit("billingConfig", "ResumeBillingCycle", "userId", string.Empty)]
+        [Audit("billingConfig", "ResumeBillingCycle", "userId", "")]
         [AllowDefaulter]
         public HttpResponseMessage ResumeBillingCycle(int userId)
         {
@@ -440,7 +439,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("{userId:int:min(0)}/general-profile")]
         [ValidateModel]
-        [Audit("Users", "UpdateUserProfile", "userId", string.Empty)]
+        [Audit("Users", "UpdateUserProfile", "userId", "")]
         [HttpPut]
         public HttpResponseMessage UpdateUserProfile(int userId, UserProfileDto input)
         {
@@ -508,7 +507,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("{userId:int:min(0)}/microsoft-profile")]
         [ValidateModel]
-        [Audit("Users", "UpdateUserMicrosoftProfile", "userId", string.Empty)]
+        [Audit("Users", "UpdateUserMicrosoftProfile", "userId", "")]
         [HttpPut]
         public HttpResponseMessage UpdateUserMicrosoftProfile(int userId, UserMicrosoftProfileDto input)
         {
@@ -573,7 +572,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("billing-profiles/{billingProfileId:int:min(1)}")]
         [ValidateModel]        
         [HttpPut]
-        [Audit("Users", "UpdateBillingProfile", "input.UserId", string.Empty)]
+        [Audit("Users", "UpdateBillingProfile", "input.UserId", "")]
         public HttpResponseMessage UpdateBillingProfile(int billingProfileId, BillingProfileDto input)
         {
             return this.ExecuteRequest(() =>
@@ -587,7 +586,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// Used to activate a billing profile
         /// </summary>
         [Route("billing-profiles/{billingProfileId:int:min(1)}/activate"), HttpPut]
-        [Audit("Users", "ActivateBillingProfile", "billingProfileId", string.Empty)]
+        [Audit("Users", "ActivateBillingProfile", "billingProfileId", "")]
         public HttpResponseMessage ActivateBillingProfile(int billingProfileId)
         {
             return this.ExecuteRequest(() =>
@@ -600,7 +599,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>
         /// Used to deactivate a Billing Profile
         /// </summary>
-        [Audit("Users", "DeactivateBillingProfile", "billingProfileId", string.Empty)]
+        [Audit("Users", "DeactivateBillingProfile", "billingProfileId", "")]
         [Route("billing-profiles/{billingProfileId:int:min(1)}/deactivate"), HttpPut]
         public HttpResponseMessage DeactivateBillingProfile(int billingProfileId)
         {
@@ -614,7 +613,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>
         /// Used to set default billing profile for user.
         /// </summary>
-        [Audit("Users", "SetDefaultBillingProfile", "billingProfileId", string.Empty)]
+        [Audit("Users", "SetDefaultBillingProfile", "billingProfileId", "")]
         [Route("billing-profiles/{billingProfileId:int:min(1)}/default"), HttpPut]
         public HttpResponseMessage SetDefaultBillingProfile(int billingProfileId)
         {
@@ -657,7 +656,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// Used to delete a billing profile
         /// </summary>
         [Route("billing-profiles/{billingProfileId:int:min(1)}"), HttpDelete]
-        [Audit("Users", "DeleteBillingProfile", "billingProfileId", string.Empty)]
+        [Audit("Users", "DeleteBillingProfile", "billingProfileId", "")]
         public HttpResponseMessage DeleteBillingProfile(int billingProfileId)
         {return this.ExecuteRequest(() => Request.CreateResponse(HttpStatusCode.OK, _userTransaction.DeleteProfile(CurrentUser.UserId,billingProfileId, CurrentUser.UserId)));
         }
@@ -692,7 +691,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// Used to confirm the password reterival process of a user.
         /// </summary>
         [Route("passwords/{confirmationHash}/confirm"), HttpGet, AllowAnonymous]
-        [Audit("Users", "SendPasswordConfirm", "confirmationHash", string.Empty)]
+        [Audit("Users", "SendPasswordConfirm", "confirmationHash", "")]
         public HttpResponseMessage SendPasswordConfirm(string confirmationHash)
         {
             return this.ExecuteRequest(() =>
@@ -738,7 +737,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </summary>
         [Route("device-signin")]
         [ValidateModel, HttpPut,
-         Audit("Users", "UpdateUserDeviceId",string.Empty,"userDevice.DeviceId")]
+         Audit("Users", "UpdateUserDeviceId","","userDevice.DeviceId")]
         public HttpResponseMessage UpdateUserDeviceId([FromUri] UserDeviceDto userDevice)
         {
             return this.ExecuteRequest(() => Request.CreateResponse(HttpStatusCode.OK, _userTransaction.UpdateUserDeviceId(CurrentUser.UserId, 
@@ -749,7 +748,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// Used to delete a user device from signin list.
         /// </summary>
         [Route("device-signin")]
-        [Audit("Users", "DeleteUserDeviceId", string.Empty, "deviceId")]
+        [Audit("Users", "DeleteUserDeviceId", "", "deviceId")]
         [HttpDelete]
         public HttpResponseMessage DeleteUserDeviceId(string deviceId)
         {

@@ -15,6 +15,7 @@ using BRARENEX.Workflow.Apis.Hooks.v1.Api.Models;
 using BRARENEX.Workflow.Apis.Models.Authentication;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.User;
+using User = BRARENEX.DAL.Entities.User;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Services

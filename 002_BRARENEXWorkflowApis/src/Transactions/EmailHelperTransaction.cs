@@ -12,6 +12,7 @@ using BRARENEX.Workflow.Apis.Attributes;
 using BRARENEX.Workflow.Apis.Models.ModuleNotification;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.User;
+using User = BRARENEX.DAL.Entities.User;
 using BRARENEX.Workflow.Apis.Transactions.Helper.Emails;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 

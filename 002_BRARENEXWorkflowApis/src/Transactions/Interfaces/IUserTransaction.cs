@@ -53,5 +53,29 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateUserDevice(UserDeviceDto userDevice);
         StatusDto DeleteUserDevice(string deviceId, int userId);
         UserProfilesDto GetAllUserGeneralProfiles(UserProfileDto userProfileDto);
+
+        // The forms UsersController calls
+        User AddUser(User user);
+        /// <summary>Null when the update is done; the user holding the e-mail address when it is taken.</summary>
+        User UpdateUser(User user);
+        /// <summary>Null when there is no such user.</summary>
+        User GetUserById(int userId, bool addRole);
+        bool IsLoginNameExists(string userName);
+        UsersDto GetAllUsers(int apiUserId, int? conditionalApiUserId, UsersSearchDto searchDto);
+        StatusDto ChangePrimaryOwnership(int newOwnerId, int userId);
+        System.Collections.Generic.List<int> GetRegisteredServers(int userId, out bool hasRegisteredServers);
+        StatusDto UpdateUserDetails(int userId, int apiUserId, UserChangeDescriptionDto userDetail);
+        StatusDto ActivateBillingProfile(int billingProfileId, bool isActivate, int modifiedBy);
+        StatusDto ChangeDefaultProfileState(int userId, int billingProfileId, int modifiedBy);
+        BillingProfileDto GetBillingProfileDetails(int billingProfileId, int userId);
+        BillingProfilesDto GetAllBillingProfiles(int userId, BillingProfileSearchDto searchDto);
+        StatusDto DeleteProfile(int userId, int billingProfileId, int modifiedBy);
+        StatsListDto GetAllStats(string statsType, int ownerId, string accessToken);
+        PasswordResultDto RetrievePassword(string userName);
+        PasswordResultDto SendPasswordToUser(string confirmationHash);
+        PasswordResultDto SendPasswordChangeRequest(int apiUserId, string userName);
+        StatusDto UpdateUserDeviceId(int userId, string deviceId, string deviceTypeCode, string subscriptionId);
+        StatusDto DeleteUserDeviceId(int userId, string deviceId);
+        UserDevicesDto GetAllUserDevices(int userId);
     }
 }

@@ -22,6 +22,10 @@ namespace BRARENEX.DAL.Entities
         public DateTime CreatedDate { get; set; }
         public bool? IsHost { get; set; }
         public bool IsActive { get; set; }
+        public string Description { get; set; }
+        public string DescriptionType { get; set; }
+        /// <summary>The hash a password request mailed, until the request is confirmed.</summary>
+        public string PasswordResetHash { get; set; }
         public UserRole Role { get; set; }
         public UserOrganizationPortalSetting UserOrganizationPortalSetting { get; set; }
     }

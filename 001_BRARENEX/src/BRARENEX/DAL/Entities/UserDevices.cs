@@ -46,6 +46,8 @@ namespace BRARENEX.DAL.Entities
         get { return _DeviceName; }
         set { _DeviceName = value; }
         }
+        /// <summary>Where notifications to the device go (its push subscription).</summary>
+        public string SubscriptionId { get; set; }
         #endregion Public Properties
 
         #region Public Functions
