@@ -21,7 +21,7 @@ namespace BRARENEX.Tests
             DatabaseSchema.EnsureCreated();
         }
 
-        private static string MailTo(string address, string subject)
+        internal static string MailTo(string address, string subject)
         {
             var smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
             var folder = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, smtp.SpecifiedPickupDirectory.PickupDirectoryLocation);

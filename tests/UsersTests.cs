@@ -4,8 +4,13 @@ using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
+using System.Text.RegularExpressions;
+using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Autofac;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -35,9 +40,9 @@ namespace BRARENEX.Tests
 
         private static JToken Body(HttpResponseMessage response, HttpStatusCode expected)
         {
-            var text = response.Content.ReadAsStringAsync().Result;
+            var text = response.Content == null ? "" : response.Content.ReadAsStringAsync().Result;
             Assert.True(response.StatusCode == expected, response.StatusCode + ": " + text);
-            return JToken.Parse(text);
+            return text.Length == 0 ? JValue.CreateNull() : JToken.Parse(text);
         }
 
         [Fact]
@@ -97,6 +102,89 @@ namespace BRARENEX.Tests
             Assert.Contains(roles, x => (string)x["Name"] == "role-" + roleId);
             var bulk = Body(Send(HttpMethod.Put, "permissions/bulk", new { Permissions = new[] { "UserRoles" }, UserId = user.Id }, "host", _token), HttpStatusCode.OK);
             Assert.True((bool)bulk["UserRoles"]);
+        }
+    
+
+        private int AddCustomer(string name)
+        {
+            Body(Send(HttpMethod.Post, "panel-users", new { UserName = name, Password = "secret1", FullName = "Customer", Email = name + "@localhost.localdomain", RoleId = 7 }, "host", _token), HttpStatusCode.Created);
+            return (int)Body(Send(HttpMethod.Get, "panel-users?UserName=" + name, null, "host", _token), HttpStatusCode.OK)["Users"].Single()["UserId"];
+        }
+
+        private static int[] QueuedTypes(int userId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var types = new UnitOfWork().Repository<QueuedOperation>().Where(q => q.UserId == userId).OrderBy(q => q.Id).Select(q => q.OperationTypeId).ToArray();
+                scope.Complete();
+                return types;
+            }
+        }
+
+        [Fact]
+        public void The_host_creates_lists_and_updates_a_customer_that_signs_in_and_its_state_changes_are_queued_then_carried_out()
+        {
+            var name = "cust-" + Guid.NewGuid().ToString("N");
+            var id = AddCustomer(name);
+            Body(Send(HttpMethod.Put, "panel-users/" + id, new { FullName = "Customer Two", Email = name + "@localhost.localdomain", RoleId = 7 }, "host", _token), HttpStatusCode.OK);
+            Assert.Equal("Customer Two", (string)Body(Send(HttpMethod.Get, "panel-users/" + id, null, "host", _token), HttpStatusCode.OK)["FullName"]);
+            Assert.True((bool)ApiCoreTests.SignIn(name, "secret1")["Success"]);
+
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/disable", new { }, "host", _token), HttpStatusCode.OK);
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/enable", null, "host", _token), HttpStatusCode.OK);
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/change-password", new { Password = "secret2" }, "host", _token), HttpStatusCode.OK);
+            Body(Send(HttpMethod.Delete, "panel-users/" + id, null, "host", _token), HttpStatusCode.OK);
+            Assert.Equal(new[] { OperationTypes.ADD_USER, OperationTypes.DISABLE_USER, OperationTypes.CHANGE_USER_PASSWORD, OperationTypes.DELETE_USER }.Select(t => (int)t), QueuedTypes(id));
+
+            var services = AutofacWebApiConfig.Container.Resolve<IUserServicesTransaction>();
+            Assert.True(services.DisableUsers().Success);
+            Assert.False((bool)ApiCoreTests.SignIn(name, "secret1")["Success"]);
+            Assert.True(services.AdvancedDelete().Success);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, "panel-users/" + id, null, "host", _token).StatusCode);
+            var logs = Body(Send(HttpMethod.Get, "audit-logs?Module=Users&PageSize=20", null, "host", _token), HttpStatusCode.OK)["AuditLogs"];
+            Assert.Contains(logs, x => (string)x["ActionName"] == "AddUser" && (string)x["Name"] == name);
+            Assert.Contains(logs, x => (string)x["ActionName"] == "DeleteUser" && (int)x["ActionObjectId"] == id);
+        }
+
+        [Fact]
+        public void A_second_user_with_a_taken_login_name_is_refused_and_a_customer_without_the_right_is_refused()
+        {
+            var name = "cust-" + Guid.NewGuid().ToString("N");
+            AddCustomer(name);
+
+            var again = Send(HttpMethod.Post, "panel-users", new { UserName = name, Password = "other1" }, "host", _token);
+            Assert.Equal(HttpStatusCode.Conflict, again.StatusCode);
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Get, "panel-users/user-names/" + name, null, "host", _token).StatusCode);
+            var customerToken = (string)ApiCoreTests.SignIn(name, "secret1")["Token"];
+            var refused = Send(HttpMethod.Get, "panel-users", null, name, customerToken);
+            Assert.Equal(HttpStatusCode.Unauthorized, refused.StatusCode);
+            Assert.Contains("permission denied", refused.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void A_password_request_mails_a_confirmation_whose_hash_sets_and_mails_a_new_password()
+        {
+            var name = "cust-" + Guid.NewGuid().ToString("N");
+            AddCustomer(name);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var templates = new UnitOfWork().Repository<EmailTemplate>();
+                if (!templates.Any(t => t.TemplateName == "PasswordRetrieval" && t.OwnerId == 0))
+                {
+                    templates.Add(new EmailTemplate { TemplateName = "PasswordRetrieval", Subject = "Password of {{login_name}}", TemplateBody = "Confirm: {{confirmation_hash}}" });
+                    templates.Add(new EmailTemplate { TemplateName = "PasswordChanged", Subject = "New password of {{login_name}}", TemplateBody = "Password: {{password}}" });
+                }
+                scope.Complete();
+            }
+
+            Body(ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/" + name + "/request")), HttpStatusCode.OK);
+            var hash = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "Password of " + name), @"Confirm: (\w+)").Groups[1].Value;
+            Assert.Equal(HttpStatusCode.BadRequest, ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/wrong-hash/confirm")).StatusCode);
+            Body(ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/" + hash + "/confirm")), HttpStatusCode.OK);
+
+            var password = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "New password of " + name), @"Password: (\w+)").Groups[1].Value;
+            Assert.False((bool)ApiCoreTests.SignIn(name, "secret1")["Success"]);
+            Assert.True((bool)ApiCoreTests.SignIn(name, password)["Success"]);
         }
     }
 }

@@ -13,7 +13,15 @@ namespace BRARENEX.Workflow.Apis
         /// </summary>
         public static void Initialize()
         {
-            Mapper.Initialize(cfg => cfg.CreateMissingTypeMaps = true);
+            Mapper.Initialize(cfg =>
+            {
+                cfg.CreateMissingTypeMaps = true;
+                // UsersController's maps onto the user: only what the input holds
+                cfg.CreateMap<Models.User.AddUserDto, Models.User.User>(MemberList.None);
+                cfg.CreateMap<Models.User.UserUpdateDto, Models.User.User>(MemberList.None);
+                cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None);
+                cfg.CreateMap<Models.User.UserProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.Email, o => o.MapFrom(s => s.EmailPrimary));
+            });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {
                 foreach (var creator in type.GetCustomAttributes<AutoMapperMapCreatorAttribute>())

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 
@@ -10,6 +11,10 @@ namespace BRARENEX.Workflow.Apis
             config.MapHttpAttributeRoutes();
             config.MessageHandlers.Add(new AuditHandler());
             AutofacWebApiConfig.Initialize(config);
+            // The rights ValidateRights checks: one permission category per controller.
+            Transactions.PermissionCategoryTransaction.AddMissingCategories(typeof(WebApiConfig).Assembly.GetTypes()
+                .Where(t => typeof(ApiController).IsAssignableFrom(t) && !t.IsAbstract && t.Name.EndsWith("Controller"))
+                .Select(t => t.Name.Substring(0, t.Name.Length - "Controller".Length)));
         }
     }
 }

@@ -6,7 +6,12 @@ namespace BRARENEX.Common.Constants
         REVERT_USER = 3001,
         RESTORE_USER = 3002,
         ADVANCED_DELETE_USER = 3003,
-        MOVE_WEBSITE = 3004
+        MOVE_WEBSITE = 3004,
+        ADD_USER = 3005,
+        DISABLE_USER = 3006,
+        ENABLE_USER = 3007,
+        CHANGE_USER_PASSWORD = 3008,
+        DELETE_USER = 3009
     }
 
     /// <summary>The queued operation types a user may cancel (the same ids as OperationTypes).</summary>

@@ -189,7 +189,16 @@ namespace BRARENEX.Common.Constants.Middleware
             Message = message;
         }
 
+        public JobStatus(int status, string message)
+        {
+            Status = status;
+            Message = message;
+        }
+
         public string Message { get; set; }
+
+        /// <summary>The status of the object the job concerns (e.g. a UserStatus), when it names one.</summary>
+        public int? Status { get; set; }
     }
 }
 
@@ -222,7 +231,8 @@ namespace BRARENEX.Common.Hooks.UserTypes.Workflow
     /// <summary>The role a token acts in.</summary>
     public enum HooksActingAsTypes
     {
-        Administrator
+        Administrator,
+        User
     }
 }
 

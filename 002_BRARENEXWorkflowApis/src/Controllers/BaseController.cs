@@ -101,7 +101,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                             ConditionalApiUserId = ConditionalApiUserId,
                             CurrentUserRoleTypeId = user.RoleId,
                             IsHost = user.IsHost == true,
-                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin
+                            IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin,
+                            AccessToken = AuthToken
                         };
                         using (new UnitOfWorkScope())
                         {

@@ -19,7 +19,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 {
     [RoutePrefix("panel-users")]
     [ValidateRights]
-    public class UsersController : BaseController
+    public partial class UsersController : BaseController
     {
         private readonly IEmailHelperTransaction _emailHelperTransaction;
         private readonly IUserPermissionsTransaction _userPermTransaction;
@@ -92,7 +92,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     throw new UnauthorizedAccessException(WorkflowErrorMessages.AccessOrganizationResources);
 
                 input.CreatedBy = CurrentUser.UserId;
-                _userTransaction.AddUser(Mapper.Map<AddUserDto, User>(input));
+                input.UserId = _userTransaction.AddUser(Mapper.Map<AddUserDto, User>(input)).UserId;
                 var createdResponse = Request.CreateResponse(HttpStatusCode.Created, new JobStatus(MiddlewareRegistry.UserCreationQueued));
                 _queuedOperationTransaction.AddQueuedOperation(BuildAddUserOperation(createdResponse.Content, input.UserId));
                 return createdResponse;

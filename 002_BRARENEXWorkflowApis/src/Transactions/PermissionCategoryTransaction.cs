@@ -101,6 +101,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return UpdatePermissions(permissionsCategoryDto);
         }
 
+        /// <summary>
+        /// Adds a category for each name that has none: the rights ValidateRights checks by
+        /// controller name, made at start so that roles can be granted them.
+        /// </summary>
+        public static void AddMissingCategories(IEnumerable<string> names)
+        {
+            DatabaseSchema.EnsureCreated();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var categories = new UnitOfWork().Repository<PermissionCategory>();
+                var existing = categories.Select(x => x.Name).ToList();
+                foreach (var name in names.Except(existing).Distinct().ToList())
+                {
+                    categories.Add(new PermissionCategory { Name = name });
+                }
+                scope.Complete();
+            }
+        }
+
         private static PermissionCategoryDto ToDto(PermissionCategory category, int roleId, PermissionCategoryPermissions grant)
         {
             return new PermissionCategoryDto

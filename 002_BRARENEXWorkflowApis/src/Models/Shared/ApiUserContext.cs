@@ -47,5 +47,33 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         {
             return UserId;
         }
+
+        /// <summary>The token the request was signed with.</summary>
+        public string AccessToken { get; set; }
+
+        /// <summary>What the token says of the caller: whom it acts as and for whom.</summary>
+        public AccessTokenData AccessTokenData => new AccessTokenData
+        {
+            Payload = new AccessTokenPayload { ActingAs = (int)(IsAdmin ? BRARENEX.Common.Hooks.UserTypes.Workflow.HooksActingAsTypes.Administrator : BRARENEX.Common.Hooks.UserTypes.Workflow.HooksActingAsTypes.User) },
+            AccountList = new AccessTokenAccounts { ConditionalApiUserId = ConditionalApiUserId }
+        };
+    }
+
+    public class AccessTokenData
+    {
+        public AccessTokenPayload Payload { get; set; }
+
+        public AccessTokenAccounts AccountList { get; set; }
+    }
+
+    public class AccessTokenPayload
+    {
+        /// <summary>A HooksActingAsTypes value.</summary>
+        public int ActingAs { get; set; }
+    }
+
+    public class AccessTokenAccounts
+    {
+        public int? ConditionalApiUserId { get; set; }
     }
 }
