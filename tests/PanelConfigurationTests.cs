@@ -79,5 +79,33 @@ namespace BRARENEX.Tests
             Assert.Equal(message, (string)logged["Message"]);
             Assert.Equal(message, (string)Read(Send(HttpMethod.Get, "error-logs/" + logged["Id"]))["Message"]);
         }
+
+        [Fact]
+        public void An_email_template_is_added_listed_changed_and_deleted()
+        {
+            var name = "template-" + Guid.NewGuid().ToString("N");
+            Read(Send(HttpMethod.Post, "panel-email-conf/email-templates/advance-settings", new { TemplateName = name, Subject = "Hello", TemplateBody = "Body" }));
+            var template = Read(Send(HttpMethod.Get, "panel-email-conf/email-templates?TemplateName=" + name))["data"]["EmailTemplates"].Single();
+            var id = (int)template["EmailTemplateId"];
+
+            Read(Send(HttpMethod.Put, "panel-email-conf/email-templates/" + id, new { TemplateName = name, Subject = "Changed", TemplateBody = "Body" }));
+            Assert.Equal("Changed", (string)Read(Send(HttpMethod.Get, "panel-email-conf/email-templates/advance-settings/" + name))["data"]["Subject"]);
+            Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id));
+            Read(Send(HttpMethod.Delete, "panel-email-conf/email-templates/" + id), HttpStatusCode.Forbidden);
+        }
+
+        [Fact]
+        public void A_ticket_is_opened_and_replied_to()
+        {
+            var ticket = Read(Send(HttpMethod.Post, "tickets", new { Subject = "Disk full", Description = "help" }));
+            var id = (int)ticket["TicketId"];
+            Assert.Equal("Open", (string)ticket["Status"]);
+
+            Read(Send(HttpMethod.Post, "tickets/" + id + "/replies", new { Message = "Cleaned up" }));
+            Assert.Equal("Cleaned up", (string)Read(Send(HttpMethod.Get, "tickets/" + id + "/replies"))["Responses"].Single()["Message"]);
+            Read(Send(HttpMethod.Post, "tickets/" + id + "/replies", new { Message = "" }), HttpStatusCode.BadRequest);
+            Read(Send(HttpMethod.Delete, "tickets/" + id));
+            Read(Send(HttpMethod.Get, "tickets/" + id), HttpStatusCode.NotFound);
+        }
     }
 }

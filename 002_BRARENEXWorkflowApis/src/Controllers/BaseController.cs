@@ -102,7 +102,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                             CurrentUserRoleTypeId = user.RoleId,
                             IsHost = user.IsHost == true,
                             IsAdmin = user.IsHost == true || user.RoleId == (int)Common.Helpers.Enums.UserRoles.Admin,
-                            AccessToken = AuthToken
+                            CacheToken = AuthToken
                         };
                         using (new UnitOfWorkScope())
                         {
@@ -127,6 +127,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
+        protected ApiUserContext HCUser { get { return ApiUserInfo; } }
+        protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
@@ -261,6 +263,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage SendUnAuthorizedResponse() { return CreateStatusResponse(HttpStatusCode.Unauthorized, "permission denied"); }
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
+
+        // The refusals of the sold-plan routes
+        protected const string SOLD_PLAN_NOT_FOUND = "SOLD_PLAN_NOT_FOUND";
+        protected const string SOLD_PLAN_EXCEEDS_RESOURCES = "SOLD_PLAN_EXCEEDS_RESOURCES";
+        protected const string SOLD_PLAN_INPUT_OWNER_NOT_FOUND = "SOLD_PLAN_INPUT_OWNER_NOT_FOUND";
+        protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
 
@@ -318,6 +326,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
+        protected HttpResponseMessage StatusCode(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
+
+        /// <summary>Announces the outcome of background work (no hook subscribers are kept here: it is logged).</summary>
+        protected void BroadcastHook(object hook)
+        {
+            BRARENEX.Common.Logging.LogHelper.LogActionResult(BRARENEX.Common.Logging.LogLevel.Info, "Hook", GetType().Name,
+                Newtonsoft.Json.JsonConvert.SerializeObject(hook), ApiUserId, Request?.RequestUri?.AbsoluteUri);
+        }
 
         // Runs an action that builds its own response (handed null to start from)
         protected HttpResponseMessage HandleRequest(Func<HttpResponseMessage, HttpResponseMessage> action) { return ExecuteRequest(() => action(null)); }

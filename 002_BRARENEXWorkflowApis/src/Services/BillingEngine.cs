@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -9,25 +8,25 @@ namespace BRARENEX.Workflow.Apis.Services
     public class BillingEngine
     {
         /// <summary>
-        /// Resumes the user's billing cycle: the user is billed again from now and is no longer a
-        /// defaulter.
+        /// Resumes the user's billing cycle (its UserBillingConfig): the user is billed again and
+        /// is no longer a defaulter.
         /// </summary>
         public void ChangeUserPlanState(int userId, int modifiedBy)
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var details = new UnitOfWork().Repository<UserBillingDetail>();
-                var detail = details.FirstOrDefault(d => d.UserId == userId) ?? new UserBillingDetail { UserId = userId };
-                detail.IsInBillingCycle = true;
-                detail.IsDefaulter = false;
-                detail.BillingStatusStartDate = DateTime.Now;
-                if (detail.Id == 0)
+                var configs = new UnitOfWork().Repository<UserBillingConfig>();
+                var config = configs.FirstOrDefault(c => c.UserId == userId) ?? new UserBillingConfig { UserId = userId };
+                config.IsInBillingCycle = true;
+                config.IsDefaulter = false;
+                config.ModifiedBy = modifiedBy;
+                if (config.UserConfigId > 0)
                 {
-                    details.Add(detail);
+                    configs.Update(config);
                 }
                 else
                 {
-                    details.Update(detail);
+                    configs.Add(config);
                 }
                 scope.Complete();
             }

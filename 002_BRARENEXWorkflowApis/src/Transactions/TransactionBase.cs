@@ -41,6 +41,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
             get { return _mapper; }
             set { _mapper = value; }
         }
+        /// <summary>The signed-in user of the current request (ApisContext), for work started outside it.</summary>
+        public static ApiUserContext LoggedInUser => new ApiUserContext { UserId = ApisContext.UserId, UserName = ApisContext.UserName, OwnerId = ApisContext.OwnerId, IsHost = ApisContext.IsHost };
+
         public TransactionBase(IErrorLogTransaction logger, string transectionName)
         {
             _logger = logger;
@@ -63,6 +66,34 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return query;
             }
             return query.Skip(paging.PageSize * (paging.Page > 0 ? paging.Page - 1 : 0)).Take(paging.PageSize);
+        }
+
+        /// <summary>
+        /// The settings of a configuration section (HcConfigurations rows), the owner's over the
+        /// panel's (OwnerId 0), by setting name.
+        /// </summary>
+        protected static List<GlobalSettings.HcConfigurations.ConfigurationItemDto> GetSectionSettings(string section, int ownerId = 0)
+        {
+            return new UnitOfWork().Repository<HcConfigurations>().Where(x => x.Section == section && (x.OwnerId == 0 || x.OwnerId == ownerId))
+                .OrderBy(x => x.OwnerId).ToList().GroupBy(x => x.SettingName)
+                .Select(g => new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = g.Key, Value = g.Last().Value }).ToList();
+        }
+
+        /// <summary>Stores each setting of the section for the owner, replacing its value.</summary>
+        protected static void SaveSectionSettings(string section, IEnumerable<GlobalSettings.HcConfigurations.ConfigurationItemDto> settings, int ownerId = 0)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<HcConfigurations>();
+                foreach (var setting in settings)
+                {
+                    var row = repository.FirstOrDefault(x => x.Section == section && x.SettingName == setting.SettingName && x.OwnerId == ownerId)
+                              ?? new HcConfigurations { Section = section, SettingName = setting.SettingName, OwnerId = ownerId };
+                    row.Value = setting.Value;
+                    repository.AddOrUpdate(row);
+                }
+                scope.Complete();
+            }
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Answers permission questions for API callers: role grants, personal and organisation grants,
     /// ownership chains, organisation membership and sub-unit rights.
     /// </summary>
-    public class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
+    public partial class UserPermissionsTransaction : TransactionBase, IUserPermissionsTransaction
     {
         public UserPermissionsTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
@@ -218,6 +218,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        /// <summary>The user's rights on each module (a permission category of that name), read when asked for.</summary>
+        public AssignedModulesDto GetAssignedModules(int userId)
+        {
+            return new AssignedModulesDto(moduleName => new UserPermissionDto
+            {
+                Create = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Post).Create,
+                Read = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Get).Read,
+                Update = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Put).Update,
+                Delete = ValidateUserRolePermissions(userId, moduleName, HttpMethod.Delete).Delete
+            });
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
         {
@@ -381,6 +393,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     return false;
                 }
             }
+        }
+
+        /// <summary>The Exchange policies assigned to the user on the server role (ExgConfTransaction keeps them).</summary>
+        public BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto GetUserExchangePolicies(int apiUserId, int userId, int serverRoleId)
+        {
+            return new ExgConfTransaction(_logger, nameof(ExgConfTransaction)).GetUserPolicies(userId, serverRoleId);
         }
 
         /// <summary>

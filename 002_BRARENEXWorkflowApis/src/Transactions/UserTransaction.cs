@@ -73,6 +73,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
         }
 
+        /// <summary>The user's Exchange policies on the server role become those handed in (ExgConfTransaction keeps them).</summary>
+        public BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPolicyListDto AssignExchangePolicies(int apiUserId, int userId, BRARENEX.Workflow.Apis.Models.ExchangeServer.UserPoliciesDto policies)
+        {
+            policies.UserId = userId;
+            policies.ApiUserId = apiUserId;
+            return new ExgConfTransaction(_logger, nameof(ExgConfTransaction)).AssignUserPolicies(policies);
+        }
+
         public ApiUserContext GetOwnerByUsername(string userName)
         {
             using (var scope = new UnitOfWorkScope())
@@ -666,18 +674,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return GetAllBillingProfiles(profile.UserId, profile);
         }
 
-        /// <summary>The user's billing state (UserBillingDetail row); a user never billed has none.</summary>
+        /// <summary>
+        /// The user's billing state: whether it is billed and a defaulter (its UserBillingConfig)
+        /// and its billing status since when (its UserBillingDetail); a user never billed has none.
+        /// </summary>
         public UserBillingDetailDto GetUserBillingDetails(int userId)
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var detail = new UnitOfWork().Repository<UserBillingDetail>().FirstOrDefault(d => d.UserId == userId);
+                var uow = new UnitOfWork();
+                var config = uow.Repository<UserBillingConfig>().FirstOrDefault(c => c.UserId == userId);
+                var detail = uow.Repository<UserBillingDetail>().FirstOrDefault(d => d.UserId == userId);
                 scope.Complete();
                 return new UserBillingDetailDto
                 {
                     UserId = userId,
-                    IsInBillingCycle = detail?.IsInBillingCycle == true,
-                    IsDefaulter = detail?.IsDefaulter == true,
+                    IsInBillingCycle = config?.IsInBillingCycle == true,
+                    IsDefaulter = config?.IsDefaulter == true,
                     BillingStatus = detail?.BillingStatus,
                     BillingStatusStartDate = detail?.BillingStatusStartDate,
                     Code = ((int)HttpStatusCode.OK).ToString(),
@@ -688,17 +701,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public DateTime? UpdateBilligStatusStartDate(UserBillingDetailDto userDto)
         {
-            return SaveBillingDetail(userDto, d => d.BillingStatusStartDate = userDto.BillingStatusStartDate).BillingStatusStartDate;
+            return SaveBillingDetail(userDto.UserId, d => d.BillingStatusStartDate = userDto.BillingStatusStartDate).BillingStatusStartDate;
         }
 
         public string UpdateBilligStatus(UserBillingDetailDto userDto)
         {
-            return SaveBillingDetail(userDto, d =>
-            {
-                d.BillingStatus = userDto.BillingStatus;
-                d.IsDefaulter = userDto.IsDefaulter;
-                d.IsInBillingCycle = userDto.IsInBillingCycle;
-            }).BillingStatus;
+            return SaveBillingDetail(userDto.UserId, d => d.BillingStatus = userDto.BillingStatus).BillingStatus;
         }
 
         #endregion
@@ -888,12 +896,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             };
         }
 
-        private static UserBillingDetail SaveBillingDetail(UserBillingDetailDto dto, Action<UserBillingDetail> change)
+        private static UserBillingDetail SaveBillingDetail(int userId, Action<UserBillingDetail> change)
         {
             using (var scope = new UnitOfWorkScope())
             {
                 var details = new UnitOfWork().Repository<UserBillingDetail>();
-                var detail = details.FirstOrDefault(d => d.UserId == dto.UserId) ?? new UserBillingDetail { UserId = dto.UserId };
+                var detail = details.FirstOrDefault(d => d.UserId == userId) ?? new UserBillingDetail { UserId = userId };
                 change(detail);
                 if (detail.Id == 0)
                 {
