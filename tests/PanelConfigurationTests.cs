@@ -107,5 +107,30 @@ namespace BRARENEX.Tests
             Read(Send(HttpMethod.Delete, "tickets/" + id));
             Read(Send(HttpMethod.Get, "tickets/" + id), HttpStatusCode.NotFound);
         }
+
+        [Fact]
+        public void A_message_sent_through_the_message_centre_is_read_by_its_recipient()
+        {
+            BRARENEX.DAL.Entities.User recipient;
+            using (var scope = new UnitOfWorkScope())
+            {
+                // A second administrator: the rights checks pass and it reads as itself.
+                recipient = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().Add(new BRARENEX.DAL.Entities.User
+                {
+                    UserName = "msg-" + Guid.NewGuid().ToString("N"), Password = "secret", FullName = "Ada Lovelace", Email = "ada@example.test", IsHost = true, IsActive = true, CreatedDate = DateTime.Now
+                });
+                scope.Complete();
+            }
+            var subject = "hello-" + Guid.NewGuid().ToString("N");
+            var sent = Read(Send(HttpMethod.Post, "message-center", new { MessageSubject = subject, MessageDescription = "body", ContactId = new[] { recipient.Id } }));
+            Assert.Contains(Read(Send(HttpMethod.Get, "message-center/sent-messages"))["Messages"], x => (string)x["MessageSubject"] == subject);
+
+            var token = (string)ApiCoreTests.SignIn(recipient.UserName, "secret")["Token"];
+            var received = JObject.Parse(ApiCoreTests.Get("message-center/received-messages", recipient.UserName, token).Content.ReadAsStringAsync().Result);
+            var message = received["Messages"].Single(x => (string)x["MessageSubject"] == subject);
+            Assert.Equal((int)sent["Id"], (int)message["Id"]);
+            Assert.False((bool)message["IsRead"]);
+            Assert.Equal(HttpStatusCode.OK, ApiCoreTests.Get("message-center/" + sent["Id"], recipient.UserName, token).StatusCode);
+        }
     }
 }

@@ -76,6 +76,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected int PanelUserId { get { return ConditionalApiUserId; } }
         protected int OwnerId { get { return ApiUserOwnerId; } }
         protected int GetConditionalApiUserId() { return ConditionalApiUserId; }
+        /// <summary>
+        /// The user the caller acts for: 0 when none is named (null), the named one when it is the
+        /// caller or the caller is the host, else the caller.
+        /// </summary>
+        protected int GetConditionalApiUserId(int? userId) { return userId == null ? 0 : userId > 0 && (IsHost || userId == ApiUserId) ? userId.Value : ConditionalApiUserId; }
+
+        /// <summary>The user's contact details: its e-mail and its full name split into first name and surname.</summary>
+        protected Models.User.UserDto GetUserDetails(int userId)
+        {
+            var user = new UnitOfWork().Repository<User>().FirstOrDefault(u => u.Id == userId);
+            var names = (user?.FullName ?? user?.UserName ?? string.Empty).Split(new[] { ' ' }, 2);
+            return new Models.User.UserDto { UserId = userId, UserName = user?.UserName, EmailAddress = user?.Email, FirstName = names[0], Surname = names.Length > 1 ? names[1] : string.Empty };
+        }
         protected int GetPanelUserId() { return ConditionalApiUserId; }
         protected int AuthorizedUserId() { return ApiUserId; }
         protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }

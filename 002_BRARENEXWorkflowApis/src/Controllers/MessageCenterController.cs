@@ -1,16 +1,10 @@
 using AutoMapper;
-using BRARENEX.Provisioning.Endpoints.Models.Domains.ProvisioningRequests;
-using BRARENEX.Provisioning.Endpoints.Models.Domains.ServerInformations;
-using BRARENEX.Provisioning.Endpoints.Models.Domains.WorkFlows;
-using BRARENEX.Provisioning.Endpoints.ProvisioningService;
-using BRARENEX.Provisioning.Endpoints.ServerInformationService;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Helper;
 using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.Models.Base;
-using BRARENEX.Workflow.Apis.Models.Logging;
 using BRARENEX.Workflow.Apis.Models.MessageCenter;
 using BRARENEX.Workflow.Apis.Models.User;
-using BRARENEX.Workflow.Apis.Resources.Logging;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System;
 using System.Collections.Generic;
@@ -47,6 +41,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             int conditionalApiUserId = base.GetConditionalApiUserId(input.OwnerId);
             var ownerId = (conditionalApiUserId != 0) ? conditionalApiUserId : input.OwnerId;
+            input.OwnerId = ownerId;
             var ownerDetails = GetUserDetails(ownerId);
 
             input.OwnerEmail = ownerDetails.EmailAddress;

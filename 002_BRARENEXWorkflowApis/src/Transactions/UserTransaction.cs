@@ -125,5 +125,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             return new StatusDto { Code = ((int)code).ToString(), Success = false, Message = message };
         }
+
+        /// <summary>The subject and body of the panel's mail template of that name for the user (empty when there is none).</summary>
+        public BRARENEX.Workflow.Apis.Models.User.UserDto ProcessEmailTemplate(string firstName, string surname, string templateName)
+        {
+            var template = new UnitOfWork().Repository<BRARENEX.DAL.Entities.EmailTemplate>().Where(t => t.TemplateName == templateName).OrderBy(t => t.OwnerId).FirstOrDefault();
+            return new BRARENEX.Workflow.Apis.Models.User.UserDto { FirstName = firstName, Surname = surname, Subject = template?.Subject ?? string.Empty, Message = template?.TemplateBody ?? string.Empty };
+        }
     }
 }

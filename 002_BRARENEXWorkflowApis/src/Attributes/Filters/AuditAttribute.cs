@@ -113,14 +113,19 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="auditLogMessageVariable">The name of the value the audit message shows (the other controllers' name property).</param>
         /// <param name="nameOfPropertyValueForRefrenceId">The id property under the tickets controller's name.</param>
         /// <param name="nameOfPropertyValueForTitle">The name property under the tickets controller's name.</param>
-        public AuditAttribute(string module, string actionName, string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "", string nameOfPropertyValueForRefrenceId = "", string nameOfPropertyValueForTitle = "")
+        /// <param name="feature">The module under the message centre's name.</param>
+        /// <param name="action">The operation under the message centre's name.</param>
+        /// <param name="newValueProperties">The name property under the message centre's name.</param>
+        /// <param name="oldValueProperties">The id property under the message centre's name.</param>
+        public AuditAttribute(string module = "", string actionName = "", string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "", string nameOfPropertyValueForRefrenceId = "", string nameOfPropertyValueForTitle = "",
+            string feature = "", string action = "", string newValueProperties = "", string oldValueProperties = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
-            this.module = module;
-            this.actionName = actionName;
-            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? nameOfPropertyValueForRefrenceId : idPropertyName;
-            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? nameOfPropertyValueForTitle : auditLogMessageVariable) : namePropertyName;
+            this.module = string.IsNullOrEmpty(module) ? feature : module;
+            this.actionName = string.IsNullOrEmpty(actionName) ? action : actionName;
+            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? (string.IsNullOrEmpty(nameOfPropertyValueForRefrenceId) ? oldValueProperties : nameOfPropertyValueForRefrenceId) : idPropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? (string.IsNullOrEmpty(nameOfPropertyValueForTitle) ? newValueProperties : nameOfPropertyValueForTitle) : auditLogMessageVariable) : namePropertyName;
         }
         #endregion
 

@@ -19,5 +19,12 @@ namespace BRARENEX.Workflow.Apis.Models.User
         public UserDto OwnerUser { get; set; }
 
         public UserProfileDto UserProfile { get; set; }
+
+        // The user's contact details and the mail built for the user (message centre)
+        public string EmailAddress { get; set; }
+        public string FirstName { get; set; }
+        public string Surname { get; set; }
+        public string Subject { get; set; }
+        public string Message { get; set; }
     }
 }

@@ -25,5 +25,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         void SendEmails();
         EmailDeliverySettingsDto GetEmailDeliverySettings(int userId);
+
+        // As MessageCenterController calls them
+        Models.User.UserDto GetMessageNotificationBindData(string subject, string message, string firstName, string surname);
+        Models.User.UserDto GetReplyNotificationBindData(string subject, string message, string firstName, string surname);
+        Models.User.UserDto GetNewReplyNotificationBindData(string subject, string message, string firstName, string surname);
+        bool SendGeneralNotifications(string subject, string message, string emailAddress);
+        bool SendGeneralNotifications(string subject, string message, string[] contentArgs, System.Collections.Generic.IList<string> emailAddresses);
     }
 }

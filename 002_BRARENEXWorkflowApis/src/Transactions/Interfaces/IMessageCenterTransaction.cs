@@ -14,7 +14,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         MessagesDto GetReceivedMessages(MessageDto creteria);
 
-        StatusDto DeleteMessage(int messageId, int apiUserId);
+        bool DeleteMessage(int messageId, int apiUserId);
 
         MessageRepliesDto GetMessageReplies(MessageRepliesDto creteria);
 
@@ -26,5 +26,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Returns the updated message so the caller sees the resulting status.
         /// </summary>
         MessageDto UpdateMessageStatus(MessageDto messageDto);
+
+        // As MessageCenterController calls them
+        Resources.Messenger.MessagesSent MessageSent(Resources.Messenger.MessagesSent messageSent);
+        System.Collections.Generic.List<Resources.Messenger.MessagesSent> ValidUser(int userId, int messageId);
+        System.Collections.Generic.List<Resources.Messenger.MessagesSent> ValidUsers(int userId, int messageId);
+        MessagesDto GetSentMessages(int userId);
+        MessagesDto GetReceivedMessages(int userId, int ownerId, string flag);
+        MessageRepliesDto MessageReplies(int messageId);
+        MessageReplyDto AddMessageReply(MessageReplyDto messageReplyDto, int receiverId);
     }
 }

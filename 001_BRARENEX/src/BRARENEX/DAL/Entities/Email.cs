@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,12 @@ namespace BRARENEX.DAL.Entities
     public class Email : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string ToAddress { get; set; }
+        public string Subject { get; set; }
+        public string Body { get; set; }
+        public string EmailType { get; set; }
+        public int UserId { get; set; }
+        public bool IsSent { get; set; }
+        public DateTime SentDate { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,13 @@ namespace BRARENEX.DAL.Entities
     public class MessageReply : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int MessageId { get; set; }
+        public int SenderId { get; set; }
+        public string SenderName { get; set; }
+        public int ReceiverId { get; set; }
+        public string ReplySubject { get; set; }
+        public string ReplyMessage { get; set; }
+        public int ReplyStatus { get; set; }
+        public DateTime DateCreated { get; set; }
     }
 }

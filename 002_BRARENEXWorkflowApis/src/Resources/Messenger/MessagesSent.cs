@@ -1,0 +1,24 @@
+using System;
+
+namespace BRARENEX.Workflow.Apis.Resources.Messenger
+{
+    /// <summary>One message as sent to one contact (a MessageUser row), with the message's owner.</summary>
+    public class MessagesSent
+    {
+        public int Id { get; set; }
+        public int MessageId { get; set; }
+        public int OwnerId { get; set; }
+        public int? ContactId { get; set; }
+        public string Flag { get; set; }
+        public bool IsActive { get; set; }
+        public DateTime? IsActiveDate { get; set; }
+        public bool IsRead { get; set; }
+        public bool IsDeletedByOwner { get; set; }
+        public bool IsDeletedByReceiver { get; set; }
+        public DateTime? DeletedDate { get; set; }
+        public int CreatedBy { get; set; }
+        public int ModifiedBy { get; set; }
+        public DateTime DateCreated { get; set; }
+        public DateTime DateModified { get; set; }
+    }
+}
