@@ -1,6 +1,9 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using Autofac;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
@@ -84,7 +87,13 @@ namespace BRARENEX.Tests
                     {
                         OrganizationId = organization.OrganizationId, ActiveDirectoryObjectType = (int)type, SystemName = systemName, DisplayName = systemName, UPN = upn, Email = email, Password = "Secret1!"
                     }, Guid.NewGuid().ToString(), 0);
-                    var user = Add(ActiveDirectoryObjectType.User, "asmith", "asmith@" + name + ".example", null);
+                    var post = new HttpRequestMessage(HttpMethod.Post, "active-directory/organizations/" + organization.OrganizationId + "/users")
+                    {
+                        Content = new StringContent("{\"SystemName\":\"asmith\",\"DisplayName\":\"Ann Smith\",\"UPN\":\"asmith@" + name + ".example\",\"Password\":\"Secret1!\",\"OrganizationId\":" + organization.OrganizationId + "}", Encoding.UTF8, "application/json")
+                    };
+                    post.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+                    var posted = ApiStartTests.Send(post);
+                    var user = JObject.Parse(posted.Content.ReadAsStringAsync().Result).ToObject<ActiveDirectoryObjectDto>();
                     var contact = Add(ActiveDirectoryObjectType.Contact, "partner", null, "partner@elsewhere.example");
                     var group = Add(ActiveDirectoryObjectType.Group, "staff", null, "staff@" + name + ".example");
                     var again = Add(ActiveDirectoryObjectType.User, "asmith2", "asmith@" + name + ".example", null);
@@ -96,13 +105,13 @@ namespace BRARENEX.Tests
                     var body = listed.Content.ReadAsStringAsync().Result;
 
                     Assert.True(sub.Success, sub.Message);
-                    Assert.Equal(HttpStatusCode.Created, user.HttpStatus);
+                    Assert.Equal(HttpStatusCode.Created, posted.StatusCode);
                     Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
                     Assert.Equal(user.DistinguishedName, Assert.Single(objects.GetGroupMembers(new AdObjectDto { DistinguishedName = group.DistinguishedName }).Items).DistinguishedName);
                     Assert.True(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId).IsDisabled);
                     Assert.True(listed.StatusCode == HttpStatusCode.OK, body);
                     var items = JObject.Parse(body)["OrganizationObjects"];
-                    Assert.Equal(new[] { "OU=Sales," + organization.OuPath, user.DistinguishedName, contact.DistinguishedName, group.DistinguishedName }.OrderBy(x => x),
+                    Assert.Equal(new[] { "OU=Sales," + organization.OuPath, "OU=Users," + organization.OuPath, user.DistinguishedName, contact.DistinguishedName, group.DistinguishedName }.OrderBy(x => x),
                         items.Select(x => (string)x["DistinguishedName"]).OrderBy(x => x));
                     Assert.False(items.Single(x => (string)x["Name"] == "asmith")["Enabled"].Value<bool>());
 

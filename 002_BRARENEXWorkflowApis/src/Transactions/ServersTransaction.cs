@@ -43,6 +43,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The servers whose agent does not answer on its address.</summary>
+        public ServersDto GetServers() => GetAllServers(null);
+
         public DownServersDto GetAllDownServers()
         {
             return Ok(new DownServersDto { Servers = Search(null).Where(x => !AgentListening(x)).Select(ToDto).ToList() });

@@ -13,6 +13,10 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
         public string DestinationOUPath { get; set; }
 
+        /// <summary>DestinationOUPath under the name the move action checks.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string TargetRelativeDistinguishedName { get => DestinationOUPath; set => DestinationOUPath = value; }
+
         public int OrganizationId { get; set; }
     }
 }

@@ -17,6 +17,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ServersDto GetAllServers(ServersSearchDto server, bool withLicensingDetail = true);
 
+        /// <summary>Every server (GetAllServers with no search).</summary>
+        ServersDto GetServers();
+
         DownServersDto GetAllDownServers();
 
         ServerDto GetServerDetails(int serverId, bool withLicensingDetail = false);
