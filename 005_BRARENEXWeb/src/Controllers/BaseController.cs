@@ -1,6 +1,8 @@
 using System.Web.Mvc;
 using BRARENEX.Web.Common;
 using BRARENEX.Web.Common.ServiceClients;
+using BRARENEX.Web.Models.Shared;
+using BRARENEX.Common.Helpers;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -43,11 +45,93 @@ namespace BRARENEX.Web.Controllers
         }
 
         /// <summary>
+        /// The id of the signed-in user: the API tells it for the session's token once, the session keeps it.
+        /// </summary>
+        protected int CurrentUserId
+        {
+            get
+            {
+                if (Session?["UserId"] == null && !string.IsNullOrEmpty(bearerToken))
+                {
+                    Session["UserId"] = new AuthServiceClient().Login(bearerToken, sso: true).UserId;
+                }
+                return Session?["UserId"] as int? ?? 0;
+            }
+        }
+
+        /// <summary>The role id of the signed-in user, when the session holds one (else 0).</summary>
+        protected int CurrentUserRole
+        {
+            get { return Session?["RoleId"] as int? ?? 0; }
+        }
+
+        /// <summary>The API token of the session, as the calls that name an API key take it.</summary>
+        protected string ApiKey
+        {
+            get { return bearerToken; }
+        }
+
+        /// <summary>The message the next page shows as done.</summary>
+        protected void SetConfirmationMessage(string message)
+        {
+            TempData["ConfirmationMessage"] = message;
+        }
+
+        /// <summary>The message the next page shows as failed.</summary>
+        protected void SetFailureNotificationMessage(string message)
+        {
+            TempData["FailureMessage"] = message;
+        }
+
+        /// <summary>The panel's settings that pages show beside their data.</summary>
+        protected AdminHostSettingsModel FetchAdminHostSettings()
+        {
+            return new AdminHostSettingsModel { FrontEndWebsiteUrl = ConfigurationHelper.GetAppSettingValue(LoggedKeys.FrontEndWebsiteUrl) };
+        }
+
+        /// <summary>
         /// The message telling the user where the one-time code was sent (the API names the way).
         /// </summary>
         protected string ComputeSentOTPMessage(string sentMethod)
         {
             return string.Format(Localizer.Make("login")("OTPSentBy"), sentMethod);
+        }
+
+        /// <summary>
+        /// The signed-in user as the service clients name it; the API knows the user from the
+        /// session's token, so no directory id or password is kept.
+        /// </summary>
+        protected Models.Shared.CrudUserModel CrudUser
+        {
+            get { return new Models.Shared.CrudUserModel { UserName = UserName }; }
+        }
+
+        /// <summary>The state of the page the request came from (its statename parameter).</summary>
+        protected string StateName
+        {
+            get { return Request?["statename"]; }
+        }
+
+        /// <summary>The organization chosen in the session (CurrentOrgId), 0 when none is.</summary>
+        protected int CurrentOrgId
+        {
+            get { return Session?["CurrentOrgId"] as int? ?? 0; }
+        }
+
+        /// <summary>The rows of a list page with their total count and the search that chose them.</summary>
+        protected Common.GridHelpers.GridOptionModel<T> BuildGridOption<T>(System.Collections.Generic.List<T> rows, int totalRecords, object search)
+        {
+            return new Common.GridHelpers.GridOptionModel<T> { Rows = rows, TotalRecords = totalRecords, Search = search };
+        }
+
+        protected JsonResult ShowErrorJson(string message)
+        {
+            return Json(new { success = false, message }, JsonRequestBehavior.AllowGet);
+        }
+
+        protected JsonResult ShowErrorJson(System.Exception exception)
+        {
+            return ShowErrorJson(exception.Message);
         }
     }
 }
