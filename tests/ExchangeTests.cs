@@ -127,6 +127,67 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void Host_changes_a_mailboxs_addresses_permissions_forwarding_and_status_and_reads_its_statistics()
+        {
+            var org = NewOrganization(out var domain);
+            int Add(string user)
+            {
+                var added = Send(HttpMethod.Post, "exchange/resource-mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"" + user + "\",\"UserName\":\"" + user + "\",\"DomainName\":\"" + domain + "\",\"MailboxType\":\"EquipmentMailbox\"}");
+                Expect(HttpStatusCode.Created, added);
+                return (int)Body(added)["ID"];
+            }
+            var id = Add("projector");
+            var other = Add("screen");
+            var url = "exchange/resource-mailboxes/" + id;
+
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/general-properties", "{\"DisplayName\":\"Projector A\"}"));
+            Assert.Equal("Projector A", (string)Body(Send(HttpMethod.Get, url + "/general-properties"))["DisplayName"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url + "/email-addresses", "{\"EmailAddress\":\"beamer@" + domain + "\"}"));
+            Expect(HttpStatusCode.Conflict, Send(HttpMethod.Post, url + "/email-addresses", "{\"EmailAddress\":\"screen@" + domain + "\"}"));
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/email-addresses", "{\"EmailAddress\":\"beamer@" + domain + "\"}"));
+            var addresses = Body(Send(HttpMethod.Get, url + "/email-addresses"));
+            Assert.Equal("beamer@" + domain, (string)addresses["PrimaryEmailAddress"]);
+            Assert.Equal(2, addresses["EmailAddresses"].Count());
+
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/send-as-permissions", "{\"ExchangeRecipients\":[{\"EmailAddress\":\"screen@" + domain + "\"}]}"));
+            Expect(HttpStatusCode.BadRequest, Send(new HttpMethod("PUT"), url + "/send-as-permissions", "{\"ExchangeRecipients\":[{\"EmailAddress\":\"nobody@" + domain + "\"}]}"));
+            Assert.Equal("screen@" + domain, (string)Body(Send(HttpMethod.Get, url + "/send-as-permissions"))["ExchangeRecipients"][0]["EmailAddress"]);
+
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/forwarding-address", "{\"ForwardingAddress\":\"desk@example.org\",\"DeliverToMailboxAndForward\":true}"));
+            Assert.Equal("desk@example.org", (string)Body(Send(HttpMethod.Get, url + "/forwarding-address"))["ForwardingAddress"]);
+
+            Assert.Equal(0, (int)Body(Send(HttpMethod.Get, url + "/stats"))["ItemCount"]);
+
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/enable-disable", "{\"MailboxAccountStatus\":false}"));
+            Assert.False((bool)Body(Send(HttpMethod.Get, url))["MailboxAccountStatus"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/resource-mailboxes/" + other));
+        }
+
+        [Fact]
+        public void Host_pools_mailbox_databases_and_sets_an_organizations_mailbox_database()
+        {
+            var org = NewOrganization(out _);
+            var name = "db-" + Guid.NewGuid().ToString("N");
+            Expect(HttpStatusCode.NoContent, Send(HttpMethod.Post, "exchange/" + _role.Id + "/mailbox-databases", "{\"MailboxDatabaseName\":\"" + name + "\"}"));
+
+            Expect(HttpStatusCode.NoContent, Send(HttpMethod.Post, "exchange/" + _role.Id + "/mailbox-db-pools", "{\"MailboxDatabasePoolName\":\"pool-" + name + "\",\"MailboxDatabaseNames\":[\"" + name + "\"]}"));
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Post, "exchange/" + _role.Id + "/mailbox-db-pools", "{\"MailboxDatabasePoolName\":\"other-" + name + "\",\"MailboxDatabaseNames\":[\"no-such-db\"]}"));
+            var pool = ((JArray)Body(Send(HttpMethod.Get, "exchange/" + _role.Id + "/mailbox-db-pools"))["MailboxDatabasePools"]).Single(x => (string)x["MailBoxDatabasePoolName"] == "pool-" + name);
+
+            Expect(HttpStatusCode.NoContent, Send(new HttpMethod("PUT"), "exchange/organizations-settings/" + org.Id, "{\"MailboxDatabaseName\":\"" + name + "\"}"));
+            Expect(HttpStatusCode.NoContent, Send(new HttpMethod("PUT"), "exchange/organizations-settings/" + org.Id + "/ad-sync", "{\"IsADSync\":true}"));
+            var settings = Body(Send(HttpMethod.Get, "exchange/organizations-settings/" + org.Id));
+            Assert.Equal(name, (string)settings["MailboxDatabaseName"]);
+            Assert.True((bool)settings["IsADSync"]);
+
+            Expect(HttpStatusCode.NoContent, Send(HttpMethod.Delete, "exchange/mailbox-db-pools/" + (int)pool["MailboxDatabasePoolId"]));
+            Expect(HttpStatusCode.NoContent, Send(HttpMethod.Delete, "exchange/" + _role.Id + "/mailbox-databases/" + name));
+        }
+
+        [Fact]
         public void Host_adds_lists_and_deletes_a_mailbox_database_and_refuses_its_name_twice()
         {
             var name = "db-" + Guid.NewGuid().ToString("N");
