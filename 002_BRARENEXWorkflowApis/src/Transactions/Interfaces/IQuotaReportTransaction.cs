@@ -6,7 +6,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// <summary>
     /// Contract for quota, usage, panel statistics and dynamic report queries.
     /// </summary>
-    public interface IQuotaReportTransaction
+    public partial interface IQuotaReportTransaction
     {
         QuotaReportDto GetQuotaReport(QuotaReportSearchDto quotaReportSeachDetails);
 
