@@ -198,6 +198,7 @@ namespace BRARENEX.Common.Constants.Middleware
         public string Message { get; set; }
 
         /// <summary>The status of the object the job concerns (e.g. a UserStatus), when it names one.</summary>
+        [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
         public int? Status { get; set; }
     }
 }
