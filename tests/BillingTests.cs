@@ -69,8 +69,8 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
         }
 
-        /// <summary>A customer of the host, and a tax rule of the host at 10% for the customer's state.</summary>
-        internal static (User customer, TaxRule rule) NewCustomer()
+        /// <summary>A customer of the host.</summary>
+        internal static User NewCustomer()
         {
             using (var scope = new UnitOfWorkScope())
             {
@@ -80,19 +80,22 @@ namespace BRARENEX.Tests
                 {
                     UserName = "customer-" + Guid.NewGuid().ToString("N"), Password = "secret", OwnerId = hostId, CreatedBy = hostId, IsActive = true, CreatedDate = DateTime.Now
                 });
-                var rule = uow.Repository<TaxRule>().Add(new TaxRule { OwnerId = hostId, TaxName = "VAT", State = Guid.NewGuid().ToString("N"), Rate = 10 });
                 scope.Complete();
-                return (customer, rule);
+                return customer;
             }
         }
 
         /// <summary>Sells a new plan to a new customer and generates the day's invoices: the customer's invoice.</summary>
         internal JObject SellAndInvoice(out int userId)
         {
-            var (customer, rule) = NewCustomer();
+            var customer = NewCustomer();
             userId = customer.Id;
+            // The host's tax rule at 10% for the customer's state
+            var state = Guid.NewGuid().ToString("N");
+            var rule = Body(Send(HttpMethod.Post, "billing/tax-rules", "{\"TaxRuleName\":\"VAT\",\"State\":\"" + state + "\",\"Rate\":10}"));
+            Assert.Equal("10%", (string)rule["TaxRate"]);
             var planId = (int)AddPlan("plan-" + Guid.NewGuid().ToString("N"))["PlanId"];
-            var sold = Send(HttpMethod.Post, "sold-plans", "{\"PlanId\":" + planId + ",\"UserId\":" + customer.Id + ",\"State\":\"" + rule.State + "\"}");
+            var sold = Send(HttpMethod.Post, "sold-plans", "{\"PlanId\":" + planId + ",\"UserId\":" + customer.Id + ",\"State\":\"" + state + "\"}");
             Assert.Equal(HttpStatusCode.Created, sold.StatusCode);
             var pending = Body(Send(HttpMethod.Put, "billing/Invoices/generatetodayinvoices", "{}"));
             var invoiceId = (int)pending["Invoices"].Single(x => (int)x["UserId"] == customer.Id)["InvoiceId"];
@@ -183,6 +186,15 @@ namespace BRARENEX.Tests
             var quotas = Body(Send(HttpMethod.Get, "reports/quota/" + userId + "/allocated-resource-report?resourceNames=Disk%20GB,Backup"))["Quotas"];
             Assert.Equal(2, (int)quotas.Single(x => (string)x["ResourceName"] == "Disk GB")["Allocated"]);
             Assert.True((bool)quotas.Single(x => (string)x["ResourceName"] == "Backup")["IsAddon"]);
+        }
+
+        [Fact]
+        public void Billing_settings_refuse_a_nameless_tax_rule_and_an_unknown_recurring_type()
+        {
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "billing/tax-rules", "{\"TaxRuleName\":\"\",\"Rate\":5}").StatusCode);
+            var refused = Send(HttpMethod.Post, "billing/recurring-durations", "{\"DisplayName\":\"Yearly\",\"RecurringType\":\"weekly\",\"Duration\":12}");
+            Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+            Assert.Contains("NotValidRecuringType", refused.Content.ReadAsStringAsync().Result);
         }
     }
 }

@@ -279,6 +279,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage ReplyForbidden() { return CreateStatusResponse(HttpStatusCode.Forbidden, "permission denied"); }
         protected HttpResponseMessage ReturnForbidenRequest() { return ReplyForbidden(); }
 
+        /// <summary>The currency of the caller's owner's billing settings (null when none is set).</summary>
+        protected string GetAccountCurrency()
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var ownerId = ApiUserOwnerId;
+                var currency = new UnitOfWork().Repository<BillingConfig>().Where(x => x.OwnerId == ownerId).Select(x => x.CurrencyCode).FirstOrDefault();
+                scope.Complete();
+                return currency;
+            }
+        }
+
         // The refusals of the sold-plan routes
         protected const string SOLD_PLAN_NOT_FOUND = "SOLD_PLAN_NOT_FOUND";
         protected const string SOLD_PLAN_EXCEEDS_RESOURCES = "SOLD_PLAN_EXCEEDS_RESOURCES";

@@ -55,7 +55,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 var plan = uow.Repository<Plan>().Get(planId);
                 if (plan != null)
                 {
-                    foreach (var duration in uow.Repository<RecurringDurations>().Where(x => x.IsActive).ToList())
+                    foreach (var duration in uow.Repository<RecurringDurations>().Where(x => x.IsActive && x.OwnerId == plan.OwnerId).ToList())
                     {
                         uow.Repository<ItemRecurringDurations>().Add(new ItemRecurringDurations
                         {

@@ -231,9 +231,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasPermission(int userId, string permission)
+        {
+            return ValidateUserRolePermissions(userId, permission, HttpMethod.Get).Read;
+        }
+
+        public void HasPermissionThrowUnAuthorized(int userId, string permission)
+        {
+            if (!HasPermission(userId, permission))
+            {
+                throw new BRARENEX.Common.Logging.UnAuthorizedException(BRARENEX.Common.Logging.Resource.NotAuthorized);
+            }
+        }
+
         public bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user)
         {
-            return ValidateUserRolePermissions(user.User.UserId, permission, HttpMethod.Get).Read;
+            return HasPermission(user.User.UserId, permission);
         }
 
         public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)

@@ -138,6 +138,39 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return false;
         }
 
+        public ApiUserContext GetApiUser()
+        {
+            var userId = BRARENEX.Common.Helpers.UserClaimHelper.GetUserId();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var user = new UnitOfWork().Repository<User>().Get(userId);
+                scope.Complete();
+                return user == null ? new ApiUserContext { UserId = -1, OwnerId = -1 }
+                    : new ApiUserContext { UserId = user.Id, UserName = user.UserName, OwnerId = user.OwnerId, IsHost = user.IsHost == true };
+            }
+        }
+
+        public int GetAccountOwnerId(int userId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var user = new UnitOfWork().Repository<User>().Get(userId);
+                scope.Complete();
+                return user == null ? 0 : user.OwnerId;
+            }
+        }
+
+        public int GetConditionalApiUserId()
+        {
+            return BRARENEX.Common.Helpers.UserClaimHelper.GetUserId();
+        }
+
+        public int ConditionalApiUser(bool ownerBilling = false, object item = null)
+        {
+            var userId = GetConditionalApiUserId();
+            return ownerBilling ? GetAccountOwnerId(userId) : userId;
+        }
+
         private static StatusDto Refusal(HttpStatusCode code, string message)
         {
             return new StatusDto { Code = ((int)code).ToString(), Success = false, Message = message };

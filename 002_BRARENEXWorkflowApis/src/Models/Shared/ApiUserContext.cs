@@ -22,6 +22,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public string Email { get; set; }
 
         public int OwnerId { get; set; }
+        /// <summary>The user a sub-user acts under (0: none; the panel keeps no sub-users).</summary>
+        public int ParentUserId { get; set; }
 
         /// <summary>The reseller the user belongs to: its owner.</summary>
         public int PartnerId => OwnerId;

@@ -10,6 +10,8 @@ namespace BRARENEX.Workflow.Apis.Models.User
         public int RoleId { get; set; }
 
         public int OwnerId { get; set; }
+        /// <summary>The account whose prices apply to the user: its owner's.</summary>
+        public int UserAccountId => OwnerId;
 
         public int OwnerRoleId { get; set; }
 

@@ -13,12 +13,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         RecurringDurationsDto GetRecurringDurationList(int ownerId, string recurringType);
 
-        RecurringDurationDto AddRecurring(RecurringDurationDto recurringDuration);
+        RecurringDurationDto AddRecurring(RecurringDurationDto recurringDuration, int apiUserId, int ownerId);
 
-        StatusDto UpdateRecurring(RecurringDurationDto recurringDuration);
+        StatusDto UpdateRecurring(int recurringDurationId, RecurringDurationDto recurringDuration, int apiUserId, int ownerId);
 
-        StatusDto DeleteRecurring(int recurringDurationId, int apiUserId);
+        StatusDto DeleteRecurring(int recurringDurationId, int apiUserId, int ownerId);
 
-        RecurringDurationDto GetRecurringDurationDetails(int recurringDurationId);
+        RecurringDurationDto GetRecurringDurationDetails(int recurringDurationId, int apiUserId);
     }
 }

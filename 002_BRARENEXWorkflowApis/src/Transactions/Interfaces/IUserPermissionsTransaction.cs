@@ -15,6 +15,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UserPermissionDto ValidateUserRolePermissions(int userId, string menuItemName, HttpMethod method);
         PanelPermissionsDto ValidateUserRolePermissions(PanelPermissionsDto permissionDto);
         bool CheckIfAllocated(int userId, int cResourceId);
+        /// <summary>The user's read right on the named permission category (the host holds every right).</summary>
+        bool HasPermission(int userId, string permission);
+        /// <summary>As HasPermission, refusing with UnAuthorizedException when it is not held.</summary>
+        void HasPermissionThrowUnAuthorized(int userId, string permission);
         /// <summary>The user's read right on the named permission category.</summary>
         bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user);
         /// <summary>Whether selling the plan would pass a resource's MaxQty.</summary>

@@ -17,5 +17,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool IsSubUser(int userId);
         /// <summary>Records an approval request; true when stored.</summary>
         bool AddApproval(object approval);
+        /// <summary>The signed-in user.</summary>
+        ApiUserContext GetApiUser();
+        /// <summary>The owner of the user's account (the host owns itself).</summary>
+        int GetAccountOwnerId(int userId);
+        /// <summary>The user the request acts for: the signed-in user.</summary>
+        int GetConditionalApiUserId();
+        /// <summary>The signed-in user, or its account owner when the owner's settings are asked for.</summary>
+        int ConditionalApiUser(bool ownerBilling = false, object item = null);
     }
 }

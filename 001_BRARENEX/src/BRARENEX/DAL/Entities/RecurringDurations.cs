@@ -16,5 +16,8 @@ namespace BRARENEX.DAL.Entities
         public bool IsActive { get; set; }
         public bool isUpdate { get; set; }
         public int CreatedBy { get; set; }
+        public int OwnerId { get; set; }
+        public string RecurringType { get; set; }
+        public int NoOfDays { get; set; }
     }
 }
