@@ -188,6 +188,23 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void Exchange_sync_records_the_mailboxes_the_server_holds_and_drops_those_it_lost()
+        {
+            var org = NewOrganization(out var domain);
+            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
+            Assert.True(exchange.CreateUser(new ExchangeMailboxSettingsPDto { OrganizationName = org.SystemName, Identity = "ann@" + domain, EmailAddress = "ann@" + domain, DisplayName = "Ann", Alias = "ann" }).IsSucceed);
+            var services = new BRARENEX.Workflow.Apis.Transactions.ExchangeServicesTransaction(null, "ExchangeServicesTransaction");
+
+            Assert.Equal("1", ((BRARENEX.Workflow.Apis.Models.Shared.SyncStatusDto)services.SyncExchangeResources(0, orgId: org.Id)).TotalSuccessful);
+            var mailbox = services.GetAllSystemMailboxesByOrganizationId(org.Id, 0).Mailboxes.Single();
+            Assert.Equal("ann@" + domain, mailbox.EmailAddress);
+
+            Assert.True(exchange.DeleteUser(new ExchangeMailboxSettingsPDto { OrganizationName = org.SystemName, Identity = "ann@" + domain }).IsSucceed);
+            services.SyncExchangeResources(0, orgId: org.Id);
+            Assert.Empty(services.GetAllSystemMailboxesByOrganizationId(org.Id, 0).Mailboxes);
+        }
+
+        [Fact]
         public void Host_adds_lists_and_deletes_a_mailbox_database_and_refuses_its_name_twice()
         {
             var name = "db-" + Guid.NewGuid().ToString("N");

@@ -182,6 +182,11 @@ namespace Agents
             return error == null ? Program.Succeeded() : Program.Failed(error);
         }
 
+        public ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails) =>
+            _organizations.ContainsKey(orgDrtails.OrganizationName ?? "")
+                ? new ExchangeSyncMailboxesListPDto { Mailboxes = _mailboxes.Values.Where(m => m.Settings.OrganizationName == orgDrtails.OrganizationName).Select(m => m.Settings).ToList() }
+                : throw new InvalidOperationException("Organization " + orgDrtails.OrganizationName + " does not exist");
+
         public StatusPDto DeleteUser(ExchangeMailboxSettingsPDto mailboxInfo) =>
             _mailboxes.Remove(mailboxInfo.Identity ?? "") ? Program.Succeeded() : Program.Failed("Mailbox " + mailboxInfo.Identity + " does not exist");
 

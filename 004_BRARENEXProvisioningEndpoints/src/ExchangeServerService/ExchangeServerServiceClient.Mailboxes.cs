@@ -68,5 +68,9 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         public StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers) {
             return base.Channel.RemoveUserFullAccessPermission(mailboxInfo, permissionUsers);
         }
+
+        public ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails) {
+            return base.Channel.GetMalboxesForSync(orgDrtails);
+        }
     }
 }

@@ -52,5 +52,8 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/RemoveUserFullAccessPermission", ReplyAction="http://tempuri.org/IExchangeServerService/RemoveUserFullAccessPermissionResponse")]
         StatusPDto RemoveUserFullAccessPermission(ExchangeMailboxSettingsPDto mailboxInfo, ExchangeRecipientListPDto permissionUsers);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetMalboxesForSync", ReplyAction="http://tempuri.org/IExchangeServerService/GetMalboxesForSyncResponse")]
+        ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails);
     }
 }

@@ -250,12 +250,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         }
 
         /// <summary>
-        /// Returns null for any organization; a sync loop must handle null before enumerating
-        /// mailboxes.
+        /// The mailboxes of the organization on the Exchange server, for a sync loop.
         /// </summary>
         public ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails)
         {
-            return null;
+            return client.GetMalboxesForSync(orgDrtails);
         }
 
         public StatusPDto SetMailboxAutoReplyConfiguration(ExchangeMailboxOutOfOfficePDto mailboxInfo)

@@ -37,5 +37,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="operation"></param>
         /// <returns></returns>
         bool CleanUpOperation(OperationsDto operation);
+
+        BRARENEX.Workflow.Apis.Models.Exchange.ExgMailboxesDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId);
     }
 }

@@ -377,6 +377,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeSyncMailboxesListPDto
     {
+        [DataMember] public List<ExchangeMailboxSettingsPDto> Mailboxes { get; set; }
     }
 
     [DataContract]
