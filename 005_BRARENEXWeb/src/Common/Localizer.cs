@@ -34,6 +34,24 @@ namespace BRARENEX.Web.Common
             return Get(page, key);
         }
 
+        /// <summary>
+        /// The caption providers of models: a model's captions are those of the page named as its type.
+        /// </summary>
+        public static CaptionProviders I()
+        {
+            return CaptionProviders.Instance;
+        }
+
+        public class CaptionProviders
+        {
+            internal static readonly CaptionProviders Instance = new CaptionProviders();
+
+            public CaptionDelegate CreateCaptionProvider(object model)
+            {
+                return Make(model.GetType().Name);
+            }
+        }
+
         private static string Get(string page, string key)
         {
             return Captions.GetString(page + "." + key, CultureInfo.CurrentUICulture) ?? key;

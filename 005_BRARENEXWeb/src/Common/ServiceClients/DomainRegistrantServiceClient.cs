@@ -1,6 +1,8 @@
 using System.Net.Http;
 using System.Threading.Tasks;
+using BRARENEX.Web.Models.Common;
 using BRARENEX.Web.Models.DomainRegistrant;
+using BRARENEX.Web.Models.DomainRegistrants;
 using BRARENEX.Web.Models.Shared;
 
 namespace BRARENEX.Web.Common.ServiceClients
@@ -36,7 +38,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Shares the search model with GetAllDomainRegistrants but posts to a different route
             // and returns configuration entries.
-            Task<DomainRegistrantConfigurationsModel> response = CallPostAsJsonAsyncAndDeserialize<DomainRegistrantConfigurationsModel, DomainRegistrantSearchModel>(WebApiUrls.Configuration, searchModel);
+            Task<DomainRegistrantConfigurationsModel> response = CallPostAsJsonAsyncAndDeserialize<DomainRegistrantConfigurationsModel, DomainRegistrantSearchModel>(string.Format(WebApiUrls.Configuration, searchModel.EntityId), searchModel);
             return response.Result;
         }
 
@@ -55,7 +57,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel EnableDisableRegistrant(DomainRegistrantEnableDisableModel inputModel)
         {
-            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, DomainRegistrantEnableDisableModel>(WebApiUrls.EnableDisable, inputModel);
+            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, DomainRegistrantEnableDisableModel>(string.Format(WebApiUrls.EnableDisable, inputModel.RegistrantId), inputModel);
             return response.Result;
         }
 
@@ -74,7 +76,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public DomainRegistrantPrivacyModel GetDomainRegistrantPrivacy(DomainRegistrantPrivacySearchModel searchModel)
         {
-            Task<DomainRegistrantPrivacyModel> response = CallPostAsJsonAsyncAndDeserialize<DomainRegistrantPrivacyModel, DomainRegistrantPrivacySearchModel>(WebApiUrls.RegistrantPrivacy, searchModel);
+            Task<DomainRegistrantPrivacyModel> response = CallPostAsJsonAsyncAndDeserialize<DomainRegistrantPrivacyModel, DomainRegistrantPrivacySearchModel>(string.Format(WebApiUrls.RegistrantPrivacy, searchModel.DomainRegId), searchModel);
             return response.Result;
         }
 
@@ -87,5 +89,28 @@ namespace BRARENEX.Web.Common.ServiceClients
             Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, int>(WebApiUrls.DeleteRegistrar, regId);
             return response.Result;
         }
+
+        public APIOperationResult GetAllRegistrants(DomainRegistrantSearchModel searchModel)
+        {
+            return CallOperation(WebApiUrls.DomainRegistrants, new { searchModel.IncludeInactive, searchModel.DomainName });
+        }
+
+        public APIOperationResult GetDomainRegistrant(DomainRegistrantIdModel inputModel)
+        {
+            return CallOperation(WebApiUrls.RegistrantDetail, inputModel.DomainRegistrantId);
+        }
+    }
+
+    /// <summary>The API's domain-registrant routes ("VERB route").</summary>
+    public static class WebApiUrls
+    {
+        public const string DomainRegistrants = "GET domain-registrant";
+        public const string RegistrantDetail = "GET domain-registrant/{0}";
+        public const string Configuration = "GET domain-registrant/configuration/{0}";
+        public const string SetConfiguration = "POST domain-registrant/configuration";
+        public const string EnableDisable = "PUT domain-registrant/{0}";
+        public const string SetRegistrantPrivacy = "POST domain-registrant/privacy";
+        public const string RegistrantPrivacy = "GET domain-registrant/privacy/{0}";
+        public const string DeleteRegistrar = "DELETE domain-registrant/{0}";
     }
 }

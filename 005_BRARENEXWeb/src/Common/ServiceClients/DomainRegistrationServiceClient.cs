@@ -1,8 +1,10 @@
-using BRARENEX.Web.Common.WebUtilities;
+using System.Linq;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.RegisteredDomains;
 using BRARENEX.Web.Models.DomainRegistrant;
+using BRARENEX.Web.Models.Common;
+using BRARENEX.Web.Models.DomainTLDs;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
@@ -18,7 +20,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public RegisteredDomainsModel GetAllRegisteredDomains(RegisteredDomainSearchModel searchModel)
         {
-            return CallApi<RegisteredDomainsModel>("api/DomainRegistration/GetAllRegisteredDomains", searchModel, false);
+            return CallApi<RegisteredDomainsModel>("GET domain-registration", searchModel, false);
         }
 
         /// <summary>
@@ -27,32 +29,32 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public RegisteredDomainModel GetRegisteredDomainetail(int domainId)
         {
-            return CallApi<RegisteredDomainModel>("api/DomainRegistration/GetRegisteredDomainetail", domainId);
+            return CallApi<RegisteredDomainModel>("GET domain-registration/{0}", domainId);
         }
 
         public DomainAvailabilityReturnModel CheckDomainAvailability(string domainName)
         {
-            return CallApi<DomainAvailabilityReturnModel>("api/DomainRegistration/CheckDomainAvailability", domainName);
+            return CallApi<DomainAvailabilityReturnModel>("GET domain-registration/check-availabilty/{0}", domainName);
         }
 
         public RegisteredDomainModel RegisterDomain(RegisteredDomainModel domainModel)
         {
-            return CallApi<RegisteredDomainModel>("api/DomainRegistration/RegisterDomain", domainModel);
+            return CallApi<RegisteredDomainModel>("POST domain-registration", domainModel);
         }
 
         public StatusModel ChangePassword(DomainChangePasswordModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/ChangePassword", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/change-password", inputModel, inputModel.RegistrationId);
         }
 
         public StatusModel ChangeNameServers(DomainNameServerModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/ChangeNameServers", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/change-nameservers", inputModel, inputModel.RegistrationId);
         }
 
         public StatusModel ChangeDomainLockStatus(DomainLockStatusModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/ChangeDomainLockStatus", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/change-lock", inputModel, inputModel.RegistrationId);
         }
 
         /// <summary>
@@ -60,27 +62,27 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel EmailEPPCode(int registrationId)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/EmailEPPCode", registrationId);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/email-eppcode", registrationId);
         }
 
         public StatusModel DeleteRegisteredDomain(int registrationId)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/DeleteRegisteredDomain", registrationId);
+            return CallApi<StatusModel>("DELETE domain-registration/{0}", registrationId);
         }
 
         public StatusModel RenewDomain(DomainRenewModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/RenewDomain", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/domain-renew", inputModel, inputModel.RegistrationId);
         }
 
         public DomainContactsModel GetWhoisDetail(int domainId)
         {
-            return CallApi<DomainContactsModel>("api/DomainRegistration/GetWhoisDetail", domainId);
+            return CallApi<DomainContactsModel>("GET domain-registration/{0}/whois-contact", domainId);
         }
 
-        public AddDomainModel AddDomain(AddDomainModel domainModel)
+        public APIOperationResult AddDomain(AddDomainModel domainModel)
         {
-            return CallApi<AddDomainModel>("api/DomainRegistration/AddDomain", domainModel);
+            return CallOperation("POST domain-registration/add-domain", domainModel);
         }
 
         /// <summary>
@@ -89,36 +91,36 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AdministrativeContact(DomainContactModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/AdministrativeContact", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/administrative-contact", inputModel, inputModel.RegistrationId);
         }
 
         public StatusModel TechnicalContact(DomainContactModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/TechnicalContact", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/technical-contact", inputModel, inputModel.RegistrationId);
         }
 
         public StatusModel RegistrantContact(DomainContactModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/RegistrantContact", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/registrant-contact", inputModel, inputModel.RegistrationId);
         }
 
         public StatusModel BillContact(DomainContactModel inputModel)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/BillContact", inputModel);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/bill-contact", inputModel, inputModel.RegistrationId);
         }
 
         public DomainRegistrantExistenceModel CheckRegistrantExistence(DomainRegistrantExistenceModel input)
         {
-            return CallApi<DomainRegistrantExistenceModel>("api/DomainRegistration/CheckRegistrantExistence", input);
+            return CallApi<DomainRegistrantExistenceModel>("GET domain-registration/registrant/existence", input);
         }
 
         public DomainAuthInfoModel GetAuthInfo(int registeredDomainId)
         {
-            return CallApi<DomainAuthInfoModel>("api/DomainRegistration/GetAuthInfo", registeredDomainId);
+            return CallApi<DomainAuthInfoModel>("GET domain-registration/{0}/auth-info", registeredDomainId);
         }
         public DomainAuthInfoModel ResetAuthInfo(int registeredDomainId)
         {
-            return CallApi<DomainAuthInfoModel>("api/DomainRegistration/ResetAuthInfo", registeredDomainId);
+            return CallApi<DomainAuthInfoModel>("PUT domain-registration/{0}/auth-info/reset", registeredDomainId);
         }
 
         /// <summary>
@@ -127,7 +129,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel VerifyAuthInfo(int registeredDomainId, DomainAuthInfoModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/VerifyAuthInfo", input, registeredDomainId);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/auth-info/verify", input, registeredDomainId);
         }
 
         /// <summary>
@@ -136,12 +138,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ContactsModel GetAllContacts(string registrantName, DomainContactSearchModel input)
         {
-            return CallApi<ContactsModel>("api/DomainRegistration/GetAllContacts", input, registrantName);
+            return CallApi<ContactsModel>("GET domain-registration/{0}/contact", input, registrantName);
         }
 
         public ContactsModel GetAllContactsWithDetails( DomainContactSearchModel input)
         {
-            return CallApi<ContactsModel>("api/DomainRegistration/GetAllContactsWithDetails", input);
+            return CallApi<ContactsModel>("GET domain-registration/{0}/contacts-with-details", input, input.RegistrantName);
         }
 
         /// <summary>
@@ -150,17 +152,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public DomainContactModel GetContactDetails(string handle, string registrantName, DomainContactSearchModel input)
         {
-            return CallApi<DomainContactModel>("api/DomainRegistration/GetContactDetails", input, registrantName, handle);
+            return CallApi<DomainContactModel>("GET domain-registration/{0}/contact/{1}", input, registrantName, handle);
         }
 
         public ContactCreationResultModel CreateContact(DomainContactModel input)
         {
-            return CallApi<ContactCreationResultModel>("api/DomainRegistration/CreateContact", input);
+            return CallApi<ContactCreationResultModel>("POST domain-registration/{0}/contact", input, input.RegistrantAccount);
         }
 
         public ContactCreationResultModel UpdateContact(DomainContactModel input)
         {
-            return CallApi<ContactCreationResultModel>("api/DomainRegistration/UpdateContact", input);
+            return CallApi<ContactCreationResultModel>("PUT domain-registration/{0}/contact", input, input.RegistrantAccount);
         }
 
         /// <summary>
@@ -169,17 +171,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel DeleteContact(string handle, string registrantName, DomainContactSearchModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/DeleteContact", input, registrantName, handle);
+            return CallApi<StatusModel>("DELETE domain-registration/{0}/contact/{1}", input, registrantName, handle);
         }
 
         public StatusModel CopyContact(CopyContactModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/CopyContact", input);
+            return CallApi<StatusModel>("POST domain-registration/{0}/contact/copy", input, input.RegistrantName);
         }
 
         public StatusModel CheckConnectivity(ConnectivityModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/CheckConnectivity", input);
+            return CallApi<StatusModel>("PUT domain-registration/reflex/connectivity", input);
         }
 
         /// <summary>
@@ -188,12 +190,184 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel MigrateDomains(int registrantId, MigrateRegisteredDomainsModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/MigrateDomains", input, registrantId);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/migrate", input, registrantId);
         }
 
         public StatusModel MigrateContacts(int registrantId, MigrateDomainRegistrationContactModel input)
         {
-            return CallApi<StatusModel>("api/DomainRegistration/MigrateContacts", input, registrantId);
+            return CallApi<StatusModel>("PUT domain-registration/{0}/contacts/migrate", input, registrantId);
         }
+
+        #region Calls of the domain pages
+
+        public APIOperationResult GetRegisteredDomains(RegisteredDomainSearchModel searchModel)
+        {
+            return CallOperation("GET domain-registration", new { searchModel.DomainName, searchModel.OwnerId, Page = searchModel.CurrentPage, searchModel.PageSize });
+        }
+
+        /// <summary>The name under the TopLevelDomain (unless it ends with it already).</summary>
+        public APIOperationResult CheckRegisteredDomain(CheckDomainModel inputModel)
+        {
+            var tld = (inputModel.TopLevelDomain ?? "").Trim().TrimStart('.');
+            var name = (inputModel.DomainName ?? "").Trim();
+            if (tld.Length > 0 && !name.EndsWith("." + tld, System.StringComparison.OrdinalIgnoreCase))
+            {
+                name += "." + tld;
+            }
+            return CallOperation("GET domain-registration/check-availabilty/{0}", name);
+        }
+
+        public APIOperationResult GetDomainInfo(DomainRegisterModel inputModel)
+        {
+            return CallOperation("GET domain-registration/{0}", inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult GetDomainInfo(DomainRegistrationContactModel inputModel)
+        {
+            return CallOperation("GET domain-registration/{0}", inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult ChangePassword(DomainRegisterModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/change-password", new { RegistrationId = inputModel.DomainRegistrationId, Password = inputModel.NewEppCode }, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult ChangeDomainNameServers(DomainNameServerModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/change-nameservers", new { inputModel.RegistrationId, PNameServer = inputModel.NameServer1, SNameServer = inputModel.NameServer2 }, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult UpdateDomainLockStatus(DomainRegisterModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/change-lock", new { RegistrationId = inputModel.DomainRegistrationId, inputModel.LockStatus }, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult EmailEPPCode(DomainRegisterModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/email-eppcode", null, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult DomainDelete(DomainRegisterModel inputModel)
+        {
+            return CallOperation("DELETE domain-registration/{0}", null, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult DomainRenew(DomainRenewModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/domain-renew", new { inputModel.RegistrationId, RegisterDuration = inputModel.Period }, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult GetWhoisDetails(DomainRegistrationContactModel inputModel)
+        {
+            return CallOperation("GET domain-registration/{0}/whois-contact", null, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult GetDomainContacts(DomainRegistrationContactModel inputModel)
+        {
+            return GetWhoisDetails(inputModel);
+        }
+
+        public APIOperationResult ChangeRegistrantContact(DomainContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/registrant-contact", inputModel, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult ChangeAdministrativeContact(DomainContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/administrative-contact", inputModel, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult ChangeTechnicalContact(DomainContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/technical-contact", inputModel, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult ChangeBillingContact(DomainContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/bill-contact", inputModel, inputModel.RegistrationId);
+        }
+
+        public APIOperationResult ResetDomainAuthInfo(DomainRegistrationContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/auth-info/reset", null, inputModel.DomainRegistrationId);
+        }
+
+        public APIOperationResult VerifyDomainAuthInfo(DomainRegistrationContactModel inputModel)
+        {
+            return CallOperation("PUT domain-registration/{0}/auth-info/verify", new { DomainId = inputModel.DomainRegistrationId, inputModel.AuthInfo }, inputModel.DomainRegistrationId);
+        }
+
+        /// <summary>The TLDs of the registrant of that name.</summary>
+        public APIOperationResult GetDomainTldsByRegistrantName(DomainTLDSearchModel searchModel)
+        {
+            var registrants = CallOperation("GET domain-registrant", new { DomainName = searchModel.RegistrantName });
+            var registrant = registrants.GetDataSetResult<BRARENEX.Web.Models.DomainRegistrants.DomainRegistrantModel>().DataList.FirstOrDefault();
+            return registrant == null ? registrants : CallOperation("GET domain-tlds", new { RegistrantId = registrant.Id, IncludePrices = true });
+        }
+
+        /// <summary>The contacts (with their details) made at the registrant named in Handle.</summary>
+        public APIOperationResult GetAllGandiContacts(DomainContactSearchModel searchModel)
+        {
+            return CallOperation("GET domain-registration/{0}/contacts-with-details", new { searchModel.TldId, Page = searchModel.CurrentPage, searchModel.PageSize }, searchModel.Handle ?? searchModel.RegistrantName);
+        }
+
+        public APIOperationResult GetGandiContact(DomainContactSearchModel searchModel)
+        {
+            return CallOperation("GET domain-registration/{0}/contact/{1}", null, searchModel.Handle ?? searchModel.RegistrantName, searchModel.ContactId);
+        }
+
+        public APIOperationResult AddGandiContact(DomainContactModel inputModel)
+        {
+            return CallOperation("POST domain-registration/{0}/contact", inputModel, inputModel.RegistrantAccount);
+        }
+
+        public APIOperationResult DeleteGandiContact(DomainContactModel inputModel)
+        {
+            return CallOperation("DELETE domain-registration/{0}/contact/{1}", null, inputModel.Handle, inputModel.ContactId);
+        }
+
+        public APIOperationResult CopyGandiContact(CopyContactModel inputModel)
+        {
+            return CallOperation("POST domain-registration/{0}/contact/copy", new { inputModel.ExistingTldId, Handle = inputModel.ContactId, NewHandle = inputModel.NewContactId }, inputModel.Handle);
+        }
+
+        /// <summary>The TLD that a recorded domain is under.</summary>
+        public APIOperationResult GetUserDomainTldId(DomainRegisterCheckModel inputModel)
+        {
+            var domains = CallOperation("GET domain-registration", new { DomainName = inputModel.Domain });
+            var domain = domains.GetDataSetResult<RegisteredDomainModel>().DataList.FirstOrDefault(d => d.DomainName == inputModel.Domain);
+            return domain == null ? APIOperationResult.Failed(inputModel.Domain + " is not recorded.") : new APIOperationResult { Data = new Newtonsoft.Json.Linq.JObject { ["TLDId"] = domain.TLDId, ["TLDName"] = domain.TLDName } };
+        }
+
+        /// <summary>Records the domains of the lines of RecordsData (their registrars hold them).</summary>
+        public APIOperationResult ImportDomains(ImportDomainsModel inputModel)
+        {
+            return Each(inputModel.RecordsData, name => CallOperation("POST domain-registration/add-domain", new { DomainName = name }));
+        }
+
+        /// <summary>Records the contact handles of the lines of RecordsData for the registrant named in Registrant.</summary>
+        public APIOperationResult ImportGandiContact(ImportDomainsModel inputModel)
+        {
+            var registrant = CallOperation("GET domain-registrant", new { DomainName = inputModel.Registrant })
+                .GetDataSetResult<BRARENEX.Web.Models.DomainRegistrants.DomainRegistrantModel>().DataList.FirstOrDefault();
+            if (registrant == null)
+            {
+                return APIOperationResult.Failed("No registrant named " + inputModel.Registrant + ".");
+            }
+            var handles = (inputModel.RecordsData ?? "").Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).ToList();
+            return CallOperation("PUT domain-registration/{0}/contacts/migrate", new { RegisteredDomains = new[] { new { Identity = inputModel.TldId } }, Contacts = handles }, registrant.Id);
+        }
+
+        private static APIOperationResult Each(string lines, System.Func<string, APIOperationResult> call)
+        {
+            var result = new APIOperationResult();
+            foreach (var line in (lines ?? "").Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0))
+            {
+                result.ErrorList.AddRange(call(line).ErrorList);
+            }
+            return result;
+        }
+
+        #endregion
     }
 }

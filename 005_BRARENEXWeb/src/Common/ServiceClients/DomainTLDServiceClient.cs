@@ -1,4 +1,5 @@
-using BRARENEX.Web.Common.WebUtilities;
+using System.Linq;
+using BRARENEX.Web.Models.Common;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.DomainTLDs;
@@ -16,27 +17,27 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public DomainTLDsModel GetAllDomainTLD(DomainTLDSearchModel searchModel)
         {
-            return CallApi<DomainTLDsModel>("api/DomainTLD/GetAllDomainTLD", searchModel, false);
+            return CallApi<DomainTLDsModel>("GET domain-tlds", searchModel, false);
         }
 
         public DomainTLDModel GetDomainDomainTLDDetail(int Id)
         {
-            return CallApi<DomainTLDModel>("api/DomainTLD/GetDomainDomainTLDDetail", Id);
+            return CallApi<DomainTLDModel>("GET domain-tlds/{0}", Id);
         }
 
         public DomainTLDModel AddTLD(DomainTLDModel inputModel)
         {
-            return CallApi<DomainTLDModel>("api/DomainTLD/AddTLD", inputModel);
+            return CallApi<DomainTLDModel>("POST domain-tlds", inputModel);
         }
 
         public StatusModel UpdateTLD(DomainTLDModel tldDetail)
         {
-            return CallApi<StatusModel>("api/DomainTLD/UpdateTLD", tldDetail);
+            return CallApi<StatusModel>("PUT domain-tlds/{0}", tldDetail, tldDetail.TLDId);
         }
 
         public StatusModel DeleteTLD(int tldId)
         {
-            return CallApi<StatusModel>("api/DomainTLD/DeleteTLD", tldId);
+            return CallApi<StatusModel>("DELETE domain-tlds/{0}", tldId);
         }
 
         /// <summary>
@@ -45,7 +46,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public DomainTLDPricesModel GetTLDAllPrices(DomainTLDSearchModel searchModel)
         {
-            return CallApi<DomainTLDPricesModel>("api/DomainTLD/GetTLDAllPrices", searchModel, false);
+            return CallApi<DomainTLDPricesModel>("GET domain-tlds/prices", searchModel, false);
         }
 
         /// <summary>
@@ -54,7 +55,63 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel MigrateTlds(int registrantId, MigrateRegisteredDomainsModel input)
         {
-            return CallApi<StatusModel>("api/DomainTLD/MigrateTlds", input, registrantId);
+            return CallApi<StatusModel>("PUT domain-tlds/{0}/migrate", input, registrantId);
         }
+
+        #region Calls of the domain pages
+
+        public APIOperationResult GetAllTLDs(DomainTLDSearchModel searchModel)
+        {
+            return CallOperation("GET domain-tlds", new { TLDName = searchModel.TopLevelDomain?.TrimStart('.'), IncludePrices = true });
+        }
+
+        public APIOperationResult GetDomainTldsResources(DomainTLDSearchModel searchModel)
+        {
+            var result = CallOperation("GET domain-tlds", new { IncludePrices = true });
+            if (searchModel.DomainFormats != null && searchModel.DomainFormats.Count > 0 && result.Data is Newtonsoft.Json.Linq.JArray tlds)
+            {
+                result.Data = new Newtonsoft.Json.Linq.JArray(tlds.Where(t => searchModel.DomainFormats.Contains((string)t["TLDName"])));
+            }
+            return result;
+        }
+
+        public APIOperationResult GetDomainTldInfo(DomainTLDIdModel inputModel)
+        {
+            return CallOperation("GET domain-tlds/{0}", inputModel.DomainTLDId);
+        }
+
+        /// <summary>The TLD's prices (its Prices list).</summary>
+        public APIOperationResult GetDomainTldPricing(DomainTLDSearchModel searchModel)
+        {
+            return CallOperation("GET domain-tlds/{0}", searchModel.DomainTLDId);
+        }
+
+        /// <summary>Registers SecondLevelDomain (or DomainName) under the TLD.</summary>
+        public APIOperationResult DomainRegistration(RegisteredDomainModel inputModel)
+        {
+            return CallOperation("POST domain-registration", new
+            {
+                DomainName = inputModel.SecondLevelDomain ?? inputModel.DomainName,
+                inputModel.TLDId,
+                Years = inputModel.RegistrationPeriod > 0 ? inputModel.RegistrationPeriod : 1,
+                inputModel.RegistrantContactId
+            });
+        }
+
+        /// <summary>Transfers the domain in with its EPP code, at the registrant DomainRegId.</summary>
+        public APIOperationResult DomainRegistrationEPP(RegisteredDomainModel inputModel)
+        {
+            var name = inputModel.SecondLevelDomain ?? inputModel.DomainName;
+            var tld = (inputModel.TopLevelDomain ?? "").TrimStart('.');
+            return CallOperation("POST transfer-domain", new
+            {
+                DomainName = tld.Length > 0 && !name.EndsWith("." + tld) ? name + "." + tld : name,
+                RegistrantId = inputModel.DomainRegId,
+                AuthInfo = inputModel.EPPCode,
+                Years = inputModel.RegistrationPeriod > 0 ? inputModel.RegistrationPeriod : 1
+            });
+        }
+
+        #endregion
     }
 }

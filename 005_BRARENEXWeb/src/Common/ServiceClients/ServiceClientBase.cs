@@ -1,10 +1,13 @@
 using System;
 using System.Configuration;
+using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Web;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using BRARENEX.Web.Models.Common;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
@@ -60,6 +63,78 @@ namespace BRARENEX.Web.Common.ServiceClients
                 Content = new StringContent(JsonConvert.SerializeObject(input), Encoding.UTF8, "application/json")
             };
             return Deserialize<TOut>(HttpRequest.SendAsync(request).Result);
+        }
+
+        /// <summary>
+        /// Calls "VERB route" (POST when no verb leads): {0}, {1}... in the route take the route
+        /// values, or a plain input (a number or a text); a GET or DELETE sends the input's values
+        /// as the query, the other verbs send it as JSON. A status other than 2xx throws.
+        /// </summary>
+        protected T CallApi<T>(string route, object input, params object[] routeValues)
+        {
+            return Deserialize<T>(Send(route, input, routeValues));
+        }
+
+        protected System.Threading.Tasks.Task<TOut> CallPostAsJsonAsyncAndDeserialize<TOut, TIn>(string route, TIn input)
+        {
+            return System.Threading.Tasks.Task.FromResult(CallApi<TOut>(route, input));
+        }
+
+        /// <summary>
+        /// CallApi's call, answered as an APIOperationResult: failed when the status is not 2xx or
+        /// the body says so (success false, or Success false with a Code), with the body's message.
+        /// </summary>
+        protected APIOperationResult CallOperation(string route, object input = null, params object[] routeValues)
+        {
+            try
+            {
+                using (var response = Send(route, input, routeValues))
+                {
+                    var text = response.Content?.ReadAsStringAsync().Result;
+                    var body = string.IsNullOrWhiteSpace(text) ? null : JToken.Parse(text);
+                    var result = new APIOperationResult { Data = body, StatusCode = (int)response.StatusCode };
+                    var item = body as JObject;
+                    var failed = !response.IsSuccessStatusCode || item?["success"]?.Type == JTokenType.Boolean && !(bool)item["success"]
+                        || item?["Success"]?.Type == JTokenType.Boolean && !(bool)item["Success"] && item["Code"]?.Type == JTokenType.String;
+                    if (failed)
+                    {
+                        result.ErrorList.Add(new ApiErrorModel { Message = (string)item?["message"] ?? (string)item?["Message"] ?? response.ReasonPhrase });
+                    }
+                    return result;
+                }
+            }
+            catch (Exception exception) when (exception is HttpRequestException || exception is AggregateException || exception is JsonException)
+            {
+                return APIOperationResult.Failed(exception.GetBaseException().Message);
+            }
+        }
+
+        private HttpResponseMessage Send(string route, object input, object[] routeValues)
+        {
+            var parts = route.Split(new[] { ' ' }, 2);
+            var method = parts.Length == 2 ? new HttpMethod(parts[0]) : HttpMethod.Post;
+            var path = parts[parts.Length - 1];
+            var plain = input is string || input is ValueType;
+            if ((routeValues == null || routeValues.Length == 0) && plain)
+            {
+                routeValues = new[] { input };
+            }
+            path = string.Format(path, (routeValues ?? new object[0]).Select(v => (object)Uri.EscapeDataString(Convert.ToString(v))).ToArray());
+            var request = new HttpRequestMessage(method, path);
+            if (method == HttpMethod.Get || method == HttpMethod.Delete)
+            {
+                if (input != null && !plain)
+                {
+                    var query = JObject.FromObject(input).Properties().Where(p => p.Value is JValue v && v.Value != null)
+                        .Select(p => p.Name + "=" + Uri.EscapeDataString(Convert.ToString(((JValue)p.Value).Value, System.Globalization.CultureInfo.InvariantCulture)));
+                    request.RequestUri = new Uri(path + (path.Contains("?") ? "&" : "?") + string.Join("&", query), UriKind.Relative);
+                }
+            }
+            else
+            {
+                request.Content = new StringContent(plain || input == null ? "{}" : JsonConvert.SerializeObject(input), Encoding.UTF8, "application/json");
+            }
+            return HttpRequest.SendAsync(request).Result;
         }
 
         private static T Deserialize<T>(HttpResponseMessage response)

@@ -116,5 +116,20 @@ namespace BRARENEX.Web.Models.DomainTLDs
         [LocalizedRequired("add-tld", "JS9")]
         public string CertificatePassword
         { get; set; }
+
+        /// <summary>The TLD's id and name as the API gives them (Id, TLDName).</summary>
+        public int Id { get => TLDId; set => TLDId = value; }
+
+        public int DomainTLDId { get => TLDId; set => TLDId = value; }
+
+        public string ExtendedAttribute1 => TLDName;
+
+        public List<DomainTLDPriceModel> Prices { get; set; }
+
+        public double RegistrationPrice => Prices?.Find(p => !p.IsRenewPrice)?.Price ?? Price;
+
+        public double RegistrationTax => 0;
+
+        public double RegistrationPriceWithTax => RegistrationPrice + RegistrationTax;
     }
 }

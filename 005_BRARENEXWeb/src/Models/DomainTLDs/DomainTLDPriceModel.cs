@@ -33,5 +33,15 @@ namespace BRARENEX.Web.Models.DomainTLDs
 
         public string ItemType
         { get; set; }
+
+        public int Id
+        { get => TLDIdPriceId; set => TLDIdPriceId = value; }
+
+        /// <summary>"registration" or "renewal".</summary>
+        public string ExtendedAttribute1 => IsRenewPrice ? "renewal" : "registration";
+
+        public double Tax => 0;
+
+        public double PriceWithTax => Price + Tax;
     }
 }

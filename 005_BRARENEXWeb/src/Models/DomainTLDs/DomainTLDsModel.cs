@@ -13,5 +13,13 @@ namespace BRARENEX.Web.Models.DomainTLDs
 
         public int TotalRecords
         { get; set; }
+
+        /// <summary>The TLDs under the name the list pages read.</summary>
+        public List<DomainTLDModel> DataList => new List<DomainTLDModel>(DomainTLDs ?? new List<DomainTLDModel>());
+
+        public static implicit operator DomainTLDsModel(Common.DataSetResult<DomainTLDModel> result)
+        {
+            return new DomainTLDsModel { DomainTLDs = result.DataList, TotalRecords = result.TotalCount };
+        }
     }
 }

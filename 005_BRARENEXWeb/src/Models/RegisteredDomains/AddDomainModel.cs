@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Attributes.Validation.Enums;
 using BRARENEX.Web.Models.Shared;
@@ -48,5 +49,13 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         /// Gets or sets a value indicating whether AddForMe
         /// </summary>
         public bool AddForMe { get; set; } = true;
+
+        public List<BRARENEX.Web.Models.DomainTLDs.DomainTLDModel> Tlds { get; set; }
+
+        public bool IsContactFromRegistrant { get; set; }
+
+        public int DomainRegistrantId { get; set; }
+
+        public string CultureCode { get; set; }
     }
 }

@@ -25,5 +25,8 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         /// </summary>
         [LocalizedRequired("add-registereddomain", "JS4")]
         public string DomainName { get; set; }
+
+        /// <summary>The TLD the name is checked under (the name's own when empty).</summary>
+        public string TopLevelDomain { get; set; }
     }
 }

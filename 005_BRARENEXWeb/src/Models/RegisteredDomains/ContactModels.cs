@@ -20,6 +20,10 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         public string Handle { get; set; }
         public string RegistrantName { get; set; }
         public int TldId { get; set; }
+
+        public int Tld { get => TldId; set => TldId = value; }
+
+        public string ContactId { get; set; }
     }
 
     /// <summary>
@@ -31,6 +35,14 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         public int ExistingTldId { get; set; }
         public string ContactId { get; set; }
         public string RegistrantName { get; set; }
+
+        public int Tld { get => ExistingTldId; set => ExistingTldId = value; }
+
+        public string Handle { get; set; }
+
+        public List<System.Web.Mvc.SelectListItem> TldSelectListItems { get; set; }
+
+        public string NewContactId { get; set; }
     }
 
 

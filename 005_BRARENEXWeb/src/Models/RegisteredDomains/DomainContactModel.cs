@@ -178,6 +178,23 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         /// </summary>
         public string FullName { get; set; }
 
+        public string CultureCode { get; set; }
+
+        public bool IsContactFromRegistrant { get; set; }
+
+        public int DomainRegistrantId { get; set; }
+
+        public int RegistrantId { get; set; }
+
+        /// <summary>The registrant (registrar account) the contact is made at.</summary>
+        public string RegistrantAccount { get; set; }
+
+        public System.Collections.Generic.List<BRARENEX.Web.Models.DomainRegistrants.DomainRegistrantModel> DomainRegistrants { get; set; }
+
+        public int Tld { get; set; }
+
+        public bool IsClient { get; set; }
+
         /// <summary>
         /// Gets or sets Telephone
         /// </summary>

@@ -16,6 +16,8 @@ namespace BRARENEX.Web.Models.RegisteredDomains
     public class DomainAuthInfoModel : TemplateModel
     {
         public int DomainId { get; set; }
+
+        public int RegistrationId { get => DomainId; set => DomainId = value; }
         public string DomainName { get; set; }
 
         /// <summary>

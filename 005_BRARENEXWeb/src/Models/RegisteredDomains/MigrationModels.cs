@@ -26,5 +26,14 @@ namespace BRARENEX.Web.Models.RegisteredDomains
         public string FileName { get; set; }
         public int RegistrantId { get; set; }
         public int TldId { get; set; }
+
+        public string Action { get; set; }
+
+        /// <summary>The records to import, one a line (a domain name, or a contact handle).</summary>
+        public string Import { get; set; }
+
+        public string RecordsData { get; set; }
+
+        public string Registrant { get; set; }
     }
 }
