@@ -15,10 +15,15 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UserPermissionDto ValidateUserRolePermissions(int userId, string menuItemName, HttpMethod method);
         PanelPermissionsDto ValidateUserRolePermissions(PanelPermissionsDto permissionDto);
         bool CheckIfAllocated(int userId, int cResourceId);
+        /// <summary>The user's read right on the named permission category.</summary>
+        bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user);
         /// <summary>Whether selling the plan would pass a resource's MaxQty.</summary>
         BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
+
+        /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
+        bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
         System.Threading.Tasks.Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function);
         Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);

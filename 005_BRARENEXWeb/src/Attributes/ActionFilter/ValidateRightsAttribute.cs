@@ -1,14 +1,13 @@
-using System.Net;
 using System.Web.Mvc;
-using System.Web.Routing;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
 
 namespace BRARENEX.Web.Attributes.ActionFilter
 {
     /// <summary>
-    /// An action that needs the named right: without a signed-in session the caller is sent to the
-    /// login page (Logout) or answered 403 (Alert). The API checks the right itself on each call.
+    /// [ValidateRights("Controller-Action", action)]: the action needs a signed-in user. Without
+    /// one, Logout sends the browser to the login page and Alert runs the action with
+    /// ViewBag.HasAccess false, for the action to answer with its refusal.
     /// </summary>
     public class ValidateRightsAttribute : ActionFilterAttribute
     {
@@ -24,13 +23,12 @@ namespace BRARENEX.Web.Attributes.ActionFilter
 
         public override void OnActionExecuting(ActionExecutingContext filterContext)
         {
-            if (filterContext.HttpContext.Session?[ServiceClientBase.TokenSessionKey] != null)
+            var signedIn = filterContext.HttpContext.Session?[ServiceClientBase.TokenSessionKey] != null;
+            filterContext.Controller.ViewBag.HasAccess = signedIn;
+            if (!signedIn && Action == PermissionActions.Logout)
             {
-                return;
+                filterContext.Result = new RedirectToRouteResult("Login", null);
             }
-            filterContext.Result = Action == PermissionActions.Logout
-                ? new RedirectToRouteResult("Login", new RouteValueDictionary())
-                : (ActionResult)new HttpStatusCodeResult(HttpStatusCode.Forbidden, Permission);
         }
     }
 }
