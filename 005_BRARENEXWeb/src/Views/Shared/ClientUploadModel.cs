@@ -1,6 +1,6 @@
 using BRARENEX.Web.Common;
 
-namespace BRARENEX.Web.Models.Shared
+namespace BRARENEX.Web.Views.Shared
 {
     /// <summary>The upload page: where files go and which types it takes.</summary>
     public class ClientUploadModel
