@@ -196,5 +196,25 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
             Assert.Contains("NotValidRecuringType", refused.Content.ReadAsStringAsync().Result);
         }
+
+        [Fact]
+        public void The_composite_resource_categories_are_the_active_hosting_services()
+        {
+            var name = "svc-" + Guid.NewGuid().ToString("N");
+            using (var scope = new UnitOfWorkScope())
+            {
+                var services = new UnitOfWork().Repository<HostingService>();
+                services.Add(new HostingService { Name = name, DisplayName = name, IsActive = true });
+                services.Add(new HostingService { Name = name + "-off", DisplayName = name + "-off", IsActive = false });
+                scope.Complete();
+            }
+
+            var response = Send(HttpMethod.Get, "composite-resources/categories");
+            var names = JArray.Parse(response.Content.ReadAsStringAsync().Result).Select(x => (string)x["Name"]).ToList();
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains(name, names);
+            Assert.DoesNotContain(name + "-off", names);
+        }
     }
 }

@@ -7,6 +7,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IHostingServiceTransaction
     {
-        HostingServicesDto GetAllHostingServices(HostingServiceSearchDto input);
+        HostingServicesDto GetAllHostingServices(HostingServiceSearchDto input = null);
     }
 }

@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class HostingService : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public bool IsActive { get; set; }
     }
 }
