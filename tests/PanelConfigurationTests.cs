@@ -132,5 +132,24 @@ namespace BRARENEX.Tests
             Assert.False((bool)message["IsRead"]);
             Assert.Equal(HttpStatusCode.OK, ApiCoreTests.Get("message-center/" + sent["Id"], recipient.UserName, token).StatusCode);
         }
+
+        [Fact]
+        public void Sign_in_applies_the_password_complexity_setting()
+        {
+            var strict = new { ConfigurationItems = new[] { new { SystemName = "MinPasswordLength", Value = "40" }, new { SystemName = "RequireDigit", Value = "true" } } };
+            var loose = new { ConfigurationItems = new[] { new { SystemName = "MinPasswordLength", Value = "4" }, new { SystemName = "RequireDigit", Value = "false" } } };
+            try
+            {
+                Read(Send(HttpMethod.Put, "panel-conf/password-complexity", strict));
+                var items = Read(Send(HttpMethod.Get, "panel-conf/password-complexity"))["ConfigurationItems"];
+                Assert.Equal("40", (string)items.Single(x => (string)x["SystemName"] == "MinPasswordLength")["Value"]);
+                Assert.False((bool)ApiCoreTests.SignIn("host", "host-password")["IsPasswordUpdated"]);
+            }
+            finally
+            {
+                Read(Send(HttpMethod.Put, "panel-conf/password-complexity", loose));
+            }
+            Assert.Null((bool?)ApiCoreTests.SignIn("host", "host-password")["IsPasswordUpdated"]);
+        }
     }
 }

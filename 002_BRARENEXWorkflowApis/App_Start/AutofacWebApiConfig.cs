@@ -20,9 +20,10 @@ namespace BRARENEX.Workflow.Apis
             builder.RegisterApiControllers(assembly).PropertiesAutowired();
             builder.RegisterWebApiFilterProvider(config);
             // Each transaction by the I...Transaction interfaces it implements; the transaction's
-            // name is what TransactionBase's constructor takes as transectionName.
+            // name is what TransactionBase's constructor takes as transectionName (HcConfigurationsTransection
+            // spells it so).
             builder.RegisterAssemblyTypes(assembly)
-                .Where(t => t.Namespace == "BRARENEX.Workflow.Apis.Transactions" && !t.IsAbstract && t.Name.EndsWith("Transaction", StringComparison.Ordinal))
+                .Where(t => t.Namespace == "BRARENEX.Workflow.Apis.Transactions" && !t.IsAbstract && (t.Name.EndsWith("Transaction", StringComparison.Ordinal) || t.Name.EndsWith("Transection", StringComparison.Ordinal)))
                 .As(t => t.GetInterfaces().Where(i => i.Name.EndsWith("Transaction", StringComparison.Ordinal)))
                 .WithParameter((p, c) => p.Name == "transectionName", (p, c) => p.Member.DeclaringType.Name)
                 .PropertiesAutowired(PropertyWiringOptions.AllowCircularDependencies)

@@ -14,4 +14,13 @@ namespace BRARENEX.Common.Extensions
                     yield return item;
         }
     }
+
+    public static class EnumExtensions
+    {
+        /// <summary>The [Description] text of the member, else its name.</summary>
+        public static string GetDescription(this Enum value)
+        {
+            return Constants.EnumHelper.GetEnumDescription(value);
+        }
+    }
 }

@@ -75,7 +75,14 @@ namespace BRARENEX.Workflow.Apis.Services
                     SendOtp(user, twoFa);
                 }
                 scope.Complete();
-                return Response(true, ToTokenDto(token, user, twoFa));
+                var tokenDto = ToTokenDto(token, user, twoFa);
+                // Sign-in applies the password complexity: a password that does not meet it is marked as
+                // one to change (IsPasswordUpdated false); otherwise the flag stays unset.
+                if (!Transactions.UserTransaction.MeetsPasswordComplexity(input.Password))
+                {
+                    tokenDto.IsPasswordUpdated = false;
+                }
+                return Response(true, tokenDto);
             }
         }
 

@@ -918,6 +918,35 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #endregion
 
+        /// <summary>
+        /// The password complexity (section "Password Complexity Settings"): MinPasswordLength and
+        /// RequireUppercase, RequireLowercase, RequireDigit, RequireSpecialCharacter (true/false).
+        /// </summary>
+        public Models.Shared.ConfigurationItemsDto GetUserPasswordSetting(bool metadata = true)
+        {
+            return HcConfigurationsTransection.GetSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity);
+        }
+
+        public void UpdateUserPasswordSetting(Models.Shared.ConfigurationItemsInputDto settings)
+        {
+            settings.UserId = 0;
+            HcConfigurationsTransection.SaveSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity, settings);
+        }
+
+        /// <summary>Whether the password meets the panel's password complexity; sign-in reads it.</summary>
+        public static bool MeetsPasswordComplexity(string password)
+        {
+            password = password ?? string.Empty;
+            var settings = GetSectionSettings(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity).ToDictionary(x => x.SettingName, x => x.Value ?? string.Empty, StringComparer.OrdinalIgnoreCase);
+            Func<string, bool> required = name => settings.ContainsKey(name) && settings[name].Equals("true", StringComparison.OrdinalIgnoreCase);
+            int minLength;
+            return (!settings.ContainsKey("MinPasswordLength") || !int.TryParse(settings["MinPasswordLength"], out minLength) || password.Length >= minLength)
+                   && (!required("RequireUppercase") || password.Any(char.IsUpper))
+                   && (!required("RequireLowercase") || password.Any(char.IsLower))
+                   && (!required("RequireDigit") || password.Any(char.IsDigit))
+                   && (!required("RequireSpecialCharacter") || password.Any(c => !char.IsLetterOrDigit(c)));
+        }
+
         /// <summary>The subject and body of the panel's mail template of that name for the user (empty when there is none).</summary>
         public BRARENEX.Workflow.Apis.Models.User.UserDto ProcessEmailTemplate(string firstName, string surname, string templateName)
         {

@@ -6,5 +6,14 @@ namespace BRARENEX.Workflow.Apis.Models.Authentication
         public string BarCodeUrl { get; set; }
 
         public string ManualEntryKey { get; set; }
+
+        // The user's second-factor setting (a TwoFASetting row) and the code it is checked with
+        public int UserId { get; set; }
+        public string AuthType { get; set; }
+        public bool IsEnabled { get; set; }
+        public bool IsSMSEnabled { get; set; }
+        public bool IsEmailEnabled { get; set; }
+        public bool IsAppEnabled { get; set; }
+        public string OTP { get; set; }
     }
 }

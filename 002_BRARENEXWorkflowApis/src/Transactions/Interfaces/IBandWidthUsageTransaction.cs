@@ -18,5 +18,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// The users list shares its report DTO with the disk usage contract.
         /// </summary>
         UsersUsageReportDto BandwidthUsageUsersList(UsersUsageSearchDto graphSeachDetails);
+
+        Models.Shared.ConfigurationItemsDto GetBandWidthUsageSettings(bool metadata = true);
+
+        void SaveBandWidthUsageSettings(Models.Shared.ConfigurationItemsInputDto settings);
     }
 }

@@ -14,5 +14,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         DiskUsageReportDto DiskUsageReport(UsageSearchDto graphSeachDetails);
 
         UsersUsageReportDto DiskUsageUsersList(UsersUsageSearchDto graphSeachDetails);
+
+        Models.Shared.ConfigurationItemsDto GetDiskUseageSettings(bool metdata = true);
+
+        void SaveDiskUsageSettings(Models.Shared.ConfigurationItemsInputDto settings);
     }
 }

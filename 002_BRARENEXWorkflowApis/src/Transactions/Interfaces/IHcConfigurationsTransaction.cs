@@ -1,4 +1,5 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.UserProfile;
 using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
 using BRARENEX.Workflow.Apis.Models.Authentication;
 using BRARENEX.Workflow.Apis.Models.ModuleNotification;
@@ -66,6 +67,35 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ConfigurationItemsDto Save2FactorAuthASetting(TwoFactorAuthConfigurationDto settings, int userId);
 
+
+        // As ConfigurationsController calls them
+        ConfigurationItemsDto GetGeneralSettings(bool metdata = true);
+        void SaveGeneralSettings(ConfigurationItemsInputDto settings);
+        ConfigurationItemsDto GetAdditionalServicesSettings(bool metdata = true);
+        void SaveAdditionalServicesSettings(ConfigurationItemsInputDto settings);
+        int HostPanelAccess(string accessType);
+        void HostPanelAccessWhitelist(HostPanelAccessListDto input);
+        void DeleteHostPanelAccess(HostPanelAccessDeleteDto input);
+        System.Collections.Generic.List<AuthSettingDto> GetAuthSettingTypes();
+        AuthSettingDto GetActiveAuthSettingType();
+        System.Collections.Generic.List<AuthSettingDto> GetAuthSettings(string sectionName, bool metdata = true);
+        StatusDto HcConfigVerifyAction(Models.User.VerifyAuthSettingsDto settings);
+        ConfigurationItemsDto GetDeviceNotificationSetting();
+        void SaveDeviceNotificationSetting(ConfigurationItemsInputDto settings);
+        TwoFactorAuthConfigurationDto GetTwoFactorAuthSettings();
+        System.Collections.Generic.IList<TwoFactorAuthTypesDto> GetTwoFactorAuthTypes(bool isActive);
+        void SaveTwoFactorAuthSettings(TwoFactorAuthConfigurationDto settings);
+        TwoFASettingDto GetUser2FASettings(int? userId);
+        void SaveUser2FASettings(TwoFASettingDto setting, int? userId);
+        string GetSelectedUser2FAType(string authToken);
+        bool VerifyOTP(string otp, int? userId);
+        StatusDto SendVerificationCode(int authType, int? userId);
+        able.logics.EventNotificationsSettingsData[] HcConfigurationModuleNotificationTransaction(able.logics.HcConfigurationModuleNotificationsRequest request);
+        UserProfileSettingsTemplateListDto GetUserProfileSettings(int templateId);
+        void UpdateUserProfileTemplate(UserProfileSettingsTemplateDto input, int? organizationId);
+        UserProfileSettingsTemplateDto GetTemplateToOrganizations(int templateId, int? organizationId);
+        void AssignTemplateToOrganizations(UserProfileSettingsTemplateDto input, int? organizationId);
+        void DeleteUserProfileTemplate(int templateId, int? organizationId);
 
         #region ModuleNotifications
         EventNotificationListDto GetModuleNotificationSettings();

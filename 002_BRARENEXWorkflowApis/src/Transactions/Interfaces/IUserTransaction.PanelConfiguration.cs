@@ -7,5 +7,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     public partial interface IUserTransaction
     {
         UserDto ProcessEmailTemplate(string firstName, string surname, string templateName);
+
+        ConfigurationItemsDto GetUserPasswordSetting(bool metadata = true);
+
+        void UpdateUserPasswordSetting(ConfigurationItemsInputDto settings);
     }
 }

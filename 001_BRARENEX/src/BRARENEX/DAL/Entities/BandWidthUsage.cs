@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,11 @@ namespace BRARENEX.DAL.Entities
     public class BandWidthUsage : BusinessBaseObject
     {
         public int Id { get; set; }
+        public double UsageQuantity { get; set; }
+        public int UserId { get; set; }
+        public string ModuleName { get; set; }
+        public int RecordId { get; set; }
+        public int ServerRoleId { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 }

@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class FormMandatoryField : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string FieldName { get; set; }
+        public string FormName { get; set; }
+        public string ResourceHead { get; set; }
+        public string ResourceKey { get; set; }
     }
 }

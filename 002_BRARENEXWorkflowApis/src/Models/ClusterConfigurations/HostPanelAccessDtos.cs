@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.ClusterConfigurations
+{
+    /// <summary>An address allowed (Whitelist) or denied (Blacklist) on the host panel.</summary>
+    public class HostPanelAccessDto
+    {
+        public int HostPanelAccessId { get; set; }
+        public string IpAddress { get; set; }
+        public string AccessType { get; set; }
+    }
+
+    public class HostPanelAccessListDto : StatusDto
+    {
+        public string Website { get; set; }
+        public string AccessType { get; set; }
+        public List<HostPanelAccessDto> HostPanelAccesses { get; set; } = new List<HostPanelAccessDto>();
+    }
+
+    public class HostPanelAccessDeleteDto
+    {
+        public int HostPanelAccessId { get; set; }
+    }
+
+    /// <summary>Whether the host panel's access list is applied.</summary>
+    public class HostPanelAccessConfDto : StatusDto
+    {
+        public bool IsEnabled { get; set; }
+        public string DefaultAccess { get; set; }
+    }
+}
