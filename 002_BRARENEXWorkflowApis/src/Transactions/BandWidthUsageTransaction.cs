@@ -1,19 +1,18 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
-using BRARENEX.Workflow.Apis.Helper.Enums;
 using BRARENEX.Workflow.Apis.Models.BandWidthUsage;
 using BRARENEX.Workflow.Apis.Models.DiskUsage;
-using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
-    /// Bandwidth readings (BandWidthUsage rows) of the users' resources, their totals, and the
-    /// bandwidth usage settings (section "Bandwidth Usage Settings").
+    /// The bandwidth used by users' items, as recorded (BandWidthUsage table), and its reports. Written for
+    /// the report routes; the usage calculation that records it belongs to the panel
+    /// configuration area.
     /// </summary>
     public class BandWidthUsageTransaction : TransactionBase, IBandWidthUsageTransaction
     {
@@ -21,52 +20,77 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
         }
 
-        public ConfigurationItemsDto GetBandWidthUsageSettings(bool metadata = true) => HcConfigurationsTransection.GetSection(ConfigurationSectionsEnum.BandwidthUsageSettings);
-
-        public void SaveBandWidthUsageSettings(ConfigurationItemsInputDto settings) => HcConfigurationsTransection.SaveSection(ConfigurationSectionsEnum.BandwidthUsageSettings, settings);
-
-        public BandwidthUsageInputDto AddBandWidthUsage(BandwidthUsageInputDto usage)
+        public BandwidthUsageInputDto AddBandWidthUsage(BandwidthUsageInputDto input)
         {
             using (var scope = new UnitOfWorkScope())
             {
                 new UnitOfWork().Repository<BandWidthUsage>().Add(new BandWidthUsage
                 {
-                    UsageQuantity = usage.UsageQuantity, UserId = usage.UserId, ModuleName = usage.ModuleName, RecordId = usage.RecordId,
-                    ServerRoleId = usage.ServerRoleId, CreatedDate = DateTime.Now
+                    UserId = input.UserId,
+                    ModuleName = input.ModuleName,
+                    RecordId = input.RecordId,
+                    ServerRoleId = input.ServerRoleId,
+                    UsageQuantity = input.UsageQuantity,
+                    Date = DateTime.Now
                 });
                 scope.Complete();
             }
-            usage.Success = true;
-            return usage;
+            input.Code = ((int)HttpStatusCode.OK).ToString();
+            input.Success = true;
+            return input;
         }
 
-        /// <summary>The user's usage (every user's with UserId 0) from FromDate on, totalled by module.</summary>
+        /// <summary>The user's usage (of one module when ModuleName is set) per period (Flag).</summary>
         public BandwidthUsageReportDto BandwidthUsageReport(UsageSearchDto graphSeachDetails)
         {
-            var userId = graphSeachDetails?.UserId ?? 0;
-            var from = graphSeachDetails?.FromDate ?? DateTime.MinValue;
-            var rows = new UnitOfWork().Repository<BandWidthUsage>().Where(x => (userId == 0 || x.UserId == userId) && x.CreatedDate >= from).ToList();
-            return new BandwidthUsageReportDto
+            var flag = graphSeachDetails.Flag;
+            using (var scope = new UnitOfWorkScope())
             {
-                BandwidthReport = rows.GroupBy(x => x.ModuleName).Select(g => new DiskUsageDto { Label = g.Key, Value = g.Sum(x => x.UsageQuantity), Success = true }).ToList(),
-                Success = true
-            };
+                var query = new UnitOfWork().Repository<BandWidthUsage>().Where(x => x.UserId == graphSeachDetails.UserId);
+                if (!string.IsNullOrEmpty(graphSeachDetails.ModuleName))
+                {
+                    query = query.Where(x => x.ModuleName == graphSeachDetails.ModuleName);
+                }
+                var usage = query.ToList();
+                scope.Complete();
+                return new BandwidthUsageReportDto
+                {
+                    BandwidthReport = UsageReport.Graph(flag, usage.Select(x => Tuple.Create(x.Date, x.UsageQuantity)))
+                        .Select(x => new BandwidthUsageDto { Flag = flag, Label = x.Item1, Value = x.Item2 }).ToList(),
+                    Code = ((int)HttpStatusCode.OK).ToString(),
+                    Success = true
+                };
+            }
         }
 
-        /// <summary>Usage totalled by user, largest first; a page of Page/PageSize.</summary>
+        /// <summary>The owner's users with all the usage recorded for them, most first.</summary>
         public UsersUsageReportDto BandwidthUsageUsersList(UsersUsageSearchDto graphSeachDetails)
         {
-            var from = graphSeachDetails?.FromDate ?? DateTime.MinValue;
-            var totals = new UnitOfWork().Repository<BandWidthUsage>().Where(x => x.CreatedDate >= from).ToList()
-                .GroupBy(x => x.UserId).Select(g => new DiskUsageDto { Label = g.Key.ToString(), Value = g.Sum(x => x.UsageQuantity), Success = true })
-                .OrderByDescending(x => x.Value).ToList();
-            var pageSize = graphSeachDetails?.PageSize ?? 0;
-            return new UsersUsageReportDto
+            using (var scope = new UnitOfWorkScope())
             {
-                Users = pageSize > 0 ? totals.Skip((Math.Max(graphSeachDetails.Page, 1) - 1) * pageSize).Take(pageSize).ToList() : totals,
-                TotalRecords = totals.Count,
-                Success = true
-            };
+                var uow = new UnitOfWork();
+                var users = uow.Repository<User>().Where(u => u.OwnerId == graphSeachDetails.OwnerId && u.Id != graphSeachDetails.OwnerId).ToList()
+                    .Where(u => string.IsNullOrEmpty(graphSeachDetails.UserName) || u.UserName.Contains(graphSeachDetails.UserName)).ToList();
+                var ids = users.Select(u => u.Id).ToList();
+                var usage = uow.Repository<BandWidthUsage>().Where(x => ids.Contains(x.UserId)).ToList()
+                    .Where(x => string.IsNullOrEmpty(graphSeachDetails.ModuleName) || x.ModuleName == graphSeachDetails.ModuleName)
+                    .GroupBy(x => x.UserId).ToDictionary(g => g.Key, g => g.Sum(x => x.UsageQuantity));
+                scope.Complete();
+                var rows = users.Select(u => new UserUsageDto { UserId = u.Id, UserName = u.UserName, Usage = usage.TryGetValue(u.Id, out var sum) ? sum : 0 })
+                    .OrderByDescending(x => x.Usage).ThenBy(x => x.UserName).ToList();
+                return new UsersUsageReportDto
+                {
+                    Users = graphSeachDetails.PageSize > 0 ? rows.Skip(Math.Max(graphSeachDetails.Page - 1, 0) * graphSeachDetails.PageSize).Take(graphSeachDetails.PageSize).ToList() : rows,
+                    TotalRecords = rows.Count,
+                    Code = ((int)HttpStatusCode.OK).ToString(),
+                    Success = true
+                };
+            }
         }
+
+        /// <summary>The usage settings (section "Bandwidth Usage Settings").</summary>
+        public Models.Shared.ConfigurationItemsDto GetBandWidthUsageSettings(bool metadata = true) => HcConfigurationsTransection.GetSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.BandwidthUsageSettings);
+
+        public void SaveBandWidthUsageSettings(Models.Shared.ConfigurationItemsInputDto settings) => HcConfigurationsTransection.SaveSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.BandwidthUsageSettings, settings);
     }
 }

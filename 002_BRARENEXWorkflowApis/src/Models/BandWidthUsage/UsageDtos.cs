@@ -1,11 +1,44 @@
 using System;
 using System.Collections.Generic;
-using BRARENEX.Workflow.Apis.Models.DiskUsage;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.BandWidthUsage
 {
-    /// <summary>One bandwidth reading of a user's resource.</summary>
+    /// <summary>
+    /// A usage graph of a user: Flag daily (the last 30 days), weekly (12 weeks) or monthly
+    /// (12 months); of the caller's own usage when UserId is 0.
+    /// </summary>
+    public class UsageSearchDto
+    {
+        public int UserId { get; set; }
+        public string Flag { get; set; }
+        public string ModuleName { get; set; }
+        public DateTime? FromDate { get; set; }
+        public DateTime? ToDate { get; set; }
+    }
+
+    /// <summary>The users of an owner with their usage.</summary>
+    public class UsersUsageSearchDto : PaginationDto
+    {
+        public int OwnerId { get; set; }
+        public string UserName { get; set; }
+        public string ModuleName { get; set; }
+    }
+
+    public class UserUsageDto
+    {
+        public int UserId { get; set; }
+        public string UserName { get; set; }
+        public double Usage { get; set; }
+    }
+
+    public class UsersUsageReportDto : StatusDto
+    {
+        public IList<UserUsageDto> Users { get; set; } = new List<UserUsageDto>();
+        public int TotalRecords { get; set; }
+    }
+
+    /// <summary>Bandwidth used by a user's item (RecordId of ModuleName) on a server role.</summary>
     public class BandwidthUsageInputDto : StatusDto
     {
         public double UsageQuantity { get; set; }
@@ -15,27 +48,15 @@ namespace BRARENEX.Workflow.Apis.Models.BandWidthUsage
         public int ServerRoleId { get; set; }
     }
 
-    /// <summary>Usage of one user (0: every user) from a date on, totalled by module.</summary>
-    public class UsageSearchDto
+    public class BandwidthUsageDto : StatusDto
     {
-        public int UserId { get; set; }
-        public DateTime? FromDate { get; set; }
+        public string Flag { get; set; }
+        public string Label { get; set; }
+        public double Value { get; set; }
     }
 
     public class BandwidthUsageReportDto : StatusDto
     {
-        public IList<DiskUsageDto> BandwidthReport { get; set; }
-    }
-
-    public class UsersUsageSearchDto : PaginationDto
-    {
-        public DateTime? FromDate { get; set; }
-    }
-
-    /// <summary>Usage totalled by user, largest first.</summary>
-    public class UsersUsageReportDto : StatusDto
-    {
-        public IList<DiskUsageDto> Users { get; set; }
-        public int TotalRecords { get; set; }
+        public IList<BandwidthUsageDto> BandwidthReport { get; set; } = new List<BandwidthUsageDto>();
     }
 }

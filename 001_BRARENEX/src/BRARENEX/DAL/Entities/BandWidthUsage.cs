@@ -9,11 +9,11 @@ namespace BRARENEX.DAL.Entities
     public class BandWidthUsage : BusinessBaseObject
     {
         public int Id { get; set; }
-        public double UsageQuantity { get; set; }
         public int UserId { get; set; }
         public string ModuleName { get; set; }
         public int RecordId { get; set; }
         public int ServerRoleId { get; set; }
-        public DateTime CreatedDate { get; set; }
+        public double UsageQuantity { get; set; }
+        public DateTime Date { get; set; }
     }
 }
