@@ -59,6 +59,32 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_role_is_added_to_a_server_listed_read_limited_and_deleted_and_an_unknown_server_is_refused()
+        {
+            var (server, role, _) = Record(0);
+            try
+            {
+                var added = Send(HttpMethod.Post, "servers/" + server.Id + "/roles/" + role.Id, "{\"Settings\":\"<ExchangeServerRole/>\"}");
+                Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+                var settingId = (int)Body(added)["Id"];
+
+                var roles = Body(Send(HttpMethod.Get, "servers/" + server.Id + "/roles"))["ServerRoles"];
+                Assert.Equal(settingId, (int)roles.Single(x => (int)x["RoleId"] == role.Id)["Id"]);
+                Assert.Equal("<ExchangeServerRole/>", (string)Body(Send(HttpMethod.Get, "servers/" + server.Id + "/roles/" + role.Id))["Settings"]);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "servers/" + settingId + "/exchangerole").StatusCode);
+                Assert.True((bool)Body(Send(HttpMethod.Get, "servers/roles/" + role.Name + "/configured")));
+
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "servers/" + server.Id + "/roles/" + role.Id).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "servers/" + server.Id + "/roles/" + role.Id).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "servers/" + int.MaxValue + "/roles").StatusCode);
+            }
+            finally
+            {
+                Forget(server, role);
+            }
+        }
+
+        [Fact]
         public void Stopping_then_starting_a_service_of_a_server_changes_what_the_agent_lists()
         {
             var (server, role, _) = Record(0);

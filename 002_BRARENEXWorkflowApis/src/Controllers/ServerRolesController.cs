@@ -26,9 +26,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         public ServerRolesController(IServersTransaction serverRolesTransaction,
                                          IDatabasesTransaction databasesTransaction,
-                                         IVirtualizationServerTransaction virtualizationServerTransaction,
-                                         IServerResourcesReportTransaction serverResourcesReportTransaction,
-                                         IOrganizationTransaction organizationTransaction)
+                                         IVirtualizationServerTransaction virtualizationServerTransaction = null,
+                                         IServerResourcesReportTransaction serverResourcesReportTransaction = null,
+                                         IOrganizationTransaction organizationTransaction = null)
         {
             _serverRolesTransaction = serverRolesTransaction;
             _databasesTransaction = databasesTransaction;

@@ -666,18 +666,18 @@ namespace BRARENEX.Web.Controllers
                 var responseObj = _repositoriesServiceClient.RebootServerApi<ServerApiResponse>(serverId);
                 if (responseObj.StatusCode != HttpStatusCode.OK)
                     return Json(JsonResponseModelGeneric<bool>.GetResponse(false, null,
-                        server.Model.OSType == "WINDOWS" ? Resources.InfoMachineRboot : Resources.InfoLinuxMachineReboot),
+                        server.Model.OsType == "WINDOWS" ? Resources.InfoMachineRboot : Resources.InfoLinuxMachineReboot),
                         JsonRequestBehavior.AllowGet);
 
                 return Json(JsonResponseModelGeneric<bool>.GetResponse(true, true,
-                    server.Model.OSType == "WINDOWS" ? Resources.InfoMachineRboot : Resources.InfoLinuxMachineReboot),
+                    server.Model.OsType == "WINDOWS" ? Resources.InfoMachineRboot : Resources.InfoLinuxMachineReboot),
                     JsonRequestBehavior.AllowGet);
             }
 
             else
             {
                 return Json(JsonResponseModelGeneric<bool>.GetResponse(false, null,
-                server.Model.OSType == "WINDOWS" ? Resources.InfoMachineRbootDisabled : Resources.InfoLinuxMachineRebootDisabled),
+                server.Model.OsType == "WINDOWS" ? Resources.InfoMachineRbootDisabled : Resources.InfoLinuxMachineRebootDisabled),
                 JsonRequestBehavior.AllowGet);
             }
         }

@@ -13,4 +13,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
     // UsersController takes it; nothing in the build calls its members yet.
     public partial interface IQuotaReportTransaction { }
+
+    // ServerRolesController takes it (optional: none is registered until its class is built) and
+    // calls none of its members; its own first-commit file joins this one once it is made partial.
+    public partial interface IVirtualizationServerTransaction { }
 }

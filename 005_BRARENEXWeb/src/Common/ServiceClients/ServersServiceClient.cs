@@ -212,9 +212,22 @@ namespace BRARENEX.Web.Common.ServiceClients
             using (var answer = HttpRequest.SendAsync(request).Result)
             {
                 var text = answer.Content.ReadAsStringAsync().Result;
-                body = string.IsNullOrEmpty(text) ? null : JToken.Parse(text);
+                body = Parse(text);
                 var message = body is JObject ? (string)(body["Message"] ?? body["ErrorDesc"]) : null;
                 return new T { StatusCode = answer.StatusCode, IsSuccess = answer.IsSuccessStatusCode, ErrorMessage = answer.IsSuccessStatusCode ? null : message ?? answer.ReasonPhrase };
+            }
+        }
+
+        /// <summary>The JSON of an answer; null when it has none or is not JSON (a page of the web server).</summary>
+        private static JToken Parse(string text)
+        {
+            try
+            {
+                return string.IsNullOrEmpty(text) ? null : JToken.Parse(text);
+            }
+            catch (JsonReaderException)
+            {
+                return null;
             }
         }
 

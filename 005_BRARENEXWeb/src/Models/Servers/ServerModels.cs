@@ -29,7 +29,6 @@ namespace BRARENEX.Web.Models.Servers
         public string Provider { get; set; }
         public string OsName { get; set; }
         public string OsType { get; set; }
-        public string OSType { get { return OsType; } set { OsType = value; } }
         public string RamDisplay { get; set; }
         public int RAMID { get; set; }
         public bool HasRepoServerRole { get; set; }
