@@ -162,5 +162,71 @@ namespace BRARENEX.Tests
                 ServersAreaTests.Forget(server, role);
             }
         }
+            [Fact]
+        public void Another_owners_database_is_refused_and_a_user_of_another_server_is_not_assigned()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            var (other, otherRole, otherSettings) = ServersAreaTests.Record(1);
+            User customer;
+            PermissionCategoryPermissions right;
+            using (var scope = new UnitOfWorkScope())
+            {
+                // A customer role that may read the databases routes.
+                var uow = new UnitOfWork();
+                var roleId = 1000 + new Random().Next(100000);
+                customer = uow.Repository<User>().Add(new User { UserName = Name("c"), Password = "secret", RoleId = roleId, IsActive = true, CreatedDate = DateTime.Now });
+                var databases = uow.Repository<PermissionCategory>().FirstOrDefault(x => x.Name == "Databases") ?? uow.Repository<PermissionCategory>().Add(new PermissionCategory { Name = "Databases" });
+                right = uow.Repository<PermissionCategoryPermissions>().Add(new PermissionCategoryPermissions { PermissionCategoryId = databases.Id, RoleId = roleId, AllocatedOutput = true });
+                scope.Complete();
+            }
+            try
+            {
+                var databaseId = (int)Ok(Call(HttpMethod.Post, "databases", new { DatabaseName = Name("db"), Provider = "MSSQL", InstanceName = "I", ServerRoleId = settings[0].Id, OwnerId = customer.Id }), HttpStatusCode.Created)["DatabaseId"];
+                var userId = (int)Ok(Call(HttpMethod.Post, "databases/users", new { DatabaseUserName = Name("u"), Password = "Secret1!", Provider = "MSSQL", InstanceName = "I", ServerRoleId = otherSettings[0].Id }), HttpStatusCode.Created)["DatabaseUserId"];
+
+                var refused = Ok(Call(HttpMethod.Put, "databases/" + databaseId + "/assign", new { DatabaseUserIds = new[] { userId } }), HttpStatusCode.BadRequest);
+                Assert.Contains("different servers", (string)refused["Message"]);
+
+                var token = (string)ApiCoreTests.SignIn(customer.UserName, "secret")["Token"];
+                Assert.Equal(HttpStatusCode.OK, ApiCoreTests.Get("databases/" + databaseId, customer.UserName, token).StatusCode);
+                Assert.Equal(HttpStatusCode.Forbidden, ApiCoreTests.Get("databases/users/" + userId, customer.UserName, token).StatusCode);
+                Assert.Empty(JObject.Parse(ApiCoreTests.Get("databases/users", customer.UserName, token).Content.ReadAsStringAsync().Result)["DatabaseUsers"]);
+
+                Ok(Call(HttpMethod.Delete, "databases/users/" + userId));
+                Ok(Call(HttpMethod.Delete, "databases/" + databaseId));
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+                ServersAreaTests.Forget(other, otherRole);
+                using (var scope = new UnitOfWorkScope())
+                {
+                    new UnitOfWork().Repository<PermissionCategoryPermissions>().Delete(right);
+                    scope.Complete();
+                }
+            }
+        }
+
+        [Fact]
+        public void A_zone_file_line_that_is_no_record_is_refused_and_a_good_one_replaces_the_records()
+        {
+            var (server, role, settings) = ServersAreaTests.Record(1);
+            try
+            {
+                var zoneName = Name("z") + ".example";
+                var zoneId = (int)Ok(Call(HttpMethod.Post, "dns-zones", new { DnsZoneName = zoneName, ServerRoleId = settings[0].Id }), HttpStatusCode.Created)["DnsZoneId"];
+
+                Ok(Call(HttpMethod.Put, "dns-zones/" + zoneId, new { ZoneSettings = "www A 192.0.2.1" }), HttpStatusCode.BadRequest);
+                Ok(Call(HttpMethod.Put, "dns-zones/" + zoneId, new { ZoneSettings = "; web\nwww 600 a 192.0.2.1\n@ 600 TXT v=spf1 -all" }));
+
+                var records = Ok(Call(HttpMethod.Get, "dns-zones/structure/" + zoneId))["RecordsCollection"];
+                Assert.Equal(new[] { "www A 192.0.2.1", "@ TXT v=spf1 -all" }, records.Select(x => x["Name"] + " " + x["Type"] + " " + x["Value"]).ToArray());
+                Ok(Call(HttpMethod.Delete, "dns-zones/" + zoneId));
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }
