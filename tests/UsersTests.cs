@@ -186,5 +186,83 @@ namespace BRARENEX.Tests
             Assert.False((bool)ApiCoreTests.SignIn(name, "secret1")["Success"]);
             Assert.True((bool)ApiCoreTests.SignIn(name, password)["Success"]);
         }
+    
+
+        [Fact]
+        public void A_customer_profile_description_and_stats_are_kept()
+        {
+            var name = "cust-" + Guid.NewGuid().ToString("N");
+            var id = AddCustomer(name);
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/general-profile", new { FullName = "Profiled", EmailPrimary = name + "@other.localdomain" }, "host", _token), HttpStatusCode.OK);
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/description", new { Description = "vip", DescriptionType = "note" }, "host", _token), HttpStatusCode.OK);
+
+            var user = Body(Send(HttpMethod.Get, "panel-users/" + id + "/general-profile", null, "host", _token), HttpStatusCode.OK);
+            Assert.Equal("Profiled", (string)user["FullName"]);
+            Assert.Equal(name + "@other.localdomain", (string)user["Email"]);
+            Assert.Equal("vip", (string)user["Description"]);
+            var other = "cust-" + Guid.NewGuid().ToString("N");
+            AddCustomer(other);
+            var taken = Send(HttpMethod.Put, "panel-users/" + id + "/general-profile", new { FullName = "Again", EmailPrimary = other + "@localhost.localdomain" }, "host", _token);
+            Assert.Equal(HttpStatusCode.Conflict, taken.StatusCode);
+
+            string roleName;
+            int customers;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                roleName = uow.Repository<UserRole>().Where(r => r.Id == 7).Select(r => r.Name).FirstOrDefault() ?? "Role 7";
+                customers = uow.Repository<User>().Count(u => u.RoleId == 7 && u.IsHost != true);
+                scope.Complete();
+            }
+            var stats = Body(Send(HttpMethod.Get, "panel-users/summary/Users", null, "host", _token), HttpStatusCode.OK)["Stats"];
+            Assert.Equal(customers, (int)stats.Single(x => (string)x["RoleName"] == roleName)["Count"]);
+        }
+
+        [Fact]
+        public void Billing_profiles_are_added_made_default_deactivated_and_deleted()
+        {
+            var first = Body(Send(HttpMethod.Post, "panel-users/billing-profiles", new { UserName = "Billing One", City = "Cape Town" }, "host", _token), HttpStatusCode.Created);
+            var second = Body(Send(HttpMethod.Post, "panel-users/billing-profiles", new { UserName = "Billing Two" }, "host", _token), HttpStatusCode.Created);
+            var secondId = (int)second["BillingProfileId"];
+
+            Body(Send(HttpMethod.Put, "panel-users/billing-profiles/" + secondId + "/default", null, "host", _token), HttpStatusCode.OK);
+            Body(Send(HttpMethod.Put, "panel-users/billing-profiles/" + (int)first["BillingProfileId"] + "/deactivate", null, "host", _token), HttpStatusCode.OK);
+            var profiles = Body(Send(HttpMethod.Get, "panel-users/billing-profiles?PageSize=0", null, "host", _token), HttpStatusCode.OK)["BillingProfiles"];
+            Assert.True((bool)profiles.Single(x => (int)x["BillingProfileId"] == secondId)["IsDefault"]);
+            Assert.False((bool)profiles.Single(x => (int)x["BillingProfileId"] == (int)first["BillingProfileId"])["IsActive"]);
+            Assert.Equal(1, profiles.Count(x => (bool)x["IsDefault"]));
+
+            foreach (var id in new[] { (int)first["BillingProfileId"], secondId })
+            {
+                Body(Send(HttpMethod.Delete, "panel-users/billing-profiles/" + id, null, "host", _token), HttpStatusCode.OK);
+            }
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "panel-users/billing-profiles/" + secondId, null, "host", _token).StatusCode);
+        }
+
+        [Fact]
+        public void A_device_signs_in_is_listed_and_removed()
+        {
+            var device = "dev-" + Guid.NewGuid().ToString("N");
+            Body(Send(HttpMethod.Put, "panel-users/device-signin?DeviceId=" + device + "&DeviceTypeCode=android", null, "host", _token), HttpStatusCode.OK);
+            var devices = Body(Send(HttpMethod.Get, "panel-users/user-devices", null, "host", _token), HttpStatusCode.OK)["UserDevices"];
+            Assert.Equal("android", (string)devices.Single(x => (string)x["DeviceId"] == device)["DeviceTypeCode"]);
+
+            Body(Send(HttpMethod.Delete, "panel-users/device-signin?deviceId=" + device, null, "host", _token), HttpStatusCode.OK);
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, "panel-users/user-devices", null, "host", _token), HttpStatusCode.OK)["UserDevices"], x => (string)x["DeviceId"] == device);
+        }
+
+        [Fact]
+        public void A_defaulter_set_through_the_billing_config_is_resumed_by_the_billing_cycle()
+        {
+            var id = AddCustomer("cust-" + Guid.NewGuid().ToString("N"));
+            Body(Send(HttpMethod.Put, "panel-users/" + id + "/user-billing-config", new { MaxAllowedDiskQuota = 100, PurchaseLimit = 50, IsDefaulter = true }, "host", _token), HttpStatusCode.OK);
+            Assert.True((bool)Body(Send(HttpMethod.Get, "panel-users/" + id + "/billing-detail", null, "host", _token), HttpStatusCode.OK)["IsDefaulter"]);
+            Assert.Equal(100, (int)Body(Send(HttpMethod.Get, "panel-users/" + id + "/user-billing-config", null, "host", _token), HttpStatusCode.OK)["KeyResourceMaxDiskSpaceInMb"]);
+
+            Body(Send(HttpMethod.Post, "panel-users/" + id + "/resumebillingcycle", null, "host", _token), HttpStatusCode.OK);
+            var detail = Body(Send(HttpMethod.Get, "panel-users/" + id + "/billing-detail", null, "host", _token), HttpStatusCode.OK);
+            Assert.False((bool)detail["IsDefaulter"]);
+            Assert.True((bool)detail["IsInBillingCycle"]);
+        }
     }
 }

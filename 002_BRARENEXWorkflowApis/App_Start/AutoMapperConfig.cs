@@ -19,7 +19,7 @@ namespace BRARENEX.Workflow.Apis
                 // UsersController's maps onto the user: only what the input holds
                 cfg.CreateMap<Models.User.AddUserDto, Models.User.User>(MemberList.None);
                 cfg.CreateMap<Models.User.UserUpdateDto, Models.User.User>(MemberList.None);
-                cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None);
+                cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.FullName, o => o.MapFrom(s => (s.FirstName + " " + s.LastName).Trim()));
                 cfg.CreateMap<Models.User.UserProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.Email, o => o.MapFrom(s => s.EmailPrimary));
             });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())

@@ -439,7 +439,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto UpdateUserMicrosoftProfile(UserMicrosoftProfileDto userProfile)
         {
-            return Status(HttpStatusCode.BadRequest, "the Microsoft profile names no user");
+            var fullName = string.Join(" ", new[] { userProfile.FirstName, userProfile.LastName }.Where(x => !string.IsNullOrEmpty(x)));
+            var taken = UpdateUser(new UserModel { UserId = userProfile.UserId, FullName = fullName, Email = userProfile.Email, UpdateType = 5 });
+            return taken == null ? Status(HttpStatusCode.OK, "profile updated") : Status(HttpStatusCode.Conflict, WorkflowErrorMessages.ValueCannotBeUpdated);
         }
 
         public UserProfilesDto GetAllUserGeneralProfiles(UserProfileDto userProfileDto)

@@ -101,6 +101,8 @@ namespace BRARENEX.Workflow.Apis.Models.User
 
     public class UserMicrosoftProfileDto
     {
+        public int UserId { get; set; }
+
         public string FirstName { get; set; }
 
         public string LastName { get; set; }
