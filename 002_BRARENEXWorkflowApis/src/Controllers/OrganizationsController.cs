@@ -6,19 +6,8 @@ using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Constants;
-using BRARENEX.Workflow.Apis.DecryptUtility;
-using BRARENEX.Workflow.Apis.Enums;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
-using BRARENEX.Workflow.Apis.Models.Common;
-using BRARENEX.Workflow.Apis.Models.Customers;
 using BRARENEX.Workflow.Apis.Models.Exchange;
-using BRARENEX.Workflow.Apis.Models.ExchangeFarm;
-using BRARENEX.Workflow.Apis.Models.ExchangeServices;
-using BRARENEX.Workflow.Apis.Models.ExchangeSettings;
-using BRARENEX.Workflow.Apis.Models.ListObject;
-using BRARENEX.Workflow.Apis.Models.MailOverLimit;
-using BRARENEX.Workflow.Apis.Models.MailProtection;
-using BRARENEX.Workflow.Apis.Models.Migration;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Roles;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
@@ -26,9 +15,7 @@ using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.SharePoint;
-using BRARENEX.Workflow.Apis.Models.SimpliVity;
 using BRARENEX.Workflow.Apis.Models.Skype;
-using BRARENEX.Workflow.Apis.Models.UserPermissions;
 using BRARENEX.Workflow.Apis.Models.Users;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -571,7 +558,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // Null and empty results are both answered with Constants.NullPermissions, so callers
             // never receive an empty list here.
             if (getSharePointOrgs == null || getSharePointOrgs.Count == 0)
-                return Request.CreateResponse(HttpStatusCode.OK, Constants.NullPermissions);
+                return Request.CreateResponse(HttpStatusCode.OK, Common.Constants.Constants.NullPermissions);
             return Request.CreateResponse(HttpStatusCode.OK, getSharePointOrgs);
         }
 

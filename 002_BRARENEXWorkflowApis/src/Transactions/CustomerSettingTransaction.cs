@@ -114,5 +114,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 Code = ((int)HttpStatusCode.OK).ToString(), Success = true
             };
         }
+
+        /// <summary>The certificates (Ssl rows) of the server roles given.</summary>
+        public IEnumerable<Models.Exchange.CertificateDto> GetCertificates(List<int> serverRoleIds)
+        {
+            return new UnitOfWork().Repository<Ssl>().Where(x => serverRoleIds.Contains(x.ServerRoleId)).ToList().Select(x => new Models.Exchange.CertificateDto
+            {
+                Name = x.Name,
+                CertificateVips = (x.Vips ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries),
+                CertificateFqdns = (x.Fqdns ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)
+            }).ToList();
+        }
     }
 }

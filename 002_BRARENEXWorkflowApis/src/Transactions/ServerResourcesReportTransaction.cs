@@ -71,5 +71,29 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }).ToList();
             }
         }
+
+        /// <summary>
+        /// The servers, by role, holding the roles the organizations use (filter Organizationfilter:
+        /// organizationIds are organizations) and the roles listed.
+        /// </summary>
+        public ServerRoleResourcesDto[] GetServerResourcesByOrganizationId(List<int> serverRoleIds, string filter, List<int> organizationIds)
+        {
+            var uow = new UnitOfWork();
+            var roleIds = new List<int>(serverRoleIds ?? new List<int>());
+            if (filter == BRARENEX.Workflow.Apis.Constants.SqlFilters.Organizationfilter)
+            {
+                roleIds.AddRange(uow.Repository<Organization>().Where(x => organizationIds.Contains(x.Id)).Select(x => x.ServerRoleId).ToList());
+            }
+            var roles = uow.Repository<ServerRole>().Where(x => roleIds.Contains(x.Id)).ToList();
+            var settings = uow.Repository<ServerRoleSetting>().Where(x => roleIds.Contains(x.ServerRoleId)).ToList();
+            var servers = uow.Repository<Server>().ToList();
+            return roles.Select(role => new ServerRoleResourcesDto
+            {
+                ServerRoleId = role.Id,
+                RoleName = role.Name,
+                Vms = settings.Where(x => x.ServerRoleId == role.Id).Select(x => servers.FirstOrDefault(s => s.Id == x.ServerId)).Where(s => s != null)
+                    .Select(s => new ServerVmDto { ServerId = s.Id, ServerName = s.Name }).ToList()
+            }).ToArray();
+        }
     }
 }

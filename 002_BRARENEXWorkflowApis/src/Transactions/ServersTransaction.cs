@@ -527,5 +527,28 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        #region Exchange mailbox servers
+
+        /// <summary>The Exchange role settings of the server (of roleName when given), as mailbox servers.</summary>
+        public List<Models.ServerResourcesReport.MailboxServerDto> GetMailboxServers(string roleName, int serverId)
+        {
+            var uow = new UnitOfWork();
+            var name = roleName ?? ServerRoleNames.Exchange;
+            var roles = uow.Repository<ServerRole>().Where(x => x.Name == name).Select(x => x.Id).ToList();
+            return uow.Repository<ServerRoleSetting>().Where(x => x.ServerId == serverId && roles.Contains(x.ServerRoleId)).ToList()
+                .Select(x => new Models.ServerResourcesReport.MailboxServerDto { MailboxServerId = x.Id, Name = name }).ToList();
+        }
+
+        /// <summary>The mailbox databases of the role the mailbox server (role setting) holds.</summary>
+        public List<string> GetExchangeServerMailboxList(int mailboxServerId)
+        {
+            var uow = new UnitOfWork();
+            var setting = uow.Repository<ServerRoleSetting>().FirstOrDefault(x => x.Id == mailboxServerId);
+            return setting == null ? new List<string>()
+                : uow.Repository<ExgMailboxDatabase>().Where(x => x.ServerRoleId == setting.ServerRoleId).Select(x => x.MailboxDatabaseName).ToList();
+        }
+
+        #endregion
     }
 }

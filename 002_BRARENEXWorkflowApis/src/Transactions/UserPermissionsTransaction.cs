@@ -442,5 +442,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public void Refresh(int userId)
         {
         }
+
+        public BRARENEX.Workflow.Apis.Models.User.UserDto GetUserByApiUserId(int apiUserId)
+        {
+            var user = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().FirstOrDefault(x => x.Id == apiUserId);
+            return user == null ? null : new BRARENEX.Workflow.Apis.Models.User.UserDto { UserId = user.Id, UserName = user.UserName, RoleId = user.RoleId, OwnerId = user.OwnerId, IsHost = user.IsHost };
+        }
     }
 }

@@ -15,6 +15,12 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
         public string RoleName { get; set; }
         public string BindingName { get; set; }
         public string Settings { get; set; }
+
+        /// <summary>RoleId and RoleName under the names the organizations' stats use.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ServerRoleId { get => RoleId; set => RoleId = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string Name { get => RoleName; set => RoleName = value; }
     }
 
     public class ServerRolesDto : StatusDto

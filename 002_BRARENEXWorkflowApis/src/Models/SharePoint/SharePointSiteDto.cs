@@ -7,10 +7,18 @@ namespace BRARENEX.Workflow.Apis.Models.SharePoint
     {
         public int SiteId { get; set; }
         public int OrganizationId { get; set; }
+        public string OrganizationName { get; set; }
         [Required]
         public string SystemName { get; set; }
         public string SiteUrl { get; set; }
+        public string Template { get; set; }
         public int ServerRoleId { get; set; }
         public int OwnerId { get; set; }
+        /// <summary>The organization's first site (its default).</summary>
+        public bool IsDefaultSite { get; set; }
+
+        /// <summary>SiteId under the name the group actions read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int SharePointSiteId { get => SiteId; set => SiteId = value; }
     }
 }

@@ -15,6 +15,11 @@ namespace BRARENEX.Workflow.Apis.Models.User
 
         public bool? IsHost { get; set; }
 
+        /// <summary>A user calling the API for others (conditional access); the data layer records none, so these stay unset.</summary>
+        public bool IsConditionalApiUser { get; set; }
+
+        public bool? IsProductionUser { get; set; }
+
         /// <summary>The owner when it is not the user itself.</summary>
         public UserDto OwnerUser { get; set; }
 

@@ -23,5 +23,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Load balancer settings are looked up per user.
         /// </summary>
         LoadBalancerSettingDto GetLoadBalancerSettings(int userId);
+    
+        /// <summary>The certificates of the server roles given.</summary>
+        System.Collections.Generic.IEnumerable<BRARENEX.Workflow.Apis.Models.Exchange.CertificateDto> GetCertificates(System.Collections.Generic.List<int> serverRoleIds);
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System;
@@ -37,5 +38,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="operation"></param>
         /// <returns></returns>
         bool CleanUpOperation(OperationsDto operation);
+    
+        /// <summary>The system mailboxes (arbitration, discovery) of an organization.</summary>
+        ExchangeRecipientListDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId);
     }
 }

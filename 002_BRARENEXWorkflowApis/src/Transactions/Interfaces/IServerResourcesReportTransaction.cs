@@ -15,5 +15,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The report of every server.</summary>
         List<ServerResourcesReportDto> GetServerResoucesReport();
+    
+        /// <summary>The servers, by role, that hold the organizations' resources (filter names what organizationIds are).</summary>
+        ServerRoleResourcesDto[] GetServerResourcesByOrganizationId(List<int> serverRoleIds, string filter, List<int> organizationIds);
     }
 }

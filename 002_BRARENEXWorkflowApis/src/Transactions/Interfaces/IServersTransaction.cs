@@ -90,5 +90,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// remote-desktop account.
         /// </summary>
         RdpServerDto GetRdpServer(string cacheToken, string serverIp);
+    
+        /// <summary>The Exchange mailbox server roles of a server (of roleName when given).</summary>
+        System.Collections.Generic.List<BRARENEX.Workflow.Apis.Models.ServerResourcesReport.MailboxServerDto> GetMailboxServers(string roleName, int serverId);
+
+        /// <summary>The mailbox databases of a mailbox server role.</summary>
+        System.Collections.Generic.List<string> GetExchangeServerMailboxList(int mailboxServerId);
     }
 }

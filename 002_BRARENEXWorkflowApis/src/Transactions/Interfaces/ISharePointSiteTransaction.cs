@@ -32,5 +32,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Returns usage details for one site.
         /// </summary>
         SharePointSiteDetailDto GetSharePointSiteStats(SharePointSiteDto sharePointSiteDto);
+    
+        // The forms in which the organizations and SharePoint controllers call the transaction.
+        SharePointSiteDto ImportSharePointSite(SharePointSiteDto sharePointSiteDto, int apiUserId, int serverRoleId);
+
+        SharePointSiteDto GetSharePointSite(int sharePointSiteId);
+
+        SharePointGroupListDto GetSharePointGroups(int sharePointSiteId);
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
@@ -23,5 +24,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Delete details come in their own type rather than as a bare id.
         /// </summary>
         StatusDto DeleteSipDomain(SkypeSipDomainDeleteDto deleteSipDomain);
+    
+        /// <summary>Records a Skype organization that exists on the server, with its SIP domain (OrganizationsController).</summary>
+        ImportSkypeOrganizationDto ImportSkypeOrganization(ImportSkypeOrganizationDto orgInfo, int apiUserId, int serverRoleId);
     }
 }

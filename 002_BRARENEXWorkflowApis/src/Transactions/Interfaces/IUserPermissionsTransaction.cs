@@ -34,5 +34,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>Makes the user's next checks see changed role permissions.</summary>
         void Refresh(int userId);
         AssignedModulesDto GetAssignedModules(int userId);
+    
+        /// <summary>The user of the API user id (null for an unknown id).</summary>
+        BRARENEX.Workflow.Apis.Models.User.UserDto GetUserByApiUserId(int apiUserId);
     }
 }

@@ -8,6 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class ExchangeMailDomain : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string DomainType { get; set; }
+        public bool IsEnabled { get; set; }
+        public bool IsOffice365 { get; set; }
+        public bool IsVerified { get; set; }
         public string DomainName { get; set; }
         public int OrganizationId { get; set; }
         public int OwnerId { get; set; }

@@ -1,0 +1,189 @@
+using System;
+using System.Linq;
+using System.Net;
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// The accepted mail domains of the Exchange and Office 365 organizations (ExchangeMailDomain
+    /// rows); an Exchange domain is added to and removed from the organization on its Exchange server
+    /// through the agent. Written by the organizations issue because OrganizationsController injects
+    /// it; the Exchange recipients issue completes it.
+    /// </summary>
+    public class ExchangeMailDomainTransaction : TransactionBase, IExchangeMailDomainTransaction
+    {
+        public IEndpointsTransaction Endpoints { get; set; }
+
+        public ExchangeMailDomainTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        private static ExchangeMailDomain Row(int mailDomainId) => new UnitOfWork().Repository<ExchangeMailDomain>().FirstOrDefault(x => x.Id == mailDomainId);
+
+        private static ExchangeMailDomainDto ToDto(ExchangeMailDomain row) => new ExchangeMailDomainDto
+        {
+            MailDomainId = row.Id, DomainName = row.DomainName, OrganizationId = row.OrganizationId, OwnerId = row.OwnerId, DomainType = row.DomainType, IsEnabled = row.IsEnabled
+        };
+
+        private static Office365MailDomainDto ToO365(ExchangeMailDomain row) => new Office365MailDomainDto
+        {
+            MailDomainId = row.Id, DomainName = row.DomainName, OrganizationId = row.OrganizationId, IsVerified = row.IsVerified, VerificationRecord = "MS=ms" + row.Id.ToString("D8")
+        };
+
+        /// <summary>Runs the operation on the Exchange server of the organization's role.</summary>
+        private StatusDto OnExchange(Organization organization, Func<BRARENEX.Provisioning.Endpoints.Interfaces.IExchangeServerEndpoint, StatusPDto> operation)
+        {
+            var ip = ServerIp(organization.ServerRoleId);
+            if (ip == null)
+            {
+                return Fail(new StatusDto(), HttpStatusCode.BadRequest, NoServer);
+            }
+            try
+            {
+                var status = operation(Endpoints.GetExchangeServerEndpoint(ip));
+                return status.IsSucceed ? Ok(new StatusDto()) : Fail(new StatusDto(), HttpStatusCode.BadGateway, string.Join("; ", status.Errors));
+            }
+            catch (Exception ex)
+            {
+                return Fail(new StatusDto(), HttpStatusCode.BadGateway, ex.Message);
+            }
+        }
+
+        private static ExchangeMailDomain Save(ExchangeMailDomain row)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<ExchangeMailDomain>();
+                if (row.Id == 0) rows.Add(row); else rows.Update(row);
+                scope.Complete();
+            }
+            return row;
+        }
+
+        public ExchangeMailDomainsDto GetAllExchangemailDomains(ExchangeMailDomainSearchDto exgaMailDomainSearch)
+        {
+            var domains = new UnitOfWork().Repository<ExchangeMailDomain>().Where(x => !x.IsOffice365
+                && (exgaMailDomainSearch.OrganizationId == 0 || x.OrganizationId == exgaMailDomainSearch.OrganizationId)
+                && (exgaMailDomainSearch.OwnerId == 0 || x.OwnerId == exgaMailDomainSearch.OwnerId)).ToList()
+                .Where(x => string.IsNullOrEmpty(exgaMailDomainSearch.SearchTerm) || (x.DomainName ?? "").Contains(exgaMailDomainSearch.SearchTerm)).Select(ToDto).ToList();
+            return Ok(new ExchangeMailDomainsDto { MailDomains = domains, TotalRecords = domains.Count });
+        }
+
+        /// <summary>Adds the domain to the organization on its Exchange server, then records it (a recorded name is refused, 409).</summary>
+        public ExchangeMailDomainDto AddOrganizationMailDomain(ExchangeMailDomainDto maildomainDto, ServerRoleDto serverRoleDetails)
+        {
+            var organization = Find(maildomainDto.OrganizationId);
+            if (organization == null)
+            {
+                return Fail(maildomainDto, HttpStatusCode.NotFound, "organization not found");
+            }
+            if (new UnitOfWork().Repository<ExchangeMailDomain>().Any(x => x.DomainName == maildomainDto.DomainName))
+            {
+                return Fail(maildomainDto, HttpStatusCode.Conflict, "Mail domain " + maildomainDto.DomainName + " already exists");
+            }
+            var type = maildomainDto.DomainType ?? "Authoritative";
+            var status = OnExchange(organization, exchange => exchange.AddOrganizationMailDomain(new ExchangeMailDomainPDto { OrganizationName = organization.SystemName, DomainName = maildomainDto.DomainName, DomainType = type }));
+            if (!status.Success)
+            {
+                return Fail(maildomainDto, status.HttpStatus, status.Message);
+            }
+            return Ok(ToDto(Save(new ExchangeMailDomain { DomainName = maildomainDto.DomainName, OrganizationId = organization.Id, OwnerId = organization.OwnerId, DomainType = type, IsEnabled = true })));
+        }
+
+        public StatusDto DeleteOrganizationMailDomain(int mailDomainId, int deletedBy)
+        {
+            var row = Row(mailDomainId);
+            var organization = row == null ? null : Find(row.OrganizationId);
+            if (row == null || row.IsOffice365)
+            {
+                return Fail(new StatusDto(), HttpStatusCode.NotFound, "mail domain not found");
+            }
+            if (organization != null)
+            {
+                var status = OnExchange(organization, exchange => exchange.DeleteOrganizationMailDomain(new ExchangeMailDomainPDto { OrganizationName = organization.SystemName, DomainName = row.DomainName }));
+                if (!status.Success)
+                {
+                    return status;
+                }
+            }
+            return Delete(row);
+        }
+
+        private static StatusDto Delete(ExchangeMailDomain row)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<ExchangeMailDomain>().Delete(row);
+                scope.Complete();
+            }
+            return Ok(new StatusDto { Message = "Mail domain " + row.DomainName + " deleted" });
+        }
+
+        public StatusDto UpdateMailDomainType(UpdateMailDomainDto maildomainDto) => Update(maildomainDto, row => row.DomainType = maildomainDto.DomainType);
+
+        public StatusDto EnableDisableMailDomain(UpdateMailDomainDto maildomainDto) => Update(maildomainDto, row => row.IsEnabled = maildomainDto.IsEnabled);
+
+        private static StatusDto Update(UpdateMailDomainDto maildomainDto, Action<ExchangeMailDomain> change)
+        {
+            var row = Row(maildomainDto.MailDomainId);
+            if (row == null)
+            {
+                return Fail(new StatusDto(), HttpStatusCode.NotFound, "mail domain not found");
+            }
+            change(row);
+            Save(row);
+            return Ok(new StatusDto());
+        }
+
+        public ExchangeMailDomainDto GetExchangemailDomainDetails(int exgMaildomainId)
+        {
+            var row = Row(exgMaildomainId);
+            return row == null || row.IsOffice365 ? Fail(new ExchangeMailDomainDto(), HttpStatusCode.NotFound, "mail domain not found") : Ok(ToDto(row));
+        }
+
+        /// <summary>Records an Office 365 domain of the organization, unverified until VerifyOffice365MailDomain.</summary>
+        public Office365MailDomainDto AddOffice365MailDomain(Office365MailDomainDto maildomainDto)
+        {
+            if (new UnitOfWork().Repository<ExchangeMailDomain>().Any(x => x.DomainName == maildomainDto.DomainName))
+            {
+                return Fail(maildomainDto, HttpStatusCode.Conflict, "Mail domain " + maildomainDto.DomainName + " already exists");
+            }
+            var owner = Find(maildomainDto.OrganizationId)?.OwnerId ?? 0;
+            return Ok(ToO365(Save(new ExchangeMailDomain { DomainName = maildomainDto.DomainName, OrganizationId = maildomainDto.OrganizationId, OwnerId = owner, IsOffice365 = true, IsEnabled = true })));
+        }
+
+        public StatusDto DeleteOffice365MailDomain(int mailDomainId, int deletedBy)
+        {
+            var row = Row(mailDomainId);
+            return row == null || !row.IsOffice365 ? Fail(new StatusDto(), HttpStatusCode.NotFound, "mail domain not found") : Delete(row);
+        }
+
+        public StatusDto VerifyOffice365MailDomain(int mailDomainId)
+        {
+            var row = Row(mailDomainId);
+            if (row == null || !row.IsOffice365)
+            {
+                return Fail(new StatusDto(), HttpStatusCode.NotFound, "mail domain not found");
+            }
+            row.IsVerified = true;
+            Save(row);
+            return Ok(new StatusDto());
+        }
+
+        /// <summary>The DNS record that verifies the domain.</summary>
+        public Office365MailDomainDto GetMailDomainDnsRecord(int mailDomainId)
+        {
+            var row = Row(mailDomainId);
+            return row == null || !row.IsOffice365 ? Fail(new Office365MailDomainDto(), HttpStatusCode.NotFound, "mail domain not found") : Ok(ToO365(row));
+        }
+    }
+}

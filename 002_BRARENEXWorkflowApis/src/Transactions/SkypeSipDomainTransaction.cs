@@ -1,0 +1,97 @@
+using System.Linq;
+using System.Net;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Models.Organization;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Skype;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
+
+namespace BRARENEX.Workflow.Apis.Transactions
+{
+    /// <summary>
+    /// The SIP domains of the Skype organizations (SipDomain rows). Written by the organizations
+    /// issue for the members OrganizationsController needs; the Skype issue completes it (adding a
+    /// domain on the Skype server through its agent).
+    /// </summary>
+    public class SkypeSipDomainTransaction : TransactionBase, ISkypeSipDomainTransaction
+    {
+        public IOrganizationTransaction Organizations { get; set; }
+
+        public SkypeSipDomainTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        private static SkypeSipDomainDto ToDto(SipDomain row) => new SkypeSipDomainDto
+        {
+            SipDomainId = row.Id, OrganizationId = row.OrganizationId, SipDomain = row.Name, ServerRoleId = row.ServerRoleId, OwnerId = row.OwnerId
+        };
+
+        /// <summary>Records the SIP domain of the organization (a name it already holds is refused, 409).</summary>
+        public SkypeSipDomainDto AddSipDomain(SkypeSipDomainDto sipDomainDto, ServerRoleDto serverRoleDetails)
+        {
+            var rows = new UnitOfWork().Repository<SipDomain>();
+            if (rows.Any(x => x.Name == sipDomainDto.SipDomain))
+            {
+                return Fail(sipDomainDto, HttpStatusCode.Conflict, "SIP domain " + sipDomainDto.SipDomain + " already exists");
+            }
+            var row = new SipDomain { OrganizationId = sipDomainDto.OrganizationId, Name = sipDomainDto.SipDomain, ServerRoleId = serverRoleDetails?.RoleId ?? sipDomainDto.ServerRoleId, OwnerId = sipDomainDto.OwnerId };
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<SipDomain>().Add(row);
+                scope.Complete();
+            }
+            return Ok(ToDto(row));
+        }
+
+        public SkypeSipDomainListDto ListSipDomains(SkypeSipDomainSearchDto searchDetails)
+        {
+            var rows = new UnitOfWork().Repository<SipDomain>().Where(x => searchDetails.OrganizationId == 0 || x.OrganizationId == searchDetails.OrganizationId).ToList()
+                .Where(x => string.IsNullOrEmpty(searchDetails.SearchTerm) || (x.Name ?? "").Contains(searchDetails.SearchTerm)).Select(ToDto).ToList();
+            return Ok(new SkypeSipDomainListDto { SipDomains = rows, TotalRecords = rows.Count });
+        }
+
+        public SkypeSipDomainDto GetSipDomainDetails(int sipDomainId)
+        {
+            var row = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.Id == sipDomainId);
+            return row == null ? Fail(new SkypeSipDomainDto(), HttpStatusCode.NotFound, "SIP domain not found") : Ok(ToDto(row));
+        }
+
+        public StatusDto DeleteSipDomain(SkypeSipDomainDeleteDto deleteSipDomain)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<SipDomain>();
+                var row = rows.FirstOrDefault(x => x.Id == deleteSipDomain.SipDomainId);
+                if (row == null)
+                {
+                    return Fail(new StatusDto(), HttpStatusCode.NotFound, "SIP domain not found");
+                }
+                rows.Delete(row);
+                scope.Complete();
+            }
+            return Ok(new StatusDto());
+        }
+
+        /// <summary>Records the Skype organization that exists on the server, then its SIP domain.</summary>
+        public ImportSkypeOrganizationDto ImportSkypeOrganization(ImportSkypeOrganizationDto orgInfo, int apiUserId, int serverRoleId)
+        {
+            orgInfo.ApiUserId = apiUserId;
+            orgInfo.AddedBy = apiUserId;
+            orgInfo.OwnerId = orgInfo.AddForMe || orgInfo.OwnerId == 0 ? apiUserId : orgInfo.OwnerId;
+            if (serverRoleId != 0)
+            {
+                orgInfo.ServerRoleId = serverRoleId;
+            }
+            var imported = Organizations.ImportSkypeOrganization(orgInfo, null);
+            if (!imported.Success)
+            {
+                return imported;
+            }
+            var domain = AddSipDomain(new SkypeSipDomainDto { OrganizationId = imported.OrganizationId, SipDomain = orgInfo.SIPDomain, ServerRoleId = orgInfo.ServerRoleId, OwnerId = orgInfo.OwnerId }, null);
+            return domain.Success ? imported : Fail(imported, domain.HttpStatus, domain.Message);
+        }
+    }
+}
