@@ -10,7 +10,4 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     public partial interface IHcConfigurationsTransaction { }
 
     public partial interface IAuditLogTransaction { }
-
-    // UsersController takes it; nothing in the build calls its members yet.
-    public partial interface IQuotaReportTransaction { }
 }
