@@ -1,4 +1,3 @@
-using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System;
@@ -38,8 +37,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="operation"></param>
         /// <returns></returns>
         bool CleanUpOperation(OperationsDto operation);
-    
-        /// <summary>The system mailboxes (arbitration, discovery) of an organization.</summary>
-        ExchangeRecipientListDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId);
+
+        BRARENEX.Workflow.Apis.Models.Exchange.ExgMailboxesDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId);
     }
 }
