@@ -264,5 +264,21 @@ namespace BRARENEX.Tests
             Assert.False((bool)detail["IsDefaulter"]);
             Assert.True((bool)detail["IsInBillingCycle"]);
         }
+    
+
+        [Fact]
+        public void Changing_the_ownership_makes_the_caller_the_primary_owner()
+        {
+            User user;
+            using (var scope = new UnitOfWorkScope())
+            {
+                user = new UnitOfWork().Repository<User>().Add(new User { UserName = "owned-" + Guid.NewGuid().ToString("N"), Password = "secret", RoleId = 7, OwnerId = int.MaxValue, IsActive = true, CreatedDate = DateTime.Now });
+                scope.Complete();
+            }
+
+            var changed = Body(Send(HttpMethod.Put, "panel-users/" + user.Id + "/change-ownership", null, "host", _token), HttpStatusCode.OK);
+
+            Assert.Equal((int)ApiCoreTests.SignIn("host", "host-password")["UserId"], (int)changed["PrimaryOwnerId"]);
+        }
     }
 }
