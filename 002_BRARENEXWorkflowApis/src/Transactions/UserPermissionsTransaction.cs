@@ -231,9 +231,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasPermission(int userId, string permission)
+        {
+            return ValidateUserRolePermissions(userId, permission, HttpMethod.Get).Read;
+        }
+
+        public void HasPermissionThrowUnAuthorized(int userId, string permission)
+        {
+            if (!HasPermission(userId, permission))
+            {
+                throw new BRARENEX.Common.Logging.UnAuthorizedException(BRARENEX.Common.Logging.Resource.NotAuthorized);
+            }
+        }
+
         public bool HavePermission(string permission, BRARENEX.Workflow.Apis.Models.Models.UserModel user)
         {
-            return ValidateUserRolePermissions(user.User.UserId, permission, HttpMethod.Get).Read;
+            return HasPermission(user.User.UserId, permission);
         }
 
         public BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId)
@@ -441,6 +454,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public void Refresh(int userId)
         {
+        }
+
+        public BRARENEX.Workflow.Apis.Models.User.UserDto GetUserByApiUserId(int apiUserId)
+        {
+            var user = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().FirstOrDefault(x => x.Id == apiUserId);
+            return user == null ? null : new BRARENEX.Workflow.Apis.Models.User.UserDto { UserId = user.Id, UserName = user.UserName, RoleId = user.RoleId, OwnerId = user.OwnerId, IsHost = user.IsHost };
         }
     }
 }

@@ -138,6 +138,39 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return false;
         }
 
+        public ApiUserContext GetApiUser()
+        {
+            var userId = BRARENEX.Common.Helpers.UserClaimHelper.GetUserId();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var user = new UnitOfWork().Repository<User>().Get(userId);
+                scope.Complete();
+                return user == null ? new ApiUserContext { UserId = -1, OwnerId = -1 }
+                    : new ApiUserContext { UserId = user.Id, UserName = user.UserName, OwnerId = user.OwnerId, IsHost = user.IsHost == true };
+            }
+        }
+
+        public int GetAccountOwnerId(int userId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var user = new UnitOfWork().Repository<User>().Get(userId);
+                scope.Complete();
+                return user == null ? 0 : user.OwnerId;
+            }
+        }
+
+        public int GetConditionalApiUserId()
+        {
+            return BRARENEX.Common.Helpers.UserClaimHelper.GetUserId();
+        }
+
+        public int ConditionalApiUser(bool ownerBilling = false, object item = null)
+        {
+            var userId = GetConditionalApiUserId();
+            return ownerBilling ? GetAccountOwnerId(userId) : userId;
+        }
+
         private static StatusDto Refusal(HttpStatusCode code, string message)
         {
             return new StatusDto { Code = ((int)code).ToString(), Success = false, Message = message };
@@ -439,7 +472,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto UpdateUserMicrosoftProfile(UserMicrosoftProfileDto userProfile)
         {
-            return Status(HttpStatusCode.BadRequest, "the Microsoft profile names no user");
+            var fullName = string.Join(" ", new[] { userProfile.FirstName, userProfile.LastName }.Where(x => !string.IsNullOrEmpty(x)));
+            var taken = UpdateUser(new UserModel { UserId = userProfile.UserId, FullName = fullName, Email = userProfile.Email, UpdateType = 5 });
+            return taken == null ? Status(HttpStatusCode.OK, "profile updated") : Status(HttpStatusCode.Conflict, WorkflowErrorMessages.ValueCannotBeUpdated);
         }
 
         public UserProfilesDto GetAllUserGeneralProfiles(UserProfileDto userProfileDto)
@@ -917,6 +952,35 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        /// <summary>
+        /// The password complexity (section "Password Complexity Settings"): MinPasswordLength and
+        /// RequireUppercase, RequireLowercase, RequireDigit, RequireSpecialCharacter (true/false).
+        /// </summary>
+        public Models.Shared.ConfigurationItemsDto GetUserPasswordSetting(bool metadata = true)
+        {
+            return HcConfigurationsTransection.GetSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity);
+        }
+
+        public void UpdateUserPasswordSetting(Models.Shared.ConfigurationItemsInputDto settings)
+        {
+            settings.UserId = 0;
+            HcConfigurationsTransection.SaveSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity, settings);
+        }
+
+        /// <summary>Whether the password meets the panel's password complexity; sign-in reads it.</summary>
+        public static bool MeetsPasswordComplexity(string password)
+        {
+            password = password ?? string.Empty;
+            var settings = GetSectionSettings(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.PasswordComplexity).ToDictionary(x => x.SettingName, x => x.Value ?? string.Empty, StringComparer.OrdinalIgnoreCase);
+            Func<string, bool> required = name => settings.ContainsKey(name) && settings[name].Equals("true", StringComparison.OrdinalIgnoreCase);
+            int minLength;
+            return (!settings.ContainsKey("MinPasswordLength") || !int.TryParse(settings["MinPasswordLength"], out minLength) || password.Length >= minLength)
+                   && (!required("RequireUppercase") || password.Any(char.IsUpper))
+                   && (!required("RequireLowercase") || password.Any(char.IsLower))
+                   && (!required("RequireDigit") || password.Any(char.IsDigit))
+                   && (!required("RequireSpecialCharacter") || password.Any(c => !char.IsLetterOrDigit(c)));
+        }
 
         /// <summary>The subject and body of the panel's mail template of that name for the user (empty when there is none).</summary>
         public BRARENEX.Workflow.Apis.Models.User.UserDto ProcessEmailTemplate(string firstName, string surname, string templateName)

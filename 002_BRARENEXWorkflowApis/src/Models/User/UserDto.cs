@@ -10,10 +10,17 @@ namespace BRARENEX.Workflow.Apis.Models.User
         public int RoleId { get; set; }
 
         public int OwnerId { get; set; }
+        /// <summary>The account whose prices apply to the user: its owner's.</summary>
+        public int UserAccountId => OwnerId;
 
         public int OwnerRoleId { get; set; }
 
         public bool? IsHost { get; set; }
+
+        /// <summary>A user calling the API for others (conditional access); the data layer records none, so these stay unset.</summary>
+        public bool IsConditionalApiUser { get; set; }
+
+        public bool? IsProductionUser { get; set; }
 
         /// <summary>The owner when it is not the user itself.</summary>
         public UserDto OwnerUser { get; set; }
