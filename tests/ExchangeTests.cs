@@ -205,6 +205,24 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_mailboxs_pst_export_is_requested_read_and_cancelled_once()
+        {
+            var org = NewOrganization(out var domain);
+            var added = Send(HttpMethod.Post, "exchange/resource-mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"Hall\",\"UserName\":\"hall\",\"DomainName\":\"" + domain + "\",\"MailboxType\":\"RoomMailbox\"}");
+            var id = (int)Body(added)["ID"];
+            var pst = new BRARENEX.Workflow.Apis.Transactions.ExchangePstFileTransaction(null, "ExchangePstFileTransaction");
+
+            Assert.True(pst.CreateExchangePstExportRequest(new BRARENEX.Workflow.Apis.Models.Exchange.ExchangeMailboxExportRequestDto { MailboxId = id, PstExportPath = "\\\\share\\hall.pst" }).Success);
+            var again = Assert.Throws<System.Web.Http.HttpResponseException>(() => pst.CreateExchangePstExportRequest(new BRARENEX.Workflow.Apis.Models.Exchange.ExchangeMailboxExportRequestDto { MailboxId = id, PstExportPath = "\\\\share\\hall.pst" }));
+            Assert.Equal(HttpStatusCode.BadRequest, again.Response.StatusCode);
+            Assert.Equal(100, pst.GetExgMbExportReqStat(id, _role.Id).PercentComplete);
+
+            Assert.True(pst.CancelPSTRequest(id, "Export").Success);
+            Assert.Equal(HttpStatusCode.NotFound, Assert.Throws<System.Web.Http.HttpResponseException>(() => pst.CancelPSTRequest(id, "Export")).Response.StatusCode);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/resource-mailboxes/" + id));
+        }
+
+        [Fact]
         public void Host_adds_lists_and_deletes_a_mailbox_database_and_refuses_its_name_twice()
         {
             var name = "db-" + Guid.NewGuid().ToString("N");

@@ -130,6 +130,7 @@ namespace Agents
             public LitigationHoldSettingsPDto Hold = new LitigationHoldSettingsPDto();
             public ResourceMailboxPropertiesPDto Resource = new ResourceMailboxPropertiesPDto();
             public bool Enabled = true;
+            public readonly Dictionary<string, string> PstRequests = Names.Map<string>();
 
             public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
         }
@@ -338,6 +339,46 @@ namespace Agents
             m.Resource = oProperties;
             return null;
         });
+
+        #endregion
+
+        #region PST requests of a mailbox
+
+        // The stand-in's mailboxes hold no items: a PST export or import request has nothing to copy
+        // and is complete as soon as it is made. A request is kept by kind (Export, Import) and name.
+
+        public StatusPDto CreateMailboxExportRequest(ExchangeMailboxExportRequestPDto pDto) => PstRequest(pDto.Identity, "Export", pDto.RequestName, pDto.FilePath);
+
+        public StatusPDto CreateMailboxImportRequest(ExchangeMailboxImportRequestPDto pDto) => PstRequest(pDto.Identity, "Import", pDto.RequestName, pDto.FilePath);
+
+        StatusPDto PstRequest(string identity, string kind, string name, string filePath) => Change(new ExchangeMailboxSettingsPDto { Identity = identity }, m =>
+        {
+            if (string.IsNullOrEmpty(filePath) || !filePath.EndsWith(".pst", StringComparison.OrdinalIgnoreCase))
+                return "Not a PST file path: " + filePath;
+            if (m.PstRequests.ContainsKey(kind))
+                return "The mailbox already has an " + kind.ToLowerInvariant() + " request";
+            m.PstRequests[kind] = string.IsNullOrEmpty(name) ? identity + "\\" + kind : name;
+            return null;
+        });
+
+        public ExgMbExportReqStatPDto GetExgMbExportReqStat(ExgMbImportExportReqStatInputPDto pDto)
+        {
+            var mailbox = Find(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity });
+            return mailbox.PstRequests.TryGetValue("Export", out var name)
+                ? new ExgMbExportReqStatPDto { Name = name, SourceAlias = mailbox.Settings.Alias, StatusDetail = "Completed", PercentComplete = 100 }
+                : throw new InvalidOperationException("The mailbox has no export request");
+        }
+
+        public ExgMbImportReqStatPDto GetExgMbImportReqStat(ExgMbImportExportReqStatInputPDto pDto)
+        {
+            var mailbox = Find(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity });
+            return mailbox.PstRequests.TryGetValue("Import", out var name)
+                ? new ExgMbImportReqStatPDto { Name = name, TargetAlias = mailbox.Settings.Alias, StatusDetail = "Completed", PercentComplete = 100 }
+                : throw new InvalidOperationException("The mailbox has no import request");
+        }
+
+        public StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => m.PstRequests.Remove(pDto.RequestType ?? "") ? null : "The mailbox has no " + pDto.RequestType + " request");
 
         #endregion
     }

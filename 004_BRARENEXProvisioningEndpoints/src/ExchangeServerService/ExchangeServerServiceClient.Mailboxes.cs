@@ -72,5 +72,26 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         public ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails) {
             return base.Channel.GetMalboxesForSync(orgDrtails);
         }
+
+        public StatusPDto CreateMailboxExportRequest(ExchangeMailboxExportRequestPDto pDto) {
+            return base.Channel.CreateMailboxExportRequest(pDto);
+        }
+
+        public StatusPDto CreateMailboxImportRequest(ExchangeMailboxImportRequestPDto pDto) {
+            return base.Channel.CreateMailboxImportRequest(pDto);
+        }
+
+        public ExgMbExportReqStatPDto GetExgMbExportReqStat(ExgMbImportExportReqStatInputPDto pDto) {
+            return base.Channel.GetExgMbExportReqStat(pDto);
+        }
+
+        public ExgMbImportReqStatPDto GetExgMbImportReqStat(ExgMbImportExportReqStatInputPDto pDto) {
+            return base.Channel.GetExgMbImportReqStat(pDto);
+        }
+
+        public StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto) {
+            return base.Channel.CancelPSTRequest(pDto);
+        }
+
     }
 }

@@ -55,5 +55,21 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetMalboxesForSync", ReplyAction="http://tempuri.org/IExchangeServerService/GetMalboxesForSyncResponse")]
         ExchangeSyncMailboxesListPDto GetMalboxesForSync(ExchangeOrganizationPDto orgDrtails);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/CreateMailboxExportRequest", ReplyAction="http://tempuri.org/IExchangeServerService/CreateMailboxExportRequestResponse")]
+        StatusPDto CreateMailboxExportRequest(ExchangeMailboxExportRequestPDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/CreateMailboxImportRequest", ReplyAction="http://tempuri.org/IExchangeServerService/CreateMailboxImportRequestResponse")]
+        StatusPDto CreateMailboxImportRequest(ExchangeMailboxImportRequestPDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetExgMbExportReqStat", ReplyAction="http://tempuri.org/IExchangeServerService/GetExgMbExportReqStatResponse")]
+        ExgMbExportReqStatPDto GetExgMbExportReqStat(ExgMbImportExportReqStatInputPDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetExgMbImportReqStat", ReplyAction="http://tempuri.org/IExchangeServerService/GetExgMbImportReqStatResponse")]
+        ExgMbImportReqStatPDto GetExgMbImportReqStat(ExgMbImportExportReqStatInputPDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/CancelPSTRequest", ReplyAction="http://tempuri.org/IExchangeServerService/CancelPSTRequestResponse")]
+        StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto);
+
     }
 }

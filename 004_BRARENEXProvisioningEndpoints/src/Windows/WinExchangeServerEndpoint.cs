@@ -1101,35 +1101,34 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         }
 
         /// <summary>
-        /// Export and import requests return null; no request identifier is produced for later
-        /// status lookups.
+        /// Export and import requests of a mailbox's PST file, named by the request name given.
         /// </summary>
         public StatusPDto CreateMailboxExportRequest(ExchangeMailboxExportRequestPDto pDto)
         {
-            return null;
+            return client.CreateMailboxExportRequest(pDto);
         }
 
         public StatusPDto CreateMailboxImportRequest(ExchangeMailboxImportRequestPDto pDto)
         {
-            return null;
+            return client.CreateMailboxImportRequest(pDto);
         }
 
         /// <summary>
-        /// Status lookups return null for any request, including one never created.
+        /// The state of the mailbox's export or import request.
         /// </summary>
         public ExgMbExportReqStatPDto GetExgMbExportReqStat(ExgMbImportExportReqStatInputPDto pDto)
         {
-            return null;
+            return client.GetExgMbExportReqStat(pDto);
         }
 
         public ExgMbImportReqStatPDto GetExgMbImportReqStat(ExgMbImportExportReqStatInputPDto pDto)
         {
-            return null;
+            return client.GetExgMbImportReqStat(pDto);
         }
 
         public StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto)
         {
-            return null;
+            return client.CancelPSTRequest(pDto);
         }
 
         public ExchangeMailboxUserPhotoPdto SetUserPhoto(ExchangeMailboxUserPhotoPdto pDto)

@@ -225,6 +225,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxExportRequestPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string FilePath { get; set; }
+        [DataMember] public string RequestName { get; set; }
     }
 
     [DataContract]
@@ -239,6 +243,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxImportRequestPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string FilePath { get; set; }
+        [DataMember] public string RequestName { get; set; }
     }
 
     [DataContract]
@@ -249,6 +257,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxPSTCancelRequestPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string RequestType { get; set; }
     }
 
     [DataContract]
@@ -393,16 +404,26 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExgMbExportReqStatPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string SourceAlias { get; set; }
+        [DataMember] public string StatusDetail { get; set; }
+        [DataMember] public int PercentComplete { get; set; }
     }
 
     [DataContract]
     public class ExgMbImportExportReqStatInputPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
     }
 
     [DataContract]
     public class ExgMbImportReqStatPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string TargetAlias { get; set; }
+        [DataMember] public string StatusDetail { get; set; }
+        [DataMember] public int PercentComplete { get; set; }
     }
 
     [DataContract]
