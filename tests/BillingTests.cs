@@ -43,8 +43,10 @@ namespace BRARENEX.Tests
         /// <summary>A plan of 10 a month with a disk resource (2 at 1.50) and an add-on (1 at 3).</summary>
         internal JObject AddPlan(string name)
         {
+            // The add-on through the addons routes, at 3 a period
+            var addon = Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Backup\",\"Price\":3,\"MaxQty\":5}"));
             return Body(Send(HttpMethod.Post, "plans", "{\"Name\":\"" + name + "\",\"Price\":10,\"Period\":1,\"Resources\":["
-                + "{\"Name\":\"Disk GB\",\"Quantity\":2,\"Price\":1.5},{\"Name\":\"Backup\",\"IsAddon\":true,\"Quantity\":1,\"Price\":3}]}"));
+                + "{\"Name\":\"Disk GB\",\"Quantity\":2,\"Price\":1.5},{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"IsAddon\":true,\"Quantity\":1}]}"));
         }
 
         [Fact]
@@ -62,11 +64,10 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void A_plan_with_an_empty_name_is_refused()
+        public void A_plan_or_an_add_on_with_an_empty_name_is_refused()
         {
-            var response = Send(HttpMethod.Post, "plans", "{\"Name\":\"\",\"Price\":10}");
-
-            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "plans", "{\"Name\":\"\",\"Price\":10}").StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "addons", "{\"Name\":\"\",\"Price\":1}").StatusCode);
         }
 
         /// <summary>A customer of the host.</summary>

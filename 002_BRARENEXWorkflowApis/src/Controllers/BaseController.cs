@@ -291,6 +291,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
         }
 
+        /// <summary>The transaction's answer with the HTTP status its Code names (200 when it names none).</summary>
+        protected HttpResponseMessage RespondWithCode<T>(T result) where T : StatusDto
+        {
+            return Request.CreateResponse(int.TryParse(result.Code, out var code) ? (HttpStatusCode)code : HttpStatusCode.OK, result);
+        }
+
         // The refusals of the sold-plan routes
         protected const string SOLD_PLAN_NOT_FOUND = "SOLD_PLAN_NOT_FOUND";
         protected const string SOLD_PLAN_EXCEEDS_RESOURCES = "SOLD_PLAN_EXCEEDS_RESOURCES";

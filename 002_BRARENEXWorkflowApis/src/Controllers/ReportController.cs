@@ -174,7 +174,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicReportDetail(int reportId)
         {
-            return Respond(_quotaReportTransaction.GetDynamicReportDetail(reportId));
+            return RespondWithCode(_quotaReportTransaction.GetDynamicReportDetail(reportId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters")]
@@ -185,7 +185,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.ReportId = reportId;
             input.UserId = CurrentUserId;
-            return Respond(_quotaReportTransaction.AddDynamicReportFilter(input));
+            return RespondWithCode(_quotaReportTransaction.AddDynamicReportFilter(input));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters/{filterId:int:min(1)}")]
@@ -196,7 +196,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.ReportId = reportId;
             input.FilterId = filterId;
-            return Respond(_quotaReportTransaction.UpdateDynamicReportFilter(input));
+            return RespondWithCode(_quotaReportTransaction.UpdateDynamicReportFilter(input));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters/{filterId:int:min(1)}")]
@@ -204,7 +204,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "DeleteDynamicReportFilter", "filterId", "")]
         public HttpResponseMessage DeleteDynamicReportFilter(int reportId, int filterId)
         {
-            return Respond(_quotaReportTransaction.DeleteDynamicReportFilter(filterId, CurrentUserId));
+            return RespondWithCode(_quotaReportTransaction.DeleteDynamicReportFilter(filterId, CurrentUserId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/filters")]
@@ -220,7 +220,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicReportFilterOperations(int reportId, int filterId)
         {
-            return Respond(_quotaReportTransaction.GetDynamicReportFilterOperations(filterId));
+            return RespondWithCode(_quotaReportTransaction.GetDynamicReportFilterOperations(filterId));
         }
 
         [Route("dynamic-reports/{reportId:int:min(1)}/columns")]
@@ -244,7 +244,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             searchDto = searchDto ?? new DynamicReportResultSearchDto();
             searchDto.ReportName = reportName;
             searchDto.UserId = CurrentUserId;
-            return Respond(_quotaReportTransaction.GetDynamicReportResult(searchDto));
+            return RespondWithCode(_quotaReportTransaction.GetDynamicReportResult(searchDto));
         }
         #endregion
 
@@ -294,7 +294,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.ApiUserId = CurrentUserId;
             input.CustomerId = input.CustomerId > 0 ? input.CustomerId : CurrentUserId;
-            return Respond(_exchangeServerReportTransaction.SaveExchangeCustomReport(input));
+            return RespondWithCode(_exchangeServerReportTransaction.SaveExchangeCustomReport(input));
         }
 
         [Route("exchange/custom-report")]
@@ -313,7 +313,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetExchangeCustomReportDetails(int reportId)
         {
-            return Respond(_exchangeServerReportTransaction.GetCustomReportDetails(reportId));
+            return RespondWithCode(_exchangeServerReportTransaction.GetCustomReportDetails(reportId));
         }
 
 
@@ -325,7 +325,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetExchangeCustomReportResult(int reportId)
         {
-            return Respond(_exchangeServerReportTransaction.CreateGenericReport(reportId));
+            return RespondWithCode(_exchangeServerReportTransaction.CreateGenericReport(reportId));
         }
 
 
@@ -338,7 +338,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("Report", "DeleteCustomReport", "ReportId", "")]
         public HttpResponseMessage DeleteCustomReport(int reportId)
         {
-            return Respond(_exchangeServerReportTransaction.DeleteCustomReport(reportId, CurrentUserId));
+            return RespondWithCode(_exchangeServerReportTransaction.DeleteCustomReport(reportId, CurrentUserId));
         }
 
 
@@ -351,7 +351,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.Id = reportId;
             input.ApiUserId = CurrentUserId;
-            return Respond(_exchangeServerReportTransaction.UpdateExgCustomReport(input));
+            return RespondWithCode(_exchangeServerReportTransaction.UpdateExgCustomReport(input));
         }
 
       
@@ -543,7 +543,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.BillingFilterReportId = 0;
             input.UserId = CurrentUserId;
-            return Respond(_billingReportTransaction.AddBillingReportFilter(input));
+            return RespondWithCode(_billingReportTransaction.AddBillingReportFilter(input));
         }
 
         /// <summary>
@@ -558,7 +558,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             input.BillingFilterReportId = filterId;
             input.UserId = CurrentUserId;
-            return Respond(_billingReportTransaction.AddBillingReportFilter(input));
+            return RespondWithCode(_billingReportTransaction.AddBillingReportFilter(input));
         }
 
         [Route("billing/filters/{reportId:int:min(1)}")]
@@ -566,17 +566,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetBillingReportFilterDetail(int reportId)
         {
-            return Respond(_billingReportTransaction.GetBillingReportFilterDetail(reportId));
+            return RespondWithCode(_billingReportTransaction.GetBillingReportFilterDetail(reportId));
         }
 
 
         #endregion
-
-        /// <summary>The transaction's answer with the HTTP status its Code names (200 when it names none).</summary>
-        private HttpResponseMessage Respond<T>(T result) where T : BRARENEX.Workflow.Apis.Models.Shared.StatusDto
-        {
-            return Request.CreateResponse(int.TryParse(result.Code, out var code) ? (HttpStatusCode)code : HttpStatusCode.OK, result);
-        }
 
         #endregion
     }

@@ -48,7 +48,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Search criteria are bound from the query string, and ValidateModel checks them
             // before this body runs.
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _resTransaction.GetAllResources(searchDto ?? new ResourceSearchDto()));
         }
 
         /// <summary>
@@ -62,7 +62,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit entry is recorded under "Resources" with no id argument, because the
             // resource has no id before it is created.
-            return null;
+            input.ApiUserId = CurrentUserId;
+            return RespondWithCode(_resTransaction.AddResource(input));
         }
 
         /// <summary>
@@ -76,7 +77,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The "min(1)" constraint means an id of zero or less never matches this route, so
             // routing answers such requests before any filter runs.
-            return null;
+            input.ResourceId = addonId;
+            input.ApiUserId = CurrentUserId;
+            return RespondWithCode(_resTransaction.UpdateResource(input));
         }
 
         /// <summary>
@@ -89,7 +92,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Delete has no ValidateModel because only the route id is bound, and that id is
             // already constrained to 1 or more.
-            return null;
+            return RespondWithCode(_resTransaction.DeleteResource(addonId, CurrentUserId));
         }
         #endregion Manage Resources
 
@@ -102,7 +105,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The route name "GetResourceDetails" lets other actions build a link to a resource by
             // name.
-            return null;
+            return RespondWithCode(_resTransaction.GetResourceDetails(addonId, CurrentUserId, searchDto?.IsComposite ?? false));
         }
 
         /// <summary>
@@ -113,14 +116,16 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetBaseOsTypes(string componentName, [FromUri] BaseOsSearchDto searchDto)
         {
             // componentName is an unconstrained route segment, so any text is accepted here.
-            return null;
+            searchDto = searchDto ?? new BaseOsSearchDto();
+            searchDto.ComponentName = componentName;
+            return RespondWithCode(_resTransaction.GetAllResourceComponentProps(searchDto));
         }
 
         [HttpGet]
         [Route("{addonId:int:min(1)}/recurring-durations")]
         public HttpResponseMessage GetItemRecurringDurations(int sourceItemId)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _itemRecurringDurationsTransaction.GetItemRecurringDurations(sourceItemId, "Addon", CurrentUserId));
         }
 
         /// <summary>
@@ -131,7 +136,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("recurring-durations")]
         public HttpResponseMessage GetRecurringDurationList()
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _recurringDurationsTransaction.GetRecurringDurationList(CurrentUserId, "all"));
         }
 
         #region BaseOS Types CRUD
@@ -145,7 +150,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The "~/" prefix places these base OS type routes under "virtualization" instead of
             // "addons".
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _resTransaction.GetBaseOsTypesList());
         }
 
         /// <summary>
@@ -155,7 +160,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("~/virtualization/base-os-types/{baseOsTypeId:int:min(1)}", Name = "GetBaseOsTypeDetails")]
         public HttpResponseMessage GetBaseOsTypeDetails(int baseOsTypeId)
         {
-            return null;
+            return RespondWithCode(_resTransaction.GetBaseOsTypeDetails(baseOsTypeId));
         }
 
         /// <summary>
@@ -166,7 +171,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage CopyBaseOsType(int baseOsTypeId)
         {
             // Copy uses POST because it creates a new record from the one identified by the id.
-            return null;
+            return RespondWithCode(_resTransaction.AddUpdateBaseOsType(new BaseOsTypeDto { BaseOsTypeId = baseOsTypeId }, "copy"));
         }
 
         /// <summary>
@@ -176,7 +181,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage EditBaseOsType(int baseOsTypeId, BaseOsTypeDto input)
         {
-            return null;
+            input.BaseOsTypeId = baseOsTypeId;
+            return RespondWithCode(_resTransaction.AddUpdateBaseOsType(input));
         }
 
         /// <summary>
@@ -187,7 +193,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage EnableDisableBaseOsType(int baseOsTypeId)
         {
             // Enable and disable share one POST endpoint that takes only the id.
-            return null;
+            return RespondWithCode(_resTransaction.AddUpdateBaseOsType(new BaseOsTypeDto { BaseOsTypeId = baseOsTypeId }, "enable-disable"));
         }
 
         /// <summary>
@@ -197,7 +203,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteBaseOsType(int baseOsTypeId)
         {
-            return null;
+            return RespondWithCode(_resTransaction.DeleteBaseOsType(baseOsTypeId, CurrentUserId));
         }
 
         #endregion BaseOS Types CRUD
@@ -206,7 +212,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetSettingsForAddingVm(int userid)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _resTransaction.GetSettingsForAddingVm(userid));
         }
 
         /// <summary>
@@ -217,14 +223,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("~/office365/{organizationid:int:min(0)}/azure/vm-settings-for-add/{userid:int:min(1)}")]
         public HttpResponseMessage GetAzureSettingsForAddingVm(int organizationid, int userid)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _resTransaction.GetAzureSettingsForAddingVm(userid, organizationid));
         }
 
         [HttpGet]
         [Route("~/amazon/vm-settings-for-add/{userid:int:min(1)}")]
         public HttpResponseMessage GetAmazonSettingsForAddingVm(int userid)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _resTransaction.GetAmazonSettingsForAddingVm(userid));
         }
     }
 }

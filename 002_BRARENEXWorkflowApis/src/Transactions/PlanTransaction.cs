@@ -298,15 +298,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             foreach (var resource in resources ?? Enumerable.Empty<PlanResourceDto>())
             {
-                var name = resource.Name ?? uow.Repository<Resource>().Get(resource.ResourceId)?.Name;
+                // A resource of the addons routes gives its name, and its price when the plan sets none
+                var stored = resource.ResourceId > 0 ? uow.Repository<Resource>().Get(resource.ResourceId) : null;
                 uow.Repository<PlanResource>().Add(new PlanResource
                 {
                     PlanId = planId,
                     ResourceId = resource.ResourceId,
-                    Name = name,
+                    Name = resource.Name ?? stored?.Name,
                     IsAddon = resource.IsAddon,
                     Quantity = resource.Quantity,
-                    Price = resource.Price
+                    Price = resource.Price == 0 && stored != null ? stored.Price : resource.Price
                 });
             }
         }

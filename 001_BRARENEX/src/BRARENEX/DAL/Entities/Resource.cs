@@ -16,6 +16,11 @@ namespace BRARENEX.DAL.Entities
         public int Divisor { get; set; }
         public int MaxQty { get; set; }
         public bool? InvHoLstQtyAvail { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public int OwnerId { get; set; }
+        public decimal Price { get; set; }
+        public bool IsDisabled { get; set; }
         public ResourceComponent Component { get; set; }
         public List<CResourceResource> CResourceResources { get; set; }
     }

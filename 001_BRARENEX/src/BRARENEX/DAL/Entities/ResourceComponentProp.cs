@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class ResourceComponentProp : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ComponentId { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string Value { get; set; }
+        public bool IsDisabled { get; set; }
     }
 }
