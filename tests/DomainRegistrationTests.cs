@@ -163,6 +163,35 @@ namespace BRARENEX.Tests
             }
         }
 
+        /// <summary>A domain that another registrar holds comes over with its EPP code and is recorded.</summary>
+        [Fact]
+        public void Api_transfers_a_domain_in_with_its_epp_code()
+        {
+            var registry = EppRegistry.Start(0);
+            try
+            {
+                var registrantId = (int)Setup(registry, out var tld)["RegistrantId"];
+                var name = "moving." + tld;
+                var id = (int)Call(HttpMethod.Post, "domain-registration", new { DomainName = name })["data"]["Id"];
+                var code = (string)Call(HttpMethod.Get, "domain-registration/" + id + "/auth-info")["AuthInfo"];
+                Call(HttpMethod.Delete, "domain-registration/" + id);
+                Call(HttpMethod.Post, "domain-registrant/configuration", new { RegistrantName = "Reflex", VariableName = "ZACoZAUsername", Value = "gaining-registrar" });
+
+                Assert.Contains("2202", (string)Call(HttpMethod.Post, "transfer-domain", new { DomainName = name, RegistrantId = registrantId, AuthInfo = "wrong" }, HttpStatusCode.BadRequest)["Message"]);
+                var transfer = Call(HttpMethod.Post, "transfer-domain", new { DomainName = name, RegistrantId = registrantId, AuthInfo = code });
+
+                Assert.Equal("Transferred", (string)transfer["Status"]);
+                var recorded = Call(HttpMethod.Get, "domain-registration?DomainName=" + name)["RegisteredDomains"].Single();
+                Call(HttpMethod.Delete, "domain-registration/" + (int)recorded["Id"]);
+                Call(HttpMethod.Delete, "transfer-domain/" + (int)transfer["Id"]);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + (int)recorded["TLDId"]).StatusCode);
+            }
+            finally
+            {
+                registry.Stop();
+            }
+        }
+
         /// <summary>
         /// The web check form's action in a web domain whose API base URL is a listener handing
         /// each request, with the host's token, to the in-memory API.
