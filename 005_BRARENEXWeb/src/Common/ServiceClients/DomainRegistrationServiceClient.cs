@@ -9,8 +9,8 @@ using BRARENEX.Web.Models.DomainTLDs;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Each method forwards to one backend route through CallApi. The route string has to match the
-    /// service action name exactly, so renaming a method here must not change its route text.
+    /// Each method forwards to one route of the API's domain-registration controller through CallApi
+    /// ("VERB route", its {0}, {1} taken by the route values).
     /// </summary>
     public class DomainRegistrationServiceClient : ServiceClientBase
     {
@@ -23,10 +23,6 @@ namespace BRARENEX.Web.Common.ServiceClients
             return CallApi<RegisteredDomainsModel>("GET domain-registration", searchModel, false);
         }
 
-        /// <summary>
-        /// The route spells "GetRegisteredDomainetail" just as the method name does. Correcting the
-        /// spelling in only one of the two would stop the call from reaching the backend.
-        /// </summary>
         public RegisteredDomainModel GetRegisteredDomainetail(int domainId)
         {
             return CallApi<RegisteredDomainModel>("GET domain-registration/{0}", domainId);
