@@ -85,6 +85,29 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void The_folders_of_a_server_are_browsed_and_an_unreachable_share_is_a_conflict()
+        {
+            var (server, role, _) = Record(0);
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "io-" + Guid.NewGuid().ToString("N")));
+            File.WriteAllText(Path.Combine(folder.FullName, "a.txt"), "abc");
+            folder.CreateSubdirectory("sub");
+            try
+            {
+                var listed = Body(Send(HttpMethod.Get, "io?ServerId=" + server.Id + "&Path=" + Uri.EscapeDataString(folder.FullName)))["FileFolders"];
+                Assert.Equal(new[] { "sub:True", "a.txt:False" }, listed.Select(x => (string)x["Name"] + ":" + (bool)x["IsFolder"]).ToArray());
+                Assert.Equal("404", (string)Body(Send(HttpMethod.Get, "io?ServerId=" + server.Id + "&Path=" + Uri.EscapeDataString(folder.FullName + "/none")))["Code"]);
+                Assert.NotEmpty(Body(Send(HttpMethod.Get, "io/drives?ServerId=" + server.Id))["FileFolders"]);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "io/unc/" + server.Id + "/Connect", "{\"UncPath\":\"" + folder.FullName + "\"}").StatusCode);
+                Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Put, "io/unc/" + server.Id + "/Connect", "{\"UncPath\":\"" + folder.FullName + "/none\"}").StatusCode);
+            }
+            finally
+            {
+                folder.Delete(true);
+                Forget(server, role);
+            }
+        }
+
+        [Fact]
         public void Stopping_then_starting_a_service_of_a_server_changes_what_the_agent_lists()
         {
             var (server, role, _) = Record(0);

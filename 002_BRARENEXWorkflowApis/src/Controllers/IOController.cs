@@ -43,7 +43,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="ioTransaction">Instance of IIOTransaction to use.</param>
         /// <param name="virtualizationServerTransaction">Instance of IVirtualizationServerTransaction to use.</param>
         /// <param name="serversTransaction">Instance of IServersTransaction to use.</param>
-        public IOController(IIOTransaction ioTransaction, IVirtualizationServerTransaction virtualizationServerTransaction, IServersTransaction serversTransaction)
+        public IOController(IIOTransaction ioTransaction, IVirtualizationServerTransaction virtualizationServerTransaction = null, IServersTransaction serversTransaction = null)
         {
             // Only the IO transaction is used by the actions shown; the other two are stored for
             // the rest of this partial class.

@@ -123,6 +123,28 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerDto serverDetails) => GetServerInfoEndpoint(serverDetails.Ip);
+
+        /// <summary>The user name and password given, when given, replace the server's credential.</summary>
+        public IIOEndpoint GetIOEndpoint(string serverIp, string userName = "", string userPasword = "")
+        {
+            var agent = Agent(ServerByIp(serverIp), false);
+            if (!string.IsNullOrEmpty(userName))
+            {
+                agent.UserName = userName;
+                agent.Password = userPasword;
+            }
+            var endpoint = new WinIOEndpoint();
+            endpoint.ConnectTo(agent);
+            return endpoint;
+        }
+        public IIOEndpoint GetIOEndpoint(int serverId) => GetIOEndpoint(serverId, false);
+        public IIOEndpoint GetIOEndpoint(int serverId, bool isRemote)
+        {
+            var endpoint = new WinIOEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), isRemote));
+            return endpoint;
+        }
+        public IIOEndpoint GetIOEndpoint(ServerDto serverDetails) => GetIOEndpoint(serverDetails.Ip);
         public IServerInfoEndpoint GetServerInfoEndpoint(ServerInfoDto serverInfo) => GetServerInfoEndpoint(serverInfo.ServerIp);
 
         public IMailServerEndpoint GetMailServerEndpoint(int serverId)
@@ -139,10 +161,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
-        public IIOEndpoint GetIOEndpoint(string serverIp, string userName = "", string userPasword = "") => throw NoAgent("IO");
-        public IIOEndpoint GetIOEndpoint(int serverId) => throw NoAgent("IO");
-        public IIOEndpoint GetIOEndpoint(int serverId, bool isRemote) => throw NoAgent("IO");
-        public IIOEndpoint GetIOEndpoint(ServerDto serverDetails) => throw NoAgent("IO");
         public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
         public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");

@@ -11,7 +11,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
     public partial interface IAuditLogTransaction { }
 
-    // ServerRolesController takes it (optional: none is registered until its class is built) and
+    // ServerRolesController and IOController take it (optional: none is registered until its class is built) and
     // calls none of its members; its own first-commit file joins this one once it is made partial.
     public partial interface IVirtualizationServerTransaction { }
 }

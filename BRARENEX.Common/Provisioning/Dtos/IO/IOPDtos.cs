@@ -14,11 +14,18 @@ namespace BRARENEX.Common.Provisioning.Dtos.IO
     [DataContract]
     public class FileFolderPDto
     {
+        // A file, folder or drive of a server: its name, full path, size (files) and last change.
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string FullPath { get; set; }
+        [DataMember] public bool IsFolder { get; set; }
+        [DataMember] public long Size { get; set; }
+        [DataMember] public DateTime LastModified { get; set; }
     }
 
     [DataContract]
     public class FileFoldersPDto
     {
+        [DataMember] public List<FileFolderPDto> Items { get; set; }
     }
 
     [DataContract]
