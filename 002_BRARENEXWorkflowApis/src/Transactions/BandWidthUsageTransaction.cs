@@ -87,5 +87,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 };
             }
         }
+
+        /// <summary>The usage settings (section "Bandwidth Usage Settings").</summary>
+        public Models.Shared.ConfigurationItemsDto GetBandWidthUsageSettings(bool metadata = true) => HcConfigurationsTransection.GetSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.BandwidthUsageSettings);
+
+        public void SaveBandWidthUsageSettings(Models.Shared.ConfigurationItemsInputDto settings) => HcConfigurationsTransection.SaveSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.BandwidthUsageSettings, settings);
     }
 }
