@@ -42,43 +42,43 @@ namespace BRARENEX.Web.Controllers
         public PartialViewResult GeneralInfo(int controlServerId)
         {
 
-            return Section(_diagnosticServiceClient.GetGeneralInfo(controlServerId));
+            return Section(() => _diagnosticServiceClient.GetGeneralInfo(controlServerId));
         }
         public PartialViewResult DatabaseInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetDatabaseInfo());
+            return Section(() => _diagnosticServiceClient.GetDatabaseInfo());
         }
         public PartialViewResult PortalAndApiInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetPortalAndApiInfo());
+            return Section(() => _diagnosticServiceClient.GetPortalAndApiInfo());
         }
         public PartialViewResult PrimaryServerInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetPrimaryServerInfo());
+            return Section(() => _diagnosticServiceClient.GetPrimaryServerInfo());
         }
         public PartialViewResult WinServiceInfo()
         {
 
 
-            return Section(_diagnosticServiceClient.GetWinServiceInfo());
+            return Section(() => _diagnosticServiceClient.GetWinServiceInfo());
         }
         public PartialViewResult WcfServiceInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetWcfServiceInfo());
+            return Section(() => _diagnosticServiceClient.GetWcfServiceInfo());
         }
         public PartialViewResult HcPortInfo()
         {
 
-            return Section(_diagnosticServiceClient.GethcPortInfo());
+            return Section(() => _diagnosticServiceClient.GethcPortInfo());
         }
         public PartialViewResult HcComInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetHcComInfo());
+            return Section(() => _diagnosticServiceClient.GetHcComInfo());
         }
         /// <summary>
         /// The action name is used as part of the URL, so renaming it changes the route that
@@ -87,12 +87,12 @@ namespace BRARENEX.Web.Controllers
         public PartialViewResult TaskSchedularInfo(int controlServerId)
         {
 
-            return Section(_diagnosticServiceClient.TaskInfo(controlServerId));
+            return Section(() => _diagnosticServiceClient.TaskInfo(controlServerId));
         }
         public PartialViewResult ServerInfo()
         {
 
-            return Section(_diagnosticServiceClient.GetServersInfo());
+            return Section(() => _diagnosticServiceClient.GetServersInfo());
         }
 
         #endregion
@@ -100,9 +100,20 @@ namespace BRARENEX.Web.Controllers
         #region Helpers
 
         /// <summary>One section of the diagnostic page: what the API's diagnostic route answered.</summary>
-        private PartialViewResult Section(BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel items)
+        private PartialViewResult Section(Func<BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel> items)
         {
-            return PartialView("_DiagnosticItems", items ?? new BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel());
+            BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel model;
+            try
+            {
+                model = items() ?? new BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel();
+            }
+            catch (System.Net.Http.HttpRequestException ex)
+            {
+                // A section the API answers with an error shows that error.
+                model = new BRARENEX.Web.Models.Diagnostic.ListDiagnosticItemsModel();
+                model.DiagnosticItems.Add(new BRARENEX.Web.Models.Diagnostic.DiagnosticItemsModel { Heading = ex.Message });
+            }
+            return PartialView("_DiagnosticItems", model);
         }
         #endregion
     }
