@@ -217,5 +217,22 @@ namespace BRARENEX.Tests
             Assert.Contains(name, names);
             Assert.DoesNotContain(name + "-off", names);
         }
+
+        [Fact]
+        public void An_owner_takes_a_gateway_with_its_variables_and_a_taken_gateway_is_kept()
+        {
+            var name = "gw-" + Guid.NewGuid().ToString("N");
+            var gateway = Body(Send(HttpMethod.Post, "gateways", "{\"GatewayName\":\"" + name + "\",\"GatewayConfVariables\":[{\"VariableName\":\"MerchantId\"}]}"));
+            var gatewayId = (int)gateway["GatewayId"];
+            var variableId = (int)gateway["GatewayConfVariables"][0]["GatewayConfigVariableId"];
+            var customer = NewCustomer();
+
+            Body(Send(HttpMethod.Post, "gateways/user-gateways/" + customer.Id, "{\"GatewayId\":" + gatewayId + ",\"GatewayConfVariables\":[{\"GatewayConfigVariableId\":" + variableId + ",\"VariableValue\":\"M-42\"}]}"));
+
+            var taken = Body(Send(HttpMethod.Get, "gateways/user-gateways?OwnerId=" + customer.Id))["UserGateways"];
+            Assert.Equal(name, (string)taken.Single()["GatewayName"]);
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Delete, "gateways/" + gatewayId).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "gateways/987654321").StatusCode);
+        }
     }
 }

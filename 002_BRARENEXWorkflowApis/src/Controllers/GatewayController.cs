@@ -29,28 +29,41 @@ namespace BRARENEX.Workflow.Apis.Controllers
     private readonly IUserTransaction _userTransaction;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public GatewayController(IGatewayTransaction gatewayTransaction, IUserPermissionsTransaction userPermTransaction, IUserTransaction userTransaction, IBillingConfigTransaction billlConfigTransaction) { }
+    public GatewayController(IGatewayTransaction gatewayTransaction, IUserPermissionsTransaction userPermTransaction, IUserTransaction userTransaction, IBillingConfigTransaction billlConfigTransaction)
+    {
+      _gatewayTransaction = gatewayTransaction;
+      _userPermTransaction = userPermTransaction;
+      _userTransaction = userTransaction;
+      _billingConfigTransaction = billlConfigTransaction;
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [ValidateModel]
     [Route("")]
     [AllowDefaulter]
     [HttpGet]
-    public HttpResponseMessage GetAllGateways([FromUri] GatewaySearchDto searchDto) { return null; }
+    public HttpResponseMessage GetAllGateways([FromUri] GatewaySearchDto searchDto) {
+      return Request.CreateResponse(System.Net.HttpStatusCode.OK, _gatewayTransaction.GetAllGateways(searchDto));
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [ValidateModel]
     [AllowDefaulter]
     [Route("{gatewayId:int:min(1)}")]
     [HttpGet]
-    public HttpResponseMessage GetGatewaySettings(int gatewayId) { return null; }
+    public HttpResponseMessage GetGatewaySettings(int gatewayId) {
+      return RespondWithCode(_gatewayTransaction.GetGatewaySettings(gatewayId));
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [ValidateModel]
     [Audit("Gateways", "AddGatewaySettings", "", "input.GatewayName")]
     [HttpPost]
     [Route("")]
-    public HttpResponseMessage AddGatewaySettings(GatewayDto input) { return null; }
+    public HttpResponseMessage AddGatewaySettings(GatewayDto input) {
+      input.OwnerId = CurrentUserId;
+      return RespondWithCode(_gatewayTransaction.AddGatewaySettings(input));
+    }
 
     /// <summary>
     /// Audit takes the gateway name from the body. The gatewayId in the route is not one of the
@@ -61,19 +74,29 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Route("{gatewayId:int:min(1)}")]
     [ValidateModel]
     [HttpPut]
-    public HttpResponseMessage EditGatewaySettings(GatewayDto input) { return null; }
+    public HttpResponseMessage EditGatewaySettings(GatewayDto input) {
+      if (int.TryParse(Request.GetRouteData()?.Values["gatewayId"]?.ToString(), out var gatewayId))
+        input.GatewayId = gatewayId;
+      return RespondWithCode(_gatewayTransaction.EditGatewaySettings(input));
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [Route("{gatewayId:int:min(1)}")]
     [Audit("Gateways", "DeleteGateway", "gatewayId", "")]
     [HttpDelete]
-    public HttpResponseMessage DeleteGateway(int gatewayId) { return null; }
+    public HttpResponseMessage DeleteGateway(int gatewayId) {
+      return RespondWithCode(_gatewayTransaction.DeleteGateway(CurrentUserId, gatewayId));
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [Route("user-gateways")]
     [AllowDefaulter]
     [HttpGet]
-    public HttpResponseMessage GetUserGateways([FromUri] UserGatewaySearchDto searchDto) { return null; }
+    public HttpResponseMessage GetUserGateways([FromUri] UserGatewaySearchDto searchDto) {
+      searchDto = searchDto ?? new UserGatewaySearchDto();
+      searchDto.OwnerId = searchDto.OwnerId > 0 ? searchDto.OwnerId : CurrentUserId;
+      return Request.CreateResponse(System.Net.HttpStatusCode.OK, _gatewayTransaction.GetUserGateways(searchDto));
+    }
 
     /// <summary>
     /// The route token is spelled gatewayID. Web API matches it to the gatewayId parameter without
@@ -83,7 +106,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Route("{gatewayID:int:min(1)}/gateway-config-variables")]
     [HttpGet]
     [AllowDefaulter]
-    public HttpResponseMessage GetGatewayConfigVariables(int gatewayId) { return null; }
+    public HttpResponseMessage GetGatewayConfigVariables(int gatewayId) {
+      return Request.CreateResponse(System.Net.HttpStatusCode.OK, _gatewayTransaction.GetGatewayConfigVariables(gatewayId, CurrentUserId));
+    }
 
     /// <summary>
     /// Unlike the other gateway routes, this one uses min(0), so a gatewayID of 0 matches. Raising
@@ -94,7 +119,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Audit("Gateways", "AddGatewayConfigVariables", "", "")]
     [ValidateModel]
     [HttpPost]
-    public HttpResponseMessage AddGatewayConfigVariables(GatewayConfigVariablesDto input) { return null; }
+    public HttpResponseMessage AddGatewayConfigVariables(GatewayConfigVariablesDto input) {
+      input.OwnerId = CurrentUserId;
+      return RespondWithCode(_gatewayTransaction.AddGatewayConfigVariables(input));
+    }
 
     /// <summary>
     /// The transactionKey has no route constraint, so any single path segment is accepted as the
@@ -103,7 +131,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [MethodImpl(MethodImplOptions.NoInlining)]
     [Route("transactions/{transactionKey}")]
     [HttpGet]
-    public HttpResponseMessage GetGatewayTransactionDetails(string transactionKey) { return null; }
+    public HttpResponseMessage GetGatewayTransactionDetails(string transactionKey) {
+      return RespondWithCode(_gatewayTransaction.GetGatewayTransactionDetails(transactionKey));
+    }
 
     /// <summary>
     /// userId comes from the route, and the configuration variables come from the body.
@@ -113,7 +143,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Route("user-gateways/{userId:int:min(1)}")]
     [Audit("Gateways", "AddUserGatewayConfig", "", "")]
     [HttpPost]
-    public HttpResponseMessage AddUserGatewayConfig(GatewayConfigVariablesDto input, int userId) { return null; }
+    public HttpResponseMessage AddUserGatewayConfig(GatewayConfigVariablesDto input, int userId) {
+      return RespondWithCode(_gatewayTransaction.AddUserGatewayConfig(input, userId));
+    }
 
     /// <summary>
     /// Audit keys on input.GatewayId from the body, not the gatewayId route value. Both must refer
@@ -124,6 +156,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [ValidateModel]
     [Route("{gatewayId:int:min(1)}/user-gateways/{userId:int:min(1)}")]
     [HttpPost]
-    public HttpResponseMessage AddUpdateUserGatewayCurrencySetting(GatewayCurrencySettingDto input, int gatewayId, int userId) { return null; }
+    public HttpResponseMessage AddUpdateUserGatewayCurrencySetting(GatewayCurrencySettingDto input, int gatewayId, int userId) {
+      return RespondWithCode(_gatewayTransaction.AddUpdateUserGatewayCurrencySetting(input, gatewayId, userId));
+    }
   }
 }

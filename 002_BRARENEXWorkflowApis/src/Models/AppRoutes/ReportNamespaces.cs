@@ -1,5 +1,5 @@
-// Namespaces the report routes import; their models live in Models.Report, Models.BandWidthUsage
-// and Models.ExchangeServer.
+// Namespaces the report and gateway routes import; their models live in Models.Report,
+// Models.BandWidthUsage, Models.ExchangeServer and Models.Gateway.
 namespace BRARENEX.Workflow.Apis.Models.AppRoutes
 {
 }
@@ -17,5 +17,14 @@ namespace BRARENEX.Workflow.Apis.Services.ProvisioningOperations
 }
 
 namespace BRARENEX.Workflow.BillingAmazon
+{
+}
+
+// Namespaces the gateway routes import.
+namespace BRARENEX.Provisioning.Endpoints.Helpers
+{
+}
+
+namespace BRARENEX.Workflow.Amazon
 {
 }

@@ -8,5 +8,11 @@ namespace BRARENEX.DAL.Entities
     public class GatewayConfigVariable : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int GatewayId { get; set; }
+        public string VariableName { get; set; }
+        public string VariableDescription { get; set; }
+        public bool IsFixed { get; set; }
+        public bool IsPost { get; set; }
+        public string HelpText { get; set; }
     }
 }
