@@ -136,5 +136,66 @@ namespace BRARENEX.Tests
                 }
             }
         }
+
+        [Fact]
+        public void SharePoint_site_gets_a_group_with_its_owner_as_member()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = "sp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int roleId, serverId, host;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                serverId = uow.Repository<Server>().Add(new Server { Name = "sp-" + name, Ip = "127.0.0.15" }).Id;
+                roleId = uow.Repository<ServerRole>().Add(new ServerRole { Name = ServerRoleNames.SharePoint }).Id;
+                uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = serverId, ServerRoleId = roleId, Settings = "<SharepointServerRole />" });
+                host = uow.Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                scope.Complete();
+            }
+            HttpResponseMessage Send(HttpMethod method, string url, string json)
+            {
+                var request = new HttpRequestMessage(method, url) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+                request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+                return ApiStartTests.Send(request);
+            }
+            using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+            {
+                var organizations = lifetime.Resolve<IOrganizationTransaction>();
+                var organization = organizations.SaveSharePointOrganization(new SharePointOrganizationDto { SystemName = name, ServerRoleId = roleId }, host);
+                try
+                {
+                    var site = Send(HttpMethod.Post, "sharepoint/sites", "{\"OrganizationId\":" + organization.OrganizationId + ",\"SystemName\":\"team\"}");
+                    var siteId = (int)JObject.Parse(site.Content.ReadAsStringAsync().Result)["SiteId"];
+                    var again = Send(HttpMethod.Post, "sharepoint/sites", "{\"OrganizationId\":" + organization.OrganizationId + ",\"SystemName\":\"team\"}");
+                    var group = Send(HttpMethod.Post, "sharepoint/sites/" + siteId + "/groups", "{\"Name\":\"Editors\",\"Roles\":[{\"Name\":\"Edit\"}]}");
+                    var members = Send(HttpMethod.Put, "sharepoint/sites/" + siteId + "/groups/Editors/group-members", "{\"Users\":[\"host\"]}");
+                    var groups = Send(HttpMethod.Get, "sharepoint/sites/" + siteId + "/groups", null).Content.ReadAsStringAsync().Result;
+                    var deleted = Send(HttpMethod.Delete, "sharepoint/sites/" + siteId, null);
+
+                    Assert.Equal(HttpStatusCode.Created, site.StatusCode);
+                    Assert.Equal(HttpStatusCode.Conflict, again.StatusCode);
+                    Assert.Equal(HttpStatusCode.OK, group.StatusCode);
+                    Assert.Equal(HttpStatusCode.OK, members.StatusCode);
+                    var editors = JObject.Parse(groups)["Groups"].Single();
+                    Assert.Equal("Editors", (string)editors["Name"]);
+                    Assert.Equal(new[] { "host" }, editors["Users"].Select(x => (string)x));
+                    Assert.Equal(HttpStatusCode.OK, deleted.StatusCode);
+                }
+                finally
+                {
+                    organizations.DeleteSharePointOrganization(organization.OrganizationId, host);
+                    using (var scope = new UnitOfWorkScope())
+                    {
+                        var uow = new UnitOfWork();
+                        foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
+                            uow.Repository<ServerRoleSetting>().Delete(setting);
+                        uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == serverId));
+                        uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
+                        scope.Complete();
+                    }
+                }
+            }
+        }
     }
 }

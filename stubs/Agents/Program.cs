@@ -1,7 +1,7 @@
 // The agents' stand-in. On a real installation agents run on the managed Windows servers (Active
 // Directory, Exchange, DNS, Skype for Business, SQL) and command those servers; they are not rebuilt
 // here. This one plain console process takes their place: it hosts the WCF service contracts that the
-// 004 proxies call (IActiveDirectoryService, IExchangeServerService, IDnsServerService, ISkypeService,
+// 004 proxies call (IActiveDirectoryService, IExchangeServerService, IDnsServerService, ISkypeService, ISharePointServerService,
 // IDatabasesService, IServerInfoService, IMailServerService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
 // in memory, and answers only for what it models (see the *Agent classes). Any other operation answers
 // with a failed StatusPDto, or with a SOAP fault when the operation returns no status: it never reports
@@ -43,6 +43,7 @@ namespace Agents
                 Open(port, "ExchangeServerService", typeof(BRARENEX.Provisioning.Endpoints.ExchangeServerService.IExchangeServerService), new ExchangeAgent()),
                 Open(port, "DnsServerService", typeof(BRARENEX.Provisioning.Endpoints.DnsServerService.IDnsServerService), new DnsAgent()),
                 Open(port, "SkypeService", typeof(BRARENEX.Provisioning.Endpoints.SkypeService.ISkypeService), new SkypeAgent()),
+                Open(port, "SharePointServerService", typeof(BRARENEX.Provisioning.Endpoints.SharePointServerService.ISharePointServerService), new SharePointAgent()),
                 Open(port, "ServerInfoService", typeof(BRARENEX.Provisioning.Endpoints.ServerInfoService.IServerInfoService), new ServerInfoAgent()),
                 Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new DatabasesAgent()),
                 Open(port, "MailServerService", typeof(BRARENEX.Provisioning.Endpoints.MailServerService.IMailServerService), new MailServerAgent()),

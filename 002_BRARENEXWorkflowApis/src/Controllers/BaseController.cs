@@ -440,6 +440,40 @@ namespace BRARENEX.Workflow.Apis.Controllers
             return ServerInfo(uow.Repository<Server>().GetWithInclude(x => x.ServerCredential).FirstOrDefault(x => x.Id == serverId));
         }
 
+        /// <summary>True when the user owns the site: the host, the site's owner or the user who created it.</summary>
+        protected bool TryValidateOwner(Models.SharePoint.SharePointSiteDto site, int apiUserId)
+        {
+            if (site == null)
+            {
+                return false;
+            }
+            var userId = apiUserId > 0 ? apiUserId : ApiUserId;
+            return IsHost || site.OwnerId == userId || new UnitOfWork().Repository<User>().Any(x => x.Id == site.OwnerId && x.CreatedBy == userId);
+        }
+
+        /// <summary>The members as the site keeps them: each login name once, trimmed.</summary>
+        protected Models.SharePoint.SharePointGroupMemberListDto PopulateOwnerDetails(bool isDefaultSite, int organizationId, Models.SharePoint.SharePointGroupMemberListDto userList) =>
+            new Models.SharePoint.SharePointGroupMemberListDto
+            {
+                Users = (userList?.Users ?? new List<string>()).Where(x => !string.IsNullOrWhiteSpace(x)).Select(x => x.Trim()).Distinct(StringComparer.OrdinalIgnoreCase).ToList()
+            };
+
+        /// <summary>Notes, for each member, that the panel acted for it on the site now.</summary>
+        protected void UpdateServiceLoginTime(int siteId, Models.SharePoint.SharePointGroupMemberListDto userList)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var users = new UnitOfWork().Repository<SharePointUser>();
+                foreach (var login in userList?.Users ?? new List<string>())
+                {
+                    var user = users.FirstOrDefault(x => x.SiteId == siteId && x.LoginName == login) ?? new SharePointUser { SiteId = siteId, LoginName = login };
+                    user.LastServiceLogin = DateTime.UtcNow;
+                    if (user.Id == 0) users.Add(user); else users.Update(user);
+                }
+                scope.Complete();
+            }
+        }
+
         /// <summary>An empty server (no address) when there is none.</summary>
         private Models.Servers.ServerDto ServerInfo(Server server) =>
             server == null ? new Models.Servers.ServerDto() : Mapper.Map<Models.Servers.ServerDto>(server);

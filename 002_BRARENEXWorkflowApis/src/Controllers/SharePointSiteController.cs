@@ -5,15 +5,12 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Extensions;
 using BRARENEX.Workflow.Apis.Models;
-using BRARENEX.Workflow.Apis.Models.MyAuditLog;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.SharePoint;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Web.Http;
-using Utilities = BRARENEX.Workflow.Apis.Extensions.Utilities;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
 
 #endregion
@@ -85,7 +82,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         public HttpResponseMessage AddSharePointSite(SharePointSiteDto input)
         {
-            return null;
+            var site = _sharePointSiteTransaction.AddSharePointSite(input, null);
+            return Request.CreateResponse(site.HttpStatus, site);
         }
 
         #endregion
@@ -101,7 +99,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [System.Web.Http.HttpGet]
         public HttpResponseMessage GetSharePointSiteDetails(int sharePointSiteId)
         {
-            return null;
+            var site = _sharePointSiteTransaction.GetSharePointSiteDetails(sharePointSiteId);
+            return Request.CreateResponse(site.HttpStatus, site);
         }
 
         #endregion
@@ -118,7 +117,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetAllSharePointSites([FromUri] SharePointSiteSearchDto searchDto)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _sharePointSiteTransaction.GetAllSharePointSites(searchDto ?? new SharePointSiteSearchDto()));
         }
 
         #endregion
@@ -135,7 +134,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllSharePointSubSites([FromUri] SharePointSiteSearchDto searchDto, int sharePointSiteId)
         {
-            return null;
+            return Request.CreateResponse(System.Net.HttpStatusCode.OK, _sharePointSiteTransaction.GetAllSharePointSubSites(sharePointSiteId));
         }
 
         #endregion
@@ -154,7 +153,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{sharePointSiteId:int:min(1)}/subsites")]
         public HttpResponseMessage AddSharePointSubSite(SharePointSubSiteDto input, int sharePointSiteId)
         {
-            return null;
+            input.ParentSiteId = sharePointSiteId;
+            var site = _sharePointSiteTransaction.AddSharePointSubSite(input);
+            return Request.CreateResponse(site.HttpStatus, site);
         }
 
         #endregion
@@ -170,7 +171,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllSharePointSiteRoles(int sharePointSiteId)
         {
-            return null;
+            var roles = _sharePointSiteTransaction.GetSharePointSiteRoles(new SharePointSiteDto { SiteId = sharePointSiteId });
+            return Request.CreateResponse(roles.HttpStatus, roles);
         }
 
         #endregion
@@ -191,7 +193,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // subsite routes put the parent site id. "{id}/subsites" therefore means a site for
             // GET and POST but a subsite for DELETE, and only the HTTP verb tells them apart. Any
             // new verb added to that template would reuse this segment ambiguously.
-            return null;
+            var status = _sharePointSiteTransaction.DeleteSharePointSite(new SharePointSiteDeleteDto { SiteId = sharePointSiteId, ApiUserId = ApiUserId });
+            return Request.CreateResponse(status.HttpStatus, status);
         }
 
         #endregion
@@ -208,7 +211,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [System.Web.Http.HttpDelete]
         public HttpResponseMessage DeleteSharePointSubSite(int sharePointSubSiteId)
         {
-            return null;
+            var status = _sharePointSiteTransaction.DeleteSharePointSite(new SharePointSiteDeleteDto { SiteId = sharePointSubSiteId, ApiUserId = ApiUserId });
+            return Request.CreateResponse(status.HttpStatus, status);
         }
 
         #endregion
@@ -225,7 +229,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [System.Web.Http.HttpGet]
         public HttpResponseMessage GetSharePointSiteStats(int sharePointSiteId)
         {
-            return null;
+            var stats = _sharePointSiteTransaction.GetSharePointSiteStats(new SharePointSiteDto { SiteId = sharePointSiteId });
+            return Request.CreateResponse(stats.HttpStatus, stats);
         }
 
         #endregion

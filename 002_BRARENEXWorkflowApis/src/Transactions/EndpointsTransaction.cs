@@ -49,6 +49,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
         public IActiveDirectoryEndpoint GetActiveDirectoryEndpoint(ServerDto serverDetails) => GetActiveDirectoryEndpoint(serverDetails.Ip);
 
+        public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp)
+        {
+            var endpoint = new WinSharePointServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+
         public IExchangeServerEndpoint GetExchangeServerEndpoint(string serverIp)
         {
             var endpoint = new WinExchangeServerEndpoint();
@@ -144,7 +151,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IIOEndpoint GetIOEndpoint(int serverId, bool isRemote) => throw NoAgent("IO");
         public IIOEndpoint GetIOEndpoint(ServerDto serverDetails) => throw NoAgent("IO");
         public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
-        public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");

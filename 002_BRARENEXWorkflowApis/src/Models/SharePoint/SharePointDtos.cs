@@ -74,4 +74,21 @@ namespace BRARENEX.Workflow.Apis.Models.SharePoint
     {
         public List<string> Users { get; set; }
     }
+
+    public class SharePointUserDto : StatusDto
+    {
+        public int SharePointUserId { get; set; }
+        public int SiteId { get; set; }
+        [Required]
+        public string LoginName { get; set; }
+        public string DisplayName { get; set; }
+        public string Email { get; set; }
+        public string Password { get; set; }
+        public List<SharePointRoleDto> Roles { get; set; }
+    }
+
+    public class SharePointUserListDto : StatusDto
+    {
+        public List<SharePointUserDto> Users { get; set; }
+    }
 }

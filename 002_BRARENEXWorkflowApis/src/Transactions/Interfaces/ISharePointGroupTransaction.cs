@@ -30,5 +30,20 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto AddSharePointGroupUsers(SharePointGroupDto sharePointGroupDto);
 
         StatusDto RemoveSharePointGroupUsers(SharePointGroupDto sharePointGroupDto);
+    
+        // The forms in which SharePointGroupController calls the transaction: a group by its site and name.
+        StatusDto AddSharePointGroup(SharePointGroupDto sharePointGroupDto, int siteId);
+
+        StatusDto DeleteSharePointGroups(int siteId, string groupName);
+
+        SharePointRoleListDto GetSharePointGroupRoles(int siteId, string groupName);
+
+        StatusDto UpdateSharePointGroupRoles(int siteId, string groupName, SharePointRoleListDto roleList);
+
+        SharePointUserListDto GetSharePointGroupUsers(int siteId, string groupName);
+
+        StatusDto AddSharePointGroupUsers(int siteId, string groupName, SharePointGroupMemberListDto userList);
+
+        StatusDto RemoveSharePointGroupUsers(int siteId, string groupName, SharePointGroupMemberListDto userList);
     }
 }

@@ -39,5 +39,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         SharePointSiteDto GetSharePointSite(int sharePointSiteId);
 
         SharePointGroupListDto GetSharePointGroups(int sharePointSiteId);
+
+        SharePointSiteListDto GetAllSharePointSubSites(int sharePointSiteId);
     }
 }
