@@ -234,5 +234,20 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Delete, "gateways/" + gatewayId).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "gateways/987654321").StatusCode);
         }
+
+        [Fact]
+        public void A_composite_resource_bundles_add_ons_and_its_name_is_unique()
+        {
+            var addon = Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Mailbox\",\"Price\":2}"));
+            var name = "web-" + Guid.NewGuid().ToString("N");
+            var json = "{\"FriendlyName\":\"" + name + "\",\"Provider\":\"IIS\",\"CResourceResources\":[{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"QuotaMax\":10}]}";
+            var id = (int)Body(Send(HttpMethod.Post, "composite-resources", json))["Id"];
+
+            var composite = Body(Send(HttpMethod.Get, "composite-resources/" + id));
+            Assert.Equal("Mailbox", (string)composite["CResourceResources"].Single()["ResourceName"]);
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Post, "composite-resources", json).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "composite-resources/" + id).StatusCode);
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Get, "composite-resources/" + id).StatusCode);
+        }
     }
 }

@@ -8,20 +8,20 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public partial interface ICResourceTransaction
     {
-        CResourceDto AddCResource(CResourceDto cResourceDetails);
+        CResourceDto AddCResource(ApiUserContext apiUser, CResourceDto cResourceDetails);
 
         /// <summary>
         /// Update takes and returns its own DTO type, separate from the one used by add and get.
         /// </summary>
-        UpdateCResourceDto UpdateCResource(UpdateCResourceDto cResourceDetails);
+        UpdateCResourceDto UpdateCResource(ApiUserContext apiUser, int cResourceId, UpdateCResourceDto cResourceDetails);
 
-        CResourceDto GetCResourceDetails(int cResourceId);
+        CResourceDto GetCResourceDetail(ApiUserContext apiUser, int cResourceId);
 
         /// <summary>
         /// Delete records which API user requested it.
         /// </summary>
-        StatusDto DeleteCResource(int cResourceId, int apiUserId);
+        System.Net.HttpStatusCode DeleteCResource(ApiUserContext apiUser, int cResourceId);
 
-        CResourcesDto GetAllCResources(CResourceSearchDto searchDetails);
+        CResourcesDto GetAllCResources(ApiUserContext apiUser, CResourceSearchDto searchDetails);
     }
 }

@@ -14,6 +14,7 @@ namespace BRARENEX.DAL.Entities
         public string FQDN { get; set; }
         public string ApplicationName { get; set; }
         public string FriendlyName { get; set; }
+        public int OwnerId { get; set; }
         public List<CResourceResource> CResourceResources { get; set; }
     }
 }
