@@ -151,5 +151,20 @@ namespace BRARENEX.Tests
             }
             Assert.Null((bool?)ApiCoreTests.SignIn("host", "host-password")["IsPasswordUpdated"]);
         }
+
+        [Fact]
+        public void A_notification_is_listed_read_and_deleted_by_its_user()
+        {
+            var title = "note-" + Guid.NewGuid().ToString("N");
+            var hostId = (int)ApiCoreTests.SignIn("host", "host-password")["UserId"];
+            var id = new BRARENEX.Workflow.Apis.Transactions.NotificationTransaction(null, "test")
+                .AddNotification(new BRARENEX.Workflow.Apis.Models.Notification.NotificationDto { UserId = hostId, Title = title, ActionURL = "/Trigger" }).NotificationId;
+
+            Assert.Contains(Read(Send(HttpMethod.Get, "notifications?UserId=" + hostId))["Items"], x => (string)x["Title"] == title && !(bool)x["IsRead"]);
+            Read(Send(HttpMethod.Get, "notifications/" + id));
+            Assert.True((bool)Read(Send(HttpMethod.Get, "notifications/" + id))["IsRead"]);
+            Read(Send(HttpMethod.Delete, "notifications/" + id));
+            Assert.Null(Read(Send(HttpMethod.Get, "notifications/" + id)));
+        }
     }
 }

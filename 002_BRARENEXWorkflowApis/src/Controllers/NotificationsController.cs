@@ -8,7 +8,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes;
-using Audit = BRARENEX.Workflow.Apis.Attributes.Filters.Audit;
 using BRARENEX.Workflow.Apis.Transactions.ServiceModels.Results;
 
 using System.Runtime.CompilerServices;

@@ -17,5 +17,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UpdateNotificationDto MarkAsReadNotification(UpdateNotificationDto input);
 
         StatusDto DeleteNotification(int apiUserId, int notificationId);
+
+        // As NotificationsController calls them
+        ServiceModels.Results.NotificationsListResult ListAllNotifications(System.Collections.Generic.Dictionary<string, object> searchParams, out int totalCount);
+        ServiceModels.Results.NotificationResult GetNotificationById(int notificationId);
+        void MarkAsReadNotification(int notificationId, int apiUserId);
+        void MarkAllAsRead(int apiUserId);
+        ServiceModels.Results.ResultMessage DeleteNotification(int notificationId, int apiUserId, int conditionalApiUserId);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -8,5 +9,11 @@ namespace BRARENEX.DAL.Entities
     public class Notification : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int UserId { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public string ActionURL { get; set; }
+        public bool IsRead { get; set; }
+        public DateTime CreatedDate { get; set; }
     }
 }

@@ -4,7 +4,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.ServiceModels.Results
     {
         Successful,
         Error,
-        NotExist
+        NotExist,
+        NotAllowed
     }
 
     /// <summary>The outcome of a change: its type, a message, and the id of the row it touched.</summary>
