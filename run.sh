@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds and starts the control panel from a checkout: MariaDB (private data dir, 127.0.0.1:3306),
-# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the registry stand-in (stubs/Registrars, EPP on 127.0.0.1:8700), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
+# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the registry stand-in (stubs/Registrars, EPP on 127.0.0.1:8700, Gandi XML-RPC on 8701), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
 # (fastcgi-mono-server4 behind nginx). `./run.sh stop` stops what it started; `./run.sh db` starts
 # MariaDB alone (for the tests).
 set -euo pipefail

@@ -9,6 +9,7 @@ using System.IO;
 using System.Threading;
 using System.Web.Mvc;
 using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models.RegisteredDomains;
 using Newtonsoft.Json.Linq;
@@ -50,18 +51,42 @@ namespace BRARENEX.Tests
         /// <summary>Signs in and points the Reflex registrant at a registry stand-in; adds a TLD of its own with a price.</summary>
         private JToken Setup(EppRegistry registry, out string tld)
         {
+            return Setup("Reflex", new Dictionary<string, object> { ["ZACoZAHost"] = "127.0.0.1", ["ZACoZAPort"] = registry.Port, ["ZACoZAUsername"] = "registrar", ["ZACoZAPassword"] = "secret" }, out tld);
+        }
+
+        /// <summary>The settings that Setup changed, with their values before (empty: none), for Restore.</summary>
+        private readonly List<object> _saved = new List<object>();
+
+        private JToken Setup(string registrantName, Dictionary<string, object> settings, out string tld)
+        {
             DatabaseSchema.EnsureCreated();
             _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
-            var settings = new Dictionary<string, object> { ["ZACoZAHost"] = "127.0.0.1", ["ZACoZAPort"] = registry.Port, ["ZACoZAUsername"] = "registrar", ["ZACoZAPassword"] = "secret" };
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var id = uow.Repository<DomainRegistrants>().FirstOrDefault(x => x.Name == registrantName)?.Id ?? 0;
+                var rows = uow.Repository<DomainRegistrantConfiguration>().Where(x => x.DomainRegistrantId == id).ToList();
+                _saved.AddRange(settings.Keys.Concat(new[] { "ZACoZAUsername" }).Distinct().Select(key => new { RegistrantName = registrantName, VariableName = key, Value = rows.FirstOrDefault(x => x.VariableName == key)?.Value ?? "" }));
+                scope.Complete();
+            }
             JToken registrant = null;
             foreach (var setting in settings)
             {
-                registrant = Call(HttpMethod.Post, "domain-registrant/configuration", new { RegistrantName = "Reflex", VariableName = setting.Key, Value = setting.Value.ToString() });
+                registrant = Call(HttpMethod.Post, "domain-registrant/configuration", new { RegistrantName = registrantName, VariableName = setting.Key, Value = setting.Value.ToString() });
             }
             tld = "t" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".za";
             var added = Call(HttpMethod.Post, "domain-tlds", new { TLDName = tld, RegistrantId = (int)registrant["RegistrantId"], Prices = new[] { new { Year = 1, Price = 99.5m } } });
             Assert.Equal(99.5m, (decimal)added["Prices"][0]["Price"]);
             return added;
+        }
+
+        /// <summary>Puts back the registrant settings that Setup and the test changed.</summary>
+        private void Restore()
+        {
+            foreach (var setting in _saved)
+            {
+                Send(HttpMethod.Post, "domain-registrant/configuration", setting);
+            }
         }
 
         [Fact]
@@ -98,7 +123,37 @@ namespace BRARENEX.Tests
             }
             finally
             {
+                Restore();
                 registry.Stop();
+            }
+        }
+
+        /// <summary>A Gandi registrant: check, register with its contact, details, through the registrar's stand-in.</summary>
+        [Fact]
+        public void Api_registers_a_domain_through_gandi()
+        {
+            var gandi = GandiRegistrar.Start(0);
+            try
+            {
+                var tldId = (int)Setup("Gandi", new Dictionary<string, object> { ["GandiUrl"] = "http://127.0.0.1:" + gandi.Port + "/", ["Username"] = "reseller", ["Password"] = "api-key" }, out var tld)["Id"];
+                var name = "shop." + tld;
+                Assert.True((bool)Call(HttpMethod.Get, "domain-registration/check-availabilty/" + name)["DomailAvailability"]);
+                var contact = new { FName = "Ann", LName = "Lee", Address1 = "1 Main", City = "Paris", Country = "FR", Phone = "+33.1", EmailAddress = "a@example.fr" };
+
+                Assert.Contains("email address", (string)Call(HttpMethod.Post, "domain-registration", new { DomainName = "bad." + tld, Contact = new { FName = "Ann", LName = "Lee" } }, HttpStatusCode.Forbidden)["message"]);
+                var id = (int)Call(HttpMethod.Post, "domain-registration", new { DomainName = name, Years = 1, NameServers = new[] { "ns1.example.com" }, Contact = contact })["data"]["Id"];
+
+                var details = Call(HttpMethod.Get, "domain-registration/" + id);
+                Assert.Equal(new[] { "ns1.example.com" }, details["NameServers"].Select(x => (string)x));
+                Assert.Equal("1", (string)details["RegistrantContactId"]);
+                Assert.False((bool)details["IsLocked"]);
+                Call(HttpMethod.Delete, "domain-registration/" + id);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
+            }
+            finally
+            {
+                Restore();
+                gandi.Stop();
             }
         }
 
@@ -188,6 +243,7 @@ namespace BRARENEX.Tests
             }
             finally
             {
+                Restore();
                 registry.Stop();
             }
         }
@@ -241,6 +297,7 @@ namespace BRARENEX.Tests
             {
                 api.Close();
                 AppDomain.Unload(domain);
+                Restore();
                 registry.Stop();
             }
         }

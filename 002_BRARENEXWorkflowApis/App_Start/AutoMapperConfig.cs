@@ -21,6 +21,11 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Models.User.UserUpdateDto, Models.User.User>(MemberList.None);
                 cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.FullName, o => o.MapFrom(s => (s.FirstName + " " + s.LastName).Trim()));
                 cfg.CreateMap<Models.User.UserProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.Email, o => o.MapFrom(s => s.EmailPrimary));
+                // the Gandi registrar's contact onto the API's contact (Gandi.GetContactDetails)
+                cfg.CreateMap<Gandi.Api.Domain.Contact, Models.DomainRegistration.DomainContactDto>(MemberList.None).ForMember(d => d.FName, o => o.MapFrom(s => s.FirstName))
+                    .ForMember(d => d.LName, o => o.MapFrom(s => s.LastName)).ForMember(d => d.Address1, o => o.MapFrom(s => s.Address)).ForMember(d => d.EmailAddress, o => o.MapFrom(s => s.Email))
+                    .ForMember(d => d.Phone, o => o.MapFrom(s => s.PhoneNumber)).ForMember(d => d.PostalCode, o => o.MapFrom(s => s.Zip)).ForMember(d => d.Organization, o => o.MapFrom(s => s.OrganizationName))
+                    .ForMember(d => d.StateProvince, o => o.MapFrom(s => s.Region)).ForMember(d => d.ContactId, o => o.MapFrom(s => s.Id)).ForMember(d => d.OwnerInfo, o => o.Ignore());
             });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {

@@ -120,7 +120,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             inputDto.DomainName = name;
             var status = registrar.RegisterDomain(inputDto);
-            if (status != DomainRegistrationStatus.Success)
+            // Gandi answers the registry's own state of the creation: ok, or waiting while it is pending
+            if (status != DomainRegistrationStatus.Success && !(registrar is Helper.DomainRegistration.Gandi && (status.ToLower().Contains("ok") || status.ToLower().Contains("waiting"))))
             {
                 return Failed(status ?? "The registrar cannot register domains.");
             }

@@ -22,6 +22,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>Stores the entry and returns its id.</summary>
+        public string LogErrorToDatabase(string source, string message, string details, int userId)
+        {
+            return LogException(new ErrorLogDto { Source = source, Message = message, Details = details, UserId = userId });
+        }
+
         public string LogException(ErrorLogDto loggerDto)
         {
             using (var scope = new UnitOfWorkScope())

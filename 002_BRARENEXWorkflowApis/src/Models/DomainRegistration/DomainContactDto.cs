@@ -226,5 +226,19 @@ namespace BRARENEX.Workflow.Apis.Models.DomainRegistration
 			get;
 			set;
 		}
+
+		public string CompanyNumber { get; set; }
+
+		/// <summary>The owner's birth details that a Gandi contact carries.</summary>
+		public ContactOwnerInfoDto OwnerInfo { get; set; }
+	}
+
+	public class ContactOwnerInfoDto
+	{
+		public string Country { get; set; }
+		public string BirthDate { get; set; }
+		public string BirthCity { get; set; }
+		public string BirthDepartement { get; set; }
+		public string BirthCountry { get; set; }
 	}
 }

@@ -40,6 +40,9 @@ namespace BRARENEX.Workflow.Apis.Models.DomainRegistration
 
         public string BillContactId { get; set; }
 
+        /// <summary>The registrant's contact, for a registrar that creates it with the domain (Gandi).</summary>
+        public DomainContactDto Contact { get; set; }
+
         public string Status { get; set; }
 
         public DateTime RegistrationDate { get; set; }
@@ -110,6 +113,9 @@ namespace BRARENEX.Workflow.Apis.Models.DomainRegistration
         public string ZACoZAUsername { get; set; }
 
         public string ZACoZAPassword { get; set; }
+
+        /// <summary>The XML-RPC address of the Gandi registrar.</summary>
+        public string GandiUrl { get; set; }
     }
 
     public class DomainContactSearchDto : PaginationDto

@@ -27,6 +27,15 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [JsonIgnore]
         public HttpStatusCode LogStatus { get => HttpStatus; set => HttpStatus = value; }
 
+        /// <summary>Success and Message under the names the registrar helpers use.</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public bool CanProceed { get => Success; set => Success = value; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string Description { get => Message; set => Message = value; }
+
         /// <summary>
         /// Each error field is dropped from the JSON when null, so a successful status serializes
         /// without error keys.

@@ -11,6 +11,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Returns a string, not a StatusDto like the other calls here.
         /// </summary>
         string LogException(ErrorLogDto loggerDto);
+        string LogErrorToDatabase(string source, string message, string details, int userId);
         ErrorLogDetailDto GetErrorLogDetail(int errorLogId);
         ErrorLogsDto GetAllErrorLogs(ErrorLogSearchDto error);
         /// <summary>

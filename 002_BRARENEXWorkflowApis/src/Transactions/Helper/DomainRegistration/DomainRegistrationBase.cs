@@ -15,7 +15,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
     /// Base for registrar integrations. Each operation is implemented by a concrete registrar, and
     /// ErrorDetail can hold extra detail about a failed call.
     /// </summary>
-    public abstract class DomainRegistrationBase
+    public abstract partial class DomainRegistrationBase
     {
 
         private IMapper _mapper;
@@ -53,6 +53,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
 
         protected DomainRegistrationBase(DomainRegistrationSettingsDto settings, IErrorLogTransaction logger)
         {
+            Settings = settings;
             _log = new HcLogger(logger);
         }
         public abstract string ChangeContacts(DomainDto inputDto);

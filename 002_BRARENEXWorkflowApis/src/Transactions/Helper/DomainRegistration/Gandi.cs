@@ -9,6 +9,7 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.TransferedDomain;
 using BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration.Interfaces;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using CookComputing.XmlRpc;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -24,15 +25,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
 
         private readonly DomainRegistrationSettingsDto _settings;
         /// <summary>
-        /// Never assigned in the code shown, so every call through it depends on this field being
-        /// set elsewhere before use.
+        /// The XML-RPC proxy of the registrar at the settings' GandiUrl.
         /// </summary>
         private IGandi _gandi;
         private IErrorLogTransaction _logger;
-        public Gandi(DomainRegistrationSettingsDto settings, IErrorLogTransaction logger)
+        public Gandi(DomainRegistrationSettingsDto settings, IErrorLogTransaction logger) : base(settings, logger)
         {
             _settings = settings;
             _logger = logger;
+            _gandi = XmlRpcProxyGen.Create<IGandi>();
+            _gandi.Url = settings.GandiUrl;
         }
         #endregion
         private string GetGandiUrl(string server)
@@ -76,19 +78,19 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                     global::Gandi.Api.Domain.Contact contact = new global::Gandi.Api.Domain.Contact();
                     // The same numeric id is used as both Handle and Id.
                     contact.Handle = contact.Id = contactId;
-                    contact.FirstName = inputDto.Contact.FirstName;
-                    contact.LastName = inputDto.Contact.LastName;
-                    contact.Address = inputDto.Contact.StreetName + " " + inputDto.Contact.StreetNum;
+                    contact.FirstName = inputDto.Contact.FName;
+                    contact.LastName = inputDto.Contact.LName;
+                    contact.Address = inputDto.Contact.Address1 + " " + inputDto.Contact.Address2;
                     contact.City = inputDto.Contact.City;
                     contact.Country = inputDto.Contact.Country;
-                    contact.Email = inputDto.Contact.Email;
-                    contact.PhoneNumber = inputDto.Contact.PhoneNumber;
+                    contact.Email = inputDto.Contact.EmailAddress;
+                    contact.PhoneNumber = inputDto.Contact.Phone;
                     // Fax falls back to the phone number only when Fax is exactly the empty
                     // string. A null Fax is kept as null.
-                    contact.Fax = inputDto.Contact.Fax != string.Empty ? inputDto.Contact.Fax : inputDto.Contact.PhoneNumber;
-                    contact.Zip = inputDto.Contact.PostCode;
-                    contact.OrganizationName = inputDto.Contact.OrganizationName;
-                    contact.Region = inputDto.Contact.Region;
+                    contact.Fax = inputDto.Contact.Fax != string.Empty ? inputDto.Contact.Fax : inputDto.Contact.Phone;
+                    contact.Zip = inputDto.Contact.PostalCode;
+                    contact.OrganizationName = inputDto.Contact.Organization;
+                    contact.Region = inputDto.Contact.StateProvince;
                     contact.State = inputDto.Contact.State;
                     // Owner is always set to an empty object, so it is never null even when no
                     // owner details are supplied.
@@ -122,9 +124,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                         // stop registration.
                         inputDto.NameServers.ForEach(a =>
                         {
-                            var result = _gandi.NameserverHostCreate(a.Key);
+                            var result = _gandi.NameserverHostCreate(a);
                         });
-                        base.SetupDnsOrWebServer(inputDto.NameServers, _gandi, "zerx");
+                        base.SetupDnsOrWebServer(inputDto.Name, inputDto.NameServers, _gandi, "zerx");
                     }
 
                     // Returns the registrar's raw status, which may still be pending, and not the
@@ -200,9 +202,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                     {
                         inputDto.NameServers.ForEach(a =>
                         {
-                            var result = _gandi.NameserverHostCreate(a.Key);
+                            var result = _gandi.NameserverHostCreate(a);
                         });
-                        base.SetupDnsOrWebServer(inputDto.NameServers, _gandi, "zerx");
+                        base.SetupDnsOrWebServer(inputDto.Name, inputDto.NameServers, _gandi, "zerx");
                     }
                 }
                 return status;
@@ -329,9 +331,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                     {
                         // Sends the details through CreateContact, not an update call. OwnerInfo
                         // is used without a null check, so it must be present.
-                        string gndiRes = _gandi.CreateContact(input.FirstName, input.LastName, input.StreetName, input.City,
-                            input.Region, input.State, input.PostCode, input.Country, input.PhoneNumber, input.Fax,
-                            input.Email, input.OrganizationName, input.OwnerInfo.Country, input.OwnerInfo.BirthDate, input.OwnerInfo.BirthCity,
+                        string gndiRes = _gandi.CreateContact(input.FName, input.LName, input.Address1, input.City,
+                            input.StateProvince, input.State, input.PostalCode, input.Country, input.Phone, input.Fax,
+                            input.EmailAddress, input.Organization, input.OwnerInfo.Country, input.OwnerInfo.BirthDate, input.OwnerInfo.BirthCity,
                             input.OwnerInfo.BirthDepartement, input.OwnerInfo.BirthCountry);
                         if (!gndiRes.Contains(DomainRegistrationStatus.Success))
                         {

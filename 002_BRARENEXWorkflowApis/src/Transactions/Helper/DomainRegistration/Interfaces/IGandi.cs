@@ -86,5 +86,39 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration.Interfac
         object Contact_can_associate(string apikey, string handle, XmlRpcStruct input);
 
         #endregion
+
+        #region Session and compact calls (as Gandi.cs makes them: the login of the session stands for the API key)
+
+        [XmlRpcMethod("session.login")]
+        bool Login(string username, string password);
+
+        [XmlRpcMethod("domain.available.compact")]
+        string IsAvalaibleCompact(string domainName, int period);
+
+        [XmlRpcMethod("domain.create.compact")]
+        string CreateDomainCompact(string domainName, int period, int owner, int admin, int bill, int tech, int reseller, int ownerAlt,
+            int adminAlt, int billAlt, int techAlt, int resellerAlt, int extra1, int extra2);
+
+        [XmlRpcMethod("domain.renew.compact")]
+        string RenewCompact(string domainName, int period);
+
+        [XmlRpcMethod("domain.autorenew.set")]
+        string SetAutoRenew(string domainName, bool autoRenew);
+
+        [XmlRpcMethod("domain.host.create")]
+        string NameserverHostCreate(string hostName);
+
+        [XmlRpcMethod("operation.status")]
+        string GetOperationStatus(string domainName);
+
+        [XmlRpcMethod("contact.info.compact")]
+        global::Gandi.Api.Domain.Contact ContactInfo(int contactId);
+
+        [XmlRpcMethod("contact.create.compact")]
+        string CreateContact(string firstName, string lastName, string address, string city, string region, string state, string zip,
+            string country, string phone, string fax, string email, string organization, string ownerCountry, string ownerBirthDate,
+            string ownerBirthCity, string ownerBirthDepartment, string ownerBirthCountry);
+
+        #endregion
     }
 }
