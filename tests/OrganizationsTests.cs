@@ -171,6 +171,14 @@ namespace BRARENEX.Tests
                     var group = Send(HttpMethod.Post, "sharepoint/sites/" + siteId + "/groups", "{\"Name\":\"Editors\",\"Roles\":[{\"Name\":\"Edit\"}]}");
                     var members = Send(HttpMethod.Put, "sharepoint/sites/" + siteId + "/groups/Editors/group-members", "{\"Users\":[\"host\"]}");
                     var groups = Send(HttpMethod.Get, "sharepoint/sites/" + siteId + "/groups", null).Content.ReadAsStringAsync().Result;
+                    int stray;
+                    using (var scope = new UnitOfWorkScope())
+                    {
+                        stray = new UnitOfWork().Repository<SharePointSite>().Add(new SharePointSite { OrganizationId = organization.OrganizationId, ServerRoleId = roleId, SiteUrl = "https://gone/sites/" + name, SystemName = "gone" }).Id;
+                        scope.Complete();
+                    }
+                    var synced = lifetime.Resolve<ISharePointServiceTransaction>().SyncSharePointResources(host, false, organization.OrganizationId);
+                    var kept = new UnitOfWork().Repository<SharePointSite>().Where(x => x.OrganizationId == organization.OrganizationId).Select(x => x.Id).ToList();
                     var deleted = Send(HttpMethod.Delete, "sharepoint/sites/" + siteId, null);
 
                     Assert.Equal(HttpStatusCode.Created, site.StatusCode);
@@ -180,6 +188,8 @@ namespace BRARENEX.Tests
                     var editors = JObject.Parse(groups)["Groups"].Single();
                     Assert.Equal("Editors", (string)editors["Name"]);
                     Assert.Equal(new[] { "host" }, editors["Users"].Select(x => (string)x));
+                    Assert.True(synced.Success, synced.Message);
+                    Assert.Equal(new[] { siteId }, kept);
                     Assert.Equal(HttpStatusCode.OK, deleted.StatusCode);
                 }
                 finally
