@@ -14,6 +14,7 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
         public int ServerRoleId { get; set; }
         public int ServerId { get; set; }
         public int VirtualMachineId { get; set; }
+        public int? OrganizationId { get; set; }
         public bool IsDeleted { get; set; }
         /// <summary>
         /// With IsDeleted and DeletedBy both present, a zero DeletedBy can mean no deletion.

@@ -10,5 +10,6 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
     {
         public int VirtualMachineId { get; set; }
         public int ServerId { get; set; }
+        public int? OrganizationId { get; set; }
     }
 }

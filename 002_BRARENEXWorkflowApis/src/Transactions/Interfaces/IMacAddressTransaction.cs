@@ -8,11 +8,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IMacAddressTransaction
     {
-        MacAddressDto AddMacAddress(MacAddressDto macAddressDetails);
+        MacAddressDto AddMacAddress(MacAddressDto macAddressDetails, int apiUserId = 0);
 
         MacAddressDto GetMacAddressDetails(int macAddressId);
 
-        StatusDto DeleteMacAddress(int macAddressId, int apiUserId);
+        MacAddressDto GetMacAddressBy(int macAddressId);
+
+        StatusDto DeleteMacAddress(int macAddressId, int apiUserId = 0);
 
         MacAddressesDto GetAllMacAddresses(MacAddressSearchDto searchDetails);
     }

@@ -8,5 +8,12 @@ namespace BRARENEX.DAL.Entities
     public class MacAddress : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string MACAddress { get; set; }
+        public int ServerRoleId { get; set; }
+        public int ServerId { get; set; }
+        public int VirtualMachineId { get; set; }
+        public int? OrganizationId { get; set; }
+        public bool IsDeleted { get; set; }
+        public int DeletedBy { get; set; }
     }
 }
