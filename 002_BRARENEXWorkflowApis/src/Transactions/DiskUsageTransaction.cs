@@ -87,5 +87,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 };
             }
         }
+
+        /// <summary>The usage settings (section "Disk Usage Settings").</summary>
+        public Models.Shared.ConfigurationItemsDto GetDiskUseageSettings(bool metdata = true) => HcConfigurationsTransection.GetSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.DiskUsageSettings);
+
+        public void SaveDiskUsageSettings(Models.Shared.ConfigurationItemsInputDto settings) => HcConfigurationsTransection.SaveSection(BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum.DiskUsageSettings, settings);
     }
 }
