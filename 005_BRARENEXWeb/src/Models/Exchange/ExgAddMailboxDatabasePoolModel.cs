@@ -107,5 +107,10 @@ namespace BRARENEX.Web.Models.Exchange
             [MethodImpl(MethodImplOptions.NoInlining)]
             set;
         }
+
+        /// <summary>The pool as the pages post it, and the names of the databases it holds.</summary>
+        public ExgMailboxDatabasePoolModel Record { get; set; } = new ExgMailboxDatabasePoolModel();
+
+        public List<string> MailDbs { get; set; }
     }
 }

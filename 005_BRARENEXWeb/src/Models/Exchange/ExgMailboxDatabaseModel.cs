@@ -120,5 +120,11 @@ namespace BRARENEX.Web.Models.Exchange
             get;
             set;
         }
+
+        /// <summary>The user making the change, as the pages set it.</summary>
+        public int CrtdBy { get; set; }
+
+        /// <summary>The database a recovered organization's mailboxes are in.</summary>
+        public string ExgDatabaseName2 { get; set; }
     }
 }
