@@ -43,8 +43,10 @@ namespace BRARENEX.Tests
         /// <summary>A plan of 10 a month with a disk resource (2 at 1.50) and an add-on (1 at 3).</summary>
         internal JObject AddPlan(string name)
         {
+            // The add-on through the addons routes, at 3 a period
+            var addon = Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Backup\",\"Price\":3,\"MaxQty\":5}"));
             return Body(Send(HttpMethod.Post, "plans", "{\"Name\":\"" + name + "\",\"Price\":10,\"Period\":1,\"Resources\":["
-                + "{\"Name\":\"Disk GB\",\"Quantity\":2,\"Price\":1.5},{\"Name\":\"Backup\",\"IsAddon\":true,\"Quantity\":1,\"Price\":3}]}"));
+                + "{\"Name\":\"Disk GB\",\"Quantity\":2,\"Price\":1.5},{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"IsAddon\":true,\"Quantity\":1}]}"));
         }
 
         [Fact]
@@ -62,11 +64,10 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void A_plan_with_an_empty_name_is_refused()
+        public void A_plan_or_an_add_on_with_an_empty_name_is_refused()
         {
-            var response = Send(HttpMethod.Post, "plans", "{\"Name\":\"\",\"Price\":10}");
-
-            Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "plans", "{\"Name\":\"\",\"Price\":10}").StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "addons", "{\"Name\":\"\",\"Price\":1}").StatusCode);
         }
 
         /// <summary>A customer of the host.</summary>
@@ -195,6 +196,26 @@ namespace BRARENEX.Tests
             var refused = Send(HttpMethod.Post, "billing/recurring-durations", "{\"DisplayName\":\"Yearly\",\"RecurringType\":\"weekly\",\"Duration\":12}");
             Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
             Assert.Contains("NotValidRecuringType", refused.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void The_composite_resource_categories_are_the_active_hosting_services()
+        {
+            var name = "svc-" + Guid.NewGuid().ToString("N");
+            using (var scope = new UnitOfWorkScope())
+            {
+                var services = new UnitOfWork().Repository<HostingService>();
+                services.Add(new HostingService { Name = name, DisplayName = name, IsActive = true });
+                services.Add(new HostingService { Name = name + "-off", DisplayName = name + "-off", IsActive = false });
+                scope.Complete();
+            }
+
+            var response = Send(HttpMethod.Get, "composite-resources/categories");
+            var names = JArray.Parse(response.Content.ReadAsStringAsync().Result).Select(x => (string)x["Name"]).ToList();
+
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains(name, names);
+            Assert.DoesNotContain(name + "-off", names);
         }
     }
 }
