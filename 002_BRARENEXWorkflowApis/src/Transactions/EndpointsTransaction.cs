@@ -49,6 +49,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
         public IActiveDirectoryEndpoint GetActiveDirectoryEndpoint(ServerDto serverDetails) => GetActiveDirectoryEndpoint(serverDetails.Ip);
 
+        public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp)
+        {
+            var endpoint = new WinSharePointServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+
         public IExchangeServerEndpoint GetExchangeServerEndpoint(string serverIp)
         {
             var endpoint = new WinExchangeServerEndpoint();
@@ -162,7 +169,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
         public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
-        public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
