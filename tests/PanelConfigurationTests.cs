@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -165,6 +167,19 @@ namespace BRARENEX.Tests
             Assert.True((bool)Read(Send(HttpMethod.Get, "notifications/" + id))["IsRead"]);
             Read(Send(HttpMethod.Delete, "notifications/" + id));
             Assert.Null(Read(Send(HttpMethod.Get, "notifications/" + id)));
+        }
+
+        [Fact]
+        public void The_debug_log_level_is_read_and_set()
+        {
+            // The API's own NLog.config, as the hosted API loads it from its folder.
+            NLog.LogManager.Configuration = new NLog.Config.XmlLoggingConfiguration(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../002_BRARENEXWorkflowApis/NLog.config"));
+            Assert.Equal("Info", (string)Read(Send(HttpMethod.Get, "debug-logs"))["LogLevels"]["*"]);
+
+            Read(Send(HttpMethod.Put, "debug-logs", new { LogLevels = new Dictionary<string, string> { { "*", "Debug" } } }));
+            Assert.Equal("Debug", (string)Read(Send(HttpMethod.Get, "debug-logs"))["LogLevels"]["*"]);
+            Read(Send(HttpMethod.Put, "debug-logs", new { LogLevels = new Dictionary<string, string> { { "*", "Loud" } } }), HttpStatusCode.InternalServerError);
+            Read(Send(HttpMethod.Get, "debug-logs/no-such.log/logfile"), HttpStatusCode.InternalServerError);
         }
     }
 }

@@ -1,4 +1,5 @@
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Helper;
 using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.Models.Logging;
 using BRARENEX.Workflow.Apis.Resources.Logging;

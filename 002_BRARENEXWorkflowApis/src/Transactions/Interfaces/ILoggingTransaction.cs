@@ -10,10 +10,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         LoggingValuesDto GetLoggingValues(string serverIp);
 
-        StatusDto SetLoggingValues(LoggingValuesDto loggingDto);
+        bool SetLoggingValues(LoggingValuesDto loggingDto);
 
         LogFileDto GetLogFileContents(LogFileDto fileDto);
 
         StatusDto DeleteLogFileContents(LogFileDto fileDto);
+
+        // As LoggingController calls them
+        LogFileContentDto GetLogFileContent(string logFileName, string serverIp);
+        bool DeleteLogContents(string logFileName, string serverIp);
     }
 }

@@ -1,0 +1,9 @@
+namespace BRARENEX.Workflow.Apis.Resources.Logging
+{
+    /// <summary>The debug-log routes' error messages.</summary>
+    public static class Errors
+    {
+        public const string errUpdateLogConfigSettings = "The log levels could not be changed.";
+        public const string errDeleteLogFileContents = "The log file could not be emptied.";
+    }
+}
