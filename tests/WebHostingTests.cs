@@ -228,5 +228,22 @@ namespace BRARENEX.Tests
                 ServersAreaTests.Forget(server, role);
             }
         }
+            [Fact]
+        public void The_ftp_sites_of_a_server_are_what_its_agent_serves_and_an_unknown_server_is_refused()
+        {
+            var (server, role, _) = ServersAreaTests.Record(1);
+            try
+            {
+                var sites = Ok(Call(HttpMethod.Get, "ftp-server/sites?ServerId=" + server.Id));
+                Assert.Empty(sites["FtpSites"]);
+
+                var unknown = Call(HttpMethod.Get, "ftp-server/sites?ServerId=" + int.MaxValue);
+                Assert.Equal(HttpStatusCode.NotFound, unknown.StatusCode);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }

@@ -2,12 +2,8 @@ using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Dtos.Input;
 using BRARENEX.Workflow.Apis.Models.FtpServer;
-using BRARENEX.Workflow.Apis.Tool;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.DAL;
-using ValidationContext = BRARENEX.Workflow.Apis.Tool.Apis.ValidationContext;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -43,8 +39,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("sites", Name = "GetServerFtpSites")]
         public HttpResponseMessage GetServerFtpSites([FromUri] FtpSiteDto ftpSiteDto)
         {
-            // Returns null, so Web API answers with an empty response rather than a list of sites.
-            return null;
+            return CreateResponseMessage(_ftpServerTransaction.GetFtpSiteList(ftpSiteDto ?? new FtpSiteDto()));
         }
 
   #endregion

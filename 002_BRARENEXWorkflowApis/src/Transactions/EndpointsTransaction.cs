@@ -132,6 +132,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
 
+        public IFtpServerEndpoint GetFtpEndpoint(int serverId)
+        {
+            var endpoint = new WinFtpServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -143,7 +150,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IIOEndpoint GetIOEndpoint(int serverId) => throw NoAgent("IO");
         public IIOEndpoint GetIOEndpoint(int serverId, bool isRemote) => throw NoAgent("IO");
         public IIOEndpoint GetIOEndpoint(ServerDto serverDetails) => throw NoAgent("IO");
-        public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
         public ISharePointServerEndpoint GetSharePointServerEndpoint(string serverIp) => throw NoAgent("SharePoint");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");

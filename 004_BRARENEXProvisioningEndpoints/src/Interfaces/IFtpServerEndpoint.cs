@@ -1,14 +1,16 @@
 using System;
 using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.FtpServer;
 
 namespace BRARENEX.Provisioning.Endpoints.Interfaces
 {
     /// <summary>
-    /// Contract for a connector to an FTP server, handed out by the API's IEndpointsTransaction. No caller
-    /// uses an operation of it yet, so it holds only what every endpoint has.
+    /// Contract for a connector to an FTP server, handed out by the API's IEndpointsTransaction: the
+    /// FTP sites it serves.
     /// </summary>
     public interface IFtpServerEndpoint : IDisposable
     {
         void ConnectTo(ServiceDetailDto serviceDetail);
+        FtpSitesPDto GetFtpSites(FtpSitePDto ftpSite);
     }
 }

@@ -11,4 +11,20 @@ namespace BRARENEX.Common.Provisioning.Dtos.FtpServer
     {
     }
 
+    /// <summary>An FTP site of the FTP server; as a request, the server type asked about.</summary>
+    [DataContract]
+    public class FtpSitePDto
+    {
+        [DataMember] public string FtpServerType { get; set; }
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public int Port { get; set; }
+        [DataMember] public string PhysicalPath { get; set; }
+    }
+
+    [DataContract]
+    public class FtpSitesPDto
+    {
+        [DataMember] public List<FtpSitePDto> Sites { get; set; }
+    }
+
 }
