@@ -108,6 +108,62 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_queued_revert_is_listed_cancelled_once_and_deleted_by_its_owner()
+        {
+            DatabaseSchema.EnsureCreated();
+            int hostId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                hostId = new UnitOfWork().Repository<User>().Where(x => x.UserName == "host").Select(x => x.Id).First();
+                scope.Complete();
+            }
+            var added = Resolve<IQueuedOperationTransaction>().AddQueuedOperation(new QueuedOperationDto
+            {
+                ApiUserId = hostId, UserId = hostId, OperationTypeId = (int)OperationTypes.REVERT_USER,
+                Operations = new[] { new OperationDto { OperationsDetail = "revert MFA" } }.ToList()
+            });
+            try
+            {
+                Assert.Contains(Body(Send(HttpMethod.Get, "queued-operations"))["data"]["QueuedOperations"], x => (int)x["Id"] == added.Id);
+                var cancelled = Body(Send(HttpMethod.Put, "queued-operations/" + added.Id + "/cancel"));
+                Assert.True((bool)cancelled["isSuccess"], cancelled.ToString());
+                Assert.Equal("Cancelled", (string)Body(Send(HttpMethod.Get, "queued-operations/" + added.Id))["data"]["DataBag"][0]["Status"]);
+                Assert.Equal("Task is already running, cannot be broken", (string)Body(Send(HttpMethod.Put, "queued-operations/" + added.Id + "/cancel"))["data"]);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "queued-operations/" + added.Id).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Delete, "queued-operations/" + added.Id).StatusCode);
+            }
+            finally
+            {
+                Resolve<IQueuedOperationTransaction>().DeleteQueuedOperation(added.Id);
+            }
+        }
+
+        [Fact]
+        public void A_queued_revert_is_confirmed_by_its_hash_and_a_wrong_status_is_refused()
+        {
+            var queue = Resolve<IQueuedOperationTransaction>();
+            var added = queue.AddQueuedOperation(new QueuedOperationDto
+            {
+                ApiUserId = 1, UserId = 1, OperationTypeId = (int)OperationTypes.REVERT_USER,
+                Operations = new[] { new OperationDto { OperationsDetail = "revert MFA" } }.ToList()
+            });
+            try
+            {
+                var step = queue.GetAllOperationsDetail(added.Id).Single().Id;
+                Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, "queued-operations/" + added.HashId + "/confirm", "{\"Operations\":[{\"Id\":" + step + ",\"Status\":\"DONE\"}]}").StatusCode);
+                var confirmed = Send(HttpMethod.Put, "queued-operations/" + added.HashId + "/confirm", "{\"Operations\":[{\"Id\":" + step + ",\"Status\":\"REVERTED\"}]}");
+                Assert.Equal("Data successfully saved", (string)Body(confirmed)["data"]);
+                Assert.Equal((int)QueuedOperationStatus.Reverted, queue.GetAllOperationsDetail(added.Id).Single().StatusId);
+                Assert.Equal((int)QueuedOperationStatus.InProgress, queue.LoadModelById(added.Id).StatusId);
+                Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Put, "queued-operations/no-such-hash/confirm", "{\"Operations\":[{\"Id\":1,\"Status\":\"REVERTED\"}]}").StatusCode);
+            }
+            finally
+            {
+                queue.DeleteQueuedOperation(added.Id);
+            }
+        }
+
+        [Fact]
         public void Stopping_then_starting_a_service_of_a_server_changes_what_the_agent_lists()
         {
             var (server, role, _) = Record(0);
@@ -188,32 +244,8 @@ namespace BRARENEX.Tests
                 Forget(server, role);
             }
         }
-
-        [Fact]
-        public void A_queued_operation_is_found_by_its_hash_and_cancelled_only_before_it_runs()
-        {
-            DatabaseSchema.EnsureCreated();
-            var queue = Resolve<IQueuedOperationTransaction>();
-            var added = queue.AddQueuedOperation(new QueuedOperationDto
-            {
-                ApiUserId = 1, UserId = 1, OperationTypeId = (int)OperationTypes.REVERT_USER,
-                Operations = new[] { new OperationDto { OperationsDetail = "revert MFA" } }.ToList()
-            });
-            try
-            {
-                Assert.Equal(added.Id, queue.GetQueuedOperationByHashId(added.HashId).QueuedOperationId);
-                Assert.Null(queue.GetQueuedOperationByQueueOperationIdAndApi(2, added.Id));
-                Assert.True(queue.CheckValidOperationForBreak(added.Id));
-                Assert.True(queue.CancelQueuedOperation(added.Id));
-                Assert.False(queue.CheckValidOperationForBreak(added.Id));
-                Assert.Equal((int)QueuedOperationStatus.Cancelled, queue.GetAllOperationsDetail(added.Id).Single().StatusId);
-            }
-            finally
-            {
-                Assert.True(queue.DeleteQueuedOperation(added.Id));
-            }
-        }
     }
+
     /// <summary>
     /// The web servers page in a web domain whose API base URL is a listener handing each request,
     /// with the host's token, to the in-memory API.

@@ -34,7 +34,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             , IEmailHelperTransaction emailHelperTransaction
             , IOrganizationTransaction organizationTransaction
             , IServersTransaction serversTransaction
-            , IExchangeServicesTransaction mailboxServiceTransaction)
+            , IExchangeServicesTransaction mailboxServiceTransaction = null)
         {
             _userPermissionsTransaction = userPermTransaction;
             _queuedOperationTransaction = queuedOperationTransaction;
@@ -458,5 +458,39 @@ namespace BRARENEX.Workflow.Apis.Controllers
             });
         }
         #endregion
+
+        /// <summary>
+        /// Sets the operation's steps to the states the input gives and logs it; onSaved runs when
+        /// they are saved and the operation has already been handed to its servers.
+        /// </summary>
+        private void ChangeOperationsStatusAndSaveDetails(OperationsDto input, QueuedOperationDto queuedOperation, Action onSaved = null)
+        {
+            input.QueuedOperationId = queuedOperation.QueuedOperationId;
+            var status = _queuedOperationTransaction.UpdateQueuedOperation(input);
+            _queuedOperationTransaction.AddLogEntry(queuedOperation.QueuedOperationId, "Operations set to " + string.Join(", ", input.Operations.ConvertAll(a => a.Status)) + (status.Success ? "" : ": " + status.Message));
+            if (status.Success && _queuedOperationTransaction.LoadModelById(queuedOperation.QueuedOperationId).StatusId != (int)QueuedOperationStatus.Queued)
+            {
+                onSaved?.Invoke();
+            }
+        }
+
+        /// <summary>
+        /// Hands a still-queued revert operation of the user to its servers (in progress from then
+        /// on) and logs it; onSent runs when it is handed on now.
+        /// </summary>
+        private void SendRevertServerMFACommands(int userId, int queuedOperationId, Action onSent)
+        {
+            var queuedOperation = _queuedOperationTransaction.LoadModelById(queuedOperationId);
+            if (queuedOperation == null || queuedOperation.StatusId != (int)QueuedOperationStatus.Queued)
+            {
+                return;
+            }
+            queuedOperation.StatusId = (int)QueuedOperationStatus.InProgress;
+            if (_queuedOperationTransaction.SaveQueuedOperation(queuedOperation))
+            {
+                _queuedOperationTransaction.AddLogEntry(queuedOperationId, "MFA token revert of user " + userId + " handed to its servers.");
+                onSent?.Invoke();
+            }
+        }
     }
 }

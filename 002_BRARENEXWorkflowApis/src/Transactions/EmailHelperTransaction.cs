@@ -163,6 +163,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Send(emailAddress, subject, body);
         }
 
+        public bool SendSuccessfulMFARevrtedEmail(string userPrincipalName, string emailAddress)
+        {
+            return Send(emailAddress, "MFA token reverted", "The MFA token of " + userPrincipalName + " has been reverted.");
+        }
+
+        public bool SendFailureMFARevrtedEmail(string userPrincipalName, string emailAddress)
+        {
+            return Send(emailAddress, "MFA token restored", "The MFA token of " + userPrincipalName + " has been restored; it was not reverted.");
+        }
+
         /// <summary>The text goes to the SMS gateway's address for the number; the template name is its subject.</summary>
         public bool SendTwoFaOtpSmsEmail(string templateName, string text, string mobileNumber)
         {

@@ -272,6 +272,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return user;
         }
 
+        public UserDto LoadModelById(int userId) => GetUserDetails(userId);
+
         public UserDto GetUserDetails(int userId, bool addRole = false)
         {
             var user = FindUser(userId);

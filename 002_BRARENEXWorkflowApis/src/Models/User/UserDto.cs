@@ -29,6 +29,9 @@ namespace BRARENEX.Workflow.Apis.Models.User
 
         // The user's contact details and the mail built for the user (message centre)
         public string EmailAddress { get; set; }
+
+        /// <summary>The name the user signs in with, as directories name it.</summary>
+        public string UserPrincipalName => UserName;
         public string FirstName { get; set; }
         public string Surname { get; set; }
         public string Subject { get; set; }

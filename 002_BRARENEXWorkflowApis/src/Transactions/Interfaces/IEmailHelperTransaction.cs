@@ -31,6 +31,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool SendMobileNumberUpdateEmail(string userName, string mobileNumber);
         bool SendEmailAddressUpdateEmail(string userName, string emailAddress);
         bool SendTwoFaOtpEmail(string subject, string body, string emailAddress);
+
+        /// <summary>Tells the user that the revert of their MFA token was confirmed.</summary>
+        bool SendSuccessfulMFARevrtedEmail(string userPrincipalName, string emailAddress);
+
+        /// <summary>Tells the user that their MFA token was restored instead of reverted.</summary>
+        bool SendFailureMFARevrtedEmail(string userPrincipalName, string emailAddress);
         bool SendTwoFaOtpSmsEmail(string templateName, string text, string mobileNumber);
 
         // As the billing routes call them

@@ -19,6 +19,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// addRole defaults to false, so roles are only requested when the caller asks.
         /// </summary>
         UserDto GetUserDetails(int userId, bool addRole = false);
+
+        /// <summary>The user's details (GetUserDetails), as the queued operations read them.</summary>
+        UserDto LoadModelById(int userId);
         UserBillingDetailDto GetUserBillingDetails(int userId);
         UsersDto GetAllUsers(UsersSearchDto user);
         StatusDto IsLoginNameAvailable(string userName);
