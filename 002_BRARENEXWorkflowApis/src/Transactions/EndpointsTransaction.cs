@@ -161,6 +161,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
 
+        public IFtpServerEndpoint GetFtpEndpoint(int serverId)
+        {
+            var endpoint = new WinFtpServerEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), false));
+            return endpoint;
+        }
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -168,7 +175,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
-        public IFtpServerEndpoint GetFtpEndpoint(int serverId) => throw NoAgent("FTP server");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
