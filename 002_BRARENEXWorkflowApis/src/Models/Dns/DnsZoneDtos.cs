@@ -38,7 +38,6 @@ namespace BRARENEX.Workflow.Apis.Models.Dns
         public bool IsDNSSECInstalled { get; set; }
         public bool SoftwareAutomationDisabled { get; set; }
         public DateTime CreatedDate { get; set; }
-        public IList<DnsParametersDto> Records { get; set; }
         [IgnoreDataMember]
         public int ApiUserId { get; set; }
     }
