@@ -31,5 +31,21 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization/mac-addresses/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "virtualization/mac-addresses", "{\"ServerId\":" + serverId + "}").StatusCode);
         }
+
+        [Fact]
+        public void An_os_template_is_added_updated_read_and_deleted()
+        {
+            DatabaseSchema.EnsureCreated();
+            var name = "tpl-" + Guid.NewGuid().ToString("N");
+            var added = Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"" + name + "\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":7}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=7"))["VmOsTemplates"].Single(x => (string)x["DisplayName"] == name)["OsTemplateId"];
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, "virtualization/os-templates/" + id, "{\"DisplayName\":\"" + name + "\",\"OsTemplateName\":\"win2022\",\"ServerRoleId\":7}").StatusCode);
+            Assert.Equal("win2022", (string)Body(Send(HttpMethod.Get, "virtualization/os-templates/" + id))["OsTemplateName"]);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization/os-templates/" + id).StatusCode);
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=7"))["VmOsTemplates"], x => (int)x["OsTemplateId"] == id);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "virtualization/os-templates", "{\"OsTemplateName\":\"win2019\"}").StatusCode);
+        }
     }
 }

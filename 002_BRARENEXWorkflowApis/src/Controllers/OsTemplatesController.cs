@@ -25,7 +25,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         #endregion
 
         #region Constructors
-        public OsTemplatesController(IOsTemplatesTransaction osTemplatesTransaction, IUserPermissionsTransaction userPermTransaction, IVirtualizationServerTransaction virtualizationServerTransaction)
+        public OsTemplatesController(IOsTemplatesTransaction osTemplatesTransaction, IUserPermissionsTransaction userPermTransaction, IVirtualizationServerTransaction virtualizationServerTransaction = null)
         {
             _osTemplatesTransaction = osTemplatesTransaction;
             _userPermTransaction = userPermTransaction;

@@ -15,8 +15,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         VmOsTemplateDto AddUpdateOsTemplate(VmOsTemplateDto osTemplate);
 
+        VmOsTemplateDto AddOsTemplate(VmOsTemplateDto osTemplate);
+
+        VmOsTemplateDto UpdateOsTemplate(int osTemplateId, VmOsTemplateDto osTemplate);
+
         VmOsTemplateDto GetOsTemplateDetails(int osTemplateId);
 
-        StatusDto DeleteOsTemplate(int osTemplateId, int apiUserId);
+        StatusDto DeleteOsTemplate(int osTemplateId, int apiUserId = 0);
     }
 }

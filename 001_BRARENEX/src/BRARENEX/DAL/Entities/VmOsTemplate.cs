@@ -8,5 +8,12 @@ namespace BRARENEX.DAL.Entities
     public class VmOsTemplate : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string DisplayName { get; set; }
+        public string OsTemplateName { get; set; }
+        public string OsTemplateHardDiskPath { get; set; }
+        public string OsType { get; set; }
+        public int ServerRoleId { get; set; }
+        public bool IsDeleted { get; set; }
+        public int DeletedBy { get; set; }
     }
 }
