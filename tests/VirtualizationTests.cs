@@ -47,5 +47,23 @@ namespace BRARENEX.Tests
             Assert.DoesNotContain(Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=7"))["VmOsTemplates"], x => (int)x["OsTemplateId"] == id);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "virtualization/os-templates", "{\"OsTemplateName\":\"win2019\"}").StatusCode);
         }
+
+        [Theory]
+        [InlineData("amazon/os-templates")]
+        [InlineData("msazure/os-templates")]
+        public void A_cloud_os_template_is_added_listed_under_its_cloud_only_and_deleted(string route)
+        {
+            DatabaseSchema.EnsureCreated();
+            var name = "cloud-" + Guid.NewGuid().ToString("N");
+            var added = Send(HttpMethod.Post, route, "{\"DisplayName\":\"" + name + "\",\"CloudOsTemplateName\":\"ami-0abc\",\"OsType\":\"Linux\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(Send(HttpMethod.Get, route))["CloudOsTemplates"].Single(x => (string)x["DisplayName"] == name)["CloudOsTemplateId"];
+            var other = route.StartsWith("amazon") ? "msazure/os-templates" : "amazon/os-templates";
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, other))["CloudOsTemplates"], x => (int)x["CloudOsTemplateId"] == id);
+
+            Assert.Equal("ami-0abc", (string)Body(Send(HttpMethod.Get, route + "/" + id))["CloudOsTemplateName"]);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, route + "/" + id).StatusCode);
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, route))["CloudOsTemplates"], x => (int)x["CloudOsTemplateId"] == id);
+        }
     }
 }
