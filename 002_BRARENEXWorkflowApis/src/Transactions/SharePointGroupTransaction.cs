@@ -28,8 +28,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         private static SharePointSite Site(int siteId) =>
             new UnitOfWork().Repository<SharePointSite>().FirstOrDefault(x => x.Id == siteId) ?? throw new InvalidOperationException("Site " + siteId + " does not exist");
 
-        /// <summary>Runs the operation on the site's SharePoint server; an unknown site is 404, a failure 502.</summary>
+        /// <summary>
+        /// Runs the operation on the site's SharePoint server; an unknown site is 404, a failure 502.
+        /// A change (StatusDto result) that fails throws instead, with the message: its callers answer
+        /// 200 whatever a status says.
+        /// </summary>
         private T OnSite<T>(T result, int siteId, Func<SharePointSite, T> operation) where T : StatusDto
+        {
+            if (typeof(T) == typeof(StatusDto))
+            {
+                var status = Read(result, siteId, operation);
+                return status.Success ? status : throw new InvalidOperationException(status.Message);
+            }
+            return Read(result, siteId, operation);
+        }
+
+        private T Read<T>(T result, int siteId, Func<SharePointSite, T> operation) where T : StatusDto
         {
             if (new UnitOfWork().Repository<SharePointSite>().All(x => x.Id != siteId))
             {
