@@ -6,32 +6,29 @@ using BRARENEX.Web.Models.Shared;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Each member returns the default value of its result type and does not read its arguments, so
-    /// callers receive no data or status from it.
+    /// The plans a user bought, through the API's sold-plans routes.
     /// </summary>
     public class PurchasedPlanServiceClient : ServiceClientBase
     {
         /// <summary>
-        /// The argument is not read; the result is default(SoldPlansModel), so callers must handle
-        /// a null result.
+        /// The plans sold to the user.
         /// </summary>
         public SoldPlansModel GetAllSoldPlans(PurchasedPlanModel userDetail)
         {
-            return default(SoldPlansModel);
+            return CallApi<SoldPlansModel>("GET sold-plans", new { userDetail.UserId });
         }
 
         public SoldPlanModel GetPurchasedPlanDetail(int soldPlanId)
         {
-            return default(SoldPlanModel);
+            return CallApi<SoldPlanModel>("GET sold-plans/{0}", null, soldPlanId);
         }
 
         /// <summary>
-        /// The result is default(StatusModel) whatever the plan, so a caller cannot tell success
-        /// from failure through it.
+        /// Sells the plan to the user.
         /// </summary>
         public StatusModel PurchaseNow(PurchasedPlanModel planModel)
         {
-            return default(StatusModel);
+            return CallStatus("POST sold-plans", planModel);
         }
     }
 }

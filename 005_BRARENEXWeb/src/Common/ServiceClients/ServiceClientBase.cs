@@ -115,6 +115,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             }
         }
 
+        /// <summary>CallOperation's answer as a StatusModel (the status code, success, the first error).</summary>
+        protected BRARENEX.Web.Models.Shared.StatusModel CallStatus(string route, object input = null, params object[] routeValues)
+        {
+            var result = CallOperation(route, input, routeValues);
+            return new BRARENEX.Web.Models.Shared.StatusModel { Code = result.StatusCode, IsSuccessful = !result.OperationFailed(), Message = result.ErrorList.FirstOrDefault()?.Message };
+        }
+
         private HttpResponseMessage Send(string route, object input, object[] routeValues)
         {
             var parts = route.Split(new[] { ' ' }, 2);

@@ -6,7 +6,7 @@ using BRARENEX.Web.Models.Shared;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Every member returns default(T) for its result type and reads none of its arguments.
+    /// The sold plans through the API's sold-plans routes.
     /// </summary>
     public class SoldPlanServiceClient : ServiceClientBase
     {
@@ -17,7 +17,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel AddSoldPlan(SoldPlanModel planDetail)
         {
-            return default(StatusModel);
+            return CallStatus("POST sold-plans", planDetail);
         }
 
 
@@ -28,7 +28,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel UpdateSoldPlan(SoldPlanModel planDetail)
         {
-            return default(StatusModel);
+            return CallStatus("PUT sold-plans/{0}", new { planDetail.IsDisabled }, planDetail.SoldPlanId);
         }
 
 
@@ -39,7 +39,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteSoldPlan(int planId)
         {
-            return default(StatusModel);
+            return CallStatus("DELETE sold-plans/{0}", null, planId);
         }
 
 
@@ -50,7 +50,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public SoldPlanModel GetSoldPlanDetail(int planId)
         {
-            return default(SoldPlanModel);
+            return CallApi<SoldPlanModel>("GET sold-plans/{0}", null, planId);
         }
 
 
@@ -61,7 +61,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public SoldPlansModel GetAllSoldPlans(SoldPlanSearchModel planDetail)
         {
-            return default(SoldPlansModel);
+            return CallApi<SoldPlansModel>("GET sold-plans", planDetail);
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel SwitchPlan(int soldPlanId, int switchToPlanId)
         {
-            return default(StatusModel);
+            return CallStatus("PUT sold-plans/{0}/switch/{1}", null, soldPlanId, switchToPlanId);
         }
 
 
@@ -83,7 +83,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel UpdateSoldPlanBillingDetails(SoldPlanBillingDetailsModel planDetail)
         {
-            return default(StatusModel);
+            return CallStatus("PUT sold-plans/billingdetail/{0}", planDetail, planDetail.SoldPlanId);
         }
     }
 }
