@@ -181,5 +181,30 @@ namespace BRARENEX.Tests
             Read(Send(HttpMethod.Put, "debug-logs", new { LogLevels = new Dictionary<string, string> { { "*", "Loud" } } }), HttpStatusCode.InternalServerError);
             Read(Send(HttpMethod.Get, "debug-logs/no-such.log/logfile"), HttpStatusCode.InternalServerError);
         }
+
+        [Fact]
+        public void The_licence_service_refuses_the_details_and_a_made_up_key()
+        {
+            // The licence service stand-in on the port of LicenseServiceUrl in App.config.
+            if (_licensing == null) _licensing = Licensing.LicenseService.Start(18702);
+            int serverId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                serverId = new UnitOfWork().Repository<BRARENEX.DAL.Entities.Server>().Add(new BRARENEX.DAL.Entities.Server { Name = "lic-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.1" }).Id;
+                scope.Complete();
+            }
+
+            var details = Read(Send(HttpMethod.Get, "license/" + serverId));
+            Assert.Equal(403, (int)details["StatusCode"]);
+            Assert.False((bool)details["IsActive"]);
+            Assert.Null((string)details["Key"]);
+
+            var key = Read(Send(HttpMethod.Post, "license", new { LicenseKey = "MADE-UP-KEY-1234", ServerId = serverId }), HttpStatusCode.BadRequest);
+            Assert.Equal(0, (int)key["Status"]);
+            Assert.Contains("refused", (string)key["Message"]);
+            Read(Send(HttpMethod.Post, "license", new { LicenseKey = "" }), HttpStatusCode.BadRequest);
+        }
+
+        private static Licensing.LicenseService _licensing;
     }
 }

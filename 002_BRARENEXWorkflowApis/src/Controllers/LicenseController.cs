@@ -2,9 +2,9 @@ using Autofac;
 using AutoMapper;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Helpers.Interfaces;
 using BRARENEX.Workflow.Apis.Models.License;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using System.Net;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Web.Http;
@@ -24,14 +24,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
     private readonly IServersTransaction _serversTransaction;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    public LicenseController(ILicenseTransaction licenseTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction iServersTransaction) { }
+    public LicenseController(ILicenseTransaction licenseTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction iServersTransaction)
+    {
+      _licenseTransaction = licenseTransaction;
+      _userPermTransaction = userPermTransaction;
+      _serversTransaction = iServersTransaction;
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [ValidateModel]
     [Route("")]
     [Audit("License", "SetLicenseKey", "", "input.LicenseKey")]
     [HttpPost]
-    public HttpResponseMessage SetLicenseKey(LicenseDto input) { return null; }
+    public HttpResponseMessage SetLicenseKey(LicenseDto input)
+    {
+      var license = _licenseTransaction.SetLicenseKey(input);
+      return license.Status == 1 ? CreateHttpResponse(HttpStatusCode.OK, license) : CreateHttpResponse(HttpStatusCode.BadRequest, license);
+    }
 
     /// <summary>
     /// The min(1) constraint means a serverId of zero or below matches no route and never reaches
@@ -42,23 +51,43 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Audit("License", "DeActivateLicenseKey", "serverId", "")]
     [ValidateModel]
     [HttpPut]
-    public HttpResponseMessage DeActivateLicenseKey(int serverId) { return null; }
+    public HttpResponseMessage DeActivateLicenseKey(int serverId)
+    {
+      var server = _serversTransaction.GetServerDetails(serverId, true);
+      if (server == null) return SendNotFoundResponse("Server not found");
+      var status = _licenseTransaction.DeActivateLicenseKey(server.Id.ToString(), server.Ip);
+      return CreateHttpResponse(status.Success ? HttpStatusCode.OK : HttpStatusCode.BadRequest, status);
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [Route("{serverId:int:min(1)}", Name = "GetLicenseDetail")]
     [HttpGet]
-    public HttpResponseMessage GetLicenseDetail(int serverId) { return null; }
+    public HttpResponseMessage GetLicenseDetail(int serverId)
+    {
+      var server = _serversTransaction.GetServerDetails(serverId, true);
+      if (server == null) return SendNotFoundResponse("Server not found");
+      return CreateHttpResponse(HttpStatusCode.OK, _licenseTransaction.GetLicenseDetail(server));
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [ValidateModel]
     [Route("{serverId:int:min(1)}/upgrade")]
     [Audit("License", "UpgradeLicense", "serverId", "")]
     [HttpPut]
-    public HttpResponseMessage UpgradeLicense(int serverId) { return null; }
+    public HttpResponseMessage UpgradeLicense(int serverId)
+    {
+      var server = _serversTransaction.GetServerDetails(serverId, true);
+      if (server == null) return SendNotFoundResponse("Server not found");
+      var status = _licenseTransaction.UpgradeLicense(server.Ip, server.Id.ToString());
+      return CreateHttpResponse(status.Success ? HttpStatusCode.OK : HttpStatusCode.BadRequest, status);
+    }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     [HttpGet]
     [Route("click-and-install-apps")]
-    public HttpResponseMessage ClickAndInstallApps() { return null; }
+    public HttpResponseMessage ClickAndInstallApps()
+    {
+      return CreateHttpResponse(HttpStatusCode.OK, _licenseTransaction.GetClickAndInstallAppsStatus());
+    }
   }
 }

@@ -172,6 +172,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Endpoints without an agent contract
 
+        public ILicenseEndpoint LicenseEndpoint => new LicenseEndpoint();
+
         public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");

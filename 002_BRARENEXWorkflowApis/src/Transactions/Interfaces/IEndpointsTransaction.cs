@@ -10,6 +10,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IEndpointsTransaction
     {
+        /// <summary>The licence service (LicenseTransaction).</summary>
+        ILicenseEndpoint LicenseEndpoint { get; }
+
         IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp);
 
         /// <summary>

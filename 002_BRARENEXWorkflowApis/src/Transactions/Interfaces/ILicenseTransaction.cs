@@ -26,10 +26,5 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpgradeLicense(string serverIp, string serverGuid);
 
         ClickAppStatusDto GetClickAndInstallAppsStatus();
-
-        /// <summary>
-        /// isBlocked sets the blocked state for the given server id.
-        /// </summary>
-        StatusDto UpdateLicenseStatus(int serverId, bool isBlocked);
     }
 }
