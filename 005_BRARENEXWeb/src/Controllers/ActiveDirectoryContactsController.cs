@@ -19,7 +19,7 @@ namespace BRARENEX.Web.Controllers
 
         public ActiveDirectoryContactsController()
         {
-
+            _activeDirectoryContactsServiceClient = new ActiveDirectoryContactsServiceClient();
         }
         #endregion
 
@@ -31,8 +31,8 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult Dashboard(int id, string subOuName = "")
         {
-
-            return null;
+            ViewBag.SubOuName = subOuName;
+            return View(_activeDirectoryContactsServiceClient.GetActiveDirectoryContact(id));
         }
 
         /// <summary>
@@ -42,14 +42,15 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.List)]
         public ActionResult Index(int organizationId, string organizationName, bool fromSubOus = false, string subOuName = "")
         {
-
-            return null;
+            ViewBag.FromSubOus = fromSubOus;
+            ViewBag.SubOuName = subOuName;
+            return View(new Models.ActiveDirectory.ActiveDirectoryObjectSearchModel { OrganizationId = organizationId, OrganizationName = organizationName });
         }
 
         public PartialViewResult ListActiveDirectoryContacts(Models.ActiveDirectory.ActiveDirectoryObjectSearchModel searchModel)
         {
-
-            return null;
+            ViewBag.OrganizationId = searchModel.OrganizationId;
+            return PartialView(_activeDirectoryContactsServiceClient.GetAllActiveDirectoryContacts(searchModel));
         }
 
         /// <summary>
@@ -60,8 +61,7 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ViewResult AddActiveDirectoryContact(int organizationId, string ouPath)
         {
-
-            return null;
+            return View(new Models.ActiveDirectory.ActiveDirectoryContactModel { OrganizationId = organizationId, OU = ouPath });
         }
 
         /// <summary>
@@ -71,34 +71,44 @@ namespace BRARENEX.Web.Controllers
         [HttpPost]
         public ActionResult AddActiveDirectoryContact(Models.ActiveDirectory.ActiveDirectoryContactModel model)
         {
-
-            return null;
+            if (ModelState.IsValid)
+            {
+                var result = _activeDirectoryContactsServiceClient.AddActiveDirectoryContact(model);
+                if (!result.OperationFailed())
+                {
+                    SetConfirmationMessage((string)result.Data?["Message"]);
+                    return RedirectToAction("Index", new { organizationId = model.OrganizationId });
+                }
+                ViewBag.Error = result.ErrorList[0].Message;
+            }
+            Response.StatusCode = (int)System.Net.HttpStatusCode.BadRequest;
+            return View(model);
         }
 
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult EditActiveDirectoryUser(int id)
         {
-
-            return null;
+            var contact = _activeDirectoryContactsServiceClient.GetActiveDirectoryContact(id);
+            return View(new Models.ActiveDirectory.EditActiveDirectoryContactModel { ContactId = id, OrganizationId = contact.OrganizationId, DisplayName = contact.DisplayName, EmailAddress = contact.Email });
         }
 
         [HttpPost]
         public ActionResult UpdateGeneralProfile(Models.ActiveDirectory.EditActiveDirectoryContactModel model)
         {
-
-            return null;
+            _activeDirectoryContactsServiceClient.UpdateGeneralProfile(model);
+            return RedirectToAction("Dashboard", new { id = model.ContactId });
         }
 
         public ActionResult DeleteActiveDirectoryContact(int id)
         {
-
-            return null;
+            var contact = _activeDirectoryContactsServiceClient.GetActiveDirectoryContact(id);
+            _activeDirectoryContactsServiceClient.DeleteActiveDirectoryContact(id);
+            return RedirectToAction("Index", new { organizationId = contact.OrganizationId });
         }
 
         public ActionResult ActiveDirectoryContactGeneralProfile(int contactId)
         {
-
-            return null;
+            return PartialView(_activeDirectoryContactsServiceClient.GetActiveDirectoryContact(contactId));
         }
 
 
