@@ -283,6 +283,7 @@ namespace BRARENEX.Tests
                 }
             }) { IsBackground = true }.Start();
             var name = "web-" + Guid.NewGuid().ToString("N");
+            var (recorded, role, _) = ServersAreaTests.Record(0);
             int id = 0;
             try
             {
@@ -290,6 +291,7 @@ namespace BRARENEX.Tests
 
                 id = page.Add(name, "127.0.0.1");
                 Assert.True(id > 0);
+                Assert.Equal("", page.AddRole(id, role.Id));
                 Assert.Equal(new[] { name + " | 127.0.0.1" }, page.Rows(name));
                 Assert.Equal(0, page.Add("", "127.0.0.1"));
             }
@@ -298,6 +300,7 @@ namespace BRARENEX.Tests
                 api.Close();
                 AppDomain.Unload(domain);
                 if (id > 0) ServersAreaTests.Resolve<IServersTransaction>().DeleteServer(id, 0);
+                ServersAreaTests.Forget(recorded, role);
             }
         }
 
@@ -309,6 +312,13 @@ namespace BRARENEX.Tests
                 var response = new BRARENEX.Web.Common.ServiceClients.ServersServiceClient()
                     .AddServerDetailApi<BRARENEX.Web.Models.Servers.ServerApiResponse>(new BRARENEX.Web.Models.Servers.ServerModel { ServerName = name, ServerIp = ip, UserName = "admin", Password = "pw" });
                 return response.IsSuccess ? response.Model.ServerId : 0;
+            }
+
+            /// <summary>Configures the role on the server as the roles form of the servers page does; the failures, if any.</summary>
+            public string AddRole(int serverId, int roleId)
+            {
+                var model = new BRARENEX.Web.Models.Servers.ServerModel { ServerId = serverId, Roles = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>> { new System.Collections.Generic.KeyValuePair<int, int>(roleId, 0) } };
+                return new BRARENEX.Web.Common.ServiceClients.ServersServiceClient().SaveAddServerRolesApi<BRARENEX.Web.Models.Servers.ServerApiResponse>(model).ErrorMessage;
             }
 
             public string[] Rows(string name)

@@ -205,7 +205,7 @@ namespace BRARENEX.Web.Controllers
         /// <param name="serverRoles"></param>
         /// <returns></returns>
         [HttpPost]
-        public ActionResult SaveRoles(ServerModel serverModel, Dictionary<string, string> serverRoles)
+        public ActionResult SaveRoles(ServerModel serverModel, [Bind(Prefix = "serverRoles")] Dictionary<string, string> serverRoles)
         {
             BindServerRoles(serverModel);
 
@@ -233,7 +233,7 @@ namespace BRARENEX.Web.Controllers
         #region AddServerDetail
 
         [HttpPost]
-        public ActionResult AddServer(ServerModel serverModel, Dictionary<string, string> serverRoles = null)
+        public ActionResult AddServer(ServerModel serverModel, [Bind(Prefix = "serverRoles")] Dictionary<string, string> serverRoles = null)
         {
 
             serverModel.OnPremises = true; // to set onprem true on-pe

@@ -85,11 +85,14 @@ namespace BRARENEX.Web.Common.ServiceClients
             return response;
         }
 
-        /// <summary>Configures each role the model names on the server; 206 with the failures when some fail.</summary>
+        /// <summary>
+        /// Configures on the server each role the model names that it does not have yet (server role
+        /// id 0; one it has keeps its settings); 206 with the failures when some fail.
+        /// </summary>
         public T SaveAddServerRolesApi<T>(ServerModel serverModel) where T : ServerApiResponse, new()
         {
             var errors = new List<string>();
-            foreach (var role in serverModel.Roles ?? new List<KeyValuePair<int, int>>())
+            foreach (var role in (serverModel.Roles ?? new List<KeyValuePair<int, int>>()).Where(x => x.Value == 0))
             {
                 var added = Call<T>(HttpMethod.Post, "servers/" + serverModel.ServerId + "/roles/" + role.Key, new { Settings = "" }, out _);
                 if (!added.IsSuccess)
