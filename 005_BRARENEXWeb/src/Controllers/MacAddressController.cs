@@ -4,8 +4,6 @@ using System.Web.Mvc;
 using BRARENEX.Web.Common.ServiceClients;
 using System.Collections.Generic;
 using System;
-using BRARENEX.Web.Common.JqGrid;
-using BRARENEX.Web.Common.FTP;
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Attributes.ActionFilter;
 using System.Runtime.CompilerServices;

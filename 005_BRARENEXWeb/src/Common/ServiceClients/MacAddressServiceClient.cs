@@ -1,4 +1,5 @@
 using BRARENEX.Web.Models.Shared;
+using System.Linq;
 using System.Net.Http;
 using BRARENEX.Web.Models.Virtualization;
 
@@ -17,19 +18,19 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The created model is returned, so the caller gets the stored values, such as the
             // assigned id.
-            var task = ExecutePostTaskAsync<MacAddressModel, MacAddressModel>("add-mac-address", macAddressDetail);
+            var task = ExecutePostTaskAsync<MacAddressModel, MacAddressModel>("virtualization/mac-addresses", macAddressDetail);
             return task.Result;
         }
 
         /// <summary>
         /// Delete mac address detail
         /// </summary>
-        public StatusModel DeleteMacAddress(int macAddressId)
+        public bool DeleteMacAddress(int macAddressId)
         {
             // The id is appended to the path without any check, so zero or a negative id is sent
             // as it stands.
-            var task = ExecuteDeleteTaskAsync($"delete-mac-address/{macAddressId}");
-            return task.Result;
+            var task = ExecuteDeleteTaskAsync($"virtualization/mac-addresses/{macAddressId}");
+            return task.Result.IsSuccessful;
         }
 
         /// <summary>
@@ -37,7 +38,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public MacAddressModel GetMacAddressDetail(int macAddressId)
         {
-            var task = ExecuteGetTaskAsync<MacAddressModel>($"get-mac-address-detail/{macAddressId}");
+            var task = ExecuteGetTaskAsync<MacAddressModel>($"virtualization/mac-addresses/{macAddressId}");
             return task.Result;
         }
 
@@ -47,8 +48,33 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <param name="searchDetail">The search detail</param>
         public MacAddressesModel GetAllMacAddresses(MacAddressSearchModel searchDetail)
         {
-            var task = ExecutePostTaskAsync<MacAddressSearchModel, MacAddressesModel>("get-all-mac-addresses", searchDetail);
-            return task.Result;
+            return CallApi<MacAddressesModel>("GET virtualization/mac-addresses", searchDetail);
+        }
+    
+        /// <summary>Saves the address; the API records new addresses only.</summary>
+        public MacAddressModel SaveMacAddress(MacAddressModel macAddressDetail)
+        {
+            return AddMacAddress(macAddressDetail);
+        }
+
+        /// <summary>
+        /// True when another recorded address is the same: the name given, else the six hex parts
+        /// joined with dashes.
+        /// </summary>
+        public bool IstMacAddressAlreadyExists(string macAddress, int macAddressId, params string[] hexParts)
+        {
+            var address = string.IsNullOrEmpty(macAddress) ? string.Join("-", hexParts) : macAddress;
+            var all = GetAllMacAddresses(new MacAddressSearchModel()).MacAddresses;
+            return all != null && all.Any(x => x.MacAddressId != macAddressId && string.Equals(x.MACAddress, address, System.StringComparison.OrdinalIgnoreCase));
+        }
+    }
+
+    public static class MacAddressSearchModelExtensions
+    {
+        /// <summary>The page of addresses that the search asks for.</summary>
+        public static MacAddressesModel MapAddressKendoProcessPreservingSearch(this MacAddressSearchModel search, MacAddressServiceClient client)
+        {
+            return client.GetAllMacAddresses(search);
         }
     }
 }

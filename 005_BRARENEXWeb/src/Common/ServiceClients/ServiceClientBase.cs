@@ -81,6 +81,23 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Deserialize<T>(Send(route, input, routeValues));
         }
 
+        protected System.Threading.Tasks.Task<TOut> ExecutePostTaskAsync<TIn, TOut>(string route, TIn input)
+        {
+            return System.Threading.Tasks.Task.FromResult(SendAsJsonAndDeserialize<TIn, TOut>(HttpMethod.Post, route, input));
+        }
+
+        protected System.Threading.Tasks.Task<T> ExecuteGetTaskAsync<T>(string route)
+        {
+            return System.Threading.Tasks.Task.FromResult(GetAsJsonAndDeserialize<T>(route));
+        }
+
+        /// <summary>DELETEs the route; the status tells whether it succeeded.</summary>
+        protected System.Threading.Tasks.Task<Models.Shared.StatusModel> ExecuteDeleteTaskAsync(string route)
+        {
+            using (var response = HttpRequest.DeleteAsync(route).Result)
+                return System.Threading.Tasks.Task.FromResult(new Models.Shared.StatusModel { Code = (int)response.StatusCode, IsSuccessful = response.IsSuccessStatusCode });
+        }
+
         protected System.Threading.Tasks.Task<TOut> CallPostAsJsonAsyncAndDeserialize<TOut, TIn>(string route, TIn input)
         {
             return System.Threading.Tasks.Task.FromResult(CallApi<TOut>(route, input));

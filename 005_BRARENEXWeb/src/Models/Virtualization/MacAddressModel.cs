@@ -33,6 +33,18 @@ namespace BRARENEX.Web.Models.Virtualization
 
 		public int MacAddressId { get; set; }
 
+		/// <summary>MacAddressId and MACAddress under the names the MAC address page binds.</summary>
+		public int MapAddressId { get => MacAddressId; set => MacAddressId = value; }
+
+		public string MapAddressName { get => MACAddress; set => MACAddress = value; }
+
+		public string MapAddressHex1 { get; set; }
+		public string MapAddressHex2 { get; set; }
+		public string MapAddressHex3 { get; set; }
+		public string MapAddressHex4 { get; set; }
+		public string MapAddressHex5 { get; set; }
+		public string MapAddressHex6 { get; set; }
+
 		public string VirtualMachineName { get; set; }
 
 		public string ServerName { get; set; }
