@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Web.Mvc;
 using BRARENEX.Web.Common;
 using BRARENEX.Web.Common.ServiceClients;
@@ -132,6 +133,75 @@ namespace BRARENEX.Web.Controllers
         protected JsonResult ShowErrorJson(System.Exception exception)
         {
             return ShowErrorJson(exception.Message);
+        }
+
+        /// <summary>The signed-in user as the pages name it.</summary>
+        protected Models.Shared.CrudUserModel UserDetails
+        {
+            get { return string.IsNullOrEmpty(UserName) ? null : CrudUser; }
+        }
+
+        /// <summary>The platform the panel runs on (the appSetting Platform).</summary>
+        protected PlatformVariables platformVariables
+        {
+            get { return new PlatformVariables { Platform = System.Configuration.ConfigurationManager.AppSettings["Platform"] ?? "" }; }
+        }
+
+        public class PlatformVariables
+        {
+            public string Platform { get; set; }
+        }
+
+        /// <summary>The URL of an action, for the pages' JSON answers.</summary>
+        public static class WebBaseControler
+        {
+            public static string GetActionUrl(string action, string controller = null)
+            {
+                var context = System.Web.HttpContext.Current;
+                var url = new UrlHelper(context.Request.RequestContext);
+                return controller == null ? url.Action(action) : url.Action(action, controller);
+            }
+        }
+
+        /// <summary>The answer of a page's ajax form: whether it reloads, succeeded, its message (and what failed).</summary>
+        protected JsonResult AjaxFormActionFeedback(bool reload, bool success, string message, string detail = null)
+        {
+            return Json(new { reload, success, responseText = message, detail }, JsonRequestBehavior.AllowGet);
+        }
+
+        /// <summary>A user name as the lists show it: hashed for links.</summary>
+        public string HashUserName(string userName)
+        {
+            return Common.Helpers.HashControl.HashString(userName);
+        }
+
+        /// <summary>The addresses the host panel accepts, denies, and those not denied (of the API's host-panel-access lists).</summary>
+        protected System.Collections.Generic.List<ConfigurationItemModel> GetWhiteListIps()
+        {
+            return HostPanelIps("whitelist");
+        }
+
+        protected System.Collections.Generic.List<ConfigurationItemModel> GetDeniedIps()
+        {
+            return HostPanelIps("blacklist");
+        }
+
+        protected System.Collections.Generic.List<ConfigurationItemModel> GetNotDeniedIps()
+        {
+            var denied = GetDeniedIps().Select(o => o.Value);
+            return GetWhiteListIps().Where(o => !denied.Contains(o.Value)).ToList();
+        }
+
+        /// <summary>Whether the address is not on the lists yet (so it may be added).</summary>
+        protected bool GetSecureAccessVal(string ipAddress)
+        {
+            return GetWhiteListIps().Concat(GetDeniedIps()).All(o => o.Value != ipAddress);
+        }
+
+        private System.Collections.Generic.List<ConfigurationItemModel> HostPanelIps(string accessType)
+        {
+            var list = new ConfigurationServiceClient().HostPanelAccess(accessType);
+            return (list?.HostPanelAccesses ?? new System.Collections.Generic.List<Models.Configurations.HostPanelAccessModel>()).Select(o => new ConfigurationItemModel { Value = o.IpAddress }).ToList();
         }
     }
 }

@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using BRARENEX.Web.Common.Enums;
+using BRARENEX.Web.Models.Common;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Text;
@@ -137,7 +141,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetPasswordComplexity", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/password-complexity", accept, byteArray);
         }
         #endregion
         #region AuthSettings
@@ -246,7 +250,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
             // accessType is not escaped, so it must not contain '&' or '#'.
-            return GetContent<HostPanelAccessListModel>("api/configuration/HostPanelAccess?accessType=" + accessType, accept, byteArray);
+            return GetContent<HostPanelAccessListModel>("GET panel-conf/host-panel-access?accessType=" + accessType, accept, byteArray);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel DeleteHostPanelAccess(HostPanelAccessDeleteModel input)
@@ -423,11 +427,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public StatusModel SaveModuleNotificationSettings(EventNotificationsModel settings)
+        public ServiceResponse<StatusModel> SaveModuleNotificationSettings(EventNotificationsModel settings)
         {
-            byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
-            var accept = "application/json";
-            return GetContent<EventNotificationsModel, StatusModel>("api/configuration/SaveModuleNotificationSettings/", settings, accept, byteArray);
+            return Respond<StatusModel>(CallOperation("POST panel-conf/module-notification", settings));
         }
 
 
@@ -499,6 +501,130 @@ namespace BRARENEX.Web.Common.ServiceClients
             // api/configuration/DeleteUserProfileTemplate?templateId=12".
             return Delete(" api/configuration/DeleteUserProfileTemplate?templateId=" + templateId, accept, byteArray);
         }
+
+        #endregion
+    
+
+        #region Settings sections, as the pages call them
+
+        /// <summary>The panel-conf route of each settings section that the pages save and read.</summary>
+        private static readonly Dictionary<string, string> SectionRoutes = new Dictionary<string, string>
+        {
+            { "PasswordComplexity", "PUT panel-conf/password-complexity" },
+            { "General", "POST panel-conf/general-settings" },
+            { "DiskUsageSettings", "POST panel-conf/disk-usage-settings" },
+            { "BandwidthUsageSettings", "POST panel-conf/bandwidth-usage-settings" },
+            { "ProductServices", "POST panel-conf/additional-services" },
+            { "HostPanelConf", "POST panel-conf/device-notifications" }
+        };
+
+        private static ServiceResponse<T> Respond<T>(APIOperationResult result)
+        {
+            return new ServiceResponse<T>
+            {
+                Status = result.OperationFailed() ? ResultStatus.Failed : ResultStatus.Success,
+                Message = result.OperationFailed() ? string.Join(" ", result.ErrorList.Select(e => e.Message)) : null,
+                Entity = result.OperationFailed() || result.Data == null ? default(T) : result.Data.ToObject<T>(Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore }))
+            };
+        }
+
+        private static ServiceResponse<T> Unsupported<T>(string job)
+        {
+            return new ServiceResponse<T> { Status = ResultStatus.Failed, Message = job + ": the API has no route for it" };
+        }
+
+        public ServiceResponse<StatusModel> SaveConfigSection(ConfigurationItemModel section)
+        {
+            if (!SectionRoutes.TryGetValue(section.Name, out var route)) return Unsupported<StatusModel>(section.Name);
+            var input = new ConfigurationItemsInputModel { ConfigurationItems = section.ItemValues.Select(i => new ConfigurationItemInputModel { SystemName = i.Name, Value = i.Value }).ToList() };
+            return Respond<StatusModel>(CallOperation(route, input));
+        }
+
+        /// <summary>The section as one item whose values are its settings; a section the API keeps under another name is read from its route.</summary>
+        public ServiceResponse<ConfigurationItemModel> GetConfigSection(string sectionName)
+        {
+            var route = SectionRoutes.TryGetValue(sectionName, out var save) ? "GET " + save.Split(' ')[1] : "GET panel-conf/auth-settings";
+            var result = Respond<ConfigurationItemsModel>(CallOperation(route, route.EndsWith("auth-settings") ? new { sectionName, metadata = false } : (object)new { metadata = false }));
+            return new ServiceResponse<ConfigurationItemModel>
+            {
+                Status = result.Status, Message = result.Message,
+                Entity = result.Entity == null ? null : new ConfigurationItemModel { Name = sectionName, ItemValues = result.Entity.ConfigurationItems.Select(i => new ConfigurationItemInputModel { Name = i.SystemName, SystemName = i.SystemName, Value = i.Value }).ToList() }
+            };
+        }
+
+        public ServiceResponse<AuthSettingsModel> GetAuthSettings()
+        {
+            var result = Respond<List<AuthSettingModel>>(CallOperation("GET panel-conf/auth-setting-types"));
+            return new ServiceResponse<AuthSettingsModel> { Status = result.Status, Message = result.Message, Entity = new AuthSettingsModel { AuthSettings = result.Entity } };
+        }
+
+        public ServiceResponse<StatusModel> SaveAuthSettings(AuthSettingsModel settings)
+        {
+            var input = new ConfigurationItemsInputModel { ConfigurationItems = settings.AuthSettings.Select(i => new ConfigurationItemInputModel { SystemName = i.Code, Value = i.Status.ToString() }).ToList() };
+            return Respond<StatusModel>(CallOperation("POST panel-conf/auth-settings?authType={0}", input, settings.AuthSettings.FirstOrDefault(i => i.Status)?.Code));
+        }
+
+        public ServiceResponse<StatusModel> CheckAdConnectivity(ConfigurationModel model)
+        {
+            return Respond<StatusModel>(CallOperation("POST panel-conf/verify-auth-settings", model));
+        }
+
+        public ServiceResponse<StatusModel> SaveHostPanelAccessConf(HostPanelAccessConfModel model)
+        {
+            return Respond<StatusModel>(CallOperation("POST panel-conf/host-panel-access-conf", model));
+        }
+
+        public ServiceResponse<StatusModel> DeleteAllHostPanelAccess()
+        {
+            return Respond<StatusModel>(CallOperation("DELETE panel-conf/host-panel-access", new HostPanelAccessDeleteModel { ClearAll = true }));
+        }
+
+        public ServiceResponse<StatusModel> DeleteHostPanelAccess(string ipAddress, string accessType)
+        {
+            return Respond<StatusModel>(CallOperation("DELETE panel-conf/host-panel-access", new HostPanelAccessDeleteModel { IpAddresses = new List<string> { ipAddress } }));
+        }
+
+        public ServiceResponse<TwoFactorAuthConfigurationModel> GetTwoFactorAuthConfigurationSetting()
+        {
+            return Respond<TwoFactorAuthConfigurationModel>(CallOperation("GET panel-conf/2fa/settings"));
+        }
+
+        public ServiceResponse<StatusModel> SaveTwoFactorAuthConfigurationSetting(TwoFactorAuthConfigurationModel model)
+        {
+            return Respond<StatusModel>(CallOperation("POST panel-conf/2fa/settings", model));
+        }
+
+        public ServiceResponse<EventNotificationsModel> ListModuleNotificationSettings()
+        {
+            return Respond<EventNotificationsModel>(CallOperation("GET panel-conf/module-notification"));
+        }
+
+        public ServiceResponse<UserProfileDefaultsTemplateListModel> GetUserProfileTemplate(UserProfileDefaultsTemplateRequestModel request)
+        {
+            return Respond<UserProfileDefaultsTemplateListModel>(CallOperation("GET enterprise-conf/user-profile-settings/{0}", null, request.TemplateId));
+        }
+
+        public ServiceResponse<StatusValueModel> UpdateTemplateToOrganizations(UserProfileDefaultsTemplateRequestModel request)
+        {
+            return Respond<StatusValueModel>(CallOperation("POST enterprise-conf/template-to-organizations/{0}", request, request.TemplateId));
+        }
+
+        public ServiceResponse<StatusModel> RemoveUserProfileTemplate(UserProfileDefaultsTemplateRequestModel request)
+        {
+            return Respond<StatusModel>(CallOperation("DELETE enterprise-conf/user-profile-settings/{0}", null, request.TemplateId));
+        }
+
+        public ServiceResponse<UsersUsageReportModel> DieskUsageList(UsageSearchModel model) => Unsupported<UsersUsageReportModel>("disk usage list");
+
+        public ServiceResponse<UsersUsageReportModel> BandwidthUsageList(UsageSearchModel model) => Unsupported<UsersUsageReportModel>("bandwidth usage list");
+
+        public ServiceResponse<DiskUsageReportModel> DieskUsage(UsageSearchModel model) => Unsupported<DiskUsageReportModel>("disk usage");
+
+        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsage(UsageSearchModel model) => Unsupported<BandwidthUsageReportModel>("bandwidth usage");
+
+        public ServiceResponse<DiskUsageReportModel> DiskUsageDuration(UsageSearchModel model) => Unsupported<DiskUsageReportModel>("disk usage duration");
+
+        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsageDuration(UsageSearchModel model) => Unsupported<BandwidthUsageReportModel>("bandwidth usage duration");
 
         #endregion
     }

@@ -115,6 +115,27 @@ namespace BRARENEX.Web.Common.ServiceClients
             }
         }
 
+        /// <summary>The older clients' helpers: "VERB route" as CallApi has it; the session's Basic header stands for the credential bytes.</summary>
+        protected T GetContent<T>(string route, string accept, byte[] credentials)
+        {
+            return CallApi<T>(route, null);
+        }
+
+        protected TOut GetContent<TIn, TOut>(string route, TIn input, string accept, byte[] credentials)
+        {
+            return CallApi<TOut>(route, input);
+        }
+
+        protected TOut Add<TIn, TOut>(string route, TIn input, string accept, byte[] credentials)
+        {
+            return CallApi<TOut>(route, input);
+        }
+
+        protected Models.Shared.StatusModel Delete(string route, string accept, byte[] credentials)
+        {
+            return CallApi<Models.Shared.StatusModel>(route.Trim(), null);
+        }
+
         private HttpResponseMessage Send(string route, object input, object[] routeValues)
         {
             var parts = route.Split(new[] { ' ' }, 2);

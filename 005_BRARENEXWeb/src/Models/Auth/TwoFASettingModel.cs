@@ -11,6 +11,8 @@ namespace BRARENEX.Web.Models.Auth
     public class TwoFASettingModel: TemplateModel
     {
         public string AuthType { get; set; }
+        public TwoFAMethodModel MethodModel { get; set; }
+        public bool IsUpdate { get; set; }
         public string AuthKey { get; set; }
         public bool IsEnabled { get; set; }
         public string QRCode { get; set; }

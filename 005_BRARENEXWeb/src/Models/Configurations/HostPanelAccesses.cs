@@ -39,6 +39,13 @@ namespace BRARENEX.Web.Models.Configurations
         /// </summary>
         public string AccessType { get; set; }
 
+        public string WlOrBlFlag { get; set; }
+        public bool AccessSecure { get; set; }
+        public bool IsDomainWise { get; set; }
+        public string PermitOrDenyFlag { get; set; }
+        public string WhiteListedIpAddress { get; set; }
+        public string DeniedIpAddresses { get; set; }
+
         #endregion
     }
 
@@ -100,6 +107,10 @@ namespace BRARENEX.Web.Models.Configurations
         /// </summary>
         [LocalizedRequired("host-panel-access", "UnblockAfter")]
         public int UnblockAfterMinutes { get; set; }
+
+        public string IpAddress { get; set; }
+        public string LoggedInUser { get; set; }
+        public string ipAdr { get; set; }
 
         #endregion
     }

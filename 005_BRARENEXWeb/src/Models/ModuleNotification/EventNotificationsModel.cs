@@ -25,6 +25,10 @@ namespace BRARENEX.Web.Models.ModuleNotification
         /// items.
         /// </summary>
         public int TotalRecords { get; set; }
+        public List<EventNotificationModel> ModuleNotifications { get; set; }
+        public List<string> Ripples { get; set; }
+        public List<string> Types { get; set; }
+        public List<string> NotificationModes { get; set; }
 
 
         

@@ -8,5 +8,6 @@ namespace BRARENEX.Web.Models.Shared
         public string SystemName { get; set; }
 
         public string Value { get; set; }
+        public string Name { get; set; }
     }
 }

@@ -12,5 +12,9 @@ namespace BRARENEX.Web.Models.Shared
         public bool ServerRoleConfigured { get; set; }
         public IList<ControlValueModel> ControlValues { get; set; }
         public ConfigurationItemMetaDataModel ItemMetaData { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+        public string Value { get; set; }
+        public List<ConfigurationItemInputModel> ItemValues { get; set; }
     }
 }

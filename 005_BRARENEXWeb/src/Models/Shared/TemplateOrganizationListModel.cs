@@ -12,6 +12,7 @@ namespace BRARENEX.Web.Models.Shared
     {
         public int TemplateId { get; set; }
         public string TemplateName { get; set; }
+        public List<BRARENEX.Web.Models.Configurations.TemplateOrganizationItemModel> Organizations { get; set; }
 
         public bool IsAssignedToAll { get; set; }
         public List<TemplateOrganizationModel> OrganizationList { get; set; }

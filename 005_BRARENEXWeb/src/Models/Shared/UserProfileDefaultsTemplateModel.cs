@@ -30,6 +30,8 @@ namespace BRARENEX.Web.Models.Shared
 
         public bool IsAdded { get; set; }
 
-        public List<string> Organizations { get; set; }
+        public List<BRARENEX.Web.Models.Configurations.TemplateOrganizationItemModel> Organizations { get; set; }
+        public int Id { get; set; }
+        public string TemplateName { get; set; }
     }
 }
