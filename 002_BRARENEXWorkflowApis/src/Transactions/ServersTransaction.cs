@@ -21,14 +21,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Servers, their credentials and the roles configured on them (ServerRoleSetting rows), over
     /// the data layer. A result's Code is the HTTP status it answers with: 404 for an unknown
     /// server or role (a ServerDto result is null then). What is read on the managed
-    /// server itself (RAM, processor, .NET versions, restart) needs a server-information agent
-    /// contract the code base does not have: those answer a failed status.
+    /// server itself (RAM, processor, .NET versions, restart) is not in what the code base's
+    /// server-information contract carries (its summaries hold no values): those answer a failed status.
     /// </summary>
     public class ServersTransaction : TransactionBase, IServersTransaction
     {
         public const string ServerNotFound = "server not found";
         public const string RoleNotFound = "server role not found";
-        public const string NoServerInfoAgent = "No server information agent: its contract is not in the code base";
+        public const string NoServerInfoAgent = "The server-information contract carries no usage, version or restart data";
         private const int ProbeTimeoutMs = 2000;
 
         public ServersTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
