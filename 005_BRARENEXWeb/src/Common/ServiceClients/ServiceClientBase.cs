@@ -81,6 +81,23 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Deserialize<T>(Send(route, input, routeValues));
         }
 
+        protected System.Threading.Tasks.Task<TOut> ExecutePostTaskAsync<TIn, TOut>(string route, TIn input)
+        {
+            return System.Threading.Tasks.Task.FromResult(SendAsJsonAndDeserialize<TIn, TOut>(HttpMethod.Post, route, input));
+        }
+
+        protected System.Threading.Tasks.Task<T> ExecuteGetTaskAsync<T>(string route)
+        {
+            return System.Threading.Tasks.Task.FromResult(GetAsJsonAndDeserialize<T>(route));
+        }
+
+        /// <summary>DELETEs the route; the status tells whether it succeeded.</summary>
+        protected System.Threading.Tasks.Task<Models.Shared.StatusModel> ExecuteDeleteTaskAsync(string route)
+        {
+            using (var response = HttpRequest.DeleteAsync(route).Result)
+                return System.Threading.Tasks.Task.FromResult(new Models.Shared.StatusModel { Code = (int)response.StatusCode, IsSuccessful = response.IsSuccessStatusCode });
+        }
+
         protected System.Threading.Tasks.Task<TOut> CallPostAsJsonAsyncAndDeserialize<TOut, TIn>(string route, TIn input)
         {
             return System.Threading.Tasks.Task.FromResult(CallApi<TOut>(route, input));
@@ -113,6 +130,27 @@ namespace BRARENEX.Web.Common.ServiceClients
             {
                 return APIOperationResult.Failed(exception.GetBaseException().Message);
             }
+        }
+
+        /// <summary>The older clients' helpers: "VERB route" as CallApi has it; the session's Basic header stands for the credential bytes.</summary>
+        protected T GetContent<T>(string route, string accept, byte[] credentials)
+        {
+            return CallApi<T>(route, null);
+        }
+
+        protected TOut GetContent<TIn, TOut>(string route, TIn input, string accept, byte[] credentials)
+        {
+            return CallApi<TOut>(route, input);
+        }
+
+        protected TOut Add<TIn, TOut>(string route, TIn input, string accept, byte[] credentials)
+        {
+            return CallApi<TOut>(route, input);
+        }
+
+        protected Models.Shared.StatusModel Delete(string route, string accept, byte[] credentials)
+        {
+            return CallApi<Models.Shared.StatusModel>(route.Trim(), null);
         }
 
         private HttpResponseMessage Send(string route, object input, object[] routeValues)
