@@ -34,7 +34,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             var accept = "application/json";            
             // A read with no body and no query string, so the result depends only on server-side
             // state.
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetDiskUsageSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/disk-usage-settings", accept, byteArray);
         }
         #endregion
         #region Bandwidth
@@ -43,7 +43,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";            
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetBandwidthUsageSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/bandwidth-usage-settings", accept, byteArray);
         }
         #endregion
         #region Disk Space
@@ -58,7 +58,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             var accept = "application/json";
             // This route ends with a slash but the bandwidth save route does not. Both strings are
             // passed as written.
-            return Add<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveDiskUsageSettings/", settings, accept, byteArray);
+            return Add<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/disk-usage-settings", settings, accept, byteArray);
         }
         #endregion
         #region Bandwidth
@@ -67,7 +67,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveBandwidthUsageSettings", settings, accept, byteArray);
+            return Add<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/bandwidth-usage-settings", settings, accept, byteArray);
         }
         #endregion
         #region DiskUsageGraph (Analaysis)
@@ -95,7 +95,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // A null Day or null Guid concatenates as an empty string, giving "?day=&UserGuid="
             // rather than failing here.
             string urlParameters = "?day=" + graphSearchModel.Day + "&UserGuid=" + graphSearchModel.UserProfileGuid;
-            return GetContent<DiskUsageReportModel>("api/configuration/DiskSpaceGraph" + urlParameters, accept, byteArray);
+            return GetContent<DiskUsageReportModel>("GET reports/disk-usage-report/TOTAL" + urlParameters, accept, byteArray);
         } 
         #endregion
         #region Report
@@ -107,9 +107,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            // With Day = 7 the request is "api/configuration/DiskUsageUsersList?day=7".
+            // With Day = 7 the request is "reports/disk-usage-users-report?day=7".
             string urlParameters = "?day=" + graphSearchModel.Day;
-            return GetContent<UsersUsageReportModel>("api/configuration/DiskUsageUsersList" + urlParameters, accept, byteArray);
+            return GetContent<UsersUsageReportModel>("GET reports/disk-usage-users-report" + urlParameters, accept, byteArray);
         } 
         #endregion
         #region Bandwidth Usage Report
@@ -121,7 +121,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // Same query shape as DiskSpaceGraph, so the two report endpoints must keep matching
             // parameter names.
             string urlParameters = "?day=" + graphSearchModel.Day + "&UserGuid=" + graphSearchModel.UserProfileGuid;
-            return GetContent<BandwidthUsageReportModel>("api/configuration/BandwidthGraph" + urlParameters, accept, bytearray);
+            return GetContent<BandwidthUsageReportModel>("GET reports/bandwidth-usage-report/TOTAL" + urlParameters, accept, bytearray);
         } 
         #endregion
         #region Report
@@ -132,7 +132,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             var accept = "application/json";
             // Only the day is sent, the same as for the disk users list.
             string urlParameters = "?day=" + graphSearchModel.Day;
-            return GetContent<UsersUsageReportModel>("api/configuration/BandwidthUsageUsersList" + urlParameters, accept, byteArray);
+            return GetContent<UsersUsageReportModel>("GET reports/bandwidth-usage-users-report" + urlParameters, accept, byteArray);
         } 
         #endregion
         #region PasswordComplexity
@@ -150,7 +150,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<AuthSettingsModel>("api/configuration/GetAuthSettingTypes", accept, byteArray);
+            return GetContent<AuthSettingsModel>("GET panel-conf/auth-setting-types", accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -158,7 +158,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ActiveAuthSettingTypeModel>("api/configuration/GetActiveAuthSettingType", accept, byteArray);
+            return GetContent<ActiveAuthSettingTypeModel>("GET panel-conf/auth-setting-types/active", accept, byteArray);
         }
         /// <summary>
         /// sectionName becomes a path segment. A null value leaves the route ending at
@@ -169,7 +169,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            ConfigurationItemsModel itemsModel = GetContent<ConfigurationItemsModel>("api/configuration/GetAuthSettings/" + sectionName, accept, byteArray);
+            ConfigurationItemsModel itemsModel = GetContent<ConfigurationItemsModel>("GET panel-conf/auth-settings?sectionName=" + sectionName, accept, byteArray);
             return itemsModel;
         }
 
@@ -185,7 +185,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             var accept = "application/json";
             // Saves go through the two-type GetContent, not Add, so whatever method that helper
             // uses is the one this server route expects.
-            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveAuthSettings/" + authType, settings, accept, byteArray);
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/auth-settings?authType=" + authType, settings, accept, byteArray);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel UpdatePasswordComplexity(ConfigurationItemsInputModel settings)
@@ -193,7 +193,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
             // The trailing slash is part of the route string as given.
-            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/UpdatePasswordComplexity/", settings, accept, byteArray);
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("PUT panel-conf/password-complexity", settings, accept, byteArray);
         }
         #endregion
         #region SettingsOthers
@@ -202,14 +202,14 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetGeneralSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/general-settings", accept, byteArray);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel SaveGeneralSettings(ConfigurationItemsInputModel settings)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveGeneralSettings/", settings, accept, byteArray);
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/general-settings", settings, accept, byteArray);
         }
         /// <summary>
         /// The method name and the server route name differ: "AddionalServices" here,
@@ -220,14 +220,14 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetAdditionalTabSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/additional-services", accept, byteArray);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel SaveAddionalServicesSettings(ConfigurationItemsInputModel settings)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveAdditionalTabSettings/", settings, accept, byteArray);
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/additional-services", settings, accept, byteArray);
         }
         /// <summary>
         /// Permitting uses Add, while deleting below goes through GetContent with a body. The two
@@ -238,7 +238,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<HostPanelAccessListModel, StatusModel>("api/configuration/PermitHostPanelAccess/", model, accept, byteArray);
+            return Add<HostPanelAccessListModel, StatusModel>("POST panel-conf/host-panel-access", model, accept, byteArray);
         }
         /// <summary>
         /// The default "" sends "accessType=" with an empty value rather than leaving the parameter
@@ -257,7 +257,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<HostPanelAccessDeleteModel, StatusModel>("api/configuration/DeleteHostPanelAccess", input, accept, byteArray);
+            return GetContent<HostPanelAccessDeleteModel, StatusModel>("DELETE panel-conf/host-panel-access", input, accept, byteArray);
         }
         #endregion
         #region 
@@ -270,7 +270,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<VerifyAuthSettingsModel, StatusModel>("api/configuration/CheckAuthConnectivity", verifyAuthSettingsModel, accept, byteArray);
+            return GetContent<VerifyAuthSettingsModel, StatusModel>("POST panel-conf/verify-auth-settings", verifyAuthSettingsModel, accept, byteArray);
         }
         #endregion
         #region HostPanelAccessConf
@@ -280,7 +280,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<HostPanelAccessConfModel>("api/configuration/HostPanelAccessConf", accept, byteArray);
+            return GetContent<HostPanelAccessConfModel>("GET panel-conf/host-panel-access-conf", accept, byteArray);
         }
 
         /// <summary>
@@ -292,7 +292,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<HostPanelAccessConfModel, HostPanelAccessConfModel>("api/configuration/AddHostPanelAccessConf", confModel, accept, byteArray);
+            return Add<HostPanelAccessConfModel, HostPanelAccessConfModel>("POST panel-conf/host-panel-access-conf", confModel, accept, byteArray);
         }
 
         #endregion
@@ -302,14 +302,14 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsModel>("api/configuration/GetDeviceNotificationSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/device-notifications", accept, byteArray);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel SaveDeviceNotificationSettings(ConfigurationItemsInputModel settings)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsInputModel, StatusModel>("api/configuration/SaveDeviceNotificationSettings/", settings, accept, byteArray);
+            return GetContent<ConfigurationItemsInputModel, StatusModel>("POST panel-conf/device-notifications", settings, accept, byteArray);
         }
         #endregion
         #region TwoFactorAuthentication
@@ -324,7 +324,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             var accept = "application/json";
             // This route has a slash before the query string, unlike the other query routes in
             // this class.
-            return GetContent<AuthSettingsModel>("api/configuration/Get2FactorAuthTypes/?isActive=" + isActive, accept, byteArray);
+            return GetContent<AuthSettingsModel>("GET panel-conf/2fa/types?isActive=" + isActive, accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -332,7 +332,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<ConfigurationItemsModel>("api/configuration/Get2FactorAuthSettings", accept, byteArray);
+            return GetContent<ConfigurationItemsModel>("GET panel-conf/2fa/settings", accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -340,7 +340,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFactorAuthConfigurationModel, StatusModel>("api/configuration/Save2FactorAuthSettings/", settings, accept, byteArray);
+            return GetContent<TwoFactorAuthConfigurationModel, StatusModel>("POST panel-conf/2fa/settings", settings, accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -348,7 +348,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFASettingModel>("api/configuration/GetUser2FactorAuthSettings", accept, byteArray);
+            return GetContent<TwoFASettingModel>("GET panel-conf/2fa/user-settings", accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -356,7 +356,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFASettingModel, StatusModel>("api/configuration/SaveUser2FactorAuthSetting/", settings, accept, byteArray);
+            return GetContent<TwoFASettingModel, StatusModel>("POST panel-conf/2fa/user-settings", settings, accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -364,7 +364,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFASettingModel>("api/configuration/GetAuthAppSettings", accept, byteArray);
+            return GetContent<TwoFASettingModel>("GET panel-conf/2fa/auth-app-settings", accept, byteArray);
         }
 
 
@@ -377,7 +377,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFASettingModel, TokenModel>("api/configuration/VerifyOTP", model, accept, byteArray);
+            return GetContent<TwoFASettingModel, TokenModel>("POST panel-conf/2fa/settings/auth-app/otp", model, accept, byteArray);
         }
 
         /// <summary>
@@ -389,7 +389,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<TwoFASettingModel>("api/configuration/GetSelectedAuthType?token=" + token, accept, byteArray);
+            return GetContent<TwoFASettingModel>("GET panel-conf/2fa/types/selected?authToken=" + token, accept, byteArray);
         }
 
         /// <summary>
@@ -401,7 +401,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<StatusModel, StatusModel>("api/configuration/SendVerificationCode?authType=" + authType, new StatusModel(), accept, byteArray);
+            return Add<StatusModel, StatusModel>("POST panel-conf/2fa/types/send-verification-code?authtype=" + authType, new StatusModel(), accept, byteArray);
         }
         #endregion
         #region MandatoryFields
@@ -414,7 +414,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<FormMandatoryFieldsModel>("api/configuration/GetFormMandatoryFields?formName=" + formName, accept, byteArray);
+            return GetContent<FormMandatoryFieldsModel>("GET panel-conf/form-mandatory-fields/" + formName, accept, byteArray);
         }
         #endregion
         #region ModuleNotificationSettings
@@ -423,7 +423,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<EventNotificationsModel>("api/configuration/GetModuleNotificationSettings", accept, byteArray);
+            return GetContent<EventNotificationsModel>("GET panel-conf/module-notification", accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -442,7 +442,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<UserProfileDefaultsTemplateModel>("api/configuration/GetGeneralProfileProperties", accept, byteArray);
+            return GetContent<UserProfileDefaultsTemplateModel>("GET enterprise-conf/general-profile-properties", accept, byteArray);
         }
 
         /// <summary>
@@ -454,7 +454,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<UserProfileDefaultsTemplateListModel>("api/configuration/ListUserProfileTemplates?templateId=" + templateId, accept, byteArray);
+            return GetContent<UserProfileDefaultsTemplateListModel>("GET enterprise-conf/user-profile-settings/" + templateId, accept, byteArray);
         }
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<UserProfileDefaultsTemplateModel, UserProfileDefaultsTemplateModel>("api/configuration/UpdateUserProfileSettings", profileSettings, accept, byteArray);
+            return GetContent<UserProfileDefaultsTemplateModel, UserProfileDefaultsTemplateModel>("POST enterprise-conf/user-profile-settings/" + profileSettings.TemplateId, profileSettings, accept, byteArray);
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<UserProfileDefaultsTemplateModel>("api/configuration/TemplateToOrganizations?templateId=" + templateId, accept, byteArray);
+            return GetContent<UserProfileDefaultsTemplateModel>("GET enterprise-conf/template-to-organizations/" + templateId, accept, byteArray);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -486,7 +486,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<UserProfileDefaultsTemplateModel, StatusModel>("api/configuration/AssignTemplateToOrganizations", templateDetails, accept, byteArray);
+            return Add<UserProfileDefaultsTemplateModel, StatusModel>("POST enterprise-conf/template-to-organizations/" + templateDetails.TemplateId, templateDetails, accept, byteArray);
         }
 
         /// <summary>
@@ -497,9 +497,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            // With templateId = 12 the path is "
-            // api/configuration/DeleteUserProfileTemplate?templateId=12".
-            return Delete(" api/configuration/DeleteUserProfileTemplate?templateId=" + templateId, accept, byteArray);
+            // With templateId = 12 the path is "enterprise-conf/user-profile-settings/12".
+            return Delete("DELETE enterprise-conf/user-profile-settings/" + templateId, accept, byteArray);
         }
 
         #endregion
@@ -614,17 +613,29 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Respond<StatusModel>(CallOperation("DELETE enterprise-conf/user-profile-settings/{0}", null, request.TemplateId));
         }
 
-        public ServiceResponse<UsersUsageReportModel> DieskUsageList(UsageSearchModel model) => Unsupported<UsersUsageReportModel>("disk usage list");
+        public ServiceResponse<UsersUsageReportModel> DieskUsageList(UsageSearchModel model)
+        {
+            return Respond<UsersUsageReportModel>(CallOperation("GET reports/disk-usage-users-report", new { model.OwnerId, model.PageSize }));
+        }
 
-        public ServiceResponse<UsersUsageReportModel> BandwidthUsageList(UsageSearchModel model) => Unsupported<UsersUsageReportModel>("bandwidth usage list");
+        public ServiceResponse<UsersUsageReportModel> BandwidthUsageList(UsageSearchModel model)
+        {
+            return Respond<UsersUsageReportModel>(CallOperation("GET reports/bandwidth-usage-users-report", new { model.OwnerId, model.PageSize }));
+        }
 
-        public ServiceResponse<DiskUsageReportModel> DieskUsage(UsageSearchModel model) => Unsupported<DiskUsageReportModel>("disk usage");
+        public ServiceResponse<DiskUsageReportModel> DieskUsage(UsageSearchModel model) => DiskUsageDuration(model);
 
-        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsage(UsageSearchModel model) => Unsupported<BandwidthUsageReportModel>("bandwidth usage");
+        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsage(UsageSearchModel model) => BandwidthUsageDuration(model);
 
-        public ServiceResponse<DiskUsageReportModel> DiskUsageDuration(UsageSearchModel model) => Unsupported<DiskUsageReportModel>("disk usage duration");
+        public ServiceResponse<DiskUsageReportModel> DiskUsageDuration(UsageSearchModel model)
+        {
+            return Respond<DiskUsageReportModel>(CallOperation("GET reports/disk-usage-report/{0}", new { UserId = model.OwnerId, ModuleName = model.FileTypeCode }, model.Flag ?? model.FileTypeCode ?? "TOTAL"));
+        }
 
-        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsageDuration(UsageSearchModel model) => Unsupported<BandwidthUsageReportModel>("bandwidth usage duration");
+        public ServiceResponse<BandwidthUsageReportModel> BandwidthUsageDuration(UsageSearchModel model)
+        {
+            return Respond<BandwidthUsageReportModel>(CallOperation("GET reports/bandwidth-usage-report/{0}", new { UserId = model.OwnerId, ModuleName = model.FileTypeCode }, model.Flag ?? model.FileTypeCode ?? "TOTAL"));
+        }
 
         #endregion
     }
