@@ -65,5 +65,25 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, route + "/" + id).StatusCode);
             Assert.DoesNotContain(Body(Send(HttpMethod.Get, route))["CloudOsTemplates"], x => (int)x["CloudOsTemplateId"] == id);
         }
+
+        [Fact]
+        public void A_vlan_is_added_read_and_deleted_and_a_second_of_the_same_name_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            var name = "vlan-" + Guid.NewGuid().ToString("N");
+            var added = Send(HttpMethod.Post, "virtualization/vlans", "{\"VLANName\":\"" + name + "\",\"VLANRange\":\"100-110\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var listed = Send(HttpMethod.Get, "virtualization/vlans?Page=1");
+            Assert.True(listed.StatusCode == HttpStatusCode.OK, listed.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(listed)["Value"].Single(x => (string)x["VLANName"] == name)["VLANId"];
+            Assert.Equal("100-110", (string)Body(Send(HttpMethod.Get, "virtualization/vlans/" + id))["Value"]["VLANRange"]);
+
+            var again = Send(HttpMethod.Post, "virtualization/vlans", "{\"VLANName\":\"" + name + "\"}");
+            Assert.Equal(HttpStatusCode.BadRequest, again.StatusCode);
+            Assert.Contains("already exists", again.Content.ReadAsStringAsync().Result);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization/vlans/" + id).StatusCode);
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, "virtualization/vlans?Page=1"))["Value"], x => (int)x["VLANId"] == id);
+        }
     }
 }

@@ -153,6 +153,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
             return IsHost || ApiUserInfo.OrganizationIdsList.Contains(organizationId);
         }
 
+        /// <summary>The host reaches every user; another user itself and the users it owns.</summary>
+        protected bool Authorise(int userId, Common.Constants.SecurityActions action)
+        {
+            if (IsHost || userId == ApiUserId)
+                return true;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var owned = new UnitOfWork().Repository<User>().Any(u => u.Id == userId && u.OwnerId == ApiUserId);
+                scope.Complete();
+                return owned;
+            }
+        }
+
         protected void ThrowEntityNotFoundException(string message = null)
         {
             throw new HttpResponseException(CreateStatusResponse(HttpStatusCode.NotFound, message));

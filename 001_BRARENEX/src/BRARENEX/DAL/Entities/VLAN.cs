@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class VLAN : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string VLANName { get; set; }
+        public string VLANRange { get; set; }
+        /// <summary>The user the VLAN is assigned to (0: none).</summary>
+        public int UserId { get; set; }
+        public int CreatedBy { get; set; }
     }
 }
