@@ -37,7 +37,9 @@ namespace BRARENEX.Tests
         public void Altered_stored_value_does_not_decrypt()
         {
             var bytes = Convert.FromBase64String(EncryptionHelper.Encrypt("secret"));
-            bytes[bytes.Length - 1] ^= 0x5A;
+            // The block before the last one is altered where it turns the padding byte 0x0A into 0x50:
+            // always a bad padding (altering the last block itself leaves a valid one 1 time in 256).
+            bytes[bytes.Length - 17] ^= 0x5A;
 
             Assert.ThrowsAny<CryptographicException>(() => EncryptionHelper.Decrypt(Convert.ToBase64String(bytes)));
         }
