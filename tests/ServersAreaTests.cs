@@ -59,6 +59,29 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void An_operation_is_configured_on_a_control_server_listed_and_deleted_and_an_unknown_server_is_refused()
+        {
+            var (server, role, _) = Record(0);
+            try
+            {
+                var added = Body(Send(HttpMethod.Post, "control-server/configuretask", "{\"ControlServerId\":" + server.Id + ",\"ServerId\":" + server.Id + ",\"Operation\":\"CreateMailbox\"}"));
+                Assert.True((bool)added["Success"], added.ToString());
+                var listed = Body(Send(HttpMethod.Get, "control-server/configred-operation?ControlServerId=" + server.Id))["ConfiguredOperations"];
+                Assert.Equal("CreateMailbox", (string)listed.Single()["Operation"]);
+                Assert.Equal("CreateMailbox", (string)Body(Send(HttpMethod.Get, "control-server/" + server.Id + "/provisioning-servers/" + server.Id))["Operations"].Single());
+                Assert.True((bool)Body(Send(HttpMethod.Delete, "control-server/" + server.Id + "/" + server.Id))["Success"]);
+                Assert.Empty(Body(Send(HttpMethod.Get, "control-server/configred-operation?ControlServerId=" + server.Id))["ConfiguredOperations"]);
+                var refused = Body(Send(HttpMethod.Post, "control-server/configuretask", "{\"ControlServerId\":" + int.MaxValue + ",\"Operation\":\"CreateMailbox\"}"));
+                Assert.False((bool)refused["Success"]);
+                Assert.Equal("404", (string)refused["Code"]);
+            }
+            finally
+            {
+                Forget(server, role);
+            }
+        }
+
+        [Fact]
         public void A_role_is_added_to_a_server_listed_read_limited_and_deleted_and_an_unknown_server_is_refused()
         {
             var (server, role, _) = Record(0);

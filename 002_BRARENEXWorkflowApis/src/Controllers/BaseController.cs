@@ -274,6 +274,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage ReturnResponse(HttpStatusCode code, object response = null) { return CreateHttpResponse(code, response); }
+        /// <summary>The model check of the actions that build a ValidationContext; ValidateRights checks the rights.</summary>
+        protected bool IsValidated(Tool.Apis.ValidationContext context, System.Web.Http.Controllers.HttpActionContext actionContext, out HttpResponseMessage response)
+        {
+            response = context.IsModelStateValid ? null : CreateStatusResponse(HttpStatusCode.BadRequest, "The input is not valid");
+            return response == null;
+        }
         protected HttpResponseMessage ActionResultStatusCode(object response, HttpStatusCode code) { return CreateHttpResponse(code, response); }
         protected HttpResponseMessage ActionOk(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
         protected HttpResponseMessage SendOkResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }

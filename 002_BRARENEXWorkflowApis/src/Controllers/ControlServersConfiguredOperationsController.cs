@@ -6,11 +6,9 @@ using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.ControlServers;
-using BRARENEX.Workflow.Apis.Provisioning.Endpoints;
 using BRARENEX.Workflow.Apis.Tool;
 using BRARENEX.Workflow.Apis.Tool.Apis;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.DAL;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {

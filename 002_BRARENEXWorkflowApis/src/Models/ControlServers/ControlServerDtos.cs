@@ -71,4 +71,41 @@ namespace BRARENEX.Workflow.Apis.Models.ControlServers
     {
         public List<ServerDto> Servers { get; set; }
     }
+
+    /// <summary>An operation configured on a control server for a provisioning server (ServerId 0: general); a list carries ConfiguredOperations.</summary>
+    public class ControlServersConfiguredOperationsDto : StatusDto
+    {
+        public int? Id { get; set; }
+        [Required]
+        public int? ControlServerId { get; set; }
+        public int ServerId { get; set; }
+        [Required]
+        public string Operation { get; set; }
+        public List<ControlServersConfiguredOperationsDto> ConfiguredOperations { get; set; }
+    }
+
+    public class ControlServersConfiguredOperationSearchDto
+    {
+        public int? ControlServerId { get; set; }
+        public int? ServerId { get; set; }
+    }
+
+    public class ControlServers2ProvisioningServerSearchDto
+    {
+        public int? ControlServerId { get; set; }
+    }
+
+    /// <summary>A provisioning server that a control server has operations configured for.</summary>
+    public class ControlServers2ProvisioningServerDto : StatusDto
+    {
+        public int ControlServerId { get; set; }
+        public int ServerId { get; set; }
+        public string ServerName { get; set; }
+        public List<string> Operations { get; set; }
+    }
+
+    public class ControlServers2ProvisioningServersDto : StatusDto
+    {
+        public List<ControlServers2ProvisioningServerDto> ProvisioningServers { get; set; }
+    }
 }

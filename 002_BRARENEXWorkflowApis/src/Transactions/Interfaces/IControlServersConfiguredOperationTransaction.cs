@@ -9,31 +9,30 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// </summary>
     public interface IControlServersConfiguredOperationTransaction
     {
-        ControlServersConfiguredOperationsDto GetAllControlServersConfiguredOperation(ControlServersConfiguredOperationSearchDto serversSearch);
+        ControlServersConfiguredOperationsDto GetAllControlServersConfiguredOperations(ControlServersConfiguredOperationSearchDto serversSearch, ApiUserContext user);
 
-        ControlServers2ProvisioningServersDto GetAllProvisioningServers(ControlServers2ProvisioningServerSearchDto serversSearch);
+        ControlServers2ProvisioningServersDto GetAllProvisioningServers(ControlServers2ProvisioningServerSearchDto serversSearch, ApiUserContext user);
 
         /// <summary>
         /// The configured and general variants both take the same DTO type.
         /// </summary>
-        StatusDto AddUpdateControlServerConfiguredOperation(ControlServersConfiguredOperationsDto csconfigoperation);
+        StatusDto AddUpdateControlServerConfiguredOperation(ControlServersConfiguredOperationsDto csconfigoperation, ApiUserContext user);
 
-        StatusDto AddUpdateControlServerGeneralOperation(ControlServersConfiguredOperationsDto csconfigoperation);
+        StatusDto AddUpdateControlServerGeneralOperation(ControlServersConfiguredOperationsDto csconfigoperation, ApiUserContext user);
 
         /// <summary>
-        /// Delete takes the search DTO, so it targets whatever that search describes rather than
-        /// one id.
+        /// Delete takes the control server id and the provisioning server id of the operations.
         /// </summary>
-        StatusDto DeleteControlServerConfiguredOperation(ControlServersConfiguredOperationSearchDto serversSearch);
+        StatusDto DeleteControlServerConfiguredOperation(int controlserverId, int serverid, ApiUserContext user);
 
         /// <summary>
         /// Looks up a single link by the control server id and the provisioning server id together.
         /// </summary>
-        ControlServers2ProvisioningServerDto GetProvisioningServersDetails(int controlserverId, int serverid);
+        ControlServers2ProvisioningServerDto GetProvisioningServerDetails(int controlserverId, int serverid, ApiUserContext user);
         
         /// <summary>
-        /// Both AD credentials default to empty strings when the caller leaves them out.
+        /// Sets the user name and password that the control server's operations run with.
         /// </summary>
-        StatusDto UpdateAllControlServerOperation(int controlserverId, string adUserName = "", string adUserPass = "");
+        StatusDto UpdateControlServerAllConfiguredOperation(ControlServerDto controlserver, ApiUserContext user);
     }
 }
