@@ -207,5 +207,62 @@ namespace BRARENEX.Tests
                 }
             }
         }
+
+        [Fact]
+        public void SharePoint_site_user_is_added_listed_and_removed_and_an_unknown_one_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = "spu" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            int roleId, serverId, host;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                serverId = uow.Repository<Server>().Add(new Server { Name = "sp-" + name, Ip = "127.0.0.15" }).Id;
+                roleId = uow.Repository<ServerRole>().Add(new ServerRole { Name = ServerRoleNames.SharePoint }).Id;
+                uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = serverId, ServerRoleId = roleId, Settings = "<SharepointServerRole />" });
+                host = uow.Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                scope.Complete();
+            }
+            HttpResponseMessage Send(HttpMethod method, string url, string json)
+            {
+                var request = new HttpRequestMessage(method, url) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+                request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+                return ApiStartTests.Send(request);
+            }
+            var organizations = AutofacWebApiConfig.Container.Resolve<IOrganizationTransaction>();
+            var organization = organizations.SaveSharePointOrganization(new SharePointOrganizationDto { SystemName = name, ServerRoleId = roleId }, host);
+            try
+            {
+                var siteId = (int)JObject.Parse(Send(HttpMethod.Post, "sharepoint/sites", "{\"OrganizationId\":" + organization.OrganizationId + ",\"SystemName\":\"team\"}").Content.ReadAsStringAsync().Result)["SiteId"];
+                var added = Send(HttpMethod.Post, "sharepoint/sites/" + siteId + "/users", "{\"LoginName\":\"ann\",\"DisplayName\":\"Ann\",\"Roles\":[{\"Name\":\"Edit\"}]}");
+                var userId = (int)JObject.Parse(added.Content.ReadAsStringAsync().Result)["SharePointUserId"];
+                var listed = JObject.Parse(Send(HttpMethod.Get, "sharepoint/sites/" + siteId + "/users", null).Content.ReadAsStringAsync().Result);
+                var removed = Send(HttpMethod.Delete, "sharepoint/sites/" + siteId + "/users/" + userId, null);
+                var unknown = Send(HttpMethod.Delete, "sharepoint/sites/" + siteId + "/users/" + userId, null);
+                Send(HttpMethod.Delete, "sharepoint/sites/" + siteId, null);
+
+                Assert.Equal(HttpStatusCode.Created, added.StatusCode);
+                var ann = listed["Users"].Single();
+                Assert.Equal("Ann", (string)ann["DisplayName"]);
+                Assert.Equal("Edit", (string)ann["Roles"].Single()["Name"]);
+                Assert.Equal(HttpStatusCode.OK, removed.StatusCode);
+                Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
+                Assert.Contains("BuKullaniciBulunamadi", unknown.Content.ReadAsStringAsync().Result);
+            }
+            finally
+            {
+                organizations.DeleteSharePointOrganization(organization.OrganizationId, host);
+                using (var scope = new UnitOfWorkScope())
+                {
+                    var uow = new UnitOfWork();
+                    foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
+                        uow.Repository<ServerRoleSetting>().Delete(setting);
+                    uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == serverId));
+                    uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
+                    scope.Complete();
+                }
+            }
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Agents
             var site = Find(user.SiteUrl);
             if (site.Users.ContainsKey(user.LoginName ?? ""))
                 throw new InvalidOperationException("User " + user.LoginName + " already exists");
-            site.Users[user.LoginName] = new SharePointUserPDto { SiteUrl = user.SiteUrl, LoginName = user.LoginName, DisplayName = user.DisplayName, Email = user.Email, Roles = user.Roles ?? new List<string>() };
+            site.Users[user.LoginName] = new SharePointUserPDto { SiteUrl = user.SiteUrl, LoginName = user.LoginName, DisplayName = user.DisplayName, Email = user.Email, Password = user.Password, Roles = user.Roles ?? new List<string>() };
             return site.Users[user.LoginName];
         }
 
@@ -88,6 +88,7 @@ namespace Agents
                 return Program.Failed("User " + user.LoginName + " does not exist");
             found.DisplayName = user.DisplayName ?? found.DisplayName;
             found.Email = user.Email ?? found.Email;
+            found.Password = user.Password ?? found.Password;
             found.Roles = user.Roles ?? found.Roles;
             return Program.Succeeded();
         }

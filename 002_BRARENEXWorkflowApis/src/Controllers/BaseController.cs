@@ -133,6 +133,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         // The same user under the names other controllers use
         protected ApiUserContext ApiContext { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentUser { get { return ApiUserInfo; } }
+        protected ApiUserContext CurentUser { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext CurrentPrincipal { get { return ApiUserInfo; } }
@@ -377,6 +378,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
         }
 
+        /// <summary>Runs the action; an exception becomes an answer with the given code and its message.</summary>
+        protected HttpResponseMessage Execute(object input, HttpStatusCode failureCode, HttpRequestMessage request, Func<HttpResponseMessage> action)
+        {
+            try
+            {
+                return action();
+            }
+            catch (HttpResponseException)
+            {
+                throw;
+            }
+            catch (Exception exception)
+            {
+                return CreateStatusResponse(failureCode, exception.Message);
+            }
+        }
+
         protected HttpResponseMessage CreateHttpResponse<T>(HttpStatusCode code, T response) { return CreateHttpResponse(code, (object)response); }
         protected HttpResponseMessage StatusCode(HttpStatusCode code, object response) { return CreateHttpResponse(code, response); }
 
@@ -427,6 +445,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         protected bool HasUserPermission(string applicationObject, Common.Constants.AuthorizationTypes authorizationType) =>
             UserPermissionsTransaction.ValidateUserPermission(applicationObject, authorizationType, ApiUserInfo);
+
+        /// <summary>The host holds every right; another user the read right of the permission category.</summary>
+        protected bool CheckPermission(string applicationObject) => IsHost || HasUserPermission(applicationObject, Common.Constants.AuthorizationTypes.View);
 
         /// <summary>Writes the error to the error log under the caller's id.</summary>
         protected void HandleError(Common.Constants.ExceptionTypes exceptionType, string message)

@@ -8,11 +8,9 @@ using BRARENEX.Common.Logging;
 using System.Web.Http.Description;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Common.Provisioning.Dtos;
-using BRARENEX.Workflow.Apis.Attributes.Hooks;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.SharePoint;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.Apis.Filters.ProvisioningFilter;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {

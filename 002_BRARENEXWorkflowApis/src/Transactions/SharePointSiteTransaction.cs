@@ -47,7 +47,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 Template = row.Template,
                 ServerRoleId = row.ServerRoleId,
                 OwnerId = row.OwnerId,
-                IsDefaultSite = row.ParentSiteId == 0 && row.Id == first
+                IsDefaultSite = row.ParentSiteId == 0 && row.Id == first,
+                AssignedOrgs = new List<SharePointSiteAssignedOrgDto> { new SharePointSiteAssignedOrgDto { OrgId = row.OrganizationId, SiteId = row.Id } }
             };
         }
 
@@ -160,6 +161,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var row = Row(sharePointSiteId);
             return row == null ? null : Ok(ToDto(row));
         }
+
+        public SharePointSiteDto GetSharePointSiteEssentialInfo(int sharePointSiteId) => GetSharePointSite(sharePointSiteId);
 
         /// <summary>Removes the site (or subsite) and its subsites from the SharePoint server, then their rows.</summary>
         public StatusDto DeleteSharePointSite(SharePointSiteDeleteDto deleteDto)

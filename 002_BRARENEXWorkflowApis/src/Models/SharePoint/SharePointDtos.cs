@@ -85,10 +85,63 @@ namespace BRARENEX.Workflow.Apis.Models.SharePoint
         public string Email { get; set; }
         public string Password { get; set; }
         public List<SharePointRoleDto> Roles { get; set; }
+        public int SharePointUserRoleTypeId { get; set; }
+
+        /// <summary>SiteId under the name the user actions read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int SharePointSiteId { get => SiteId; set => SiteId = value; }
     }
 
     public class SharePointUserListDto : StatusDto
     {
         public List<SharePointUserDto> Users { get; set; }
+    }
+
+    public class SharePointSiteAssignedOrgDto
+    {
+        public int OrgId { get; set; }
+        public int SiteId { get; set; }
+    }
+
+    public enum SharePointUsersRoleType
+    {
+        Member = 0,
+        Owner = 1
+    }
+
+    public class SharePointUserSearchDto
+    {
+        public int SiteId { get; set; }
+        public bool? IsSiteActive { get; set; }
+        public string SortType { get; set; }
+        public string SortOrder { get; set; }
+        public bool ShowAllAliasUsers { get; set; }
+        public bool ShowOnlyAliasUsers { get; set; }
+    }
+
+    public class SharePointUserDeleteDto
+    {
+        public int SharePointUserId { get; set; }
+    }
+
+    public class SharePointUserChangePasswordDto
+    {
+        public string NewPassword { get; set; }
+        public string NewPasswordAgain { get; set; }
+    }
+
+    public class SharePointGeneralProfileDto : StatusDto
+    {
+        public int SiteId { get; set; }
+        public int SharePointUserId { get; set; }
+        public string DisplayName { get; set; }
+        public string Email { get; set; }
+    }
+
+    public class ExistingSharePointUserDto
+    {
+        public int SiteId { get; set; }
+        public int? OrganizationId { get; set; }
+        public int ApiUserId { get; set; }
     }
 }

@@ -16,6 +16,10 @@ namespace BRARENEX.Workflow.Apis.Models.SharePoint
         public int OwnerId { get; set; }
         /// <summary>The organization's first site (its default).</summary>
         public bool IsDefaultSite { get; set; }
+        public int SharePointSiteStatusTypeId { get; set; }
+        public bool IsActiveBillingRecordExists { get; set; }
+        /// <summary>The organizations the site is given to.</summary>
+        public System.Collections.Generic.List<SharePointSiteAssignedOrgDto> AssignedOrgs { get; set; }
 
         /// <summary>SiteId under the name the group actions read.</summary>
         [Newtonsoft.Json.JsonIgnore]

@@ -38,6 +38,7 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public int? ConditionalApiUserId { get; set; }
 
         public int CurrentUserRoleTypeId { get; set; }
+        public int AccountTypeId => CurrentUserRoleTypeId;
 
         public bool IsHost { get; set; }
 

@@ -38,6 +38,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         SharePointSiteDto GetSharePointSite(int sharePointSiteId);
 
+        SharePointSiteDto GetSharePointSiteEssentialInfo(int sharePointSiteId);
+
         SharePointGroupListDto GetSharePointGroups(int sharePointSiteId);
 
         SharePointSiteListDto GetAllSharePointSubSites(int sharePointSiteId);

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -44,5 +45,28 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// organisation.
         /// </summary>
         ActiveDirectoryUsersListDto GetExistingSharePointUsers(ExistingSharePointUserDto orgDto);
+
+        // The forms in which the SharePoint user controller calls the transaction.
+        AbstractResult CreateSharePointSiteUser(SharePointUserDto sharePointUserDto, int siteId, bool siteIsDeleted, bool isPmcUser, int currentApiUserId);
+
+        SharePointUserDto CloneSharePointSiteUser(int sharePointUserId);
+
+        SharePointUserDto GetSharePointSiteUserDetails(int sharePointUserId, bool takeAdmins, bool validateSite);
+
+        SharePointUserListDto GetSharePointSiteUsers(int siteId, bool? isSiteActive, string sortType, string sortOrder, bool showAllAliasUsers, bool showOnlyAliasUsers);
+
+        ResponseStatus DeleteSharePointSiteUser(int sharePointUserId);
+
+        SharePointRoleListDto GetSharePointUserRoles(int siteId, int userId, int? organizationId, int accountTypeId, int currentApiUserId, out SharePointSiteDto site);
+
+        AbstractResult UpdateSharePointUserRoles(int siteId, int userId, SharePointRoleListDto roleList, bool isPmcUser, int currentApiUserId, out SharePointSiteDto site);
+
+        void UpdateSharePointUserRolesAsDeleted(int userId, bool isPmcUser, int currentApiUserId, out SharePointSiteDto site);
+
+        AbstractResult ChangeSharePointUserPassword(int siteId, int userId, string newPassword, string newPasswordAgain, bool isPmcUser, int currentApiUserId, out SharePointSiteDto site);
+
+        AbstractResult UpdateSharePointUserProperties(int siteId, int userId, SharePointGeneralProfileDto userProfileDto, bool isPmcUser, int currentApiUserId, out SharePointSiteDto site);
+
+        ActiveDirectoryUsersListDto GetExistingSharePointUsers(int siteId, int? organizationId, int currentApiUserId, out SharePointSiteDto site);
     }
 }
