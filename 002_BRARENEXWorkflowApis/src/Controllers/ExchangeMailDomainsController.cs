@@ -2,8 +2,6 @@ using AutoMapper;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Common;
-using BRARENEX.Workflow.Apis.Enums;
 using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
@@ -86,6 +84,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// </param>
         public ExchangeMailDomainsController(IExchangeMailDomainTransaction mailDomainTransaction, IApplicationsTransaction applicationsTransaction, IOrganizationTransaction organizationTransaction, IUserPermissionsTransaction userPermTransaction, IUserTransaction userTransaction, IServersTransaction serversTransaction, ICustomerSettingTransaction customerSettingTransaction,     IServerResourcesReportTransaction serverResourceTransaction)
         {
+            _exchangeMailDomainTransaction = mailDomainTransaction;
+            _applicationsTransaction = applicationsTransaction;
+            _organizationTransaction = organizationTransaction;
+            _userPermGroupTrans = userPermTransaction;
+            _serversTransaction = serversTransaction;
+            _customerSettingTransaction = customerSettingTransaction;
+            _serverResourceTransaction = serverResourceTransaction;
         }
         #endregion
 
@@ -114,7 +119,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The class-level ValidateRights filter applies to this and every other action here,
             // and ValidateModel runs before the body, so the filters in exgMdSearch arrive already
             // bound from the query string and checked.
-            return default(HttpResponseMessage);
+            return CreateResponseMessage(_exchangeMailDomainTransaction.GetAllExchangemailDomains(exgMdSearch ?? new ExchangeMailDomainSearchDto()));
         }
         #endregion
         #region Add Exchange Mail Domain
@@ -137,7 +142,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The Audit attribute takes its record key from "input.MailDomain" rather than an id,
             // because no id exists before the add. Renaming the MailDomain property on
             // ExchangeMailDomainDto would break that path string without any compile error.
-            return default(HttpResponseMessage);
+            return CreateResponseMessage(_exchangeMailDomainTransaction.AddOrganizationMailDomain(input, null));
         }
         #endregion
         #region Get Exchange Mail Domain Details
@@ -165,7 +170,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // this action, so routing answers it instead. Zero still matches. The route name
             // "GetExchangemailDomainDetails" is a string that links can be built from, so changing
             // it affects any caller that uses the name.
-            return default(HttpResponseMessage);
+            return CreateResponseMessage(_exchangeMailDomainTransaction.GetExchangemailDomainDetails(exgMaildomainId));
         }
         #endregion
         #region Edit Exchange Mail Domain
@@ -196,7 +201,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // action, and the two are told apart only by HttpPut and HttpDelete. The Audit entry
             // is keyed by the "exgMaildomainId" parameter name, so renaming that parameter also
             // requires changing the attribute.
-            return default(HttpResponseMessage);
+            if (input == null)
+            {
+                return SendBadRequestResponse("Input is required");
+            }
+            input.MailDomainId = exgMaildomainId;
+            return CreateResponseMessage(_exchangeMailDomainTransaction.UpdateMailDomainType(input));
         }
         #endregion
         #region Delete Exchange Mail Domain
@@ -224,7 +234,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // Delete has no body to validate, so ValidateModel only sees the route value, which
             // the min(0) constraint has already limited to integers of zero or more. The audit
             // record is keyed by "exgMaildomainId" in the same way as edit.
-            return default(HttpResponseMessage);
+            return CreateResponseMessage(_exchangeMailDomainTransaction.DeleteOrganizationMailDomain(exgMaildomainId, ApiUserId));
         }
         #endregion
 
@@ -255,7 +265,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This takes the same UpdateMailDomainDto as edit, but on its own "/enable-disable"
             // sub-route, so a status change is audited under "EnableDisableExchangeMailDomain" and
             // not under the edit action. Both keep the same parameter-name coupling with Audit.
-            return default(HttpResponseMessage);
+            if (input == null)
+            {
+                return SendBadRequestResponse("Input is required");
+            }
+            input.MailDomainId = exgMaildomainId;
+            return CreateResponseMessage(_exchangeMailDomainTransaction.EnableDisableMailDomain(input));
         }
         #endregion
     }
