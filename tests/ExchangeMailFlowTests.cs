@@ -1,8 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
@@ -15,49 +13,10 @@ namespace BRARENEX.Tests
     /// The API's Exchange mail flow routes (mail domains), as the host, on a recorded Exchange server
     /// whose agent is the stand-in.
     /// </summary>
-    public class ExchangeMailFlowTests : IClassFixture<ConfiguredAgentsFixture>, IDisposable
+    public class ExchangeMailFlowTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
     {
-        private readonly string _token;
-        private readonly Server _server;
-        private readonly ServerRole _role;
-        private readonly ServerRoleSetting _setting;
-
-        public ExchangeMailFlowTests()
+        public ExchangeMailFlowTests() : base("mflow-")
         {
-            DatabaseSchema.EnsureCreated();
-            _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                var name = "mflow-" + Guid.NewGuid().ToString("N");
-                _server = uow.Repository<Server>().Add(new Server { Name = name, Ip = "127.0.0.1" });
-                _role = uow.Repository<ServerRole>().Add(new ServerRole { Name = name + "-role" });
-                _setting = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = _server.Id, ServerRoleId = _role.Id, Settings = "<x/>" });
-                scope.Complete();
-            }
-        }
-
-        public void Dispose()
-        {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                uow.Repository<ServerRoleSetting>().Delete(_setting);
-                uow.Repository<ServerRole>().Delete(_role);
-                uow.Repository<Server>().Delete(_server);
-                scope.Complete();
-            }
-        }
-
-        private HttpResponseMessage Send(HttpMethod method, string url, string json = null)
-        {
-            var request = new HttpRequestMessage(method, url);
-            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
-            if (json != null)
-            {
-                request.Content = new StringContent(json, Encoding.UTF8, "application/json");
-            }
-            return ApiStartTests.Send(request);
         }
 
         private static JObject Expect(HttpStatusCode status, HttpResponseMessage response)

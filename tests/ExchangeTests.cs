@@ -12,25 +12,22 @@ using Xunit;
 
 namespace BRARENEX.Tests
 {
-    /// <summary>
-    /// The API's Exchange configuration and mailbox routes, as the host, on a recorded Exchange server
-    /// whose agent is the stand-in.
-    /// </summary>
-    public class ExchangeTests : IClassFixture<ConfiguredAgentsFixture>, IDisposable
+    /// <summary>An Exchange server recorded for a test class (removed after it), and the host's calls.</summary>
+    public abstract class RecordedExchangeServer : IDisposable
     {
-        private readonly string _token;
-        private readonly Server _server;
-        private readonly ServerRole _role;
-        private readonly ServerRoleSetting _setting;
+        protected readonly string _token;
+        protected readonly Server _server;
+        protected readonly ServerRole _role;
+        protected readonly ServerRoleSetting _setting;
 
-        public ExchangeTests()
+        protected RecordedExchangeServer(string prefix)
         {
             DatabaseSchema.EnsureCreated();
             _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
-                var name = "exg-" + Guid.NewGuid().ToString("N");
+                var name = prefix + Guid.NewGuid().ToString("N");
                 _server = uow.Repository<Server>().Add(new Server { Name = name, Ip = "127.0.0.1" });
                 _role = uow.Repository<ServerRole>().Add(new ServerRole { Name = name + "-role" });
                 _setting = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = _server.Id, ServerRoleId = _role.Id, Settings = "<x/>" });
@@ -50,7 +47,7 @@ namespace BRARENEX.Tests
             }
         }
 
-        private HttpResponseMessage Send(HttpMethod method, string url, string json = null)
+        protected HttpResponseMessage Send(HttpMethod method, string url, string json = null)
         {
             var request = new HttpRequestMessage(method, url);
             request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
@@ -59,6 +56,17 @@ namespace BRARENEX.Tests
                 request.Content = new StringContent(json, Encoding.UTF8, "application/json");
             }
             return ApiStartTests.Send(request);
+        }
+    }
+
+    /// <summary>
+    /// The API's Exchange configuration and mailbox routes, as the host, on a recorded Exchange server
+    /// whose agent is the stand-in.
+    /// </summary>
+    public class ExchangeTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public ExchangeTests() : base("exg-")
+        {
         }
 
         private static void Expect(HttpStatusCode status, HttpResponseMessage response)
