@@ -60,5 +60,41 @@ namespace BRARENEX.Tests
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mail-domains/" + id));
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, "exchange/mail-domains/" + id));
         }
+
+        [Fact]
+        public void Host_adds_disables_and_deletes_the_blocked_domain_rule_of_an_organization_and_a_second_one_is_refused()
+        {
+            var org = NewOrganization();
+            var url = "exchange/organizations/" + org.Id + "/blocked-domain-rules";
+            var input = "{\"OrganizationId\":" + org.Id + ",\"RuleName\":\"block\",\"FromAddressMatchesPatterns\":\"spam.example\"}";
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url, input));
+            Assert.Contains("already has", (string)Expect(HttpStatusCode.BadGateway, Send(HttpMethod.Post, url, input))["Message"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url + "/enable-disable", "{\"Enabled\":false}"));
+            var list = Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/organizations/blocked-domain-rules?OrganizationId=" + org.Id));
+            Assert.Equal("spam.example", (string)list["BlockedDomainRules"][0]["FromAddressMatchesPatterns"]);
+            Assert.False((bool)list["BlockedDomainRules"][0]["Enabled"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url));
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, url));
+        }
+
+        [Fact]
+        public void Host_adds_changes_disables_and_deletes_the_mail_disclaimer_of_an_organization()
+        {
+            var org = NewOrganization();
+            var url = "exchange/organizations/" + org.Id + "/mail-disclaimers";
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url, "{\"DisclaimerName\":\"legal\",\"DisclaimerText\":\"Confidential\"}"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url, "{\"DisclaimerName\":\"legal\",\"DisclaimerText\":\"Private\"}"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url + "/enable-disable", "{\"Enabled\":false}"));
+            var disclaimer = Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url))["MailDisclaimers"][0];
+            Assert.Equal("Private", (string)disclaimer["DisclaimerText"]);
+            Assert.False((bool)disclaimer["Enabled"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url));
+            Assert.Empty(Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url))["MailDisclaimers"]);
+            Expect(HttpStatusCode.BadGateway, Send(HttpMethod.Delete, url));
+        }
     }
 }

@@ -29,7 +29,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
             IUserPermissionsTransaction userPermTransaction,IOrganizationTransaction orgTransaction,
             IQueuedOperationTransaction queuedOperationTransaction)
         {
-            
+            this.exchangeblockedDomainRuleTransaction = exchangeblockedDomainRuleTransaction;
+            this.userPermTransaction = userPermTransaction;
+            this.orgTransaction = orgTransaction;
+            this.queuedOperationTransaction = queuedOperationTransaction;
         }
         #endregion
 
@@ -43,7 +46,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit entry for this call takes the organization from input.OrganizationId in
             // the body, not from the route segment, so the two can differ.
-            return null;
+            input.OrganizationId = organizationId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.AddBlockedDomainRule(input));
         }
         #endregion
 
@@ -56,7 +61,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This route has no organization segment, so which rules are listed depends only on
             // the query-string criteria bound into searchDto.
-            return null;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.GetAllBlockedDomainRules(searchDto ?? new ExchangeBlockedDomainRuleSearchDto()));
         }
         #endregion
 
@@ -70,7 +75,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The route carries only the organization id, with no rule id, so the delete targets
             // the organization's blocked domain rules as a whole.
-            return null;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.DeleteBlockedDomainRule(organizationId, ApiUserId));
         }
         #endregion
 
@@ -84,7 +89,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Switching on or off uses its own sub-route and DTO, separate from the full update,
             // so a PUT here never needs the rule values.
-            return null;
+            input.OrganizationId = organizationId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.EnableDisableBlockedDomainRule(input));
         }
         #endregion
 
@@ -99,7 +106,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The route template has an organizationId segment but this action has no parameter
             // for it, so the route value is not bound. The audit reads the organization from the
             // body instead.
-            return null;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.UpdateBlockedDomainRule(input));
         }
         #endregion
 
@@ -111,7 +119,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // There is no ValidateModel here because the only input is the route id, which the int
             // and min(1) constraint already checks.
-            return null;
+            return CreateResponseMessage(exchangeblockedDomainRuleTransaction.GetBlockedDomainRuleDetails(organizationId));
         }
         #endregion
     }

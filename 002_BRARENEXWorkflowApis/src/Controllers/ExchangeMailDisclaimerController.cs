@@ -27,7 +27,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public ExchangeMailDisclaimerController(IUserPermissionsTransaction userPermTransaction,IOrganizationTransaction orgTransaction,
             IExchangeMialDisclaimerTransaction exchangeMialDisclaimerTransaction)
         {
-            
+            this.userPermTransaction = userPermTransaction;
+            this.orgTransaction = orgTransaction;
+            this.exchangeMialDisclaimerTransaction = exchangeMialDisclaimerTransaction;
         }
         #endregion
 
@@ -41,7 +43,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Every disclaimer action audits with the organization id from the route, not one
             // taken from the body.
-            return null;
+            input.OrganizationId = organizationId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeMialDisclaimerTransaction.AddMailDisclaimer(input));
         }
         #endregion
 
@@ -54,7 +58,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Listing is scoped by the route organization, and the query-string criteria only
             // narrow the results within it.
-            return null;
+            searchDto = searchDto ?? new ExchangeMailDisclaimerSearchDto();
+            searchDto.OrganizationId = organizationId;
+            return CreateResponseMessage(exchangeMialDisclaimerTransaction.GetAllMailDisclaimers(searchDto));
         }
         #endregion
 
@@ -67,7 +73,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage DeleteExchangeMailDisclaimer(int organizationId)
         {
             // No disclaimer id is taken, so the delete is addressed by the organization alone.
-            return null;
+            return CreateResponseMessage(exchangeMialDisclaimerTransaction.DeleteMailDisclaimer(organizationId, ApiUserId));
         }
         #endregion
 
@@ -81,7 +87,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The enable and disable PUT uses a separate sub-route, so it does not collide with
             // the full update PUT on the base route.
-            return null;
+            input.OrganizationId = organizationId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeMialDisclaimerTransaction.EnableDisableMailDisclaimer(input));
         }
         #endregion
 
@@ -95,7 +103,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The update takes both the route organization and the body values, and the audit key
             // follows the route organization.
-            return null;
+            input.OrganizationId = organizationId;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(exchangeMialDisclaimerTransaction.UpdateMailDisclaimer(input));
         }
         #endregion
     }

@@ -34,6 +34,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class BlockedDomainsRulePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string RuleName { get; set; }
+        [DataMember] public string SentToScope { get; set; }
+        [DataMember] public string FromAddressMatchesPatterns { get; set; }
+        [DataMember] public string RejectMessageReasonText { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
@@ -190,11 +196,17 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailDisclaimerListPDto
     {
+        [DataMember] public List<ExchangeMailDisclaimerPDto> Disclaimers { get; set; }
     }
 
     [DataContract]
     public class ExchangeMailDisclaimerPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string DisclaimerName { get; set; }
+        [DataMember] public string DisclaimerText { get; set; }
+        [DataMember] public string ApplyIfSentTo { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
@@ -434,6 +446,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class JournalRulePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string JournalingMailbox { get; set; }
+        [DataMember] public string Scope { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
@@ -494,6 +510,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class OrganizationPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
     }
 
     [DataContract]
