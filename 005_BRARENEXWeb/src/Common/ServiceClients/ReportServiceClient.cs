@@ -11,8 +11,8 @@ using BRARENEX.Common.Extensions;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Each report method returns default(T) for its result type and reads none of its parameters,
-    /// so filters, ids and names never change the outcome.
+    /// The reports through the API's reports routes; the owner income, wallet and owner invoice stats
+    /// have no 002 route and stay empty.
     /// </summary>
     public class ReportServiceClient : ServiceClientBase
     {
@@ -23,7 +23,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public QuotaReportModel GetQuotaReport(QuotaReportSearchModel quotaReportSearchModel)
         {
-            return default(QuotaReportModel);
+            return CallApi<QuotaReportModel>("GET reports/quota", quotaReportSearchModel);
         }
 
 
@@ -35,7 +35,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public QuotaReportModel GetAllocatedResourcesQuotaReport(string resourceNames, int userId = 0)
         {
-            return default(QuotaReportModel);
+            return userId > 0
+                ? CallApi<QuotaReportModel>("GET reports/quota/{0}/allocated-resource-report", new { resourceNames }, userId)
+                : CallApi<QuotaReportModel>("GET reports/quota/allocated-resource-report", new { resourceNames });
         }
 
 
@@ -46,15 +48,15 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingReportsModel GetBillingReport(BillingReportSearchModel billingReportSearchModel)
         {
-            return default(BillingReportsModel);
+            return CallApi<BillingReportsModel>("GET reports/billing/customer-report", billingReportSearchModel);
         }
 
         /// <summary>
-        /// The search model is not read; the result is default(UserTaxReportsModel).
+        /// Gets the users' tax report.
         /// </summary>
         public UserTaxReportsModel GetUserTaxReports(UserTaxReportSearchModel userTaxReportSearchModel)
         {
-            return default(UserTaxReportsModel);
+            return CallApi<UserTaxReportsModel>("GET reports/billing/user-tax-reports", userTaxReportSearchModel);
         }
 
         /// <summary>
@@ -77,22 +79,20 @@ namespace BRARENEX.Web.Common.ServiceClients
 
 
         /// <summary>
-        /// Owner-side and user-side billing stats both ignore userId and return their type's
-        /// default.
+        /// Owner-side and user-side billing stats of the user (0: the signed-in one).
         /// </summary>
         public OwnerbillingStatsTowardChildsModel GetOwnerbillingStatsTowardsChild(int userId)
         {
-            return default(OwnerbillingStatsTowardChildsModel);
+            return CallApi<OwnerbillingStatsTowardChildsModel>("GET reports/billing/{0}/child-stats", userId);
         }
 
         public UserbillingStatsTowardOwnerModel GetUserbillingStatsTowardOwner(int userId)
         {
-            return default(UserbillingStatsTowardOwnerModel);
+            return CallApi<UserbillingStatsTowardOwnerModel>("GET reports/billing/{0}/user-stats", userId);
         }
 
         /// <summary>
-        /// Owner and client invoice stats share InvoiceStatsModel and both return its default for
-        /// any userId.
+        /// Owner and client invoice stats share InvoiceStatsModel; only the client's have a 002 route.
         /// </summary>
         public InvoiceStatsModel GetOwnerInvoiceStats(int userId)
         {
@@ -101,7 +101,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public InvoiceStatsModel GetClientInvoiceStats(int userId)
         {
-            return default(InvoiceStatsModel);
+            return CallApi<InvoiceStatsModel>("GET reports/billing/{0}/client-invoice-stats", userId);
         }
 
 
@@ -111,7 +111,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public MailboxStatsReportModel GetExchangeServerMailboxStatsReport(int serverRoleId)
         {
-            return default(MailboxStatsReportModel);
+            return CallApi<MailboxStatsReportModel>("GET reports/exchange/{0}/mailbox", serverRoleId);
         }
 
 
@@ -122,7 +122,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ExchangeMailboxReportListModel
             GetExchangeServerMailboxListReport(MailboxReportSearchModel search)
         {
-            return default(ExchangeMailboxReportListModel);
+            return CallApi<ExchangeMailboxReportListModel>("GET reports/exchange/{0}/mailbox-list", search, search.ServerRoleId);
         }
 
 
@@ -134,7 +134,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public InactiveUserListModel GetInActiveMailboxes(string organizationName, int noOfDays)
         {
-            return default(InactiveUserListModel);
+            return CallApi<InactiveUserListModel>("GET reports/exchange/inactive-mailboxes", new { organizationName, noOfDays });
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeCustomReportModel SaveExchangeCustomReport(ExchangeCustomReportModel exgReportModel)
         {
-            return default(ExchangeCustomReportModel);
+            return CallApi<ExchangeCustomReportModel>("POST reports/exchange/custom-report", exgReportModel);
         }
 
 
@@ -155,7 +155,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel UpdateExgCustomReport(ExchangeCustomReportModel exgReportModel)
         {
-            return default(StatusModel);
+            return CallStatus("PUT reports/exchange/custom-report/{0}", exgReportModel, exgReportModel.Id);
         }
 
 
@@ -166,7 +166,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ExchangeCustomReportsModel GetAllExchangeCustomReports(
             ExchangeCustomReportSearchModel customeReportSearch)
         {
-            return default(ExchangeCustomReportsModel);
+            return CallApi<ExchangeCustomReportsModel>("GET reports/exchange/custom-report", customeReportSearch);
         }
 
 
@@ -177,7 +177,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeCustomReportModel GetCustomReportDetails(int reportId)
         {
-            return default(ExchangeCustomReportModel);
+            return CallApi<ExchangeCustomReportModel>("GET reports/exchange/custom-report/{0}", reportId);
         }
 
 
@@ -188,7 +188,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeGenericReportListModel CreateGenericReport(int reportId)
         {
-            return default(ExchangeGenericReportListModel);
+            return CallApi<ExchangeGenericReportListModel>("GET reports/exchange/custom-report/{0}/view-result", reportId);
         }
 
 
@@ -199,7 +199,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteCustomReport(int reportId)
         {
-            return default(StatusModel);
+            return CallStatus("DELETE reports/exchange/custom-report/{0}", null, reportId);
         }
 
 
@@ -209,7 +209,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ConsumedQuotaReportModel GetConsumedResources()
         {
-            return default(ConsumedQuotaReportModel);
+            return CallApi<ConsumedQuotaReportModel>("GET reports/quota/consumed", null);
         }
 
 
@@ -219,7 +219,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DailyResUsageReportModel GetDailyConsumedResources()
         {
-            return default(DailyResUsageReportModel);
+            return CallApi<DailyResUsageReportModel>("GET reports/quota/daily-consumed", null);
         }
 
 
@@ -229,12 +229,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DailyResUsageReportModel GetMonthlyConsumedResources(int userId = 0)
         {
-            return default(DailyResUsageReportModel);
+            return CallApi<DailyResUsageReportModel>("GET reports/quota/monthly-consumed", new { userId });
         }
 
         public PanelStatsModel GetPanelSummary()
         {
-            return default(PanelStatsModel);
+            return CallApi<PanelStatsModel>("GET reports/panel-summary", null);
         }
 
 
@@ -246,7 +246,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportsListModel GetAllDynamicReports(DynamicReportsSearchModel searchModel)
         {
-            return default(DynamicReportsListModel);
+            return CallApi<DynamicReportsListModel>("GET reports/dynamic-reports", searchModel);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportsModel GetDynamicReportDetail(int reportId)
         {
-            return default (DynamicReportsModel);
+            return CallApi<DynamicReportsModel>("GET reports/dynamic-reports/{0}", reportId);
         }
 
 
@@ -267,7 +267,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportResultModel GetDynamicReport(DynamicReportsSearchModel searchModel)
         {
-            return default (DynamicReportResultModel);
+            return CallApi<DynamicReportResultModel>("GET reports/{0}", searchModel, searchModel.ReportName);
         }
 
 
@@ -278,7 +278,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportsColumnsModel GetDynamicReportColumns(int reportId)
         {
-            return default (DynamicReportsColumnsModel);
+            return CallApi<DynamicReportsColumnsModel>("GET reports/dynamic-reports/{0}/columns", reportId);
         }
 
 
@@ -288,7 +288,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetDailyIncomeStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/incomestats/daily", null);
         }
 
 
@@ -299,7 +299,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportFilterModel AddDynamicReportFilter(DynamicReportFilterModel filterModel)
         {
-            return default (DynamicReportFilterModel);
+            return CallApi<DynamicReportFilterModel>("POST reports/dynamic-reports/{0}/filters", filterModel, filterModel.ReportId);
         }
 
 
@@ -309,7 +309,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetWeeklyIncomeStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/incomestats/weekly", null);
         }
 
 
@@ -319,7 +319,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetMonthlyIncomeStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/incomestats/monthy", null);
         }
 
 
@@ -329,7 +329,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetDailyCashFlowStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/cashflow/daily", null);
         }
 
 
@@ -339,7 +339,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetWeeklyCashFlowStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/cashflow/weekly", null);
         }
 
 
@@ -349,28 +349,28 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public BillingStatsReportModel GetMonthlyCashFlowStats()
         {
-            return default (BillingStatsReportModel);
+            return CallApi<BillingStatsReportModel>("GET reports/billing/cashflow/monthy", null);
         }
 
         /// <summary>
-        /// The search model is ignored; the result is default(BillingFilterReportsModel).
+        /// Gets the billing filter reports.
         /// </summary>
         public BillingFilterReportsModel GetAllBillingFilterReports(BillingFilterReportSearchModel searchModel)
         {
-            return default(BillingFilterReportsModel);
+            return CallApi<BillingFilterReportsModel>("GET reports/billing/filters", searchModel);
         }
 
         /// <summary>
-        /// The filter model is not read; the result is default(BillingFilterReportModel).
+        /// Adds a billing filter report.
         /// </summary>
         public BillingFilterReportModel AddBillingReportFilter(BillingFilterReportModel filterModel)
         {
-            return default(BillingFilterReportModel);
+            return CallApi<BillingFilterReportModel>("POST reports/billing/filters", filterModel);
         }
 
         public BillingFilterReportModel GetBillingReportFilterDetails(int reportId)
         {
-            return default(BillingFilterReportModel);
+            return CallApi<BillingFilterReportModel>("GET reports/billing/filters/{0}", reportId);
         }
 
 
@@ -381,7 +381,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel EditDynamicReportFilter(DynamicReportFilterModel filterModel)
         {
-            return default(StatusModel);
+            return CallStatus("PUT reports/dynamic-reports/{0}/filters/{1}", filterModel, filterModel.ReportId, filterModel.FilterId);
         }
 
 
@@ -393,7 +393,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteDynamicReportFilter(int reportId, int filterId)
         {
-            return default(StatusModel);
+            return CallStatus("DELETE reports/dynamic-reports/{0}/filters/{1}", null, reportId, filterId);
         }
 
 
@@ -404,7 +404,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportFilterListModel GetAllReportFilters(int reportId)
         {
-            return default(DynamicReportFilterListModel);
+            return CallApi<DynamicReportFilterListModel>("GET reports/dynamic-reports/{0}/filters", reportId);
         }
 
 
@@ -416,7 +416,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public DynamicReportFilterModel GetReportFilterDetails(int reportId, int filterId)
         {
-            return default (DynamicReportFilterModel);
+            return CallApi<DynamicReportFilterModel>("GET reports/dynamic-reports/{0}/filters/{1}", null, reportId, filterId);
         }
 
         
@@ -431,21 +431,20 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ExchangeOrganizationOffersReportsModel
             GetOrganizationOffersReport(int organizationId)
         {
-            return default (ExchangeOrganizationOffersReportsModel);
+            return CallApi<ExchangeOrganizationOffersReportsModel>("GET reports/exchange/organization-offers/{0}", organizationId);
         }
 
         /// <summary>
-        /// The message tracking report and the single-message tracking both ignore their search
-        /// models and return their type's default.
+        /// The message tracking report and the single-message tracking.
         /// </summary>
         public MessageTrackingListModel GetMessageTrackingReport(ExchangeMessageTrackingReportSearchModel messageTraceReportSearchModel)
         {
-            return default(MessageTrackingListModel);
+            return CallApi<MessageTrackingListModel>("GET reports/exchange/message-trace-report", messageTraceReportSearchModel);
         }
 
         public TrackingEventListModel GetMessageTracking(ExchangeMessageTrackingSearchModel messageTraceSearchModel)
         {
-            return default(TrackingEventListModel);
+            return CallApi<TrackingEventListModel>("GET reports/exchange/message-trace", messageTraceSearchModel);
         }
     }
 }
