@@ -1,61 +1,30 @@
 using System;
-using System.Configuration;
-using System.Net;
-using System.Text;
-using System.Threading;
 using BRARENEX.Web.Common.ServiceClients;
 using Xunit;
 
 namespace BRARENEX.Tests
 {
     /// <summary>
-    /// The web front end's sold-plan clients against an HttpListener on 127.0.0.1 answering the
-    /// sold-plans routes the way 002 does; the web side runs in an AppDomain of its own (see WebTests).
+    /// The web front end's sold-plan clients against the sold-plans routes answered the way
+    /// 002 does (WebPageHarness).
     /// </summary>
     public class BillingPagesTests : IDisposable
     {
-        private static readonly AppDomain WebDomain = AppDomain.CreateDomain("billing-web", null, new AppDomainSetup
-        {
-            ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-            ConfigurationFile = typeof(BillingPagesTests).Assembly.Location + ".config"
-        });
-
-        private readonly HttpListener _api = new HttpListener();
-
-        private readonly Clients _clients = (Clients)WebDomain.CreateInstanceAndUnwrap(typeof(Clients).Assembly.FullName, typeof(Clients).FullName);
+        private readonly Clients _clients = WebPage.Create<Clients>();
+        private readonly FakeApi _api;
 
         public BillingPagesTests()
         {
-            _api.Prefixes.Add(_clients.ApiBaseUrl);
-            _api.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _api = new FakeApi(_clients, (route, body) => route == "GET /sold-plans/5"
+                ? (200, "{\"SoldPlanId\":5,\"PlanId\":2,\"PlanName\":\"Gold\",\"UserId\":3,\"Price\":12.5,\"State\":\"Active\"}")
+                : (404, "{\"Message\":\"Sold plan not found.\"}"));
         }
 
-        public void Dispose() => _api.Close();
-
-        private void Serve()
-        {
-            while (_api.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = _api.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
-                var found = context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath == "/sold-plans/5";
-                var body = found
-                    ? "{\"SoldPlanId\":5,\"PlanId\":2,\"PlanName\":\"Gold\",\"UserId\":3,\"Price\":12.5,\"State\":\"Active\"}"
-                    : "{\"Message\":\"Sold plan not found.\"}";
-                context.Response.StatusCode = found ? 200 : 404;
-                var answer = Encoding.UTF8.GetBytes(body);
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
-            }
-        }
+        public void Dispose() => _api.Dispose();
 
         /// <summary>The clients' calls, made in the web domain.</summary>
-        public class Clients : MarshalByRefObject
+        public class Clients : WebPage
         {
-            public string ApiBaseUrl => ConfigurationManager.AppSettings["ApiBaseUrl"];
-
             public string SoldPlan(int soldPlanId)
             {
                 var plan = new SoldPlanServiceClient().GetSoldPlanDetail(soldPlanId);

@@ -1,11 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading;
 using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models.Shared;
@@ -15,64 +10,27 @@ namespace BRARENEX.Tests
 {
     /// <summary>
     /// The web front end's configuration pages through ConfigurationController and its client. The
-    /// API is an HttpListener on 127.0.0.1 answering panel-conf/password-complexity the way 002 does
-    /// (GET the section, PUT its values); the web side runs in an AppDomain of its own (see WebTests).
+    /// API answers panel-conf/password-complexity the way 002 does (GET the section, PUT its values;
+    /// WebPageHarness).
     /// </summary>
     public class ConfigurationPagesTests : IDisposable
     {
-        private static readonly AppDomain WebDomain = AppDomain.CreateDomain("configuration-web", null, new AppDomainSetup
-        {
-            ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-            ConfigurationFile = typeof(ConfigurationPagesTests).Assembly.Location + ".config"
-        });
-
-        private readonly HttpListener _api = new HttpListener();
-
-        private readonly Pages _pages = (Pages)WebDomain.CreateInstanceAndUnwrap(typeof(Pages).Assembly.FullName, typeof(Pages).FullName);
-
-        private string _saved;
+        private readonly Pages _pages = WebPage.Create<Pages>();
+        private readonly FakeApi _api;
 
         public ConfigurationPagesTests()
         {
-            _api.Prefixes.Add(_pages.ApiBaseUrl);
-            _api.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _api = new FakeApi(_pages, (route, body) =>
+                route == "PUT /panel-conf/password-complexity" ? (200, "")
+                : route == "GET /panel-conf/password-complexity" ? (200, "{\"Section\":\"Password Complexity Settings\",\"ConfigurationItems\":[{\"SystemName\":\"MinPasswordLength\",\"Value\":\"9\"}],\"Success\":true}")
+                : (404, "{\"Message\":\"not found\"}"));
         }
 
-        public void Dispose() => _api.Close();
-
-        private void Serve()
-        {
-            while (_api.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = _api.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
-                string body = null;
-                if (context.Request.Url.AbsolutePath == "/panel-conf/password-complexity")
-                {
-                    if (context.Request.HttpMethod == "PUT")
-                    {
-                        _saved = new StreamReader(context.Request.InputStream).ReadToEnd();
-                        body = "";
-                    }
-                    else
-                    {
-                        body = "{\"Section\":\"Password Complexity Settings\",\"ConfigurationItems\":[{\"SystemName\":\"MinPasswordLength\",\"Value\":\"9\"}],\"Success\":true}";
-                    }
-                }
-                context.Response.StatusCode = body == null ? 404 : 200;
-                var answer = Encoding.UTF8.GetBytes(body ?? "{\"Message\":\"not found\"}");
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
-            }
-        }
+        public void Dispose() => _api.Dispose();
 
         /// <summary>The pages' actions, called in the web domain.</summary>
-        public class Pages : MarshalByRefObject
+        public class Pages : WebPage
         {
-            public string ApiBaseUrl => ConfigurationManager.AppSettings["ApiBaseUrl"];
-
             public string PasswordComplexitySection()
             {
                 var result = new ConfigurationController().GetAuthSettingSection("PasswordComplexity");
@@ -92,7 +50,7 @@ namespace BRARENEX.Tests
             Assert.Equal("_PasswordComplexitySettings MinPasswordLength=9", _pages.PasswordComplexitySection());
 
             Assert.Equal("{ success = True, responseText = The settings were saved. }", _pages.SavePasswordComplexity(new Dictionary<string, string> { { "MinPasswordLength", "12" } }));
-            Assert.Contains("\"SystemName\":\"MinPasswordLength\",\"Value\":\"12\"", _saved);
+            Assert.Contains("\"SystemName\":\"MinPasswordLength\",\"Value\":\"12\"", Assert.Single(_api.Bodies("PUT")));
             Assert.Equal("nothing", _pages.SavePasswordComplexity(null));
         }
     }

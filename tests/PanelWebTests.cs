@@ -1,10 +1,5 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Text;
-using System.Threading;
-using System.Configuration;
 using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models.Diagnostic;
@@ -15,59 +10,27 @@ namespace BRARENEX.Tests
 {
     /// <summary>
     /// The web front end's diagnostic and trigger pages through their controllers and API clients.
-    /// The API is an HttpListener on 127.0.0.1 answering the diagnostic/* and exchange/triggers
-    /// routes the way 002 does; the web side runs in an AppDomain of its own (see WebTests).
+    /// The API answers the diagnostic/* and exchange/triggers routes the way 002 does
+    /// (WebPageHarness).
     /// </summary>
     public class PanelWebTests : IDisposable
     {
-        private static readonly AppDomain WebDomain = AppDomain.CreateDomain("panel-web", null, new AppDomainSetup
-        {
-            ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
-            ConfigurationFile = typeof(PanelWebTests).Assembly.Location + ".config"
-        });
-
-        private readonly HttpListener _api = new HttpListener();
-
-        private readonly Pages _pages = (Pages)WebDomain.CreateInstanceAndUnwrap(typeof(Pages).Assembly.FullName, typeof(Pages).FullName);
+        private readonly Pages _pages = WebPage.Create<Pages>();
+        private readonly FakeApi _api;
 
         public PanelWebTests()
         {
-            _api.Prefixes.Add(_pages.ApiBaseUrl);
-            _api.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            _api = new FakeApi(_pages, (route, body) =>
+                route == "GET /diagnostic/database-info" ? (200, "{\"DiagnosticItems\":[{\"Heading\":\"Database\",\"Items\":[{\"ComponentName\":\"MariaDB\",\"Status\":\"OK\",\"Description\":\"brarenex\"}]}]}")
+                : route == "GET /exchange/triggers" ? (200, "{\"Triggers\":[{\"TriggerId\":7,\"TriggerName\":\"on-mailbox\",\"TriggerEntityId\":2,\"EntityName\":\"Mailbox\"}],\"TotalRecords\":1}")
+                : (404, "{\"Message\":\"not found\"}"));
         }
 
-        public void Dispose() => _api.Close();
-
-        private void Serve()
-        {
-            while (_api.IsListening)
-            {
-                HttpListenerContext context;
-                try { context = _api.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
-                string body = null;
-                switch (context.Request.Url.AbsolutePath)
-                {
-                    case "/diagnostic/database-info":
-                        body = "{\"DiagnosticItems\":[{\"Heading\":\"Database\",\"Items\":[{\"ComponentName\":\"MariaDB\",\"Status\":\"OK\",\"Description\":\"brarenex\"}]}]}";
-                        break;
-                    case "/exchange/triggers":
-                        body = "{\"Triggers\":[{\"TriggerId\":7,\"TriggerName\":\"on-mailbox\",\"TriggerEntityId\":2,\"EntityName\":\"Mailbox\"}],\"TotalRecords\":1}";
-                        break;
-                }
-                context.Response.StatusCode = body == null ? 404 : 200;
-                var answer = Encoding.UTF8.GetBytes(body ?? "{\"Message\":\"not found\"}");
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
-            }
-        }
+        public void Dispose() => _api.Dispose();
 
         /// <summary>The pages' actions, called in the web domain.</summary>
-        public class Pages : MarshalByRefObject
+        public class Pages : WebPage
         {
-            public string ApiBaseUrl => ConfigurationManager.AppSettings["ApiBaseUrl"];
-
             /// <summary>A diagnostic section: its view, then heading and first item.</summary>
             public string DiagnosticSection(bool failing)
             {
