@@ -96,5 +96,25 @@ namespace BRARENEX.Tests
             Assert.Empty(Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url))["MailDisclaimers"]);
             Expect(HttpStatusCode.BadGateway, Send(HttpMethod.Delete, url));
         }
+
+        [Fact]
+        public void Host_adds_disables_and_deletes_a_transport_rule_and_a_taken_name_is_refused()
+        {
+            var org = NewOrganization();
+            var input = "{\"OrganizationId\":" + org.Id + ",\"TransportRuleName\":\"tag\",\"TransportRuleConditionsList\":{\"TransportRuleConditions\":[{\"CmdParam\":\"-SentTo\",\"Value\":\"a@x.example\"}]},"
+                + "\"TransportRuleActionsList\":{\"TransportRuleActions\":[{\"CmdParam\":\"-PrependSubject\",\"Value\":\"[x]\"}]}}";
+
+            var id = (int)Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/transport-rules", input))["TransportRuleId"];
+            Assert.Contains("already exists", Send(HttpMethod.Post, "exchange/transport-rules", input).Content.ReadAsStringAsync().Result);
+            Assert.Equal("tag", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/transport-rules/rules-list?OrganizationId=" + org.Id))["ExchangeTransportRules"][0]["TransportRuleName"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, "exchange/transport-rules/" + id, "{\"RuleState\":false}"));
+            var details = Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/transport-rules/" + id + "/rules-details"));
+            Assert.True((bool)details["IsDisabled"]);
+            Assert.Equal("-PrependSubject", (string)details["TransportRuleActionsList"]["TransportRuleActions"][0]["CmdParam"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/transport-rules/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Put, "exchange/transport-rules/" + id, "{\"RuleState\":true}").StatusCode);
+        }
     }
 }

@@ -1,5 +1,5 @@
 // The Exchange agent's stand-in, mail flow (see Program.cs and Agents.cs): the rules of each
-// organization that the mail-flow jobs command (blocked-domain rule, disclaimer, journal rule),
+// organization that the mail-flow jobs command (blocked-domain rule, disclaimer, transport rules),
 // kept in memory by organization name like the rest of the agent.
 using System;
 using System.Collections.Generic;
@@ -87,6 +87,33 @@ namespace Agents
 
         public StatusPDto RemoveOrganizationDisclaimer(OrganizationPDto orgPdto) =>
             RemoveRule(_disclaimers, orgPdto.OrganizationName, "disclaimer");
+
+        #endregion
+
+        #region Transport (mail-flow) rules, by organization and rule name
+
+        readonly Dictionary<string, ExchangeMailflowPDto> _mailflowRules = Names.Map<ExchangeMailflowPDto>();
+
+        static string RuleKey(ExchangeMailflowPDto rule) => rule.OrganizationName + "\\" + rule.Name;
+
+        public ExchangeMailflowPDto CreateMailflowRule(ExchangeMailflowPDto mailflowRule)
+        {
+            if (!_organizations.ContainsKey(mailflowRule.OrganizationName ?? ""))
+                throw new InvalidOperationException("Organization " + mailflowRule.OrganizationName + " does not exist");
+            if (string.IsNullOrEmpty(mailflowRule.Name) || _mailflowRules.ContainsKey(RuleKey(mailflowRule)))
+                throw new InvalidOperationException("Transport rule " + mailflowRule.Name + " already exists or has no name");
+            _mailflowRules[RuleKey(mailflowRule)] = mailflowRule;
+            return mailflowRule;
+        }
+
+        public ExchangeMailflowPDto GetMailflowRule(ExchangeMailflowPDto mailflowRule) =>
+            _mailflowRules.TryGetValue(RuleKey(mailflowRule), out var rule) ? rule : throw new InvalidOperationException("Transport rule " + mailflowRule.Name + " does not exist");
+
+        public StatusPDto EnableDisableMailFlowRule(ExchangeMailflowPDto mailflowRule) =>
+            ChangeRule(_mailflowRules, RuleKey(mailflowRule), rule => rule.Enabled = mailflowRule.Enabled, "transport rule");
+
+        public StatusPDto DeleteMailflowRule(ExchangeMailflowPDto mailflowRule) =>
+            RemoveRule(_mailflowRules, RuleKey(mailflowRule), "transport rule");
 
         #endregion
     }

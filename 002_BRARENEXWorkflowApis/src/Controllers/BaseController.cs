@@ -145,6 +145,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
+        protected ApiUserContext UserSubscription { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
 
@@ -259,6 +260,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>The one response builder; the others are its names in the controllers' dialects.</summary>
         protected HttpResponseMessage CreateHttpResponse(HttpStatusCode code = HttpStatusCode.OK, object response = null)
         {
+            if (response is HttpResponseMessage message)
+            {
+                return message;
+            }
             return response == null ? Request.CreateResponse(code) : Request.CreateResponse(code, response);
         }
 

@@ -56,7 +56,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
       if (!UserPermissions.IsAdmin && transRuleDetails.OrganizationId != Identity.OrganizationId)
         return CreateHttpResponse(HttpStatusCode.Forbidden);
       var organization = _organizationTransaction.GetById(transRuleDetails.OrganizationId.Value);
-        if (organization.GroupPolicyContainer.IsNullOrWhiteSpace() && !UserPermissions.IsAdmin)
+        if (string.IsNullOrWhiteSpace(organization.OuPath) && !UserPermissions.IsAdmin)
           return CreateHttpResponse(HttpStatusCode.NotAcceptable, response: "Sorry, this organization\'s unit is missing. Please contact your system administrator.");
       var activeDirectoryServer = _serversTransaction.GetServerRoleBy((int)RoleType.ActiveDirectory);
       return CreateHttpResponse(response: _exchangeTransportRuleTransaction.AddExchangeTransRule(
@@ -70,7 +70,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
       [FromUri]ExchangeTransRuleSearchDto searchDetails)
     {
       return CreateHttpResponse(HttpStatusCode.OK,
-        response: _exchangeTransportRuleTransaction.ListExchangeTransRules(searchDetails));
+        response: _exchangeTransportRuleTransaction.ListExchangeTransportRules(searchDetails));
     }
 
     [Audit("ExchangeTransportRule", "DeleteExchangeTransportRules", "transportRuleId", "")]
@@ -79,7 +79,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
     public HttpResponseMessage DeleteExchangeTransportRules(int transportRuleId)
     {
       var exchangeTransportRule =
-        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.Value);
+        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.GetValueOrDefault());
       if (!UserPermissions.IsAdmin && exchangeTransportRule?.OrganizationId != Identity.OrganizationId)
         return CreateHttpResponse(HttpStatusCode.Forbidden);
 
@@ -97,12 +97,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         return CreateHttpResponse(HttpStatusCode.Forbidden);
 
       var exchangeTransportRule =
-        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.Value);
+        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.GetValueOrDefault());
 
       if (!UserPermissions.IsAdmin && exchangeTransportRule?.OrganizationId != Identity.OrganizationId)
         return CreateHttpResponse(HttpStatusCode.Forbidden);
 
-      if (exchangeTransportRule.IsNull())
+      if (exchangeTransportRule == null)
         return CreateHttpResponse(HttpStatusCode.NotFound);
 
       if (exchangeTransportRule.IsDefault)
@@ -119,7 +119,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         return CreateHttpResponse(HttpStatusCode.Forbidden);
 
       var exchangeTransportRule =
-        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.Value);
+        _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.GetValueOrDefault());
       if (!UserPermissions.IsAdmin && exchangeTransportRule?.OrganizationId != Identity.OrganizationId)
         return CreateHttpResponse(HttpStatusCode.Forbidden);
 
@@ -130,7 +130,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
     public HttpResponseMessage GetAllConditionDependencies()
     {
       return CreateHttpResponse(HttpStatusCode.OK,
-        response: _exchangeTransportRuleTransaction.GetAllConditionsDependencies());
+        response: _exchangeTransportRuleTransaction.GetAllConditionDependencies());
     }
   }
 }

@@ -57,6 +57,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public OrganizationDto GetOrganizationDetails(int organizationId) => Details(organizationId, null, 0);
 
+        public Organization GetById(int organizationId) => OrganizationDirectory.Find(organizationId);
+
+        public Organization GetAdminOrganization()
+        {
+            var uow = new UnitOfWork();
+            var hosts = uow.Repository<User>().Where(x => x.IsHost == true).Select(x => x.Id).ToList();
+            return uow.Repository<Organization>().Where(x => hosts.Contains(x.OwnerId)).OrderBy(x => x.Id).FirstOrDefault();
+        }
+
         public OrganizationDto GetOrganizationDetails(int organizationId, string roleName) => Details(organizationId, roleName, 0);
 
         public OrganizationDto GetOrganizationDetails(int apiUserId, int organizationId) => Details(organizationId, null, apiUserId);

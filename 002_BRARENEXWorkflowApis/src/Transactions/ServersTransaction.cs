@@ -346,6 +346,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return setting == null ? Fail(new ServerRoleDto(), HttpStatusCode.NotFound, RoleNotFound) : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
         }
 
+        public ServerRoleDto GetServerRoleBy(int roleId)
+        {
+            var setting = Settings().FirstOrDefault(x => x.ServerRoleId == roleId);
+            return setting == null ? null : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
+        }
+
         /// <summary>The name of a server role, null when there is none with that id.</summary>
         public string GetRoleNameByRoleId(int userId, int roleId)
         {

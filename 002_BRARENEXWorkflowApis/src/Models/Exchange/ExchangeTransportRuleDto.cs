@@ -7,9 +7,12 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
     {
         public int TransportRuleId { get; set; }
         public string TransportRuleName { get; set; }
-        public int OrganizationId { get; set; }
+        public int? OrganizationId { get; set; }
         public int ServerRoleId { get; set; }
         public bool IsDisabled { get; set; }
+        /// <summary>The state asked for when enabling or disabling: true enables the rule.</summary>
+        public bool RuleState { get; set; }
+        public bool IsDefault { get; set; }
         public int Priority { get; set; }
         public bool IsSevertyLevel { get; set; }
         public string SevertyLevel { get; set; }

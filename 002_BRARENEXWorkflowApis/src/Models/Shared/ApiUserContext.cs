@@ -44,6 +44,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         /// <summary>The host or a user of the Admin role.</summary>
         public bool IsAdmin { get; set; }
+        /// <summary>No address restriction of the panel is kept: a signed-in request is allowed from where it comes.</summary>
+        public bool IsIpAccessAllowed => true;
 
         /// <summary>The user's first organization, null when it belongs to none.</summary>
         public int? OrganizationId { get; set; }

@@ -1,4 +1,7 @@
+using System;
+using System.Net.Http;
 using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
@@ -23,5 +26,15 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto EnableDisableMailFlowRule(ExchangeTransportRuleDto transRuleDetails);
         ExchangeTransportRuleDto GetExchangeTransportRuleDetails(int transportRuleId);
         ExchangeTransRuleCondDependencyListDto GetAllConditionDependencies();
+        /// <summary>
+        /// Adds the rule; a refusal is answered through notAcceptable.
+        /// </summary>
+        object AddExchangeTransRule(ExchangeTransportRuleDto transRuleDetails, ApiUserContext userPermissions, ServerRoleDto activeDirectoryServer, Func<string, HttpResponseMessage> notAcceptable);
+        /// <summary>
+        /// The rule, null when there is none (organizationId 0: of any organization).
+        /// </summary>
+        ExchangeTransportRuleDto GetExchangeTransportRuleBy(int transportRuleId, int organizationId);
+        StatusDto DeleteExchangeTransportRule(int transportRuleId, ApiUserContext userPermissions);
+        StatusDto EnableDisableMailFlowRule(ExchangeTransportRuleDto transRuleDetails, bool ruleState, int apiUserId, ApiUserContext userPermissions);
     }
 }

@@ -34,6 +34,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         OrganizationDto GetOrganizationDetails(int organizationId);
 
+        /// <summary>The organization's row, null when there is none.</summary>
+        BRARENEX.DAL.Entities.Organization GetById(int organizationId);
+
+        /// <summary>The first organization that a host administrator owns.</summary>
+        BRARENEX.DAL.Entities.Organization GetAdminOrganization();
+
         StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
 
         /// <summary>

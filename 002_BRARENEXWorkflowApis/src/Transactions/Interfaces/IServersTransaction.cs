@@ -57,6 +57,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ServerRoleDto GetServerRoleDetails(int serverRoleId);
 
+        /// <summary>The first server holding the role, null when none does.</summary>
+        ServerRoleDto GetServerRoleBy(int roleId);
+
         StatusDto UpdateServerCredentials(ServerUpdateDto updateServerDto);
 
         string GetRoleNameByRoleId(int userId, int roleId);

@@ -321,6 +321,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailflowPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public int Priority { get; set; }
+        [DataMember] public bool Enabled { get; set; }
+        [DataMember] public string Comment { get; set; }
+        [DataMember] public List<string> Parameters { get; set; }
     }
 
     [DataContract]
