@@ -47,6 +47,32 @@ namespace BRARENEX.Tests
             }
         }
 
+        protected static void Expect(HttpStatusCode status, HttpResponseMessage response)
+        {
+            Assert.True(response.StatusCode == status, response.StatusCode + ": " + response.Content?.ReadAsStringAsync().Result);
+        }
+
+        protected static JObject Body(HttpResponseMessage response)
+        {
+            return JObject.Parse(response.Content.ReadAsStringAsync().Result);
+        }
+
+        /// <summary>An Exchange organization of the recorded server with a mail domain, made on its agent.</summary>
+        protected Organization NewOrganization(out string domain)
+        {
+            var name = "org-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            domain = name + ".example";
+            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
+            Assert.True(exchange.CreateVirtualOrganization(new ExchangeOrganizationPDto { OrganizationName = name }).IsSucceed);
+            Assert.True(exchange.AddOrganizationMailDomain(new ExchangeMailDomainPDto { OrganizationName = name, DomainName = domain }).IsSucceed);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var org = new UnitOfWork().Repository<Organization>().Add(new Organization { SystemName = name, DisplayName = name, OrganizationType = "Exchange", ServerRoleId = _role.Id, CreatedDate = DateTime.Now });
+                scope.Complete();
+                return org;
+            }
+        }
+
         protected HttpResponseMessage Send(HttpMethod method, string url, string json = null)
         {
             var request = new HttpRequestMessage(method, url);
@@ -69,31 +95,6 @@ namespace BRARENEX.Tests
         {
         }
 
-        private static void Expect(HttpStatusCode status, HttpResponseMessage response)
-        {
-            Assert.True(response.StatusCode == status, response.StatusCode + ": " + response.Content?.ReadAsStringAsync().Result);
-        }
-
-        private static JObject Body(HttpResponseMessage response)
-        {
-            return JObject.Parse(response.Content.ReadAsStringAsync().Result);
-        }
-
-        /// <summary>An Exchange organization of the recorded server with a mail domain, made on its agent.</summary>
-        private Organization NewOrganization(out string domain)
-        {
-            var name = "org-" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            domain = name + ".example";
-            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
-            Assert.True(exchange.CreateVirtualOrganization(new ExchangeOrganizationPDto { OrganizationName = name }).IsSucceed);
-            Assert.True(exchange.AddOrganizationMailDomain(new ExchangeMailDomainPDto { OrganizationName = name, DomainName = domain }).IsSucceed);
-            using (var scope = new UnitOfWorkScope())
-            {
-                var org = new UnitOfWork().Repository<Organization>().Add(new Organization { SystemName = name, DisplayName = name, OrganizationType = "Exchange", ServerRoleId = _role.Id, CreatedDate = DateTime.Now });
-                scope.Complete();
-                return org;
-            }
-        }
 
         [Fact]
         public void Host_creates_a_room_mailbox_with_a_booking_policy_and_its_address_is_not_taken_twice()

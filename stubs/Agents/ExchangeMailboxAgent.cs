@@ -131,6 +131,7 @@ namespace Agents
             public ResourceMailboxPropertiesPDto Resource = new ResourceMailboxPropertiesPDto();
             public bool Enabled = true;
             public readonly Dictionary<string, string> PstRequests = Names.Map<string>();
+            public byte[] Photo;
 
             public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
         }
@@ -379,6 +380,28 @@ namespace Agents
 
         public StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto) =>
             Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => m.PstRequests.Remove(pDto.RequestType ?? "") ? null : "The mailbox has no " + pDto.RequestType + " request");
+
+        #endregion
+
+        #region The user photo of a mailbox
+
+        public ExchangeMailboxUserPhotoPdto SetUserPhoto(ExchangeMailboxUserPhotoPdto pDto)
+        {
+            if (pDto.Picture == null || pDto.Picture.Length == 0)
+                throw new InvalidOperationException("No picture given");
+            var status = Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => { m.Photo = pDto.Picture; return null; });
+            return status.IsSucceed ? pDto : throw new InvalidOperationException(string.Join("; ", status.Errors));
+        }
+
+        /// <summary>The photo of the mailbox; its Picture is null when it has none.</summary>
+        public ExchangeMailboxUserPhotoPdto GetUserPhoto(ExchangeMailboxUserPhotoPdto pDto)
+        {
+            pDto.Picture = Find(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }).Photo;
+            return pDto;
+        }
+
+        public StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => { var had = m.Photo != null; m.Photo = null; return had ? null : "The mailbox has no photo"; });
 
         #endregion
     }

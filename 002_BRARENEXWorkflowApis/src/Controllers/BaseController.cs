@@ -76,6 +76,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected int PanelUserId { get { return ConditionalApiUserId; } }
         protected int OwnerId { get { return ApiUserOwnerId; } }
         protected int GetConditionalApiUserId() { return ConditionalApiUserId; }
+        protected Models.User.UserDto UserDto { get { return Request.GetApiUser(); } }
         /// <summary>
         /// The user the caller acts for: 0 when none is named (null), the named one when it is the
         /// caller or the caller is the host, else the caller.
@@ -338,6 +339,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage HandleResponse(object result)
         {
             return result == null ? SendNotFoundResponse() : CreateHttpResponse(HttpStatusCode.OK, result);
+        }
+
+        /// <summary>A new password of 16 letters, digits and signs, with one of each kind.</summary>
+        protected static string GetRandomPassword()
+        {
+            const string upper = "ABCDEFGHJKLMNPQRSTUVWXYZ", lower = "abcdefghijkmnopqrstuvwxyz", digits = "23456789", signs = "!@#$%*-_";
+            var bytes = new byte[16];
+            using (var random = System.Security.Cryptography.RandomNumberGenerator.Create())
+                random.GetBytes(bytes);
+            var sets = new[] { upper, lower, digits, signs };
+            return new string(bytes.Select((b, i) => { var set = sets[i < 4 ? i : b % 4]; return set[b % set.Length]; }).ToArray());
         }
 
         /// <summary>Answers with the HTTP status the StatusDto's code names (200 or 400 by its Success when it names none).</summary>

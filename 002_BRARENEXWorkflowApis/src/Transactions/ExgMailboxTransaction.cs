@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using System.Threading.Tasks;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.DAL.Core;
@@ -140,6 +141,46 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return Ok(new ExgMailboxesDto { Mailboxes = page.Select(x => ToDto(x, null)).ToList(), TotalRecords = rows.Count }, null);
             }
         }
+
+        /// <summary>The mailbox, or null when there is none or the user reaches not its organization.</summary>
+        public Task<ExgMailboxDto> GetExgMailboxDetailsAsync(int exgMailboxId, int apiUserId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var row = uow.Repository<ExgMailbox>().Get(exgMailboxId);
+                var reached = row != null && Reaches(uow, apiUserId, row.OrganizationId);
+                scope.Complete();
+                return Task.FromResult(reached ? ToDto(row, null) : null);
+            }
+        }
+
+        /// <summary>The mailboxes of the organization, none when the user reaches not the organization.</summary>
+        public Task<ExgMailboxesDto> GetAllExgMailboxsAsync(int apiUserId, ExgMailboxSearchDto searchDetails)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var reached = Reaches(new UnitOfWork(), apiUserId, searchDetails.OrganizationId);
+                scope.Complete();
+                return Task.FromResult(reached ? GetAllExgMailboxes(searchDetails) : Ok(new ExgMailboxesDto { Mailboxes = new List<ExgMailboxDto>() }, null));
+            }
+        }
+
+        internal static bool Reaches(int apiUserId, int organizationId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var reached = Reaches(new UnitOfWork(), apiUserId, organizationId);
+                scope.Complete();
+                return reached;
+            }
+        }
+
+        /// <summary>The host reaches every organization; another user those it owns or belongs to.</summary>
+        private static bool Reaches(UnitOfWork uow, int apiUserId, int organizationId) =>
+            uow.Repository<User>().Any(u => u.Id == apiUserId && u.IsHost == true)
+            || uow.Repository<Organization>().Any(o => o.Id == organizationId && o.OwnerId == apiUserId)
+            || uow.Repository<UserOrganizations>().Any(o => o.UserId == apiUserId && o.OrganizationId == organizationId);
 
         public ExgMailboxesDto GetMailboxDetailsByName(string mailboxUserName)
         {

@@ -93,5 +93,17 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
             return base.Channel.CancelPSTRequest(pDto);
         }
 
+        public ExchangeMailboxUserPhotoPdto SetUserPhoto(ExchangeMailboxUserPhotoPdto pDto) {
+            return base.Channel.SetUserPhoto(pDto);
+        }
+
+        public ExchangeMailboxUserPhotoPdto GetUserPhoto(ExchangeMailboxUserPhotoPdto pDto) {
+            return base.Channel.GetUserPhoto(pDto);
+        }
+
+        public StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto) {
+            return base.Channel.RemoveUserPhoto(pDto);
+        }
+
     }
 }

@@ -71,5 +71,14 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/CancelPSTRequest", ReplyAction="http://tempuri.org/IExchangeServerService/CancelPSTRequestResponse")]
         StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/SetUserPhoto", ReplyAction="http://tempuri.org/IExchangeServerService/SetUserPhotoResponse")]
+        ExchangeMailboxUserPhotoPdto SetUserPhoto(ExchangeMailboxUserPhotoPdto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetUserPhoto", ReplyAction="http://tempuri.org/IExchangeServerService/GetUserPhotoResponse")]
+        ExchangeMailboxUserPhotoPdto GetUserPhoto(ExchangeMailboxUserPhotoPdto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/RemoveUserPhoto", ReplyAction="http://tempuri.org/IExchangeServerService/RemoveUserPhotoResponse")]
+        StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto);
+
     }
 }

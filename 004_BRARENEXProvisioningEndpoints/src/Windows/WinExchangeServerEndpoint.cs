@@ -1133,17 +1133,17 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public ExchangeMailboxUserPhotoPdto SetUserPhoto(ExchangeMailboxUserPhotoPdto pDto)
         {
-            return null;
+            return client.SetUserPhoto(pDto);
         }
 
         public ExchangeMailboxUserPhotoPdto GetUserPhoto(ExchangeMailboxUserPhotoPdto pDto)
         {
-            return null;
+            return client.GetUserPhoto(pDto);
         }
 
         public StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto)
         {
-            return null;
+            return client.RemoveUserPhoto(pDto);
         }
 
         /// <summary>

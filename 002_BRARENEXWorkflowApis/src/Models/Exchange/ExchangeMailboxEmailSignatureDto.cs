@@ -15,6 +15,10 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         [NonZero]
         public int MailBoxId { get; set; }
 
+        /// <summary>MailBoxId under the name the mailbox jobs read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int MailboxId { get => MailBoxId; set => MailBoxId = value; }
+
         /// <summary>
         /// Gets or sets the signature html
         /// </summary>

@@ -1,3 +1,4 @@
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -36,6 +37,14 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public int OwnerId { get; set; }
         [IgnoreDataMember]
         public int ApiUserId { get; set; }
+
+        /// <summary>The mailbox's identity on its server under the name the mailbox jobs read.</summary>
+        [JsonIgnore]
+        public string TargetResourceId => ResourceId;
+
+        /// <summary>-1 or 2 when the mailbox is deleted; a recorded mailbox is not (deleted ones are dropped).</summary>
+        [JsonIgnore]
+        public int MailboxStatus { get; set; }
     }
 
     public class ExgMailboxesDto : StatusDto
@@ -91,6 +100,7 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public string ArchiveName { get; set; }
         public string ArchiveQuota { get; set; }
         public bool IsEnabled { get; set; }
+        public string ArchiveGuid { get; set; }
     }
 
     public class ExchangeArchiveMailboxListDto : StatusDto
@@ -125,6 +135,12 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public int MailboxId { get; set; }
         [Required]
         public string Password { get; set; }
+        public string ResourceId { get; set; }
+        public bool MustChangePasswordOnNextLogon { get; set; }
+        public bool DisablePasswordResetPolicy { get; set; }
+
+        /// <summary>Password under the name the mailbox jobs bind.</summary>
+        public string NewPassword { get => Password; set => Password = value; }
     }
 
     public class UserMailboxAdvancedPropertiesDto : StatusDto
@@ -157,6 +173,7 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public int MailboxId { get; set; }
         [Required]
         public string EmailAddress { get; set; }
+        public List<string> ResourceId { get; set; }
     }
 
     public class SetPrimaryEmailAddressDto
@@ -171,6 +188,12 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public int MailboxId { get; set; }
         public string ForwardingAddress { get; set; }
         public bool DeliverToMailboxAndForward { get; set; }
+
+        /// <summary>The forwarding as the mailbox jobs bind it: to a recipient's address, or (IsForwardSet) to an outside SMTP address, kept too when DeliverToBoth.</summary>
+        public bool IsForwardSet { get; set; }
+        public string EmailAddress { get; set; }
+        public bool DiscardMailOnEN { get; set; }
+        public bool DeliverToBoth { get; set; }
     }
 
     public class ExchangeMailboxStatsDto : StatusDto
@@ -208,6 +231,7 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
     {
         public int MailboxId { get; set; }
         public DateTime? AccountExpiryDate { get; set; }
+        public bool? IsAccntExpirySet { get; set; }
     }
 
     public class PolicyUserListDto : StatusDto

@@ -14,6 +14,7 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int OwnerId { get; set; }
         public bool IsActivated { get; set; }
         public string ActiveSyncMailboxPolicy { get; set; }
+        public string ResourceId { get; set; }
     }
 
     public class GetExgMailboxASyncPolicyDto : StatusDto

@@ -65,6 +65,15 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public List<string> Errors { get; set; }
+
+        /// <summary>Message under the name the mailbox jobs answer with.</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string StatusMessage { get => Message; set => Message = value; }
+
+        /// <summary>The reference of the queued operation that carries the job on, when one does.</summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string ReferenceNumber { get; set; }
     }
 
     public class SyncStatusDto : StatusDto

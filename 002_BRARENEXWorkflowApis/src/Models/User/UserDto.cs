@@ -5,6 +5,10 @@ namespace BRARENEX.Workflow.Apis.Models.User
     {
         public int UserId { get; set; }
 
+        /// <summary>UserId under the name the mailbox jobs read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id => UserId;
+
         public string UserName { get; set; }
 
         public int RoleId { get; set; }

@@ -27,6 +27,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         MailboxActiveSyncSettingsDto GetExgMailboxASyncPolicy(GetExgMailboxASyncPolicyDto mbxASync);
 
         ExgMailboxesDto GetMailboxDetailsByName(string mailboxUserName);
+        ExgMailboxDto SetMailboxStatus(int exgMailboxId, bool enabled);
+        System.Threading.Tasks.Task<ExgMailboxDto> GetExgMailboxDetailsAsync(int exgMailboxId, int apiUserId);
+        System.Threading.Tasks.Task<ExgMailboxesDto> GetAllExgMailboxsAsync(int apiUserId, ExgMailboxSearchDto searchDetails);
 
         //Archive Mailbox Settings
         ExchangeArchiveMailboxDto AddArchiveMailbox(CreateArchiveMailboxDto arcMbxDet);

@@ -299,6 +299,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeMailboxUserPhotoPdto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public byte[] Picture { get; set; }
     }
 
     [DataContract]

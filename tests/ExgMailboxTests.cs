@@ -1,0 +1,66 @@
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>The API's user mailboxes (exchange/mailboxes) as the host, on a recorded Exchange server whose agent is the stand-in.</summary>
+    public class ExgMailboxTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public ExgMailboxTests() : base("exgmbx-")
+        {
+        }
+
+        private static readonly HttpMethod Put = new HttpMethod("PUT");
+
+        private int Add(int organizationId, string user, string domain, HttpStatusCode expected = HttpStatusCode.OK)
+        {
+            Expect(expected, Send(HttpMethod.Post, "exchange/mailboxes", "{\"OrganizationId\":" + organizationId + ",\"DisplayName\":\"" + user + "\",\"UserName\":\"" + user + "\",\"DomainName\":\"" + domain + "\",\"Password\":\"Pass-word1\",\"MailboxType\":\"UserMailbox\"}"));
+            var list = Body(Send(HttpMethod.Get, "exchange/mailboxes?OrganizationId=" + organizationId));
+            return (int)list["Mailboxes"].Single(x => (string)x["UserName"] == user)["Id"];
+        }
+
+        [Fact]
+        public void Host_creates_changes_disables_and_deletes_a_user_mailbox_and_its_address_is_not_taken_twice()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "ann", domain);
+            Add(org.Id, "ann", domain, HttpStatusCode.Conflict);
+            var other = Add(org.Id, "bob", domain);
+            var url = "exchange/mailboxes/" + id;
+
+            Expect(HttpStatusCode.OK, Send(Put, url + "/general-properties", "{\"DisplayName\":\"Ann Bell\"}"));
+            Assert.Equal("Ann Bell", (string)Body(Send(HttpMethod.Get, url + "/general-properties"))["DisplayName"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url + "/email-addresses", "{\"EmailAddress\":\"a.bell@" + domain + "\"}"));
+            Assert.Contains("a.bell@" + domain, Body(Send(HttpMethod.Get, url + "/email-addresses"))["EmailAddresses"].Select(x => (string)x));
+
+            Expect(HttpStatusCode.OK, Send(Put, url + "/send-as-permissions", "{\"ExchangeRecipients\":[{\"EmailAddress\":\"bob@" + domain + "\"}]}"));
+            Expect(HttpStatusCode.OK, Send(Put, url + "/forwarding-address", "{\"IsForwardSet\":true,\"EmailAddress\":\"desk@example.org\",\"DeliverToBoth\":true}"));
+            Assert.Equal("desk@example.org", (string)Body(Send(HttpMethod.Get, url + "/forwarding-address"))["ForwardingAddress"]);
+            Expect(HttpStatusCode.OK, Send(Put, url + "/litigation-hold", "{\"LitigationHoldEnabled\":true}"));
+            Assert.True((bool)Body(Send(HttpMethod.Get, url + "/litigation-hold"))["LitigationHoldEnabled"]);
+            Assert.Equal(0, (int)Body(Send(HttpMethod.Get, url + "/stats"))["ItemCount"]);
+
+            Expect(HttpStatusCode.OK, Send(Put, url + "/enable-disable", "{\"MailboxAccountStatus\":false}"));
+            Assert.False((bool)Body(Send(HttpMethod.Get, url))["Mailbox"]["MailboxAccountStatus"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url));
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, url));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + other));
+        }
+
+        [Fact]
+        public void A_mailboxs_photo_is_set_read_and_removed_once()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "cat", domain);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/set-userphoto", "{\"MailboxId\":" + id + ",\"PictuureBytes\":\"AQID\"}"));
+            Assert.Equal("AQID", (string)Body(Send(HttpMethod.Get, "exchange/mailboxes/" + id + "/get-userphoto"))["PictuureBytes"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
+        }
+    }
+}
