@@ -84,6 +84,17 @@ namespace BRARENEX.Web.Controllers
             TempData["FailureMessage"] = message;
         }
 
+        /// <summary>The message the next page shows: as failed unless isError is false.</summary>
+        protected void Notify(string message, bool isError = true)
+        {
+            if (isError) SetFailureNotificationMessage(message); else SetConfirmationMessage(message);
+        }
+
+        protected void Nofification(string message, Common.Enums.NotificationType type)
+        {
+            Notify(message, type == Common.Enums.NotificationType.Error);
+        }
+
         /// <summary>The panel's settings that pages show beside their data.</summary>
         protected AdminHostSettingsModel FetchAdminHostSettings()
         {

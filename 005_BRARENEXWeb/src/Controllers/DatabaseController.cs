@@ -1,5 +1,6 @@
 using DynamicExpresso;
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.ErrorManager;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
@@ -7,6 +8,7 @@ using BRARENEX.Web.Common.ServiceResponses;
 using BRARENEX.Web.Models.Base;
 using BRARENEX.Web.Models.Databases;
 using BRARENEX.Web.Models.Providers;
+using BRARENEX.Web.Models.Servers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Services.Account;
 using BRARENEX.Web.Services.Websites;
@@ -110,7 +112,7 @@ namespace BRARENEX.Web.Controllers
                 model.DatabaseId = 0;
                 model.Type = dbType;
                 model.WebsiteId = websiteId;
-                model.WebSiteName = websiteName;
+                model.WebsiteName = websiteName;
             }
             model.WebSiteDashBoard = webSiteDashBoard;
             return View(StaticContentConstants.DatabaseAdd, model);

@@ -18,7 +18,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// servers (Server-Roles). The activeDirectoryId arguments name the signed-in user, whom the API
     /// knows from the session's token.
     /// </summary>
-    public class ServersServiceClient : ServiceClientBase
+    public partial class ServersServiceClient : ServiceClientBase
     {
         public const string NoUsageRoute = "The API has no route for a server's memory and processor usage";
 

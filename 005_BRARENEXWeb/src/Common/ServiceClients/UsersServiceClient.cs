@@ -21,6 +21,14 @@ namespace BRARENEX.Web.Common.ServiceClients
             };
         }
 
+        /// <summary>The panel's users (GET panel-users) as id and user name.</summary>
+        public IEnumerable<Models.Shared.StringKeyValuePair> GetUserForProviders()
+        {
+            var result = CallOperation("GET panel-users?PageSize=1000");
+            return result.OperationFailed() ? null : (result.Data["Users"] ?? new Newtonsoft.Json.Linq.JArray())
+                .Select(x => new Models.Shared.StringKeyValuePair { Key = (string)x["Id"], Value = (string)x["UserName"] }).ToList();
+        }
+
         public ServiceResponse<UserScreenSettingsModel> GetScreenSettings()
         {
             return Respond<UserScreenSettingsModel>(CallOperation("GET panel-conf/device-notifications"));

@@ -81,6 +81,10 @@ namespace BRARENEX.Web.Models.Databases
             set { _instanceName = value; }
         }
 
+        public string Type { get => Provider; set => Provider = value; }
+        public string Server { get; set; }
+        public string Username { get => DatabaseUserName; set => DatabaseUserName = value; }
+
         #endregion
 
         #region Constructors

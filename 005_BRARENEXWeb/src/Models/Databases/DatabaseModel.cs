@@ -7,6 +7,7 @@ using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Attributes.Validation.Enums;
 using BRARENEX.Web.Models.Shared;
 using Newtonsoft.Json;
+using BRARENEX.Common.ErrorManager;
 
 #endregion
 
@@ -29,9 +30,9 @@ namespace BRARENEX.Web.Models.Databases
             set { _databaseId = value; }
         }
 
-        private int _ownerId;
+        private int? _ownerId;
 
-        public int OwnerId
+        public int? OwnerId
         {
             get { return _ownerId; }
 
@@ -211,6 +212,25 @@ namespace BRARENEX.Web.Models.Databases
         {
             get { return true; }
         }
+
+        /// <summary>The SQL server the database runs on.</summary>
+        public string Server { get => ServerName; set => ServerName = value; }
+        public int ServerId { get; set; }
+        /// <summary>The database's kind: its provider (MSSQL or MySQL).</summary>
+        public string Type { get => Provider; set => Provider = value; }
+        public string Username { get; set; }
+        [AllowHtml]
+        public string Password { get; set; }
+        public InputTypes PwdInputType { get; set; }
+        public string Website { get => WebsiteName; set => WebsiteName = value; }
+        public decimal SizeUsed { get; set; }
+        public decimal SizeAllocated { get; set; }
+        public decimal BackupSize { get; set; }
+        public int TotalTables { get; set; }
+        public bool IsActive { get; set; } = true;
+        public bool IsConfigured { get; set; } = true;
+        /// <summary>Where the page goes once the database is saved (empty: it answers as JSON).</summary>
+        public string CallBack { get; set; }
 
         #endregion
 

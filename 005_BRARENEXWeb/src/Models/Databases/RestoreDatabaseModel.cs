@@ -1,6 +1,7 @@
 #region References
 
 
+using System.Collections.Generic;
 using BRARENEX.Web.Models.Shared;
 
 #endregion
@@ -30,6 +31,12 @@ namespace BRARENEX.Web.Models.Databases
         public string DatabaseName { get; set; }
 
         public string RootPath { get; set; }
+        public string Type { get; set; }
+        public string WebsitePath { get; set; }
+        public string InstanceName { get; set; }
+        public List<string> Files { get; set; }
+        /// <summary>The backup file (in the website's DataBackup folder) to restore from.</summary>
+        public string FileName { get; set; }
 
         #endregion
 

@@ -20,6 +20,8 @@ namespace BRARENEX.Web.Models.Databases
 
         public string InstanceName { get; set; }
         public int ServerRoleId { get; set; }
+        /// <summary>Set when the user already has the instance.</summary>
+        public bool IsAdded { get; set; }
         public string ServerName { get; set; }
         public string Port { get; set; }
         /// <summary>

@@ -14,6 +14,12 @@ namespace BRARENEX.Web.Models.Databases
         #region Properties
 
         public int DatabaseId { get; set; }
+        public string Type { get; set; }
+        public string Username { get; set; }
+        public string NewUserName { get; set; }
+        [System.Web.Mvc.AllowHtml]
+        public string Password { get; set; }
+        public bool UserOption { get; set; }
 
         public int OwnerId { get; set; }
 

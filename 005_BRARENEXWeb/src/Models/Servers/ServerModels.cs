@@ -26,6 +26,7 @@ namespace BRARENEX.Web.Models.Servers
         public string Action { get; set; }
         public string StateName { get; set; }
         public string Description { get; set; }
+        public int? OwnerId { get; set; }
         public string Provider { get; set; }
         public string OsName { get; set; }
         public string OsType { get; set; }

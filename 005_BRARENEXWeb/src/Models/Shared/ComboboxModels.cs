@@ -26,6 +26,7 @@ namespace BRARENEX.Web.Models.Shared
         public string Name { get; set; }
         public string Text { get; set; }
         public object Value { get; set; }
+        public string Selected { get; set; }
 
         // The same value and text under the trigger page's names
         public string OptionValue { get { return Value as string; } set { Value = value; } }

@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using System.Web;
+using BRARENEX.Web.Common.ServiceResponses;
+using BRARENEX.Web.Services.Websites;
+
+namespace BRARENEX.Web.Common.ServiceClients
+{
+    /// <summary>The files of the websites (the API's website file manager).</summary>
+    public class WebsiteIOServiceClient : ServiceClientBase
+    {
+        public const string NoUploadRoute = "The API has no route that uploads a file into a website";
+
+        /// <summary>The API's website file manager is not built (README): a failed answer saying so.</summary>
+        public Dictionary<ExecStatus, string> UploadFileByType(HttpPostedFileBase file, UploadTypes uploadType, string websitePath)
+        {
+            return new Dictionary<ExecStatus, string> { { ExecStatus.Failed, NoUploadRoute } };
+        }
+    }
+}
