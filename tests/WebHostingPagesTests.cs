@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
+using BRARENEX.Web.Models.Databases;
 using BRARENEX.Web.Models.Dns;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -72,6 +73,66 @@ namespace BRARENEX.Tests
             var answer = _page.AddZone("taken.example", 3);
 
             Assert.Equal("400 {\"DnsZoneId\":0,\"ErrorMessage\":\"DNS zone taken.example already exists\"}", answer);
+        }
+    }
+
+    /// <summary>
+    /// The web front end's database page through DatabaseController and its DatabaseServiceClient,
+    /// against the API's databases routes (WebPageHarness).
+    /// </summary>
+    public class DatabasePagesTests : IDisposable
+    {
+        private readonly DatabasePage _page = WebPage.Create<DatabasePage>();
+        private readonly FakeApi _api;
+
+        /// <summary>The API's answers: the database list, one database, and creation (409 for a name in use).</summary>
+        public DatabasePagesTests()
+        {
+            _api = new FakeApi(_page, (route, body) =>
+                route == "GET /databases" ? (200, "{\"Databases\":[{\"DatabaseId\":4,\"DatabaseName\":\"shopdb\",\"OwnerName\":\"host\",\"Provider\":\"MSSQL\"}],\"TotalRecords\":1}")
+                : route == "GET /databases/9" ? (200, "{\"DatabaseId\":9,\"DatabaseName\":\"newdb\"}")
+                : route != "POST /databases" ? ((int, string)?)null
+                : (string)JObject.Parse(body)["DatabaseName"] == "shopdb" ? (409, "{\"Success\":false,\"Message\":\"database name in use\"}")
+                : (201, "{\"DatabaseId\":9,\"Success\":true}"));
+        }
+
+        public void Dispose() => _api.Dispose();
+
+        /// <summary>DatabaseController's actions in a signed-in session, made in the web domain.</summary>
+        public class DatabasePage : WebPage
+        {
+            /// <summary>The databases the list partial shows, as "id name owner type" lines.</summary>
+            public string ListedDatabases()
+            {
+                var result = SignedIn(new DatabaseController()).ListDatabases(new DatabaseSearchModel());
+                var lines = new List<string>();
+                foreach (var row in ((BRARENEX.Web.Models.Base.DataTableResultModel)result.Model).aaData) lines.Add(row[1] + " " + row[2] + " " + row[3] + " " + row[6]);
+                return string.Join("\n", lines);
+            }
+
+            /// <summary>Posts the add form; gives its JSON answer.</summary>
+            public string AddDatabase(string name)
+            {
+                var result = (JsonResult)SignedIn(new DatabaseController()).SetDatabase(new DatabaseModel { DatabaseName = name, Provider = "MSSQL", InstanceName = "SQL1", ServerRoleId = 3 });
+                return JObject.FromObject(result.Data).ToString(Newtonsoft.Json.Formatting.None);
+            }
+        }
+
+        [Fact]
+        public void The_database_page_lists_the_databases_and_its_add_form_creates_one_through_the_api()
+        {
+            Assert.Equal("4 shopdb host MSSQL", _page.ListedDatabases());
+
+            Assert.Equal("{\"DatabaseId\":9,\"error\":false,\"message\":\"Database saved successfully\"}", _page.AddDatabase("newdb"));
+            var posted = JObject.Parse(Assert.Single(_api.Bodies("POST")));
+            Assert.Equal("newdb", (string)posted["DatabaseName"]);
+            Assert.Equal(3, (int)posted["ServerRoleId"]);
+        }
+
+        [Fact]
+        public void The_add_form_says_duplicate_when_the_api_refuses_a_name_in_use()
+        {
+            Assert.Contains("\"error\":true,\"message\":\"Duplicate\"", _page.AddDatabase("shopdb"));
         }
     }
 }
