@@ -3,13 +3,15 @@ using System.Linq;
 using System.Net;
 using System.Net.Http;
 using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Models.Virtualization;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace BRARENEX.Tests
 {
     /// <summary>Virtualization and public cloud: the API's pools and templates as the program joins them.</summary>
-    public class VirtualizationTests
+    public class VirtualizationTests : IClassFixture<ConfiguredAgentsFixture>
     {
         private static HttpResponseMessage Send(HttpMethod method, string url, string json = null) => ServersAreaTests.Send(method, url, json);
 
@@ -85,5 +87,51 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization/vlans/" + id).StatusCode);
             Assert.DoesNotContain(Body(Send(HttpMethod.Get, "virtualization/vlans?Page=1"))["Value"], x => (int)x["VLANId"] == id);
         }
-    }
+    
+        [Fact]
+        public void A_virtual_machine_is_made_run_snapshotted_reinstalled_transferred_and_deleted_on_its_hyper_v_host()
+        {
+            DatabaseSchema.EnsureCreated();
+            int roleId, customerId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var server = uow.Repository<Server>().Add(new Server { Name = "hv-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.16" });
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "HyperV" });
+                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<VirtualizationServerRole />" }).Id;
+                customerId = uow.Repository<User>().Add(new User { UserName = "vm-" + Guid.NewGuid().ToString("N"), RoleId = 8, IsActive = true, CreatedDate = DateTime.Now }).Id;
+                scope.Complete();
+            }
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + roleId + "}");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2022\",\"OsTemplateName\":\"win2022\",\"ServerRoleId\":" + roleId + "}");
+            var templates = Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"].Select(x => (int)x["OsTemplateId"]).ToList();
+            const string vms = "virtualization/virtual-machines";
+            Func<int, string> machine = template => "{\"DisplayName\":\"web01\",\"ServerRoleId\":" + roleId + ",\"OsTemplateId\":" + template + ",\"Cores\":2,\"Ram\":2048,\"HardDisk\":40}";
+
+            var added = Send(HttpMethod.Post, vms, machine(templates[0]));
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var vm = vms + "/" + (int)Body(added)["VirtualMachineId"];
+            Assert.Contains(Body(Send(HttpMethod.Get, vms + "?ServerRoleId=" + roleId))["VirtualMachines"], x => (string)x["DisplayName"] == "web01" && (int)x["VirtualMachineState"] == (int)VirtualMachineStateDto.Off);
+
+            Assert.Equal(VirtualMachineStateDto.Started, (VirtualMachineStateDto)(int)Body(Send(HttpMethod.Put, vm + "/start"))["VirtualMachineState"]);
+            var snapshot = Body(Send(HttpMethod.Put, vm + "/snapshots", "{\"SnapShotName\":\"before\"}"));
+            Assert.Equal(VirtualMachineStateDto.Off, (VirtualMachineStateDto)(int)Body(Send(HttpMethod.Put, vm + "/shutdown"))["VirtualMachineState"]);
+            var stopAgain = Send(HttpMethod.Put, vm + "/shutdown");
+            Assert.Equal(HttpStatusCode.BadRequest, stopAgain.StatusCode);
+            Assert.Contains("is Off", stopAgain.Content.ReadAsStringAsync().Result);
+            Assert.Equal(VirtualMachineStateDto.Started, (VirtualMachineStateDto)(int)Body(Send(HttpMethod.Put, vm + "/snapshots/" + snapshot["SnapShotId"], "{\"SnapShotName\":\"before\"}"))["VirtualMachineState"]);
+            Assert.Equal("before", (string)Body(Send(HttpMethod.Get, vm + "/snapshots"))["SnapShots"].Single()["SnapShotName"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Post, vms + "/re-install", "{\"VirtualMachineId\":" + vm.Split('/').Last() + ",\"OsTemplateId\":" + templates[1] + "}").StatusCode);
+            Assert.Equal("Server 2022", (string)Body(Send(HttpMethod.Get, vm))["OsTemplate"]);
+            Assert.Empty(Body(Send(HttpMethod.Get, vm + "/snapshots"))["SnapShots"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/transfer", "{\"TargetUserId\":" + customerId + "}").StatusCode);
+            Assert.Equal(customerId, (int)Body(Send(HttpMethod.Get, vms + "?OwnerId=" + customerId))["VirtualMachines"].Single()["OwnerId"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, vm).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, vm).StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, vms, machine(999999)).StatusCode);
+        }
+}
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Web;
 using System.Web.Http;
@@ -11,7 +12,6 @@ using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.DAL.Repositories;
 using BRARENEX.Workflow.Amazon.Interfaces;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Enums.Exceptions;
 using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.MapperConfigurations;
 using BRARENEX.Workflow.Apis.Models.CResource;
@@ -90,12 +90,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="vLANTransaction"></param>
         /// <param name="failoverClusterTransaction"></param>
         public VirtualMachineController(IVirtualizationServerTransaction virtualizationServerTransaction,
-            IClusterConfigurationsTransaction clusterConfigurationTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction serversTransaction,
-            IOsTemplatesTransaction osTemplatesTransaction, IUserTransaction userTransaction, IEmailHelperTransaction emailHelperTransaction,
-            IServerResourcesReportTransaction serverResourceTransaction, IQueuedOperationTransaction queuedOperationTransaction, IProviderTransaction providerTransaction, ICResourceTransaction cResourceTransaction, ICustomerSettingTransaction customerSettingTransaction, IVLANTransaction vLANTransaction, IFailoverClusterTransaction failoverClusterTransaction)
+            IClusterConfigurationsTransaction clusterConfigurationTransaction = null, IUserPermissionsTransaction userPermTransaction = null, IServersTransaction serversTransaction = null,
+            IOsTemplatesTransaction osTemplatesTransaction = null, IUserTransaction userTransaction = null, IEmailHelperTransaction emailHelperTransaction = null,
+            IServerResourcesReportTransaction serverResourceTransaction = null, IQueuedOperationTransaction queuedOperationTransaction = null, IProviderTransaction providerTransaction = null, ICResourceTransaction cResourceTransaction = null, ICustomerSettingTransaction customerSettingTransaction = null, IVLANTransaction vLANTransaction = null, IFailoverClusterTransaction failoverClusterTransaction = null)
         {
             // The container supplies all fourteen transactions. The constructor order differs from
             // the field order, so match them by name when adding or removing a dependency.
+            // IClusterConfigurationsTransaction and IFailoverClusterTransaction have no class yet: the container
+            // leaves them null (hence the defaults of the parameters from the second on).
             _virtualizationServerTransaction = virtualizationServerTransaction;
             _userPermTransaction = userPermTransaction;
             _serversTransaction = serversTransaction;
@@ -113,6 +115,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
         #endregion
 
+        /// <summary>The machine when the caller may see its owner's records, else null.</summary>
+        private VirtualMachineDto Machine(int virtualMachineId)
+        {
+            var vm = _virtualizationServerTransaction.GetVirtualMachineDetails(virtualMachineId);
+            return vm != null && Authorise(vm.OwnerId, SecurityActions.ViewUserRecord) ? vm : null;
+        }
+
         /// <summary>
         ///     Gets the list of Resource entities
         /// </summary>
@@ -124,10 +133,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddVirtualMachine(AddVmDto input)
         {
-            // The route is the bare prefix, so this POST shares "virtualization/virtual-machines"
-            // with ListVirtualMachines and is told apart only by the HTTP verb. ValidateModel runs
-            // before this body.
-            return null;
+            input.UserId = input.UserId == 0 ? ApiUserId : input.UserId;
+            if (!Authorise(input.UserId, SecurityActions.ViewUserRecord))
+                return Request.CreateResponse(HttpStatusCode.NotFound);
+            var serverRole = _serversTransaction.GetServerRoleDetails(input.ServerRoleId);
+            if (!serverRole.Success)
+                return RespondWithCode(serverRole);
+            return RespondWithCode(_virtualizationServerTransaction.AddVirtualMachine(input, serverRole, true, false));
         }
 
         /// <summary>
@@ -141,9 +153,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ReinstallVirtualMachine(ReinstallVmDto input)
         {
-            // The literal "re-install" segment cannot clash with the id routes, because those only
-            // match integers of at least 1.
-            return null;
+            if (Machine(input.VirtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.ReinstallVirtualMachine(input));
         }
 
         /// <summary>
@@ -176,9 +188,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateVLan(int virtualMachineId, UpdateVLanDto vLanDto)
         {
-            // The audit attribute refers to the parameter "virtualMachineId" by name, so renaming
-            // that parameter would leave the audit string pointing at nothing.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            vLanDto.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.UpdateVLanId(vLanDto));
         }
 
         /// <summary>
@@ -192,10 +205,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetVirtualMachineDetails(int virtualMachineId, bool thumbnail = false)
         {
-            // Thumbnail defaults to false when the query string omits it. The route name
-            // "GetVirtualMachineDetails" can be used to build links, so renaming it affects any
-            // link generation that uses that name.
-            return null;
+            var vm = Machine(virtualMachineId);
+            return vm == null ? SendNotFoundResponse("Virtual machine not found") : Request.CreateResponse(HttpStatusCode.OK, vm);
         }
 
         /// <summary>
@@ -238,9 +249,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteVirtualMachine(int virtualMachineId)
         {
-            // DELETE on the same template as the GET and PUT for one machine; only the verb
-            // selects this action.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.DeleteVirtualMachine(_serversTransaction.GetServerRoleDetails(vm.ServerRoleId), vm));
         }
 
         /// <summary>
@@ -253,10 +265,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ListVirtualMachines([FromUri] VirtualMachineSearchDto searchDto)
         {
-            // FromUri binds the query-string values into the search DTO, and ValidateModel then
-            // checks that DTO. With no query string the binder still has to produce a model for
-            // validation.
-            return null;
+            searchDto = searchDto ?? new VirtualMachineSearchDto();
+            // A customer sees their own machines; a host or reseller names the customer, or sees all of theirs.
+            if (!IsHost && (searchDto.OwnerId == 0 || !Authorise(searchDto.OwnerId, SecurityActions.ViewUserRecord)))
+                searchDto.OwnerId = ApiUserId;
+            return RespondWithCode(_virtualizationServerTransaction.GetAllVirtualMachines(searchDto));
         }
 
         /// <summary>
@@ -300,8 +313,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllSnapShots(int virtualMachineId)
         {
-            // Shares its path with the PUT in TakeSnapShot; the verb decides which runs.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.ListSnapShots(virtualMachineId));
         }
 
         /// <summary>
@@ -316,9 +330,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage TakeSnapShot(int virtualMachineId, SnapShotDetailDto snapshot)
         {
-            // The audit attribute reads "snapshot.VirtualMachineName" from the body parameter
-            // named "snapshot", so that parameter name has to stay as it is.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            snapshot.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.TakeSnapShot(snapshot));
         }
 
         /// <summary>
@@ -333,9 +348,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ApplySnapShot(int virtualMachineId, SnapShotDetailDto snapshot)
         {
-            // The {snapShotId} segment has no int constraint, unlike the DELETE route for the same
-            // path. Since the verbs differ, the two routes never compete for the same request.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            snapshot.VirtualMachineId = virtualMachineId;
+            if (int.TryParse(ControllerContext.RouteData.Values["snapShotId"] as string, out var snapShotId))
+                snapshot.SnapShotId = snapShotId;
+            return RespondWithCode(_virtualizationServerTransaction.ApplySnapShot(snapshot));
         }
 
         /// <summary>
@@ -349,10 +367,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetSnapShotDetail(int snapShotId)
         {
-            // This path starts with the literal "snapshots", so it cannot match the
-            // "{virtualMachineId:int}" templates. The audit attribute's last argument names
-            // "input", which is not a parameter of this action.
-            return null;
+            var snapshot = _virtualizationServerTransaction.GetSnapShotDetail(snapShotId);
+            if (snapshot == null || Machine(snapshot.VirtualMachineId) == null)
+                return SendNotFoundResponse("Snapshot not found");
+            return Request.CreateResponse(HttpStatusCode.OK, snapshot);
         }
 
         /// <summary>
@@ -366,9 +384,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteSnapShot(int virtualMachineId, int snapshotId)
         {
-            // The audit action name here is "DeleteVirtualMachine", the same as the whole-machine
-            // delete, so audit records alone do not tell the two apart.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.DeleteSnapShot(virtualMachineId, snapshotId, ApiUserId));
         }
 
         /// <summary>
@@ -399,9 +417,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ChangePassword(int virtualMachineId, ChangeVmPasswordDto changeVmPassword)
         {
-            // Unlike most body-taking actions here, this one has no ValidateModel attribute, so a
-            // malformed password DTO is not rejected by that filter.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            changeVmPassword.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.ChangeVmPassword(changeVmPassword));
         }
 
         #region Change Operation State (Start, Stop, Reboot, ShutDown, Pause, PowerOff, Resume)
@@ -415,9 +434,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage StartVirtualMachine(int virtualMachineId)
         {
-            // Each power action has its own path segment and audit name, and all of them take only
-            // the id. Any extra state arrives through the route, not a body.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.StartVirtualMachine(null, vm));
         }
 
         /// <summary>
@@ -430,8 +450,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage PauseVirtualMachine(int virtualMachineId)
         {
-            // Pause and Resume use separate routes, so calling one does not imply the other.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.PauseVirtualMachine(virtualMachineId));
         }
 
 
@@ -445,9 +467,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage PowerOffVirtualMachine(int virtualMachineId)
         {
-            // Poweroff and shutdown are distinct routes with distinct audit names, so the two are
-            // recorded separately.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.PowerOffVirtualMachine(virtualMachineId));
         }
 
         /// <summary>
@@ -460,8 +483,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ResumeVirtualMachine(int virtualMachineId)
         {
-            // Resume takes no body; the id in the route is the whole input.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.ResumeVirtualMachine(virtualMachineId));
         }
 
         /// <summary>
@@ -474,8 +499,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage RebootVirtualMachine(int virtualMachineId)
         {
-            // Reboot is audited under its own name like the other power actions.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.RestartVirtualMachine(null, vm));
         }
 
 
@@ -489,9 +516,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ShutdownVirtualMachine(int virtualMachineId)
         {
-            // Shutdown is the last action in the power-state region; any new power action belongs
-            // in the same region and should follow the same route shape.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.ShutDownVirtualMachine(null, vm));
         }
 
         #endregion
@@ -526,9 +554,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage TransferVirtualMachine(int virtualMachineId, TransferVmDto input)
         {
-            // ValidateModel checks the transfer DTO before this body runs, while the machine id
-            // comes only from the route.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null || !Authorise(input.TargetUserId, SecurityActions.ViewUserRecord))
+                return SendNotFoundResponse(vm == null ? "Virtual machine not found" : "Customer not found");
+            vm.OwnerId = input.TargetUserId;
+            return RespondWithCode(_virtualizationServerTransaction.TransferVirtualMachine(vm));
         }
 
         /// <summary>
@@ -540,9 +570,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetVirtualMachineCurrentState(int virtualMachineId)
         {
-            // The route name "GetVirtualMachineCurrentState" can be used for link generation, so
-            // renaming it changes any link that refers to it.
-            return null;
+            var vm = Machine(virtualMachineId);
+            return vm == null ? SendNotFoundResponse("Virtual machine not found") : RespondWithCode(_virtualizationServerTransaction.GetVmCurrentState(vm));
         }
 
         /// <summary>

@@ -174,9 +174,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public ILicenseEndpoint LicenseEndpoint => new LicenseEndpoint();
 
-        public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp) => throw NoAgent("virtualization");
-        public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true) => throw NoAgent("virtualization");
-        public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(string serverIp)
+        {
+            var endpoint = new WinVirtualizationEndpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), true));
+            return endpoint;
+        }
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(int serverId, bool isRemote = true)
+        {
+            var endpoint = new WinVirtualizationEndpoint();
+            endpoint.ConnectTo(Agent(ServerById(serverId), isRemote));
+            return endpoint;
+        }
+        public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => GetVirtualizationEndpoint(serverDetails.Ip);
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");

@@ -7,12 +7,127 @@ using BRARENEX.Workflow.Apis.Models.SnapShot;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Models.VirtualizationServer;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.ServiceModel;
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Provisioning.Endpoints.Interfaces;
+using BRARENEX.Workflow.Apis.Models.BandWidthUsage;
+using BRARENEX.Workflow.Apis.Models.IO;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    public partial class VirtualizationServerTransaction : ServicesBaseTransaction, IVirtualizationServerTransaction
+    /// <summary>
+    /// The virtual machines of the customers (VirtualMachine rows, their snapshots in SnapShots),
+    /// made and run on the Hyper-V server of their server role through its agent.
+    /// </summary>
+    public partial class VirtualizationServerTransaction : TransactionBase, IVirtualizationServerTransaction
     {
+        private const string VmNotFound = "Virtual machine not found";
+
+        public VirtualizationServerTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        #region Machines on their host
+
+        private static VirtualMachineDto ToDto(VirtualMachine row) => new VirtualMachineDto
+        {
+            VirtualMachineId = row.Id,
+            DisplayName = row.DisplayName,
+            VirtualMachineName = row.VirtualMachineName,
+            VirtualMachineGuid = row.VirtualMachineGuid,
+            ServerRoleId = row.ServerRoleId,
+            ServerId = row.ServerId,
+            OwnerId = row.OwnerId,
+            OsTemplateId = row.OsTemplateId,
+            OsTemplate = new UnitOfWork().Repository<VmOsTemplate>().FirstOrDefault(x => x.Id == row.OsTemplateId)?.DisplayName,
+            Cores = row.Cores,
+            Ram = row.Ram,
+            HardDisk = row.HardDisk,
+            VLanId = row.VLanId,
+            VirtualMachineState = (VirtualMachineStateDto)row.State
+        };
+
+        private static SnapShotDetailDto ToDto(SnapShots row) => new SnapShotDetailDto
+        {
+            SnapShotId = row.Id,
+            VirtualMachineId = row.VirtualMachineId,
+            SnapShotName = row.SnapShotName,
+            SnapShotGuid = row.SnapShotGuid,
+            CreatedDate = row.CreatedDate
+        };
+
+        /// <summary>The machine as its host knows it; with a template (and password) to make it from.</summary>
+        private static VirtualMachinePDto ToPDto(VirtualMachine row, VmOsTemplate template = null, string adminPassword = null) => new VirtualMachinePDto
+        {
+            VirtualMachineName = row.VirtualMachineName,
+            VirtualMachineGuid = row.VirtualMachineGuid,
+            OsTemplateName = template?.OsTemplateName,
+            OsTemplateHardDiskPath = template?.OsTemplateHardDiskPath,
+            Cores = row.Cores,
+            Ram = row.Ram,
+            HardDisk = row.HardDisk,
+            VLanId = row.VLanId,
+            AdminPassword = adminPassword
+        };
+
+        /// <summary>The template of the server role, null when it is not one of the role's.</summary>
+        private static VmOsTemplate OsTemplate(int osTemplateId, int serverRoleId) =>
+            new UnitOfWork().Repository<VmOsTemplate>().FirstOrDefault(x => x.Id == osTemplateId && x.ServerRoleId == serverRoleId && !x.IsDeleted);
+
+        /// <summary>Runs the operation on the server's agent; a failed status or a fault throws with its message.</summary>
+        private T OnHost<T>(int serverId, Func<IVirtualizationEndpoint, T> operation)
+        {
+            using (var host = Endpoints.GetVirtualizationEndpoint(serverId))
+            {
+                T result;
+                try
+                {
+                    result = operation(host);
+                }
+                catch (FaultException e)
+                {
+                    throw new InvalidOperationException(e.Message);
+                }
+                if (result is StatusPDto status && !status.IsSucceed)
+                    throw new InvalidOperationException(string.Join("; ", status.Errors));
+                return result;
+            }
+        }
+
+        /// <summary>
+        /// Runs the operation on the machine's host and keeps the power state it answers; an unknown
+        /// machine is not found, a refusal of the host a bad request with its message.
+        /// </summary>
+        private StatusDto OnMachine(int virtualMachineId, Func<IVirtualizationEndpoint, VirtualMachinePDto, VirtualMachine, int> operation)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == virtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new VirtualMachineStatusDto(), HttpStatusCode.NotFound, VmNotFound);
+                try
+                {
+                    row.State = OnHost(row.ServerId, host => operation(host, ToPDto(row), row));
+                }
+                catch (InvalidOperationException e)
+                {
+                    return OrganizationDirectory.Fail(new VirtualMachineStatusDto { VirtualMachineId = row.Id }, HttpStatusCode.BadRequest, e.Message);
+                }
+                repository.Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(new VirtualMachineStatusDto { VirtualMachineId = row.Id, VirtualMachineState = (VirtualMachineStateDto)row.State });
+            }
+        }
+
+        #endregion
+
         #region Private Members
 
         private ILicenseTransaction _licenseTransaction;
@@ -406,82 +521,67 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Public Properties
 
-        /// <summary>
-        /// The getter always returns null and the setter discards the value, so a value assigned
-        /// here is never read back, and _licenseTransaction is not set by it.
-        /// </summary>
         public ILicenseTransaction License
         {
             get
             {
-                return null;
+                return _licenseTransaction;
             }
 
             set
             {
+                _licenseTransaction = value;
             }
         }
 
-        /// <summary>
-        /// The getter always returns null and the setter discards the value; _serversTransaction is
-        /// not touched.
-        /// </summary>
         public IServersTransaction ServersTransaction
         {
             get
             {
-                return null;
+                return _serversTransaction;
             }
 
             set
             {
+                _serversTransaction = value;
             }
         }
 
-        /// <summary>
-        /// The getter always returns null and the setter discards the value;
-        /// _clusterConfigurationsTransaction is not touched.
-        /// </summary>
         public IClusterConfigurationsTransaction ClusterConfigurationsTransaction
         {
             get
             {
-                return null;
+                return _clusterConfigurationsTransaction;
             }
             set
             {
+                _clusterConfigurationsTransaction = value;
             }
         }
 
-        /// <summary>
-        /// The getter always returns null and the setter discards the value;
-        /// _emailHelperTransaction is not touched.
-        /// </summary>
         public IEmailHelperTransaction EmailHelperTransaction
         {
             get
             {
-                return null;
+                return _emailHelperTransaction;
             }
 
             set
             {
+                _emailHelperTransaction = value;
             }
         }
 
-        /// <summary>
-        /// The getter always returns null and the setter discards the value; _endpointsTransaction
-        /// is not touched.
-        /// </summary>
         public IEndpointsTransaction Endpoints
         {
             get
             {
-                return null;
+                return _endpointsTransaction;
             }
 
             set
             {
+                _endpointsTransaction = value;
             }
         }
 
@@ -496,7 +596,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <returns></returns>
         public StatusDto CheckConnection(VirtualizationServerDto serverDto)
         {
-            return null;
+            using (var host = Endpoints.GetVirtualizationEndpoint(serverDto.ServerId))
+            {
+                var status = host.CheckConnection(new VirtualizationServerPDto { HostName = serverDto.ServerIp, UserName = serverDto.UserName, Password = serverDto.Password });
+                return status.IsSucceed ? OrganizationDirectory.Ok(new StatusDto()) : OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.BadRequest, string.Join("; ", status.Errors));
+            }
         }
 
         /// <summary>
@@ -642,7 +746,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VirtualMachineDto TransferVirtualMachine(
             VirtualMachineDto virtualMachineDto)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == virtualMachineDto.VirtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new VirtualMachineDto(), HttpStatusCode.NotFound, VmNotFound);
+                row.OwnerId = virtualMachineDto.OwnerId;
+                repository.Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(ToDto(row));
+            }
         }
 
         #endregion
@@ -663,7 +777,39 @@ namespace BRARENEX.Workflow.Apis.Transactions
             bool onPremises,
             bool internalNetworkEnabled)
         {
-            return null;
+            var template = OsTemplate(vmDetails.OsTemplateId, serverRoleSettings.Id);
+            if (template == null)
+                return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.BadRequest, "The OS template is not one of the server role's");
+            var row = new VirtualMachine
+            {
+                DisplayName = vmDetails.DisplayName,
+                VirtualMachineName = "vm-" + Guid.NewGuid().ToString("N"),
+                ServerRoleId = serverRoleSettings.Id,
+                ServerId = serverRoleSettings.ServerId,
+                OwnerId = vmDetails.UserId,
+                OsTemplateId = template.Id,
+                Cores = vmDetails.Cores,
+                Ram = vmDetails.Ram,
+                HardDisk = vmDetails.HardDisk,
+                VLanId = vmDetails.VLanId
+            };
+            VirtualMachineOperationsStatusPDto created;
+            try
+            {
+                created = OnHost(row.ServerId, host => host.CreateVirtualMachine(ToPDto(row, template, vmDetails.OsAdminPassword)));
+            }
+            catch (InvalidOperationException e)
+            {
+                return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.BadRequest, e.Message);
+            }
+            row.VirtualMachineGuid = created.VirtualMachineGuid;
+            row.State = (int)created.State;
+            using (var scope = new UnitOfWorkScope())
+            {
+                row = new UnitOfWork().Repository<VirtualMachine>().Add(row);
+                scope.Complete();
+            }
+            return OrganizationDirectory.Ok(new VmAddUpdateResultDto { VirtualMachineId = row.Id, VirtualMachineGuid = row.VirtualMachineGuid });
         }
 
         /// <summary>
@@ -674,7 +820,30 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VmAddUpdateResultDto ReinstallVirtualMachine(
             ReinstallVmDto vmDetails)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == vmDetails.VirtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.NotFound, VmNotFound);
+                var template = OsTemplate(vmDetails.OsTemplateId, row.ServerRoleId);
+                if (template == null)
+                    return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.BadRequest, "The OS template is not one of the server role's");
+                // The machine is made again from the template under its name: its disk and snapshots go.
+                OnHost(row.ServerId, host => host.DeleteVirtualMachine(ToPDto(row)));
+                row.OsTemplateId = template.Id;
+                var created = OnHost(row.ServerId, host => host.CreateVirtualMachine(ToPDto(row, template, vmDetails.OsAdminPassword)));
+                row.VirtualMachineGuid = created.VirtualMachineGuid;
+                row.State = (int)created.State;
+                repository.Update(row);
+                foreach (var snapshot in new UnitOfWork().Repository<SnapShots>().Where(x => x.VirtualMachineId == row.Id && !x.IsDeleted).ToList())
+                {
+                    snapshot.IsDeleted = true;
+                    new UnitOfWork().Repository<SnapShots>().Update(snapshot);
+                }
+                scope.Complete();
+                return OrganizationDirectory.Ok(new VmAddUpdateResultDto { VirtualMachineId = row.Id, VirtualMachineGuid = row.VirtualMachineGuid });
+            }
         }
 
         /// <summary>
@@ -724,7 +893,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int virtualMachineId,
             bool thumbnail = false)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = new UnitOfWork().Repository<VirtualMachine>().FirstOrDefault(x => x.Id == virtualMachineId && !x.IsDeleted);
+                scope.Complete();
+                return row == null ? null : ToDto(row);
+            }
         }
 
         #endregion
@@ -741,7 +915,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerRoleDto serverRoleSettings,
             VirtualMachineDto vmDetails)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == vmDetails.VirtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, VmNotFound);
+                OnHost(row.ServerId, host => host.DeleteVirtualMachine(ToPDto(row)));
+                row.IsDeleted = true;
+                repository.Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(new StatusDto());
+            }
         }
 
         #endregion
@@ -756,7 +941,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VirtualMachinesDto GetAllVirtualMachines(
             VirtualMachineSearchDto searchDetails)
         {
-            return null;
+            searchDetails = searchDetails ?? new VirtualMachineSearchDto();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var query = new UnitOfWork().Repository<VirtualMachine>().Where(x => !x.IsDeleted
+                    && (searchDetails.OwnerId == 0 || x.OwnerId == searchDetails.OwnerId)
+                    && (searchDetails.ServerRoleId == 0 || x.ServerRoleId == searchDetails.ServerRoleId)
+                    && (searchDetails.DisplayName == null || x.DisplayName.Contains(searchDetails.DisplayName))).OrderBy(x => x.Id);
+                var result = new VirtualMachinesDto { VirtualMachines = Page(query, searchDetails).ToList().Select(ToDto).ToList(), TotalRecords = query.Count() };
+                scope.Complete();
+                return OrganizationDirectory.Ok(result);
+            }
         }
 
         /// <summary>
@@ -769,7 +964,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             string vmName,
             int serverId)
         {
-           return true;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var exists = new UnitOfWork().Repository<VirtualMachine>().Any(x => x.ServerId == serverId && x.DisplayName == vmName && !x.IsDeleted);
+                scope.Complete();
+                return exists;
+            }
         }
 
 
@@ -850,7 +1050,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto UpdateVLanId(
             UpdateVLanDto vLanDto)
         {
-            return null;
+            return OnMachine(vLanDto.VirtualMachineId, (host, vm, row) =>
+            {
+                vm.VLanId = vLanDto.VLanId;
+                host.SetVLanId(vm);
+                row.VLanId = vLanDto.VLanId;
+                return row.State;
+            });
         }
 
         #endregion 
@@ -865,7 +1071,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SnapShotDetailDto GetSnapShotDetail(
             int snapshotId)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = new UnitOfWork().Repository<SnapShots>().FirstOrDefault(x => x.Id == snapshotId && !x.IsDeleted);
+                scope.Complete();
+                return row == null ? null : ToDto(row);
+            }
         }
 
         /// <summary>
@@ -876,7 +1087,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto ApplySnapShot(
             SnapShotDetailDto snapshot)
         {
-            return null;
+            var input = snapshot;
+            snapshot = GetSnapShotDetail(input.SnapShotId);
+            if (snapshot == null || snapshot.VirtualMachineId != input.VirtualMachineId)
+                return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "Snapshot not found");
+            return OnMachine(snapshot.VirtualMachineId, (host, vm, row) =>
+            {
+                vm.SnapshotGuid = snapshot.SnapShotGuid;
+                return (int)host.ApplyVirtualMachineSnapshot(vm).State;
+            });
         }
 
         /// <summary>
@@ -887,7 +1106,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SnapShotDetailDto TakeSnapShot(
             SnapShotDetailDto snapshot)
         {
-            return null;
+            SnapShots row = null;
+            var status = OnMachine(snapshot.VirtualMachineId, (host, vm, machine) =>
+            {
+                vm.SnapshotName = snapshot.SnapShotName;
+                var taken = host.CreateVirtualMachineSnapshot(vm);
+                row = new UnitOfWork().Repository<SnapShots>().Add(new SnapShots { VirtualMachineId = machine.Id, SnapShotName = taken.SnapshotName, SnapShotGuid = taken.SnapshotGuid, CreatedDate = taken.CreatedTime });
+                return machine.State;
+            });
+            return row == null ? OrganizationDirectory.Fail(new SnapShotDetailDto(), status.HttpStatus, status.Message) : OrganizationDirectory.Ok(ToDto(row));
         }
 
         /// <summary>
@@ -902,7 +1129,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int snapShotId,
             int apiUserId)
         {
-            return null;
+            var snapshot = GetSnapShotDetail(snapShotId);
+            if (snapshot == null || snapshot.VirtualMachineId != virtualMachineId)
+                return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "Snapshot not found");
+            return OnMachine(virtualMachineId, (host, vm, row) =>
+            {
+                vm.SnapshotGuid = snapshot.SnapShotGuid;
+                host.DeleteVirtualMachineSnapshot(vm);
+                var repository = new UnitOfWork().Repository<SnapShots>();
+                var snapshotRow = repository.FirstOrDefault(x => x.Id == snapShotId);
+                snapshotRow.IsDeleted = true;
+                repository.Update(snapshotRow);
+                return row.State;
+            });
         }
 
         /// <summary>
@@ -913,7 +1152,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SnapShotsDto ListSnapShots(
             int virtualMachineId)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<SnapShots>().Where(x => x.VirtualMachineId == virtualMachineId && !x.IsDeleted).OrderBy(x => x.Id).ToList();
+                scope.Complete();
+                return OrganizationDirectory.Ok(new SnapShotsDto { SnapShots = rows.Select(ToDto).ToList() });
+            }
         }
 
         #endregion
@@ -938,7 +1182,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerRoleDto serverRoleSettings,
             VirtualMachineDto vmDetails)
         {
-            return null;
+            return OnMachine(vmDetails.VirtualMachineId, (host, vm, row) => (int)host.StartVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -949,7 +1193,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto PauseVirtualMachine(
             int virtualMachineId)
         {
-            return null;
+            return OnMachine(virtualMachineId, (host, vm, row) => (int)host.PauseVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -960,7 +1204,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto PowerOffVirtualMachine(
             int virtualMachineId)
         {
-            return null;
+            return OnMachine(virtualMachineId, (host, vm, row) => (int)host.PowerOffVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -971,7 +1215,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto ResumeVirtualMachine(
             int virtualMachineId)
         {
-            return null;
+            return OnMachine(virtualMachineId, (host, vm, row) => (int)host.ResumeVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -984,7 +1228,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerRoleDto serverRoleSettings,
             VirtualMachineDto vmDetails)
         {
-            return null;
+            return OnMachine(vmDetails.VirtualMachineId, (host, vm, row) => (int)host.ShutDownVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -1013,7 +1257,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerRoleDto serverRoleSettings,
             VirtualMachineDto vmDetails)
         {
-            return null;
+            return OnMachine(vmDetails.VirtualMachineId, (host, vm, row) => (int)host.RestartVirtualMachine(vm).State);
         }
 
         /// <summary>
@@ -1024,7 +1268,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto ChangeVmPassword(
             ChangeVmPasswordDto inputDto)
         {
-            return null;
+            return OnMachine(inputDto.VirtualMachineId, (host, vm, row) =>
+            {
+                vm.AdminPassword = inputDto.Password;
+                host.ChangePassword(vm);
+                return row.State;
+            });
         }
         #endregion
 
@@ -1111,5 +1360,41 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
-    }
+    
+        #region State, console and cluster
+
+        public VirtualMachineStatusDto GetVmCurrentState(VirtualMachineDto virtualMachineDto)
+        {
+            var row = new UnitOfWork().Repository<VirtualMachine>().FirstOrDefault(x => x.Id == virtualMachineDto.VirtualMachineId && !x.IsDeleted);
+            if (row == null)
+                return OrganizationDirectory.Fail(new VirtualMachineStatusDto(), HttpStatusCode.NotFound, VmNotFound);
+            var state = OnHost(row.ServerId, host => host.GetVirtualMachineCurrentState(ToPDto(row)));
+            return OrganizationDirectory.Ok(new VirtualMachineStatusDto { VirtualMachineId = row.Id, VirtualMachineState = (VirtualMachineStateDto)state });
+        }
+
+        // The agent's contract has no operation for these: the stand-in runs no guest, console or cluster.
+        public VmWebConsoleTokenDto GetVMWebConsoleToken(int virtualMachineId) => throw NoOperation(nameof(GetVMWebConsoleToken));
+
+        public FetchMachinePasswordDto FetchMachinePassword(ServerRoleDto serverRoleSettings, VirtualMachineDto vmDetails, FetchMachinePasswordDto passwordDto) => throw NoOperation(nameof(FetchMachinePassword));
+
+        public StatusDto ChangeVmServer(ChangeVmServerDto vmSearch, bool isFailover = false) => throw NoOperation(nameof(ChangeVmServer));
+
+        public StatusDto DoTransactionEx(string operationName, int virtualMachineId, VirtualizationServerRole virtualizationServerRoleSettings) => throw NoOperation(nameof(DoTransactionEx));
+
+        public StatusDto RemoveMachineFromFOC(FailoverCluster foc, int vmId) => throw NoOperation(nameof(RemoveMachineFromFOC));
+
+        public double GetVmDiskUsage(string virtualizationServerType, string vmName, string vmRootPath, string vhdPath, string serverIp, VirtualizationServerRole virServerRoleSettings = null) => throw NoOperation(nameof(GetVmDiskUsage));
+
+        public FileFoldersDto GetSubFoldersStructure(int serverRoleId, FileFolderSearchDto fileFolderDto) => throw NoOperation(nameof(GetSubFoldersStructure));
+
+        public FileFoldersDto GetRootDatastores(string serverIp, int serverRoleId, int serverId = 0) => throw NoOperation(nameof(GetRootDatastores));
+
+        public ServerDto GetFailOverClusterEndpointSettings(FailoverCluster failoverClusterSetting) => throw NoOperation(nameof(GetFailOverClusterEndpointSettings));
+
+        public StatusDto CalculateVmResourceStats() => throw NoOperation(nameof(CalculateVmResourceStats));
+
+        private static NotSupportedException NoOperation(string name) => new NotSupportedException(name + " has no operation in the virtualization agent's contract");
+
+        #endregion
+}
 }

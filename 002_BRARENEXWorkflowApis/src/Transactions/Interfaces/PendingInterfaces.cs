@@ -8,8 +8,4 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     public partial interface IHcConfigurationsTransaction { }
 
     public partial interface IAuditLogTransaction { }
-
-    // ServerRolesController and IOController take it (optional: none is registered until its class is built) and
-    // calls none of its members; its own first-commit file joins this one once it is made partial.
-    public partial interface IVirtualizationServerTransaction { }
 }

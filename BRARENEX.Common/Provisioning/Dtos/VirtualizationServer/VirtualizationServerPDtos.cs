@@ -34,6 +34,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualMachineListPDto
     {
+        [DataMember] public List<VirtualMachinePDto> VirtualMachines { get; set; }
     }
 
     [DataContract]
@@ -42,28 +43,54 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     }
 
     [DataContract]
-    public class VirtualMachineOperationsStatusPDto
+    public class VirtualMachineOperationsStatusPDto : StatusPDto
     {
+        [DataMember] public string VirtualMachineGuid { get; set; }
+        [DataMember] public VirtualMachineState State { get; set; }
     }
 
     [DataContract]
     public class VirtualMachinePDto
     {
+        // The host the machine runs on, and the machine as the host knows it (its name is its key there).
+        [DataMember] public VirtualizationServerPDto VirtualizationServer { get; set; }
+        [DataMember] public string VirtualMachineName { get; set; }
+        [DataMember] public string VirtualMachineGuid { get; set; }
+        [DataMember] public string OsTemplateName { get; set; }
+        [DataMember] public string OsTemplateHardDiskPath { get; set; }
+        [DataMember] public int Cores { get; set; }
+        [DataMember] public int Ram { get; set; }
+        [DataMember] public int HardDisk { get; set; }
+        [DataMember] public string AdminPassword { get; set; }
+        [DataMember] public int VLanId { get; set; }
+        [DataMember] public VirtualMachineState State { get; set; }
+        // The snapshot an operation takes, applies or deletes.
+        [DataMember] public string SnapshotName { get; set; }
+        [DataMember] public string SnapshotGuid { get; set; }
     }
 
     [DataContract]
     public class VirtualMachineSnapshot
     {
+        [DataMember] public string SnapshotGuid { get; set; }
+        [DataMember] public string SnapshotName { get; set; }
+        [DataMember] public DateTime CreatedTime { get; set; }
     }
 
     [DataContract]
     public class VirtualMachineSnapshotsListPDto
     {
+        [DataMember] public List<VirtualMachineSnapshot> Snapshots { get; set; }
     }
 
-    [DataContract]
-    public class VirtualMachineState
+    /// <summary>The power state of a machine, in Hyper-V's numbers (as VirtualMachineStateDto of the API).</summary>
+    public enum VirtualMachineState
     {
+        Unknown = 0,
+        Started = 2,
+        Off = 3,
+        Saved = 6,
+        Paused = 32768,
     }
 
     [DataContract]
@@ -84,6 +111,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualizationServerPDto
     {
+        [DataMember] public string HostName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
     }
 
     [DataContract]
