@@ -1,14 +1,15 @@
 using System;
 using System.Linq;
-using BRARENEX.Web.Common.ServiceClients;
+using System.Web.Mvc;
+using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models.Reports;
 using Xunit;
 
 namespace BRARENEX.Tests
 {
     /// <summary>
-    /// The web front end's report pages through ReportServiceClient, against the API's reports
-    /// routes (WebPageHarness).
+    /// The web front end's report pages through ReportController and its ReportServiceClient,
+    /// against the API's reports routes (WebPageHarness).
     /// </summary>
     public class ReportPagesTests : IDisposable
     {
@@ -24,21 +25,31 @@ namespace BRARENEX.Tests
 
         public void Dispose() => _api.Dispose();
 
-        /// <summary>The report pages' calls in a signed-in session, made in the web domain.</summary>
+        /// <summary>ReportController's actions in a signed-in session, made in the web domain.</summary>
         public class ReportPage : WebPage
         {
-            public string BillingReport(int userId)
+            /// <summary>The billing report's list as the page loads it (a script's request), for the period filter given.</summary>
+            public string BillingReportList(int filterId, bool ajax = true)
             {
-                var report = new ReportServiceClient().GetBillingReport(new BillingReportSearchModel { UserId = userId });
-                return string.Join("\n", report.BillingReports.Select(x => $"{x.UserName} {x.Total} {x.TaxAmount} {x.Balance}")) + $"\n{report.Total}";
+                var search = new BillingReportSearchModel { Filters = { new ReportsSearchFilterModel { FilterId = filterId } } };
+                var result = SignedIn(new ReportController(), ajax).BillingReportList(search);
+                if (result == null) return null;
+                var report = (BillingReportsModel)result.Model;
+                return result.ViewName + "\n" + string.Join("\n", report.BillingReports.Select(x => $"{x.UserName} {x.Total} {x.TaxAmount} {x.Balance}")) + $"\n{report.Total}";
             }
         }
 
         [Fact]
-        public void The_billing_report_reads_the_customers_totals_of_the_api()
+        public void The_billing_report_lists_the_customers_totals_of_the_chosen_period()
         {
-            Assert.Equal("cust 11.5 1.5 11.5\n11.5", _page.BillingReport(3));
-            Assert.Contains("UserId=3", _api.Requests.Single());
+            Assert.Equal("_GridPartial\ncust 11.5 1.5 11.5\n11.5", _page.BillingReportList(1));
+            var query = _api.Requests.Single();
+            Assert.Contains("FromDate=" + Uri.EscapeDataString(DateTime.Today.AddDays(-30).ToString(System.Globalization.CultureInfo.InvariantCulture)), query);
+
+            Assert.Equal("_GridPartial\ncust 11.5 1.5 11.5\n11.5", _page.BillingReportList(4));
+            Assert.DoesNotContain("FromDate", _api.Requests.Last());
+
+            Assert.Null(_page.BillingReportList(1, ajax: false));
         }
     }
 }

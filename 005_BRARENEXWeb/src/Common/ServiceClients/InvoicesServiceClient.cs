@@ -5,18 +5,18 @@ using BRARENEX.Web.Models.Shared;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Invoice operations; id-based calls put the id in the query string, while item-level and
-    /// search calls send a model as the body.
+    /// Invoice operations on the API's billing/Invoices routes; id-based calls put the id in the
+    /// route, searches go in the query and item-level calls send a model as the body. Cancelling or
+    /// charging back a whole invoice has no 002 route.
     /// </summary>
     public class InvoicesServiceClient : ServiceClientBase
     {
         public InvoiceModel GetInvoiceDetails(int invoiceId)
         {
-            // The int id is formatted into the route, so an id of 42 gives
-            // "Invoices/GetInvoiceDetails?invoiceId=42".
+            // The int id is formatted into the route, so an id of 42 gives "billing/Invoices/42".
             return
                 GetDetails<InvoicesModel, InvoiceModel>(
-                    string.Concat("Invoices/GetInvoiceDetails?invoiceId=", invoiceId));
+                    string.Concat("GET billing/Invoices/", invoiceId));
         }
 
         /// <summary>
@@ -38,17 +38,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel CancelInvoiceItem(InvoiceDetailModel model)
         {
-            return GetDetails<InvoicesModel, StatusModel>("Invoices/CancelInvoiceItem", model);
+            return GetDetails<InvoicesModel, StatusModel>("PUT billing/Invoices/invoiceitem-cancel", model);
         }
 
         public StatusModel ChargeBackInvoiceItem(InvoiceDetailModel model)
         {
-            return GetDetails<InvoicesModel, StatusModel>("Invoices/ChargeBackInvoiceItem", model);
+            return GetDetails<InvoicesModel, StatusModel>("PUT billing/Invoices/invoiceitem-chargeback", model);
         }
 
         public InvoicesListModel GetInvoices(InvoiceSearchModel billingReportSearchModel)
         {
-            return GetDetails<InvoicesModel, InvoicesListModel>("Invoices/GetInvoices", billingReportSearchModel);
+            return GetDetails<InvoicesModel, InvoicesListModel>("GET billing/Invoices", billingReportSearchModel);
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ManualInvoiceModel ManualInvoice(ManualInvoiceModel manualInvoiceModel)
         {
-            return GetDetails<ManualInvoiceModel, ManualInvoiceModel>("Invoices/ManualInvoice", manualInvoiceModel);
+            return GetDetails<ManualInvoiceModel, ManualInvoiceModel>("POST billing/Invoices/manual", manualInvoiceModel);
         }
 
         /// <summary>
@@ -64,17 +64,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public InvoiceItemsModel GetUnbilledInvoiceItems(InvoiceSearchModel billingReportSearchModel)
         {
-            return GetDetails<InvoiceItemsModel, InvoiceItemsModel>("Invoices/GetUnbilledInvoiceItems", billingReportSearchModel);
+            return GetDetails<InvoiceItemsModel, InvoiceItemsModel>("GET billing/Invoices/unbilledinvoiceItems", billingReportSearchModel);
         }
 
         public UnbilledUsersModel GetUnbilledUsers(InvoiceSearchModel invoiceitemSearchModel)
         {
-            return GetDetails<UnbilledUsersModel, UnbilledUsersModel>("Invoices/GetUnbilledUsers", invoiceitemSearchModel); ;
+            return GetDetails<UnbilledUsersModel, UnbilledUsersModel>("GET billing/Invoices/unbilled-users", invoiceitemSearchModel); ;
         }
 
         public ManualInvoiceItemModel GenerateManualInvoiceItem(ManualInvoiceItemModel manualInvoiceItem)
         {  
-            return GetDetails<ManualInvoiceModel,ManualInvoiceItemModel>("Invoices/GenerateManualInvoiceItem",manualInvoiceItem);
+            return GetDetails<ManualInvoiceModel,ManualInvoiceItemModel>("PUT billing/Invoices/generate-manual-invoice-item",manualInvoiceItem);
         }
 
         /// <summary>
@@ -83,12 +83,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public InvoiceItemTaxDetailsModel GetInvoiceItemTaxRules(InvoiceItemTaxDetailModel itemTaxRuleSearch)
         {
-            return GetDetails<InvoiceItemTaxDetailModel, InvoiceItemTaxDetailsModel>("Invoices/GetInvoiceItemTaxRules", itemTaxRuleSearch);
+            return GetDetails<InvoiceItemTaxDetailModel, InvoiceItemTaxDetailsModel>("GET billing/Invoices/item-tax-rules", itemTaxRuleSearch);
         }
 
         public InvoiceDetailModel GetInvoiceItemDetail(int invoiceItemId)
         {
-            return GetDetails<InvoiceDetailModel, InvoiceDetailModel>("Invoices/GetInvoiceItemDetail?invoiceItemId=" + invoiceItemId);
+            return GetDetails<InvoiceDetailModel, InvoiceDetailModel>("GET billing/Invoices/invoiceitem-details/" + invoiceItemId);
         }
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using BRARENEX.Web.Models.Common;
 using BRARENEX.Web.Models.Exchange;
@@ -14,7 +16,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// The reports through the API's reports routes; the owner income, wallet and owner invoice stats
     /// have no 002 route and stay empty.
     /// </summary>
-    public class ReportServiceClient : ServiceClientBase
+    public partial class ReportServiceClient : ServiceClientBase
     {
         /// <summary>
         ///     Gets the quota report.
@@ -402,9 +404,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         /// <param name="reportId">The report identifier.</param>
         /// <returns></returns>
-        public DynamicReportFilterListModel GetAllReportFilters(int reportId)
+        public List<DynamicReportFilterModel> GetAllReportFilters(int reportId)
         {
-            return CallApi<DynamicReportFilterListModel>("GET reports/dynamic-reports/{0}/filters", reportId);
+            return CallApi<DynamicReportFilterListModel>("GET reports/dynamic-reports/{0}/filters", reportId).Filters;
         }
 
 
@@ -445,6 +447,134 @@ namespace BRARENEX.Web.Common.ServiceClients
         public TrackingEventListModel GetMessageTracking(ExchangeMessageTrackingSearchModel messageTraceSearchModel)
         {
             return CallApi<TrackingEventListModel>("GET reports/exchange/message-trace", messageTraceSearchModel);
+        }
+
+        /// <summary>The billing filter reports of a user group (the report key names which of them a page shows).</summary>
+        public IEnumerable<BillingFilterReportModel> SelectReportQueriesByUserGroupId(int groupId, string reportKey)
+        {
+            return GetAllBillingFilterReports(new BillingFilterReportSearchModel { BillingReportGroupId = groupId, PageSize = 1000 }).BillingFilterReports
+                ?? new List<BillingFilterReportModel>();
+        }
+
+        /// <summary>The billing filter reports of the signed-in user.</summary>
+        public IEnumerable<BillingFilterReportModel> SelectReportQueriesByUserId(int userId, string reportKey)
+        {
+            return SelectReportQueriesByUserGroupId(0, reportKey);
+        }
+
+        /// <summary>Whether the user has billing filter reports.</summary>
+        public bool GetFilterReportsByUserId(int reportType, int userId)
+        {
+            return SelectReportQueriesByUserId(userId, null).Any();
+        }
+
+        /// <summary>Adds the filter report; its id, 0 when the API refuses it.</summary>
+        public int InsertBillingReportFilterConfiterSets(AddBillingFilterReportModel filterModel)
+        {
+            var result = CallOperation("POST reports/billing/filters", filterModel);
+            return result.OperationFailed() ? 0 : (int?)result.Data?["BillingFilterReportId"] ?? 0;
+        }
+
+        public ExchangeCustomReportModel SelectExchangeCustomReports(int reportId)
+        {
+            return GetCustomReportDetails(reportId);
+        }
+
+        public ExchangeCustomReportsModel SelectAllExchangeCustomReports(ExchangeCustomReportSearchModel search)
+        {
+            return GetAllExchangeCustomReports(search);
+        }
+
+        /// <summary>Saves the custom report; its id, 0 when the API refuses it.</summary>
+        public int InsertExchangeCustomReports(ExchangeCustomReportModel exgReportModel)
+        {
+            var result = CallOperation("POST reports/exchange/custom-report", exgReportModel);
+            return result.OperationFailed() ? 0 : (int?)result.Data?["Id"] ?? (int?)result.Data?["ReportId"] ?? 0;
+        }
+
+        /// <summary>Deletes the custom report whose id the request carries; the API's message.</summary>
+        public string DeleteExchangeCustomReport(ServiceRequestModel request)
+        {
+            return DeleteCustomReport(System.Convert.ToInt32(request.RequestObj)).Message;
+        }
+
+        /// <summary>The rows of the custom report's result, each with its values as metrics.</summary>
+        public IEnumerable<ExchangeCustomReportModel> GetAsyncCustomReportModel(ExchangeCustomReportModel report)
+        {
+            var result = CreateGenericReport(report.Id > 0 ? report.Id : report.ReportId);
+            return (result?.Records ?? new List<Dictionary<string, string>>()).Select(row => new ExchangeCustomReportModel
+            {
+                ReportName = result.ReportName,
+                MailboxStats = new CustomReportMailboxStatsModel(),
+                Status = row.ContainsKey("Status") ? row["Status"] : null,
+                Metrics = row.Select(x => new ExchangeCustomReportModel { MetricKey = x.Key, MetricsValue = x.Value }).ToList()
+            }).ToList();
+        }
+
+        /// <summary>The organizations of the inactive mailboxes report: the one named, or none (no 002 route lists them all).</summary>
+        public IEnumerable<Company> GetMailboxUsageReport(int? organizationId, string organizationName = null)
+        {
+            return string.IsNullOrEmpty(organizationName) ? new List<Company>() : new List<Company> { new Company { Name = organizationName } };
+        }
+
+        /// <summary>The dynamic reports a user group may run.</summary>
+        public List<DynamicReportsModel> SelectAllReportQueriesReportIds(int groupId, int userGroupId, ReportParameters parameter, bool isActive)
+        {
+            return GetAllDynamicReports(new DynamicReportsSearchModel { PageSize = 1000 }).Reports;
+        }
+
+        /// <summary>
+        /// The named dynamic report's result as report rows: the first holds the column names, each
+        /// next one a row's values in the same order.
+        /// </summary>
+        public IEnumerable<DynamicReportsModel> SelectAllReportResultQuery(int filterId, ReportParameters parameter)
+        {
+            var result = GetDynamicReport(new DynamicReportsSearchModel { ReportName = parameter.Name, PageSize = 1000 });
+            var rows = new List<DynamicReportsModel>
+            {
+                new DynamicReportsModel { Name = result.ReportName, ReportName = result.ReportName, Columns = result.Columns.Select(c => new DynamicReportColumnModel { Name = c }).ToList() }
+            };
+            rows.AddRange(result.Rows.Select(r => new DynamicReportsModel
+            {
+                Name = result.ReportName,
+                Columns = result.Columns.Select(c => new DynamicReportColumnModel { Name = c, Value = r.ContainsKey(c) ? r[c] : null }).ToList()
+            }));
+            return rows;
+        }
+
+        public DynamicReportFilterModel GetReportsFitleById(int reportId, int filterId)
+        {
+            return GetReportFilterDetails(reportId, filterId);
+        }
+
+        /// <summary>Adds the filter, or changes it when it has an id.</summary>
+        public object AddUpdateReportFilter(DynamicReportFilterModel filterModel)
+        {
+            return filterModel.FilterId > 0 ? (object)EditDynamicReportFilter(filterModel) : AddDynamicReportFilter(filterModel);
+        }
+
+        public StatusModel DeleteReportFilter(int reportId, int filterId)
+        {
+            return DeleteDynamicReportFilter(reportId, filterId);
+        }
+
+        /// <summary>The organization's offers as the financial report's rows.</summary>
+        public ReportRecordsModel<ExchangeOrganizationOffersReportModel> SelectAllFinancialReports(string form, int organizationId, string currency, string period)
+        {
+            var offers = GetOrganizationOffersReport(organizationId)?.ExchangeOrganizationOffersReports ?? new List<ExchangeOrganizationOffersReportModel>();
+            return new ReportRecordsModel<ExchangeOrganizationOffersReportModel> { Records = offers.ToList(), TotalRecords = offers.Count };
+        }
+
+        /// <summary>The daily Exchange usage counts: the API keeps none (no 002 route).</summary>
+        public IEnumerable<ExchangeUsageReportModel> SelectAllDailyUsages(ExchangeUsageReportSearchModel search)
+        {
+            return new List<ExchangeUsageReportModel>();
+        }
+
+        /// <summary>The Azure spendings of the billing accounts: the API keeps none (no 002 route).</summary>
+        public ReportRecordsModel<AzureUsageModel> ListAllAzureSpendings(AzureUsageSearchModel search)
+        {
+            return new ReportRecordsModel<AzureUsageModel>();
         }
     }
 }

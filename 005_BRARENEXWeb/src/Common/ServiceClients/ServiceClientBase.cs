@@ -155,6 +155,11 @@ namespace BRARENEX.Web.Common.ServiceClients
             return CallApi<TOut>(route, input);
         }
 
+        protected TOut GetDetails<TIn, TOut>(string route, object input = null)
+        {
+            return CallApi<TOut>(route, input);
+        }
+
         protected Models.Shared.StatusModel Delete(string route, string accept, byte[] credentials)
         {
             return CallApi<Models.Shared.StatusModel>(route.Trim(), null);

@@ -9,7 +9,7 @@ using BRARENEX.Web.Models.Users;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>The signed-in user's settings (device notifications, two-factor) on the API's panel-conf routes.</summary>
-    public class UsersServiceClient : ServiceClientBase
+    public partial class UsersServiceClient : ServiceClientBase
     {
         private static ServiceResponse<T> Respond<T>(APIOperationResult result)
         {

@@ -1,7 +1,6 @@
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common;
 using static BRARENEX.Web.Common.Localizer;
-using BRARENEX.Web.Constants;
 using BRARENEX.Web.Models.Shared;
 using System;
 

@@ -11,6 +11,13 @@ namespace BRARENEX.Web.Models.Organizations
     /// </summary>
     public class ExchangeMessageTrackingReportSearchModel : BRARENEX.Web.Models.Shared.TemplateModel
     {
+        /// <summary>The organization user the trace is for (-1: all).</summary>
+        public int UserKey { get; set; }
+
+        public string EmailTo { get; set; }
+
+        public string Custom { get; set; }
+
         public int OrganizationId
         { get; set; }
 

@@ -7,6 +7,11 @@ namespace BRARENEX.Web.Models.Organizations
     /// </summary>
     public class ExchangeMessageTrackingSearchModel
     {
+        /// <summary>The tracked messages that the page hands back to be shown or filtered.</summary>
+        public System.Collections.Generic.List<ExchangeMessageTrackingModel> Records { get; set; } = new System.Collections.Generic.List<ExchangeMessageTrackingModel>();
+
+        public System.Collections.Generic.List<BRARENEX.Web.Models.Reports.ReportsSearchFilterModel> Filters { get; set; } = new System.Collections.Generic.List<BRARENEX.Web.Models.Reports.ReportsSearchFilterModel>();
+
         public int OrganizationId
         { get; set; }
 

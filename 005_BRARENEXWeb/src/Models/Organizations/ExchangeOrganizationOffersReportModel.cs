@@ -4,6 +4,20 @@ namespace BRARENEX.Web.Models.Organizations
 {
     public class ExchangeOrganizationOffersReportModel : TemplateModel
     {
+        public BRARENEX.Web.Models.Reports.UsageNameModel Service { get; set; } = new BRARENEX.Web.Models.Reports.UsageNameModel();
+
+        public BRARENEX.Web.Models.Reports.UsageNameModel Meter { get; set; } = new BRARENEX.Web.Models.Reports.UsageNameModel();
+
+        public BRARENEX.Web.Models.Reports.UsagePriceModel Price { get; set; } = new BRARENEX.Web.Models.Reports.UsagePriceModel();
+
+        public BRARENEX.Web.Models.Reports.UsageCreditModel Credit { get; set; }
+
+        public string Category { get; set; }
+
+        public string MeterValue { get; set; }
+
+        public string Plan { get; set; }
+
         public int OrganizationId { get; set; }
         public string OrganizationName { get; set; }
         public int CResourceId { get; set; }

@@ -9,6 +9,9 @@ namespace BRARENEX.Web.Models.Organizations
     /// </summary>
     public class MessageTrackingListModel : PaginationModel
     {
+        /// <summary>The user the last trace was made for, by key name.</summary>
+        public Dictionary<string, string> MessageDetails { get; set; } = new Dictionary<string, string>();
+
         public List<MessageTrackingModel> MessageTrackingList;
 
         /// <summary>

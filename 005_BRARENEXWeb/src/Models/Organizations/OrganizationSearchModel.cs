@@ -146,6 +146,9 @@ namespace BRARENEX.Web.Models.Organizations
 			}
 		}
 
+		/// <summary>Which organizations a report page lists.</summary>
+		public int FilterId { get; set; }
+
 		public OrganizationSearchModel() {
 		
 		}

@@ -10,6 +10,8 @@ namespace BRARENEX.Web.Models.Organizations
     /// </summary>
     public class TrackingEventListModel : StatusModel
     {
+        public List<ReportMessageListModel> Records { get; set; } = new List<ReportMessageListModel>();
+
         public List<TrackingEventModel> TrackingEvents;
     }
 }

@@ -217,4 +217,19 @@ namespace BRARENEX.Web.Models.Reports
 
         public int TotalRecords { get; set; }
     }
+
+    /// <summary>An entry of a user's menu as the dashboards pick their report links.</summary>
+    public class ReportMenuItemModel
+    {
+        public int GroupId { get; set; }
+
+        public int ParentMenuId { get; set; }
+
+        public ReportMenuCaptionModel CaptionKey { get; set; } = new ReportMenuCaptionModel();
+    }
+
+    public class ReportMenuCaptionModel
+    {
+        public string CaptionKey { get; set; }
+    }
 }

@@ -13,6 +13,11 @@ namespace BRARENEX.Web.Models.Servers
     {
         public int ServerId { get; set; }
         public string ServerName { get; set; }
+        /// <summary>The server under the names the report pages use.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ID { get { return ServerId; } set { ServerId = value; } }
+        [Newtonsoft.Json.JsonIgnore]
+        public string Name { get { return ServerName; } set { ServerName = value; } }
         public string ServerIp { get; set; }
         public string HostName { get; set; }
         public string Domain { get; set; }

@@ -30,5 +30,8 @@ namespace BRARENEX.Web.Models.Shared
         // The same value and text under the trigger page's names
         public string OptionValue { get { return Value as string; } set { Value = value; } }
         public string OptionText { get { return Text; } set { Text = value; } }
+        // ... and under the report pages' names
+        public string value { get { return Value as string; } set { Value = value; } }
+        public string name { get { return Name; } set { Name = value; } }
     }
 }
