@@ -90,8 +90,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <summary>Adds the database (POST databases) or, when it has an id, changes its sizes (PUT databases/{id}).</summary>
         public DatabaseSaveResult SaveDatabase(DatabaseModel input)
         {
-            var route = input.DatabaseId == 0 ? "POST databases" : "PUT databases/" + input.DatabaseId;
-            var result = CallOperation(route, input);
+            var result = input.DatabaseId == 0
+                ? CallOperation("POST databases", new { input.DatabaseName, input.Provider, input.InstanceName, input.ServerRoleId, input.WebsiteId, OwnerId = input.OwnerId ?? 0, input.DataFileSize, input.LogFileSize, input.CResourceId })
+                : CallOperation("PUT databases/" + input.DatabaseId, new { input.DatabaseId, OwnerId = input.OwnerId ?? 0, input.DataFileSize, input.LogFileSize, input.CResourceId });
             if (result.OperationFailed())
             {
                 return result.StatusCode == 409 ? new DatabaseSaveResult { Message = "Duplicate" } : null;
