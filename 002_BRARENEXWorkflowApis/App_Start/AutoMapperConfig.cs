@@ -21,6 +21,18 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Models.User.UserUpdateDto, Models.User.User>(MemberList.None);
                 cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.FullName, o => o.MapFrom(s => (s.FirstName + " " + s.LastName).Trim()));
                 cfg.CreateMap<Models.User.UserProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.Email, o => o.MapFrom(s => s.EmailPrimary));
+                // the Skype server's policies onto the API's (the server role and status members stay unset)
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.VoicePolicyPDto, Models.Skype.VoicePolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.ConferencingPolicyPDto, Models.Skype.ConferencingPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.DialPlanPolicyPDto, Models.Skype.SkypeDialPlanPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.NormalizationRulesPDto, Models.Skype.NormalizationRulesDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.ArchivingPolicyPDto, Models.Skype.ArchivingPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.ExternalAccessPolicyPDto, Models.Skype.ExternalAccessPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.LocationPolicyPDto, Models.Skype.LocationPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.MobilityPolicyPDto, Models.Skype.MobilityPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.PersistentChatPolicyPDto, Models.Skype.PersistentChatPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.PinPolicyPDto, Models.Skype.PinPolicyDto>(MemberList.None);
+                cfg.CreateMap<Common.Provisioning.Dtos.Skype.MeetingConfigurationPDto, Models.Skype.MeetingConfigurationDto>(MemberList.None);
                 // the Gandi registrar's contact onto the API's contact (Gandi.GetContactDetails)
                 cfg.CreateMap<Gandi.Api.Domain.Contact, Models.DomainRegistration.DomainContactDto>(MemberList.None).ForMember(d => d.FName, o => o.MapFrom(s => s.FirstName))
                     .ForMember(d => d.LName, o => o.MapFrom(s => s.LastName)).ForMember(d => d.Address1, o => o.MapFrom(s => s.Address)).ForMember(d => d.EmailAddress, o => o.MapFrom(s => s.Email))

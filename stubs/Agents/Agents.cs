@@ -239,7 +239,7 @@ namespace Agents
     }
 
     /// <summary>PIN policies of the Skype for Business server.</summary>
-    public class SkypeAgent
+    public partial class SkypeAgent
     {
         readonly Dictionary<string, PinPolicyPDto> _pinPolicies = Names.Map<PinPolicyPDto>();
 

@@ -1,107 +1,36 @@
+using System.Collections.Generic;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Skype;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    using BRARENEX.Common.Provisioning.Dtos.Skype;
-    using BRARENEX.Workflow.Apis.Models.Shared;
-    using BRARENEX.Workflow.Apis.Provisioning.Dtos.Skype;
-    using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-    using BRARENEX.Workflow.Apis.Models.ServerRoles;
-    using BRARENEX.Workflow.Apis.Models.Skype;
-    using BRARENEX.Workflow.Apis.Provisioning.Dtos.General;
-    using BRARENEX.Workflow.Apis.Transactions.Endpoints.Helpers;
-    using BRARENEX.Workflow.Apis.Transactions.Endpoints.Helpers.Interfaces;
-    using Exceptions;
-    using Models.Exceptions;
-    using Models.Logging;
-    using BRARENEX.Workflow.Apis.Transactions.Hooks;
-    using BRARENEX.Workflow.Apis.Transactions.Hooks.Interfaces;
-    using BRARENEX.Workflow.Apis.Models.Enums;
-    using BRARENEX.Workflow.Apis.Models.Shared.Helpers;
-    using BRARENEX.Workflow.Apis.Models.Skype.Helpers;
-    using BRARENEX.Workflow.Apis.Models.Shared.Helpers.Interfaces;
-    using BRARENEX.Common.Helpers;
+    /// <summary>
+    /// The mobility policies of a server role, kept by name on the Skype for Business server that holds the
+    /// role (through SkypeServerCommunication).
+    /// </summary>
     public class SkypeMobilityPolicyTransaction : TransactionBase, ISkypeMobilityPolicyTransaction
     {
-
         public IEndpointsTransaction Endpoints { get; set; }
 
-        #region Methods
-
-        public StatusDto AddMobilityPolicy(MobilityPolicyDto dto)
+        public SkypeMobilityPolicyTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
-            var serverConfiguration = EndpointsHelper.GetServerDetails(EndpointTypes.SkypeServerRole, dto.ServerRoleId);
-
-            var client = LyncPowershellHelper.GetSkypeClient(serverConfiguration.ServerFQDN, serverConfiguration.VersionBase);
-
-            serverConfiguration.ResetPowerShellParameters();
-
-            string mobilityPolicyInput = JSONHelper.SerializeObject(new SkypeMobilityPolicyDto { Name = dto.Name, EnableIPAudioVideo = dto.EnableIPAudioVideo, ServerSettings = serverConfiguration.CastTo<SkypeServerSettingsPDto>() });
-
-            var output = client.ExecutePowershell(nameof(AddMobilityPolicy), $"\"{mobilityPolicyInput}\"");
-
-            if (client.HasErrors())
-            { throw new GeneralException(output.ListErrorsToString(), ErrorCodes.PowershellException); }
-
-            return new StatusDto(Status.SUCCESS);         
         }
 
-        public StatusDto UpdateMobilityPolicy(MobilityPolicyDto dto)
-        {
-            var serverConfiguration = EndpointsHelper.GetServerDetails(EndpointTypes.SkypeServerRole, dto.ServerRoleId);
+        public StatusDto AddMobilityPolicy(MobilityPolicyDto dto) =>
+            SkypeServerCommunication.Run(Endpoints, dto.SkypeServerRoleId, (skype, settings) => skype.AddMobilityPolicy(settings, Mapper.Map<MobilityPolicyPDto>(dto)));
 
-            var client = LyncPowershellHelper.GetSkypeClient(serverConfiguration.ServerFQDN, serverConfiguration.VersionBase);
-
-            serverConfiguration.ResetPowerShellParameters();
-
-            string curationPolicyInput = JSONHelper.SerializeObject(new SkypeMobilityPolicyDto { Name = dto.Name, EnableIPAudioVideo = dto.EnableIPAudioVideo, ServerSettings = serverConfiguration.CastTo<SkypeServerSettingsPDto>() });
-
-            var output = client.ExecutePowershell(nameof(UpdateMobilityPolicy), $"\"{curationPolicyInput}\"");
-
-            if (client.HasErrors())
-            { throw new GeneralException(output.ListErrorsToString(), ErrorCodes.PowershellException); }
-
-            return new StatusDto(Status.SUCCESS);
-        }
+        public StatusDto UpdateMobilityPolicy(MobilityPolicyDto dto) =>
+            SkypeServerCommunication.Run(Endpoints, dto.SkypeServerRoleId, (skype, settings) => skype.UpdateMobiltyPolicy(settings, Mapper.Map<MobilityPolicyPDto>(dto)));
 
         public MobilityPolicyListDto ListMobilityPolicies(int serverRoleId)
         {
-            var serverConfiguration = EndpointsHelper.GetServerDetails(EndpointTypes.SkypeServerRole, serverRoleId);
-
-            var client = LyncPowershellHelper.GetSkypeClient(serverConfiguration.ServerFQDN, serverConfiguration.VersionBase);
-
-            serverConfiguration.ResetPowerShellParameters();
-
-            var output = client.ExecutePowershell(nameof(ListMobilityPolicies),$"\"{JSONHelper.SerializeObject(serverConfiguration.CastTo<SkypeServerSettingsPDto>())}\"");
-
-            if (client.HasErrors())
-            { throw new GeneralException(output.ListErrorsToString(), ErrorCodes.PowershellException); }
-
-            return new MobilityPolicyListDto(output[0].CastToListOf<MobilityPolicy>(), Status.SUCCESS);
+            var output = new MobilityPolicyListDto();
+            return SkypeServerCommunication.Read(output, () => output.MobilityPolicy = Mapper.Map<List<MobilityPolicyDto>>(SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetAllMobilityPolicies(settings)).Policies));
         }
 
-        public StatusDto RemoveMobilityPolicy(int serverRoleId, string policyName)
-        {
-            var serverConfiguration = EndpointsHelper.GetServerDetails(EndpointTypes.SkypeServerRole, serverRoleId);
-
-            var client = LyncPowershellHelper.GetSkypeClient(serverConfiguration.ServerFQDN, serverConfiguration.VersionBase);
-
-            serverConfiguration.ResetPowerShellParameters();
-
-
-            string mobilityPolicyInput = JSONHelper.SerializeObject(new SkypeMobilityPolicyDto { Name = policyName, EnableIPAudioVideo = false, ServerSettings = serverConfiguration.CastTo<SkypeServerSettingsPDto>() });
-
-            var output = client.ExecutePowershell(nameof(RemoveMobilityPolicy), $"\"{mobilityPolicyInput}\"");
-
-            if (client.HasErrors())
-            { throw new GeneralException(output.ListErrorsToString(), ErrorCodes.PowershellException); }
-
-            return new StatusDto(Status.SUCCESS);
-        }
-
-        public static SkypeServerSettingsPDto SkypeServerSettingsPDto(SkypeServerRole serverDetails)
-        {
-            return (new SkypeServerSettingsPDto { PowerShellPort = serverDetails.PowerShellPort ?? 0, PowerShellUsername = serverDetails.PowerShellUsername, PowerShellPassword = serverDetails.PowerShellPassword, VersionMajor = serverDetails.VersionMajor }).PopulateBaseData<SkypeServerSettingsPDto>(serverDetails);
-        }
-
-        #endregion
+        public StatusDto RemoveMobilityPolicy(int serverRoleId, string policyName) =>
+            SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveMobilityPolicy(settings, policyName));
     }
 }

@@ -1,16 +1,15 @@
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
-using BRARENEX.DAL.Core;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.Common.Constants;
-using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
-    /// Read-only lookups of a server role's voice policies and PSTN usages.
+    /// A server role's voice policies and PSTN usages, kept on the Skype for Business server that
+    /// holds the role (through SkypeServerCommunication).
     /// </summary>
     public class SkypeVoicePolicyTransaction : TransactionBase, ISkypeVoicePolicyTransaction
     {
@@ -22,28 +21,31 @@ namespace BRARENEX.Workflow.Apis.Transactions
             set;
         }
 
+        public SkypeVoicePolicyTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
+        public StatusDto AddSkypeVoicePolicy(VoicePolicyDto dto) =>
+            SkypeServerCommunication.Run(Endpoints, dto.SkypeServerRoleId, (skype, settings) => skype.AddVoicePolicy(settings, Mapper.Map<VoicePolicyPDto>(dto)));
+
+        public StatusDto UpdateSkypeVoicePolicy(VoicePolicyDto dto) =>
+            SkypeServerCommunication.Run(Endpoints, dto.SkypeServerRoleId, (skype, settings) => skype.UpdateVoicePolicy(settings, Mapper.Map<VoicePolicyPDto>(dto)));
+
+        public StatusDto RemoveSkypeVoicePolicy(int serverRole, string policyName) =>
+            SkypeServerCommunication.Run(Endpoints, serverRole, (skype, settings) => skype.RemoveVoicePolicy(settings, policyName));
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         public VoicePolicyListDto ListSkypeVoicePolicies(int serverRoleId)
         {
-            using (new UnitOfWorkScope())
-            {
-                // The server role id is the only stored-procedure argument; it is passed through
-                // unchecked.
-                var args = new List<object>() { serverRoleId };
-                return Dal.spGetAllSkypeVoicePolicies(args);
-            }
+            var output = new VoicePolicyListDto();
+            return SkypeServerCommunication.Read(output, () => output.VoicePolicy = Mapper.Map<List<VoicePolicyDto>>(SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetAllVoicePolicies(settings)).Policies));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PstnUsageListDto GetUsageList(int serverRoleId)
         {
-            using (new UnitOfWorkScope())
-            {
-                // Same single-argument shape as the policy list, so both calls cover the same
-                // server role.
-                var args = new List<object>() { serverRoleId };               
-                return Dal.spGetAllSkypeUsages(args);
-            }
+            var output = new PstnUsageListDto();
+            return SkypeServerCommunication.Read(output, () => output.PstnUsage = SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetPstnUsage(settings)).PstnUsages);
         }
     }
 }

@@ -9,91 +9,175 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class ArchivingPolicyListPDto
     {
+        [DataMember] public List<ArchivingPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class ArchivingPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool ArchiveInternal { get; set; }
+        [DataMember] public bool ArchiveExternal { get; set; }
     }
 
     [DataContract]
     public class ConferencingPolicyListPDto
     {
+        [DataMember] public List<ConferencingPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class ConferencingPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool AllowAnonymousParticipantsInMeetings { get; set; }
+        [DataMember] public bool AllowConferenceRecording { get; set; }
+        [DataMember] public bool AllowExternalUsersToRecordMeeting { get; set; }
+        [DataMember] public int MaxMeetingSize { get; set; }
+        [DataMember] public bool AllowIPAudio { get; set; }
+        [DataMember] public bool AllowIPVideo { get; set; }
+        [DataMember] public string AllowIPAudioVideo { get; set; }
+        [DataMember] public bool EnableDialInConferencing { get; set; }
+        [DataMember] public bool AllowAnonymousUsersToDialOut { get; set; }
+        [DataMember] public bool AllowNonEnterpriseVoiceUsersToDialOut { get; set; }
+        [DataMember] public bool AllowMultiView { get; set; }
+        [DataMember] public bool EnableDataCollaboration { get; set; }
+        [DataMember] public bool AllowExternalUsersToSaveContent { get; set; }
+        [DataMember] public bool EnableFileTransfer { get; set; }
+        [DataMember] public bool AllowAnnotations { get; set; }
+        [DataMember] public bool DisablePowerPointAnnotations { get; set; }
+        [DataMember] public bool AllowPolls { get; set; }
+        [DataMember] public bool AllowQandA { get; set; }
+        [DataMember] public bool AllowUserToScheduleMeetingsWithAppSharing { get; set; }
+        [DataMember] public bool AllowParticipantControl { get; set; }
+        [DataMember] public bool AllowExternalUserControl { get; set; }
+        [DataMember] public string EnableAppDesktopSharing { get; set; }
+        [DataMember] public bool EnableP2PFileTransfer { get; set; }
+        [DataMember] public bool EnableP2PRecording { get; set; }
+        [DataMember] public bool EnableMultiViewJoin { get; set; }
     }
 
     [DataContract]
     public class DialPlanPolicyListPDto
     {
+        [DataMember] public List<DialPlanPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class DialPlanPolicyPDto
     {
+        [DataMember] public List<NormalizationRulesPDto> NormalizationRules { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string SimpleName { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public string DialinConferencingRegion { get; set; }
+        [DataMember] public string ExternalAccessPrefix { get; set; }
     }
 
     [DataContract]
     public class ExternalAccessPolicyListPDto
     {
+        [DataMember] public List<ExternalAccessPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class ExternalAccessPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool EnableFederationAccess { get; set; }
+        [DataMember] public bool EnableXmppAccess { get; set; }
+        [DataMember] public bool EnableOutsideAccess { get; set; }
+        [DataMember] public bool EnablePublicCloudAccess { get; set; }
     }
 
     [DataContract]
     public class LocationPolicyListPDto
     {
+        [DataMember] public List<LocationPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class LocationPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool EnhancedEmergencyServicesEnabled { get; set; }
+        [DataMember] public string LocationRequired { get; set; }
+        [DataMember] public bool UseLocationForE911Only { get; set; }
+        [DataMember] public string PstnUsage { get; set; }
+        [DataMember] public string EmergencyDialString { get; set; }
+        [DataMember] public string EmergencyDialMask { get; set; }
+        [DataMember] public string NotificationUri { get; set; }
+        [DataMember] public string ConferenceUri { get; set; }
+        [DataMember] public string ConferenceMode { get; set; }
     }
 
     [DataContract]
     public class MeetingConfigurationListPDto
     {
+        [DataMember] public List<MeetingConfigurationPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class MeetingConfigurationPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool PstnCallersBypassLobby { get; set; }
+        [DataMember] public string DesignateAsPresenter { get; set; }
+        [DataMember] public bool AssignedConferenceTypeByDefault { get; set; }
+        [DataMember] public bool AdmitAnonymousUsersByDefault { get; set; }
+        [DataMember] public string LogoURL { get; set; }
+        [DataMember] public string HelpURL { get; set; }
+        [DataMember] public string LegalURL { get; set; }
+        [DataMember] public string CustomFooterText { get; set; }
     }
 
     [DataContract]
     public class MobilityPolicyListPDto
     {
+        [DataMember] public List<MobilityPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class MobilityPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool EnableMobility { get; set; }
+        [DataMember] public bool EnableOutsideVoice { get; set; }
     }
 
     [DataContract]
     public class NormalizationRulesListPDto
     {
+        [DataMember] public List<NormalizationRulesPDto> NormalizationRules { get; set; }
     }
 
     [DataContract]
     public class NormalizationRulesPDto
     {
+        [DataMember] public string DialPlanName { get; set; }
+        [DataMember] public string NormalizationRuleName { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public string Pattern { get; set; }
+        [DataMember] public string Translation { get; set; }
+        [DataMember] public bool IsInternalExtension { get; set; }
     }
 
     [DataContract]
     public class PersistentChatPolicyListPDto
     {
+        [DataMember] public List<PersistentChatPolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class PersistentChatPolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool EnablePersistentChat { get; set; }
     }
 
     [DataContract]
@@ -119,6 +203,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class PstnUsageListPDto
     {
+        [DataMember] public List<string> PstnUsages { get; set; }
     }
 
     [DataContract]
@@ -144,11 +229,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeFederatedDomainListPDto
     {
+        [DataMember] public List<SkypeFederatedDomainPDto> Domains { get; set; }
     }
 
     [DataContract]
     public class SkypeFederatedDomainPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public string ProxyFqdn { get; set; }
     }
 
     [DataContract]
@@ -329,11 +418,27 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class VoicePolicyListPDto
     {
+        [DataMember] public List<VoicePolicyPDto> Policies { get; set; }
     }
 
     [DataContract]
     public class VoicePolicyPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public bool AllowCallForwarding { get; set; }
+        [DataMember] public bool EnableDelegation { get; set; }
+        [DataMember] public bool EnableCallTransfer { get; set; }
+        [DataMember] public bool EnableCallPark { get; set; }
+        [DataMember] public bool AllowSimulRing { get; set; }
+        [DataMember] public bool EnableTeamCall { get; set; }
+        [DataMember] public bool AllowPSTNReRouting { get; set; }
+        [DataMember] public bool EnableBWPolicyOverride { get; set; }
+        [DataMember] public bool EnableMaliciousCallTracing { get; set; }
+        [DataMember] public bool EnableBusyOptions { get; set; }
+        [DataMember] public List<string> PstnUsages { get; set; }
+        [DataMember] public string CallForwardingSimulRingUsageType { get; set; }
+        [DataMember] public List<string> CustomCallForwardingSimulRingUsages { get; set; }
     }
 
     [DataContract]
