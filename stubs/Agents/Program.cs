@@ -49,6 +49,7 @@ namespace Agents
                 Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new DatabasesAgent()),
                 Open(port, "MailServerService", typeof(BRARENEX.Provisioning.Endpoints.MailServerService.IMailServerService), new MailServerAgent()),
                 Open(port, "FtpServerService", typeof(BRARENEX.Provisioning.Endpoints.FtpServerService.IFtpServerService), new FtpServerAgent()),
+                Open(port, "Office365Service", typeof(BRARENEX.Provisioning.Endpoints.Office365Service.IOffice365Service), new Office365Agent()),
             };
         }
 

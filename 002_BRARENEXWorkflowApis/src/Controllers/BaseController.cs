@@ -378,6 +378,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
         }
 
+        /// <summary>
+        /// Runs the action: an action result is executed, a status answers with its code, anything
+        /// else with 200; an exception becomes a 500 answer.
+        /// </summary>
+        protected HttpResponseMessage ProcessResponse(Func<object> action, string operation, string message)
+        {
+            return ExecuteRequest(() =>
+            {
+                var result = action();
+                if (result is IHttpActionResult actionResult)
+                {
+                    return actionResult.ExecuteAsync(System.Threading.CancellationToken.None).Result;
+                }
+                return result is StatusDto status ? CreateResponseMessage(status) : CreateHttpResponse(HttpStatusCode.OK, result);
+            });
+        }
+
         /// <summary>Runs the action; an exception becomes an answer with the given code and its message.</summary>
         protected HttpResponseMessage Execute(object input, HttpStatusCode failureCode, HttpRequestMessage request, Func<HttpResponseMessage> action)
         {

@@ -168,6 +168,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
 
+        /// <summary>The Office 365 partner service, reached at the address of the Office 365 server.</summary>
+        public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "")
+        {
+            var endpoint = new WinOffice365Endpoint();
+            endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
+            return endpoint;
+        }
+
         #endregion
 
         #region Endpoints without an agent contract
@@ -179,7 +187,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => throw NoAgent("virtualization");
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
-        public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "") => throw NoAgent("Office 365");
+
         public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");
 
         static NotSupportedException NoAgent(string kind) => new NotSupportedException("No " + kind + " endpoint: its agent contract is not in the code base");

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using BRARENEX.Common.Provisioning.Dtos.Office365;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.Exchange;
@@ -177,6 +178,59 @@ namespace BRARENEX.Workflow.Apis.Transactions
             row.IsVerified = true;
             Save(row);
             return Ok(new StatusDto());
+        }
+
+        /// <summary>Adds the domain to the organization's Office 365 tenant, then records it unverified.</summary>
+        public Office365MailDomainDto AddMailDomain(Office365MailDomainDto maildomainDto, bool isExchangeDomain)
+        {
+            var org = Find(maildomainDto.OrganizationId);
+            if (new UnitOfWork().Repository<ExchangeMailDomain>().Any(x => x.DomainName == maildomainDto.DomainName))
+            {
+                return AddOffice365MailDomain(maildomainDto);
+            }
+            var added = Office365Tenant.Run(Endpoints, org, new Office365MailDomainDto(), o => o.AddObject(Office365Tenant.Item(org, Office365Kinds.Domain, maildomainDto.DomainName)));
+            return added.Success ? AddOffice365MailDomain(maildomainDto) : Fail(maildomainDto, added.HttpStatus, added.Message);
+        }
+
+        /// <summary>The Office 365 domain of the row, null when there is none.</summary>
+        public Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId)
+        {
+            var row = Row(exgMaildomainId);
+            return row == null || !row.IsOffice365 ? null : Ok(ToO365(row));
+        }
+
+        /// <summary>Removes the domain from the tenant; null when the service refuses.</summary>
+        public Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain)
+        {
+            var org = Find(mailDomain.OrganizationId);
+            return Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
+        }
+
+        public Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain)
+        {
+            var deleted = DeleteOffice365MailDomain(mailDomain.MailDomainId, 0);
+            return deleted.Success ? Ok(mailDomain) : Fail(mailDomain, deleted.HttpStatus, deleted.Message);
+        }
+
+        /// <summary>Has the tenant verify the domain; the answer says whether it is verified.</summary>
+        public Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain)
+        {
+            var org = Find(mailDomain.OrganizationId);
+            var verified = Office365Tenant.Run(Endpoints, org, mailDomain, o => o.VerifyDomain(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName)));
+            verified.IsVerified = verified.Success;
+            return verified;
+        }
+
+        /// <summary>Records whether the domain is verified.</summary>
+        public Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain)
+        {
+            var row = Row(mailDomain.MailDomainId);
+            if (row == null || !row.IsOffice365)
+            {
+                return null;
+            }
+            row.IsVerified = mailDomain.IsVerified;
+            return Ok(ToO365(Save(row)));
         }
 
         /// <summary>The DNS record that verifies the domain.</summary>

@@ -9,6 +9,7 @@ using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
+using BRARENEX.Common.Provisioning.Dtos.Office365;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
@@ -674,12 +675,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     IsO365NonCsp = IsNonCSProvider(orgInfo.Provider ?? "")
                 });
             });
+            var tenant = Office365Tenant.Run(Endpoints, Find(added.OrganizationId), new StatusDto(), o => o.CreateTenant(new Office365TenantPDto
+            {
+                TenantName = added.SystemName, DefaultDomain = orgInfo.DefaultDomain, AdminUserName = orgInfo.UserName, AdminPassword = orgInfo.Password
+            }));
+            if (!tenant.Success)
+            {
+                Delete(added.OrganizationId, Office365, 0, null);
+                return Fail(orgInfo, tenant.HttpStatus, tenant.Message);
+            }
             return GetO365OrganizationDetails(added.OrganizationId);
         }
 
         public O365OrganizationDto AddOffice365NonCSPOrganization(O365OrganizationDto orgInfo) => AddOffice365Organization(orgInfo, null);
 
-        public StatusDto DeleteOffice365Organization(int organizationId, int apiUserId) => Delete(organizationId, Office365, apiUserId, null);
+        public StatusDto DeleteOffice365Organization(int organizationId, int apiUserId) =>
+            Delete(organizationId, Office365, apiUserId, org => Office365Tenant.Run(Endpoints, org, new StatusDto(), o => o.DeleteTenant(new Office365TenantPDto { TenantName = org.SystemName })));
 
         /// <summary>Stores the sign-in of the tenant so that it can be provisioned.</summary>
         public StatusDto EnableProvisioning(OrganizationCredentialsDto input)

@@ -135,11 +135,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             xmlWriterSettings.OmitXmlDeclaration = true;
             xmlWriterSettings.Encoding = Encoding.UTF8;
             xmlWriterSettings.CloseOutput = false;
-            xmlWriterSettings.ConformanceLevel = System.Xml.ConformanceLevel.Fragment;
+            xmlWriterSettings.ConformanceLevel = System.Xml.ConformanceLevel.Auto;
             var xmlWriter = XmlWriter.Create(memoryStream, xmlWriterSettings);
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             xmlSerializer.Serialize(xmlWriter, obj, ns);
+            xmlWriter.Close();
             memoryStream.Seek(0, SeekOrigin.Begin);
             var xmlString = new StreamReader(memoryStream).ReadToEnd();
 

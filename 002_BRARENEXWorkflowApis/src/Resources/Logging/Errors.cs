@@ -5,5 +5,7 @@ namespace BRARENEX.Workflow.Apis.Resources.Logging
     {
         public const string errUpdateLogConfigSettings = "The log levels could not be changed.";
         public const string errDeleteLogFileContents = "The log file could not be emptied.";
+        public const string NoInputProvided = "No input provided.";
+        public const string ObjectNotFound = "The object was not found.";
     }
 }

@@ -37,5 +37,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// type.
         /// </summary>
         Office365MailDomainDto GetMailDomainDnsRecord(int mailDomainId);
+        Office365MailDomainDto AddMailDomain(Office365MailDomainDto maildomainDto, bool isExchangeDomain);
+        Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
+        Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain);
+        Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain);
+        Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain);
+        Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain);
     }
 }
