@@ -116,5 +116,24 @@ namespace BRARENEX.Tests
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/transport-rules/" + id));
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Put, "exchange/transport-rules/" + id, "{\"RuleState\":true}").StatusCode);
         }
+
+        [Fact]
+        public void Host_adds_disables_and_deletes_the_journal_rule_of_an_organization_and_a_rule_without_mailbox_is_refused()
+        {
+            var org = NewOrganization();
+            var url = "exchange/organizations/" + org.Id + "/journal-rules";
+
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, url, "{\"IsEnabled\":true}").StatusCode);
+            var rule = Expect(HttpStatusCode.Created, Send(HttpMethod.Post, url, "{\"JournalingMailbox\":\"journal@x.example\",\"IsEnabled\":true,\"IncludeAllInboundMails\":true,\"Exclusions\":[{\"Value\":\"ceo@x.example\"}]}"));
+            Assert.Equal("Global", (string)rule["Scope"]);
+            Assert.Equal("ceo@x.example", (string)rule["Exclusions"][0]["Value"]);
+
+            Assert.False((bool)Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url + "/enable-disable", "{\"IsEnabled\":false}"))["IsEnabled"]);
+            var list = Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/organizations/journal-rules?OrganizationId=" + org.Id));
+            Assert.Equal("journal@x.example", (string)list["Items"][0]["JournalingMailbox"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, url).StatusCode);
+            Assert.Equal(HttpStatusCode.InternalServerError, Send(HttpMethod.Delete, url).StatusCode);
+        }
     }
 }

@@ -18,6 +18,8 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMissingTypeMaps = true;
                 // UsersController's maps onto the user: only what the input holds
                 cfg.CreateMap<Models.User.AddUserDto, Models.User.User>(MemberList.None);
+                cfg.CreateMap<Models.Exchange.ExchangeJournalRuleDto, Transactions.Exchange.Args.AddExchangeJournalRuleArgsDto>(MemberList.None);
+                cfg.CreateMap<Models.Exchange.ExchangeJournalRuleSearchDto, Transactions.Exchange.Args.GetAllExchangeJournalRulePagedArgsDto>(MemberList.None);
                 cfg.CreateMap<Models.User.UserUpdateDto, Models.User.User>(MemberList.None);
                 cfg.CreateMap<Models.User.UserMicrosoftProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.FullName, o => o.MapFrom(s => (s.FirstName + " " + s.LastName).Trim()));
                 cfg.CreateMap<Models.User.UserProfileDto, Models.User.User>(MemberList.None).ForMember(d => d.Email, o => o.MapFrom(s => s.EmailPrimary));

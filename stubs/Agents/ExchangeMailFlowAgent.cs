@@ -1,5 +1,6 @@
 // The Exchange agent's stand-in, mail flow (see Program.cs and Agents.cs): the rules of each
-// organization that the mail-flow jobs command (blocked-domain rule, disclaimer, transport rules),
+// organization that the mail-flow jobs command (blocked-domain rule, disclaimer, journal rule,
+// transport rules),
 // kept in memory by organization name like the rest of the agent.
 using System;
 using System.Collections.Generic;
@@ -87,6 +88,28 @@ namespace Agents
 
         public StatusPDto RemoveOrganizationDisclaimer(OrganizationPDto orgPdto) =>
             RemoveRule(_disclaimers, orgPdto.OrganizationName, "disclaimer");
+
+        #endregion
+
+        #region Journal rule (its Update changes whether it is enabled)
+
+        readonly Dictionary<string, JournalRulePDto> _journalRules = Names.Map<JournalRulePDto>();
+
+        public MailboxStatusPDto SetupOrganizationJournalRule(JournalRulePDto journalRulePDto)
+        {
+            var status = string.IsNullOrEmpty(journalRulePDto.JournalingMailbox) ? Program.Failed("No journaling mailbox named")
+                : AddRule(_journalRules, journalRulePDto.OrganizationName, journalRulePDto, "journal rule");
+            return new MailboxStatusPDto { IsSucceed = status.IsSucceed, Errors = status.Errors, Identity = journalRulePDto.OrganizationName };
+        }
+
+        public StatusPDto UpdateOrganizationJournalRule(JournalRulePDto journalRulePDto) =>
+            ChangeRule(_journalRules, journalRulePDto.OrganizationName, rule => rule.Enabled = journalRulePDto.Enabled, "journal rule");
+
+        public JournalRulePDto GetOrganizationJournalRule(JournalRulePDto journalRulePDto) =>
+            GetRule(_journalRules, journalRulePDto.OrganizationName, "journal rule");
+
+        public StatusPDto RemoveOrganizationJournalRule(JournalRulePDto journalRulePDto) =>
+            RemoveRule(_journalRules, journalRulePDto.OrganizationName, "journal rule");
 
         #endregion
 

@@ -60,6 +60,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Organization GetById(int organizationId) => OrganizationDirectory.Find(organizationId);
 
+        public OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args)
+        {
+            var org = OrganizationDirectory.Find(args.OrganizationId);
+            if (org == null)
+            {
+                return null;
+            }
+            var organization = ToDto(org);
+            organization.CurrentExchangeServerId = new UnitOfWork().Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == org.ServerRoleId).Select(x => x.ServerId).FirstOrDefault();
+            return organization;
+        }
+
         public Organization GetAdminOrganization()
         {
             var uow = new UnitOfWork();

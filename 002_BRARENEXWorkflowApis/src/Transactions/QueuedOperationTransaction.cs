@@ -25,6 +25,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>Stores the operation, queued now with a new hash, and its steps (not started).</summary>
+        public QueuedOperationDto Add(Queue.Args.AddQueuedOperationArgs args) => AddQueuedOperation(new QueuedOperationDto
+        {
+            ItemSourceId = args.OrganizationId, OperationTypeId = (int)args.QueueCommand, Data = Newtonsoft.Json.JsonConvert.SerializeObject(args)
+        });
+
         public QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())

@@ -379,6 +379,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        public bool UserOrganizationIsValid(int apiUserId, int orgId) =>
+            new UnitOfWork().Repository<DAL.Entities.User>().Any(x => x.Id == apiUserId && x.IsHost == true) || ValidateOrganization(apiUserId, orgId);
+
         /// <summary>
         /// validate that the subOU designation for the relevant user
         /// </summary>

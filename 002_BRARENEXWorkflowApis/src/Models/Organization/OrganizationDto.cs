@@ -11,6 +11,8 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
     public class OrganizationDto : StatusDto
     {
         public int OrganizationId { get; set; }
+        /// <summary>The server holding the organization's role.</summary>
+        public int CurrentExchangeServerId { get; set; }
         [Required]
         [RegularExpression(@"^[A-Za-z0-9][A-Za-z0-9._-]*$")]
         public string SystemName { get; set; }

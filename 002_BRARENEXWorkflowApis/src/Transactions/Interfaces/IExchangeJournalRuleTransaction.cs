@@ -1,4 +1,6 @@
+using BRARENEX.Workflow.Apis.Http;
 using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Transactions.Exchange.Args;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
@@ -15,5 +17,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         StatusDto DeleteJournalRule(int organizationId, int apiUserId);
         StatusDto EnableDisableJournalRule(ExchangeJournalRuleEnableDisableDto input);
+        /// <summary>
+        /// The forms the journal-rule controller calls: null answers a failure.
+        /// </summary>
+        ExchangeJournalRuleDto AddJournalRule(AddExchangeJournalRuleArgsDto addParam);
+        PaginationSet<ExchangeJournalRuleDto> GetAllExchangeJournalRule(GetAllExchangeJournalRulePagedArgsDto searchParams);
+        StatusDto DeleteExchangeJournalRule(GetExchangeJournalRuleArgsDto delParam);
+        ExchangeJournalRuleDto UpdateJournalRule(UpdateExchangeJournalRuleArgsDto updParams);
     }
 }

@@ -40,6 +40,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The first organization that a host administrator owns.</summary>
         BRARENEX.DAL.Entities.Organization GetAdminOrganization();
 
+        /// <summary>The organization with the server of its role (CurrentExchangeServerId), null when there is none.</summary>
+        OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args);
+
         StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
 
         /// <summary>

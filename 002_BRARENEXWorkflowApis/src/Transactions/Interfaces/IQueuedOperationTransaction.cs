@@ -12,6 +12,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation);
 
+        /// <summary>Queues a command of an organization (its arguments kept as the operation's data).</summary>
+        QueuedOperationDto Add(Queue.Args.AddQueuedOperationArgs args);
+
         StatusDto UpdateQueuedOperation(OperationsDto queuedOperation);
 
         OperationsDto GetQueuedOperationDetails(int queuedOperationId);

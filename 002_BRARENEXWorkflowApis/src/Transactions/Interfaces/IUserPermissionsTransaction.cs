@@ -25,6 +25,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);
         bool ValidateOrganization(int apiUserId, int orgId);
+        /// <summary>The host reaches every organization; another user those it belongs to.</summary>
+        bool UserOrganizationIsValid(int apiUserId, int orgId);
 
         /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
         bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);

@@ -457,6 +457,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     {
         [DataMember] public string OrganizationName { get; set; }
         [DataMember] public string JournalingMailbox { get; set; }
+        [DataMember] public List<string> Exceptions { get; set; }
         [DataMember] public string Scope { get; set; }
         [DataMember] public bool Enabled { get; set; }
     }
