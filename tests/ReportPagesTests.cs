@@ -20,6 +20,7 @@ namespace BRARENEX.Tests
         {
             _api = new FakeApi(_page, (route, body) =>
                 route == "GET /reports/billing/customer-report" ? (200, "{\"BillingReports\":[{\"UserId\":3,\"UserName\":\"cust\",\"Invoices\":1,\"Amount\":10.0,\"TaxAmount\":1.5,\"Total\":11.5,\"Paid\":0,\"Balance\":11.5}],\"TotalRecords\":1,\"Total\":11.5,\"TaxAmount\":1.5,\"Paid\":0,\"Balance\":11.5}")
+                : route == "GET /reports/billing/user-tax-reports" ? (200, "{\"UserTaxReports\":[{\"UserId\":3,\"UserName\":\"cust, ltd\",\"TaxAmount\":4.35}],\"TotalRecords\":1}")
                 : ((int, string)?)null);
         }
 
@@ -37,6 +38,22 @@ namespace BRARENEX.Tests
                 var report = (BillingReportsModel)result.Model;
                 return result.ViewName + "\n" + string.Join("\n", report.BillingReports.Select(x => $"{x.UserName} {x.Total} {x.TaxAmount} {x.Balance}")) + $"\n{report.Total}";
             }
+
+            /// <summary>The tax report's list and its file.</summary>
+            public string TaxReport()
+            {
+                var search = new UserTaxReportSearchModel { Filters = { new ReportsSearchFilterModel { FilterId = 4 } } };
+                var list = (BillingStatsListModel)SignedIn(new ReportController(), true).UserTaxReportList(search).Model;
+                search = new UserTaxReportSearchModel { Filters = { new ReportsSearchFilterModel { FilterId = 4 } } };
+                var file = SignedIn(new ReportController()).DownloadTaxReport(search);
+                return string.Join("\n", list.Records.Select(x => $"{x.BillingNameString} {x.Value}")) + $"\n{list.Total}\n{file.ContentType}\n" + System.Text.Encoding.UTF8.GetString(file.FileContents).Split('\r')[1].Trim();
+            }
+        }
+
+        [Fact]
+        public void The_tax_report_lists_each_users_tax_and_writes_it_as_csv()
+        {
+            Assert.Equal("cust, ltd 4.35\n4.35\ntext/csv\n\"cust, ltd\"," + 4.35m.ToString("c2") + ",N/A", _page.TaxReport());
         }
 
         [Fact]

@@ -24,8 +24,17 @@ namespace BRARENEX.Web.Controllers
         /// <summary>The billing lists' periods (FilterId: its days back; 4: all).</summary>
         private static readonly int[] FilterDays = { 0, 30, 90, 365, 0 };
 
-        /// <summary>The product the panel is installed as (the appSetting Product).</summary>
+        /// <summary>The product the panel is installed as (the appSetting Product); the session keeps it for the pages that read it there.</summary>
         protected string ProductName => ConfigurationManager.AppSettings["Product"];
+
+        protected override void Initialize(System.Web.Routing.RequestContext requestContext)
+        {
+            base.Initialize(requestContext);
+            if (Session != null && Session[SessionKey.Product] == null)
+            {
+                Session[SessionKey.Product] = ProductName;
+            }
+        }
 
         /// <summary>The signed-in user's id under the names the report pages use.</summary>
         protected int UserId => CurrentUserId;
@@ -144,10 +153,10 @@ namespace BRARENEX.Web.Controllers
             return ToList(report.BillingReports.Where(x => x.Balance > 0).Select(x => new BillingStatsSummaryModel { UserId = x.UserId, BillingNameString = x.UserName, Value = x.Balance }), search);
         }
 
-        /// <summary>The payments the user made (its own payments list).</summary>
+        /// <summary>The payments made to the signed-in user (of the search's customer when it names one).</summary>
         protected BillingStatsListModel GetRecentPaymentsByMe(BillingStatsSearchModel search)
         {
-            var payments = new PaymentServiceClient().GetAllPayments(new PaymentSearchModel { UserId = search.UserId, PageSize = search.PageSize, CurrentPage = search.CurrentPage });
+            var payments = new PaymentServiceClient().GetAllPayments(new PaymentSearchModel { UserId = search.UserId, PageSize = search.PageSize, CurrentPage = search.CurrentPage }, CurrentUserId);
             return ToList((payments.Payments ?? new List<PaymentModel>()).Select(x => new BillingStatsSummaryModel { UserId = x.UserId, BillingNameString = x.Status, Value = x.Amount, TaxPaidDate = x.Date }), search);
         }
 
