@@ -92,6 +92,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
         protected int GetPanelUserId() { return ConditionalApiUserId; }
         protected int AuthorizedUserId() { return ApiUserId; }
+        /// <summary>The signed-in user as the Office 365 list routes name it (apiUserManager.ApiUserObject.Id).</summary>
+        protected ApiUserManager apiUserManager { get { return new ApiUserManager { ApiUserObject = new ApiUserObject { Id = ApiUserId } }; } }
+        public class ApiUserManager { public ApiUserObject ApiUserObject { get; set; } }
+        public class ApiUserObject { public int Id { get; set; } }
         protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }
 
         private ApiUserContext _apiUserContext;

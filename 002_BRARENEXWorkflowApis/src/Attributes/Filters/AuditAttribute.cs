@@ -117,15 +117,17 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="action">The operation under the message centre's name.</param>
         /// <param name="newValueProperties">The name property under the message centre's name.</param>
         /// <param name="oldValueProperties">The id property under the message centre's name.</param>
+        /// <param name="entityIdParamName">The id property under the Office 365 lists' name.</param>
+        /// <param name="newValueParamName">The name property under the Office 365 lists' name.</param>
         public AuditAttribute(string module = "", string actionName = "", string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "", string nameOfPropertyValueForRefrenceId = "", string nameOfPropertyValueForTitle = "",
-            string feature = "", string action = "", string newValueProperties = "", string oldValueProperties = "")
+            string feature = "", string action = "", string newValueProperties = "", string oldValueProperties = "", string entityIdParamName = "", string newValueParamName = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = string.IsNullOrEmpty(module) ? feature : module;
             this.actionName = string.IsNullOrEmpty(actionName) ? action : actionName;
-            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? (string.IsNullOrEmpty(nameOfPropertyValueForRefrenceId) ? oldValueProperties : nameOfPropertyValueForRefrenceId) : idPropertyName;
-            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? (string.IsNullOrEmpty(nameOfPropertyValueForTitle) ? newValueProperties : nameOfPropertyValueForTitle) : auditLogMessageVariable) : namePropertyName;
+            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? (string.IsNullOrEmpty(nameOfPropertyValueForRefrenceId) ? (string.IsNullOrEmpty(oldValueProperties) ? entityIdParamName : oldValueProperties) : nameOfPropertyValueForRefrenceId) : idPropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? (string.IsNullOrEmpty(nameOfPropertyValueForTitle) ? (string.IsNullOrEmpty(newValueProperties) ? newValueParamName : newValueProperties) : nameOfPropertyValueForTitle) : auditLogMessageVariable) : namePropertyName;
         }
         #endregion
 

@@ -9,6 +9,10 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     {
         public IList<ExchangeRecipientDto> ExchangeRecipients { get; set; }
 
+        /// <summary>The recipients under the name the Office 365 list routes read; not sent.</summary>
+        [IgnoreDataMember]
+        public IList<ExchangeRecipientDto> List { get { return ExchangeRecipients; } set { ExchangeRecipients = value; } }
+
         public int MailboxId { get; set; }
 
         public int PublicFolderId { get; set; }

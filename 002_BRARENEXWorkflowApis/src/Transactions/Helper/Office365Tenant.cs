@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Office365;
+using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -47,6 +48,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return Fail(status, HttpStatusCode.BadGateway, ex.Message);
             }
         }
+
+        /// <summary>Whether the caller sees the organization: an internal call (0), the host, its owner or the one who made its owner.</summary>
+        public static bool Visible(Organization organization, int apiUserId)
+        {
+            if (organization == null || organization.OrganizationType != OrganizationTransaction.Office365)
+            {
+                return false;
+            }
+            if (apiUserId == 0 || organization.OwnerId == apiUserId)
+            {
+                return true;
+            }
+            var users = new UnitOfWork().Repository<User>();
+            return users.Any(x => x.Id == apiUserId && x.IsHost == true) || users.Any(x => x.Id == organization.OwnerId && x.CreatedBy == apiUserId);
+        }
+
+        /// <summary>The values of a property that holds a comma-separated list.</summary>
+        public static List<string> Values(this Office365ObjectPDto item, string name) =>
+            (item?.Property(name) ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
         public static Office365ObjectPDto Item(Organization organization, string kind, string name, Dictionary<string, string> properties = null) =>
             new Office365ObjectPDto { TenantName = organization.SystemName, Kind = kind, Name = name, Properties = properties ?? new Dictionary<string, string>() };

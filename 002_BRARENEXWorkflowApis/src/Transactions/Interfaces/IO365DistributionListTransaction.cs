@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Office365;
@@ -193,5 +194,32 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="apiUserId"></param>
         /// <returns></returns>
         StatusDto DeleteExchangeDistributionList(int distributionlistId, int apiUserId);
+
+        O365DistributionListDto AddO365DistributionList(O365DistributionListDto listDetails, int apiUserId);
+        O365DistributionListsDto GetAllO365DistributionLists(O365DistributionListSearchDto searchDetails, int apiUserId);
+        StatusDto UpdateExchangeDLAdministrator(int listId, UpdateO365DLAdminDto listAdminDto, int apiUserId);
+        O365DistributionListDto GetOffice365DLDetails(int listId, int apiUserId);
+        IList<ExchangeRecipientDto> GetOffice365DLMembers(int listId, int apiUserId);
+        bool DeleteExchangeDL(int listId, int apiUserId);
+        bool UpdateExchangeDLMembers(int listId, IList<ExchangeRecipientDto> members, int apiUserId);
+        bool RemoveExchangeDLMembers(int listId, IList<ExchangeRecipientDto> members, int apiUserId);
+        ExchangeRecipientListDto GetO365ListAcceptedSenders(int listId, int apiUserId);
+        bool AddOffice365ListAcceptedSenders(int listId, IList<ExchangeRecipientDto> senders, int apiUserId);
+        bool RemoveOffice365ListAcceptedSenders(int listId, IList<ExchangeRecipientDto> senders, int apiUserId);
+        ExchangeRecipientListDto GetO365ListRejectedSenders(int listId, int apiUserId);
+        bool AddO365ListRejectedSenders(int listId, IList<ExchangeRecipientDto> senders, int apiUserId);
+        bool RemoveO365ListRejectedSenders(int listId, IList<ExchangeRecipientDto> senders, int apiUserId);
+        ExchangeRecipientListDto GetO365ListSendOnBehalfUsers(int listId, int apiUserId);
+        bool AddO365ListSendOnBehalfUsers(int listId, IList<ExchangeRecipientDto> users, int apiUserId);
+        bool RemoveO365ListSendOnBehalfUsers(int listId, IList<ExchangeRecipientDto> users, int apiUserId);
+        ExchangeRecipientListDto GetO365ListSendAsPermissionUsers(int listId, int apiUserId);
+        bool AddO365ListSendAsPermission(int listId, IList<ExchangeRecipientDto> users, int apiUserId);
+        bool RemoveO365ListSendAsPermission(int listId, IList<ExchangeRecipientDto> users, int apiUserId);
+        RecipientEmailAddressesDto GetO365ListEmailAddresses(int listId, int apiUserId);
+        RecipientEmailAddressesDto AddO365ListEmailAddress(int listId, string email, bool isPrimaryEmailAddress, int apiUserId);
+        bool DeleteO365ListEmailAddress(int listId, string email, int apiUserId);
+        bool SetO365ListPrimaryEmailAddress(int listId, string email, int apiUserId);
+        O365DistributionListAdvancePropertiesDto GetO365ListAdvancePropertiesDetails(int listId, int apiUserId);
+        bool UpdateO365ListParameters(int listId, O365DistributionListAdvancePropertiesDto listSettings, int apiUserId);
     }
 }

@@ -10,7 +10,7 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
     /// Request and response shape for a hosted distribution list; Required checks apply only to
     /// DisplayName and EmailAddress, so zero ids pass model validation here.
     /// </summary>
-    public class RalmefenO365DistributionListDto : StatusDto
+    public class O365DistributionListDto : StatusDto
     {
 
 
@@ -58,6 +58,7 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
         public ExchangeRecipients ListAdministrators { get; set; }
         [IgnoreDataMember]
         public ResourceQtyViolationReportDto ViolationResourcesReport { get; set; }
+        public int MembersCount { get; set; }
 
         #endregion
 

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
+using BRARENEX.Workflow.Apis.Models.Shared;
+
+namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
+{
+    /// <summary>The recipients of a list (its members or administrators).</summary>
+    public class ExchangeRecipients : List<ExchangeRecipientDto>
+    {
+    }
+}
+
+namespace BRARENEX.Workflow.Apis.Models.Office365
+{
+    public class O365DistributionListSearchDto
+    {
+        public int OrganizationId { get; set; }
+        public string SearchTerm { get; set; }
+    }
+
+    public class O365DistributionListsDto : StatusDto
+    {
+        public List<O365DistributionListDto> O365DistributionLists { get; set; }
+        public int O365DistributionListsCount { get; set; }
+    }
+
+    public class O365DistributionListsListDto
+    {
+        public List<O365DistributionListDto> DistributionLists { get; set; }
+        public int DistributionListsCount { get; set; }
+    }
+
+    public class UpdateO365DLAdminDto
+    {
+        public int DistributionListId { get; set; }
+        [Required]
+        public string ListAdmin { get; set; }
+    }
+
+    public class O365DistributionListMembersDto : StatusDto
+    {
+        public int DistributionListId { get; set; }
+        public IList<ExchangeRecipientDto> Members { get; set; }
+        public int MembersCount { get; set; }
+    }
+
+    public class O365DistributionListAdvancePropertiesDto : StatusDto
+    {
+        public int DistributionListId { get; set; }
+        public string DisplayName { get; set; }
+        public bool IsAllSenderAuthenticated { get; set; }
+        public bool HideFromAddressList { get; set; }
+        public int InComingMessageSizeLimit { get; set; }
+    }
+
+    public class RecipientEmailAddressesDto : StatusDto
+    {
+        public string PrimaryEmailAddress { get; set; }
+        public List<string> EmailAddresses { get; set; }
+    }
+
+    public class AddRecipientEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+        public bool isPrimaryEmailAddress { get; set; }
+    }
+
+    public class DeleteRecipientEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+    }
+
+    public class SetRecipientPrimaryEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+    }
+}
