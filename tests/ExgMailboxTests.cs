@@ -1,4 +1,7 @@
+using System;
 using System.Linq;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using System.Net;
 using System.Net.Http;
 using Newtonsoft.Json.Linq;
@@ -60,6 +63,27 @@ namespace BRARENEX.Tests
             Assert.Equal("AQID", (string)Body(Send(HttpMethod.Get, "exchange/mailboxes/" + id + "/get-userphoto"))["PictuureBytes"]);
             Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
+        }
+    
+
+        [Fact]
+        public void A_mailbox_is_reached_by_the_host_and_not_by_a_user_outside_its_organization()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "dan", domain);
+            User stranger;
+            int hostId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                hostId = new UnitOfWork().Repository<User>().First(u => u.UserName == "host").Id;
+                stranger = new UnitOfWork().Repository<User>().Add(new User { UserName = "exg-" + Guid.NewGuid().ToString("N"), Password = "secret", RoleId = 7, IsActive = true, CreatedDate = DateTime.Now });
+                scope.Complete();
+            }
+            var mailboxes = new BRARENEX.Workflow.Apis.Transactions.ExgMailboxTransaction(null, "test");
+            Assert.Null(mailboxes.GetExgMailboxDetailsAsync(id, stranger.Id).Result);
+            Assert.Empty(mailboxes.GetAllExgMailboxsAsync(stranger.Id, new BRARENEX.Workflow.Apis.Models.Exchange.ExgMailboxSearchDto { OrganizationId = org.Id }).Result.Mailboxes);
+            Assert.Equal("dan@" + domain, mailboxes.GetExgMailboxDetailsAsync(id, hostId).Result.EmailAddress);
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
         }
     }
