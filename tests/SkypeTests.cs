@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
 using Autofac;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
@@ -8,6 +12,7 @@ using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace BRARENEX.Tests
@@ -61,6 +66,115 @@ namespace BRARENEX.Tests
                 Assert.True(voice.RemoveSkypeVoicePolicy(roleId, name).Success);
                 Assert.Equal(HttpStatusCode.BadRequest, voice.RemoveSkypeVoicePolicy(roleId, name).HttpStatus);
                 Assert.Equal(HttpStatusCode.BadGateway, voice.ListSkypeVoicePolicies(int.MaxValue).HttpStatus);
+            }
+        }
+
+        /// <summary>A call of the API as the host.</summary>
+        static HttpResponseMessage Call(HttpMethod method, string path, string token, string json = null)
+        {
+            var request = new HttpRequestMessage(method, path) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+            return ApiStartTests.Send(request);
+        }
+
+        [Fact]
+        public void Host_adds_policies_a_dial_plan_a_line_uri_and_a_federated_domain_on_the_skype_server_routes_and_a_wrong_line_uri_is_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            int roleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                roleId = SkypeRole(new UnitOfWork());
+                scope.Complete();
+            }
+            var name = Guid.NewGuid().ToString("N").Substring(0, 8);
+            var number = "tel:+27" + (uint)Guid.NewGuid().GetHashCode();
+            try
+            {
+                var voice = Call(HttpMethod.Post, "skype-server/voice-policy", token, "{\"SkypeServerRoleId\":" + roleId + ",\"Name\":\"vp-" + name + "\",\"PstnUsages\":[\"Local\"]}");
+                var taken = Call(HttpMethod.Post, "skype-server/voice-policy", token, "{\"SkypeServerRoleId\":" + roleId + ",\"Name\":\"vp-" + name + "\"}");
+                var conferencing = Call(HttpMethod.Post, "skype-server/conferencing-policy", token, "{\"SkypeServerRoleId\":" + roleId + ",\"Name\":\"cp-" + name + "\"}");
+                var dialPlan = Call(HttpMethod.Post, "skype-server/dial-plan-policy", token, "{\"ServerRoleId\":" + roleId + ",\"Name\":\"dp-" + name + "\"}");
+                var domain = Call(HttpMethod.Post, "skype-server/" + roleId + "/federated-domains", token, "{\"DomainName\":\"partner-" + name + ".example\"}");
+                var uri = Call(HttpMethod.Post, "skype-server/line-uris", token, "{\"LineURI\":\"" + number + "\",\"ServerRoleId\":" + roleId + "}");
+                var wrong = Call(HttpMethod.Post, "skype-server/line-uris", token, "{\"LineURI\":\"0123 456\",\"ServerRoleId\":" + roleId + "}");
+                var voices = JObject.Parse(Call(HttpMethod.Get, "skype-server/voice-policy/" + roleId, token).Content.ReadAsStringAsync().Result);
+                var domains = JObject.Parse(Call(HttpMethod.Get, "skype-server/" + roleId + "/federated-domains", token).Content.ReadAsStringAsync().Result);
+                var uris = JObject.Parse(Call(HttpMethod.Get, "skype-server/line-uris?IsPaged=false", token).Content.ReadAsStringAsync().Result);
+
+                Assert.Equal(HttpStatusCode.OK, voice.StatusCode);
+                Assert.Equal(HttpStatusCode.BadRequest, taken.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, conferencing.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, dialPlan.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, domain.StatusCode);
+                Assert.True(uri.StatusCode == HttpStatusCode.OK, uri.Content.ReadAsStringAsync().Result);
+                Assert.Equal(HttpStatusCode.BadRequest, wrong.StatusCode);
+                Assert.Contains("vp-" + name, voices["Policies"].Select(x => (string)x["ActionType"]));
+                Assert.Equal("partner-" + name + ".example", (string)Assert.Single(domains["ListOfDomains"])["ActionType"]);
+                var listed = Assert.Single(uris["ListOfLineUris"], x => (string)x["LineURI"] == number);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Delete, "skype-server/line-uris/" + (int)listed["Id"], token).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Delete, "skype-server/line-uris/" + (int)listed["Id"], token).StatusCode);
+            }
+            finally
+            {
+                RemoveRole(roleId);
+            }
+        }
+
+        static void RemoveRole(int roleId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
+                {
+                    uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId));
+                    uow.Repository<ServerRoleSetting>().Delete(setting);
+                }
+                uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
+                foreach (var organization in uow.Repository<Organization>().Where(x => x.ServerRoleId == roleId).ToList())
+                {
+                    uow.Repository<Organization>().Delete(organization);
+                }
+                scope.Complete();
+            }
+        }
+
+        [Fact]
+        public void Response_group_is_made_on_the_organizations_skype_server_changed_and_removed_and_a_taken_name_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            int roleId, organizationId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                roleId = SkypeRole(new UnitOfWork());
+                organizationId = new UnitOfWork().Repository<Organization>().Add(new Organization { SystemName = "sfb" + Guid.NewGuid().ToString("N").Substring(0, 8), ServerRoleId = roleId, CreatedDate = DateTime.Now }).Id;
+                scope.Complete();
+            }
+            try
+            {
+                var group = "{\"OrganizationId\":" + organizationId + ",\"Name\":\"Sales desk\",\"RoutingMethod\":\"Serial\",\"AgentAlertTime\":20,\"AgentsByUri\":[\"sip:ann@contoso.example\"]}";
+                var made = Call(HttpMethod.Post, "skype/response-groups", token, group);
+                var taken = Call(HttpMethod.Post, "skype/response-groups", token, group);
+                var id = (int)JObject.Parse(made.Content.ReadAsStringAsync().Result)["SkypeGroupId"];
+                var changed = Call(HttpMethod.Put, "skype/response-groups/" + id + "/properties", token, "{\"RoutingMethod\":\"Parallel\",\"AgentAlertTime\":30,\"AgentsByUri\":[\"sip:ann@contoso.example\",\"sip:bob@contoso.example\"]}");
+                var onServer = JObject.Parse(Call(HttpMethod.Get, "skype/response-groups/" + id + "/properties", token).Content.ReadAsStringAsync().Result);
+                var listed = JObject.Parse(Call(HttpMethod.Get, "skype/response-groups?OrganizationId=" + organizationId, token).Content.ReadAsStringAsync().Result);
+
+                Assert.Equal(HttpStatusCode.Created, made.StatusCode);
+                Assert.Equal(HttpStatusCode.Conflict, taken.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, changed.StatusCode);
+                Assert.Equal("Parallel", (string)onServer["RoutingMethod"]);
+                Assert.Equal(2, onServer["AgentsByUri"].Count());
+                Assert.Equal("Sales desk", (string)Assert.Single(listed["SkypeGroups"])["Name"]);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Delete, "skype/response-groups/" + id, token).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Delete, "skype/response-groups/" + id, token).StatusCode);
+            }
+            finally
+            {
+                RemoveRole(roleId);
             }
         }
     }

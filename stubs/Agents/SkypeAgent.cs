@@ -1,5 +1,7 @@
-// The Skype for Business agent's policies, dial plans and federated domains (see Program.cs): each
-// kind is kept in memory by name, so what is added can be listed, changed and removed.
+// The Skype for Business agent's policies, dial plans, federated and XMPP partner domains and response
+// groups (see Program.cs): each kind is kept in memory by name, so what is added can be listed,
+// changed and removed. The server's topology is the one server itself: its registrar pool, application service
+// and site are named after the FQDN it is given (a Standard Edition server is its own pool).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +59,8 @@ namespace Agents
         readonly Named<PersistentChatPolicyPDto> _persistentChatPolicies = new Named<PersistentChatPolicyPDto>("Persistent chat policy", p => p.Name);
         readonly Named<MeetingConfigurationPDto> _meetingConfigurations = new Named<MeetingConfigurationPDto>("Meeting configuration", p => p.Name);
         readonly Named<SkypeFederatedDomainPDto> _federatedDomains = new Named<SkypeFederatedDomainPDto>("Federated domain", d => d.DomainName);
+        readonly Named<SkypeResponseGroupPDto> _responseGroups = new Named<SkypeResponseGroupPDto>("Response group", g => g.Name);
+        readonly Named<SkypeXmppFederatedDomainPDto> _xmppDomains = new Named<SkypeXmppFederatedDomainPDto>("XMPP partner", d => d.Domain);
 
         public VoicePolicyListPDto GetAllVoicePolicies(SkypeServerSettingsPDto skypeSettingsPDto) => new VoicePolicyListPDto { Policies = _voicePolicies.All };
         public StatusPDto AddVoicePolicy(SkypeServerSettingsPDto skypeSettingsPDto, VoicePolicyPDto inputPDto) => _voicePolicies.Add(inputPDto);
@@ -110,5 +114,32 @@ namespace Agents
         public SkypeFederatedDomainListPDto GetFederatedSipDomains(SkypeServerSettingsPDto skypeSettingsPDto) => new SkypeFederatedDomainListPDto { Domains = _federatedDomains.All };
         public StatusPDto AddFederatedSipDomain(SkypeFederatedDomainPDto domain) => _federatedDomains.Add(domain);
         public StatusPDto DeleteFederatedSipDomain(SkypeFederatedDomainPDto domain) => _federatedDomains.Remove(domain.DomainName);
+
+        public SkypeXmppFederatedDomainListPDto GetXmppFederatedDomains(SkypeServerSettingsPDto skypeSettingsPDto) => new SkypeXmppFederatedDomainListPDto { Domains = _xmppDomains.All };
+        public StatusPDto AddXmppFederatedDomain(SkypeXmppFederatedDomainPDto domain) => _xmppDomains.Add(domain);
+        public StatusPDto UpdateXmppFederatedDomain(SkypeXmppFederatedDomainPDto domain) => _xmppDomains.Update(domain);
+        public StatusPDto DeleteXmppFederatedDomain(SkypeServerSettingsPDto skypeSettingsPDto, string domain) => _xmppDomains.Remove(domain);
+
+        public SkypeRegistrarPoolListPDto GetRegistrarPools(SkypeServerSettingsPDto skypeSettingsPDto) =>
+            new SkypeRegistrarPoolListPDto { Pools = new List<SkypeRegistrarPoolPDto> { new SkypeRegistrarPoolPDto { RegistrarServerId = 1, Identity = "Registrar:" + skypeSettingsPDto.SkypeFqdn } } };
+
+        public SkypeApplicationServiceListPDto GetApplicationServices(SkypeServerSettingsPDto skypeSettingsPDto) =>
+            new SkypeApplicationServiceListPDto { Services = new List<SkypeApplicationServicePDto> { new SkypeApplicationServicePDto { ApplicationServerServerId = 1, Identity = "ApplicationServer:" + skypeSettingsPDto.SkypeFqdn } } };
+
+        public SkypeRegistrarPoolSitePDto GetRegistrarPoolSite(SkypeServerSettingsPDto skypeSettingsPDto, string poolName) =>
+            poolName == "Registrar:" + skypeSettingsPDto.SkypeFqdn
+                ? new SkypeRegistrarPoolSitePDto { SiteId = 1, SiteIdentity = "Site:" + skypeSettingsPDto.SkypeFqdn, SiteDisplayName = skypeSettingsPDto.SkypeFqdn }
+                : throw new ArgumentException("Registrar pool " + poolName + " does not exist");
+
+        /// <summary>The time zones of the machine the agent runs on.</summary>
+        public SkypeTimeZoneListPDto GetTimeZones(SkypeServerSettingsPDto skypeSettingsPDto) =>
+            new SkypeTimeZoneListPDto { TimeZones = TimeZoneInfo.GetSystemTimeZones().Select(z => z.Id).ToList() };
+
+        public StatusPDto AddResponseGroup(SkypeResponseGroupPDto group) => _responseGroups.Add(group);
+        public StatusPDto UpdateResponseGroup(SkypeResponseGroupPDto group) => _responseGroups.Update(group);
+        public StatusPDto DeleteResponseGroup(SkypeResponseGroupPDto group) => _responseGroups.Remove(group.Name);
+
+        public SkypeResponseGroupPDto GetResponseGroup(SkypeResponseGroupPDto group) =>
+            _responseGroups.All.FirstOrDefault(g => string.Equals(g.Name, group.Name, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("Response group " + group.Name + " does not exist");
     }
 }

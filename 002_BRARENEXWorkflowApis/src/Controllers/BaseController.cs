@@ -325,6 +325,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
+        protected HttpResponseMessage GetNameAlreadyExistErrorResponse(string name) { return CreateStatusResponse(HttpStatusCode.Conflict, name + " already exists"); }
+
+        /// <summary>
+        /// 0 when the line URI has the form Skype for Business takes ("tel:+" and digits, then
+        /// optionally ";ext=" and digits), else -3009.
+        /// </summary>
+        protected int ValidateLineUriAsPerCustomerPlan(Models.Skype.LineUriDto lineUri) =>
+            lineUri?.LineURI != null && System.Text.RegularExpressions.Regex.IsMatch(lineUri.LineURI, @"^tel:\+\d+(;ext=\d+)?$") ? 0 : -3009;
 
         /// <summary>400 with the model-state errors.</summary>
         protected HttpResponseMessage ReplyBadModel()

@@ -32,7 +32,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
                                     , ISkypeGroupTransaction     skypeGroupTransaction
                                     , ISkypeServerTransaction skypeServerTransaction)
         {
-          
+            _serversTransaction = serversTransaction;
+            _serverResourcesReportTransaction = serverResourceTransaction;
+            _userPermissionsTransaction = userPermTransaction;
+            _organizationTransaction = orgTransaction;
+            _skypeGroupTransaction = skypeGroupTransaction;
+            _skypeServerTransaction = skypeServerTransaction;
         }
 
         /// <summary>
@@ -44,7 +49,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPost]
         public HttpResponseMessage AddSkypeResponseGroup(SkypeGroupDto input)
         {
-            return null;
+            return CreateResponseMessage(_skypeGroupTransaction.AddResponseGroup(input));
         
         }
         
@@ -57,7 +62,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         public HttpResponseMessage ListSkypeGroups([FromUri] SkypeGroupSearchDto searchDetails)
         {
-            return null;
+            return CreateResponseMessage(_skypeGroupTransaction.ListSkypeGroups(searchDetails ?? new SkypeGroupSearchDto()));
             
         }
 
@@ -69,7 +74,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetSkypeGroupDetails(int skypeResponseGroupId)
         {
             
-            return null;
+            return CreateResponseMessage(_skypeGroupTransaction.GetSkypeGroupDetails(skypeResponseGroupId));
         }
 
         /// <summary>
@@ -80,7 +85,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteSkypeGroup(int skypeResponseGroupId)
         {
-            return null;
+            return CreateResponseMessage(_skypeGroupTransaction.DeleteSkypeGroup(new SkypeGroupDeleteDto { SkypeGroupId = skypeResponseGroupId }));
 
 
         }
@@ -94,7 +99,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{skypeResponseGroupId:int:min(1)}/properties", Name = "UpdateSkypeGroupProperties")]
         public HttpResponseMessage UpdateSkypeGroupProperties(int skypeResponseGroupId, SkypeGroupDto skypeGroupDto)
         {
-            return null;
+            skypeGroupDto.SkypeGroupId = skypeResponseGroupId;
+            return CreateResponseMessage(_skypeGroupTransaction.UpdateResponseGroupProperties(skypeGroupDto));
 
 
         }
@@ -109,7 +115,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             
 
-            return null;
+            return CreateResponseMessage(_skypeGroupTransaction.GetResponseGroupProperties(skypeResponseGroupId));
 
 
         }

@@ -86,6 +86,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage CheckSkypeServerConnectivity(SkypeSettingsDto skypeSettings)
         {
             var output = new PostCheckSkypeServerConnectivityOutputDto();
+            var status = _skypeServerTransaction.CheckSkypeConnectivity(skypeSettings);
+            output.IsConnected = status.Success;
+            output.Errors = status.Success ? null : new List<string> { status.Message };
             return output.CreateHttpResponse(new UTF8JsonMediaTypeFormatter(), HttpStatusCode.OK);
         }
 
@@ -104,6 +107,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetServerRegistrarPools(int serverRoleId)
         {
             var output = new GetRegistrarPoolsOutputDto();
+            output.RegistrarPools = _skypeServerTransaction.GetServerRegistrarPools(serverRoleId).Select(i => new KeyValuePair<int, string>(i.RegistrarServerId, i.Identity));
             return output.CreateHttpResponse(new UTF8JsonMediaTypeFormatter(), HttpStatusCode.OK);
         }
 
@@ -163,6 +167,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetServerTimeZones(int serverRoleId)
         {
             var output = new GetServerTimeZonesOutputDto();
+            output.TimeZones = Transactions.SkypeServerCommunication.Check(_skypeServerTransaction.GetTimeZones(serverRoleId)).TimeZones;
             return output.CreateHttpResponse(new UTF8JsonMediaTypeFormatter(), HttpStatusCode.OK);
         }
 
@@ -491,6 +496,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetServerApplicationServices(int serverRoleId)
         {
             var output = new GetApplicationServicesOutputDto();
+            output.ApplicationServices = _skypeServerTransaction.GetServerApplicationServices(serverRoleId).Select(i => new KeyValuePair<int, string>(i.ApplicationServerServerId, i.Identity));
             return output.CreateHttpResponse(new UTF8JsonMediaTypeFormatter(), HttpStatusCode.OK);
         }
 

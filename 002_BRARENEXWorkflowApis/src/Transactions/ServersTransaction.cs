@@ -550,5 +550,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        public ISkypeServerTransaction SkypeServers { get; set; }
+
+        public Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId)
+        {
+            var site = SkypeServers.GetRegistrarPoolSite(serverRoleId);
+            return site.Success ? site : null;
+        }
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveArchivingPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveArchivingPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeArchivingPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListArchivingPolicies(serverRoleId), list => list.ArchivingPolicy.Select(p => p.Name));
+
+        public int IsArchivingPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsArchivingPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeArchivingPolicy(ArchivingPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddArchivingPolicy(dto));
+
+        public StatusDto UpdateSkypeArchivingPolicy(ArchivingPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateArchivingPolicy(dto));
+
+        public StatusDto DeleteSkypeArchivingPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveArchivingPolicy(serverRoleId, policyName));
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveConferencingPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveConferencingPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeConferencingPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListConferencingPolicies(serverRoleId), list => list.ConferencingPolicy.Select(p => p.Name));
+
+        public int IsConferencingPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsConferencingPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeConferencingPolicy(ConferencingPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddConferencingPolicy(dto));
+
+        public StatusDto UpdateSkypeConferencingPolicy(ConferencingPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateConferencingPolicy(dto));
+
+        public StatusDto DeleteSkypeConferencingPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveConferencingPolicy(serverRoleId, policyName));
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveExternalAccessPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveExternalAccessPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeExternalAccessPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListExternalAccessPolicies(serverRoleId), list => list.ExternalAccessPolicy.Select(p => p.Name));
+
+        public int IsExternalAccessPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsExternalAccessPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeExternalAccessPolicy(ExternalAccessPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddExternalAccessPolicy(dto));
+
+        public StatusDto UpdateSkypeExternalAccessPolicy(ExternalAccessPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateExternalAccessPolicy(dto));
+
+        public StatusDto DeleteSkypeExternalAccessPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveExternalAccessPolicy(serverRoleId, policyName));
     }
 }

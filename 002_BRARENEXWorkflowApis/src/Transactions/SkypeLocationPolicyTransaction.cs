@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,20 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveLocationPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveLocationPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeLocationPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListLocationPolicies(serverRoleId), list => list.LocationPolicy.Select(p => p.Name));
+
+        public int IsSkypeLocationPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsSkypeLocationPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeLocationPolicy(LocationPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddLocationPolicy(dto));
+
+        public StatusDto UpdateSkypeLocationPolicy(LocationPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateLocationPolicy(dto));
+
+        public StatusDto DeleteSkypeLocationPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveLocationPolicy(serverRoleId, policyName));
+
+        public int IsSubnetExists(string locationInformation, int apiUserId) => 0;
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveMeetingConfiguration(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveMeetingConfiguration(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeMeetingConfiguration(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListMeetingConfiguration(serverRoleId), list => list.MeetingConfiguration.Select(p => p.Name));
+
+        public int IsSkypeMeetingConfigurationExist(string name, int apiUserId) => 0;
+
+        public int IsSkypeMeetingConfigurationExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeMeetingConfiguration(MeetingConfigurationDto dto, int apiUserId) => SkypeServerCommunication.Check(AddMeetingConfiguration(dto));
+
+        public StatusDto UpdateSkypeMeetingConfiguration(MeetingConfigurationDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateMeetingConfiguration(dto));
+
+        public StatusDto DeleteSkypeConferencingPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveMeetingConfiguration(serverRoleId, policyName));
     }
 }

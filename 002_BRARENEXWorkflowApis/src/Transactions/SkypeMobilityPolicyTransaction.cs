@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemoveMobilityPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemoveMobilityPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeMobilityPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListMobilityPolicies(serverRoleId), list => list.MobilityPolicy.Select(p => p.Name));
+
+        public int IsMobilityPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsMobilityPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeMobilityPolicy(MobilityPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddMobilityPolicy(dto));
+
+        public StatusDto UpdateSkypeMobilityPolicy(MobilityPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateMobilityPolicy(dto));
+
+        public StatusDto DeleteSkypeMobilityPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveMobilityPolicy(serverRoleId, policyName));
     }
 }

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemovePersistentChatPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemovePersistentChatPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypePersistentChatPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListPersistentChatPolicies(serverRoleId), list => list.PersistentChatPolicy.Select(p => p.Name));
+
+        public int IsSkypePersistentChatPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsSkypePersistentChatPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypePersistentChatPolicy(PersistentChatPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddPersistentChatPolicy(dto));
+
+        public StatusDto UpdateSkypePersistentChatPolicy(PersistentChatPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdatePersistentChatPolicy(dto));
+
+        public StatusDto DeleteSkypePersistentChatPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemovePersistentChatPolicy(serverRoleId, policyName));
     }
 }

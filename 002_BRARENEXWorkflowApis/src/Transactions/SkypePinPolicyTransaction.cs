@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -32,5 +34,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto RemovePinPolicy(int serverRoleId, string policyName) =>
             SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.RemovePinPolicy(settings, policyName));
+
+        public ItemListDto<SkypeServerItemDto> ListSkypePinPolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListPinPolicies(serverRoleId), list => list.PinPolicy.Select(p => p.Name));
+
+        public int IsPinPolicyExist(string name, int apiUserId) => 0;
+
+        public int IsPinPolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypePinPolicy(PinPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddPinPolicy(dto));
+
+        public StatusDto UpdateSkypePinPolicy(PinPolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdatePinPolicy(dto));
+
+        public StatusDto DeleteSkypePinPolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemovePinPolicy(serverRoleId, policyName));
     }
 }

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -47,5 +49,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var output = new PstnUsageListDto();
             return SkypeServerCommunication.Read(output, () => output.PstnUsage = SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetPstnUsage(settings)).PstnUsages);
         }
+
+        public ItemListDto<SkypeServerItemDto> ListSkypeVoicePolicies(int serverRoleId, int apiUserId) =>
+            SkypeServerCommunication.Items(ListSkypeVoicePolicies(serverRoleId), list => list.VoicePolicy.Select(p => p.Name));
+
+        public int IsSkypeVoicePolicyExist(string name, int apiUserId) => 0;
+
+        public int IsSkypeVoicePolicyExist(int serverId, string name, int apiUserId) => 0;
+
+        public StatusDto AddSkypeVoicePolicy(VoicePolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(AddSkypeVoicePolicy(dto));
+
+        public StatusDto UpdateSkypeVoicePolicy(VoicePolicyDto dto, int apiUserId) => SkypeServerCommunication.Check(UpdateSkypeVoicePolicy(dto));
+
+        public StatusDto DeleteSkypeVoicePolicy(int serverRoleId, string policyName, int apiUserId) => SkypeServerCommunication.Check(RemoveSkypeVoicePolicy(serverRoleId, policyName));
     }
 }

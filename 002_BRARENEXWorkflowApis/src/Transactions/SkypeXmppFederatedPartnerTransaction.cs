@@ -1,15 +1,20 @@
+using System.Collections.Generic;
 using System.Linq;
-using BRARENEX.DAL.Skype;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
+    /// <summary>
+    /// The XMPP partners (domain and port) that the Skype for Business server of a server role
+    /// (ServerId) federates with, kept on that server: a domain is added once, and only its port
+    /// changes.
+    /// </summary>
     public class SkypeXmppFederatedPartnerTransaction : TransactionBase, ISkypeXmppFederatedPartnerTransaction
     {
-        private readonly ISkypeServerTransaction _skypeServerTransaction;
-
         IEndpointsTransaction _endpoints;
         public IEndpointsTransaction Endpoints
         {
@@ -17,93 +22,58 @@ namespace BRARENEX.Workflow.Apis.Transactions
             set { _endpoints = value; }
         }
 
-        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto)
+        public SkypeXmppFederatedPartnerTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
-            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
-            {
-                // The role id comes from isRemote, not from the caller. A domain may therefore
-                // exist once per server role.
-                int serverRoleId = _skypeServerTransaction.GenerateServerId(xmppFederatedPartnerDto.isRemote);
-
-                // Uniqueness is keyed on role and domain only. Re-adding a known domain with
-                // another port is refused here and must go through
-                // UpdateSkypeXmppFederatedPartner.
-                if (skypeXmppFederatedPartnerRepository.GetAll().Any(e => e.ServerRoleId == serverRoleId && e.Domain == xmppFederatedPartnerDto.domain))
-                {
-                    return new StatusDto()
-                    {
-                        status = "FAILED",
-                        message = "Xampp Federated Partner Already Exist"
-                    };
-                }
-
-                var newSkypeXmppFederatedPartner = new SkypeXmppFederatedPartner()
-                {
-                    ServerRoleId = serverRoleId,
-                    Domain = xmppFederatedPartnerDto.domain,
-                    Port = xmppFederatedPartnerDto.port
-                };
-                // The add happens inside the using block, before the repository is disposed.
-                skypeXmppFederatedPartnerRepository.Add(newSkypeXmppFederatedPartner);
-
-                return new StatusDto()
-                {
-                    status = "SUCCESS",
-                    message = "Xampp Federated Partner Added Successfully"
-                };
-            }
         }
+
+        private static SkypeXmppFederatedDomainPDto ToPDto(SkypeXmppFederatedPartnerDto dto, SkypeServerSettingsPDto settings) =>
+            new SkypeXmppFederatedDomainPDto { Settings = settings, Domain = dto.DomainName, Port = dto.Port };
+
+        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto) =>
+            SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.AddXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings)));
 
         public SkypeXmppFederatedPartnersListDto ListSkypeXmppFederatedPartner(int serverRoleId)
         {
-            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
-            {
-                var skypeXmppFederatedPartnerDto = new SkypeXmppFederatedPartnersListDto
-                {
-                    skypeXmppFederatedPartnerList = skypeXmppFederatedPartnerRepository.GetAll().Where(e => e.ServerRoleId == serverRoleId).Select(e => new SkypeXmppFederatedPartnerDto
-                    {
-                        domain = e.Domain,
-                        port = e.Port
-                    }).ToList()
-                };
-
-                return skypeXmppFederatedPartnerDto;
-            }
+            var output = new SkypeXmppFederatedPartnersListDto();
+            return SkypeServerCommunication.Read(output, () => output.Partners = SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetXmppFederatedDomains(settings)).Domains
+                .Select(d => new SkypeXmppFederatedPartnerDto { ServerId = serverRoleId, DomainName = d.Domain, Port = d.Port }).ToList());
         }
 
         public SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto)
         {
-            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
-            {
-                int serverRoleId = _skypeServerTransaction.GenerateServerId(xmppFederatedPartnerDto.isRemote);
-
-                // First throws InvalidOperationException when no partner matches. Role and domain
-                // are the lookup key, so only the port can change here.
-                var editedSkypeXmppFederatedPartner =
-                    skypeXmppFederatedPartnerRepository.GetAll().First(e => e.ServerRoleId == serverRoleId && e.Domain == xmppFederatedPartnerDto.domain);
-                editedSkypeXmppFederatedPartner.Port = xmppFederatedPartnerDto.port;
-
-                skypeXmppFederatedPartnerRepository.Edit(editedSkypeXmppFederatedPartner);
-                // Returns the input DTO as given, not a copy re-read from the repository.
-                return xmppFederatedPartnerDto;
-            }
+            var status = SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.UpdateXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings)));
+            xmppFederatedPartnerDto.Success = status.Success;
+            xmppFederatedPartnerDto.HttpStatus = status.HttpStatus;
+            xmppFederatedPartnerDto.Message = status.Message;
+            return xmppFederatedPartnerDto;
         }
 
-        public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain)
+        public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain) =>
+            SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.DeleteXmppFederatedDomain(settings, domain));
+
+        /// <summary>The partners numbered from 1 (ServerFedPartnerId), each with its domain as ActionType.</summary>
+        public ItemListDto<SkypeXmppFederatedPartnerItemDto> ListSkypeXmppFederatedPartners(int serverRoleId, int apiUserId)
         {
-            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
+            var partners = SkypeServerCommunication.Check(ListSkypeXmppFederatedPartner(serverRoleId)).Partners ?? new List<SkypeXmppFederatedPartnerDto>();
+            return new ItemListDto<SkypeXmppFederatedPartnerItemDto>
             {
-                // This takes the role id directly, unlike add and update, which derive it from
-                // isRemote. Callers must pass the stored id. First throws
-                // InvalidOperationException when nothing matches, so a missing partner never
-                // yields a status.
-                skypeXmppFederatedPartnerRepository.Delete(skypeXmppFederatedPartnerRepository.GetAll().First(e => e.ServerRoleId == serverRoleId && e.Domain == domain));
-                return new StatusDto
-                {
-                    status = "SUCCESS",
-                    message = "Xmpp Federated Partner Deleted Successfully"
-                };
-            }
+                Items = partners.Select((p, i) => new SkypeXmppFederatedPartnerItemDto { ServerFedPartnerId = i + 1, DomainName = p.DomainName, ActionType = p.DomainName }).ToList(),
+                TotalItems = partners.Count
+            };
         }
+
+        /// <summary>The server refuses a domain it already has, or an unknown one, so no conflict is known beforehand.</summary>
+        public int IsSkypeXmppFederatedPartnerExist(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) => 0;
+
+        public int IsSkypeXmppFederatedPartnerExist(int serverId, int partnerId, int apiUserId) => 0;
+
+        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) =>
+            SkypeServerCommunication.Check(AddSkypeXmppFederatedPartner(xmppFederatedPartnerDto));
+
+        public SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) =>
+            SkypeServerCommunication.Check(UpdateSkypeXmppFederatedPartner(xmppFederatedPartnerDto));
+
+        public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain, int apiUserId) =>
+            SkypeServerCommunication.Check(DeleteSkypeXmppFederatedPartner(serverRoleId, domain));
     }
 }

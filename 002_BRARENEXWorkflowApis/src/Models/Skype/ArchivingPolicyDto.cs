@@ -5,6 +5,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class ArchivingPolicyDto : StatusDto
     {
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
         /// <summary>

@@ -13,6 +13,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         /// Defaults to 0 when absent, because an int cannot be null.
         /// </summary>
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         /// <summary>
         /// Gets or sets the Name.
         /// </summary>

@@ -12,6 +12,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     {
         [NonZero]
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         [Required]
         public string Name { get; set; }
         public bool PstnCallersBypassLobby { get; set; }

@@ -8,6 +8,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class MobilityPolicyDto : StatusDto
     {
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
         public bool EnableMobility { get; set; }

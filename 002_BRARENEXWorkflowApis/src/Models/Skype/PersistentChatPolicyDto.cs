@@ -12,6 +12,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         /// value reads as disabled.
         /// </summary>
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         /// <summary>
         /// Gets or sets the Name.
         /// </summary>

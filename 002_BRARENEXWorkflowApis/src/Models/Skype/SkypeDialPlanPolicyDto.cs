@@ -13,6 +13,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         [Required]
         [Range(1, int.MaxValue)]
         public int ServerRoleId { get; set; }
+        public int ServerId { get; set; }
         public List<NormalizationRulesDto> NormalizationRules;
         [Required]
         public string Name { get; set; }

@@ -6,6 +6,7 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class VoicePolicyDto : StatusDto
     {
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }
         public bool AllowCallForwarding { get; set; }

@@ -5,6 +5,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class LocationPolicyDto : StatusDto
     {
         public int SkypeServerRoleId { get; set; }
+        public int ServerId { get; set; }
+        public string LocationInformation { get; set; }
         public string Name { get; set; }
         /// <summary>
         /// Defaults differ: enhanced emergency services start off, while location-for-E911-only

@@ -1,8 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
+using System.Net.Http;
+using System.Web.Http;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
+using BRARENEX.Workflow.Apis.Models;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
@@ -52,6 +58,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 return Fail(result, HttpStatusCode.BadGateway, ex.Message);
             }
+        }
+
+        /// <summary>The status when it succeeded; else the refusal is thrown as the request's answer.</summary>
+        public static T Check<T>(T status) where T : StatusDto
+        {
+            if (!status.Success)
+            {
+                throw new HttpResponseException(new HttpResponseMessage(status.HttpStatus) { Content = new ObjectContent<StatusDto>(status, new UTF8JsonMediaTypeFormatter()) });
+            }
+            return status;
+        }
+
+        /// <summary>The names of a list read from the server, numbered from 1 (Type) with the name as ActionType.</summary>
+        public static ItemListDto<SkypeServerItemDto> Items<T>(T list, Func<T, IEnumerable<string>> names) where T : StatusDto
+        {
+            var items = (names(Check(list)) ?? Enumerable.Empty<string>()).Select((name, i) => new SkypeServerItemDto { Type = (i + 1).ToString(), ActionType = name }).ToList();
+            return new ItemListDto<SkypeServerItemDto> { Items = items, TotalItems = items.Count };
         }
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -50,5 +51,19 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="assignUriDto"></param>
         /// <returns></returns>
         StatusDto AssignLineUri2User(AssignLineUriListDto assignUriDto);
+
+        /// <summary>
+        /// The skype-server routes' forms, for the calling user: what it owns or holds (the host
+        /// sees all).
+        /// </summary>
+        StatusDto AddLineUri(LineUriDto lineUriDto, int apiUserId);
+
+        ItemListDto<LineUriDto> ListUserLineuris(LineUriSearchDto searchDetails, int apiUserId);
+
+        LineUriDto GetLineUriDetails(int lineUriId, int apiUserId);
+
+        StatusDto AssignLineUri2User(int userId, AssignLineUriListDto assignUriDto, int apiUserId);
+
+        bool CheckIfLineUriAlreadyExistInAssignedUrisList(int lineUriId, int apiUserId);
     }
 }

@@ -96,5 +96,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The mailbox databases of a mailbox server role.</summary>
         System.Collections.Generic.List<string> GetExchangeServerMailboxList(int mailboxServerId);
+
+        /// <summary>The site of the registrar pool of a Skype server role; null when it cannot be read.</summary>
+        Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId);
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -19,5 +20,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Lists the federated domains for one server role.
         /// </summary>
         SkypeFederatedDomainListDto GetFederatedSipDomains(int serverRoleId);
+
+        /// <summary>
+        /// The skype-server routes' forms: the domain added to or removed from the server role's
+        /// server, and the domains listed as numbered items.
+        /// </summary>
+        int IsDomainExists(int serverRoleId, int apiUserId);
+
+        StatusDto AddFederatedDomain(int serverRoleId, SkypeFederatedDomainDto federatedDomainDto);
+
+        StatusDto DeleteFederatedDomain(int serverRoleId, string domainName);
+
+        ItemListDto<SkypeFederatedDomainItemDto> GetListOfDomains(int serverRoleId, int apiUserId);
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -18,5 +19,22 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Meeting configurations are removed by name within one server role, as the policies are.
         /// </summary>
         StatusDto RemoveMeetingConfiguration(int serverRoleId, string name);
+
+        /// <summary>
+        /// The skype-server routes' forms: the names on the server as numbered items, and changes that
+        /// throw the server's refusal as the answer (the server itself refuses a taken or unknown name,
+        /// so the existence checks find no conflict beforehand).
+        /// </summary>
+        ItemListDto<SkypeServerItemDto> ListSkypeMeetingConfiguration(int serverRoleId, int apiUserId);
+
+        int IsSkypeMeetingConfigurationExist(string name, int apiUserId);
+
+        int IsSkypeMeetingConfigurationExist(int serverId, string name, int apiUserId);
+
+        StatusDto AddSkypeMeetingConfiguration(MeetingConfigurationDto dto, int apiUserId);
+
+        StatusDto UpdateSkypeMeetingConfiguration(MeetingConfigurationDto dto, int apiUserId);
+
+        StatusDto DeleteSkypeConferencingPolicy(int serverRoleId, string policyName, int apiUserId);
     }
 }

@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -18,5 +19,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// The calling user's id is passed with the profile id for the delete.
         /// </summary>
         StatusDto DeleteSkypePolicyProfile(int policyProfileId, int apiUserId);
+
+        /// <summary>
+        /// The skype-server routes' forms: a profile's name is unique among its owner's profiles
+        /// (Item1 tells it is taken, Item2 names it).
+        /// </summary>
+        System.Tuple<bool, string> IsRecordExist(string profileName, int apiUserId);
+
+        int AddPolicyProfiles(SkypePolicyProfileDto skypePolicyProfileDto, int apiUserId);
+
+        SkypePolicyProfileDto GetPolicyProfile(int policyProfileId, int apiUserId);
+
+        ItemListDto<SkypePolicyProfileDto> ListSkypePolicyProfiles(SkypePolicyProfileSearchDto searchDetails, int apiUserId);
     }
 }

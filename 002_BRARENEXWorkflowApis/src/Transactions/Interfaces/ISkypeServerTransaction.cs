@@ -1,3 +1,5 @@
+using BRARENEX.Workflow.Apis.Models.Base;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -53,5 +55,21 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Returns the site that the registrar pool of the given server role belongs to.
         /// </summary>
         SkypeRegistrarPoolSiteDto GetRegistrarPoolSite(int serverRoleId);
+
+        /// <summary>
+        /// The skype-server routes' forms: what is given to one user of one server role, listed and
+        /// replaced.
+        /// </summary>
+        ItemListDto<UserServerPoolDto> ListUserRegistrarPool(int userId, int serverRoleId, ListInputDto searchDto);
+
+        StatusDto AssignServerPools2User(int userId, AssignSkypeServerPoolListDto assignServerPoolDto);
+
+        ItemListDto<SkypeUserPolicyItemDto> GetUserPolicies(int serverRoleId, int userId);
+
+        StatusDto AssignUserSkypePolicies(int userId, AssignSkypeUserPolicyListDto assignSkypeUserPolicy);
+
+        ItemListDto<UserServerPoolDto> ListUserApplicationServices(int userId, int serverRoleId, ListInputDto searchDto);
+
+        StatusDto AssignApplicationServices2User(int userId, AssignSkypeApplicationServiceListDto assignApplicationServiceListDto);
     }
 }

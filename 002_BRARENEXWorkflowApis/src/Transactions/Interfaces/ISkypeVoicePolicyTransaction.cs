@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -23,5 +24,22 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Lists the PSTN usages defined on one server role.
         /// </summary>
         PstnUsageListDto GetUsageList(int serverRoleId);
+
+        /// <summary>
+        /// The skype-server routes' forms: the names on the server as numbered items, and changes that
+        /// throw the server's refusal as the answer (the server itself refuses a taken or unknown name,
+        /// so the existence checks find no conflict beforehand).
+        /// </summary>
+        ItemListDto<SkypeServerItemDto> ListSkypeVoicePolicies(int serverRoleId, int apiUserId);
+
+        int IsSkypeVoicePolicyExist(string name, int apiUserId);
+
+        int IsSkypeVoicePolicyExist(int serverId, string name, int apiUserId);
+
+        StatusDto AddSkypeVoicePolicy(VoicePolicyDto dto, int apiUserId);
+
+        StatusDto UpdateSkypeVoicePolicy(VoicePolicyDto dto, int apiUserId);
+
+        StatusDto DeleteSkypeVoicePolicy(int serverRoleId, string policyName, int apiUserId);
     }
 }

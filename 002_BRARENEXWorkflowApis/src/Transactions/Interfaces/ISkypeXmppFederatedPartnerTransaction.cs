@@ -1,3 +1,4 @@
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 
@@ -21,5 +22,21 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Partners are found by server role and domain for deletion, not by a stored id.
         /// </summary>
         StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain);
+
+        /// <summary>
+        /// The skype-server routes' forms: the partners as numbered items, and changes that throw
+        /// the server's refusal as the answer.
+        /// </summary>
+        ItemListDto<SkypeXmppFederatedPartnerItemDto> ListSkypeXmppFederatedPartners(int serverRoleId, int apiUserId);
+
+        int IsSkypeXmppFederatedPartnerExist(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId);
+
+        int IsSkypeXmppFederatedPartnerExist(int serverId, int partnerId, int apiUserId);
+
+        StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId);
+
+        SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId);
+
+        StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain, int apiUserId);
     }
 }

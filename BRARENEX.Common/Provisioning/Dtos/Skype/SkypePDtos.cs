@@ -214,6 +214,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeApplicationServiceListPDto
     {
+        [DataMember] public List<SkypeApplicationServicePDto> Services { get; set; }
     }
 
     [DataContract]
@@ -241,18 +242,43 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     }
 
     [DataContract]
+    public class SkypeRegistrarPoolPDto
+    {
+        [DataMember] public int RegistrarServerId { get; set; }
+        [DataMember] public string Identity { get; set; }
+    }
+
+    [DataContract]
+    public class SkypeApplicationServicePDto
+    {
+        [DataMember] public int ApplicationServerServerId { get; set; }
+        [DataMember] public string Identity { get; set; }
+    }
+
+    [DataContract]
     public class SkypeRegistrarPoolListPDto
     {
+        [DataMember] public List<SkypeRegistrarPoolPDto> Pools { get; set; }
     }
 
     [DataContract]
     public class SkypeRegistrarPoolSitePDto
     {
+        [DataMember] public int SiteId { get; set; }
+        [DataMember] public string SiteIdentity { get; set; }
+        [DataMember] public string SiteDisplayName { get; set; }
     }
 
     [DataContract]
     public class SkypeResponseGroupPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public string RoutingMethod { get; set; }
+        [DataMember] public int AgentAlertTime { get; set; }
+        [DataMember] public string ParticipationPolicy { get; set; }
+        [DataMember] public List<string> AgentsByUri { get; set; }
     }
 
     [DataContract]
@@ -318,6 +344,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeTimeZoneListPDto
     {
+        [DataMember] public List<string> TimeZones { get; set; }
     }
 
     [DataContract]
@@ -408,11 +435,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeXmppFederatedDomainListPDto
     {
+        [DataMember] public List<SkypeXmppFederatedDomainPDto> Domains { get; set; }
     }
 
     [DataContract]
     public class SkypeXmppFederatedDomainPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Domain { get; set; }
+        [DataMember] public int Port { get; set; }
     }
 
     [DataContract]

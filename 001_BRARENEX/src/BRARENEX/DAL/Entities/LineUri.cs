@@ -8,5 +8,16 @@ namespace BRARENEX.DAL.Entities
     public class LineUri : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string LineURI { get; set; }
+        public string ExtensionNumber { get; set; }
+        public int ServerRoleId { get; set; }
+        public int OrganizationId { get; set; }
+        public int DialPlanId { get; set; }
+        public int LocationPolicyId { get; set; }
+        public int SkypeLineServerId { get; set; }
+        public int VoicePolicyId { get; set; }
+        public int PstnUsageId { get; set; }
+        public int AssignedTo { get; set; }
+        public int OwnerId { get; set; }
     }
 }

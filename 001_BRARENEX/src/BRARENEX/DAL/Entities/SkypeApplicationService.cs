@@ -8,5 +8,8 @@ namespace BRARENEX.DAL.Entities
     public class SkypeApplicationService : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ServerRoleId { get; set; }
+        public int UserId { get; set; }
+        public string Name { get; set; }
     }
 }

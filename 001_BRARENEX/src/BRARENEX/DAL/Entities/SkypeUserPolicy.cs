@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class SkypeUserPolicy : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ServerRoleId { get; set; }
+        public int UserId { get; set; }
+        public string Type { get; set; }
+        public int PolicyId { get; set; }
     }
 }
