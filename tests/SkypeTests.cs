@@ -177,5 +177,80 @@ namespace BRARENEX.Tests
                 RemoveRole(roleId);
             }
         }
+
+        /// <summary>A Skype server role recorded for a test of the routes; RemoveRole forgets it.</summary>
+        static int RecordedRole()
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var roleId = SkypeRole(new UnitOfWork());
+                scope.Complete();
+                return roleId;
+            }
+        }
+
+        [Fact]
+        public void Policy_profile_is_recorded_given_to_a_user_and_taken_back_and_a_taken_name_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var host = new UnitOfWork().Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+            var roleId = RecordedRole();
+            try
+            {
+                var profile = "{\"ProfileName\":\"Sales-" + roleId + "\",\"ServerRoleId\":" + roleId + ",\"VoicePolicy\":\"Local\"}";
+                var added = Call(HttpMethod.Post, "skype-server/user-policy-profiles", token, profile);
+                var taken = Call(HttpMethod.Post, "skype-server/user-policy-profiles", token, profile);
+                var id = (int)JObject.Parse(added.Content.ReadAsStringAsync().Result)["Id"];
+                var given = Call(HttpMethod.Post, "skype-server/user-policy-profiles/assign", token, "{\"SkypePolicyProfileId\":" + id + ",\"AssignedUsers\":[{\"SkypePolicyProfileUserId\":" + host + "}]}");
+                var holders = JObject.Parse(Call(HttpMethod.Get, "skype-server/user-policy-profiles/assign/" + id, token).Content.ReadAsStringAsync().Result);
+
+                Assert.Equal(HttpStatusCode.OK, added.StatusCode);
+                Assert.Equal(HttpStatusCode.Conflict, taken.StatusCode);
+                Assert.Equal(HttpStatusCode.OK, given.StatusCode);
+                Assert.Equal("host", (string)Assert.Single(holders["ListOfProfileUsersList"])["Name"]);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Delete, "skype-server/user-policy-profiles/assign/" + id + "/" + host, token).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, Call(HttpMethod.Delete, "skype-server/user-policy-profiles/assign/" + id + "/" + host, token).StatusCode);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Delete, "skype-server/user-policy-profiles/" + id, token).StatusCode);
+            }
+            finally
+            {
+                RemoveRole(roleId);
+            }
+        }
+
+        [Fact]
+        public void Registrar_pool_and_policies_are_given_to_a_user_an_xmpp_partner_added_and_an_unknown_pool_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var host = new UnitOfWork().Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+            var roleId = RecordedRole();
+            try
+            {
+                var pools = JObject.Parse(Call(HttpMethod.Get, "skype-server/" + roleId + "/registrar-pools", token).Content.ReadAsStringAsync().Result);
+                var given = Call(HttpMethod.Post, "skype-server/registrar-pools/" + host + "/assign", token, "{\"ServerRoleId\":" + roleId + ",\"ServerPools\":[{\"ServerPoolId\":1}]}");
+                var unknown = Call(HttpMethod.Post, "skype-server/registrar-pools/" + host + "/assign", token, "{\"ServerRoleId\":" + roleId + ",\"ServerPools\":[{\"ServerPoolId\":9}]}");
+                var held = JObject.Parse(Call(HttpMethod.Get, "skype-server/" + roleId + "/registrar-pools/" + host, token).Content.ReadAsStringAsync().Result);
+                var policies = Call(HttpMethod.Post, "skype-server/user-policies/" + host + "/assign", token, "{\"ServerRoleId\":" + roleId + ",\"Policies\":{\"VPId\":3}}");
+                var features = JObject.Parse(Call(HttpMethod.Get, "skype-server/" + roleId + "/user-policies/" + host, token).Content.ReadAsStringAsync().Result);
+                var xmpp = Call(HttpMethod.Post, "skype-server/xmpp", token, "{\"ServerId\":" + roleId + ",\"DomainName\":\"jabber.example\",\"Port\":5269}");
+                var partners = JObject.Parse(Call(HttpMethod.Get, "skype-server/xmpp/" + roleId, token).Content.ReadAsStringAsync().Result);
+
+                Assert.Equal("Registrar:127.0.0.21", (string)Assert.Single(pools["RegistrarPools"])["Value"]);
+                Assert.Equal(HttpStatusCode.OK, given.StatusCode);
+                Assert.Equal(HttpStatusCode.BadRequest, unknown.StatusCode);
+                Assert.Equal("Registrar:127.0.0.21", (string)Assert.Single(held["RegistrarPools"])["Name"]);
+                Assert.Equal(HttpStatusCode.OK, policies.StatusCode);
+                Assert.Equal(3, (int)features["Policies"]["VPId"]);
+                Assert.Equal(HttpStatusCode.OK, xmpp.StatusCode);
+                Assert.Equal("jabber.example", (string)Assert.Single(partners["Partners"])["ActionType"]);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Delete, "skype-server/xmpp/" + roleId + "/jabber.example", token).StatusCode);
+            }
+            finally
+            {
+                RemoveRole(roleId);
+            }
+        }
     }
 }

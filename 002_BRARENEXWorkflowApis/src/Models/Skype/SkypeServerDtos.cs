@@ -69,13 +69,14 @@ namespace BRARENEX.Workflow.Apis.Models.Base.Enterprise
         public int TotalItems { get; set; }
     }
 
-    /// <summary>An item of a Skype server's list: Type is its number there, ActionType its name.</summary>
+    /// <summary>An item of a Skype server's list as the skype-server routes answer it: its number and name.</summary>
     public class ListWithActionType
     {
         public int Id { get; set; }
         public string ActionType { get; set; }
     }
 
+    /// <summary>An item of a Skype server's list: Type is its number there (from 1), ActionType its name.</summary>
     public class SkypeServerItemDto
     {
         public string Type { get; set; }
