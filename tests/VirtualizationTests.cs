@@ -133,5 +133,43 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, vm).StatusCode);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, vms, machine(999999)).StatusCode);
         }
+
+        [Fact]
+        public void An_ip_pool_address_is_added_given_to_a_customer_freed_and_deleted_and_one_outside_its_network_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            var serverId = new Random().Next(100000, 900000);
+            var address = "10.17." + new Random().Next(0, 255) + "." + new Random().Next(1, 254);
+            var network = string.Join(".", address.Split('.').Take(3)) + ".0";
+            const string pool = "virtualization/ip-addresses";
+            var added = Send(HttpMethod.Post, pool, "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}");
+            Assert.True(added.StatusCode == HttpStatusCode.Created, added.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(added)["IpAddressId"];
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Post, pool, "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}").StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, pool, "{\"IpAddress\":\"192.168.9.9\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}").StatusCode);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, pool + "/assign-user-ipaddress", "{\"UserId\":5,\"IpAddress\":\"" + address + "\"}").StatusCode);
+            Assert.Equal(5, (int)Body(Send(HttpMethod.Get, pool + "/" + id))["UserId"]);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, pool + "/unassign-user-ipaddress/" + id).StatusCode);
+            Assert.Equal(address, (string)Body(Send(HttpMethod.Get, pool + "?ServerId=" + serverId))["IpAddresses"].Single(x => (int)x["UserId"] == 0)["IpAddress"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, pool + "/" + id).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, pool + "/" + id).StatusCode);
+        }
+
+        [Fact]
+        public void A_nat_mapping_is_added_listed_and_deleted_and_an_internal_address_mapped_twice_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            var serverId = new Random().Next(100000, 900000);
+            const string nat = "panel-conf/nat-ip-addresses";
+            var mapping = "{\"ServerId\":" + serverId + ",\"InternalIpAddress\":\"10.0.0.5\",\"ExternalIpAddress\":\"203.0.113.5\"}";
+            var added = Send(HttpMethod.Post, nat, mapping);
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            Assert.Equal("409", (string)Body(Send(HttpMethod.Post, nat, mapping))["Code"]);
+            var id = (int)Body(Send(HttpMethod.Get, nat))["NatIpAddresses"].Single(x => (int)x["ServerId"] == serverId)["Id"];
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, nat + "/" + id).StatusCode);
+            Assert.DoesNotContain(Body(Send(HttpMethod.Get, nat))["NatIpAddresses"], x => (int)x["Id"] == id);
+        }
 }
 }

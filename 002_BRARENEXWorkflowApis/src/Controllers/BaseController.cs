@@ -141,6 +141,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
+        protected ApiUserContext currentUser { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
         protected ApiUserContext HCUser { get { return ApiUserInfo; } }
         protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }

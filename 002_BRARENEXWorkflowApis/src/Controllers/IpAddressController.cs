@@ -3,10 +3,7 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Compression;
-using BRARENEX.Provisioning.Endpoints.Constants;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Handlers.Http;
-using BRARENEX.Workflow.Apis.Models.Sys;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Helpers;
@@ -27,7 +24,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         #region constructors
 
-        public IpAddressController(IIpAddressTransaction ipAddressTransaction, IClusterConfigurationsTransaction clusterConfigurationTransaction, IServersTransaction serversTransaction, IUserTransaction userTransaction)
+        public IpAddressController(IIpAddressTransaction ipAddressTransaction, IClusterConfigurationsTransaction clusterConfigurationTransaction = null, IServersTransaction serversTransaction = null, IUserTransaction userTransaction = null)
         {
             this._ipAddressTransaction = ipAddressTransaction;
             this._clusterConfigurationTransaction = clusterConfigurationTransaction;
@@ -48,32 +45,22 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         public HttpResponseMessage AddIpAddress(IpAddressDto input)
         {
-            // Cluster and data center come from the caller's cloud platform, so any values the
-            // client sent in the body for these fields are overwritten.
-            var clusterConfigurations = _clusterConfigurationTransaction.GetClusterConfiguration(currentUser.CloudPlatformId, currentUser.CloudPlatformType);
-            input.ClusterId = clusterConfigurations.ClusterId;
-            input.DataCenterId = clusterConfigurations.DataCenterId;            
             // The address is added only when this flag ends up true. Every other path answers 400
             // without calling the transaction.
             var isValid = false;
             // The subnet check runs only when the request gives no subnet mask.
             if (string.IsNullOrEmpty(input.SubnetMask))
             {
-                // Server address data is looked up for the given server and the current user, and
-                // it supplies the subnet and network the new address must fit.
-                var serverInformation = _serversTransaction.GetServerAddressInformation(input.ServerId, currentUser.SmallUser);
-                // The network address, server name and CIDR prefix from the request are checked
-                // against the server's subnet and network address.
+                // The network address and CIDR prefix from the request must make a network that
+                // holds the address.
                 isValid = IpAddressHelper.CheckSubnetIsValidForCurrentNetwork(input.NetworkAddress.ToString(),
-                    input.ServerName, Convert.ToInt32(input.CIDRNotation), serverInformation.SubnetId,
-                    serverInformation.NetworkAddress);
+                    Convert.ToInt32(input.CIDRNotation), input.IpAddress);
             }
             if (isValid)
             {
-                // The transaction gets both the service URL and the CloudStack create URI. A
-                // successful add returns 201 with the transaction result.
-                var result = _ipAddressTransaction.AddIpAddress(input, currentUser.Id, ServiceUrls.CreateIpAddress, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.CreateIpAddressUri);
-                return ControllerContext.Request.CreateResponse(HttpStatusCode.Created, result);
+                // A successful add returns 201 with the transaction result.
+                var result = _ipAddressTransaction.AddIpAddress(input, false);
+                return ControllerContext.Request.CreateResponse(result.Success ? HttpStatusCode.Created : result.HttpStatus, result);
             }
             else
             {
@@ -95,7 +82,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (isDedicated)
             {
                 // A successful delete returns 200 with the transaction result.
-                var result = _ipAddressTransaction.DeleteIpAddress(ipAddressId, currentUser.Id, ServiceUrls.DeleteIpAddress, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.DeleteIpAddressUri);
+                var result = _ipAddressTransaction.DeleteIpAddress(ipAddressId, currentUser.Id);
                 return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
             }
             else
@@ -113,7 +100,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllIpAddresses([FromUri]IpAddressSearchDto searchDto)
         {
             // Results are filtered by the search DTO and scoped to the current user id.
-            var response = _ipAddressTransaction.GetAllIpAddresses(searchDto, currentUser.Id);
+            var response = _ipAddressTransaction.GetAllIpAddresses(searchDto);
             // Compression is decided from the incoming request, so the payload shape can differ
             // between clients.
             var compressedResponse = CompressedContent.Compress(Request, response);
@@ -128,9 +115,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetIpAddressDetail(int ipAddressId)
         {
-            // No existence check is made here, so whatever the transaction returns for the id,
-            // possibly nothing, is sent back as 200.
-            var result = _ipAddressTransaction.GetIpAdressDetail(ipAddressId);
+            var result = _ipAddressTransaction.GetIpAddressDetails(ipAddressId);
+            if (result == null)
+                return ControllerContext.Request.CreateResponse(HttpStatusCode.NotFound);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
 
@@ -142,8 +129,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("assign-user-ipaddress")]
         public HttpResponseMessage AssignUserIpAddress(UserIpAddressDto userIpAddressDto)
         {
-            // Assigning an address to a user goes through the static NAT enable calls.
-            var result = _ipAddressTransaction.AssignUserIpAddress(userIpAddressDto, currentUser.Id, ServiceUrls.EnableIpForStaticNat, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.EnableIpForStaticNatUri);
+            var result = _ipAddressTransaction.AssignUserIpAddress(userIpAddressDto);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
 
@@ -155,9 +141,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage UnassignUserIp(int ipAddressId)
         {
-            // Releasing an address goes through the matching static NAT disable calls for the same
-            // address id.
-            var result = _ipAddressTransaction.UnassignUserIpAddress(ipAddressId, currentUser.Id, ServiceUrls.DisableIpForStaticNat, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.DisableIpForStaticNatUri);
+            var result = _ipAddressTransaction.UnassignIpAddress(ipAddressId, currentUser.Id);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
         #endregion

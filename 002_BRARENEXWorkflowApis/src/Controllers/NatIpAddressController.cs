@@ -8,7 +8,6 @@ using BRARENEX.Workflow.Apis.Models.NatIpAddress;
 using BRARENEX.Workflow.Apis.Tool;
 using BRARENEX.Workflow.Apis.Tool.Apis;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using BRARENEX.Workflow.DAL;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {

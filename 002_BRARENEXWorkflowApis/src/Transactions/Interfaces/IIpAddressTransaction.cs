@@ -21,6 +21,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         IpAddressDto GetIpAddressDetails(int ipAddressId);
 
+        bool IsDedicatedIpAddress(int ipAddressId);
+
         StatusDto AssignUserIpAddress(UserIpAddressDto userIpAddressDto);
 
         StatusDto UnassignIpAddress(int ipAddressId, int apiUserId);

@@ -18,5 +18,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Returns the external address as a string for the given server and internal IP.
         /// </summary>
         string GetNatExternalIp(int serverId, string ipAddress);
+
+        // The forms NatIpAddressController calls: the caller's identity instead of an id or a filter.
+        NatIpAddressDto AddNatIpAddress(NatIpAddressDto ipAddressDetails, ApiUserContext apiUser);
+
+        StatusDto DeleteNatIpAddress(int ipAddressId, ApiUserContext apiUser);
+
+        NatIpAddressesDto GetAllNatIpAddresses(ApiUserContext apiUser);
     }
 }

@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class NatIpAddress : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int ServerId { get; set; }
+        public string ServerName { get; set; }
+        public string InternalIpAddress { get; set; }
+        public string ExternalIpAddress { get; set; }
+        public bool IsDeleted { get; set; }
     }
 }
