@@ -11,7 +11,7 @@ namespace BRARENEX.Web.Controllers
     /// Base of the controllers: the signed-in session (the API token and the user it was issued
     /// to, which the service clients send as the Basic header).
     /// </summary>
-    public abstract class BaseController : Controller
+    public abstract partial class BaseController : Controller
     {
         /// <summary>
         /// Set while a signed-in user still has to enter the one-time code (two-factor sign-in).

@@ -10,17 +10,11 @@ using System.Web;
 using System.Web.Mvc;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
-using BRARENEX.Web.ActionFilters;
-using BRARENEX.Web.AutoMapper.ViewModelToServiceModelMapping;
 using BRARENEX.Web.Common.Connector;
-using BRARENEX.Web.Enums;
-using BRARENEX.Web.ConstantValues;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Converter.EntityToViewModelConversions;
-using BRARENEX.Web.EntityToViewModelConversions.Errors;
-using BRARENEX.Web.EntityToViewModelConversions.User;
 using BRARENEX.Web.Models.Common;
 using BRARENEX.Web.Models.CustomField;
 using BRARENEX.Web.Models.Exchange;
@@ -31,9 +25,7 @@ using BRARENEX.Web.Models.Setting;
 using BRARENEX.Web.Models.User;
 using BRARENEX.Web.Models.Security;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Models.MailDomain;
 using BRARENEX.Web.Models.MessageCenter;
-using BRARENEX.Web.Services;
 using UserModel = BRARENEX.Web.Models.User.UserModel;
 using BillingProfileModel = BRARENEX.Web.Models.User.BillingProfileModel;
 using BillingProfileSearchModel = BRARENEX.Web.Models.User.BillingProfileSearchModel;
@@ -1153,6 +1145,12 @@ namespace BRARENEX.Web.Controllers
             return PartialView(resource);
         }
         #endregion
+        /// <summary>The user's page that the changes of a user return to: its details.</summary>
+        public ActionResult UserDashboard(int userId)
+        {
+            return RedirectToAction("GetDetails", new { userId });
+        }
+
         #region Enable Disable user
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult EnableDisableUser(int userId, int isDisabled)

@@ -10,7 +10,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// Every member of this client returns null whatever it is passed, so callers must check each
     /// result for null before reading any property from it.
     /// </summary>
-    public class ActiveDirectoryServiceClient : ServiceClientBase
+    public partial class ActiveDirectoryServiceClient : ServiceClientBase
     {
         public OrganizationalUnitListModel GetChildOrganizationalUnits(ExchangeSettingsModel exchangeSettingsModel, string parentOu)
         {

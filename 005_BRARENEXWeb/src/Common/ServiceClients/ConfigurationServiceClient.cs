@@ -638,5 +638,11 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         #endregion
+
+        /// <summary>The panel's text of the id (the users pages' outcomes and customer fields), for the user.</summary>
+        public string GetTranslatedText(int textId, int userId)
+        {
+            return Connector.Translation.GetText(textId);
+        }
     }
 }

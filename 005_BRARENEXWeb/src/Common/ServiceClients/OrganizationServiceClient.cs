@@ -10,7 +10,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// <summary>
     /// Organization calls; every method writes a debug log line before calling the service.
     /// </summary>
-    public class OrganizationServiceClient : ServiceClientBase
+    public partial class OrganizationServiceClient : ServiceClientBase
     {
         public OrganizationsModel GetAllExchangeOrganizations(OrganizationSearchModel orgSearch)
         {

@@ -9,7 +9,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// Every operation here returns the default value of its result type and ignores the id or
     /// model passed in.
     /// </summary>
-    public class QueuedOperationServiceClient : ServiceClientBase
+    public partial class QueuedOperationServiceClient : ServiceClientBase
     {
         public StatusModel UpdateQueuedOperation(QueuedOperationModel queuedOperationDetail)
         {

@@ -14,7 +14,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// Each report method returns default(T) for its result type and reads none of its parameters,
     /// so filters, ids and names never change the outcome.
     /// </summary>
-    public class ReportServiceClient : ServiceClientBase
+    public partial class ReportServiceClient : ServiceClientBase
     {
         /// <summary>
         ///     Gets the quota report.

@@ -6,5 +6,7 @@ namespace BRARENEX.Web.Models.Organizations
     public class AdObjectModel : AdObject
     {
         public string ObjectDN { get; set; }
+        /// <summary>The group the object is made a member of.</summary>
+        public string DistinguishedName { get; set; }
     }
 }

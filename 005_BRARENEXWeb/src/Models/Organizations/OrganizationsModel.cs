@@ -6,14 +6,8 @@ using BRARENEX.Common.Extensions;
 using BRARENEX.Common.Helpers;
 using NLog;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.HttpRequests.Framework;
-using BRARENEX.Web.HttpRequests.Profile;
-using BRARENEX.Web.Models.Profile;
 
-using BRARENEX.Web.HttpRequests.Organization;
 using BRARENEX.Common.Caching;
-using BRARENEX.Web.HttpRequests.AD;
-using BRARENEX.Web.Models.Enums;
 using Newtonsoft.Json;
 
 namespace BRARENEX.Web.Models.Organizations
@@ -71,6 +65,16 @@ namespace BRARENEX.Web.Models.Organizations
 {
     public class OrganizationModel: TemplateModel
     {
+		/// <summary>The directory name of the organization's group, as the users pages name it.</summary>
+		public string DistinguishedName { get; set; }
+
+		/// <summary>The organization's profile settings that DisplayProviders lists.</summary>
+		public List<ProfileSettingModel> ProfileDatabases { get; set; } = new List<ProfileSettingModel>();
+		public string ProfileEmail { get; set; }
+		public ProfileSettingModel Email { get; set; } = new ProfileSettingModel();
+		public ProfileSettingModel Address { get; set; } = new ProfileSettingModel();
+		public ProfileSettingModel Exchange { get; set; } = new ProfileSettingModel();
+
 		private int _OrganizationId;
 		private string _SystemName;
 		private string _MailboxDatabaseName;
@@ -279,5 +283,13 @@ namespace BRARENEX.Web.Models.Organizations
 		public OrganizationModel() {
 		
 		}
+    }
+
+    /// <summary>One setting of an organization's profile.</summary>
+    public class ProfileSettingModel
+    {
+        public string Value { get; set; }
+        public bool? Checked { get; set; }
+        public bool? Selected { get; set; }
     }
 }

@@ -9,5 +9,6 @@ namespace BRARENEX.Web.Models.Organizations
         public int OrganizationId { get; set; }
         public string DisplayName { get; set; }
         public string SubOu { get; set; }
+        public bool IsAssigned { get; set; }
     }
 }

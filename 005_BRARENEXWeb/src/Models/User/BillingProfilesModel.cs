@@ -13,7 +13,7 @@ namespace BRARENEX.Web.Models.User
         public int TotalRecords { get; set; }
     }
 
-    public class BillingProfileSearchModel : PaginationModel
+    public class BillingProfileSearchModel : Common.PagedDataModel
     {
         public string UserName { get; set; }
         public int BillingProfileId { get; set; }
@@ -25,5 +25,8 @@ namespace BRARENEX.Web.Models.User
         public int UserId { get; set; }
         public string defaultOnly { get; set; }
         public int CreditCardTypeId { get; set; }
+        public int ReferenceUserId { get; set; }
+        public List<BillingProfileModel> EntityList { get; set; }
+        public int TotalCount { get; set; }
     }
 }
