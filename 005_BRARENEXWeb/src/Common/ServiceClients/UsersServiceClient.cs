@@ -18,7 +18,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// The signed-in user's settings (device notifications, two-factor) on the API's panel-conf routes,
     /// and the users pages' calls on its panel-users routes.
     /// </summary>
-    public class UsersServiceClient : ServiceClientBase
+    public partial class UsersServiceClient : ServiceClientBase
     {
         private static ServiceResponse<T> Respond<T>(APIOperationResult result)
         {

@@ -280,6 +280,14 @@ namespace BRARENEX.Web.Models.Organizations
 				_ShowListObjectButton = value;
 			}
 		}
+		/// <summary>The organization under the names the report pages use.</summary>
+		public int UserKey { get { return OwnerId; } set { OwnerId = value; } }
+		public int OrganizationKey { get { return OrganizationId; } set { OrganizationId = value; } }
+		public string Name { get { return SystemName; } set { SystemName = value; } }
+		[JsonProperty("DefaultDomain")]
+		public string OrganizationDomain { get; set; }
+		public string ServerKeys { get; set; }
+
 		public OrganizationModel() {
 		
 		}
