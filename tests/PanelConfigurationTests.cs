@@ -206,5 +206,24 @@ namespace BRARENEX.Tests
         }
 
         private static Licensing.LicenseService _licensing;
+
+        [Fact]
+        public void A_servers_dedicated_users_and_a_users_load_balancer_are_saved_and_read_back()
+        {
+            var (server, role, _) = ServersAreaTests.Record(0);
+            try
+            {
+                Read(Send(HttpMethod.Post, $"customer-settings/{server.Id}/dedicated-server/byserver", new { AssignedUsers = new[] { new { UserId = 77, IsShared = true } } }));
+                Assert.Equal(server.Id, (int)Read(Send(HttpMethod.Get, "customer-settings/77/dedicated-server/byuser"))["AssignedServers"].Single()["ServerId"]);
+                Assert.Equal(77, (int)Read(Send(HttpMethod.Get, $"customer-settings/{server.Id}/dedicated-server/byserver"))["AssignedUsers"].Single()["UserId"]);
+
+                Read(Send(HttpMethod.Post, "customer-settings/77/load-balancer-settings", new { UserId = 77, UserLBSId = server.Id, DefaultLBSId = server.Id }));
+                Assert.Equal(server.Name, (string)Read(Send(HttpMethod.Get, "customer-settings/77/load-balancer-settings"))["UserLBSName"]);
+            }
+            finally
+            {
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }

@@ -1,7 +1,6 @@
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Models.CustomerSettings;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Models.CustomerSettings;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Newtonsoft.Json;
 using System.Net;
@@ -22,8 +21,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         private readonly IServersTransaction _serversTransaction;
 
 
-        public CustomerSettingsController(ICustomerSettingTransaction customerSettingTransaction, IUserPermissionsTransaction userPermTransaction)
+        public CustomerSettingsController(ICustomerSettingTransaction customerSettingTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction serversTransaction)
         {
+            _serversTransaction = serversTransaction;
             _customerSettingTransaction = customerSettingTransaction;
             _userPermTransaction = userPermTransaction;
         }

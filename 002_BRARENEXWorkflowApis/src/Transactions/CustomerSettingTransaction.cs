@@ -33,6 +33,28 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 (dedicatedServerSetting.AssignedServers ?? new List<DedicatedServerSettingDto>()).Select(x => new DedicatedServerSetting { ServerId = x.ServerId, UserId = dedicatedServerSetting.UserId, IsShared = x.IsShared }));
         }
 
+        public DedicatedServerSettingDto SaveDedicatedServerSettingByServer(int serverId, DedicatedServerSettingsDto dedicatedServerSetting)
+        {
+            dedicatedServerSetting.ServerId = serverId;
+            return SaveDedicatedServerSettingByServer(dedicatedServerSetting);
+        }
+
+        public DedicatedServerSettingDto SaveDedicatedServerSettingByUser(int userId, DedicatedServerSettingsDto dedicatedServerSetting)
+        {
+            dedicatedServerSetting.UserId = userId;
+            return SaveDedicatedServerSettingByUser(dedicatedServerSetting);
+        }
+
+        public DedicatedServerSettingsDto GetDedicatedServerSettingsByServer(int serverId)
+        {
+            return GetAllDedicatedServerSettings(new DedicatedServerSettingsDto { ServerId = serverId });
+        }
+
+        public DedicatedServerSettingsDto GetDedicatedServerSettingsByUser(int userId)
+        {
+            return GetAllDedicatedServerSettings(new DedicatedServerSettingsDto { UserId = userId });
+        }
+
         DedicatedServerSettingDto Save(System.Linq.Expressions.Expression<System.Func<DedicatedServerSetting, bool>> current, IEnumerable<DedicatedServerSetting> rows)
         {
             using (var scope = new UnitOfWorkScope())

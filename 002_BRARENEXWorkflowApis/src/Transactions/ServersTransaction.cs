@@ -56,6 +56,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return server == null ? null : ToDto(server);
         }
 
+        public ServerDto GetServerById(int serverId, int apiUserId = 0)
+        {
+            return GetServerDetails(serverId);
+        }
+
         /// <summary>
         /// The server with only its credential of the binding and remote flag; throws, as
         /// GetServerDetailsByServerIp does, when there is no such server or credential.

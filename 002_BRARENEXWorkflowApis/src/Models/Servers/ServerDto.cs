@@ -22,6 +22,9 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
 
         public List<ServerCredentialDto> ServerCredential { get; set; }
 
+        /// <summary>The user the server belongs to: the server rows hold no owner, so none (0).</summary>
+        public int OwnerId => 0;
+
         /// <summary>The port of the server's remote shell when it is not the panel's default: the server rows hold none, so the default applies.</summary>
         public int? RemotePowerShellPort => null;
     }

@@ -17,6 +17,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         DedicatedServerSettingsDto GetAllDedicatedServerSettings(DedicatedServerSettingsDto dedicatedServerSettings);
 
+        // As CustomerSettingsController calls them: the id of the route fills the settings' own.
+        DedicatedServerSettingDto SaveDedicatedServerSettingByServer(int serverId, DedicatedServerSettingsDto dedicatedServerSetting);
+        DedicatedServerSettingDto SaveDedicatedServerSettingByUser(int userId, DedicatedServerSettingsDto dedicatedServerSetting);
+        DedicatedServerSettingsDto GetDedicatedServerSettingsByServer(int serverId);
+        DedicatedServerSettingsDto GetDedicatedServerSettingsByUser(int userId);
+
         LoadBalancerSettingDto SaveLoadBalancerSetting(LoadBalancerSettingDto loadBalancerSetting);
 
         /// <summary>

@@ -27,6 +27,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>
         /// The server with its credential of the given binding and remote-PowerShell role.
         /// </summary>
+        /// <summary>As CustomerSettingsController and WebsiteIOController call it: GetServerDetails for the acting user.</summary>
+        ServerDto GetServerById(int serverId, int apiUserId = 0);
+
         ServerDto GetServerDetailsByServerId(int serverId, string bindingName, bool isRemote);
 
         ServerDto AddUpdateServer(ServerDto server);
