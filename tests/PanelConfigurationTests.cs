@@ -214,7 +214,7 @@ namespace BRARENEX.Tests
             try
             {
                 Read(Send(HttpMethod.Post, $"customer-settings/{server.Id}/dedicated-server/byserver", new { AssignedUsers = new[] { new { UserId = 77, IsShared = true } } }));
-                Assert.Equal(server.Id, (int)Read(Send(HttpMethod.Get, "customer-settings/77/dedicated-server/byuser"))["AssignedServers"].Single()["ServerId"]);
+                Assert.Contains(Read(Send(HttpMethod.Get, "customer-settings/77/dedicated-server/byuser"))["AssignedServers"], x => (int)x["ServerId"] == server.Id);
                 Assert.Equal(77, (int)Read(Send(HttpMethod.Get, $"customer-settings/{server.Id}/dedicated-server/byserver"))["AssignedUsers"].Single()["UserId"]);
 
                 Read(Send(HttpMethod.Post, "customer-settings/77/load-balancer-settings", new { UserId = 77, UserLBSId = server.Id, DefaultLBSId = server.Id }));
@@ -222,6 +222,7 @@ namespace BRARENEX.Tests
             }
             finally
             {
+                Send(HttpMethod.Post, $"customer-settings/{server.Id}/dedicated-server/byserver", new { AssignedUsers = new object[0] });
                 ServersAreaTests.Forget(server, role);
             }
         }
