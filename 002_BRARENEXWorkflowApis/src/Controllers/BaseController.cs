@@ -146,6 +146,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
+        protected ApiUserContext UserSubscription { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
 
@@ -260,6 +261,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>The one response builder; the others are its names in the controllers' dialects.</summary>
         protected HttpResponseMessage CreateHttpResponse(HttpStatusCode code = HttpStatusCode.OK, object response = null)
         {
+            if (response is HttpResponseMessage message)
+            {
+                return message;
+            }
             return response == null ? Request.CreateResponse(code) : Request.CreateResponse(code, response);
         }
 
@@ -388,6 +393,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 return HandleException(exception);
             }
+        }
+
+        /// <summary>
+        /// Runs the action: an action result is executed, a status answers with its code, anything
+        /// else with 200; an exception becomes a 500 answer.
+        /// </summary>
+        protected HttpResponseMessage ProcessResponse(Func<object> action, string operation, string message)
+        {
+            return ExecuteRequest(() =>
+            {
+                var result = action();
+                if (result is IHttpActionResult actionResult)
+                {
+                    return actionResult.ExecuteAsync(System.Threading.CancellationToken.None).Result;
+                }
+                return result is StatusDto status ? CreateResponseMessage(status) : CreateHttpResponse(HttpStatusCode.OK, result);
+            });
         }
 
         /// <summary>Runs the action; an exception becomes an answer with the given code and its message.</summary>
