@@ -206,5 +206,25 @@ namespace BRARENEX.Tests
         }
 
         private static Licensing.LicenseService _licensing;
+
+        [Fact]
+        public void A_servers_dedicated_users_and_a_users_load_balancer_are_saved_and_read_back()
+        {
+            var (server, role, _) = ServersAreaTests.Record(0);
+            try
+            {
+                Read(Send(HttpMethod.Post, $"customer-settings/{server.Id}/dedicated-server/byserver", new { AssignedUsers = new[] { new { UserId = 77, IsShared = true } } }));
+                Assert.Contains(Read(Send(HttpMethod.Get, "customer-settings/77/dedicated-server/byuser"))["AssignedServers"], x => (int)x["ServerId"] == server.Id);
+                Assert.Equal(77, (int)Read(Send(HttpMethod.Get, $"customer-settings/{server.Id}/dedicated-server/byserver"))["AssignedUsers"].Single()["UserId"]);
+
+                Read(Send(HttpMethod.Post, "customer-settings/77/load-balancer-settings", new { UserId = 77, UserLBSId = server.Id, DefaultLBSId = server.Id }));
+                Assert.Equal(server.Name, (string)Read(Send(HttpMethod.Get, "customer-settings/77/load-balancer-settings"))["UserLBSName"]);
+            }
+            finally
+            {
+                Send(HttpMethod.Post, $"customer-settings/{server.Id}/dedicated-server/byserver", new { AssignedUsers = new object[0] });
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }

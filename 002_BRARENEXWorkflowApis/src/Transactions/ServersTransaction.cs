@@ -56,6 +56,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return server == null ? null : ToDto(server);
         }
 
+        public ServerDto GetServerById(int serverId, int apiUserId = 0)
+        {
+            return GetServerDetails(serverId);
+        }
+
         /// <summary>
         /// The server with only its credential of the binding and remote flag; throws, as
         /// GetServerDetailsByServerIp does, when there is no such server or credential.
@@ -344,6 +349,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var setting = Settings().FirstOrDefault(x => x.Id == serverRoleId);
             return setting == null ? Fail(new ServerRoleDto(), HttpStatusCode.NotFound, RoleNotFound) : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
+        }
+
+        public ServerRoleDto GetServerRoleBy(int roleId)
+        {
+            var setting = Settings().FirstOrDefault(x => x.ServerRoleId == roleId);
+            return setting == null ? null : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
         }
 
         /// <summary>The name of a server role, null when there is none with that id.</summary>
