@@ -56,6 +56,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return server == null ? null : ToDto(server);
         }
 
+        public ServerDto GetServerById(int serverId, int apiUserId = 0)
+        {
+            return GetServerDetails(serverId);
+        }
+
         /// <summary>
         /// The server with only its credential of the binding and remote flag; throws, as
         /// GetServerDetailsByServerIp does, when there is no such server or credential.
@@ -346,6 +351,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return setting == null ? Fail(new ServerRoleDto(), HttpStatusCode.NotFound, RoleNotFound) : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
         }
 
+        public ServerRoleDto GetServerRoleBy(int roleId)
+        {
+            var setting = Settings().FirstOrDefault(x => x.ServerRoleId == roleId);
+            return setting == null ? null : GetServerRoleDetails(setting.ServerId, setting.ServerRoleId);
+        }
+
         /// <summary>The name of a server role, null when there is none with that id.</summary>
         public string GetRoleNameByRoleId(int userId, int roleId)
         {
@@ -550,5 +561,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        public ISkypeServerTransaction SkypeServers { get; set; }
+
+        public Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId)
+        {
+            var site = SkypeServers.GetRegistrarPoolSite(serverRoleId);
+            return site.Success ? site : null;
+        }
     }
 }

@@ -45,6 +45,17 @@ namespace BRARENEX.Web.Models.Reports
         public bool IsPaymentRequests { get; set; }
 
         public bool IsExpiringDays { get; set; }
+
+        /// <summary>The named values, sorting and the page of rows of the users pages' report (the inactive users).</summary>
+        public List<KeyValuePair<string, string>> Data { get; set; } = new List<KeyValuePair<string, string>>();
+
+        public int SortDirection { get; set; }
+
+        public string SortExpression { get; set; }
+
+        public List<BillingFilterReportModel> EntityList { get; set; }
+
+        public int TotalCount { get; set; }
     }
 
     /// <summary>One customer of the billing report: what was invoiced, taxed and paid.</summary>
@@ -227,6 +238,13 @@ namespace BRARENEX.Web.Models.Reports
     public class BillingFilterReportModel
     {
         public int BillingFilterReportId { get; set; }
+
+        /// <summary>The user's name, e-mail and creation (the users report's rows).</summary>
+        public string FullName { get; set; }
+
+        public string Email { get; set; }
+
+        public DateTime? CreationDate { get; set; }
 
         public int ReportId { get; set; }
 
