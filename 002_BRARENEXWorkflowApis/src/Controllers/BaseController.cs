@@ -92,6 +92,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
         protected int GetPanelUserId() { return ConditionalApiUserId; }
         protected int AuthorizedUserId() { return ApiUserId; }
+        /// <summary>The signed-in user as the Office 365 list routes name it (apiUserManager.ApiUserObject.Id).</summary>
+        protected ApiUserManager apiUserManager { get { return new ApiUserManager { ApiUserObject = new ApiUserObject { Id = ApiUserId } }; } }
+        public class ApiUserManager { public ApiUserObject ApiUserObject { get; set; } }
+        public class ApiUserObject { public int Id { get; set; } }
         protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }
 
         private ApiUserContext _apiUserContext;
@@ -141,11 +145,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
+        protected ApiUserContext currentUser { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
         protected ApiUserContext HCUser { get { return ApiUserInfo; } }
         protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
+        protected ApiUserContext UserSubscription { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
 
@@ -260,6 +266,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <summary>The one response builder; the others are its names in the controllers' dialects.</summary>
         protected HttpResponseMessage CreateHttpResponse(HttpStatusCode code = HttpStatusCode.OK, object response = null)
         {
+            if (response is HttpResponseMessage message)
+            {
+                return message;
+            }
             return response == null ? Request.CreateResponse(code) : Request.CreateResponse(code, response);
         }
 
@@ -325,6 +335,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
+        protected HttpResponseMessage GetNameAlreadyExistErrorResponse(string name) { return CreateStatusResponse(HttpStatusCode.Conflict, name + " already exists"); }
+
+        /// <summary>
+        /// 0 when the line URI has the form Skype for Business takes ("tel:+" and digits, then
+        /// optionally ";ext=" and digits), else -3009.
+        /// </summary>
+        protected int ValidateLineUriAsPerCustomerPlan(Models.Skype.LineUriDto lineUri) =>
+            lineUri?.LineURI != null && System.Text.RegularExpressions.Regex.IsMatch(lineUri.LineURI, @"^tel:\+\d+(;ext=\d+)?$") ? 0 : -3009;
 
         /// <summary>400 with the model-state errors.</summary>
         protected HttpResponseMessage ReplyBadModel()
@@ -388,6 +406,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 return HandleException(exception);
             }
+        }
+
+        /// <summary>
+        /// Runs the action: an action result is executed, a status answers with its code, anything
+        /// else with 200; an exception becomes a 500 answer.
+        /// </summary>
+        protected HttpResponseMessage ProcessResponse(Func<object> action, string operation, string message)
+        {
+            return ExecuteRequest(() =>
+            {
+                var result = action();
+                if (result is IHttpActionResult actionResult)
+                {
+                    return actionResult.ExecuteAsync(System.Threading.CancellationToken.None).Result;
+                }
+                return result is StatusDto status ? CreateResponseMessage(status) : CreateHttpResponse(HttpStatusCode.OK, result);
+            });
         }
 
         /// <summary>Runs the action; an exception becomes an answer with the given code and its message.</summary>
