@@ -92,6 +92,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
         protected int GetPanelUserId() { return ConditionalApiUserId; }
         protected int AuthorizedUserId() { return ApiUserId; }
+        /// <summary>The signed-in user as the Office 365 list routes name it (apiUserManager.ApiUserObject.Id).</summary>
+        protected ApiUserManager apiUserManager { get { return new ApiUserManager { ApiUserObject = new ApiUserObject { Id = ApiUserId } }; } }
+        public class ApiUserManager { public ApiUserObject ApiUserObject { get; set; } }
+        public class ApiUserObject { public int Id { get; set; } }
         protected int GetApiUserId(HttpRequestMessage request) { return ApiUserId; }
 
         private ApiUserContext _apiUserContext;
@@ -141,6 +145,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext ConditionalApiUser { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserIdentity { get { return ApiUserInfo; } }
         protected ApiUserContext ApiUserInformation { get { return ApiUserInfo; } }
+        protected ApiUserContext currentUser { get { return ApiUserInfo; } }
         protected ApiUserContext Identity { get { return ApiUserInfo; } }
         protected ApiUserContext HCUser { get { return ApiUserInfo; } }
         protected ApiUserContext ClientInfo { get { return ApiUserInfo; } }
@@ -330,6 +335,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected const string RESOURCE_NOT_EXIST = "RESOURCE_NOT_EXIST";
         protected HttpResponseMessage InvalidPrivilegesResponse { get { return ReplyForbidden(); } }
         protected HttpResponseMessage GetNameAlreadyExistErrorResponse() { return CreateStatusResponse(HttpStatusCode.Conflict, "The name already exists"); }
+        protected HttpResponseMessage GetNameAlreadyExistErrorResponse(string name) { return CreateStatusResponse(HttpStatusCode.Conflict, name + " already exists"); }
+
+        /// <summary>
+        /// 0 when the line URI has the form Skype for Business takes ("tel:+" and digits, then
+        /// optionally ";ext=" and digits), else -3009.
+        /// </summary>
+        protected int ValidateLineUriAsPerCustomerPlan(Models.Skype.LineUriDto lineUri) =>
+            lineUri?.LineURI != null && System.Text.RegularExpressions.Regex.IsMatch(lineUri.LineURI, @"^tel:\+\d+(;ext=\d+)?$") ? 0 : -3009;
 
         /// <summary>400 with the model-state errors.</summary>
         protected HttpResponseMessage ReplyBadModel()

@@ -56,6 +56,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return server == null ? null : ToDto(server);
         }
 
+        public ServerDto GetServerById(int serverId, int apiUserId = 0)
+        {
+            return GetServerDetails(serverId);
+        }
+
         /// <summary>
         /// The server with only its credential of the binding and remote flag; throws, as
         /// GetServerDetailsByServerIp does, when there is no such server or credential.
@@ -556,5 +561,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        public ISkypeServerTransaction SkypeServers { get; set; }
+
+        public Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId)
+        {
+            var site = SkypeServers.GetRegistrarPoolSite(serverRoleId);
+            return site.Success ? site : null;
+        }
     }
 }

@@ -27,6 +27,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>
         /// The server with its credential of the given binding and remote-PowerShell role.
         /// </summary>
+        /// <summary>As CustomerSettingsController and WebsiteIOController call it: GetServerDetails for the acting user.</summary>
+        ServerDto GetServerById(int serverId, int apiUserId = 0);
+
         ServerDto GetServerDetailsByServerId(int serverId, string bindingName, bool isRemote);
 
         ServerDto AddUpdateServer(ServerDto server);
@@ -99,5 +102,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The mailbox databases of a mailbox server role.</summary>
         System.Collections.Generic.List<string> GetExchangeServerMailboxList(int mailboxServerId);
+
+        /// <summary>The site of the registrar pool of a Skype server role; null when it cannot be read.</summary>
+        Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId);
     }
 }
