@@ -44,6 +44,8 @@ namespace BRARENEX.Web.Common.Constants
         public const string FormFilterKey = "FormFilterKey";
         public const string FormReportIdKey = "FormReportIdKey";
         public const string SelectedFiltersKey = "SelectedFiltersKey";
+        public const string HostedorgDomianName = "HostedorgDomianName";
+        public const string OrganizationName = "OrganizationName";
     }
 
     public static class PageAction

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Models.ActiveDirectory;
 using BRARENEX.Web.Models.ExchangeServer;
@@ -7,87 +9,86 @@ using BRARENEX.Web.Models.Shared;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Every member of this client returns null whatever it is passed, so callers must check each
-    /// result for null before reading any property from it.
+    /// The Active Directory calls of the API's active-directory and organizations routes; a refusal
+    /// of the API comes back as the answer's error messages (or an unsuccessful status).
     /// </summary>
     public partial class ActiveDirectoryServiceClient : ServiceClientBase
     {
         public OrganizationalUnitListModel GetChildOrganizationalUnits(ExchangeSettingsModel exchangeSettingsModel, string parentOu)
         {
-            return null;
+            exchangeSettingsModel.ParentOU = parentOu;
+            return Run<OrganizationalUnitListModel>("POST active-directory/ous", exchangeSettingsModel);
         }
 
         public StatusModel CheckAdConnectivity(ExchangeSettingsModel exchangeSettingsModel)
         {
-            return null;
+            return CallStatus("POST active-directory/connect", exchangeSettingsModel);
         }
 
         public OrganizationalUnitListModel GetSubOrganizationUnits(int organizationId)
         {
-            return null;
+            return GetSubOrganizationUnits(organizationId, null);
         }
 
         /// <summary>
-        /// Returns null exactly like the organization-only overload, so supplying an OU makes no
-        /// difference to the caller.
+        /// The sub-OUs under the given OU (the organization's own OU when none is given).
         /// </summary>
         public OrganizationalUnitListModel GetSubOrganizationUnits(int organizationId, OrganizationalUnitModel organizationalUnitModel)
         {
-            return null;
+            return Run<OrganizationalUnitListModel>("GET active-directory/sub-ous/{0}", new { OuPath = organizationalUnitModel?.Path, organizationalUnitModel?.Name }, organizationId);
         }
 
         public DomainControllerListModel GetActiveDirectoryDomainControllers(ActiveDirectorySettingsModel input)
         {
-            return null;
+            return Run<DomainControllerListModel>("POST active-directory/domain-controllers", input);
         }
 
         #region Trust
 
         public ActiveDirectoryModel AddActiveDirectoryTrust(ActiveDirectoryModel adTrustModel)
         {
-            return null;
+            return Run<ActiveDirectoryModel>("POST active-directory/trust", adTrustModel);
         }
 
         public ActiveDirectoryModel UpdateActiveDirectoryTrust(ActiveDirectoryModel adTrustModel)
         {
-            return null;
+            return Run<ActiveDirectoryModel>("PUT active-directory/trust", adTrustModel);
         }
 
         public ActiveDirectoryListModel GetAllActiveDirectoryTrusts(ActiveDirectorySearchModel searchModel)
         {
-            return null;
+            return Run<ActiveDirectoryListModel>("GET active-directory/trust", new { searchModel.OrganizationId, Page = searchModel.PageNo, searchModel.PageSize, searchModel.SearchTerm });
         }
 
         public ActiveDirectoryModel GetActiveDirectoryTrustDetails(int adTrustId)
         {
-            return null;
+            return Run<ActiveDirectoryModel>("GET active-directory/trust/{0}", null, adTrustId);
         }
         
         /// <summary>
-        /// Returns null for any id, including zero or an id that matches no trust.
+        /// Deletes the trust; an id that matches no trust is refused by the API.
         /// </summary>
-        public StatusModel DeleteActiveDirectoryTrust(int adTrustId)
+        public Operation DeleteActiveDirectoryTrust(int adTrustId)
         {
-            return null;
+            return Run<Operation>("DELETE active-directory/trust/{0}", null, adTrustId);
         }
 
         public ActiveDirectoryTrustOrganizationListModel GetActiveDirectoryTrustOrganizations(int adTrustId)
         {
-            return null;
+            return Run<ActiveDirectoryTrustOrganizationListModel>("GET active-directory/trust/{0}/organizations", null, adTrustId);
         }
         
         /// <summary>
-        /// One call covers both adding and removing; the result is null for any list, including an
-        /// empty one.
+        /// One call covers both adding and removing: the list is the trust's organizations from now on.
         /// </summary>
         public StatusModel AddRemoveTrustOrganizations(ActiveDirectoryTrustOrganizationListModel adTrustModel)
         {
-            return null;
+            return Status(AddUpdateActiveDirectoryTrustOrg(adTrustModel));
         }
 
         public ActiveDirectoryOrganizationsModel GetActiveDirectoryOrganizations(ActiveDirectoryOrganizationSearchModel model)
         {
-            return null;
+            return Run<ActiveDirectoryOrganizationsModel>("GET organizations/active-directory", new { model.SearchTerm, PageNumber = model.PageNo, model.PageSize });
         }
 
         #endregion
@@ -96,62 +97,62 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public ActiveDirectorySubOuModel AddActiveDirectorySubOu(ActiveDirectorySubOuModel input)
         {
-            return null;
+            return Run<ActiveDirectorySubOuModel>("POST organizations/active-directory/sub-ou", input);
         }
 
         /// <summary>
-        /// isAdAuth defaults to false; the result is null either way.
+        /// The objects of the organization under the OU (isAdAuth is not sent).
         /// </summary>
         public OrganizationObjectsModel GetOrganizationObjects(OrganizationObjectSearchModel input, bool isAdAuth = false)
         {
-            return null;
+            return ReadStatus<OrganizationObjectsModel>(CallOperation("GET active-directory/organizations/{0}/objects", new { input.OuPath, input.ObjectType, input.ObjectName, input.PageSize }, input.OrganizationId));
         }
 
         public AdObjectsListModel GetGroupMembers(AdObjectModel input)
         {
-            return null;
+            var members = GetGroupMembers(input.DistinguishedName, input.OrganizationId);
+            return new AdObjectsListModel { IsSuccessful = members.Success, Message = Message(members), Objects = members.GroupMembers, ObjectDn = input.DistinguishedName, OrganizationId = input.OrganizationId };
         }
 
         /// <summary>
-        /// organizationId, groupName and input are not read; the result is null for any values,
-        /// including a null or empty group name.
+        /// The group (its distinguished name) gets the listed members.
         /// </summary>
         public StatusModel UpdateGroupMembers(int organizationId, string groupName, AdObjectsListModel input)
         {
-            return null;
+            return Status(UpdateGroupMembers(new ActiveDirectoryGroupMembersModel { OrganizationId = organizationId, DistinguishedName = groupName, Items = input.Objects?.ToList() ?? new List<AdObjectModel>() }));
         }
 
         /// <summary>
-        /// Returns null rather than a settings object with a disabled flag, so reading a flag
-        /// straight off the result throws NullReferenceException.
+        /// Whether the server lists objects; a refusal reads as not enabled.
         /// </summary>
         public ListObjectSettingsModel IsListObjectModeEnabledOnServer(ExchangeSettingsModel serverSettings)
         {
-            return null;
+            var answer = CallOperation("POST active-directory/server-list-object", serverSettings);
+            return new ListObjectSettingsModel { IsEnabled = !answer.OperationFailed() && (bool?)answer.Data?["IsEnabled"] == true };
         }
 
         public StatusModel MoveObjectToOu(ADMoveObjectListModel input)
         {
-            return null;
+            return CallStatus("PUT active-directory/organizations/{0}/objects/move", input, input.OrganizationId);
         }
 
         /// <summary>
-        /// Returns null instead of a StatusModel, so a caller cannot tell whether any object in the
-        /// batch was deleted.
+        /// Deletes the objects of the batch; the status tells whether the API did.
         /// </summary>
         public StatusModel DeleteMultipleObjects(AdObjectsModel input)
         {
-            return null;
+            return CallStatus("PUT active-directory/organizations/{0}/objects", input, input.OrganizationId);
         }
 
         public AdObjectsListModel GetObjectMemberOfDetails(AdObjectModel input)
         {
-            return null;
+            var memberOf = GetObjectMemberOf(input.OrganizationId, input.DistinguishedName);
+            return new AdObjectsListModel { IsSuccessful = memberOf.Success, Message = Message(memberOf), Objects = memberOf.ObjectMemberOf, ObjectDn = input.DistinguishedName, OrganizationId = input.OrganizationId };
         }
 
         public StatusModel UpdateObjectMemberOfDetails(AdObjectsListModel input)
         {
-            return null;
+            return Status(UpdateObjectMemberOf(new ActiveDirectoryMemberOfsModel { OrganizationId = input.OrganizationId, DistinguishedName = input.ObjectDn, Items = input.Objects?.ToList() ?? new List<AdObjectModel>() }, input.OrganizationId));
         }
 
         #endregion
@@ -160,12 +161,13 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public AdObjectDetailsModel GetObjectDetails(AdObjectModel input)
         {
-            return null;
+            var details = GetObjectDetails(input.OrganizationId, input.ObjectType, input.DistinguishedName, input.OuPath, input.Guid, input.ReturnObjectType, input.OrganizationId).ObjectDetail;
+            return details == null ? null : new AdObjectDetailsModel { OrganizationId = input.OrganizationId, ObjectDn = details.DistinguishedName, CanonicalName = details.Name, Class = details.ObjectType };
         }
 
         public StatusModel SetObjectDetails(AdObjectModel input)
         {
-            return null;
+            return CallStatus("PUT active-directory/organizations/{0}/objects/details", new { input.OrganizationId, input.DistinguishedName, input.Name, input.ObjectType, input.OuPath, input.EmailAddress }, input.OrganizationId);
         }
 
         #endregion

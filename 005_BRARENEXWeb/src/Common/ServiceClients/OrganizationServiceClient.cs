@@ -1,9 +1,11 @@
-using BRARENEX.Web.Common.Logging;
+using BRARENEX.Common.Logging;
+using BRARENEX.Web.Common.Constants;
 using BRARENEX.Web.Common.Providers;
 using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.SharePoint;
+using OrganizationSearchModel = BRARENEX.Web.Models.Organizations.OrganizationSearchModel;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {

@@ -33,5 +33,19 @@ namespace BRARENEX.Web.Models.ActiveDirectory
         public string UserDn { get; set; }
 
         public string UserPrincipalName { get; set; }
+
+        public int AccountSettings { get; set; }
+
+        public string Dn { get; set; }
+
+        public string Guid { get; set; }
+
+        public string OuPath { get; set; }
+
+        public string IsPwdChangeRequired { get; set; }
+
+        public string IsPwdExpired { get; set; }
+
+        public string IsPwdNeverExpired { get; set; }
     }
 }

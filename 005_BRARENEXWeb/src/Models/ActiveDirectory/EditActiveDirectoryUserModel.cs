@@ -2,12 +2,9 @@ namespace BRARENEX.Web.Models.ActiveDirectory
 {
     using Attributes.Validation;
     using Attributes.Validation.Enums;
-    using Common.Extensions;
-    using Infrastructure;
     using Shared;
     using System.ComponentModel.DataAnnotations;
     using System.Web.Mvc;
-    using Common.Constants;
 
     public class EditActiveDirectoryUserModel : TemplateModel
     {

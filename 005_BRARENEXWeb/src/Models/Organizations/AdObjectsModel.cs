@@ -14,5 +14,20 @@ namespace BRARENEX.Web.Models.Organizations
         public string ObjectType { get; set; }
         public string OuPath { get; set; }
         public int OrganizationId { get; set; }
+        // The object pages' names
+        public string ObjName { get; set; }
+        public string ParentOuObjectId { get; set; }
+        public int CurrentOrgId { get; set; }
+        public string Name { get; set; }
+        public string DisplayName { get; set; }
+        public string DistinguishedName { get; set; }
+        public string EmailAddress { get; set; }
+        public List<string> ExchangeServers { get; set; }
+        public List<string> DistributionGroups { get; set; }
+        public OrganizationsModel Organization { get; set; }
+        public string IsCrossOrgMove { get; set; } = "False";
+        public string DestinationOu { get; set; }
+        public ActiveDirectory.AdObjectSearchModel AdSearch { get; set; } = new ActiveDirectory.AdObjectSearchModel();
+        public List<AyncComboboxDataOptionModel> OrganizationObjectsSelectListModel { get; set; }
     }
 }

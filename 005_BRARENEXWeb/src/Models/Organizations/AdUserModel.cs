@@ -6,5 +6,8 @@ namespace BRARENEX.Web.Models.Organizations
     public class AdUserModel : AdObject
     {
         public string UserDN { get; set; }
+        public string DistinguishedName { get; set; }
+        public string Guid { get; set; }
+        public string LithiumAccountType { get; set; }
     }
 }

@@ -16,5 +16,11 @@ namespace BRARENEX.Web.Models.Organizations
 
         [LocalizedRequired("ad-org-dashboard", "JS1")]
         public string OrgSuffix { get; set; }
+
+        public string OrganizationName { get; set; }
+
+        public System.Collections.Generic.IList<string> ADSuffixes { get; set; }
+
+        public string ADSuffix { get { return OrgSuffix; } set { OrgSuffix = value; } }
     }
 }

@@ -12,5 +12,8 @@ namespace BRARENEX.Web.Models.Organizations
 
 
         public IList<string> OrganizationSuffixes { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public IList<string> ADSuffixes { get { return OrganizationSuffixes; } set { OrganizationSuffixes = value; } }
     }
 }

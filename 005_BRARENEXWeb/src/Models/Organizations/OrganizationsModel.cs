@@ -58,6 +58,28 @@ namespace BRARENEX.Web.Models.Organizations
 				_TotalRecords = value;
 			}
 		}
+
+		// A row of the Active Directory organizations and sub-OUs lists
+		public int OrgId { get; set; }
+		public int ParentId { get; set; }
+		public int OrgRoleId { get; set; }
+		public string OrganizationTitle { get; set; }
+		public string OrganizationWebTitle { get; set; }
+		public string DomainName { get; set; }
+		public string WebDomainName { get; set; }
+		public string ActiveDirectoryServer { get; set; }
+		public string ActiveDirectoryWebServer { get; set; }
+		public string AutoDiscoverServer { get; set; }
+		public string Role { get; set; }
+		public string HasChildren { get; set; }
+		public string CompanyName { get; set; }
+		public bool HasOuLimitation { get; set; }
+		public bool HasStorageLimitation { get; set; }
+		public bool HasCalendarSharingPolicy { get; set; }
+		public bool IsCurrentOrgAdded { get; set; }
+		public bool ModernAuthentication { get; set; }
+		public bool IsDomainExists { get; set; }
+		public string ParentState { get; set; }
 	}
 }
 

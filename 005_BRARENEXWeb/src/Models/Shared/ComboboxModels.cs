@@ -34,5 +34,9 @@ namespace BRARENEX.Web.Models.Shared
         // ... and under the report pages' names
         public string value { get { return Value as string; } set { Value = value; } }
         public string name { get { return Name; } set { Name = value; } }
+        // ... and under the Active Directory pages' names
+        public string id { get { return Id; } set { Id = value; Value = value; } }
+        public string text { get { return Text; } set { Text = value; Name = value; } }
+        public bool selected { get { return Selected == "true"; } set { Selected = value ? "true" : "false"; } }
     }
 }
