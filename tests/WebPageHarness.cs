@@ -66,6 +66,8 @@ namespace BRARENEX.Tests
             public override HttpResponseBase Response { get; } = new PageResponse();
 
             public override IDictionary Items { get; } = new Hashtable();
+
+            public override System.Security.Principal.IPrincipal User { get; set; } = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity("host"), new string[0]);
         }
 
         private class PageRequest : HttpRequestBase
@@ -73,6 +75,8 @@ namespace BRARENEX.Tests
             public override NameValueCollection Headers { get; } = new NameValueCollection();
 
             public override string this[string key] => Headers[key];
+
+            public override Uri Url { get; } = new Uri("http://127.0.0.1:8080/");
         }
 
         private class PageResponse : HttpResponseBase

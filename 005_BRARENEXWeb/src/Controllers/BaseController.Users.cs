@@ -35,7 +35,7 @@ namespace BRARENEX.Web.Controllers
             get
             {
                 var signedIn = CurrentUserId;
-                return new UserManagementSessionModel();
+                return new UserManagementSessionModel(Session);
             }
         }
 
@@ -165,8 +165,12 @@ namespace BRARENEX.Web.Controllers
             return null;
         }
 
-        /// <summary>A redirect to the action with the values of the model and of the route values.</summary>
-        protected RedirectToRouteResult RedirectToAction(string actionName, object model, object routeValues)
+        /// <summary>
+        /// A redirect to the action with the values of the list's model (its page and sorting) and of
+        /// the route values. It takes a PagedDataModel, so that RedirectToAction(action, controller,
+        /// values) keeps meaning Controller's overload.
+        /// </summary>
+        protected RedirectToRouteResult RedirectToAction(string actionName, PagedDataModel model, object routeValues)
         {
             var values = new RouteValueDictionary(model);
             foreach (var value in new RouteValueDictionary(routeValues))

@@ -9,9 +9,16 @@ namespace BRARENEX.Web.Common.Connector
     /// </summary>
     public class UserManagementSessionModel
     {
-        private static HttpSessionStateBase Session => HttpContext.Current == null ? null : new HttpSessionStateWrapper(HttpContext.Current.Session);
+        private readonly HttpSessionStateBase Session;
 
-        public UserSecurityProfileModel UserSecurityProfile { get; } = new UserSecurityProfileModel();
+        /// <summary>What the given session (the signed-in user's) keeps.</summary>
+        public UserManagementSessionModel(HttpSessionStateBase session)
+        {
+            Session = session;
+            UserSecurityProfile = new UserSecurityProfileModel(session);
+        }
+
+        public UserSecurityProfileModel UserSecurityProfile { get; }
 
         /// <summary>The users list's search, once one was applied (else null).</summary>
         public UsersSearchModel GetUserManagement => Session?["UserManagement"] as UsersSearchModel;
@@ -31,6 +38,13 @@ namespace BRARENEX.Web.Common.Connector
 
         public class UserSecurityProfileModel
         {
+            private readonly HttpSessionStateBase Session;
+
+            public UserSecurityProfileModel(HttpSessionStateBase session)
+            {
+                Session = session;
+            }
+
             public int UserId => Session?["UserId"] as int? ?? 0;
 
             public int PageSize => 12;
