@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web.Mvc;
+using BRARENEX.Web.Controllers;
+using BRARENEX.Web.Models.ActiveDirectory;
+using BRARENEX.Web.Models.Organizations;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>
+    /// The web front end's Active Directory pages through ActiveDirectoryController and its
+    /// ActiveDirectoryServiceClient and OrganizationServiceClient, against the API's organizations
+    /// and active-directory routes (WebPageHarness).
+    /// </summary>
+    public class ActiveDirectoryOrganizationPagesTests : IDisposable
+    {
+        private readonly OrganizationsPage _page = WebPage.Create<OrganizationsPage>();
+        private readonly FakeApi _api;
+
+        /// <summary>The API's answers: the organizations (acme and its sub-OU Sales), acme's objects, and organization creation (409 for a name in use).</summary>
+        public ActiveDirectoryOrganizationPagesTests()
+        {
+            _api = new FakeApi(_page, (route, body) =>
+                route == "GET /organizations/active-directory" ? (200, "{\"Organizations\":[{\"OrganizationId\":7,\"ParentId\":0,\"SystemName\":\"acme\",\"DisplayName\":\"Acme\",\"OuPath\":\"OU=acme\",\"DefaultDomain\":\"acme.example\",\"OrganizationType\":\"ActiveDirectory\"},"
+                                                              + "{\"OrganizationId\":8,\"ParentId\":7,\"SystemName\":\"Sales\",\"DisplayName\":\"Sales\",\"OuPath\":\"OU=Sales,OU=acme\",\"OrganizationType\":\"ActiveDirectory\"}],\"TotalRecords\":2,\"Success\":true}")
+                : route == "GET /active-directory/organizations/7/objects" ? (200, "{\"OrganizationObjects\":[{\"Name\":\"jane\",\"DistinguishedName\":\"CN=jane,OU=acme\",\"ObjectType\":\"user\",\"Enabled\":true},"
+                                                              + "{\"Name\":\"staff\",\"DistinguishedName\":\"CN=staff,OU=acme\",\"ObjectType\":\"group\"}],\"Success\":true}")
+                : route == "GET /organizations/7" ? (200, "{\"OrganizationId\":7,\"ParentId\":0,\"DisplayName\":\"Acme\",\"OrganizationType\":\"ActiveDirectory\",\"OuPath\":\"OU=acme\"}")
+                : route != "POST /organizations/active-directory" ? ((int, string)?)null
+                : (string)JObject.Parse(body)["SystemName"] == "acme" ? (409, "{\"Code\":\"409\",\"Success\":false,\"Message\":\"An organization named acme already exists\"}")
+                : (200, "{\"OrganizationId\":9,\"SystemName\":\"globex\",\"Success\":true}"));
+        }
+
+        public void Dispose() => _api.Dispose();
+
+        /// <summary>ActiveDirectoryController's actions in a signed-in session, made in the web domain.</summary>
+        public class OrganizationsPage : WebPage
+        {
+            public OrganizationsPage() => Session["UserId"] = 1;
+
+            /// <summary>The organizations the list partial shows, as "title domain sub-OUs" lines.</summary>
+            public string ListedOrganizations()
+            {
+                var result = SignedIn(new ActiveDirectoryController()).ListOrganizations(new ActiveDirectoryOrganizationSearchModel { PageNo = 1, PageSize = 10 });
+                return string.Join("\n", ((Tuple<List<OrganizationsModel>>)result.Model).Item1.Select(o => o.OrganizationTitle + " " + o.DomainName + " " + o.HasChildren));
+            }
+
+            /// <summary>The sub-OUs of the organization, as "title path" lines.</summary>
+            public string ListedSubOus(int organizationId)
+            {
+                var result = SignedIn(new ActiveDirectoryController()).ListSubOus(new ActiveDirectoryOrganizationSearchModel { OrganizationId = organizationId, PageNo = 1, PageSize = 10 });
+                return string.Join("\n", ((Tuple<List<OrganizationsModel>>)result.Model).Item1.Select(o => o.OrganizationTitle + " " + o.ActiveDirectoryServer));
+            }
+
+            /// <summary>The objects the organization's object list shows, as "name class" lines.</summary>
+            public string ListedObjects(int organizationId)
+            {
+                var result = SignedIn(new ActiveDirectoryController()).AdObjectsTreeviewRight(organizationId, "Root");
+                return string.Join("\n", ((List<ActiveDirectoryListingModel>)result.Model).Select(o => o.Name + " " + o.ObjectClass));
+            }
+
+            /// <summary>Posts the add form; gives the answer's Success and the message the next page shows.</summary>
+            public string AddOrganization(string name)
+            {
+                var controller = SignedIn(new ActiveDirectoryController());
+                var answer = (Dictionary<string, object>)((JsonResult)controller.AddOrganization(new ActiveDirectoryOrganizationModel { SystemName = name, DisplayName = name })).Data;
+                return answer["Success"] + " " + (controller.TempData["FailureMessage"] ?? controller.TempData["ConfirmationMessage"]);
+            }
+        }
+
+        [Fact]
+        public void The_organizations_page_lists_organizations_their_sub_ous_and_objects_and_its_add_form_creates_one_through_the_api()
+        {
+            Assert.Equal("Acme acme.example 1\nSales  0", _page.ListedOrganizations());
+            Assert.Equal("Sales OU=Sales,OU=acme", _page.ListedSubOus(7));
+            Assert.Equal("jane user\nstaff group", _page.ListedObjects(7));
+
+            Assert.StartsWith("True ", _page.AddOrganization("globex"));
+            var posted = JObject.Parse(_api.Bodies("POST").Single());
+            Assert.Equal("globex", (string)posted["SystemName"]);
+
+            Assert.Equal("False Error: An organization named acme already exists", _page.AddOrganization("acme"));
+        }
+    }
+}
