@@ -29,6 +29,9 @@ namespace BRARENEX.Tests
                     case "GET /panel-users": return (200, "{\"Users\":[" + user + "],\"TotalRecords\":1}");
                     case "GET /panel-users/5": return (200, user);
                     case "POST /panel-users": return body.Contains("\"cust5\"") ? (409, "{\"Message\":\"conflict\"}") : (201, "{}");
+                    case "POST /panel-users/billing-profiles": return (201, "{}");
+                    case "GET /panel-users/billing-profiles": return (200, "{\"BillingProfiles\":[{\"BillingProfileId\":3,\"UserId\":5,\"UserName\":\"Ann Lee\",\"Email\":\"ann@example.test\",\"IsActive\":true,\"IsDefault\":true}],\"TotalRecords\":1}");
+                    case "PUT /panel-users/5/change-ownership":
                     case "PUT /panel-users/5":
                     case "PUT /panel-users/5/disable":
                     case "PUT /panel-users/5/enable":
@@ -75,6 +78,19 @@ namespace BRARENEX.Tests
                 }
             }
 
+            /// <summary>Posts a billing profile of user 5, then lists the profiles the page shows.</summary>
+            public string AddBillingProfile()
+            {
+                var added = Outcome(Controller().SetBillingProfile(new BillingProfileModel { ReferenceUserId = 5, IsAddRequest = true, CurrentOrgId = 0, BillingCustomerName = "Ann Lee", BillingFirstName = "Ann", BillingLastName = "Lee", Email = "ann@example.test", City = "Cape Town" }));
+                var listed = (List<BillingProfileModel>)((ViewResult)Controller().BillingProfiles(5)).Model;
+                return added + "; " + string.Join(",", listed.Select(p => p.BillingProfileId + " " + p.BillingCustomerName + " " + p.ReferenceUserId + " " + p.IsDefault));
+            }
+
+            public string ChangeOwnership()
+            {
+                return Outcome(Controller().ChangeOwnership(new ChangeOwnershipModel { OwnerId = 5, UserName = "cust5" }));
+            }
+
             private static string Outcome(ActionResult result)
             {
                 return result is RedirectToRouteResult redirect ? redirect.RouteValues["action"] + (redirect.RouteValues.ContainsKey("controller") ? " of " + redirect.RouteValues["controller"] : "")
@@ -115,6 +131,20 @@ namespace BRARENEX.Tests
             Assert.Equal(new[] { "PUT /panel-users/5/disable", "PUT /panel-users/5/enable", "PUT /panel-users/5/change-password", "DELETE /panel-users/5" },
                 _api.Requests.Select(r => string.Join(" ", r.Split(' ').Take(2))));
             Assert.Contains("{\"Password\":\"secret2\"}", _api.Bodies("PUT"));
+        }
+
+        [Fact]
+        public void A_billing_profile_is_added_to_the_user_and_listed()
+        {
+            Assert.Equal("BillingProfiles; 3 Ann Lee 5 True", _pages.AddBillingProfile());
+            Assert.Contains("{\"UserId\":5,\"UserName\":\"Ann Lee\",\"CompanyName\":null,\"Email\":\"ann@example.test\",\"Address\":null,\"City\":\"Cape Town\"", _api.Bodies("POST").Single());
+        }
+
+        [Fact]
+        public void The_chosen_user_comes_under_the_signed_in_user()
+        {
+            Assert.Equal("UserDashboard", _pages.ChangeOwnership());
+            Assert.Contains(_api.Requests, r => r.StartsWith("PUT /panel-users/5/change-ownership "));
         }
 
         [Fact]
