@@ -171,5 +171,40 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, nat + "/" + id).StatusCode);
             Assert.DoesNotContain(Body(Send(HttpMethod.Get, nat))["NatIpAddresses"], x => (int)x["Id"] == id);
         }
+
+        [Fact]
+        public void An_amazon_machine_is_launched_in_its_roles_account_stopped_started_and_deleted()
+        {
+            DatabaseSchema.EnsureCreated();
+            int roleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var server = uow.Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.17" });
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "Amazon" });
+                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<AmazonServerRole><AccessKeyId>AKIA17</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>" }).Id;
+                scope.Complete();
+            }
+            var name = "ami-" + Guid.NewGuid().ToString("N");
+            Send(HttpMethod.Post, "amazon/os-templates", "{\"DisplayName\":\"" + name + "\",\"CloudOsTemplateName\":\"ami-0abc\",\"OsType\":\"Linux\"}");
+            var template = (int)Body(Send(HttpMethod.Get, "amazon/os-templates"))["CloudOsTemplates"].Single(x => (string)x["DisplayName"] == name)["CloudOsTemplateId"];
+            const string vms = "amazon/virtual-machines";
+
+            var added = Send(HttpMethod.Post, vms, "{\"DisplayName\":\"app01\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":" + template + ",\"InstanceSize\":\"t3.micro\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var vm = vms + "/" + (int)Body(added)["VirtualMachineId"];
+            var listed = Body(Send(HttpMethod.Get, vms + "?ServerRoleId=" + roleId))["VirtualMachines"].Single();
+            Assert.StartsWith("i-", (string)listed["VirtualMachineGuid"]);
+            Assert.Equal("running", (string)listed["Status"]);
+
+            Assert.Equal("stopped", (string)Body(Send(HttpMethod.Put, vm + "/shutdown"))["Status"]);
+            Assert.Equal("stopped", (string)Body(Send(HttpMethod.Get, vm + "/state"))["Status"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm + "/reboot").StatusCode);
+            Assert.Equal("running", (string)Body(Send(HttpMethod.Put, vm + "/start"))["Status"]);
+
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, vm).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, vm).StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, vms, "{\"DisplayName\":\"app02\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":999999}").StatusCode);
+        }
 }
 }

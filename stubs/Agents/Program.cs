@@ -2,7 +2,7 @@
 // Directory, Exchange, DNS, Skype for Business, SQL) and command those servers; they are not rebuilt
 // here. This one plain console process takes their place: it hosts the WCF service contracts that the
 // 004 proxies call (IActiveDirectoryService, IExchangeServerService, IDnsServerService, ISkypeService, ISharePointServerService,
-// IDatabasesService, IServerInfoService, IMailServerService, IIOService, IFtpServerService, IVirtualizationService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
+// IDatabasesService, IServerInfoService, IMailServerService, IIOService, IFtpServerService, IVirtualizationService, ICloudVirtualizationService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
 // in memory, and answers only for what it models (see the *Agent classes). Any other operation answers
 // with a failed StatusPDto, or with a SOAP fault when the operation returns no status: it never reports
 // work it did not do. Run: mono stubs/Agents/bin/Agents.exe [port]   (port 8090 by default)
@@ -51,6 +51,7 @@ namespace Agents
                 Open(port, "FtpServerService", typeof(BRARENEX.Provisioning.Endpoints.FtpServerService.IFtpServerService), new FtpServerAgent()),
                 Open(port, "Office365Service", typeof(BRARENEX.Provisioning.Endpoints.Office365Service.IOffice365Service), new Office365Agent()),
                 Open(port, "VirtualizationService", typeof(BRARENEX.Provisioning.Endpoints.VirtualizationService.IVirtualizationService), new VirtualizationAgent()),
+                Open(port, "CloudVirtualizationService", typeof(BRARENEX.Provisioning.Endpoints.CloudVirtualizationService.ICloudVirtualizationService), new CloudVirtualizationAgent()),
             };
         }
 

@@ -1,14 +1,16 @@
+using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using AutoMapper;
+using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Models.CloudAccount;
 using BRARENEX.Workflow.Apis.Models.CloudVirtualization;
 using BRARENEX.Workflow.Apis.Models.ServerPackage;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.SnapShot;
-using BRARENEX.Workflow.Apis.ResponseMessages;
 using BRARENEX.Workflow.Apis.Transactions.Implementations;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
@@ -58,6 +60,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
             this.cResourceTransaction = cResourceTransaction;
         }
 
+        private const string VmNotFound = "Virtual machine not found";
+
+        /// <summary>The machine when the caller may see its owner's records, else null.</summary>
+        private CloudVirtualMachineDto Machine(int virtualMachineId)
+        {
+            var vm = amazonVirtualMachinesTransaction.GetAmazonVmDetails(virtualMachineId);
+            return vm != null && Authorise(vm.OwnerId, SecurityActions.ViewUserRecord) ? vm : null;
+        }
+
+        /// <summary>The Amazon account of the machine's server role.</summary>
+        private AmazonServerRole AccountOf(CloudVirtualMachineDto vm) => AmazonServerRole.Read(serversTransaction.GetServerRoleDetails(vm.ServerRoleId).Settings);
+
         /// <summary>
         /// The Audit strings name the action's own members: the third names the id parameter and
         /// the fourth the path into the body. Renaming a parameter or a DTO property means updating
@@ -69,7 +83,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPost]
         public HttpResponseMessage AddAmazonVirtualMachine(CloudAddVmDto input)
         {
-            return null;
+            input.UserId = input.UserId == 0 ? ApiUserId : input.UserId;
+            if (!Authorise(input.UserId, SecurityActions.ViewUserRecord))
+                return Request.CreateResponse(HttpStatusCode.NotFound);
+            var serverRole = serversTransaction.GetServerRoleDetails(input.ServerRoleId);
+            if (!serverRole.Success)
+                return RespondWithCode(serverRole);
+            return RespondWithCode(amazonVirtualMachinesTransaction.AddAmazonVirtualMachine(input, serverRole));
         }
 
         /// <summary>
@@ -95,7 +115,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAmazonVmDetails(int virtualMachineId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            return vm == null ? SendNotFoundResponse(VmNotFound) : Request.CreateResponse(HttpStatusCode.OK, vm);
         }
 
         [Audit("AmazonVirtualMachines", "DeleteAmazonVirtualMachine", "virtualMachineId", "")]
@@ -103,7 +124,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteAmazonVirtualMachine(int virtualMachineId)
         {            
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.DeleteAmazonVirtualMachine(account.AccessKeyId, account.SecretAccessKey, account.Region, vm));
         }
 
         /// <summary>
@@ -115,7 +140,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ListAmazonVirtualMachines([FromUri] CloudVirtualMachineSearchDto searchDto)
         {
-            return null;                  
+            searchDto = searchDto ?? new CloudVirtualMachineSearchDto();
+            // A customer sees their own machines; a host or reseller names the customer, or sees all of theirs.
+            if (!IsHost && (searchDto.OwnerId == 0 || !Authorise(searchDto.OwnerId, SecurityActions.ViewUserRecord)))
+                searchDto.OwnerId = ApiUserId;
+            return RespondWithCode(amazonVirtualMachinesTransaction.GetAllAmazonVirtualMachines(searchDto));
         }        
 
         /// <summary>
@@ -126,7 +155,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage ListAmazonSnapShots(int virtualMachineId)
         {
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse(VmNotFound);
+            return RespondWithCode(amazonVirtualMachinesTransaction.ListAmazonSnapShots(virtualMachineId));
         }
 
         [Audit("AmazonVirtualMachines", "TakeAmazonSnapShot", "virtualMachineId", "input.VirtualMachineName")]
@@ -157,7 +188,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetAmazonSnapShotDetail(int snapShotId)
         {
-            return null;
+            var snapshot = amazonVirtualMachinesTransaction.GetAmazonSnapShotDetail(snapShotId);
+            if (snapshot == null || Machine(snapshot.VirtualMachineId) == null)
+                return SendNotFoundResponse("Snapshot not found");
+            return Request.CreateResponse(HttpStatusCode.OK, snapshot);
         }
 
         [Route("{virtualMachineId:int:min(1)}/snapshots/{snapshotId:int:min(1)}")]
@@ -177,7 +211,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage StartAmazonVirtualMachine(int virtualMachineId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.StartAmazonVirtualMachine(virtualMachineId, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid, vm.Status));
         }
 
         [Route("{virtualMachineId:int:min(1)}/reboot")]
@@ -185,7 +223,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("AmazonVirtualMachines", "RebootAmazonVirtualMachine", "virtualMachineId", "")]
         public HttpResponseMessage RebootAmazonVirtualMachine(int virtualMachineId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.RestartAmazonVirtualMachine(virtualMachineId, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid, vm.Status));
         }
 
         [Audit("AmazonVirtualMachines", "ShutdownAmazonVirtualMachine", "virtualMachineId", "")]
@@ -193,7 +235,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ShutdownAmazonVirtualMachine(int virtualMachineId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.ShutDownAmazonVirtualMachine(virtualMachineId, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid, vm.Status));
         }
 
         [ValidateModel]
@@ -202,7 +248,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage TransferAmazonVirtualMachine(int virtualMachineId, TransferCloudVmDto input)
         {
-            return null;
+            if (Machine(virtualMachineId) == null || !Authorise(input.TargetUserId, SecurityActions.ViewUserRecord))
+                return SendNotFoundResponse(VmNotFound);
+            input.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(amazonVirtualMachinesTransaction.TransferAmazonVirtualMachine(input));
         }
 
         /// <summary>
@@ -212,7 +261,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAmazonVirtualMachineCurrentState(int virtualMachineId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.GetAmazonVmCurrentState(virtualMachineId, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid));
         }
 
         /// <summary>

@@ -198,7 +198,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
 
-        public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint() => throw NoAgent("cloud virtualization");
+        /// <summary>The cloud agent, which no server row names: the clouds are reached through the agent at AgentHost.</summary>
+        public ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint()
+        {
+            var endpoint = new WinCloudVirtualizationEndpoint();
+            endpoint.ConnectTo(Agent(new Server(), false));
+            return endpoint;
+        }
 
         static NotSupportedException NoAgent(string kind) => new NotSupportedException("No " + kind + " endpoint: its agent contract is not in the code base");
 

@@ -9,16 +9,23 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     [DataContract]
     public class AzureAddVmPDto
     {
+        [DataMember] public string VirtualMachineName { get; set; }
+        [DataMember] public string OsTemplateName { get; set; }
+        [DataMember] public string InstanceSize { get; set; }
+        [DataMember] public string AdminPassword { get; set; }
     }
 
     [DataContract]
     public class AzureDeleteVmPDto
     {
+        [DataMember] public string VirtualMachineGuid { get; set; }
     }
 
     [DataContract]
     public class AzureEditVmPDto
     {
+        // The machine (instance) id the cloud gave it.
+        [DataMember] public string VirtualMachineGuid { get; set; }
     }
 
     [DataContract]
@@ -27,8 +34,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     }
 
     [DataContract]
-    public class AzureMachineIpAddressPDto
+    public class AzureMachineIpAddressPDto : StatusPDto
     {
+        [DataMember] public string VirtualMachineGuid { get; set; }
+        [DataMember] public string IpAddress { get; set; }
+        [DataMember] public string Status { get; set; }
     }
 
     [DataContract]
@@ -37,8 +47,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     }
 
     [DataContract]
-    public class AzureOsTemplatePDto
+    public class AzureOsTemplatePDto : MicrosoftAzurePDto
     {
+        [DataMember] public string OsTemplateName { get; set; }
     }
 
     [DataContract]
@@ -47,13 +58,14 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     }
 
     [DataContract]
-    public class AzureSettingsPDto
+    public class AzureSettingsPDto : MicrosoftAzurePDto
     {
     }
 
     [DataContract]
-    public class AzureVmStatusPDto
+    public class AzureVmStatusPDto : StatusPDto
     {
+        [DataMember] public string Status { get; set; }
     }
 
     [DataContract]
@@ -69,6 +81,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     [DataContract]
     public class MicrosoftAzurePDto
     {
+        // The cloud account: Azure's subscription and application, or Amazon's access key (ClientId) and secret.
+        [DataMember] public string SubscriptionId { get; set; }
+        [DataMember] public string ClientId { get; set; }
+        [DataMember] public string ClientSecret { get; set; }
+        [DataMember] public string Region { get; set; }
     }
 
 }

@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class CloudSnapShots : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int VirtualMachineId { get; set; }
+        public string SnapShotName { get; set; }
+        public string SnapShotGuid { get; set; }
+        public System.DateTime CreatedDate { get; set; }
+        public bool IsDeleted { get; set; }
     }
 }

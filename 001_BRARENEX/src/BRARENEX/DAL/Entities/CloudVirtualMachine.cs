@@ -8,5 +8,16 @@ namespace BRARENEX.DAL.Entities
     public class CloudVirtualMachine : BusinessBaseObject
     {
         public int Id { get; set; }
+        public string CloudType { get; set; }
+        public string DisplayName { get; set; }
+        public string VirtualMachineGuid { get; set; }
+        public int ServerRoleId { get; set; }
+        public int OwnerId { get; set; }
+        public int CloudOsTemplateId { get; set; }
+        public string InstanceSize { get; set; }
+        public string IpAddress { get; set; }
+        public string Status { get; set; }
+        public bool IsDeleted { get; set; }
+        public int DeletedBy { get; set; }
     }
 }

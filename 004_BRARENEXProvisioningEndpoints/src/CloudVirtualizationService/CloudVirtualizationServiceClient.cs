@@ -1,0 +1,33 @@
+namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
+
+    public class CloudVirtualizationServiceClient : System.ServiceModel.ClientBase<ICloudVirtualizationService>, ICloudVirtualizationService {
+
+        public CloudVirtualizationServiceClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
+                base(binding, remoteAddress) {
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureMachineIpAddressPDto AddVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureSettingsPDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureAddVmPDto input) {
+            return base.Channel.AddVirtualMachine(azureSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureDeleteVmPDto input) {
+            return base.Channel.DeleteVirtualMachine(azureSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureMachineIpAddressPDto StartVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto tempSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.StartVirtualMachine(tempSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto StopVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.StopVirtualMachine(azureSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto RebootVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.RebootVirtualMachine(azureSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureVmStatusPDto GetVMStatus(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.GetVMStatus(azureSettings, input);
+        }
+    }
+}

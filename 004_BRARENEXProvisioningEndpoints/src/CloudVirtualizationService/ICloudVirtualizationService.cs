@@ -1,0 +1,26 @@
+// The cloud (Azure, Amazon) agent's service contract, written as the other agents' contracts are: the
+// operations that WinCloudVirtualizationEndpoint calls, synchronous, at http://tempuri.org/.
+namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
+
+    [System.ServiceModel.ServiceContractAttribute(ConfigurationName="CloudVirtualizationService.ICloudVirtualizationService")]
+    public interface ICloudVirtualizationService {
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/AddVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/AddVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureMachineIpAddressPDto AddVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureSettingsPDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureAddVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/DeleteVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/DeleteVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureDeleteVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/StartVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/StartVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureMachineIpAddressPDto StartVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto tempSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/StopVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/StopVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto StopVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/RebootVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/RebootVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto RebootVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetVMStatus", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetVMStatusResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureVmStatusPDto GetVMStatus(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+    }
+}
