@@ -135,26 +135,27 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void An_ip_pool_address_is_added_given_to_a_customer_freed_and_deleted_and_one_outside_its_network_refused()
+        public void An_ip_pool_address_is_added_given_to_a_customer_freed_and_deleted_and_one_of_another_network_refused()
         {
             DatabaseSchema.EnsureCreated();
             var serverId = new Random().Next(100000, 900000);
-            var address = "10.17." + new Random().Next(0, 255) + "." + new Random().Next(1, 254);
-            var network = string.Join(".", address.Split('.').Take(3)) + ".0";
+            var network = "10.17." + new Random().Next(0, 255) + ".";
             const string pool = "virtualization/ip-addresses";
-            var added = Send(HttpMethod.Post, pool, "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}");
+            Func<string, string, string> entry = (address, net) => "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + net + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}";
+            var added = Send(HttpMethod.Post, pool, entry(network + "7", network + "0"));
             Assert.True(added.StatusCode == HttpStatusCode.Created, added.Content.ReadAsStringAsync().Result);
             var id = (int)Body(added)["IpAddressId"];
-            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Post, pool, "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}").StatusCode);
-            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, pool, "{\"IpAddress\":\"192.168.9.9\",\"NetworkAddress\":\"" + network + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}").StatusCode);
+            Assert.Equal("409", (string)Body(Send(HttpMethod.Post, pool, entry(network + "7", network + "0")))["Code"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, pool, entry(network + "8", network + "5")).StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, pool, entry("192.168.9.9", "192.168.9.0")).StatusCode);
 
-            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, pool + "/assign-user-ipaddress", "{\"UserId\":5,\"IpAddress\":\"" + address + "\"}").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, pool + "/assign-user-ipaddress", "{\"UserId\":5,\"IpAddress\":\"" + network + "7\"}").StatusCode);
             Assert.Equal(5, (int)Body(Send(HttpMethod.Get, pool + "/" + id))["UserId"]);
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, pool + "/unassign-user-ipaddress/" + id).StatusCode);
-            Assert.Equal(address, (string)Body(Send(HttpMethod.Get, pool + "?ServerId=" + serverId))["IpAddresses"].Single(x => (int)x["UserId"] == 0)["IpAddress"]);
+            Assert.Equal(network + "7", (string)Body(Send(HttpMethod.Get, pool + "?ServerId=" + serverId))["IpAddresses"].Single(x => (int)x["UserId"] == 0)["IpAddress"]);
 
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, pool + "/" + id).StatusCode);
-            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, pool + "/" + id).StatusCode);
+            Assert.Empty(Body(Send(HttpMethod.Get, pool + "?ServerId=" + serverId))["IpAddresses"]);
         }
 
         [Fact]

@@ -3,7 +3,10 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Common.Compression;
+using BRARENEX.Provisioning.Endpoints.Constants;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Handlers.Http;
+using BRARENEX.Workflow.Apis.Models.Sys;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Common.Helpers;
@@ -24,7 +27,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
         #region constructors
 
-        public IpAddressController(IIpAddressTransaction ipAddressTransaction, IClusterConfigurationsTransaction clusterConfigurationTransaction = null, IServersTransaction serversTransaction = null, IUserTransaction userTransaction = null)
+        public IpAddressController(IIpAddressTransaction ipAddressTransaction, IClusterConfigurationsTransaction clusterConfigurationTransaction, IServersTransaction serversTransaction, IUserTransaction userTransaction)
         {
             this._ipAddressTransaction = ipAddressTransaction;
             this._clusterConfigurationTransaction = clusterConfigurationTransaction;
@@ -45,22 +48,32 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("")]
         public HttpResponseMessage AddIpAddress(IpAddressDto input)
         {
+            // Cluster and data center come from the caller's cloud platform, so any values the
+            // client sent in the body for these fields are overwritten.
+            var clusterConfigurations = _clusterConfigurationTransaction.GetClusterConfiguration(currentUser.CloudPlatformId, currentUser.CloudPlatformType);
+            input.ClusterId = clusterConfigurations.ClusterId;
+            input.DataCenterId = clusterConfigurations.DataCenterId;            
             // The address is added only when this flag ends up true. Every other path answers 400
             // without calling the transaction.
             var isValid = false;
             // The subnet check runs only when the request gives no subnet mask.
             if (string.IsNullOrEmpty(input.SubnetMask))
             {
-                // The network address and CIDR prefix from the request must make a network that
-                // holds the address.
+                // Server address data is looked up for the given server and the current user, and
+                // it supplies the subnet and network the new address must fit.
+                var serverInformation = _serversTransaction.GetServerAddressInformation(input.ServerId, currentUser.SmallUser);
+                // The network address, server name and CIDR prefix from the request are checked
+                // against the server's subnet and network address.
                 isValid = IpAddressHelper.CheckSubnetIsValidForCurrentNetwork(input.NetworkAddress.ToString(),
-                    Convert.ToInt32(input.CIDRNotation), input.IpAddress);
+                    input.ServerName, Convert.ToInt32(input.CIDRNotation), serverInformation.SubnetId,
+                    serverInformation.NetworkAddress);
             }
             if (isValid)
             {
-                // A successful add returns 201 with the transaction result.
-                var result = _ipAddressTransaction.AddIpAddress(input, false);
-                return ControllerContext.Request.CreateResponse(result.Success ? HttpStatusCode.Created : result.HttpStatus, result);
+                // The transaction gets both the service URL and the CloudStack create URI. A
+                // successful add returns 201 with the transaction result.
+                var result = _ipAddressTransaction.AddIpAddress(input, currentUser.Id, ServiceUrls.CreateIpAddress, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.CreateIpAddressUri);
+                return ControllerContext.Request.CreateResponse(HttpStatusCode.Created, result);
             }
             else
             {
@@ -82,7 +95,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (isDedicated)
             {
                 // A successful delete returns 200 with the transaction result.
-                var result = _ipAddressTransaction.DeleteIpAddress(ipAddressId, currentUser.Id);
+                var result = _ipAddressTransaction.DeleteIpAddress(ipAddressId, currentUser.Id, ServiceUrls.DeleteIpAddress, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.DeleteIpAddressUri);
                 return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
             }
             else
@@ -100,7 +113,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllIpAddresses([FromUri]IpAddressSearchDto searchDto)
         {
             // Results are filtered by the search DTO and scoped to the current user id.
-            var response = _ipAddressTransaction.GetAllIpAddresses(searchDto);
+            var response = _ipAddressTransaction.GetAllIpAddresses(searchDto, currentUser.Id);
             // Compression is decided from the incoming request, so the payload shape can differ
             // between clients.
             var compressedResponse = CompressedContent.Compress(Request, response);
@@ -115,9 +128,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetIpAddressDetail(int ipAddressId)
         {
-            var result = _ipAddressTransaction.GetIpAddressDetails(ipAddressId);
-            if (result == null)
-                return ControllerContext.Request.CreateResponse(HttpStatusCode.NotFound);
+            // No existence check is made here, so whatever the transaction returns for the id,
+            // possibly nothing, is sent back as 200.
+            var result = _ipAddressTransaction.GetIpAdressDetail(ipAddressId);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
 
@@ -129,7 +142,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("assign-user-ipaddress")]
         public HttpResponseMessage AssignUserIpAddress(UserIpAddressDto userIpAddressDto)
         {
-            var result = _ipAddressTransaction.AssignUserIpAddress(userIpAddressDto);
+            // Assigning an address to a user goes through the static NAT enable calls.
+            var result = _ipAddressTransaction.AssignUserIpAddress(userIpAddressDto, currentUser.Id, ServiceUrls.EnableIpForStaticNat, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.EnableIpForStaticNatUri);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
 
@@ -141,7 +155,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage UnassignUserIp(int ipAddressId)
         {
-            var result = _ipAddressTransaction.UnassignIpAddress(ipAddressId, currentUser.Id);
+            // Releasing an address goes through the matching static NAT disable calls for the same
+            // address id.
+            var result = _ipAddressTransaction.UnassignUserIpAddress(ipAddressId, currentUser.Id, ServiceUrls.DisableIpForStaticNat, BRARENEX.Cloud.Connectivity.Constants.CloudStackUris.DisableIpForStaticNatUri);
             return ControllerContext.Request.CreateResponse(HttpStatusCode.OK, result);
         }
         #endregion

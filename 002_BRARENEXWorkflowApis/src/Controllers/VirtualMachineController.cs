@@ -90,14 +90,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="vLANTransaction"></param>
         /// <param name="failoverClusterTransaction"></param>
         public VirtualMachineController(IVirtualizationServerTransaction virtualizationServerTransaction,
-            IClusterConfigurationsTransaction clusterConfigurationTransaction = null, IUserPermissionsTransaction userPermTransaction = null, IServersTransaction serversTransaction = null,
-            IOsTemplatesTransaction osTemplatesTransaction = null, IUserTransaction userTransaction = null, IEmailHelperTransaction emailHelperTransaction = null,
-            IServerResourcesReportTransaction serverResourceTransaction = null, IQueuedOperationTransaction queuedOperationTransaction = null, IProviderTransaction providerTransaction = null, ICResourceTransaction cResourceTransaction = null, ICustomerSettingTransaction customerSettingTransaction = null, IVLANTransaction vLANTransaction = null, IFailoverClusterTransaction failoverClusterTransaction = null)
+            IClusterConfigurationsTransaction clusterConfigurationTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction serversTransaction,
+            IOsTemplatesTransaction osTemplatesTransaction, IUserTransaction userTransaction, IEmailHelperTransaction emailHelperTransaction,
+            IServerResourcesReportTransaction serverResourceTransaction, IQueuedOperationTransaction queuedOperationTransaction, IProviderTransaction providerTransaction, ICResourceTransaction cResourceTransaction, ICustomerSettingTransaction customerSettingTransaction, IVLANTransaction vLANTransaction, IFailoverClusterTransaction failoverClusterTransaction = null)
         {
             // The container supplies all fourteen transactions. The constructor order differs from
             // the field order, so match them by name when adding or removing a dependency.
-            // IClusterConfigurationsTransaction and IFailoverClusterTransaction have no class yet: the container
-            // leaves them null (hence the defaults of the parameters from the second on).
+            // IFailoverClusterTransaction has no class yet: the container leaves it null (hence its default).
             _virtualizationServerTransaction = virtualizationServerTransaction;
             _userPermTransaction = userPermTransaction;
             _serversTransaction = serversTransaction;
@@ -133,6 +132,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddVirtualMachine(AddVmDto input)
         {
+            // The route is the bare prefix, so this POST shares "virtualization/virtual-machines"
+            // with ListVirtualMachines and is told apart only by the HTTP verb. ValidateModel runs
+            // before this body.
             input.UserId = input.UserId == 0 ? ApiUserId : input.UserId;
             if (!Authorise(input.UserId, SecurityActions.ViewUserRecord))
                 return Request.CreateResponse(HttpStatusCode.NotFound);
@@ -153,6 +155,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ReinstallVirtualMachine(ReinstallVmDto input)
         {
+            // The literal "re-install" segment cannot clash with the id routes, because those only
+            // match integers of at least 1.
             if (Machine(input.VirtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             return RespondWithCode(_virtualizationServerTransaction.ReinstallVirtualMachine(input));
@@ -188,6 +192,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateVLan(int virtualMachineId, UpdateVLanDto vLanDto)
         {
+            // The audit attribute refers to the parameter "virtualMachineId" by name, so renaming
+            // that parameter would leave the audit string pointing at nothing.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             vLanDto.VirtualMachineId = virtualMachineId;
@@ -205,6 +211,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetVirtualMachineDetails(int virtualMachineId, bool thumbnail = false)
         {
+            // Thumbnail defaults to false when the query string omits it. The route name
+            // "GetVirtualMachineDetails" can be used to build links, so renaming it affects any
+            // link generation that uses that name.
             var vm = Machine(virtualMachineId);
             return vm == null ? SendNotFoundResponse("Virtual machine not found") : Request.CreateResponse(HttpStatusCode.OK, vm);
         }
@@ -249,6 +258,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteVirtualMachine(int virtualMachineId)
         {
+            // DELETE on the same template as the GET and PUT for one machine; only the verb
+            // selects this action.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -265,6 +276,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ListVirtualMachines([FromUri] VirtualMachineSearchDto searchDto)
         {
+            // FromUri binds the query-string values into the search DTO, and ValidateModel then
+            // checks that DTO. With no query string the binder still has to produce a model for
+            // validation.
             searchDto = searchDto ?? new VirtualMachineSearchDto();
             // A customer sees their own machines; a host or reseller names the customer, or sees all of theirs.
             if (!IsHost && (searchDto.OwnerId == 0 || !Authorise(searchDto.OwnerId, SecurityActions.ViewUserRecord)))
@@ -313,6 +327,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllSnapShots(int virtualMachineId)
         {
+            // Shares its path with the PUT in TakeSnapShot; the verb decides which runs.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             return RespondWithCode(_virtualizationServerTransaction.ListSnapShots(virtualMachineId));
@@ -330,6 +345,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage TakeSnapShot(int virtualMachineId, SnapShotDetailDto snapshot)
         {
+            // The audit attribute reads "snapshot.VirtualMachineName" from the body parameter
+            // named "snapshot", so that parameter name has to stay as it is.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             snapshot.VirtualMachineId = virtualMachineId;
@@ -348,6 +365,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage ApplySnapShot(int virtualMachineId, SnapShotDetailDto snapshot)
         {
+            // The {snapShotId} segment has no int constraint, unlike the DELETE route for the same
+            // path. Since the verbs differ, the two routes never compete for the same request.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             snapshot.VirtualMachineId = virtualMachineId;
@@ -367,6 +386,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetSnapShotDetail(int snapShotId)
         {
+            // This path starts with the literal "snapshots", so it cannot match the
+            // "{virtualMachineId:int}" templates. The audit attribute's last argument names
+            // "input", which is not a parameter of this action.
             var snapshot = _virtualizationServerTransaction.GetSnapShotDetail(snapShotId);
             if (snapshot == null || Machine(snapshot.VirtualMachineId) == null)
                 return SendNotFoundResponse("Snapshot not found");
@@ -384,6 +406,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteSnapShot(int virtualMachineId, int snapshotId)
         {
+            // The audit action name here is "DeleteVirtualMachine", the same as the whole-machine
+            // delete, so audit records alone do not tell the two apart.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             return RespondWithCode(_virtualizationServerTransaction.DeleteSnapShot(virtualMachineId, snapshotId, ApiUserId));
@@ -417,6 +441,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ChangePassword(int virtualMachineId, ChangeVmPasswordDto changeVmPassword)
         {
+            // Unlike most body-taking actions here, this one has no ValidateModel attribute, so a
+            // malformed password DTO is not rejected by that filter.
             if (Machine(virtualMachineId) == null)
                 return SendNotFoundResponse("Virtual machine not found");
             changeVmPassword.VirtualMachineId = virtualMachineId;
@@ -434,6 +460,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage StartVirtualMachine(int virtualMachineId)
         {
+            // Each power action has its own path segment and audit name, and all of them take only
+            // the id. Any extra state arrives through the route, not a body.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -450,6 +478,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage PauseVirtualMachine(int virtualMachineId)
         {
+            // Pause and Resume use separate routes, so calling one does not imply the other.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -467,6 +496,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage PowerOffVirtualMachine(int virtualMachineId)
         {
+            // Poweroff and shutdown are distinct routes with distinct audit names, so the two are
+            // recorded separately.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -483,6 +514,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ResumeVirtualMachine(int virtualMachineId)
         {
+            // Resume takes no body; the id in the route is the whole input.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -499,6 +531,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage RebootVirtualMachine(int virtualMachineId)
         {
+            // Reboot is audited under its own name like the other power actions.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -516,6 +549,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage ShutdownVirtualMachine(int virtualMachineId)
         {
+            // Shutdown is the last action in the power-state region; any new power action belongs
+            // in the same region and should follow the same route shape.
             var vm = Machine(virtualMachineId);
             if (vm == null)
                 return SendNotFoundResponse("Virtual machine not found");
@@ -554,6 +589,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage TransferVirtualMachine(int virtualMachineId, TransferVmDto input)
         {
+            // ValidateModel checks the transfer DTO before this body runs, while the machine id
+            // comes only from the route.
             var vm = Machine(virtualMachineId);
             if (vm == null || !Authorise(input.TargetUserId, SecurityActions.ViewUserRecord))
                 return SendNotFoundResponse(vm == null ? "Virtual machine not found" : "Customer not found");
@@ -570,6 +607,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetVirtualMachineCurrentState(int virtualMachineId)
         {
+            // The route name "GetVirtualMachineCurrentState" can be used for link generation, so
+            // renaming it changes any link that refers to it.
             var vm = Machine(virtualMachineId);
             return vm == null ? SendNotFoundResponse("Virtual machine not found") : RespondWithCode(_virtualizationServerTransaction.GetVmCurrentState(vm));
         }

@@ -1,12 +1,17 @@
 #region Using Directives
 
-using System.Linq;
-using System.Net;
+
+using AutoMapper;
+
+using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using System.Linq;
+using System.Net;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using BRARENEX.Common.Logging;
 
 #endregion
 
@@ -36,9 +41,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
             VirtualMachineId = row.VirtualMachineId
         };
 
-        /// <summary>An address already in the pool is refused; internalNetwork marks it Private.</summary>
         public IpAddressDto AddIpAddress(IpAddressDto ipAddressDetails,bool internalNetworkEnabled)
         {
+          
+            // An address already in the pool is refused; internalNetwork marks it Private.
             using (var scope = new UnitOfWorkScope())
             {
                 var repository = new UnitOfWork().Repository<IpAddress>();
@@ -61,6 +67,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto DeleteIpAddress(int ipAddressId, int apiUserId)
         {
+
+
             using (var scope = new UnitOfWorkScope())
             {
                 var repository = new UnitOfWork().Repository<IpAddress>();
@@ -75,11 +83,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+
         /// <summary>
         /// An empty list, not null, when nothing matches.
         /// </summary>
         public IpAddressesDto GetAllIpAddresses(IpAddressSearchDto searchDetails)
         {
+
+
+
             searchDetails = searchDetails ?? new IpAddressSearchDto();
             using (var scope = new UnitOfWorkScope())
             {
@@ -95,8 +107,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+
         public IpAddressDto GetIpAddressDetails(int ipAddressId)
         {
+
             using (var scope = new UnitOfWorkScope())
             {
                 var row = new UnitOfWork().Repository<IpAddress>().FirstOrDefault(x => x.Id == ipAddressId && !x.IsDeleted);
@@ -104,6 +118,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return row == null ? null : ToDto(row);
             }
         }
+
 
         /// <summary>An address of the pool that no virtual machine uses.</summary>
         public bool IsDedicatedIpAddress(int ipAddressId)
@@ -116,7 +131,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
-        /// <summary>Gives the customer the free address named, else up to Limit free ones of the type asked.</summary>
         public StatusDto AssignUserIpAddress(UserIpAddressDto userIpAddressDto)
         {
             using (var scope = new UnitOfWorkScope())
@@ -143,6 +157,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public StatusDto UnassignIpAddress(int ipAddressId, int loggedInUserId)
         {
+
             using (var scope = new UnitOfWorkScope())
             {
                 var repository = new UnitOfWork().Repository<IpAddress>();
@@ -154,6 +169,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 scope.Complete();
                 return OrganizationDirectory.Ok(new StatusDto());
             }
+
+
         }
-    }
+
+
+    
+        // The forms IpAddressController calls. The pool is kept in the database: no cloud platform
+        // service is called, so the service names are not used.
+        public IpAddressDto AddIpAddress(IpAddressDto ipAddressDetails, int apiUserId, string serviceUrl, string serviceUri) => AddIpAddress(ipAddressDetails, false);
+
+        public StatusDto DeleteIpAddress(int ipAddressId, int apiUserId, string serviceUrl, string serviceUri) => DeleteIpAddress(ipAddressId, apiUserId);
+
+        public IpAddressesDto GetAllIpAddresses(IpAddressSearchDto searchDetails, int apiUserId) => GetAllIpAddresses(searchDetails);
+
+        public IpAddressDto GetIpAdressDetail(int ipAddressId) => GetIpAddressDetails(ipAddressId);
+
+        public StatusDto AssignUserIpAddress(UserIpAddressDto userIpAddressDto, int apiUserId, string serviceUrl, string serviceUri) => AssignUserIpAddress(userIpAddressDto);
+
+        public StatusDto UnassignUserIpAddress(int ipAddressId, int apiUserId, string serviceUrl, string serviceUri) => UnassignIpAddress(ipAddressId, apiUserId);
+}
 }

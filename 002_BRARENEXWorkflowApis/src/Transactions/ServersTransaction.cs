@@ -561,5 +561,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
-    }
+    
+        /// <summary>The network (address and prefix) of the first address of the server's IP pool; empty when its pool has none.</summary>
+        public ServerAddressInformationDto GetServerAddressInformation(int serverId, ApiUserContext apiUser)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var first = new UnitOfWork().Repository<IpAddress>().Where(x => x.ServerId == serverId && !x.IsDeleted).OrderBy(x => x.Id).FirstOrDefault();
+                scope.Complete();
+                return new ServerAddressInformationDto { NetworkAddress = first?.NetworkAddress, SubnetId = first?.CIDRNotation ?? 0 };
+            }
+        }
+}
 }

@@ -56,6 +56,12 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         public ApiUserContext ApiUser => this;
 
+        public ApiUserContext SmallUser => this;
+
+        /// <summary>The cloud platform the user's clusters run on (IpAddressController's cluster lookup); none is set by sign-in.</summary>
+        public int CloudPlatformId { get; set; }
+        public string CloudPlatformType { get; set; }
+
         public int GetApiUserId()
         {
             return UserId;

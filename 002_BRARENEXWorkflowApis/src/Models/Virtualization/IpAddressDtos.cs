@@ -24,6 +24,9 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
         public int ServerRoleId { get; set; }
         public int UserId { get; set; }
         public int VirtualMachineId { get; set; }
+        /// <summary>The cluster and data center of the caller's cloud platform.</summary>
+        public string ClusterId { get; set; }
+        public string DataCenterId { get; set; }
     }
 
     public class IpAddressSearchDto : PaginationDto
@@ -51,4 +54,37 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
         public string IpAddress { get; set; }
         public int Limit { get; set; }
     }
+}
+
+namespace BRARENEX.Workflow.Apis.Models.Servers
+{
+    /// <summary>The network a server's IP pool lies in: its address and prefix length (SubnetId).</summary>
+    public class ServerAddressInformationDto
+    {
+        public string NetworkAddress { get; set; }
+        public int SubnetId { get; set; }
+    }
+}
+
+namespace BRARENEX.Workflow.Apis.Models.ClusterConfigurations
+{
+    /// <summary>The cluster and data center of a cloud platform's cluster configuration.</summary>
+    public class ClusterConfigurationDto : StatusDto
+    {
+        public string ClusterId { get; set; }
+        public string DataCenterId { get; set; }
+        public string PlatformName { get; set; }
+        public string RoleName { get; set; }
+        public bool OnPremises { get; set; }
+        public string ProviderList { get; set; }
+    }
+}
+
+// Namespaces IpAddressController imports.
+namespace BRARENEX.Workflow.Apis.Handlers.Http
+{
+}
+
+namespace BRARENEX.Workflow.Apis.Models.Sys
+{
 }

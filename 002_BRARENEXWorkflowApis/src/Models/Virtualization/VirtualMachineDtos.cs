@@ -291,7 +291,7 @@ namespace BRARENEX.Workflow.Apis.Models.ClusterConfigurations
 {
     public class ClusterConfigurationsDto : StatusDto
     {
-        public IList<ClusterConfigurationSearchDto> ClusterConfigurations { get; set; }
+        public IList<ClusterConfigurationDto> ClusterConfigurations { get; set; }
     }
 }
 

@@ -26,5 +26,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// A limited variant of the list, using the same search DTO and result type.
         /// </summary>
         ClusterConfigurationsDto ListLimitedCluterConfigurations(ClusterConfigurationSearchDto searchDto);
+
+        /// <summary>The cluster and data center of the cloud platform (IpAddressController's call).</summary>
+        ClusterConfigurationDto GetClusterConfiguration(int cloudPlatformId, string cloudPlatformType);
     }
 }

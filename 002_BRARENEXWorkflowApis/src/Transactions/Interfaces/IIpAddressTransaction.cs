@@ -23,6 +23,19 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         bool IsDedicatedIpAddress(int ipAddressId);
 
+        // The forms IpAddressController calls: the acting user and the cloud platform's service and URI.
+        IpAddressDto AddIpAddress(IpAddressDto ipAddressDetails, int apiUserId, string serviceUrl, string serviceUri);
+
+        StatusDto DeleteIpAddress(int ipAddressId, int apiUserId, string serviceUrl, string serviceUri);
+
+        IpAddressesDto GetAllIpAddresses(IpAddressSearchDto searchDetails, int apiUserId);
+
+        IpAddressDto GetIpAdressDetail(int ipAddressId);
+
+        StatusDto AssignUserIpAddress(UserIpAddressDto userIpAddressDto, int apiUserId, string serviceUrl, string serviceUri);
+
+        StatusDto UnassignUserIpAddress(int ipAddressId, int apiUserId, string serviceUrl, string serviceUri);
+
         StatusDto AssignUserIpAddress(UserIpAddressDto userIpAddressDto);
 
         StatusDto UnassignIpAddress(int ipAddressId, int apiUserId);

@@ -60,6 +60,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ServerRoleDto GetServerRoleDetails(int serverRoleId);
 
+        /// <summary>The network of the server's IP pool (IpAddressController's subnet check).</summary>
+        ServerAddressInformationDto GetServerAddressInformation(int serverId, ApiUserContext apiUser);
+
         /// <summary>The first server holding the role, null when none does.</summary>
         ServerRoleDto GetServerRoleBy(int roleId);
 
