@@ -561,7 +561,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
-    
+
+        public ISkypeServerTransaction SkypeServers { get; set; }
+
+        public Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId)
+        {
+            var site = SkypeServers.GetRegistrarPoolSite(serverRoleId);
+            return site.Success ? site : null;
+        }
+
         /// <summary>The network (address and prefix) of the first address of the server's IP pool; empty when its pool has none.</summary>
         public ServerAddressInformationDto GetServerAddressInformation(int serverId, ApiUserContext apiUser)
         {
@@ -572,5 +580,5 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return new ServerAddressInformationDto { NetworkAddress = first?.NetworkAddress, SubnetId = first?.CIDRNotation ?? 0 };
             }
         }
-}
+    }
 }
