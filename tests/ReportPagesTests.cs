@@ -21,6 +21,8 @@ namespace BRARENEX.Tests
             _api = new FakeApi(_page, (route, body) =>
                 route == "GET /reports/billing/customer-report" ? (200, "{\"BillingReports\":[{\"UserId\":3,\"UserName\":\"cust\",\"Invoices\":1,\"Amount\":10.0,\"TaxAmount\":1.5,\"Total\":11.5,\"Paid\":0,\"Balance\":11.5}],\"TotalRecords\":1,\"Total\":11.5,\"TaxAmount\":1.5,\"Paid\":0,\"Balance\":11.5}")
                 : route == "GET /reports/billing/user-tax-reports" ? (200, "{\"UserTaxReports\":[{\"UserId\":3,\"UserName\":\"cust, ltd\",\"TaxAmount\":4.35}],\"TotalRecords\":1}")
+                : route == "POST /reports/dynamic-reports/2/filters" ? (200, "{\"FilterId\":7,\"ReportId\":2,\"ColumnName\":\"Total\",\"Operation\":\"greater\",\"Value\":\"10\"}")
+                : route == "PUT /reports/dynamic-reports/2/filters/7" ? (400, "{\"Success\":false,\"Code\":\"400\",\"Message\":\"unknown operation\"}")
                 : ((int, string)?)null);
         }
 
@@ -48,6 +50,22 @@ namespace BRARENEX.Tests
                 var file = SignedIn(new ReportController()).DownloadTaxReport(search);
                 return string.Join("\n", list.Records.Select(x => $"{x.BillingNameString} {x.Value}")) + $"\n{list.Total}\n{file.ContentType}\n" + System.Text.Encoding.UTF8.GetString(file.FileContents).Split('\r')[1].Trim();
             }
+
+            /// <summary>Posts the filter form of a dynamic report; gives what the page answers (JSON).</summary>
+            public string SaveFilter(int filterId, string operation)
+            {
+                var result = (JsonResult)SignedIn(new ReportController()).AddUpdateFilter(new DynamicReportFilterModel { ReportId = 2, FilterId = filterId, ColumnName = "Total", Operation = operation, Value = "10" });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(result.Data);
+            }
+        }
+
+        [Fact]
+        public void A_dynamic_report_filter_is_added_and_a_change_the_api_refuses_comes_back_with_its_message()
+        {
+            Assert.Contains("\"FilterId\":7", _page.SaveFilter(0, "greater"));
+            Assert.Contains("\"ColumnName\":\"Total\"", _api.Bodies("POST").Single());
+
+            Assert.Equal("{\"Code\":400,\"IsSuccessful\":false,\"Message\":\"unknown operation\"}", _page.SaveFilter(7, "between"));
         }
 
         [Fact]
