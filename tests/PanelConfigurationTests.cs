@@ -226,5 +226,27 @@ namespace BRARENEX.Tests
                 ServersAreaTests.Forget(server, role);
             }
         }
+
+        [Fact]
+        public void A_mail_sent_through_the_emails_routes_is_stored_listed_resent_and_deleted()
+        {
+            var to = "support-" + Guid.NewGuid().ToString("N") + "@example.test";
+            Read(Send(HttpMethod.Post, "panel-email-conf/emails/invoice-email", new { EmailSubject = "Invoice 7", EmailBody = "<p>due</p>", ToEmailAddress = to }));
+            var email = Read(Send(HttpMethod.Get, "panel-email-conf/emails?ToAddress=" + to))["Emails"].Single();
+            Assert.True((bool)email["IsSent"]);
+            var id = (int)email["EmailId"];
+
+            Assert.True((bool)Read(Send(HttpMethod.Put, "panel-email-conf/emails/" + id + "/resend"))["IsSent"]);
+            Assert.Equal("Invoice 7", (string)Read(Send(HttpMethod.Get, "panel-email-conf/emails/" + id))["Subject"]);
+            Read(Send(HttpMethod.Delete, "panel-email-conf/emails/sent-to/" + to));
+            Read(Send(HttpMethod.Get, "panel-email-conf/emails/" + id), HttpStatusCode.NotFound);
+            Read(Send(HttpMethod.Delete, "panel-email-conf/emails/sent-to/" + to), HttpStatusCode.NotFound);
+        }
+
+        [Fact]
+        public void A_mail_without_an_address_is_refused()
+        {
+            Read(Send(HttpMethod.Post, "panel-email-conf/emails/invoice-email", new { EmailSubject = "Invoice 8", EmailBody = "due" }), HttpStatusCode.BadRequest);
+        }
     }
 }

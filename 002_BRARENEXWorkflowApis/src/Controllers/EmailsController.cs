@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
@@ -70,7 +71,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetAllEmails([FromUri]EmailsSearchDto searchDto)
         {
-                                                            return null;
+            var emails = _emailTransaction.GetAllEmails(searchDto);
+            return new HttpResponseMessage(HttpStatusCode.OK) { Content = new ObjectContent(emails.GetType(), emails, this.GetJsonFormatter()) };
         }
 
         /// <summary>
@@ -81,7 +83,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{emailId:int:min(0)}")]
         [Audit("Emails", "DeleteEmail", "emailId", "")]
         [HttpDelete]
-        public HttpResponseMessage DeleteEmail(int emailId = 0) { return null; }
+        public HttpResponseMessage DeleteEmail(int emailId = 0) { return Deleted(_emailTransaction.DeleteEmail(emailId, ApiUserId)); }
 
         /// <summary>
         /// Delete all emails
@@ -90,7 +92,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("delete-all")]
         [Audit("Emails", "DeleteAllEmails", "", "")]
         [HttpDelete]
-        public HttpResponseMessage DeleteAllEmails() { return null; }
+        public HttpResponseMessage DeleteAllEmails() { return Deleted(_emailTransaction.DeleteEmail(0, ApiUserId)); }
 
         /// <summary>
         /// Delete emails send to specific user
@@ -100,7 +102,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("sent-to/{toaddress}")]
         [Audit("Emails", "DeleteSentToEmail", "toaddress", "")]
         [HttpDelete]
-        public HttpResponseMessage DeleteSentToEmail(string toaddress) { return null; }
+        public HttpResponseMessage DeleteSentToEmail(string toaddress) { return Deleted(_emailTransaction.DeleteSentToEmail(toaddress, ApiUserId)); }
 
         /// <summary>
         /// Delete emails by email type
@@ -110,7 +112,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("email-type/{emailtype}")]
         [Audit("Emails", "DeleteEmailType", "emailtype", "")]
         [HttpDelete]
-        public HttpResponseMessage DeleteEmailType(string emailtype) { return null; }
+        public HttpResponseMessage DeleteEmailType(string emailtype) { return Deleted(_emailTransaction.DeleteEmailType(emailtype, ApiUserId)); }
 
         /// <summary>
         /// Delete emails sent before a date and time
@@ -120,7 +122,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("sent-before/{sentbefore}")]
         [Audit("Emails", "DeleteSentBefore", "sentbefore", "")]
         [HttpDelete]
-        public HttpResponseMessage DeleteSentBefore(DateTime sentbefore) { return null; }
+        public HttpResponseMessage DeleteSentBefore(DateTime sentbefore) { return Deleted(_emailTransaction.DeleteSentBefore(sentbefore, ApiUserId)); }
+
+        /// <summary>200 with the status when a mail was deleted, else 404.</summary>
+        private HttpResponseMessage Deleted(Models.Shared.StatusDto status)
+        {
+            return new HttpResponseMessage(status.Success ? HttpStatusCode.OK : HttpStatusCode.NotFound) { Content = new ObjectContent(status.GetType(), status, this.GetJsonFormatter()) };
+        }
 
         /// <summary>
         /// View email details
@@ -129,7 +137,15 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <returns></returns>
         [Route("{emailId:int:min(1)}", Name = "GetEmailDetails")]
         [HttpGet]
-        public HttpResponseMessage GetEmailDetails(int emailId) { return null; }
+        public HttpResponseMessage GetEmailDetails(int emailId)
+        {
+            var email = _emailTransaction.GetEmailDetails(emailId);
+            if (email == null)
+            {
+                return new HttpResponseMessage(HttpStatusCode.NotFound);
+            }
+            return new HttpResponseMessage(HttpStatusCode.OK) { Content = new ObjectContent(email.GetType(), email, this.GetJsonFormatter()) };
+        }
 
         /// <summary>
         /// Resend an email by id
@@ -138,7 +154,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <returns></returns>
         [HttpPut]
         [Route("{emailId:int:min(1)}/resend", Name = "ResendEmail")]
-        public HttpResponseMessage ResendEmail(int emailId) { return null; }
+        public HttpResponseMessage ResendEmail(int emailId)
+        {
+            var email = _emailTransaction.GetEmailDetails(emailId);
+            if (email == null)
+            {
+                return new HttpResponseMessage(HttpStatusCode.NotFound);
+            }
+            email.IsSent = _emailHelperTransaction.SendTwoFaOtpEmail(email.Subject, email.Body, email.ToAddress);
+            email = _emailTransaction.AddUpdateEmail(email);
+            return new HttpResponseMessage(email.IsSent ? HttpStatusCode.OK : HttpStatusCode.InternalServerError) { Content = new ObjectContent(email.GetType(), email, this.GetJsonFormatter()) };
+        }
 
         /// <summary>
         /// Fire emails related to creation of new websites
@@ -147,7 +173,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <returns></returns>
         [HttpPut]
         [Route("website", Name = "SendMailForWebsiteCreation")]
-        public HttpResponseMessage SendMailForWebsiteCreation(MailForWebsiteCreationDto input) { return null; }
+        public HttpResponseMessage SendMailForWebsiteCreation(MailForWebsiteCreationDto input)
+        {
+            string webMailUrl = "mail", webAdminUrl = "admin";
+            GetWebMailUrl(input.MailServerId, input.WebsiteName, ref webMailUrl, ref webAdminUrl);
+            var mailData = new Transactions.Helper.Emails.WebsiteCreationMail
+            {
+                WebsiteName = input.WebsiteName, IpAddress = input.IpAddress, FtpUserName = input.FtpUserName, FtpUserPassword = input.FtpUserPassword,
+                MailDomainName = input.MailDomainName, WebMailUrl = webMailUrl, WebAdminUrl = webAdminUrl
+            };
+            var sent = _emailHelperTransaction.SendEmail("WebsiteCreation", input.WebsiteOwnerId, mailData, input.OwnerId);
+            var status = new Models.Shared.StatusDto { Success = sent, Message = sent ? "Email sent." : "Unable to send the email." };
+            return new HttpResponseMessage(sent ? HttpStatusCode.OK : HttpStatusCode.BadRequest) { Content = new ObjectContent(status.GetType(), status, this.GetJsonFormatter()) };
+        }
 
         /// <summary>
         /// Send an Email to Support Team
@@ -156,7 +194,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <returns></returns>
         [Route("invoice-email")]
         [HttpPost]
-        public HttpResponseMessage SendEmail(InvoiceEmailDto dto) { return null; }
+        public HttpResponseMessage SendEmail(InvoiceEmailDto dto)
+        {
+            var sent = _emailTransaction.SendGeneralNotifications(dto.EmailSubject, dto.EmailBody, dto.ToEmailAddress);
+            var status = new Models.Shared.StatusDto { Success = sent, Message = sent ? "Email sent." : "Unable to send the email." };
+            return new HttpResponseMessage(sent ? HttpStatusCode.OK : HttpStatusCode.BadRequest) { Content = new ObjectContent(status.GetType(), status, this.GetJsonFormatter()) };
+        }
 
         /// <summary>
         /// To get the complete webmail url
@@ -166,6 +209,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <param name="webMailUrl"></param>
         /// <param name="webAdminUrl"></param>
         public void GetWebMailUrl(int mailServerId, string websiteName, ref string webMailUrl, ref string webAdminUrl)
-        { }
+        {
+            // The given paths, on the mail server's public address (its NAT address where it has one), else on the website.
+            var server = _serversTransaction.GetServerById(mailServerId);
+            var address = server == null ? websiteName : _natIpAddressTransaction.GetNatExternalIp(mailServerId, server.Ip) ?? server.Ip;
+            webMailUrl = "http://" + address + "/" + webMailUrl;
+            webAdminUrl = "http://" + address + "/" + webAdminUrl;
+        }
     }
 }
