@@ -79,7 +79,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SkypeGroupListDto ListSkypeGroups(SkypeGroupSearchDto searchDetails)
         {
             var rows = new UnitOfWork().Repository<SkypeGroup>().Where(x => searchDetails.OrganizationId == 0 || x.OrganizationId == searchDetails.OrganizationId).ToList()
-                .Where(x => string.IsNullOrEmpty(searchDetails.SearchTerm) || (x.Name ?? "").Contains(searchDetails.SearchTerm)).Select(ToDto).ToList();
+                .Where(x => string.IsNullOrEmpty(searchDetails.SearchTerm) || (x.Name ?? "").Contains(searchDetails.SearchTerm)).Select(x => Ok(ToDto(x))).ToList();
             return Ok(new SkypeGroupListDto { SkypeGroups = rows, TotalRecords = rows.Count });
         }
 
