@@ -2,16 +2,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.DAL.Core;
 using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
-    /// A server role's voice policies and PSTN usages, kept on the Skype for Business server that
-    /// holds the role (through SkypeServerCommunication).
+    /// Lookups and changes of a server role's voice policies and PSTN usages.
     /// </summary>
     public class SkypeVoicePolicyTransaction : TransactionBase, ISkypeVoicePolicyTransaction
     {
@@ -39,15 +40,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
         [MethodImpl(MethodImplOptions.NoInlining)]
         public VoicePolicyListDto ListSkypeVoicePolicies(int serverRoleId)
         {
-            var output = new VoicePolicyListDto();
-            return SkypeServerCommunication.Read(output, () => output.VoicePolicy = Mapper.Map<List<VoicePolicyDto>>(SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetAllVoicePolicies(settings)).Policies));
+            using (new UnitOfWorkScope())
+            {
+                // The server role id is the only stored-procedure argument; it is passed through
+                // unchecked.
+                var args = new List<object>() { serverRoleId };
+                return Dal.spGetAllSkypeVoicePolicies(args);
+            }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public PstnUsageListDto GetUsageList(int serverRoleId)
         {
-            var output = new PstnUsageListDto();
-            return SkypeServerCommunication.Read(output, () => output.PstnUsage = SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetPstnUsage(settings)).PstnUsages);
+            using (new UnitOfWorkScope())
+            {
+                // Same single-argument shape as the policy list, so both calls cover the same
+                // server role.
+                var args = new List<object>() { serverRoleId };               
+                return Dal.spGetAllSkypeUsages(args);
+            }
         }
 
         public ItemListDto<SkypeServerItemDto> ListSkypeVoicePolicies(int serverRoleId, int apiUserId) =>
