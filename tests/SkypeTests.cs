@@ -54,7 +54,7 @@ namespace BRARENEX.Tests
                 Assert.True(listed.Success, listed.Message);
                 var policy = Assert.Single(listed.VoicePolicy, p => p.Name == name);
                 Assert.Contains("Long distance", voice.GetUsageList(roleId).PstnUsage);
-                Assert.True(conferencing.AddConferencingPolicy(new ConferencingPolicyDto { SkypeServerRoleId = roleId, Name = "cp-" + name, MaxMeetingSize = 250 }).Success);
+                Assert.Null(conferencing.AddConferencingPolicy(new ConferencingPolicyDto { SkypeServerRoleId = roleId, Name = "cp-" + name, MaxMeetingSize = 250 }).Error);
                 Assert.True(dialPlans.AddSkypeDialPlanPolicy(new SkypeDialPlanPolicyDto { ServerRoleId = roleId, Name = "dp-" + name, SimpleName = "dp" }).Success);
 
                 Assert.True(added.Success, added.Message);

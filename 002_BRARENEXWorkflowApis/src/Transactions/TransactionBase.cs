@@ -697,6 +697,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region ServerRoles
         /// <summary>
+        /// The Skype server role's settings (as the policy transactions read them): its server's
+        /// names and address; the role reads as a Standard Edition server of its own.
+        /// </summary>
+        public object GetEndpointRole(int serverRoleId, bool isSkype)
+        {
+            var uow = new UnitOfWork();
+            var setting = uow.Repository<ServerRoleSetting>().FirstOrDefault(x => x.ServerRoleId == serverRoleId);
+            var server = setting == null ? null : uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId);
+            var fqdn = server == null ? null : string.IsNullOrEmpty(server.Domain) ? server.Name : server.Name + "." + server.Domain;
+            return new SkypeServerRole { Identity = fqdn, SipFqdn = fqdn, ServerRoleType = new SkypeServerRoleType { RoleType = ServerRoleNames.Lync, Version = "" }, TopologyMode = "StandardEdition" };
+        }
+
+        /// <summary>The endpoint record of the policy's server role: the role is the endpoint's type.</summary>
+        protected static SkypeEndpointDto GetEndpoint(Models.Skype.ConferencingPolicyDto dto) => new SkypeEndpointDto { EndpointTypeId = dto.ServerRoleId };
+
+        protected static SkypeEndpointDto GetEndpoint(Models.Skype.ArchivingPolicyDto dto) => new SkypeEndpointDto { EndpointTypeId = dto.ServerRoleId };
+
+        /// <summary>
         /// Builds the settings object for a server role from its stored XML and sets targetServerIp
         /// to the address used to reach the server that holds the role's binding.
         /// </summary>

@@ -11,6 +11,64 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
     public class ActiveDirectoryServerRole { }
     public class HyperVServerRole { }
     public class LyncServerRole { }
+
+    /// <summary>
+    /// The settings of a Skype for Business (Lync) server role as the policy transactions read them:
+    /// its server's names, its role type and version, and how it is reached.
+    /// </summary>
+    public class SkypeServerRole
+    {
+        public SkypeServerRoleType ServerRoleType { get; set; } = new SkypeServerRoleType();
+        public string TopologyMode { get; set; }
+        public string Identity { get; set; }
+        public string SipFqdn { get; set; }
+        public string SqlServerFqdn { get; set; }
+        public string SqlInstanceName { get; set; }
+        public string SharedRolesFqdn { get; set; }
+        public string AdminTool { get; set; }
+        public string PowerShellUrl { get; set; }
+        public string SharedSettings { get; set; }
+        public string TopDir { get; set; }
+        public string WebDir { get; set; }
+        public string WebAppDir { get; set; }
+        public string WebSvcDir { get; set; }
+        public string CsAdmin { get; set; }
+        public string CsMgmt { get; set; }
+        public string Runas_OAuth { get; set; }
+        public string StorageService { get; set; }
+        public string StorageServiceDbUrl { get; set; }
+        public string Runas_TopologyMonitoring { get; set; }
+        public string Runas_QoEAgent { get; set; }
+        public string Runas_QoEAgent_BackEndServer { get; set; }
+        public string Runas_QoEAgent_ReportFetch { get; set; }
+        public string Runas_QoEAgent_Purge { get; set; }
+        public string Runas_QoEAgent_RecordPurge { get; set; }
+        public string Runas_QoEAgent_UpdateBin { get; set; }
+        public string Runas_QoEAgent_ArchivingBin { get; set; }
+        public string Runas_QoEAgent_BackEndServerBin { get; set; }
+        public string Runas_QoEAgent_ReportFetchBin { get; set; }
+        public string Runas_QoEAgent_QoERecordPurgeBin { get; set; }
+        public string Runas_QoEAgent_QoEPurgeBin { get; set; }
+        public string Runas_QoEAgent_TopologyMonitoringBin { get; set; }
+        public string XdsServer { get; set; }
+        public string User { get; set; }
+        public string Password { get; set; }
+        public int SipListenPort { get; set; }
+        public string ImplicitProvisionStatus { get; set; }
+        public bool AutoRestoreServices { get; set; }
+        public string ExternalServices { get; set; }
+    }
+
+    public class SkypeEndpointDto
+    {
+        public int EndpointTypeId { get; set; }
+    }
+
+    public class SkypeServerRoleType
+    {
+        public string Version { get; set; }
+        public string RoleType { get; set; }
+    }
     public class AzurePackServerRole { }
 
     /// <summary>The Amazon account of an Amazon server role: its access key, secret and region.</summary>

@@ -66,6 +66,14 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public List<string> Errors { get; set; }
 
+        /// <summary>The error of a step (the Skype policy transactions' name for Message).</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string Error { get => Message; set => Message = value; }
+
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public object AdditionalReturnValues { get; set; }
+
         /// <summary>Message under the name the mailbox jobs answer with.</summary>
         [IgnoreDataMember]
         [JsonIgnore]

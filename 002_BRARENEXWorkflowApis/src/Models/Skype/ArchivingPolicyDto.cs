@@ -5,6 +5,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class ArchivingPolicyDto : StatusDto
     {
         public int SkypeServerRoleId { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public int ServerId { get; set; }
         public string Name { get; set; }
         public string Description { get; set; }

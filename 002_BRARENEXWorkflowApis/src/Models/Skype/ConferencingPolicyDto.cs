@@ -16,6 +16,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         /// be null. Name and Description that follow are strings and stay null when absent.
         /// </summary>
         public int SkypeServerRoleId { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public int ServerId { get; set; }
         /// <summary>
         /// Gets or sets the Name.

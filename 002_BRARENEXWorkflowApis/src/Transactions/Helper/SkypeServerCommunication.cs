@@ -9,6 +9,7 @@ using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
+using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
@@ -19,7 +20,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// The Skype for Business server that holds a server role (the server of its ServerRoleSetting
     /// row), reached through its agent's endpoint (ISkypeEndpoint).
     /// </summary>
-    public static class SkypeServerCommunication
+    public class SkypeServerCommunication
     {
         /// <summary>The answer of an operation on the server of the role; throws when no server holds it.</summary>
         public static T Call<T>(IEndpointsTransaction endpoints, int serverRoleId, Func<ISkypeEndpoint, SkypeServerSettingsPDto, T> operation)
@@ -76,5 +77,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var items = (names(Check(list)) ?? Enumerable.Empty<string>()).Select((name, i) => new SkypeServerItemDto { Type = (i + 1).ToString(), ActionType = name }).ToList();
             return new ItemListDto<SkypeServerItemDto> { Items = items, TotalItems = items.Count };
         }
+
+        /// <summary>The details of the server role's server (GetEndpointRole reads them from its rows).</summary>
+        public SkypeServerRole GetServerDetails(SkypeServerRole role) => role;
+
+        /// <summary>A status whose Error is set is a refusal (400); one without is a success.</summary>
+        public static T Outcome<T>(T status) where T : StatusDto => status.Error == null ? Ok(status) : Fail(status, HttpStatusCode.BadRequest, status.Error);
     }
 }
