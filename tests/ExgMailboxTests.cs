@@ -40,6 +40,7 @@ namespace BRARENEX.Tests
             Assert.Contains("a.bell@" + domain, Body(Send(HttpMethod.Get, url + "/email-addresses"))["EmailAddresses"].Select(x => (string)x));
 
             Expect(HttpStatusCode.OK, Send(Put, url + "/send-as-permissions", "{\"ExchangeRecipients\":[{\"EmailAddress\":\"bob@" + domain + "\"}]}"));
+            Assert.Equal("bob@" + domain, (string)Body(Send(HttpMethod.Get, url + "/send-as-permissions"))["ExchangeRecipients"][0]["EmailAddress"]);
             Expect(HttpStatusCode.OK, Send(Put, url + "/forwarding-address", "{\"IsForwardSet\":true,\"EmailAddress\":\"desk@example.org\",\"DeliverToBoth\":true}"));
             Assert.Equal("desk@example.org", (string)Body(Send(HttpMethod.Get, url + "/forwarding-address"))["ForwardingAddress"]);
             Expect(HttpStatusCode.OK, Send(Put, url + "/litigation-hold", "{\"LitigationHoldEnabled\":true}"));

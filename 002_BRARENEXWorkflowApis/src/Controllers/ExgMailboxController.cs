@@ -1535,7 +1535,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx)
                     .Load(mbxDetails.OrganizationId, mbxDetails.Location);
 
-                return Request.CreateResponse(HttpStatusCode.NoContent);
+                var result = exgMbxOp.GetUserSendAsPermission(mbxDetails, exgMbxConfOpCtx);
+
+                if (result.IsErrorResponse(out httpResult))
+                    return httpResult;
+
+                return Request.CreateResponse(HttpStatusCode.OK, result.Mailbox);
             }
             catch (Exception ex)
             {

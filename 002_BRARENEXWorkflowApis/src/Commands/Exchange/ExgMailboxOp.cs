@@ -100,6 +100,7 @@ namespace BRARENEX.Workflow.Apis.Commands.Exchange
         public MailboxOpResult<ExchangeRecipientListDto> GetUserSendOnBehalfUsers(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserSendOnBehalfUsers(mailbox.Id));
         public MailboxOpResult<ExchangeRecipientListDto> GetUserAcceptedSenders(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserAcceptedSenders(mailbox.Id));
         public MailboxOpResult<ExchangeRecipientListDto> GetUserRejectedSenders(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserRejectedSenders(mailbox.Id));
+        public MailboxOpResult<ExchangeRecipientListDto> GetUserSendAsPermission(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserSendAsPermission(mailbox.Id));
         public MailboxOpResult<ExchangeRecipientListDto> GetUserFullAccessPermission(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserFullAccessPermission(mailbox.Id));
         public MailboxOpResult<ExchangeMailboxForwardingDto> GetUserForwardingAddress(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserForwardingAddress(mailbox.Id));
         public MailboxOpResult<ExchangeMailboxStatsDto> GetUserStatistics(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetUserStatistics(mailbox.Id));
