@@ -60,7 +60,7 @@ namespace BRARENEX.Tests
         {
             var org = NewOrganization(out var domain);
             var id = Add(org.Id, "cat", domain);
-            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/set-userphoto", "{\"MailboxId\":" + id + ",\"PictuureBytes\":\"AQID\"}"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/set-userphoto", "{\"MailboxId\":" + id + ",\"AccessToken\":\"t\",\"Image\":\"AQID\",\"PictuureBytes\":\"AQID\"}"));
             Assert.Equal("AQID", (string)Body(Send(HttpMethod.Get, "exchange/mailboxes/" + id + "/get-userphoto"))["PictuureBytes"]);
             Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Post, "exchange/mailboxes/" + id + "/remove-userphoto"));
@@ -85,6 +85,22 @@ namespace BRARENEX.Tests
             Assert.Null(mailboxes.GetExgMailboxDetailsAsync(id, stranger.Id).Result);
             Assert.Empty(mailboxes.GetAllExgMailboxsAsync(stranger.Id, new BRARENEX.Workflow.Apis.Models.Exchange.ExgMailboxSearchDto { OrganizationId = org.Id }).Result.Mailboxes);
             Assert.Equal("dan@" + domain, mailboxes.GetExgMailboxDetailsAsync(id, hostId).Result.EmailAddress);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
+        }
+    
+
+        [Fact]
+        public void A_pst_export_is_queued_once_until_it_is_cancelled()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "eve", domain);
+            var request = "{\"MailboxId\":" + id + ",\"ServerRoleId\":" + _role.Id + ",\"RequestNameGuid\":\"eve-export\",\"PstExportPath\":\"\\\\\\\\share\\\\eve.pst\",\"ExportDetails\":{\"LocalMachinePath\":\"C:\\\\pst\"}}";
+            var queued = Send(HttpMethod.Post, "exchange/mailboxes/pst-export", request);
+            Expect(HttpStatusCode.OK, queued);
+            Assert.False(string.IsNullOrEmpty((string)Body(queued)["ReferenceNumber"]));
+            Expect(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "exchange/mailboxes/pst-export", request));
+            Expect(HttpStatusCode.OK, Send(Put, "exchange/mailboxes/" + id + "/pst-cancel-request/MbxPstExportRequest"));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/pst-export", request));
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
         }
     }

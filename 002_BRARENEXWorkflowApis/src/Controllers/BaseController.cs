@@ -355,6 +355,31 @@ namespace BRARENEX.Workflow.Apis.Controllers
             return result == null ? SendNotFoundResponse() : CreateHttpResponse(HttpStatusCode.OK, result);
         }
 
+        #region Exchange mailboxes added in bulk
+
+        /// <summary>Adds the linked mailboxes of a bulk upload.</summary>
+        protected System.Threading.Tasks.Task<StatusDto> AddLinkedMailbox(Models.Exchange.ExchangeAddBulkMailboxDto input, Commands.ServerResources.ExgMailboxBulkOp bulkOp, int serverRoleId, string location, Commands.ServerResources.ExchangeRoleEntitlementOp entitlements, int apiUserId) => bulkOp.AddMailboxes(input);
+
+        /// <summary>Adds the room or equipment mailboxes of a bulk upload.</summary>
+        protected System.Threading.Tasks.Task<StatusDto> AddRoomAndEquipmentMailboxes(Models.Exchange.ExchangeAddBulkMailboxDto input, Commands.ServerResources.ExgMailboxBulkOp bulkOp, int serverRoleId, string location, Commands.ServerResources.ExchangeRoleEntitlementOp entitlements, int apiUserId) => bulkOp.AddMailboxes(input);
+
+        /// <summary>Adds the shared (or user) mailboxes of a bulk upload.</summary>
+        protected System.Threading.Tasks.Task<StatusDto> AddSharedMailbox(Models.Exchange.ExchangeAddBulkMailboxDto input, Commands.ServerResources.ExgMailboxBulkOp bulkOp, int serverRoleId, string location, Commands.ServerResources.ExchangeRoleEntitlementOp entitlements, bool isLinked) => bulkOp.AddMailboxes(input);
+
+        /// <summary>Runs the workflow steps of previewed bulk mailboxes; they are logged, no workflow steps are kept here.</summary>
+        protected void ExecuteExchangeMailboxWfStepOperations(System.Threading.Tasks.Task<Models.Resources.ServerResourcesUsedReportDto> resources, Models.Exchange.ExgBulkMailboxPreviewDto preview) => BroadcastHook(new { Step = "ExchangeMailbox", preview?.UploadedBulkMailboxPreviews });
+
+        protected void ExecuteExchangePublicMailboxWfStepOperations(System.Threading.Tasks.Task<Models.Resources.ServerResourcesUsedReportDto> resources, Models.Exchange.ExgBulkMailboxPreviewDto preview) => BroadcastHook(new { Step = "ExchangePublicMailbox", preview?.UploadedBulkMailboxPreviews });
+
+        /// <summary>A token of the file-transfer service for the request: a new random one each time.</summary>
+        protected Models.Exchange.FileTransferTokenDto GenerateFileTransferToken(Models.Exchange.FileTransferTokenDto request)
+        {
+            request.AccessToken = Guid.NewGuid().ToString("N");
+            return request;
+        }
+
+        #endregion
+
         /// <summary>A new password of 16 letters, digits and signs, with one of each kind.</summary>
         protected static string GetRandomPassword()
         {

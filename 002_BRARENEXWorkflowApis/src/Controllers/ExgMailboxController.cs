@@ -20,11 +20,13 @@ using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.QueuedOperation;
+using BRARENEX.Workflow.Apis.Models.Resources;
 using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.User;
+using BRARENEX.Workflow.Apis.Models.UserPermissions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Controllers
@@ -80,7 +82,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             try
             {
                 ExgMailboxDto cResDto = new ExgMailboxDto();
-                var organizationDetails = _orgTransaction.GetOrganizationDetails(input.OrganizationId);
+                var organizationDetails = _orgTransaction.GetOrganizationByIdAsync(input.OrganizationId).Result;
                 if (!organizationDetails.IsValidOrganization(UserDto.Id, out HttpResponseMessage errorResponse))
                     return errorResponse;
 
@@ -101,7 +103,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 string resMbxGuid = exgResDto.TargetResourceId;
 
                 if (input.SendWelcomeEmail.GetValueOrDefault())
-                    cResDto = exgMbxOp.GetMailboxDetailsAsync(organizationDetails.OrganizationId, exgMbxConfOpCtx, resMbxGuid).Result.Mailbox;
+                    cResDto = exgMbxOp.GetMailboxDetailsAsync(organizationDetails.Id, exgMbxConfOpCtx, resMbxGuid).Result.Mailbox;
 
                 var response = new StatusDto
                 {
@@ -609,10 +611,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (validationResult.IsErrorResponse)
                     return validationResult.Response;
 
-                input.MailboxId = mailboxId;
-                var input1 = input;
+                var input1 = new ExchangeUserPasswordChangeDto();
+                input1.MailboxId = mailboxId;
+                input1.ResourceId = mbxDetails.ResourceId;
+                input1.NewPassword = input.NewPassword;
+                input1.MustChangePasswordOnNextLogon = input.MustChangePasswordOnNextLogon;
+                input1.DisablePasswordResetPolicy = input.DisablePasswordResetPolicy;
 
-                var taskResult = _exgMailboxTransaction.ChangeUserMailboxPassword(input);
+                var taskResult = _exgConfTransaction.ChangeUserMailboxPassword(input1, UserDto.Id, exgMbxConfOpCtx);
 
                 #region Add Hook Entry
                 var commonHookInput = new ExgCommonHookInput()
@@ -1873,16 +1879,23 @@ namespace BRARENEX.Workflow.Apis.Controllers
             try
             {
                 var exgMbxOp = new ExgMailboxOp(_exgMailboxTransaction);
-                if (!_orgTransaction.GetOrganizationDetails(organizationId).IsValidOrganization(UserDto.Id, out HttpResponseMessage httpResult))
+                var resMbxsResult = _exgMailboxTransaction.GetMailboxDetails(inputDto.mailboxId).Result;
+
+                if (!resMbxsResult.ValidateNotNullObject($"Exchange Mailbox {inputDto.MailboxType} for Id : '{inputDto.mailboxId.ToString()}'", Messages.NotAvailableMessage, out HttpResponseMessage httpResult))
+                    return httpResult;
+
+                if (!resMbxsResult.ValidateResourceAccess(UserDto.Id, out httpResult))
                     return httpResult;
 
                 var exgConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction)
-                    .Load(organizationId, null);
+                    .Load(organizationId, resMbxsResult.Location);
 
                 if (exgMbxOp.GetResponseForExchCheckBulkMailboxFeasibility(inputDto, exgConfOpCtx, out httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _exgMailboxTransaction.CheckBulkMailboxFeasibility(inputDto));
+                var acceptedDomainResult = _exgConfTransaction.CheckBulkMailboxFeasibility(inputDto, exgConfOpCtx.EProvisioningContext).Result;
+
+                return Request.CreateResponse(HttpStatusCode.OK, acceptedDomainResult);
             }
             catch (Exception ex)
             {
@@ -1899,10 +1912,92 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                if (!_orgTransaction.GetOrganizationDetails(input.OrganizationId).IsValidOrganization(UserDto.Id, out HttpResponseMessage errResponse))
+                var userDetails = UserDto;
+
+                #region Steps - 1
+                /*
+                 -> Check Organization Id, 
+                 -> Exchange Mailbox Plan assigned to Organization, 
+                 -> Server available to provision Mailbox
+                 -> Server GUID as Mailbox GUID                      
+                */
+                var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx);
+
+                var exgMbxBulkOp = new ExgMailboxBulkOp(_exgMailboxTransaction, _serverTransaction, _orgTransaction, exgMbxConfOpCtx);
+                HttpResponseMessage errResponse;
+                if (exgMbxBulkOp.GetValidatedResponseForAddBulkMailboxes(input, userDetails.Id, out errResponse))
                     return errResponse;
-                input.ApiUserId = UserDto.Id;
-                return Request.CreateResponse(HttpStatusCode.OK, _exgMailboxTransaction.AddExgBulkMailbox(input, null));
+                #endregion
+
+                #region Step - 2
+                var guid = Guid.NewGuid().ToString();
+                var input1 = new ExchangeAddBulkMailboxDto();
+
+                var serverRoleSettings = _serverTransaction.GetServerRoleSettings(exgMbxConfOpCtx.DefaultServer.ServerRoleId);
+
+                input1.ReferenceId = guid;
+                input1.OrganizationId = exgMbxConfOpCtx.OrgDetails.Id;
+                input1.Location = exgMbxConfOpCtx.EProvisioningContext.OrgUnitPath;
+                input1.Domain = exgMbxConfOpCtx.EProvisioningContext.Domain;
+                input1.OrgName = exgMbxConfOpCtx.OrgDetails.Name;
+                input1.ScopedOu = exgMbxConfOpCtx.EProvisioningContext.ScopedOu;
+
+                input1.MailboxType = input.MailboxType;
+                input1.SendWelcomeEmail = input.SendWelcomeEmail;
+                input1.HideFromAddressList = input.HideFromAddressList;
+                input1.CsvUploadDetail = input.CsvUploadDetail;
+                input1.IsInPlaceHoldEnabled = input.IsInPlaceHoldEnabled;
+
+                input1.IsLicenseRequired = exgMbxConfOpCtx.RequiresLicense();
+                input1.ServerId = exgMbxConfOpCtx.DefaultServer.Id;
+                input1.AdministratorId = userDetails.Id;
+                input1.CurrentUserId = userDetails.Id;
+                input1.DisplayCountryInfo = input.DisplayCountryInfo;
+                input1.DisableMapiOptions = input.DisableMapiOptions;
+                input1.OwaPolicy = input.OwaPolicy;
+                #endregion
+
+                #region Step - 3
+                Task<StatusDto> taskResult;
+                var ereOp = new ExchangeRoleEntitlementOp(exgMbxConfOpCtx.ExchRoleEntsOps);
+                var seatOpFactory = new OrgProductSeatsOpFactory(_orgTransaction);
+                if (input1.MailboxType.Equals(ExchangeMailboxType.LinkedMailbox.ToString()))
+                {
+                    input1.DisablePasswordResetPolicy = input.DisablePasswordResetPolicy;
+                    input1.RequirePasswordChangeOnLogon = input.RequirePasswordChangeOnLogon;
+                    input1.Password = GetRandomPassword();
+                    input1.TemplateBasedExtractPstsPath = input.TemplateBasedExtractPstsPath;
+
+                    taskResult = AddLinkedMailbox(input1, exgMbxBulkOp, serverRoleSettings.ServerRoleId, exgMbxConfOpCtx.DefaultServer.Location, ereOp, userDetails.Id);
+                }
+                else if (input1.MailboxType.Equals(ExchangeMailboxType.RoomMailbox.ToString()) ||
+                    input1.MailboxType.Equals(ExchangeMailboxType.EquipmentMailbox.ToString()))
+                {
+                    input1.DisablePasswordResetPolicy = true;
+                    input1.Password = GetRandomPassword();
+                    taskResult = AddRoomAndEquipmentMailboxes(input1, exgMbxBulkOp, serverRoleSettings.ServerRoleId, exgMbxConfOpCtx.DefaultServer.Location, ereOp, userDetails.Id);
+                }
+                else
+                {
+                    input1.UserAccount = input.SharedMailbox;
+                    input1.Password = GetRandomPassword();
+                    taskResult = AddSharedMailbox(input1, exgMbxBulkOp, serverRoleSettings.ServerRoleId, exgMbxConfOpCtx.DefaultServer.Location, ereOp, false);
+                }
+
+                var exgResDto = taskResult.Result;
+                var response = new StatusDto
+                {
+                    StatusMessage = CommonMessages.BulkAddingMessage("users"),
+                    ReferenceNumber = exgResDto.ReferenceNumber
+                };
+
+                #region Create Peripheral Seat
+                var productSeatOp = seatOpFactory.CreateForAdd(exgMbxConfOpCtx.Organization.Id);
+                productSeatOp.UpdatedMailboxSeat(exgMbxConfOpCtx.ProductSeatDetails.MailboxSeat.Id, productSeatOp.GetChangeTypeForMbxAdd());
+                #endregion
+
+                return Request.CreateResponse(HttpStatusCode.OK, response);
+                #endregion
             }
             catch (Exception ex)
             {
@@ -1919,10 +2014,81 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                if (!_orgTransaction.GetOrganizationDetails(organizationId).IsValidOrganization(UserDto.Id, out HttpResponseMessage errResponse))
+                var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx);
+                var exgMbxBulkOp = new ExgMailboxBulkOp(_exgMailboxTransaction, _serverTransaction, _orgTransaction, exgMbxConfOpCtx);
+                HttpResponseMessage errResponse;
+                if (exgMbxBulkOp.GetValidatedResponseForAddUserBulkMailboxes(inputDto, UserDto.Id, out errResponse))
                     return errResponse;
-                inputDto.OrganizationId = organizationId;
-                return Request.CreateResponse(HttpStatusCode.OK, _exgMailboxTransaction.UpdateExgBulkMailbox(inputDto));
+
+                var userMbxPreview = (_exgMailboxTransaction.GetExchangeBulkMailboxPreview(inputDto.RefGuid)).Result;
+
+                if (userMbxPreview.ClassNotFound("Bulk preview job request", out HttpResponseMessage httpResult))
+                    return httpResult;
+
+                var exgMbxBulkRes = new ExgMailboxBulkRes(_serverTransaction, _serverResourcesReportTransaction, _orgTransaction, exgMbxConfOpCtx);
+
+                var organizationResult = _orgTransaction.GetOrganizationById(organizationId);
+
+                var groupIds = userMbxPreview.UploadedBulkMailboxPreviews.Select(s => s.GroupId).Distinct().ToList();
+                Task<ServerResourcesUsedReportDto> updatedVmssResult = null;
+                var bulkPreReqInput = new ExchBulkPreRequisitesInput();
+
+                bulkPreReqInput.OrgDetails = organizationResult.Result;
+                if (bulkPreReqInput.OrgDetails.Id == 0)
+                    return Request.CreateResponse(HttpStatusCode.BadRequest, ModelState.FormatModelStateErrors());
+
+                bulkPreReqInput.ServerDetails = exgMbxConfOpCtx.ExServersAllDetails;
+
+                var exGrpTypes = userMbxPreview.UploadedBulkMailboxPreviews.GroupBy(s => s.GroupId).ToList();
+                for (var gType = 0; gType < exGrpTypes.Count(); gType++)
+                {
+                    var exGrpDatas = exGrpTypes[gType].ToList();
+                    var groupId = exGrpDatas.FirstOrDefault().GroupId;
+
+                    if (groupId == 0)
+                    {
+                        updatedVmssResult = exgMbxBulkRes.ComputeMailboxServerResources(bulkPreReqInput.ServerDetails.ServerDetails, exGrpDatas);
+                    }
+                    else if (exgMbxConfOpCtx.HasToAddGroupId(bulkPreReqInput.IfUserAddedGroup()))
+                    {
+                        updatedVmssResult = exgMbxBulkRes.UpdateMailboxServerResources(bulkPreReqInput.ServerDetails.ServerDetails, groupId);
+                    }
+                }
+                  
+                var srInputDto = new List<ServerResourceReportDto>();
+
+                ExecuteExchangeMailboxWfStepOperations(updatedVmssResult, userMbxPreview);
+                ExecuteExchangePublicMailboxWfStepOperations(updatedVmssResult, userMbxPreview);
+                var createdCount = 0;
+
+                foreach (var groupId in groupIds)
+                {
+                    var mbxPerviews = userMbxPreview.UploadedBulkMailboxPreviews.Where(a => a.GroupId == groupId).ToList();
+
+                    var srInputDtoSingle = new ServerResourceReportDto();
+
+                    foreach (var mbx in mbxPerviews)
+                    {
+                        if (mbx.IsValidating == false)
+                            continue;
+
+                        var tsp = exgMbxBulkRes.UpdateMailboxResourceReport(inputDto.CurrentUserId, mbx.ReferenceId, srInputDtoSingle);
+
+                        createdCount += tsp.Result.MailboxesCount;
+                    }
+
+                    if (inputDto.IsSkipVmssResUpdate == false)
+                        srInputDto.Add(srInputDtoSingle);
+                }
+
+                #region Assigning new mailbox seats
+                var productSeatOp = new OrgProductSeatsOpFactory(_orgTransaction).CreateForAdd(organizationId);
+                productSeatOp.UpdatedMailboxSeat(exgMbxConfOpCtx.ProductSeatDetails.MailboxSeat.Id, createdCount);
+                #endregion 
+
+                var response = new StatusDto { ReferenceNumber = "" };
+
+                return Request.CreateResponse(HttpStatusCode.OK, response);
             }
             catch (Exception ex)
             {
@@ -2107,13 +2273,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var result = _exgMailboxTransaction.GetAllOWAMailboxPolicies(searchDto);
+                var result = _exgMailboxTransaction.GetUserMailboxOWAPolicyPlans(searchDto, UserDto.Id);
 
-                return Request.CreateResponse(HttpStatusCode.OK, result);
+                return Request.CreateResponse(HttpStatusCode.OK, result.Result);
             }
             catch (Exception ex)
             {
-                LoggingHelper.LogError(Messages.UnableToGetMessage($"OWA mailbox policies of server role {searchDto.ServerRoleId}"), GetType().Name, ex);
+                LoggingHelper.LogError(Messages.UnableToGetMessage($"{typeof(AddOnFeatures).Name} List for product option {searchDto.ServerRoleId}, keyword {searchDto.Keyword}"), GetType().Name, ex);
                 throw ex;
             }
         }
@@ -2124,7 +2290,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var result = _exgMailboxTransaction.GetOWAPolicySetting(new DefaultExchangePolicyDto { ServerRoleId = serverRoleId, Name = policyName });
+                var result = _exgMailboxTransaction.GetExgMailboxOwaPolicyDetails(serverRoleId, policyName);
 
                 return Request.CreateResponse(HttpStatusCode.OK, result);
             }
@@ -2143,18 +2309,106 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(inputDto.MailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {inputDto.MailboxId}", out HttpResponseMessage httpResult))
+                HttpResponseMessage httpResult;
+
+                if (!GetMbxDetAndMbxServerRole(inputDto, out ExgMailboxDto mbxDetailsResult, out ServerRoleDto serverRoleSettings, out httpResult))
                     return httpResult;
 
-                var operationResult = _exgPstFileTransaction.CreateExchangePstExportRequest(inputDto);
+                if (ValidateIfMbxHasAnyPendingRequests(mbxDetailsResult, out httpResult))
+                    return httpResult;
+
+                var operationResult = CreateQueuedOpForExchMbxPstExportRequest(inputDto, mbxDetailsResult);
                 return Request.CreateResponse(HttpStatusCode.OK, operationResult);
             }
             catch (Exception ex)
             {
-                LoggingHelper.LogError($"{Messages.UnableToGetMessage($"mailbox pst eport reuest for {inputDto.MailboxId}")}.{Environment.NewLine}Error : {ex.Message}.", GetType().Name, ex);
+                LoggingHelper.LogError($"{Messages.UnableToGetMessage($"mailbox pst eport reuest for {inputDto.ExchangeMailboxId}")}.{Environment.NewLine}Error : {ex.Message}.", GetType().Name, ex);
                 throw ex;
             }
+        }
+
+        private StatusDto CreateQueuedOpForExchMbxPstExportRequest(ExchangeMailboxExportRequestDto inputDto, ExgMailboxDto mbxDetailsResult)
+        {
+            ExgMbPstFileExportDetailsDto logDetails = null;
+
+            logDetails = new ExgMbPstFileExportDetailsDto();
+
+            logDetails.ExgMailboxId = mbxDetailsResult.Id;
+
+            logDetails.LocalMachinePath = inputDto.ExportDetails.LocalMachinePath;
+            logDetails.UploadNSPathId = inputDto.ExportDetails.UploadNSPathId;
+
+            logDetails.IncludeFolders = inputDto.ExportDetails.IncludeFolders;
+            logDetails.ExcludeFolders = inputDto.ExportDetails.ExcludeFolders;
+            logDetails.IncludeOldItems = inputDto.ExportDetails.IncludeOldItems;
+            logDetails.SubFoldersData = inputDto.ExportDetails.SubFoldersList;
+
+            logDetails.CreatedOn = DateTimeOffset.Now;
+            logDetails.CreatedById = inputDto.ApiUserId;
+
+            var operationDto = CreateMbxPstExportQueuedOperation(mbxDetailsResult, logDetails);
+
+            var operationResult = _queuedOperationTx.CreateOperation(operationDto);
+
+            #region Add Hook Entry
+            var commonHookInput = new ExgCommonHookInput()
+            {
+                ReferenceType = ApplicationFeature.ExgMailbox,
+                ResourceId = inputDto.ExchangeMailboxId,
+                ReferenceNumber = operationResult.ReferenceNumber,
+                ApiUserId = inputDto.ApiUserId,
+                UserResourceId = inputDto.UserResourceId
+            };
+
+            var exgMbbxHookOp = new ExgMailboxHookOp(_exgMailboxTransaction);
+            exgMbbxHookOp.ExecuteHook(commonHookInput, AuditOperations.CreateExchangePstExportRequest, _emailHelperTx);
+            #endregion 
+
+            return operationResult;
+        }
+
+        private bool ValidateIfMbxHasAnyPendingRequests(ExgMailboxDto mbxDetailsResult, out HttpResponseMessage httpResult)
+        {
+            if (mbxDetailsResult.IsPstExportAlreadyInProgress.GetValueOrDefault())
+            {
+                string responseMessage;
+
+                responseMessage = $"PST export request {Messages.ResourceAlreadyInProgressMessage}";
+                httpResult = Request.CreateResponse(HttpStatusCode.BadRequest, responseMessage);
+                return true;
+            }
+
+            httpResult = null;
+            return false;
+        }
+
+        private bool GetMbxDetAndMbxServerRole(ExchangeMailboxExportRequestDto inputDto, out ExgMailboxDto mbxDetailsResult, out ServerRoleDto serverRoleSettings, out HttpResponseMessage httpResult)
+        {
+            serverRoleSettings = null;
+            mbxDetailsResult = _exgMailboxTransaction.GetExgMailboxDetailsAsync(inputDto.ExchangeMailboxId, UserDto.Id).Result;
+
+            if (!mbxDetailsResult.ValidateNotNullObject($" {inputDto.ExchangeMailboxId}", out httpResult))
+                return false;
+
+            serverRoleSettings = _serverTransaction.GetServerRoleSettings(mbxDetailsResult.ServerRoleId);
+
+            if (!serverRoleSettings.ValidateNotNullObject($" server role {mbxDetailsResult.ServerRoleId}", out httpResult))
+                return false;
+
+            return true;
+        }
+
+        private QueuedOperationDto CreateMbxPstExportQueuedOperation(ExgMailboxDto mbxDetailsResult, ExgMbPstFileExportDetailsDto logDetails)
+        {
+            var operationItemDc = new OperationItemDataContainer<ExgMbPstFileExportDetailsDto>();
+            operationItemDc.Data = logDetails;
+
+            var operationDto = new QueuedOperationDto();
+            operationDto.ItemSourceId = mbxDetailsResult.Id;
+            operationDto.Status = StepOperationStatus.WIP.ToString();
+            operationDto.OperationType = StepOperationTypes.MbxPstExportRequest;
+            operationDto.OperationItemDataContainer = operationItemDc;
+            return operationDto;
         }
 
         [Route("{serverRoleId:int:min(1)}/{mailboxId:int:min(1)}/pst-export")]
@@ -2163,11 +2417,32 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
+                HttpResponseMessage httpResult;
+
+                var operationsResult = new List<OperationsDto>();
+                ExchangePstRequestDetailsModel resMbxsResult = _exgPstFileTransaction.GetExgMailboxPstRequestDetails(mailboxId, ApplicationType.Exchange, GetObjectType.ExchangeMailboxPstExport).Result;
+
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
+
+                if (!mbxDetails.ValidateNotNullObject($" with Id: '{mailboxId}' for Server Role Id: {serverRoleId}", out httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _exgPstFileTransaction.GetExgMbExportReqStat(mailboxId, serverRoleId));
+                resMbxsResult.ProcessStatus = mbxDetails.IsPstExportAlreadyInProgress.GetValueOrDefault();
+                if (resMbxsResult.IsPstExportAlreadyInProgress.GetValueOrDefault())
+                {
+                    var operationResult = _queuedOperationTx.GetAllOperationsByTypeAndItemSourceId(StepOperationTypes.MbxPstExportRequest, mailboxId).Result;
+
+                    if (operationResult.IsReferenceNotNull())
+                        operationsResult = operationResult.Where(x => x.Status.ToLower() == StepOperationStatus.WIP.ToString().ToLower()).ToList();
+
+                    if (operationsResult.IsReferenceNotNull())
+                        resMbxsResult.ReferenceNumber = operationsResult.OrderBy(s => s.CreatedOn).FirstOrDefault().IsReferenceNotNull() ?
+                            operationsResult.OrderBy(s => s.CreatedOn).FirstOrDefault().ReferenceNumber : string.Empty;
+
+                    return Request.CreateResponse(HttpStatusCode.OK, resMbxsResult);
+                }
+
+                return Request.CreateResponse(HttpStatusCode.NoContent);
             }
             catch (Exception ex)
             {
@@ -2183,7 +2458,48 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                // No PST clean-up settings (network share, permissions) are kept for a server role.
+                var servrPrsSttgResult = _exgPstFileTransaction.GetExchangeServerPstPermissionSettings(serverRoleId);
+
+                if (!servrPrsSttgResult.Result.Equals(String.Empty) || !servrPrsSttgResult.IsFaulted)
+                {
+                    var srPrsSttngTxtDet = servrPrsSttgResult.Result;
+
+                    if (!srPrsSttngTxtDet.PermissionObjectValue.ValidateNotNullObject($" server settings for {serverRoleId}", out HttpResponseMessage httpResult))
+                        return httpResult;
+
+                    var expPerModel = JsonSerializerHelper.DeserializeToObject<ExchangePstPermissionDetailModel>(srPrsSttngTxtDet.PermissionObjectValue);
+
+                    var accRevToken = GenerateFileTransferToken(new FileTransferTokenDto()
+                    {
+                        NsPathLocation = expPerModel.SharedLocation,
+                        VSphereId = expPerModel.VSphereId,
+                        NetworkShareDetails = expPerModel.NetworkShareDetails,
+                        CreatedById = UserDto.Id,
+                        StepType = FileTransferStepTypes.MbxPstExportCleanUp
+                    });
+
+                    expPerModel.SrPrsDatabaseId = srPrsSttngTxtDet.Id;
+
+                    var sprfFleDtm = _serverTransaction.GetFleDtmForServerResReport(srPrsSttngTxtDet.ResourceReferenceId);
+                    if (sprfFleDtm.IsReferenceNotNull() && sprfFleDtm.IsReferenceNotNull())
+                    {
+                        var masterSrvr = _serverTransaction.GetServerRoleMasterByServerRoleId(serverRoleId);
+                        if (masterSrvr.IsReferenceNotNull())
+                            expPerModel.SharedLocation = string.Concat(masterSrvr.ServerName, "/", sprfFleDtm);
+
+                    }
+
+                    return Request.CreateResponse(HttpStatusCode.OK, new ExchangePstCleanUpDetailModel()
+                    {
+                        ResourceId = srPrsSttngTxtDet.ResourceReferenceId,
+                        ReferenceType = srPrsSttngTxtDet.ObjectKey,
+                        UploadNSPath = accRevToken.AccessToken + expPerModel.SharedLocation + expPerModel.UploadNSPath,
+                        Status = expPerModel.Status,
+                        CreatedON = srPrsSttngTxtDet.CreatedOn,
+                        CreatedBy = srPrsSttngTxtDet.CreatedById
+                    });
+                }
+
                 return Request.CreateResponse(HttpStatusCode.NoContent);
             }
             catch (Exception ex)
@@ -2202,18 +2518,77 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(inputDto.MailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {inputDto.MailboxId}", out HttpResponseMessage httpResult))
+                HttpResponseMessage httpResult;
+                ExgMailboxDto mbxDetailsResult;
+                ServerRoleDto serverRoleSettings;
+
+                mbxDetailsResult = _exgMailboxTransaction.GetExgMailboxDetailsAsync(inputDto.ExchangeMailboxId, UserDto.Id).Result;
+
+                if (!mbxDetailsResult.ValidateNotNullObject($" {inputDto.ExchangeMailboxId}", out httpResult))
                     return httpResult;
 
-                var operationResult = _exgPstFileTransaction.CreateExchangePstImportRequest(inputDto);
-                return Request.CreateResponse(HttpStatusCode.OK, operationResult);
+                serverRoleSettings = _serverTransaction.GetServerRoleSettings(mbxDetailsResult.ServerRoleId);
+
+                if (!serverRoleSettings.ValidateNotNullObject($" server role {mbxDetailsResult.ServerRoleId}", out httpResult))
+                    return httpResult;
+
+                if (ValidateIfMbxHasAnyPendingRequests(mbxDetailsResult, out httpResult))
+                    return httpResult;
+
+                var operationResult = CreateQueuedOpForExchMbxPstImportRequest(inputDto, mbxDetailsResult);
+
+                return Request.CreateResponse(HttpStatusCode.OK, new StatusDto()
+                {
+                    StatusMessage = "Exchange Mailbox PST Import" + " " + Messages.AddMessage,
+                    ReferenceNumber = operationResult.ReferenceNumber
+                });
             }
             catch (Exception ex)
             {
-                LoggingHelper.LogError($"{Messages.UnableToGetMessage($" permissions for {inputDto.MailboxId}")}.{Environment.NewLine}Error : {ex.Message}.", GetType().Name, ex);
+                LoggingHelper.LogError($"{Messages.UnableToGetMessage($" permissions for {inputDto.ExchangeMailboxId}")}.{Environment.NewLine}Error : {ex.Message}.", GetType().Name, ex);
                 throw ex;
             }
+        }
+
+        private StatusDto CreateQueuedOpForExchMbxPstImportRequest(ExchangeMailboxImportRequestDto inputDto, ExgMailboxDto mbxDetailsResult)
+        {
+            ExgMbPstFileImportDetailsDto logDetails = null;
+            logDetails = new ExgMbPstFileImportDetailsDto();
+
+            logDetails.ExgMailboxId = mbxDetailsResult.Id;
+            logDetails.LocalMachinePath = inputDto.ImportDetails.LocalMachinePath;
+            logDetails.UploadNSPath = inputDto.ImportDetails.UploadNSPath;
+
+            logDetails.IncludeOldItems = inputDto.ImportDetails.IncludeOldItems;
+
+            logDetails.CreatedOn = DateTimeOffset.Now;
+            logDetails.CreatedById = inputDto.ApiUserId;
+
+            var operationItemDc = new OperationItemDataContainer<ExgMbPstFileImportDetailsDto>();
+            operationItemDc.Data = logDetails;
+
+            var operationDto = new QueuedOperationDto();
+            operationDto.ItemSourceId = mbxDetailsResult.Id;
+            operationDto.Status = StepOperationStatus.WIP.ToString();
+            operationDto.OperationType = StepOperationTypes.MbxPstImportRequest;
+            operationDto.OperationItemDataContainer = operationItemDc;
+
+            var operationResult = _queuedOperationTx.CreateOperation(operationDto);
+
+            #region Add Hook Entry
+            var commonHookInput = new ExgCommonHookInput()
+            {
+                ReferenceType = ApplicationFeature.ExgMailbox,
+                ResourceId = inputDto.ExchangeMailboxId,
+                ReferenceNumber = operationResult.ReferenceNumber,
+                ApiUserId = inputDto.ApiUserId,
+                UserResourceId = inputDto.UserResourceId
+            };
+
+            var exgMbbxHookOp = new ExgMailboxHookOp(_exgMailboxTransaction);
+            exgMbbxHookOp.ExecuteHook(commonHookInput, AuditOperations.CreateExchangePstImportRequest, _emailHelperTx);
+            #endregion 
+            return operationResult;
         }
 
         [Route("{serverRoleId:int:min(1)}/{mailboxId:int:min(1)}/pst-import")]
@@ -2222,11 +2597,32 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
+                HttpResponseMessage httpResult;
+
+                var operationsResult = new List<OperationsDto>();
+                var resMbxsResult = _exgPstFileTransaction.GetExgMailboxPstRequestDetails(mailboxId, ApplicationType.Exchange, GetObjectType.ExchangeMailboxPstImport).Result;
+
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
+
+                if (!mbxDetails.ValidateNotNullObject($" with Id: '{mailboxId}' for Server Role Id: {serverRoleId}", out httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _exgPstFileTransaction.GetExgMbImportReqStat(mailboxId, serverRoleId));
+                resMbxsResult.ProcessStatus = mbxDetails.IsPstImportAlreadyInProgress.GetValueOrDefault();
+                if (resMbxsResult.IsPstImportAlreadyInProgress.GetValueOrDefault())
+                {
+                    var operationResult = _queuedOperationTx.GetAllOperationsByTypeAndItemSourceId(StepOperationTypes.MbxPstImportRequest, mailboxId).Result;
+
+                    if (operationResult.IsReferenceNotNull())
+                        operationsResult = operationResult.Where(x => x.Status.ToLower() == StepOperationStatus.WIP.ToString().ToLower()).ToList();
+
+                    if (operationsResult.IsReferenceNotNull())
+                        resMbxsResult.ReferenceNumber = operationsResult.OrderBy(s => s.CreatedOn).FirstOrDefault().IsReferenceNotNull() ?
+                                            operationsResult.OrderBy(s => s.CreatedOn).FirstOrDefault().ReferenceNumber : string.Empty;
+
+                    return Request.CreateResponse(HttpStatusCode.OK, resMbxsResult);
+                }
+
+                return Request.CreateResponse(HttpStatusCode.NoContent);
             }
             catch (Exception ex)
             {
@@ -2241,8 +2637,40 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                // No network shares are recorded for a server role.
-                return Request.CreateResponse(HttpStatusCode.NotFound, $"No network shared folder of server role {serverRoleId} {Messages.NotAvailableMessage}");
+                var typeNS = ApplicationType.Exchange + "-" + GetObjectType.NetworkShareDetail;
+                var nSRes = _serverTransaction.GetNetworkShareSharedFolders(serverRoleId, typeNS);
+                if (!nSRes.ValidateNotNullObject($" serverRoleId {serverRoleId} against Type {typeNS}", out HttpResponseMessage httpResult))
+                    return httpResult;
+
+                var prmSttgsRes = _exgPstFileTransaction.GetExchangeServerPstPermissionSettings(serverRoleId);
+                var exchangePstPermissionSettings = JsonSerializerHelper.DeserializeToObject<ExchangePstPermissionDetailModel>(prmSttgsRes.Result.PermissionObjectValue);
+
+                var prmSttgsResult = _exgPstFileTransaction.GetExchangeServerPstDetails(guid);
+                if (!prmSttgsResult.ValidateNotNullObject($" Guid '{prmSttgsResult}' against Type {typeof(ExchangePstPermissionDetailModel).Name}", out httpResult))
+                    return httpResult;
+
+                var nspPath = exchangePstPermissionSettings.SharedLocation + prmSttgsResult.UploadNSPath;
+                var newlySharedWinAccTkn = Convert.ToBase64String(nspPath.HexStringToByteArray());
+                LoggingHelper.LogInfo("Successfully received the TOKEN");
+
+                var fleTransferToken = GenerateFileTransferToken(new FileTransferTokenDto()
+                {
+                    NsPathLocation = prmSttgsResult.UploadNSPath,
+                    NsPathLocationGuId = prmSttgsResult.GId.ToString(),
+                    NetworkShareDetails = prmSttgsResult.NetworkShareDetails,
+                    RequestorTypeId = (int)RequestorTypes.EXCHANGE_MAILBOX_EXPORT,
+                    CreatedById = UserDto.Id,
+                    StepType = FileTransferStepTypes.MbxPstExportCleanUp
+                });
+
+                var resultDto = new NetworkSharedPathDetailsDto()
+                {
+                    Type = typeNS,
+                    AccessToken = fleTransferToken.AccessToken,
+                    NetworkSharedPath = nspPath
+                };
+
+                return Request.CreateResponse(HttpStatusCode.OK, resultDto);
             }
             catch (Exception ex)
             {
@@ -2259,11 +2687,33 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
+                HttpResponseMessage httpResult;
+                var resMbxsResult = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
+                if (!resMbxsResult.ValidateNotNullObject($" : '{mailboxId.ToString()}'", out httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _exgPstFileTransaction.CancelPSTRequest(mailboxId, pstRequestType));
+                StatusDto result = null;
+                if (resMbxsResult.IsPstExportAlreadyInProgress.GetValueOrDefault() || resMbxsResult.IsPstImportAlreadyInProgress.GetValueOrDefault())
+                {
+                    var operationResult = _queuedOperationTx.GetAllOperationsByTypeAndItemSourceId(StepOperationTypes.MbxPstExportRequest, mailboxId).Result;
+
+                    if (pstRequestType == StepOperationTypes.MbxPstImportRequest)
+                        operationResult = _queuedOperationTx.GetAllOperationsByTypeAndItemSourceId(StepOperationTypes.MbxPstImportRequest, mailboxId).Result;
+
+                    var operationsResult = operationResult.Where(x => x.Status.ToLower() == StepOperationStatus.WIP.ToString().ToLower()).ToList();
+
+                    operationsResult.ForEach(x => x.Status = StepOperationStatus.WCA.ToString());
+                    var s2Rch = ApplicationConversion.ToString(pstRequestType, resMbxsResult.ResourceId);
+                    result = _queuedOperationTx.UpdateOperation(s2Rch, mailboxId, Converter.ToJsonString(operationsResult));
+
+                    return Request.CreateResponse(HttpStatusCode.OK, result);
+                }
+
+                result = new StatusDto()
+                {
+                    StatusMessage = CommonMessages.AlreadyCompleted(pstRequestType),
+                };
+                return Request.CreateResponse(HttpStatusCode.OK, result);
             }
             catch (Exception ex)
             {
@@ -2283,15 +2733,21 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
+                HttpResponseMessage httpResult;
+
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
-                if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
+                if (!mbxDetails.ValidateNotNullObject($" : '{mailboxId.ToString()}'", out httpResult))
                     return httpResult;
 
-                object pendingOperation = opType.IndexOf("Import", StringComparison.OrdinalIgnoreCase) >= 0
-                    ? (object)_exgPstFileTransaction.GetExgMbImportReqStat(mailboxId, mbxDetails.ServerRoleId)
-                    : _exgPstFileTransaction.GetExgMbExportReqStat(mailboxId, mbxDetails.ServerRoleId);
+                var operationResult = _queuedOperationTx.GetAllOperationsByTypeAndItemSourceId(opType, mailboxId).Result;
+                var singleOps = operationResult.Where(x => x.Status.ToLower() == StepOperationStatus.WIP.ToString().ToLower())
+                    .OrderBy(s => s.CreatedOn).FirstOrDefault();
 
-                return Request.CreateResponse(HttpStatusCode.OK, new { pendingOperation });
+                if (!singleOps.ValidateNotNullObject($"Queued Operation for {mbxDetails.MailboxType}", out httpResult))
+                    return httpResult;
+                singleOps.ObjectDetails = JsonSerializerHelper.DeserializeToObject<ExchangePstRequestDetailsModel>(singleOps.ObjectDetails.ToString());
+
+                return Request.CreateResponse(HttpStatusCode.OK, new { pendingOperation = singleOps });
             }
             catch (Exception ex)
             {
@@ -2307,11 +2763,27 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
+                if (string.IsNullOrEmpty(input.AccessToken))
+                    return Request.CreateResponse(HttpStatusCode.BadRequest, $"'{nameof(input.AccessToken)}' {Messages.CannotBeEmptyMessage}");
+
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(input.MailboxId, UserDto.Id).Result;
+
                 if (!mbxDetails.ValidateNotNullObject($" {input.MailboxId}", out HttpResponseMessage httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _usrPhoTransaction.SetUserPhoto(input));
+                var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx)
+                    .Load(mbxDetails.OrganizationId, mbxDetails.Location);
+
+                var taskResult = _exgConfTransaction.SetUserPhoto(new UserPhotoDto()
+                {
+                    UserResourceGuid = mbxDetails.ResourceId,
+                    ADPasswordDecrypted = input.ADPasswordDecrypted,
+                    ADPasswordEncrypted = input.ADPasswordEncrypted,
+                    Image = input.Image,
+                    FileExtensions = input.FileExtensions
+                }, exgMbxConfOpCtx.EProvisioningContext);
+
+                return Request.CreateResponse(HttpStatusCode.OK, taskResult.Result);
             }
             catch (Exception ex)
             {
@@ -2327,10 +2799,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             try
             {
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
+
                 if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
                     return httpResult;
 
-                var taskResult = _usrPhoTransaction.GetUserPhoto(mailboxId, mbxDetails.ServerRoleId);
+                var taskResult = _usrPhoTransaction.GetUserPhoto(mbxDetails.OrganizationId,
+                    mbxDetails.ResourceId, mbxDetails.Location).Result;
 
                 return Request.CreateResponse(HttpStatusCode.OK, taskResult);
             }
@@ -2350,10 +2824,25 @@ namespace BRARENEX.Workflow.Apis.Controllers
             try
             {
                 var mbxDetails = _exgMailboxTransaction.GetExgMailboxDetailsAsync(mailboxId, UserDto.Id).Result;
+
                 if (!mbxDetails.ValidateNotNullObject($" {mailboxId}", out HttpResponseMessage httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, _usrPhoTransaction.RemoveUserPhoto(mailboxId, mbxDetails.ServerRoleId));
+                var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx)
+                    .Load(mbxDetails.OrganizationId, mbxDetails.Location);
+                var taskResult = _exgConfTransaction.RemoveUserPhoto(new UserPhotoDetailDto()
+                {
+                    UserResourceGuid = mbxDetails.ResourceId
+                }, exgMbxConfOpCtx.EProvisioningContext);
+
+                taskResult = _exgConfTransaction.RemoveUserPhoto(new UserPhotoDetailDto()
+                {
+                    UserResourceGuid = "",
+                    OldAdPropertyValue = mbxDetails.ResourceId,
+                    GroupName = Role.EXCHANGE_MAILBOX_USER_PHOTO_ROLETYPE
+                }, exgMbxConfOpCtx.EProvisioningContext);
+
+                return Request.CreateResponse(HttpStatusCode.OK, taskResult.Result);
             }
             catch (Exception ex)
             {
@@ -2434,7 +2923,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 var exgMbxConfOpCtx = new ExgConfigurationOpContext(_exgConfTransaction, _queuedOperationTx)
                     .Load(mbxDetails.OrganizationId, mbxDetails.Location);
 
-                var taskResult = _exgMailboxTransaction.UpdateAccountExpiryDate(accountExpiryDateDto);
+                var taskResult = _exgConfTransaction.UpdateAccountExpiryDate(new ExchangeMailboxDetailsDto()
+                {
+                    ResourceId = mbxDetails.ResourceId,
+                    AccountExpiryDate = accountExpiryDateDto.AccountExpiryDate,
+                    IsAccntExpirySet = accountExpiryDateDto.IsAccntExpirySet
+                }, exgMbxConfOpCtx);
 
                 #region Add Hook Entry
                 var commonHookInput = new ExgCommonHookInput()
@@ -2510,7 +3004,24 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (res.IsErrorResponse(out httpResult))
                     return httpResult;
 
-                return Request.CreateResponse(HttpStatusCode.OK, res.Mailbox);
+                return Request.CreateResponse(HttpStatusCode.OK, new EmailSignatureDto
+                {
+                    DefaultSenderOption = ((SendSignature)res.Mailbox.SendSignature).ToString(),
+                    IsActive = res.Mailbox.SendSignature == 1 ? false : true,
+                    IsMailboxLevel = res.Mailbox.SendSignature == 4 ? false : true,
+                    MailBoxLeveIsDefault = res.Mailbox.SendSignature == 2 ? true : false,
+                    NewAndReplySignatureDetails = new System.Collections.Generic.List<SingatureDetail>
+                    {
+                        new SingatureDetail {
+                            IsDefault = res.Mailbox.SendSignature == 3 ? true : false,
+                            NewMailSignature = res.Mailbox.UseNewSignature,
+                            NewMailSignatureText = res.Mailbox.NewSignature,
+                            ReplyMailSignature = res.Mailbox.UseReplySignatrure,
+                            ReplyMailSignatureText = res.Mailbox.ReplySignature}
+                    },
+                    UseHtmlSignature = res.Mailbox.UseHtmlSignature,
+                    UseReceivedSignatureForReply = res.Mailbox.UseReceivedSignatureForReply
+                });
             }
             catch (Exception ex)
             {

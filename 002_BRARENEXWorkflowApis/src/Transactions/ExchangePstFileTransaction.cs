@@ -69,5 +69,20 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }), HttpStatusCode.NotFound);
             return ExgMailboxTransaction.Ok(new StatusDto(), pstRequestType + " request cancelled");
         }
+
+        /// <summary>Whether an export or import request of the mailbox is still queued or running (the queued PST operations of the mailbox).</summary>
+        public System.Threading.Tasks.Task<ExchangePstRequestDetailsModel> GetExgMailboxPstRequestDetails(int mailboxId, string applicationType, string objectType)
+        {
+            var export = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailboxId, Commands.OperationExecution.StepOperationTypes.MbxPstExportRequest);
+            var import = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailboxId, Commands.OperationExecution.StepOperationTypes.MbxPstImportRequest);
+            return System.Threading.Tasks.Task.FromResult(ExgMailboxTransaction.Ok(new ExchangePstRequestDetailsModel { IsPstExportAlreadyInProgress = export, IsPstImportAlreadyInProgress = import }, objectType));
+        }
+
+        /// <summary>The PST permission settings of the server role; none are kept here, so the settings hold no value.</summary>
+        public System.Threading.Tasks.Task<ExchangePstPermissionSettingDto> GetExchangeServerPstPermissionSettings(int serverRoleId) =>
+            System.Threading.Tasks.Task.FromResult(new ExchangePstPermissionSettingDto());
+
+        /// <summary>The PST share of a request; none are kept here.</summary>
+        public ExchangeServerPstDetailsDto GetExchangeServerPstDetails(System.Guid guid) => null;
     }
 }

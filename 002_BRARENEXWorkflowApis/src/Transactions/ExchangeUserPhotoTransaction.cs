@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -61,6 +62,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             ExgConfTransaction.Check(Mailboxes.Exchange(Mailboxes.Row(mailboxId).ServerRoleId).RemoveUserPhoto(Photo(mailboxId)), HttpStatusCode.NotFound);
             return Transactions.ExgMailboxTransaction.Ok(new StatusDto(), "photo removed");
+        }
+
+        /// <summary>The photo of the organization's mailbox whose identity on the server is resourceId; null when it has none.</summary>
+        public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location)
+        {
+            var mailbox = Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
+                ?? throw Transactions.ExgConfTransaction.Refusal(HttpStatusCode.NotFound, "mailbox not found");
+            return System.Threading.Tasks.Task.FromResult(GetUserPhoto(mailbox.Id, mailbox.ServerRoleId));
         }
     }
 }

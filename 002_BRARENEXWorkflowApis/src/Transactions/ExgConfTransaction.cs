@@ -618,6 +618,40 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 throw Refusal(refusal, status == null ? "the Exchange server did not answer" : string.Join("; ", status.Errors ?? new List<string>()));
         }
 
+        #region A mailbox user's settings
+
+        private ExgMailboxTransaction Mailboxes => new ExgMailboxTransaction(_logger, nameof(ExgMailboxTransaction)) { Endpoints = Endpoints };
+
+        /// <summary>The mailbox of the organization whose identity on the server is resourceId.</summary>
+        private ExgMailboxDto MailboxOf(int organizationId, string resourceId) =>
+            Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
+            ?? throw Refusal(HttpStatusCode.NotFound, "mailbox not found");
+
+        public StatusDto ChangeUserMailboxPassword(ExchangeUserPasswordChangeDto input, int apiUserId, Commands.Infrastructure.ExgConfigurationOpContext context) =>
+            Mailboxes.ChangeUserMailboxPassword(new UserMailboxPasswordDto { MailboxId = input.MailboxId, Password = input.NewPassword, ResourceId = input.ResourceId, MustChangePasswordOnNextLogon = input.MustChangePasswordOnNextLogon, DisablePasswordResetPolicy = input.DisablePasswordResetPolicy });
+
+        public System.Threading.Tasks.Task<ExchangeBulkUserListDto> CheckBulkMailboxFeasibility(ExchangeRecipientListDto input, Commands.Infrastructure.ExchangeProvisioningContext context) =>
+            System.Threading.Tasks.Task.FromResult(Mailboxes.CheckBulkMailboxFeasibility(input));
+
+        /// <summary>Sets the photo (Image, Base64) of the user's mailbox on its server.</summary>
+        public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> SetUserPhoto(UserPhotoDto input, Commands.Infrastructure.ExchangeProvisioningContext context) =>
+            System.Threading.Tasks.Task.FromResult(new ExchangeUserPhotoTransaction(_logger, nameof(ExchangeUserPhotoTransaction)) { Endpoints = Endpoints }
+                .SetUserPhoto(new ExchangeMailboxUserPhotoDto { MailboxId = MailboxOf(context.OrganizationId, input.UserResourceGuid).Id, PictuureBytes = Convert.FromBase64String(input.Image ?? "") }));
+
+        /// <summary>Removes the user's photo; the photo group's entry of a user (GroupName) is not kept here, so there is none to remove.</summary>
+        public System.Threading.Tasks.Task<StatusDto> RemoveUserPhoto(UserPhotoDetailDto input, Commands.Infrastructure.ExchangeProvisioningContext context)
+        {
+            if (!string.IsNullOrEmpty(input.GroupName))
+                return System.Threading.Tasks.Task.FromResult(Ok("no photo group entry is kept"));
+            var mailbox = MailboxOf(context.OrganizationId, input.UserResourceGuid);
+            return System.Threading.Tasks.Task.FromResult(new ExchangeUserPhotoTransaction(_logger, nameof(ExchangeUserPhotoTransaction)) { Endpoints = Endpoints }.RemoveUserPhoto(mailbox.Id, mailbox.ServerRoleId));
+        }
+
+        public StatusDto UpdateAccountExpiryDate(ExchangeMailboxDetailsDto input, Commands.Infrastructure.ExgConfigurationOpContext context) =>
+            Mailboxes.UpdateAccountExpiryDate(new ExchangeUpdateAccountExpiryDateDto { MailboxId = MailboxOf(context.EProvisioningContext.OrganizationId, input.ResourceId).Id, AccountExpiryDate = input.AccountExpiryDate, IsAccntExpirySet = input.IsAccntExpirySet });
+
+        #endregion
+
         internal static HttpResponseException Refusal(HttpStatusCode code, string message) =>
             new HttpResponseException(new HttpResponseMessage(code)
             {

@@ -151,7 +151,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 var row = uow.Repository<ExgMailbox>().Get(exgMailboxId);
                 var reached = row != null && Reaches(uow, apiUserId, row.OrganizationId);
                 scope.Complete();
-                return Task.FromResult(reached ? ToDto(row, null) : null);
+                var mailbox = reached ? ToDto(row, null) : null;
+                if (mailbox != null)
+                {
+                    mailbox.IsPstExportAlreadyInProgress = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailbox.Id, Commands.OperationExecution.StepOperationTypes.MbxPstExportRequest);
+                    mailbox.IsPstImportAlreadyInProgress = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailbox.Id, Commands.OperationExecution.StepOperationTypes.MbxPstImportRequest);
+                }
+                return Task.FromResult(mailbox);
             }
         }
 
@@ -165,6 +171,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return Task.FromResult(reached ? GetAllExgMailboxes(searchDetails) : Ok(new ExgMailboxesDto { Mailboxes = new List<ExgMailboxDto>() }, null));
             }
         }
+
+        /// <summary>The mailbox, or null when there is none.</summary>
+        public Task<ExgMailboxDto> GetMailboxDetails(int exgMailboxId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = new UnitOfWork().Repository<ExgMailbox>().Get(exgMailboxId);
+                scope.Complete();
+                return Task.FromResult(row == null ? null : ToDto(row, null));
+            }
+        }
+
+        /// <summary>A previewed bulk upload; none are recorded here (nothing previews an upload), so there is none.</summary>
+        public Task<ExgBulkMailboxPreviewDto> GetExchangeBulkMailboxPreview(string referenceGuid) => Task.FromResult<ExgBulkMailboxPreviewDto>(null);
+
+        public Task<OWAMailboxPolicyListDto> GetUserMailboxOWAPolicyPlans(ExchangePolicySearchDto searchDto, int apiUserId) => Task.FromResult(GetAllOWAMailboxPolicies(searchDto));
+
+        public OWAMailboxPolicyDto GetExgMailboxOwaPolicyDetails(int serverRoleId, string policyName) =>
+            GetOWAPolicySetting(new DefaultExchangePolicyDto { ServerRoleId = serverRoleId, Name = policyName });
 
         internal static bool Reaches(int apiUserId, int organizationId)
         {
@@ -526,7 +551,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 try
                 {
-                    var added = AddExgMailbox(new ExgAddMailboxDto { OrganizationId = inputDto.OrganizationId, DisplayName = mailbox.DisplayName, FirstName = mailbox.FirstName, LastName = mailbox.LastName, UserName = mailbox.UserName, DomainName = mailbox.DomainName, Password = mailbox.Password, MailboxSize = mailbox.MailboxSize, ApiUserId = inputDto.ApiUserId }, serverRoleDetails);
+                    var added = AddExgMailbox(new ExgAddMailboxDto { OrganizationId = inputDto.OrganizationId, DisplayName = mailbox.DisplayName, FirstName = mailbox.FirstName, LastName = mailbox.LastName, UserName = mailbox.UserName, DomainName = mailbox.DomainName, Password = mailbox.Password, MailboxSize = mailbox.MailboxSize, MailboxType = mailbox.MailboxType, ApiUserId = inputDto.ApiUserId }, serverRoleDetails);
                     mailbox.Id = added.Id;
                     mailbox.Success = true;
                 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Formatting;
@@ -19,20 +21,37 @@ namespace BRARENEX.Workflow.Apis.Commands.Infrastructure
         {
         }
 
-        public Organization OrgDetails { get; private set; } = new Organization();
-        public Organization Organization => OrgDetails;
+        public OrganizationContext OrgDetails { get; private set; } = new OrganizationContext();
+        public OrganizationContext Organization => OrgDetails;
         public ExchangeProvisioningContext EProvisioningContext { get; } = new ExchangeProvisioningContext();
+        /// <summary>The Exchange server of the organization's server role.</summary>
+        public ExchangeServerContext DefaultServer { get; private set; } = new ExchangeServerContext();
+        public ExchangeServersContext ExServersAllDetails => new ExchangeServersContext { ServerDetails = new List<ExchangeServerContext> { DefaultServer } };
+        /// <summary>No product seats are kept for an organization here (see OrgProductSeatsOpFactory).</summary>
+        public ProductSeatContext ProductSeatDetails { get; } = new ProductSeatContext();
+        public Models.UserPermissions.ExchangeRoleEntitlementsDto ExchRoleEntsOps { get; } = new Models.UserPermissions.ExchangeRoleEntitlementsDto();
         public ExchangeUserOps ExchUserOps { get; } = new ExchangeUserOps();
 
         public ExgConfigurationOpContext Load(int organizationId, string location)
         {
             using (var scope = new UnitOfWorkScope())
             {
-                OrgDetails = new UnitOfWork().Repository<Organization>().Get(organizationId) ?? OrgDetails;
+                var uow = new UnitOfWork();
+                var org = uow.Repository<Organization>().Get(organizationId);
+                if (org != null)
+                {
+                    OrgDetails = new OrganizationContext { Id = org.Id, Name = org.SystemName, ServerRoleId = org.ServerRoleId };
+                    EProvisioningContext.Domain = org.DefaultDomain;
+                    EProvisioningContext.ScopedOu = org.OuPath;
+                    var role = uow.Repository<ServerRoleSetting>().FirstOrDefault(x => x.ServerRoleId == org.ServerRoleId);
+                    var server = role == null ? null : uow.Repository<Server>().Get(role.ServerId);
+                    if (server != null)
+                        DefaultServer = new ExchangeServerContext { Id = server.Id, ServerRoleId = org.ServerRoleId, Location = server.Ip };
+                }
                 scope.Complete();
+                EProvisioningContext.OrganizationId = OrgDetails.Id;
+                EProvisioningContext.OrgUnitPath = location ?? org?.OuPath;
             }
-            EProvisioningContext.OrganizationId = OrgDetails.Id;
-            EProvisioningContext.OrgUnitPath = location ?? OrgDetails.OuPath;
             return this;
         }
 
@@ -47,6 +66,12 @@ namespace BRARENEX.Workflow.Apis.Commands.Infrastructure
             }
             return Load(organizationId, null);
         }
+
+        /// <summary>No mailbox licences are sold apart from the organization's plan.</summary>
+        public bool RequiresLicense() => false;
+
+        /// <summary>A group's mailbox resources are added to the server's report only when a group was added by the user.</summary>
+        public bool HasToAddGroupId(bool userAddedGroup) => userAddedGroup;
 
         internal bool Refuses(bool refused, string message, out HttpResponseMessage response) => Refuse(refused, HttpStatusCode.BadRequest, message, out response);
 
@@ -69,5 +94,32 @@ namespace BRARENEX.Workflow.Apis.Commands.Infrastructure
     {
         public int OrganizationId { get; set; }
         public string OrgUnitPath { get; set; }
+        public string Domain { get; set; }
+        public string ScopedOu { get; set; }
+    }
+
+    public class OrganizationContext
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public int ServerRoleId { get; set; }
+    }
+
+    public class ExchangeServerContext
+    {
+        public int Id { get; set; }
+        public int ServerRoleId { get; set; }
+        public string Location { get; set; }
+    }
+
+    public class ExchangeServersContext
+    {
+        public List<ExchangeServerContext> ServerDetails { get; set; }
+    }
+
+    public class ProductSeatContext
+    {
+        public ProductSeatContext MailboxSeat => this;
+        public int Id { get; set; }
     }
 }

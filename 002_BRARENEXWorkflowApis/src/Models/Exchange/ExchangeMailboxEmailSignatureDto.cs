@@ -15,6 +15,15 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         [NonZero]
         public int MailBoxId { get; set; }
 
+        /// <summary>Which signature is sent (SendSignature); the new-mail and reply signatures are SignatureHTML when AutoAdd and AutoAddOnReply.</summary>
+        public int SendSignature => string.IsNullOrEmpty(SignatureHTML) ? (int)Commands.OperationExecution.SendSignature.None : (int)Commands.OperationExecution.SendSignature.MailboxDefault;
+        public bool UseNewSignature => AutoAdd;
+        public string NewSignature => SignatureHTML;
+        public bool UseReplySignatrure => AutoAddOnReply;
+        public string ReplySignature => SignatureHTML;
+        public bool UseHtmlSignature => true;
+        public bool UseReceivedSignatureForReply => false;
+
         /// <summary>MailBoxId under the name the mailbox jobs read.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int MailboxId { get => MailBoxId; set => MailBoxId = value; }

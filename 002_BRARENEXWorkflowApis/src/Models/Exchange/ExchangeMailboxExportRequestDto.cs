@@ -24,5 +24,23 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
 
         [Required]
         public int ServerRoleId { get; set; }
+
+        /// <summary>MailboxId under the name the mailbox jobs read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ExchangeMailboxId { get => MailboxId; set => MailboxId = value; }
+        public ExchangeMailboxExportDetailsDto ExportDetails { get; set; } = new ExchangeMailboxExportDetailsDto();
+        public int ApiUserId { get; set; }
+        public string UserResourceId { get; set; }
+    }
+
+    /// <summary>Where the PST file is exported to and which folders go into it.</summary>
+    public class ExchangeMailboxExportDetailsDto
+    {
+        public string LocalMachinePath { get; set; }
+        public int UploadNSPathId { get; set; }
+        public string IncludeFolders { get; set; }
+        public string ExcludeFolders { get; set; }
+        public bool IncludeOldItems { get; set; }
+        public string SubFoldersList { get; set; }
     }
 }

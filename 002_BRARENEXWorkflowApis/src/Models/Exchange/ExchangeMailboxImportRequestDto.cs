@@ -25,5 +25,20 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
 
         [Required]
         public int ServerRoleId { get; set; }
+
+        /// <summary>MailboxId under the name the mailbox jobs read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ExchangeMailboxId { get => MailboxId; set => MailboxId = value; }
+        public ExchangeMailboxImportDetailsDto ImportDetails { get; set; } = new ExchangeMailboxImportDetailsDto();
+        public int ApiUserId { get; set; }
+        public string UserResourceId { get; set; }
+    }
+
+    /// <summary>Where the PST file to import is.</summary>
+    public class ExchangeMailboxImportDetailsDto
+    {
+        public string LocalMachinePath { get; set; }
+        public string UploadNSPath { get; set; }
+        public bool IncludeOldItems { get; set; }
     }
 }

@@ -19,6 +19,12 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         [Required]
         public int MailboxId { get; set; }
 
+        public string AccessToken { get; set; }
+        public string ADPasswordDecrypted { get; set; }
+        public string ADPasswordEncrypted { get; set; }
+        public string Image { get; set; }
+        public string FileExtensions { get; set; }
+
         #endregion
     }
 }

@@ -16,5 +16,19 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         /// </summary>
         [IgnoreDataMember]
         public int ApiUserId { get; set; }
+        public string OrganizationName { get; set; }
+        public string MailboxType { get; set; }
+        public bool? SendWelcomeEmail { get; set; }
+        public bool HideFromAddressList { get; set; }
+        /// <summary>The mailboxes of the uploaded CSV, one a row.</summary>
+        public IList<ExgBulkMailboxDto> CsvUploadDetail { get; set; }
+        public bool IsInPlaceHoldEnabled { get; set; }
+        public bool DisplayCountryInfo { get; set; }
+        public bool DisableMapiOptions { get; set; }
+        public string OwaPolicy { get; set; }
+        public bool DisablePasswordResetPolicy { get; set; }
+        public bool RequirePasswordChangeOnLogon { get; set; }
+        public string TemplateBasedExtractPstsPath { get; set; }
+        public string SharedMailbox { get; set; }
     }
 }

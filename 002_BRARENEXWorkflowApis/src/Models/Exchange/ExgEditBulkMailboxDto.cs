@@ -50,5 +50,9 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public bool OWAEnabled { get; set; }
         public string OWAPolicyName { get; set; }
         public string ASyncPolicyName { get; set; }
+        /// <summary>The reference of the bulk preview job whose mailboxes are created.</summary>
+        public string RefGuid { get; set; }
+        public int CurrentUserId { get; set; }
+        public bool IsSkipVmssResUpdate { get; set; }
     }
 }

@@ -45,6 +45,12 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         /// <summary>-1 or 2 when the mailbox is deleted; a recorded mailbox is not (deleted ones are dropped).</summary>
         [JsonIgnore]
         public int MailboxStatus { get; set; }
+
+        /// <summary>Whether a PST export or import request of the mailbox is still queued or running.</summary>
+        [JsonIgnore]
+        public bool? IsPstExportAlreadyInProgress { get; set; }
+        [JsonIgnore]
+        public bool? IsPstImportAlreadyInProgress { get; set; }
     }
 
     public class ExgMailboxesDto : StatusDto

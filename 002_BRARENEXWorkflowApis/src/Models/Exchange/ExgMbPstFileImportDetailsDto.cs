@@ -9,5 +9,11 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
     public class ExgMbPstFileImportDetailsDto
     {
         public string RequestNameGuid { get; set; }
+        public int ExgMailboxId { get; set; }
+        public string LocalMachinePath { get; set; }
+        public string UploadNSPath { get; set; }
+        public bool IncludeOldItems { get; set; }
+        public System.DateTimeOffset CreatedOn { get; set; }
+        public int CreatedById { get; set; }
     }
 }

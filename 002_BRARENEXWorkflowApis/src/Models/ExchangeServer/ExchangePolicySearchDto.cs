@@ -7,6 +7,8 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     {
         public int ServerRoleId { get; set; }
 
+        public string Keyword { get; set; }
+
         public int UserId { get; set; }
 
         public bool SyncPolicies { get; set; }

@@ -11,6 +11,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
 
         public int MailboxId { get; set; }
 
+        /// <summary>MailboxId under the name the bulk feasibility check reads, with the type of the mailbox.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int mailboxId { get => MailboxId; set => MailboxId = value; }
+        public string MailboxType { get; set; }
+
         public int PublicFolderId { get; set; }
 
         /// <summary>

@@ -11,6 +11,10 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
     public class OrganizationDto : StatusDto
     {
         public int OrganizationId { get; set; }
+
+        /// <summary>OrganizationId under the name the mailbox jobs read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id => OrganizationId;
         [Required]
         [RegularExpression(@"^[A-Za-z0-9][A-Za-z0-9._-]*$")]
         public string SystemName { get; set; }

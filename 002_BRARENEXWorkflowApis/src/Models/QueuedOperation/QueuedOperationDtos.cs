@@ -21,6 +21,10 @@ namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
         public string Log { get; set; }
         public DateTime DateQueuedUtc { get; set; }
         public List<OperationDto> Operations { get; set; }
+
+        /// <summary>The data of the operation (its Data as JSON when it is saved).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public object OperationItemDataContainer { get; set; }
     }
 
     /// <summary>One step of a queued operation.</summary>
@@ -37,6 +41,9 @@ namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
     {
         public int QueuedOperationId { get; set; }
         public List<OperationDto> Operations { get; set; }
+        public string Status { get; set; }
+        public DateTime CreatedOn { get; set; }
+        public object ObjectDetails { get; set; }
     }
 
     public class QueuedOperationsDto : StatusDto

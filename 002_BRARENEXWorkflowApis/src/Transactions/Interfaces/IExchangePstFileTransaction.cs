@@ -26,5 +26,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         StatusDto CancelPSTRequest(int mailboxId, string pstRequestType);
 
+        System.Threading.Tasks.Task<ExchangePstRequestDetailsModel> GetExgMailboxPstRequestDetails(int mailboxId, string applicationType, string objectType);
+
+        System.Threading.Tasks.Task<ExchangePstPermissionSettingDto> GetExchangeServerPstPermissionSettings(int serverRoleId);
+
+        ExchangeServerPstDetailsDto GetExchangeServerPstDetails(System.Guid guid);
+
     }
 }

@@ -12,5 +12,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ExchangeMailboxUserPhotoDto SetUserPhoto(ExchangeMailboxUserPhotoDto dto);
         ExchangeMailboxUserPhotoDto GetUserPhoto(int mailboxId, int serverRoleId);
         StatusDto RemoveUserPhoto(int mailboxId, int serverRoleId);
+        System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location);
     }
 }

@@ -258,5 +258,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto AssignMailBoxDatabasesToPool(int apiUserId, int serverRoleId, int mailboxDatabasePoolId, ExgAssignMailboxDatabaseToPoolDto input);
         StatusDto DeleteExchngeMbdbPool(int apiUserId, int mailboxDatabasePoolId);
         #endregion
+
+        #region A mailbox user's settings (by the mailbox's identity in the organization)
+        StatusDto ChangeUserMailboxPassword(ExchangeUserPasswordChangeDto input, int apiUserId, Commands.Infrastructure.ExgConfigurationOpContext context);
+        System.Threading.Tasks.Task<ExchangeBulkUserListDto> CheckBulkMailboxFeasibility(ExchangeRecipientListDto input, Commands.Infrastructure.ExchangeProvisioningContext context);
+        System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> SetUserPhoto(UserPhotoDto input, Commands.Infrastructure.ExchangeProvisioningContext context);
+        System.Threading.Tasks.Task<StatusDto> RemoveUserPhoto(UserPhotoDetailDto input, Commands.Infrastructure.ExchangeProvisioningContext context);
+        StatusDto UpdateAccountExpiryDate(ExchangeMailboxDetailsDto input, Commands.Infrastructure.ExgConfigurationOpContext context);
+        #endregion
     }
 }

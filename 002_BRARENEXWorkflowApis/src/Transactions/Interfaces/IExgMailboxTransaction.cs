@@ -30,6 +30,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ExgMailboxDto SetMailboxStatus(int exgMailboxId, bool enabled);
         System.Threading.Tasks.Task<ExgMailboxDto> GetExgMailboxDetailsAsync(int exgMailboxId, int apiUserId);
         System.Threading.Tasks.Task<ExgMailboxesDto> GetAllExgMailboxsAsync(int apiUserId, ExgMailboxSearchDto searchDetails);
+        System.Threading.Tasks.Task<ExgMailboxDto> GetMailboxDetails(int exgMailboxId);
+        System.Threading.Tasks.Task<ExgBulkMailboxPreviewDto> GetExchangeBulkMailboxPreview(string referenceGuid);
+        System.Threading.Tasks.Task<OWAMailboxPolicyListDto> GetUserMailboxOWAPolicyPlans(ExchangePolicySearchDto searchDto, int apiUserId);
+        OWAMailboxPolicyDto GetExgMailboxOwaPolicyDetails(int serverRoleId, string policyName);
 
         //Archive Mailbox Settings
         ExchangeArchiveMailboxDto AddArchiveMailbox(CreateArchiveMailboxDto arcMbxDet);
