@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using BRARENEX.Common.Constants;
 using BRARENEX.Web.Controllers;
+using BRARENEX.Web.Models.CloudVirtualization;
 using BRARENEX.Web.Models.Virtualization;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -15,6 +16,7 @@ namespace BRARENEX.Tests
     public class VirtualizationPagesTests : IDisposable
     {
         private readonly MacAddressPage _page = WebPage.Create<MacAddressPage>();
+        private readonly AzureOsTemplatesPage _azurePage = WebPage.Create<AzureOsTemplatesPage>();
         private readonly FakeApi _api;
 
         public VirtualizationPagesTests()
@@ -22,6 +24,8 @@ namespace BRARENEX.Tests
             _api = new FakeApi(_page, (route, body) =>
                 route == "GET /virtualization/mac-addresses" ? (200, "{\"MacAddresses\":[{\"MacAddressId\":4,\"MACAddress\":\"00-15-5D-01-02-03\",\"ServerId\":2}],\"TotalRecords\":1}")
                 : route == "POST /virtualization/mac-addresses" ? (200, "{\"MacAddressId\":5}")
+                : route == "GET /msazure/os-templates" ? (200, "{\"CloudOsTemplates\":[{\"CloudOsTemplateId\":3,\"DisplayName\":\"Ubuntu 22.04\",\"CloudOsTemplateName\":\"Canonical:ubuntu\"}],\"TotalRecords\":1}")
+                : route == "POST /msazure/os-templates" ? (200, "\"Success\"")
                 : ((int, string)?)null);
         }
 
@@ -56,5 +60,35 @@ namespace BRARENEX.Tests
             Assert.Equal(CoreMessages.AlreadyExists, _page.Add("00-15-5d-01-02-03"));
             Assert.Single(_api.Bodies("POST"));
         }
-    }
+    
+        /// <summary>AzureOsTemplatesController's actions in a signed-in session, made in the web domain.</summary>
+        public class AzureOsTemplatesPage : WebPage
+        {
+            public string Listed()
+            {
+                var model = (CloudOsTemplatesModel)SignedIn(new AzureOsTemplatesController()).ListOsTemplates(new CloudOsTemplateSearchModel { PageSize = 50, CurrentPage = 1 }).Model;
+                return string.Join("\n", model.CloudOsTemplates.Select(x => x.DisplayName + " " + x.CloudOsTemplateName));
+            }
+
+            /// <summary>Posts the add form; gives the message the page shows next.</summary>
+            public string Add(string displayName, string image)
+            {
+                var controller = SignedIn(new AzureOsTemplatesController());
+                controller.AddOsTemplate(new CloudOsTemplateModel { DisplayName = displayName, CloudOsTemplateName = image, OsType = "Linux" });
+                return ((CustomMessage)controller.TempData[R.Default.CustomMessage]).Message;
+            }
+        }
+
+        [Fact]
+        public void The_azure_os_templates_page_lists_the_templates_and_adds_a_new_one_but_not_an_image_already_recorded()
+        {
+            Assert.Equal("Ubuntu 22.04 Canonical:ubuntu", _azurePage.Listed());
+
+            Assert.Equal(CoreMessages.SavedSuccessfully, _azurePage.Add("Debian 12", "Debian:debian-12"));
+            Assert.Equal("Debian:debian-12", (string)JObject.Parse(Assert.Single(_api.Bodies("POST")))["CloudOsTemplateName"]);
+
+            Assert.Equal(CoreMessages.AlreadyExists, _azurePage.Add("Ubuntu again", "Canonical:ubuntu"));
+            Assert.Single(_api.Bodies("POST"));
+        }
+}
 }

@@ -10,6 +10,7 @@ using ModelC = BRARENEX.Web.Models.CloudVirtualization;
 using BRARENEX.Web.Common.JqGrid;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
+using BRARENEX.Web.Common.Helpers;
 
 namespace BRARENEX.Web.Controllers
 {
