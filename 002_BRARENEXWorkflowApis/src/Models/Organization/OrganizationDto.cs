@@ -15,6 +15,8 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         /// <summary>OrganizationId under the name the mailbox jobs read.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int Id => OrganizationId;
+        /// <summary>The server holding the organization's role.</summary>
+        public int CurrentExchangeServerId { get; set; }
         [Required]
         [RegularExpression(@"^[A-Za-z0-9][A-Za-z0-9._-]*$")]
         public string SystemName { get; set; }
