@@ -29,6 +29,7 @@ namespace BRARENEX.Tests
                 : route == "GET /active-directory/organizations/7/objects" ? (200, "{\"OrganizationObjects\":[{\"Name\":\"jane\",\"DistinguishedName\":\"CN=jane,OU=acme\",\"ObjectType\":\"user\",\"Enabled\":true},"
                                                               + "{\"Name\":\"staff\",\"DistinguishedName\":\"CN=staff,OU=acme\",\"ObjectType\":\"group\"}],\"Success\":true}")
                 : route == "GET /organizations/7" ? (200, "{\"OrganizationId\":7,\"ParentId\":0,\"DisplayName\":\"Acme\",\"OrganizationType\":\"ActiveDirectory\",\"OuPath\":\"OU=acme\"}")
+                : route == "DELETE /organizations/7/active-directory" ? (200, "{\"Success\":true,\"Message\":\"Deleted\"}")
                 : route != "POST /organizations/active-directory" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["SystemName"] == "acme" ? (409, "{\"Code\":\"409\",\"Success\":false,\"Message\":\"An organization named acme already exists\"}")
                 : (200, "{\"OrganizationId\":9,\"SystemName\":\"globex\",\"Success\":true}"));
@@ -62,6 +63,14 @@ namespace BRARENEX.Tests
                 return string.Join("\n", ((List<ActiveDirectoryListingModel>)result.Model).Select(o => o.Name + " " + o.ObjectClass));
             }
 
+            /// <summary>Deletes the organization; gives the message the next page shows.</summary>
+            public string DeleteOrganization(int organizationId)
+            {
+                var controller = SignedIn(new ActiveDirectoryController());
+                controller.DeleteOrganization(organizationId);
+                return (string)controller.TempData["ConfirmationMessage"];
+            }
+
             /// <summary>Posts the add form; gives the answer's Success and the message the next page shows.</summary>
             public string AddOrganization(string name)
             {
@@ -83,6 +92,9 @@ namespace BRARENEX.Tests
             Assert.Equal("globex", (string)posted["SystemName"]);
 
             Assert.Equal("False Error: An organization named acme already exists", _page.AddOrganization("acme"));
+
+            Assert.Equal("The organization was deleted.", _page.DeleteOrganization(7));
+            Assert.Contains(_api.Requests, r => r.StartsWith("DELETE /organizations/7/active-directory "));
         }
     }
 }

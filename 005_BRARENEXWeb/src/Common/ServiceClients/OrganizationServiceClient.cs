@@ -19,19 +19,19 @@ namespace BRARENEX.Web.Common.ServiceClients
             // Concatenating "this" writes the class's ToString() into the log, which is the type
             // name unless overridden.
             LogHelper.Debug("Invoked GetAllExchangeOrganizations method in" + this + " class");
-            return GetDetails<OrganizationsModel, OrganizationsModel>("Organization/GetExchangeOrganizations", orgSearch);
+            return GetDetails<OrganizationsModel, OrganizationsModel>("GET organizations/exchange", orgSearch);
         }
 
         public OrganizationModel AddOrganizations(OrganizationModel orgData)
         {
             LogHelper.Debug("Invoked AddOrganizations method in" + this + " class");
-            return GetDetails<OrganizationsModel, OrganizationModel>("Organization/AddOrganizations", orgData);
+            return GetDetails<OrganizationsModel, OrganizationModel>("POST organizations/exchange", orgData);
         }
 
         public StatusModel DeleteOrganization(int organizationId)
         {
             LogHelper.Debug("Invoked DeleteOrganization method in" + this + " class");
-            return GetDetails<OrganizationsModel, StatusModel>("Organization/DeleteOrganization?organizationId=" + organizationId);
+            return GetDetails<OrganizationsModel, StatusModel>("DELETE organizations/" + organizationId + "/exchange");
         }
 
         public OrganizationModel GetExchangeOrganizationsDetail(int organizationId)
@@ -49,31 +49,31 @@ namespace BRARENEX.Web.Common.ServiceClients
                    : string.Empty;
             // Session values are appended without URL encoding, so a name containing '&' or '='
             // would split the query.
-            return GetDetails<OrganizationModel, OrganizationModel>("Organization/GetExchangeOrganizationsDetail?organizationId=" + organizationId + "&tenantDomain=" + tenantDomain + "&organization=" + organization);
+            return GetDetails<OrganizationModel, OrganizationModel>("GET organizations/" + organizationId + "?tenantDomain=" + tenantDomain + "&organization=" + organization);
         }
 
         public ActiveDirectoryUsersListModel GetOrganizationADUsers(OrganizationAdUsersSearchModel orgUserSearch)
         {
             LogHelper.Debug("Invoked GetOrganizationADUsers method in" + this + " class");
-            return GetDetails<OrganizationsModel, ActiveDirectoryUsersListModel>("Organization/GetOrganizationADUsers", orgUserSearch);
+            return GetDetails<OrganizationsModel, ActiveDirectoryUsersListModel>("GET organizations/" + orgUserSearch.OrganizationId + "/existing-users", orgUserSearch);
         }
 
         public ExchangeRecipientsModel GetOrganizationADGroups(ExchangeDistributionListSearchModel orgUserSearch)
         {
             LogHelper.Debug("Invoked GetOrganizationADGroups method in" + this + " class");
-            return GetDetails<OrganizationsModel, ExchangeRecipientsModel>("Organization/GetOrganizationADGroups", orgUserSearch);
+            return GetDetails<OrganizationsModel, ExchangeRecipientsModel>("GET organizations/" + orgUserSearch.OrganizationId + "/groups", orgUserSearch);
         }
 
         public SharePointOrganizationModel AddSharePointOrganization(SharePointOrganizationModel orgData)
         {
             LogHelper.Debug("Invoked AddSharePointOrganization method in" + this + " class");
-            return GetDetails<SharePointOrganizationModel, SharePointOrganizationModel>("Organization/AddSharePointOrganization", orgData);
+            return GetDetails<SharePointOrganizationModel, SharePointOrganizationModel>("POST organizations/sharepoint", orgData);
         }
 
         public OrganizationsModel GetAllHostedOrganizations(OrganizationSearchModel orgSearch)
         {
             LogHelper.Debug("Invoked GetAllHostedOrganizations method in" + this + " class");
-            return GetDetails<OrganizationsModel, OrganizationsModel>("Organization/GetHostedOrganizations", orgSearch);
+            return GetDetails<OrganizationsModel, OrganizationsModel>("GET organizations", orgSearch);
         }
 
         /// <summary>
@@ -83,41 +83,41 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             LogHelper.Debug("Invoked GetOrganizationExchangeUsers method in" + this + " class");
             return GetDetails<OrganizationsModel, ExchangeRecipientsModel>(string.Concat(
-                "Organization/GetOrganizationExchangeUsers?organizationId=", otganizationId));
+                "GET organizations/", otganizationId, "/exchange/mailboxes"));
         }
 
         public ImportOrganizationModel ImportOrganizations(ImportOrganizationModel orgData)
         {
             LogHelper.Debug("Invoked ImportOrganizations method in" + this + " class");
-            return GetDetails<OrganizationsModel, ImportOrganizationModel>("Organization/ImportOrganizations", orgData);
+            return GetDetails<OrganizationsModel, ImportOrganizationModel>("POST organizations/import", orgData);
         }
 
         public StatusModel TriggerOrganizationSync(int organizationId)
         {
             LogHelper.Debug("Invoked TriggerOrganizationSync method in" + this + " class");
             // Only starts a sync on the service; the returned status reflects that request.
-            return GetDetails<OrganizationModel, StatusModel>("Organization/TriggerOrganizationSync?organizationId=" + organizationId);
+            return GetDetails<OrganizationModel, StatusModel>("PUT organizations/" + organizationId + "/trigger-sync");
         }
 
         public StatusModel TransferExgOrganization(OrganizationSearchModel search)
         {
             LogHelper.Debug("Invoked TransferExgOrganization method in" + this + " class");
-            return GetDetails<OrganizationModel, StatusModel>("Organization/TransferExgOrganization", search);
+            return GetDetails<OrganizationModel, StatusModel>("PUT organizations/exchange/transfer", search);
         }
         public OrganizationSuffixesModel GetOrganizationSuffixes(OrganizationSuffixSearchModel input)
         {
             LogHelper.Debug("Invoked GetOrganizationSuffixes method in" + this + " class");
-            return GetDetails<OrganizationSuffixSearchModel, OrganizationSuffixesModel>("Organization/GetOrganizationSuffixes", input);
+            return GetDetails<OrganizationSuffixSearchModel, OrganizationSuffixesModel>("GET organizations/" + input.OrganizationId + "/suffixes", input);
         }
         public StatusModel AddOrganizationSuffixes(OrganizationSuffixSearchModel input)
         {
             LogHelper.Debug("Invoked AddOrganizationSuffixes method in" + this + " class");
-            return GetDetails<OrganizationSuffixSearchModel, StatusModel>("Organization/AddOrganizationSuffixes", input);
+            return GetDetails<OrganizationSuffixSearchModel, StatusModel>("PUT organizations/" + input.OrganizationId + "/suffixes", input);
         }
         public StatusModel DeleteOrganizationSuffix(OrganizationSuffixSearchModel input)
         {
             LogHelper.Debug("Invoked DeleteOrganizationSuffix method in" + this + " class");
-            return GetDetails<OrganizationSuffixSearchModel, StatusModel>("Organization/DeleteOrganizationSuffix", input);
+            return GetDetails<OrganizationSuffixSearchModel, StatusModel>("DELETE organizations/" + input.OrganizationId + "/suffixes", input);
         }
 
         /// <summary>
@@ -127,31 +127,30 @@ namespace BRARENEX.Web.Common.ServiceClients
         public OrganizationStatsModel GetOrganizationStats(int orgId)
         {
             LogHelper.Debug("Invoked GetHostedOrganizationStats method in" + this + " class");
-            // The query key here is "orgId", not "organizationId" as in the other calls.
-            return GetDetails<OrganizationStatsModel, OrganizationStatsModel>(string.Concat("Organization/GetOrganizationStats?orgId=", orgId));
+            return GetDetails<OrganizationStatsModel, OrganizationStatsModel>(string.Concat("GET organizations/", orgId, "/stats"));
         }
 
         public StatusModel AssignUserOrganizations(UserAssignedOrganizationsModel userAssignedOrganizations)
         {
             LogHelper.Debug("Invoked AssignUserOrganizations method in" + this + " class");
-            return GetDetails<OrganizationStatsModel, StatusModel>("Organization/AssignUserOrganizations", userAssignedOrganizations);
+            return GetDetails<OrganizationStatsModel, StatusModel>("POST organizations/exchange/assign-organizations", userAssignedOrganizations);
         }
         public UserOrganizationsListModel GetUserAssignedOrganizations(int userId)
         {
             LogHelper.Debug("Invoked GetUserAssignedOrganizations method in" + this + " class");
-            return GetDetails<UserOrganizationsListModel, UserOrganizationsListModel>("Organization/GetUserAssignedOrganizations?userId=" + userId);
+            return GetDetails<UserOrganizationsListModel, UserOrganizationsListModel>("GET organizations/exchange/assign-organizations/" + userId);
         }
 
         public ListObjectDetailsModel IsListObjectModeEnabled(int organizationId)
         {
             LogHelper.Debug("Invoked IsListObjectModeEnabled method in" + this + " class");
-            return GetDetails<OrganizationsModel, ListObjectDetailsModel>("Organization/IsListObjectModeEnabled?organizationId=" + organizationId);
+            return GetDetails<OrganizationsModel, ListObjectDetailsModel>("GET organizations/" + organizationId + "/list-object");
         }
 
         public StatusModel ToggleListObjectMode(ListObjectDetailsModel listObjectDetails)
         {
             LogHelper.Debug("Invoked ToggleListObjectMode method in" + this + " class");
-            return GetDetails<OrganizationsModel, StatusModel>("Organization/ToggleListObjectMode", listObjectDetails);
+            return GetDetails<OrganizationsModel, StatusModel>("PUT organizations/" + listObjectDetails.OrganizationId + "/list-object", listObjectDetails);
         }
 
         /// <summary>
@@ -160,8 +159,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public UserOrganizationsListModel GetUserAssignedSubOu(int organizationId)
         {
             LogHelper.Debug("Invoked GetSuperOrganizations method in" + this + " class");
-            // The id is sent both in the query string and as the request body.
-            return GetDetails<UserAssignedOrganizationsModel, UserOrganizationsListModel>("Organization/GetUserAssignedSubOu?organizationId=" + organizationId, organizationId);
+            return GetDetails<UserAssignedOrganizationsModel, UserOrganizationsListModel>("GET organizations/" + organizationId + "/sub-admin-ou", organizationId);
         }
 
         public UserProfileDefaultsTemplateModel GetOrganizationProfileTemplate(int organizationId)
@@ -170,7 +168,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
             return
                 GetDetails<OrganizationModel, UserProfileDefaultsTemplateModel>(
-                    "Organization/GetOrganizationProfileTemplate?organizationId=" + organizationId);
+                    "GET organizations/" + organizationId + "/profile-template");
         }
     }
 }
