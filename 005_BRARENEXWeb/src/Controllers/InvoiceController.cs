@@ -4,19 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Web.Mvc;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Setting.Entity;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Controllers.AngularControllers;
 using BRARENEX.Web.Models;
-using BRARENEX.Web.Models.Attendance;
 using BRARENEX.Web.Models.Invoice;
 using BRARENEX.Web.Models.Setting;
 using BRARENEX.Web.ServiceControllers;
-using NLog.Internal;
 using System.Web;
-using Zen.Barcode;
-using BRARENEX.Web.Models.Task;
 using Newtonsoft.Json;
 using BRARENEX.Models.Invoice;
 using BRARENEX.Models.Task;
@@ -25,7 +19,7 @@ using System.Threading.Tasks;
 namespace BRARENEX.Web.Controllers
 {
     [SessionState(System.Web.SessionState.SessionStateBehavior.ReadOnly)]
-    public class InvoiceController : BaseController
+    public partial class InvoiceController : BaseController
     {
         private readonly Common.ServiceClients.InvoicesServiceClient _invoicesServiceClient;
         private readonly Common.ServiceClients.UsersServiceClient _usersServiceClient;

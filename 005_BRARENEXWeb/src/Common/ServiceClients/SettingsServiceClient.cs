@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using BRARENEX.Web.Models.Common;
 using BRARENEX.Web.Models.Setting;
+using BRARENEX.Web.Models.Shared;
 using Settings = BRARENEX.Servers.ServiceContracts.SettingsServiceReference;
 
 namespace BRARENEX.Web.Common.ServiceClients
@@ -21,6 +22,31 @@ namespace BRARENEX.Web.Common.ServiceClients
                 .GroupBy(r => r.GeoId).Select(g => new GetCountryModel { CountryId = g.Key, CountryName = g.First().EnglishName })
                 .OrderBy(c => c.CountryName).ToList();
             return new DataResponseModel<GetCountryModel> { EntityList = countries, TotalCount = countries.Count };
+        }
+
+        /// <summary>The states to choose from: the API keeps no country states, so there are none.</summary>
+        public StatesModel GetStates(bool isActive, bool isDeleted)
+        {
+            return new StatesModel();
+        }
+
+        /// <summary>The currencies the panel bills in (GET billing/currencies): code and name of each.</summary>
+        public List<KeyValuePair<string, string>> GetCurrencies()
+        {
+            var result = CallOperation("GET billing/currencies");
+            return (result.OperationFailed() ? null : result.Data?["Currencies"])?.Select(c => new KeyValuePair<string, string>((string)c["CurrencyCode"], (string)c["CurrencyName"])).ToList()
+                ?? new List<KeyValuePair<string, string>>();
+        }
+
+        /// <summary>
+        /// Whether the panel is licensed: the API's answer for the licence of the panel's first server
+        /// (GET license/1) carries the licence service's status code, 200 when it is valid.
+        /// </summary>
+        public StatusModel GetPanelLicenseStatus()
+        {
+            var result = CallOperation("GET license/{0}", null, 1);
+            var code = result.OperationFailed() ? result.StatusCode : (int?)result.Data?["StatusCode"] ?? 0;
+            return new StatusModel { Code = code, IsSuccessful = code == 200, Message = result.ErrorList.FirstOrDefault()?.Message ?? (string)result.Data?["Message"] };
         }
 
         /// <summary>Whether the country of that ISO code has states to choose from: the API keeps none.</summary>

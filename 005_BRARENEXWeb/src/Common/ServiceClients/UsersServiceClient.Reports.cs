@@ -15,6 +15,12 @@ namespace BRARENEX.Web.Common.ServiceClients
             return result.OperationFailed() ? null : ToPanelUser(result.Data["User"] ?? result.Data);
         }
 
+        /// <summary>The team leads to choose from: the API keeps no teams, so there are none.</summary>
+        public Models.Invoice.DropDownListModel GetUserTeamLeadsDd()
+        {
+            return new Models.Invoice.DropDownListModel();
+        }
+
         /// <summary>The level of a user group: a role of this panel is its own level.</summary>
         public int GetUserGroupLevelById(int groupId)
         {
@@ -66,7 +72,10 @@ namespace BRARENEX.Web.Common.ServiceClients
                 Name = (string)user["FullName"] ?? (string)user["UserName"],
                 Email = (string)user["Email"],
                 GroupId = (int?)user["RoleId"] ?? 0,
-                TypeKey = (bool?)user["IsAdmin"] == true ? UserTypeKey.Administrator : UserTypeKey.User
+                TypeKey = (bool?)user["IsAdmin"] == true ? UserTypeKey.Administrator : UserTypeKey.User,
+                FirstName = (string)user["FirstName"] ?? (string)user["UserName"],
+                LastName = (string)user["Surname"],
+                CompanyAdminId = (int?)user["OwnerId"] ?? 0
             };
         }
     }

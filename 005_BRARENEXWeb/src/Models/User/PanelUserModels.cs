@@ -16,6 +16,38 @@ namespace BRARENEX.Web.Models.User
         public int GroupId { get; set; }
 
         public string TypeKey { get; set; }
+
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public string TimeZone { get; set; }
+
+        public string CompanyName { get; set; }
+
+        public int CompanyAdminId { get; set; }
+
+        public string Address { get; set; }
+
+        public string City { get; set; }
+
+        public string State { get; set; }
+
+        public string Country { get; set; }
+
+        public string ZipCode { get; set; }
+
+        public string ContactNo { get; set; }
+
+        public int CountryCode { get; set; }
+
+        public int StateCode { get; set; }
+
+        public int CityCode { get; set; }
+
+        public string OrderNo { get; set; }
+
+        public string ProjectCode { get; set; }
     }
 
     /// <summary>The search of the panel users list.</summary>
