@@ -1,5 +1,4 @@
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.ErrorHandler;
 using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Office365;
@@ -35,6 +34,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             IOrganizationTransaction orgTransaction
         )
         {
+            _exchangeMailContactTransaction = exchangeMailContactTransaction;
+            _userPermissionTransaction = userPermTransaction;
+            _organizationTransaction = orgTransaction;
         }
 
         #region Contact Management
@@ -55,7 +57,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit entry is keyed on input.DisplayName, with the id parameter name left
             // empty, because the contact has no id until it is created.
-            return null;
+            input.ApiUserId = ApiUserId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.AddO365MailContact(input));
         }
 
         /// <summary>
@@ -72,7 +75,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // [FromUri] builds the search DTO from query string values. ValidateModel then checks
             // the rules on that bound object before the action runs.
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetAllO365MailContacts(searchDto ?? new O365MailContactSearchDto()));
         }
 
         /// <summary>
@@ -90,7 +93,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The int:min(1) constraint means a zero or negative id never matches this route, so
             // this action is not reached for such ids. There is no ValidateModel here because the
             // id is the only input and the route already checks it.
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetO365MailContactDetails(mailContactId));
         }
         #endregion
 
@@ -110,7 +113,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The accepted senders GET, PUT and DELETE actions share one route template, so only
             // the HTTP verb decides which action handles a request.
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetMailContactAcceptedSenders(mailContactId));
         }     
         
         /// <summary>
@@ -129,7 +132,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // contactDet has no [FromBody], yet as a complex type Web API reads it from the
             // request body by default. The audit entry records mailContactId rather than the
             // sender list.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.AddContactAcceptedSenders(contactDet));
         }
 
         /// <summary>
@@ -151,7 +155,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // A DELETE carrying a JSON body depends on the client and any proxy forwarding that
             // body. [FromBody] makes the source explicit, but it cannot recover a body that was
             // stripped on the way.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.RemoveContactAcceptedSenders(contactDet));
         }
         #endregion
 
@@ -175,7 +180,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This read is audited, unlike the accepted senders read and the other GET endpoints.
             // Removing the Audit attribute changes what appears in the audit trail for rejected
             // sender lookups.
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetMailContactRejectedSenders(mailContactId));
         }
 
         /// <summary>
@@ -194,7 +199,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This action mirrors the accepted senders PUT, with the same route shape, the same
             // DTO type and an audit keyed on mailContactId. Keep the two in step when either
             // changes.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.AddContactRejectedSenders(contactDet));
         }
 
         /// <summary>
@@ -215,7 +221,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Like the accepted senders removal, this reads the sender list from the DELETE
             // request body.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.RemoveContactRejectedSenders(contactDet));
         }
         #endregion
 
@@ -231,7 +238,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetMailContactEmailAddresses(int mailContactId)
         {
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetContactEmailAddresses(mailContactId));
         }
 
         /// <summary>
@@ -253,7 +260,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This is a POST, while the primary and external address changes are PUTs on
             // sub-routes. Adding an address therefore stays separate from changing an existing
             // address's role.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.AddContactEmailAddress(contactDet));
         }
 
         /// <summary>
@@ -275,7 +283,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // Unlike the sender removal endpoints, this DELETE binds its DTO from the query string
             // through [FromUri], so callers must send the addresses as URL parameters rather than
             // in a body.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.RemoveContactEmailAddress(contactDet));
         }
 
         /// <summary>
@@ -296,7 +305,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The primary and external endpoints take the same DTO type, so a change to
             // SetRecipientPrimaryEmailAddressDto affects both.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.SetContactPrimaryEmailAddress(contactDet));
         }
 
         /// <summary>
@@ -317,7 +327,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The route suffix "external", not the DTO, is what separates this action from the
             // primary address action.
-            return null;
+            contactDet.RecipientId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.SetContactExternalEmailAddress(contactDet));
         }
 
         #endregion
@@ -336,7 +347,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetMailContactGeneralSettings(int mailContactId)
         {
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetMailContactGeneralSettings(mailContactId));
         }
 
         /// <summary>
@@ -356,7 +367,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // General properties are updated with a PUT to the same route as their GET. Only the
             // update is audited.
-            return null;
+            contactDet.MailContactId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.UpdateMailContactGeneralSettings(contactDet));
         }
         #endregion
 
@@ -374,7 +386,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetMailContactAdvancedSettings(int mailContactId)
         {
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.GetMailContactAdvanceedSettings(mailContactId));
         }
 
         /// <summary>
@@ -394,7 +406,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Advanced properties are updated with a PUT to the same route as their GET. Only the
             // update is audited.
-            return null;
+            contactDet.MailContactId = mailContactId;
+            return CreateResponseMessage(_exchangeMailContactTransaction.UpdateMailContactAdvancedSettings(contactDet));
         }
 
         #endregion
@@ -417,7 +430,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This shares its route template with the details GET, so the HTTP verb alone decides
             // between deleting a contact and reading it. The id constraint applies here too, so
             // ids below 1 never reach this action.
-            return null;
+            return CreateResponseMessage(_exchangeMailContactTransaction.DeleteMailContact(mailContactId, ApiUserId));
         }
 
     }

@@ -4,11 +4,16 @@ using System.Linq;
 using System.Net.Http;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
+using BRARENEX.Workflow.Apis.Models.Organizations;
 using System.Net.Http.Formatting;
 using BRARENEX.Common.Helpers;
+using BRARENEX.Workflow.Apis.Models.Common;
+using BRARENEX.Workflow.Apis.Transactions.Entities;
+using BRARENEX.DAL.ExchangeInfoEntities;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using BRARENEX.Workflow.Apis.Models.Servers.Inputs;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Workflow.Apis.Resources.Logging;
 
@@ -67,11 +72,45 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (mailDomain == null)
                     return BadRequest(Errors.ObjectNotFound);
 
-				Office365MailDomainDto outputModel =_mailDomainTransaction.RemoveOffice365MailDomain(mailDomain);
+				CustomersProvisionHelper _helper = new CustomersProvisionHelper();
+				string connectionString=_customerSettingTransaction.GetCustomerConnectionString(mailDomain.OrganizationId);
+				DALHelper objHelper=new DALHelper(); 
+				objHelper. SetDBConnection(connectionString);
+				Office365MailDomainDto outputModel =_helper.RemoveOffice365MailDomain(exgMaildomainId);
 				if (outputModel==null)
 					return BadRequest("Failed in provision delete office 365 domain.");
 
 				mailDomain = _mailDomainTransaction.DeleteMailDomain(mailDomain);
+				if (mailDomain!=null)
+				{
+					mailDomain.DomainStatus = (int)MailDomainStatus.PendingDeletion;
+					mailDomain = _mailDomainTransaction.UpdateMailDomain(mailDomain);
+				}
+                var serverType = ServerType.Shared;
+              
+                EssentialsInput essentialsInput = new EssentialsInput();
+                essentialsInput.ServerType = serverType;
+                essentialsInput.ServersBy = MailServerSource.OrganizationGlobal;
+                essentialsInput.OrganizationId = mailDomain.OrganizationId;
+				
+				var useMaxofDomain=false;
+                var assignedSyncServers = _serversTransaction.GetEssentialsServers(essentialsInput);
+                if (assignedSyncServers != null && assignedSyncServers.Items.Any())
+                {
+
+					var syncServer = assignedSyncServers.Items.FirstOrDefault(x => x.ServerType == (int)ServerType.Cas || x.ServerType == (int)ServerType.Mailboxes || x.ServerType == (int)ServerType.Mixed);
+                    if (syncServer != null)
+                    {
+						if (syncServer.ServerType == (int)ServerType.Cas)
+						    useMaxofDomain=true;
+						if (syncServer.ServerType == (int)ServerType.Mailboxes && syncServer.ServerRoleName.Contains("Edge"))
+						    useMaxofDomain=true;
+					}
+				}
+				
+				if (useMaxofDomain)
+					_exgmailboxTransaction.TaskIncreaseMaxDomains(mailDomain.OrganizationId);
+
                 return Ok(mailDomain);
 
             }, "DeleteOffice365MailDomain", string.Concat("Request from user. OrgId: ", AuthorizedUserId()));
@@ -90,12 +129,24 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (mailDomain == null)
                     return BadRequest(Errors.ObjectNotFound);
 				
-				Office365MailDomainDto outputModel = _mailDomainTransaction.VerifyOffice365MailDomain(mailDomain);
-				if (!outputModel.Success)
-					return BadRequest(outputModel.Message);
+				string connectionString=_customerSettingTransaction.GetCustomerConnectionString(mailDomain.OrganizationId);
+			
+				var exchangeHelper = new ProvisionPowerShellHelper();
+				var powerShellResults = exchangeHelper.VerifyOffice365MailDomain(mailDomain.DomainName);
+				
+				Office365MailDomainDto outputModel = new Office365MailDomainDto();
+				CustomersProvisionHelper _helper = new CustomersProvisionHelper();
+				
+					
+				if (connectionString!="")
+				{
+					DALHelper objHelper=new DALHelper(); 
+					objHelper. SetDBConnection(connectionString);
+					outputModel=_helper.VerifyOffice365MailDomain(exgMaildomainId);
+				}
 				
 				if (outputModel !=null)
-					mailDomain = _mailDomainTransaction.UpdateMailDomain(outputModel);
+					mailDomain = _mailDomainTransaction.UpdateMailDomain(outputModel.MapToExchangeMailDomain());
 				
 				
 				return Ok(outputModel);

@@ -193,10 +193,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The Office 365 domain of the row, null when there is none.</summary>
-        public Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId)
+        public ExchangeMailDomainDto GetByExchangeMaildomainId(int exgMaildomainId)
         {
             var row = Row(exgMaildomainId);
-            return row == null || !row.IsOffice365 ? null : Ok(ToO365(row));
+            return row == null || !row.IsOffice365 ? null : Ok(new ExchangeMailDomainDto
+            {
+                MailDomainId = row.Id, DomainName = row.DomainName, OrganizationId = row.OrganizationId, OwnerId = row.OwnerId, IsEnabled = row.IsEnabled, IsVerified = row.IsVerified
+            });
+        }
+
+        public Office365MailDomainDto GetOffice365MailDomainByName(string domainName)
+        {
+            var row = new UnitOfWork().Repository<ExchangeMailDomain>().FirstOrDefault(x => x.DomainName == domainName && x.IsOffice365);
+            return row == null ? Fail(new Office365MailDomainDto { DomainName = domainName }, HttpStatusCode.NotFound, "mail domain not found") : Ok(ToO365(row));
         }
 
         /// <summary>Removes the domain from the tenant; null when the service refuses.</summary>
@@ -206,7 +215,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
         }
 
-        public Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain)
+        /// <summary>Deletes the domain's row; the answer is the domain as it was.</summary>
+        public ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain)
         {
             var deleted = DeleteOffice365MailDomain(mailDomain.MailDomainId, 0);
             return deleted.Success ? Ok(mailDomain) : Fail(mailDomain, deleted.HttpStatus, deleted.Message);
@@ -221,16 +231,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return verified;
         }
 
-        /// <summary>Records whether the domain is verified.</summary>
-        public Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain)
+        /// <summary>Records whether the domain is verified; a domain whose row is gone (deleted) comes back as given.</summary>
+        public ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain)
         {
             var row = Row(mailDomain.MailDomainId);
             if (row == null || !row.IsOffice365)
             {
-                return null;
+                return mailDomain;
             }
             row.IsVerified = mailDomain.IsVerified;
-            return Ok(ToO365(Save(row)));
+            Save(row);
+            return GetByExchangeMaildomainId(row.Id);
         }
 
         /// <summary>The DNS record that verifies the domain.</summary>

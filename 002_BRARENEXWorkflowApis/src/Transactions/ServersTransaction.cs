@@ -569,5 +569,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var site = SkypeServers.GetRegistrarPoolSite(serverRoleId);
             return site.Success ? site : null;
         }
+
+        public Models.Servers.Inputs.EssentialsServersDto GetEssentialsServers(Models.Servers.Inputs.EssentialsInput essentialsInput)
+        {
+            var uow = new UnitOfWork();
+            var org = uow.Repository<Organization>().FirstOrDefault(x => x.Id == essentialsInput.OrganizationId);
+            var role = org == null ? null : uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == org.ServerRoleId);
+            var settings = role == null ? new List<ServerRoleSetting>() : uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == role.Id).ToList();
+            return new Models.Servers.Inputs.EssentialsServersDto
+            {
+                Items = settings.Select(x => new Models.Servers.Inputs.EssentialsServerDto { ServerId = x.ServerId, ServerType = (int)essentialsInput.ServerType, ServerRoleName = role.Name }).ToList()
+            };
+        }
     }
 }

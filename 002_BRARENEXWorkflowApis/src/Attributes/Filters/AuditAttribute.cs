@@ -119,15 +119,18 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
         /// <param name="oldValueProperties">The id property under the message centre's name.</param>
         /// <param name="entityIdParamName">The id property under the Office 365 lists' name.</param>
         /// <param name="newValueParamName">The name property under the Office 365 lists' name.</param>
+        /// <param name="auditLogParameterVarName">The id property under the Office 365 contacts' name.</param>
+        /// <param name="auditLogParameterObjVarName">The name property under the Office 365 contacts' name.</param>
         public AuditAttribute(string module = "", string actionName = "", string idPropertyName = "", string namePropertyName = "", string auditLogMessageVariable = "", string nameOfPropertyValueForRefrenceId = "", string nameOfPropertyValueForTitle = "",
-            string feature = "", string action = "", string newValueProperties = "", string oldValueProperties = "", string entityIdParamName = "", string newValueParamName = "")
+            string feature = "", string action = "", string newValueProperties = "", string oldValueProperties = "", string entityIdParamName = "", string newValueParamName = "",
+            string auditLogParameterVarName = "", string auditLogParameterObjVarName = "")
         {
             // shouldAuditValue and shouldTrackActivity are readonly and never assigned in any
             // constructor shown, so they stay false for every instance.
             this.module = string.IsNullOrEmpty(module) ? feature : module;
             this.actionName = string.IsNullOrEmpty(actionName) ? action : actionName;
-            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? (string.IsNullOrEmpty(nameOfPropertyValueForRefrenceId) ? (string.IsNullOrEmpty(oldValueProperties) ? entityIdParamName : oldValueProperties) : nameOfPropertyValueForRefrenceId) : idPropertyName;
-            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? (string.IsNullOrEmpty(nameOfPropertyValueForTitle) ? (string.IsNullOrEmpty(newValueProperties) ? newValueParamName : newValueProperties) : nameOfPropertyValueForTitle) : auditLogMessageVariable) : namePropertyName;
+            this.idPropertyName = string.IsNullOrEmpty(idPropertyName) ? (string.IsNullOrEmpty(nameOfPropertyValueForRefrenceId) ? (string.IsNullOrEmpty(oldValueProperties) ? (string.IsNullOrEmpty(entityIdParamName) ? auditLogParameterVarName : entityIdParamName) : oldValueProperties) : nameOfPropertyValueForRefrenceId) : idPropertyName;
+            this.namePropertyName = string.IsNullOrEmpty(namePropertyName) ? (string.IsNullOrEmpty(auditLogMessageVariable) ? (string.IsNullOrEmpty(nameOfPropertyValueForTitle) ? (string.IsNullOrEmpty(newValueProperties) ? (string.IsNullOrEmpty(newValueParamName) ? auditLogParameterObjVarName : newValueParamName) : newValueProperties) : nameOfPropertyValueForTitle) : auditLogMessageVariable) : namePropertyName;
         }
         #endregion
 

@@ -15,6 +15,8 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         /// <summary>Authoritative or relay.</summary>
         public string DomainType { get; set; }
         public bool IsEnabled { get; set; }
+        public bool IsVerified { get; set; }
+        public int DomainStatus { get; set; }
     }
 
     public class ExchangeMailDomainsDto : StatusDto

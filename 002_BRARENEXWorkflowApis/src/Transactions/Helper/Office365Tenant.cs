@@ -68,6 +68,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public static List<string> Values(this Office365ObjectPDto item, string name) =>
             (item?.Property(name) ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).ToList();
 
+        /// <summary>Adds the values to, or removes them from, a list property of the tenant object.</summary>
+        public static StatusDto ChangeValues(IEndpointsTransaction endpoints, Organization organization, string kind, string name, string property, IEnumerable<string> values, bool add)
+        {
+            var current = List(endpoints, organization, kind, name).FirstOrDefault().Values(property);
+            foreach (var value in values ?? new string[0])
+            {
+                current.RemoveAll(x => string.Equals(x, value, StringComparison.OrdinalIgnoreCase));
+                if (add)
+                {
+                    current.Add(value);
+                }
+            }
+            return Run(endpoints, organization, new StatusDto(), o => o.UpdateObject(Item(organization, kind, name, new Dictionary<string, string> { [property] = string.Join(",", current) })));
+        }
+
         public static Office365ObjectPDto Item(Organization organization, string kind, string name, Dictionary<string, string> properties = null) =>
             new Office365ObjectPDto { TenantName = organization.SystemName, Kind = kind, Name = name, Properties = properties ?? new Dictionary<string, string>() };
 

@@ -38,10 +38,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         Office365MailDomainDto GetMailDomainDnsRecord(int mailDomainId);
         Office365MailDomainDto AddMailDomain(Office365MailDomainDto maildomainDto, bool isExchangeDomain);
-        Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
+        ExchangeMailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
+        Office365MailDomainDto GetOffice365MailDomainByName(string domainName);
         Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain);
-        Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain);
+        ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain);
         Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain);
-        Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain);
+        ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain);
     }
 }

@@ -151,5 +151,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         OWAMailboxPolicyDto GetOWAPolicySetting(DefaultExchangePolicyDto policyDto);
         #endregion
 
+        /// <summary>Queues the raise of the organization's maximum number of accepted domains.</summary>
+        StatusDto TaskIncreaseMaxDomains(int organizationId);
     }
 }

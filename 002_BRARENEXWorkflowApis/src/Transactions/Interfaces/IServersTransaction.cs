@@ -105,5 +105,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The site of the registrar pool of a Skype server role; null when it cannot be read.</summary>
         Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId);
+
+        /// <summary>The servers that serve the organization's mail (those holding its server role).</summary>
+        Models.Servers.Inputs.EssentialsServersDto GetEssentialsServers(Models.Servers.Inputs.EssentialsInput essentialsInput);
     }
 }

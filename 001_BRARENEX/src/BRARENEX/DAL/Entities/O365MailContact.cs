@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class O365MailContact : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public int OwnerId { get; set; }
+        public string DisplayName { get; set; }
+        public string EmailAddress { get; set; }
     }
 }
