@@ -9,7 +9,6 @@ using System.Net.Http.Formatting;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Models.Common;
 using BRARENEX.Workflow.Apis.Transactions.Entities;
-using BRARENEX.DAL.ExchangeInfoEntities;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -72,11 +71,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (mailDomain == null)
                     return BadRequest(Errors.ObjectNotFound);
 
-				CustomersProvisionHelper _helper = new CustomersProvisionHelper();
-				string connectionString=_customerSettingTransaction.GetCustomerConnectionString(mailDomain.OrganizationId);
-				DALHelper objHelper=new DALHelper(); 
-				objHelper. SetDBConnection(connectionString);
-				Office365MailDomainDto outputModel =_helper.RemoveOffice365MailDomain(exgMaildomainId);
+				Office365MailDomainDto outputModel =_mailDomainTransaction.RemoveOffice365MailDomain(exgMaildomainId);
 				if (outputModel==null)
 					return BadRequest("Failed in provision delete office 365 domain.");
 
@@ -129,21 +124,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 if (mailDomain == null)
                     return BadRequest(Errors.ObjectNotFound);
 				
-				string connectionString=_customerSettingTransaction.GetCustomerConnectionString(mailDomain.OrganizationId);
-			
 				var exchangeHelper = new ProvisionPowerShellHelper();
 				var powerShellResults = exchangeHelper.VerifyOffice365MailDomain(mailDomain.DomainName);
 				
 				Office365MailDomainDto outputModel = new Office365MailDomainDto();
-				CustomersProvisionHelper _helper = new CustomersProvisionHelper();
-				
-					
-				if (connectionString!="")
-				{
-					DALHelper objHelper=new DALHelper(); 
-					objHelper. SetDBConnection(connectionString);
-					outputModel=_helper.VerifyOffice365MailDomain(exgMaildomainId);
-				}
+				outputModel=_mailDomainTransaction.GetOffice365MailDomainState(exgMaildomainId);
 				
 				if (outputModel !=null)
 					mailDomain = _mailDomainTransaction.UpdateMailDomain(outputModel.MapToExchangeMailDomain());

@@ -147,9 +147,5 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 CertificateFqdns = (x.Fqdns ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)
             }).ToList();
         }
-
-        /// <summary>Every organization's data is in the panel's own database (connection string "BRARENEX").</summary>
-        public string GetCustomerConnectionString(int organizationId) =>
-            System.Configuration.ConfigurationManager.ConnectionStrings["BRARENEX"]?.ConnectionString ?? "";
     }
 }

@@ -208,11 +208,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return row == null ? Fail(new Office365MailDomainDto { DomainName = domainName }, HttpStatusCode.NotFound, "mail domain not found") : Ok(ToO365(row));
         }
 
-        /// <summary>Removes the domain from the tenant; null when the service refuses.</summary>
-        public Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain)
+        /// <summary>Removes the domain from its tenant; null when there is no such domain or the service refuses.</summary>
+        public Office365MailDomainDto RemoveOffice365MailDomain(int exgMaildomainId)
         {
+            var mailDomain = GetMailDomainDnsRecord(exgMaildomainId);
             var org = Find(mailDomain.OrganizationId);
-            return Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
+            return mailDomain.Success && Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
+        }
+
+        /// <summary>The domain with whether its tenant holds it verified.</summary>
+        public Office365MailDomainDto GetOffice365MailDomainState(int exgMaildomainId)
+        {
+            var mailDomain = GetMailDomainDnsRecord(exgMaildomainId);
+            var org = Find(mailDomain.OrganizationId);
+            if (mailDomain.Success)
+            {
+                mailDomain.IsVerified = Office365Tenant.List(Endpoints, org, Office365Kinds.Domain, mailDomain.DomainName).FirstOrDefault().Property("IsVerified") == "true";
+            }
+            return mailDomain;
         }
 
         /// <summary>Deletes the domain's row; the answer is the domain as it was.</summary>

@@ -1,4 +1,4 @@
-// The provisioning helpers, inputs and states that OfficeMailDomainsController names, in the
+// The provisioning helper, inputs and states that OfficeMailDomainsController names, in the
 // namespaces it imports. The Office 365 work goes through the mail-domain transaction to the
 // tenant on the Office 365 service.
 using System.Collections.Generic;
@@ -8,46 +8,12 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Entities
 {
-    /// <summary>Provisions the customers' Office 365 domains (by their mail-domain rows).</summary>
-    public class CustomersProvisionHelper
-    {
-        static IExchangeMailDomainTransaction MailDomains => (IExchangeMailDomainTransaction)DependencyResolver.Resolver(typeof(IExchangeMailDomainTransaction));
-
-        /// <summary>Removes the domain from its tenant; null when it is not there or the service refuses.</summary>
-        public Office365MailDomainDto RemoveOffice365MailDomain(int exgMaildomainId)
-        {
-            var domain = MailDomains.GetMailDomainDnsRecord(exgMaildomainId);
-            return domain.Success ? MailDomains.RemoveOffice365MailDomain(domain) : null;
-        }
-
-        /// <summary>The domain with whether its tenant has verified it; null when there is no such domain.</summary>
-        public Office365MailDomainDto VerifyOffice365MailDomain(int exgMaildomainId)
-        {
-            var domain = MailDomains.GetMailDomainDnsRecord(exgMaildomainId);
-            return domain.Success ? MailDomains.VerifyOffice365MailDomain(domain) : null;
-        }
-    }
-
     public static class Office365MailDomainMapper
     {
         public static ExchangeMailDomainDto MapToExchangeMailDomain(this Office365MailDomainDto domain) => new ExchangeMailDomainDto
         {
             MailDomainId = domain.MailDomainId, DomainName = domain.DomainName, OrganizationId = domain.OrganizationId, IsVerified = domain.IsVerified
         };
-    }
-}
-
-namespace BRARENEX.DAL.ExchangeInfoEntities
-{
-    /// <summary>The database the customer's provisioning data is in (here every customer's is the panel's own).</summary>
-    public class DALHelper
-    {
-        public string ConnectionString { get; private set; }
-
-        public void SetDBConnection(string connectionString)
-        {
-            ConnectionString = connectionString;
-        }
     }
 }
 

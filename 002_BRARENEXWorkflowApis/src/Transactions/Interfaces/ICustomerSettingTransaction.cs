@@ -32,8 +32,5 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     
         /// <summary>The certificates of the server roles given.</summary>
         System.Collections.Generic.IEnumerable<BRARENEX.Workflow.Apis.Models.Exchange.CertificateDto> GetCertificates(System.Collections.Generic.List<int> serverRoleIds);
-
-        /// <summary>The connection string of the database the organization's provisioning data is in.</summary>
-        string GetCustomerConnectionString(int organizationId);
     }
 }

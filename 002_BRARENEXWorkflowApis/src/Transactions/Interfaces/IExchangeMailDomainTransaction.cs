@@ -40,7 +40,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         Office365MailDomainDto AddMailDomain(Office365MailDomainDto maildomainDto, bool isExchangeDomain);
         ExchangeMailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
         Office365MailDomainDto GetOffice365MailDomainByName(string domainName);
-        Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain);
+        Office365MailDomainDto RemoveOffice365MailDomain(int exgMaildomainId);
+        Office365MailDomainDto GetOffice365MailDomainState(int exgMaildomainId);
         ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain);
         Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain);
         ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain);
