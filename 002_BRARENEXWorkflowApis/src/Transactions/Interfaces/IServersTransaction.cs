@@ -60,6 +60,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ServerRoleDto GetServerRoleDetails(int serverRoleId);
 
+        /// <summary>The network of the server's IP pool (IpAddressController's subnet check).</summary>
+        ServerAddressInformationDto GetServerAddressInformation(int serverId, ApiUserContext apiUser);
+
         /// <summary>The first server holding the role, null when none does.</summary>
         ServerRoleDto GetServerRoleBy(int roleId);
 
@@ -105,5 +108,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The site of the registrar pool of a Skype server role; null when it cannot be read.</summary>
         Models.Skype.SkypeRegistrarPoolSiteDto GetServerSite(int serverRoleId);
+
+        /// <summary>The servers that serve the organization's mail (those holding its server role).</summary>
+        Models.Servers.Inputs.EssentialsServersDto GetEssentialsServers(Models.Servers.Inputs.EssentialsInput essentialsInput);
     }
 }
