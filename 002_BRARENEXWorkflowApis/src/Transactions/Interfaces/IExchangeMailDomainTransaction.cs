@@ -38,10 +38,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         Office365MailDomainDto GetMailDomainDnsRecord(int mailDomainId);
         Office365MailDomainDto AddMailDomain(Office365MailDomainDto maildomainDto, bool isExchangeDomain);
-        Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
-        Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain);
-        Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain);
+        ExchangeMailDomainDto GetByExchangeMaildomainId(int exgMaildomainId);
+        Office365MailDomainDto GetOffice365MailDomainByName(string domainName);
+        Office365MailDomainDto RemoveOffice365MailDomain(int exgMaildomainId);
+        Office365MailDomainDto GetOffice365MailDomainState(int exgMaildomainId);
+        ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain);
         Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain);
-        Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain);
+        ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain);
     }
 }
