@@ -248,5 +248,20 @@ namespace BRARENEX.Tests
         {
             Read(Send(HttpMethod.Post, "panel-email-conf/emails/invoice-email", new { EmailSubject = "Invoice 8", EmailBody = "due" }), HttpStatusCode.BadRequest);
         }
+
+        [Fact]
+        public void The_widgets_are_listed_with_their_state()
+        {
+            var name = "widget-" + Guid.NewGuid().ToString("N");
+            BRARENEX.DAL.Entities.Widget widget;
+            using (var scope = new UnitOfWorkScope())
+            {
+                widget = new UnitOfWork().Repository<BRARENEX.DAL.Entities.Widget>().Add(new BRARENEX.DAL.Entities.Widget { WidgetName = name, WidgetState = true });
+                scope.Complete();
+            }
+            var listed = Read(Send(HttpMethod.Get, "widgets"))["Value"].Single(x => (string)x["WidgetName"] == name);
+            Assert.Equal(widget.WidgetID, (int)listed["WidgetID"]);
+            Assert.True((bool)listed["WidgetState"]);
+        }
     }
 }

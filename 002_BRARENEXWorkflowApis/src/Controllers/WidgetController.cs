@@ -1,3 +1,4 @@
+using System.Net;
 using Newtonsoft.Json;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Logging;
@@ -36,7 +37,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetAllWidgets()
         {
-            return null;
+            return Request.CreateResponse(HttpStatusCode.OK, ServerResponse.GetResponse(true, value: widgetTransaction.GetAllWidgets()));
         }
     }
 }

@@ -7,6 +7,8 @@ namespace BRARENEX.DAL.Entities
     /// </summary>
     public class Widget : BusinessBaseObject
     {
-        public int Id { get; set; }
+        public int WidgetID { get; set; }
+        public string WidgetName { get; set; }
+        public bool WidgetState { get; set; }
     }
 }
