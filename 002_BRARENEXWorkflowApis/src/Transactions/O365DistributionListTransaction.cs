@@ -124,6 +124,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public O365DistributionListsDto GetAllO365DistributionLists(O365DistributionListSearchDto searchDetails, int apiUserId)
         {
+            searchDetails = searchDetails ?? new O365DistributionListSearchDto();
             var lists = new UnitOfWork().Repository<O365DistributionList>().Where(x => searchDetails.OrganizationId == 0 || x.OrganizationId == searchDetails.OrganizationId).ToList()
                 .Where(x => Office365Tenant.Visible(Find(x.OrganizationId), apiUserId))
                 .Where(x => string.IsNullOrEmpty(searchDetails.SearchTerm) || (x.DisplayName + " " + x.EmailAddress).IndexOf(searchDetails.SearchTerm, StringComparison.OrdinalIgnoreCase) >= 0)
