@@ -207,5 +207,49 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, vm).StatusCode);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, vms, "{\"DisplayName\":\"app02\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":999999}").StatusCode);
         }
+
+        [Fact]
+        public void A_machine_of_the_host_is_imported_and_given_a_pool_address_which_is_released_and_a_taken_one_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            int serverId, roleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                serverId = uow.Repository<Server>().Add(new Server { Name = "hv-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.18" }).Id;
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "HyperV" });
+                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = serverId, ServerRoleId = role.Id, Settings = "<VirtualizationServerRole />" }).Id;
+                scope.Complete();
+            }
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + roleId + "}");
+            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"].First()["OsTemplateId"];
+            var made = (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"db01\",\"ServerRoleId\":" + roleId + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+            var guid = (string)Body(Send(HttpMethod.Get, "virtualization/virtual-machines/" + made))["VirtualMachineGuid"];
+            Assert.Equal("409", (string)Body(Send(HttpMethod.Post, "virtualization/virtual-machines/importvm", "{\"VirtualMachineGuid\":\"" + guid + "\",\"ServerRoleId\":" + roleId + "}"))["Code"]);
+            using (var scope = new UnitOfWorkScope())
+            {
+                // The panel forgets the machine; the host keeps it.
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == made);
+                row.IsDeleted = true;
+                repository.Update(row);
+                scope.Complete();
+            }
+            Assert.Contains(Body(Send(HttpMethod.Get, "virtualization-server/" + serverId + "/virtual-machines"))["VirtualMachines"], x => (string)x["VirtualMachineGuid"] == guid);
+            var imported = Send(HttpMethod.Post, "virtualization/virtual-machines/importvm", "{\"VirtualMachineGuid\":\"" + guid + "\",\"ServerRoleId\":" + roleId + "}");
+            Assert.True(imported.StatusCode == HttpStatusCode.OK, imported.Content.ReadAsStringAsync().Result);
+            var again = (int)Body(imported)["VirtualMachineId"];
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Post, "virtualization/virtual-machines/importvm", "{\"VirtualMachineGuid\":\"no-such-guid\",\"ServerRoleId\":" + roleId + "}").StatusCode);
+
+            var network = "10.18." + new Random().Next(0, 255) + ".";
+            Send(HttpMethod.Post, "virtualization/ip-addresses", "{\"IpAddress\":\"" + network + "9\",\"NetworkAddress\":\"" + network + "0\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}");
+            var vm = "virtualization/virtual-machines/" + again;
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/ip-addresses", "{\"IpAddresses\":[{\"IpAddress\":\"" + network + "9\"}]}").StatusCode);
+            var assigned = Body(Send(HttpMethod.Get, vm + "/ip-addresses"))["IpAddresses"].Single();
+            Assert.Equal(network + "9", (string)assigned["IpAddress"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm + "/ip-addresses", "{\"IpAddresses\":[{\"IpAddress\":\"" + network + "9\"}]}").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, vm + "/ip-addresses/" + assigned["IpAddressId"]).StatusCode);
+            Assert.Empty(Body(Send(HttpMethod.Get, vm + "/ip-addresses"))["IpAddresses"]);
+        }
 }
 }

@@ -27,6 +27,7 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.SnapShot;
 using BRARENEX.Workflow.Apis.Models.Users;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
+using BRARENEX.Workflow.Apis.Models.VirtualizationServer;
 using BRARENEX.Workflow.Apis.ThumbnailGenerator;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Newtonsoft.Json;
@@ -229,7 +230,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The leading "~/" makes this route ignore the class prefix. The full path is
             // "virtualization-server/{serverId}/virtual-machines".
-            return null;
+            return RespondWithCode(_virtualizationServerTransaction.ListSystemVirtualMachines(new VirtualizationServerDto { ServerId = serverId }));
         }
 
         /// <summary>
@@ -297,7 +298,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // A GET on the same path as the PUT in AssignVmIpAddresses, distinguished only by
             // verb.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.ListAllVmIpAddress(virtualMachineId));
         }
 
         /// <summary>
@@ -313,7 +316,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Both ids must be integers of at least 1 for the route to match. Only the machine id
             // is written to the audit record.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.DeleteVmAssignedIpAddress(virtualMachineId, ipAddressId));
         }
 
 
@@ -427,7 +432,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // PUT replaces or reassigns addresses rather than adding one at a time, which is why
             // it takes a list DTO. ValidateModel rejects an invalid list before this body.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            assignVmIpAddressesDto.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.AssignVmIpAddresses(assignVmIpAddressesDto, false));
         }
 
         /// <summary>
@@ -573,7 +581,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The audit attribute reads "input.VirtualMachineGuid", which ties the parameter name
             // "input" to the audit record.
-            return null;
+            input.UserId = input.UserId == 0 ? ApiUserId : input.UserId;
+            if (!Authorise(input.UserId, SecurityActions.ViewUserRecord))
+                return Request.CreateResponse(HttpStatusCode.NotFound);
+            var serverRole = _serversTransaction.GetServerRoleDetails(input.ServerRoleId);
+            if (!serverRole.Success)
+                return RespondWithCode(serverRole);
+            return RespondWithCode(_virtualizationServerTransaction.ImportVirtualMachine(input, serverRole, true, false));
 
         }
 

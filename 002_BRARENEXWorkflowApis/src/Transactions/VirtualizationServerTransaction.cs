@@ -860,7 +860,31 @@ namespace BRARENEX.Workflow.Apis.Transactions
             bool onPremises,
             bool internalNetworkEnabled)
         {
-            return null;
+            var machine = ListSystemVirtualMachines(new VirtualizationServerDto { ServerId = serverRoleSettings.ServerId }).VirtualMachines.FirstOrDefault(x => x.VirtualMachineGuid == vmDetails.VirtualMachineGuid);
+            if (machine == null)
+                return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.NotFound, "The server has no virtual machine " + vmDetails.VirtualMachineGuid);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                if (repository.Any(x => x.VirtualMachineGuid == vmDetails.VirtualMachineGuid && !x.IsDeleted))
+                    return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.Conflict, "The virtual machine is already managed");
+                var row = repository.Add(new VirtualMachine
+                {
+                    DisplayName = machine.VirtualMachineName,
+                    VirtualMachineName = machine.VirtualMachineName,
+                    VirtualMachineGuid = machine.VirtualMachineGuid,
+                    ServerRoleId = serverRoleSettings.Id,
+                    ServerId = serverRoleSettings.ServerId,
+                    OwnerId = vmDetails.UserId,
+                    Cores = machine.Cores,
+                    Ram = machine.Ram,
+                    HardDisk = machine.HardDisk,
+                    VLanId = machine.VLanId,
+                    State = (int)machine.VirtualMachineState
+                });
+                scope.Complete();
+                return OrganizationDirectory.Ok(new VmAddUpdateResultDto { VirtualMachineId = row.Id, VirtualMachineGuid = row.VirtualMachineGuid });
+            }
         }
 
         #endregion
@@ -981,7 +1005,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public SystemVirtualMachinesDto ListSystemVirtualMachines(
             VirtualizationServerDto virtualizationServerDto)
         {
-            return null;
+            var listed = OnHost(virtualizationServerDto.ServerId, host => host.ListVirtualMachines(new VirtualizationServerPDto()));
+            return OrganizationDirectory.Ok(new SystemVirtualMachinesDto
+            {
+                VirtualMachines = listed.VirtualMachines.Select(x => new VirtualMachineDto
+                {
+                    VirtualMachineName = x.VirtualMachineName,
+                    VirtualMachineGuid = x.VirtualMachineGuid,
+                    ServerId = virtualizationServerDto.ServerId,
+                    Cores = x.Cores,
+                    Ram = x.Ram,
+                    HardDisk = x.HardDisk,
+                    VLanId = x.VLanId,
+                    VirtualMachineState = (VirtualMachineStateDto)x.State
+                }).ToList()
+            });
         }
 
         /// <summary>
@@ -1004,7 +1042,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <returns></returns>
         public VmIpAddressesDto ListAllVmIpAddress(int virtualMachineId)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<IpAddress>().Where(x => x.VirtualMachineId == virtualMachineId && !x.IsDeleted).OrderBy(x => x.Id).ToList();
+                scope.Complete();
+                return OrganizationDirectory.Ok(new VmIpAddressesDto { IpAddresses = rows.Select(x => new VMIPAddressDto { IpAddressId = x.Id, IpAddress = x.Address }).ToList() });
+            }
         }
 
         /// <summary>
@@ -1028,7 +1071,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto DeleteVmAssignedIpAddress(
             int virtualMachineId, int ipAddressId)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<IpAddress>();
+                var row = repository.FirstOrDefault(x => x.Id == ipAddressId && x.VirtualMachineId == virtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "The virtual machine has no such IP address");
+                row.VirtualMachineId = 0;
+                repository.Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(new StatusDto());
+            }
         }
 
         /// <summary>
@@ -1041,7 +1094,26 @@ namespace BRARENEX.Workflow.Apis.Transactions
              AssignVmIpAddressesDto assignVmIpAddressesModel,
              bool internalNetworkEnabled)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var vm = uow.Repository<VirtualMachine>().FirstOrDefault(x => x.Id == assignVmIpAddressesModel.VirtualMachineId && !x.IsDeleted);
+                if (vm == null)
+                    return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, VmNotFound);
+                var repository = uow.Repository<IpAddress>();
+                foreach (var wanted in assignVmIpAddressesModel.IpAddresses ?? new List<VMIPAddressDto>())
+                {
+                    // A free address of the pool of the machine's server, named by its id or its address.
+                    var row = repository.FirstOrDefault(x => !x.IsDeleted && x.ServerId == vm.ServerId && x.VirtualMachineId == 0
+                        && (x.Id == wanted.IpAddressId || x.Address == wanted.IpAddress));
+                    if (row == null)
+                        return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.BadRequest, "IP address " + (wanted.IpAddress ?? wanted.IpAddressId.ToString()) + " is not free in the server's pool");
+                    row.VirtualMachineId = vm.Id;
+                    repository.Update(row);
+                }
+                scope.Complete();
+                return OrganizationDirectory.Ok(new StatusDto());
+            }
         }
 
         /// <summary>
