@@ -193,20 +193,43 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The Office 365 domain of the row, null when there is none.</summary>
-        public Office365MailDomainDto GetByExchangeMaildomainId(int exgMaildomainId)
+        public ExchangeMailDomainDto GetByExchangeMaildomainId(int exgMaildomainId)
         {
             var row = Row(exgMaildomainId);
-            return row == null || !row.IsOffice365 ? null : Ok(ToO365(row));
+            return row == null || !row.IsOffice365 ? null : Ok(new ExchangeMailDomainDto
+            {
+                MailDomainId = row.Id, DomainName = row.DomainName, OrganizationId = row.OrganizationId, OwnerId = row.OwnerId, IsEnabled = row.IsEnabled, IsVerified = row.IsVerified
+            });
         }
 
-        /// <summary>Removes the domain from the tenant; null when the service refuses.</summary>
-        public Office365MailDomainDto RemoveOffice365MailDomain(Office365MailDomainDto mailDomain)
+        public Office365MailDomainDto GetOffice365MailDomainByName(string domainName)
         {
-            var org = Find(mailDomain.OrganizationId);
-            return Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
+            var row = new UnitOfWork().Repository<ExchangeMailDomain>().FirstOrDefault(x => x.DomainName == domainName && x.IsOffice365);
+            return row == null ? Fail(new Office365MailDomainDto { DomainName = domainName }, HttpStatusCode.NotFound, "mail domain not found") : Ok(ToO365(row));
         }
 
-        public Office365MailDomainDto DeleteMailDomain(Office365MailDomainDto mailDomain)
+        /// <summary>Removes the domain from its tenant; null when there is no such domain or the service refuses.</summary>
+        public Office365MailDomainDto RemoveOffice365MailDomain(int exgMaildomainId)
+        {
+            var mailDomain = GetMailDomainDnsRecord(exgMaildomainId);
+            var org = Find(mailDomain.OrganizationId);
+            return mailDomain.Success && Office365Tenant.Run(Endpoints, org, mailDomain, o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Domain, mailDomain.DomainName))).Success ? mailDomain : null;
+        }
+
+        /// <summary>The domain with whether its tenant holds it verified.</summary>
+        public Office365MailDomainDto GetOffice365MailDomainState(int exgMaildomainId)
+        {
+            var mailDomain = GetMailDomainDnsRecord(exgMaildomainId);
+            var org = Find(mailDomain.OrganizationId);
+            if (mailDomain.Success)
+            {
+                mailDomain.IsVerified = Office365Tenant.List(Endpoints, org, Office365Kinds.Domain, mailDomain.DomainName).FirstOrDefault().Property("IsVerified") == "true";
+            }
+            return mailDomain;
+        }
+
+        /// <summary>Deletes the domain's row; the answer is the domain as it was.</summary>
+        public ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain)
         {
             var deleted = DeleteOffice365MailDomain(mailDomain.MailDomainId, 0);
             return deleted.Success ? Ok(mailDomain) : Fail(mailDomain, deleted.HttpStatus, deleted.Message);
@@ -221,16 +244,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return verified;
         }
 
-        /// <summary>Records whether the domain is verified.</summary>
-        public Office365MailDomainDto UpdateMailDomain(Office365MailDomainDto mailDomain)
+        /// <summary>Records whether the domain is verified; a domain whose row is gone (deleted) comes back as given.</summary>
+        public ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain)
         {
             var row = Row(mailDomain.MailDomainId);
             if (row == null || !row.IsOffice365)
             {
-                return null;
+                return mailDomain;
             }
             row.IsVerified = mailDomain.IsVerified;
-            return Ok(ToO365(Save(row)));
+            Save(row);
+            return GetByExchangeMaildomainId(row.Id);
         }
 
         /// <summary>The DNS record that verifies the domain.</summary>
