@@ -1,44 +1,122 @@
+using BRARENEX.Provisioning.Endpoints.Exchange.Enums;
+using System;
 using System.Linq;
-using System.Net;
-using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using System.Web;
+using BRARENEX.Common.Helpers;
+using BRARENEX.Provisioning.Endpoints.Helpers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using System.Data.Odbc;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Logging;
+using System.Data.SqlClient;
+using System.Data;
+using ExchNtfyTablsRec = BRARENEX.DAL.ExchNtfyTablsRec;
+using User = BRARENEX.DAL.User;
+using BRARENEX.Provisioning.Endpoints.Exchange.Managers;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
-    /// Sets, reads and removes a mailbox's photo, keyed by mailbox id and server role id; the
-    /// mailbox's Exchange server keeps the photo.
+    /// Sets, reads and removes a mailbox's stored photo, keyed by mailbox id and server role id.
     /// </summary>
     public class ExchangeUserPhotoTransaction : TransactionBase, IExchangeUserPhotoTransaction
     {
         public IEndpointsTransaction Endpoints { get; set; }
         public IExgMailboxTransaction ExgMailboxTransaction { get; set; }
 
-        public ExchangeUserPhotoTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
-        {
-        }
-
-        private ExgMailboxTransaction Mailboxes => new ExgMailboxTransaction(_logger, nameof(ExgMailboxTransaction)) { Endpoints = Endpoints };
-
-        private ExchangeMailboxUserPhotoPdto Photo(int mailboxId, byte[] picture = null)
-        {
-            var mailbox = Mailboxes.Settings(Mailboxes.Row(mailboxId));
-            return new ExchangeMailboxUserPhotoPdto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, Picture = picture };
-        }
-
         /// <summary>
-        /// Sets the user photo of a mailbox on its Exchange server.
+        /// Sets the user photo of a mailbox and stores it.
         /// </summary>
         public ExchangeMailboxUserPhotoDto SetUserPhoto(ExchangeMailboxUserPhotoDto dto)
         {
+            UnitOfWorkScope uow = null;
+
             if (dto == null) return null;
 
-            var row = Mailboxes.Row(dto.MailboxId);
-            Mailboxes.Exchange(row.ServerRoleId).SetUserPhoto(Photo(dto.MailboxId, dto.PictuureBytes));
-            dto.IsSet = true;
-            return Transactions.ExgMailboxTransaction.Ok(dto, "photo set");
+            // Used as the remote session timeout in minutes when the role record has no PSTimeout
+            // of its own.
+            int timeOut = 90;
+
+            // The source file is moved, so the path in the DTO may no longer hold the file after
+            // this call.
+            var dtoSrcFilePath = Helper.GetClonedAndModifiedSourcePath(dto.SrcFilePath, isMoveSrcFile: true);
+
+            // The role record is read through its own new context, separate from the one used for
+            // the transaction below.
+            DAL.Exch_Role exchRoleRec = new MailGatewayDbEntities().Exch_Role.FirstOrDefault(x => x.ExchRoleId == dto.ExchRoleId);
+
+            var totalTimeoutLimitInMinutes = exchRoleRec.PSTimeout ?? timeOut;
+
+            BaseEndpointsAdapter powerShellAdapter = Endpoints.GetEndpoint(dto.ExchRoleId, totalTimeoutLimitInMinutes, dto.ExecutorAdUserId, dto.ExecutorDomainId);
+            var ret = ExgMailboxManager.SetUserPhoto(powerShellAdapter, dto.TargetPrimarySmtpAddress, dtoSrcFilePath);
+
+            // Only an empty string counts as failure here; any other result, null included, goes
+            // on to the database steps.
+            if (ret == string.Empty)
+            {
+                dto.Success = false;
+                return dto;
+            }
+
+            // Success is set before the database work, so a later database failure does not reset
+            // it to false.
+            dto.Success = true;
+
+            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
+            uow.BeginTransaction();
+
+            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
+            var exchRoleRecForServerAttr = context.Exch_Role.FirstOrDefault(x => x.ExchRoleId == dto.ExchRoleId);
+            var exchServerRecord = context.Exch_Server.FirstOrDefault(c => c.ExchServerId == exchRoleRecForServerAttr.ExchServerId);
+            var exchMaiboxId = context.ExgMailboxes.FirstOrDefault(c => c.PrimarySmtpAddress == dto.TargetPrimarySmtpAddress);
+
+            // Every existing row for this mailbox and role is deleted first, which leaves at most
+            // one photo per pair.
+            var userPhoto = context.UserPhotos.Where(x => x.ExgMailboxId == exchMaiboxId.ExgMailboxId && x.ServerRoleId == dto.ExchRoleId).ToList();
+            // This repository is built without the unit of work context, so these deletes are not
+            // part of the transaction begun above.
+            ORM.MSSQL.Repository<UserPhoto> userPhotoRepository = new ORM.MSSQL.Repository<UserPhoto>();
+
+            foreach (var photo in userPhoto)
+            {
+                userPhotoRepository.Delete(photo);
+            }
+
+            ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto> repository = new ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto>(uow.Context);
+
+            // The lookup is by the server's FarmId, not by mailbox or role, so whether the insert
+            // or the update branch runs depends on that id.
+            BRARENEX.DAL.UserPhoto rec = repository.GetById(exchServerRecord.FarmId, false);
+
+            if (rec == null)
+            {
+                rec = new BRARENEX.DAL.UserPhoto();
+                rec.ExgMailboxId = exchMaiboxId.ExgMailboxId;
+                rec.ServerRoleId = exchRoleRecForServerAttr.ExchRoleId;
+                rec.Picture = dto.Picture;
+                rec.LastVisitDate = DateTime.UtcNow;
+                rec.LastVisitAdUserId = dto.ExecutorAdUserId;
+
+                repository.Insert(rec);
+                uow.SubmitChanges();
+                uow.CommitTransaction();
+                return dto;
+            }
+
+            // The update branch refreshes only the visit fields; the picture is written only when
+            // a new row is inserted.
+            rec.LastVisitDate = DateTime.UtcNow;
+            rec.LastVisitAdUserId = dto.ExecutorAdUserId;
+
+            repository.Update(rec);
+            uow.SubmitChanges();
+            uow.CommitTransaction();
+
+            return dto;
         }
 
         /// <summary>
@@ -46,30 +124,62 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// </summary>
         public ExchangeMailboxUserPhotoDto GetUserPhoto(int mailboxId, int serverRoleId)
         {
-            var photo = Mailboxes.Exchange(Mailboxes.Row(mailboxId).ServerRoleId).GetUserPhoto(Photo(mailboxId));
-            if (photo?.Picture == null)
+            UnitOfWorkScope uow = null;
+
+            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
+            uow.BeginTransaction();
+
+            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
+
+            // The first row matching the mailbox and role is taken, and any others are ignored.
+            DAL.UserPhoto rec = context.UserPhotos.FirstOrDefault(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId);
+
+            // Returns here after BeginTransaction without committing the transaction.
+            if (rec == null)
             {
                 return null;
             }
 
-            return Transactions.ExgMailboxTransaction.Ok(new ExchangeMailboxUserPhotoDto { MailboxId = mailboxId, PictuureBytes = photo.Picture, IsSet = true }, null);
+            ExchangeMailboxUserPhotoDto dto = new ExchangeMailboxUserPhotoDto();
+            dto.EmailAddress = rec.EmailAddress;
+            dto.Picture = rec.Picture;
+            dto.ExchRoleId = rec.ServerRoleId;
+
+            return dto;
         }
 
         /// <summary>
-        /// Removes the user photo; a mailbox without one is refused (not found).
+        /// Removes the stored user photo.
         /// </summary>
         public StatusDto RemoveUserPhoto(int mailboxId, int serverRoleId)
         {
-            ExgConfTransaction.Check(Mailboxes.Exchange(Mailboxes.Row(mailboxId).ServerRoleId).RemoveUserPhoto(Photo(mailboxId)), HttpStatusCode.NotFound);
-            return Transactions.ExgMailboxTransaction.Ok(new StatusDto(), "photo removed");
+            UnitOfWorkScope uow = null;
+
+            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
+            uow.BeginTransaction();
+
+            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
+
+            DAL.UserPhoto rec = context.UserPhotos.FirstOrDefault(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId);
+
+            // Returns null rather than a StatusDto when nothing is stored, so callers must handle
+            // a null status.
+            if (rec == null)
+            {
+                return null;
+            }
+
+            ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto> repository = new ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto>(uow.Context);
+            repository.Delete(rec);
+            uow.SubmitChanges();
+            uow.CommitTransaction();
+
+            StatusDto dto = new StatusDto();
+            dto.StatusId = (int)BRARENEX.Common.Helpers.Enums.StatusIds.Success;
+
+            return dto;
         }
 
-        /// <summary>The photo of the organization's mailbox whose identity on the server is resourceId; null when it has none.</summary>
-        public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location)
-        {
-            var mailbox = Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
-                ?? throw Transactions.ExgConfTransaction.Refusal(HttpStatusCode.NotFound, "mailbox not found");
-            return System.Threading.Tasks.Task.FromResult(GetUserPhoto(mailbox.Id, mailbox.ServerRoleId));
-        }
+
     }
 }

@@ -635,7 +635,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         /// <summary>Sets the photo (Image, Base64) of the user's mailbox on its server.</summary>
         public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> SetUserPhoto(UserPhotoDto input, Commands.Infrastructure.ExchangeProvisioningContext context) =>
-            System.Threading.Tasks.Task.FromResult(new ExchangeUserPhotoTransaction(_logger, nameof(ExchangeUserPhotoTransaction)) { Endpoints = Endpoints }
+            System.Threading.Tasks.Task.FromResult(Mailboxes
                 .SetUserPhoto(new ExchangeMailboxUserPhotoDto { MailboxId = MailboxOf(context.OrganizationId, input.UserResourceGuid).Id, PictuureBytes = Convert.FromBase64String(input.Image ?? "") }));
 
         /// <summary>Removes the user's photo; the photo group's entry of a user (GroupName) is not kept here, so there is none to remove.</summary>
@@ -644,7 +644,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             if (!string.IsNullOrEmpty(input.GroupName))
                 return System.Threading.Tasks.Task.FromResult(Ok("no photo group entry is kept"));
             var mailbox = MailboxOf(context.OrganizationId, input.UserResourceGuid);
-            return System.Threading.Tasks.Task.FromResult(new ExchangeUserPhotoTransaction(_logger, nameof(ExchangeUserPhotoTransaction)) { Endpoints = Endpoints }.RemoveUserPhoto(mailbox.Id, mailbox.ServerRoleId));
+            return System.Threading.Tasks.Task.FromResult(Mailboxes.RemoveUserPhoto(mailbox.Id, mailbox.ServerRoleId));
         }
 
         public StatusDto UpdateAccountExpiryDate(ExchangeMailboxDetailsDto input, Commands.Infrastructure.ExgConfigurationOpContext context) =>
