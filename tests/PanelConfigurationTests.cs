@@ -263,5 +263,16 @@ namespace BRARENEX.Tests
             Assert.Equal(widget.WidgetID, (int)listed["WidgetID"]);
             Assert.True((bool)listed["WidgetState"]);
         }
+
+        [Fact]
+        public void The_panel_configuration_of_a_server_role_is_read_by_platform()
+        {
+            var platform = "platform-" + Guid.NewGuid().ToString("N");
+            new BRARENEX.Workflow.Apis.Transactions.ClusterConfigurationsTransaction(null, "test").AddUpdateClusterConfigurations(1, false, platform, "HyperV", "provider-a");
+
+            var configuration = Read(Send(HttpMethod.Get, "panel-configuration/HyperV?platform=" + platform))["ClusterConfigurations"].Single();
+            Assert.Equal("provider-a", (string)configuration["ProviderList"]);
+            Assert.Empty(Read(Send(HttpMethod.Get, "panel-configuration/no-such-role?platform=" + platform))["ClusterConfigurations"]);
+        }
     }
 }

@@ -1,8 +1,9 @@
+using System.Net;
 using System.Net.Http;
 using System.Web;
 using System.Web.Http;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Models.Configurations;
+using BRARENEX.Workflow.Apis.Models.ClusterConfigurations;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Controllers
@@ -18,14 +19,16 @@ namespace BRARENEX.Workflow.Apis.Controllers
             IClusterConfigurationsTransaction clusterConfigurationTransaction,
             IServersTransaction serversTransection)
         {
-
+            _hcConfigurationsTransecation = hcConfigurationsTransection;
+            _clusterConfigurationTransaction = clusterConfigurationTransaction;
         }
 
         [HttpGet]
         [Route("{serverRoleType}", Name = "GetPanelConfigurations")]
         public HttpResponseMessage GetPanelConfigurations(string serverRoleType, string platform = "")
         {
-            return null;
+            var configurations = _clusterConfigurationTransaction.ListCluterConfigurations(new ClusterConfigurationSearchDto { RoleName = serverRoleType, PlatformName = string.IsNullOrEmpty(platform) ? null : platform });
+            return Request.CreateResponse(HttpStatusCode.OK, configurations);
         }
     }
 }
