@@ -35,6 +35,7 @@ namespace BRARENEX.Tests
             var url = "exchange/mailboxes/" + id;
 
             Expect(HttpStatusCode.OK, Send(Put, url + "/general-properties", "{\"DisplayName\":\"Ann Bell\"}"));
+            Expect(HttpStatusCode.OK, Send(Put, url + "/change-password", "{\"NewPassword\":\"New-pass2\"}"));
             Assert.Equal("Ann Bell", (string)Body(Send(HttpMethod.Get, url + "/general-properties"))["DisplayName"]);
             Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url + "/email-addresses", "{\"EmailAddress\":\"a.bell@" + domain + "\"}"));
             Assert.Contains("a.bell@" + domain, Body(Send(HttpMethod.Get, url + "/email-addresses"))["EmailAddresses"].Select(x => (string)x));

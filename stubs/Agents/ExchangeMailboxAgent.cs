@@ -132,6 +132,7 @@ namespace Agents
             public bool Enabled = true;
             public readonly Dictionary<string, string> PstRequests = Names.Map<string>();
             public byte[] Photo;
+            public string Password;
 
             public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
         }
@@ -159,9 +160,11 @@ namespace Agents
                 return new MailboxStatusPDto { IsSucceed = false, Errors = new List<string> { error } };
             settings.Identity = identity;
             settings.MailboxType = type;
+            var password = settings.Password;
             settings.Password = null;
             var mailbox = new Mailbox
             {
+                Password = password,
                 Settings = settings,
                 General = new ExchGeneralPropertiesPDto { Identity = identity, DisplayName = settings.DisplayName, FirstName = settings.FirstName, LastName = settings.LastName, Alias = settings.Alias, EmailAddress = settings.EmailAddress }
             };
@@ -380,6 +383,13 @@ namespace Agents
 
         public StatusPDto CancelPSTRequest(ExchangeMailboxPSTCancelRequestPDto pDto) =>
             Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => m.PstRequests.Remove(pDto.RequestType ?? "") ? null : "The mailbox has no " + pDto.RequestType + " request");
+
+        #endregion
+
+        #region The password of a mailbox's user
+
+        public StatusPDto ChangeUserPassword(ExchangeMailboxPasswordPDto pDto) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => { if (string.IsNullOrEmpty(pDto.Password)) return "No password given"; m.Password = pDto.Password; return null; });
 
         #endregion
 

@@ -270,7 +270,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto ChangeUserMailboxPassword(UserMailboxPasswordDto mailboxInfo)
         {
             var row = Row(mailboxInfo.MailboxId);
-            ExgConfTransaction.Check(Exchange(row.ServerRoleId).ChangeUserPassword(new ExchangeMailboxPasswordPDto()), HttpStatusCode.BadRequest);
+            var mailbox = Settings(row);
+            ExgConfTransaction.Check(Exchange(row.ServerRoleId).ChangeUserPassword(new ExchangeMailboxPasswordPDto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, Password = mailboxInfo.Password }), HttpStatusCode.BadRequest);
             return Ok(new StatusDto(), "password changed");
         }
 
