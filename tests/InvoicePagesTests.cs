@@ -22,6 +22,10 @@ namespace BRARENEX.Tests
                 route == "GET /billing/Invoices" ? (200, "{\"Invoices\":[{\"InvoiceId\":8,\"UserId\":3,\"UserName\":\"cust\",\"InvoiceDate\":\"2026-12-14T00:00:00\",\"Amount\":29.0,\"TaxAmount\":4.35,\"Total\":33.35,\"Status\":\"Unpaid\"},{\"InvoiceId\":7,\"UserId\":3,\"UserName\":\"cust\",\"InvoiceDate\":\"2026-12-13T00:00:00\",\"Amount\":5.0,\"TaxAmount\":0,\"Total\":5.0,\"Status\":\"Cancelled\"}],\"TotalRecords\":2}")
                 : route == "GET /billing/Invoices/8" ? (200, "{\"InvoiceId\":8,\"UserId\":3,\"UserName\":\"cust\",\"InvoiceDate\":\"2026-12-14T00:00:00\",\"Amount\":29.0,\"TaxAmount\":4.35,\"Total\":33.35,\"PaidAmount\":0,\"Bal\":33.35,\"Status\":\"Unpaid\",\"Items\":[{\"InvoiceItemId\":21,\"InvoiceId\":8,\"Description\":\"Plan Basic\",\"Quantity\":1,\"UnitPrice\":20.0,\"Amount\":20.0,\"TaxAmount\":3.0,\"InvoiceItemStatus\":\"Active\"},{\"InvoiceItemId\":22,\"InvoiceId\":8,\"Description\":\"Add-on Backup\",\"Quantity\":1,\"UnitPrice\":9.0,\"Amount\":9.0,\"TaxAmount\":1.35,\"InvoiceItemStatus\":\"Active\"}]}")
                 : route == "GET /panel-users/3" ? (200, "{\"UserId\":3,\"UserName\":\"cust\",\"FirstName\":\"Ann\",\"Surname\":\"Cust\"}")
+                : route == "GET /billing/Invoices/invoiceitem-details/21" ? (200, "{\"InvoiceItemId\":21,\"InvoiceId\":8,\"UserId\":3,\"Description\":\"Plan Basic\",\"Amount\":20.0,\"TaxAmount\":3.0,\"InvoiceItemStatus\":\"Active\"}")
+                : route == "PUT /billing/Invoices/invoiceitem-cancel" ? (200, "{\"InvoiceId\":8,\"Success\":true}")
+                : route == "PUT /billing/Invoices/generate-manual-invoice-item" ? (400, "")
+                : route == "GET /billing/Invoices/unbilled-users" ? (200, "{\"UnbilledUsers\":[{\"UserId\":3,\"UserName\":\"cust\",\"Amount\":33.35}],\"TotalRecords\":1}")
                 : route == "GET /license/1" ? (200, "{\"StatusCode\":403,\"Message\":\"refused\"}")
                 : ((int, string)?)null);
         }
@@ -48,6 +52,27 @@ namespace BRARENEX.Tests
                     + string.Join("\n", invoice.InvoiceDetailModel.Select(x => $"{x.CId} {x.Description} {x.Amount} {x.TaxAmount}")) + $"\n{invoice.Total} {invoice.AmountPayable}";
             }
 
+            /// <summary>Cancels an item; gives what the page answers (JSON).</summary>
+            public string CancelItem(int itemId)
+            {
+                var result = (JsonResult)SignedIn(new InvoiceController()).CancelInvoiceItem(new InvoiceDetailModel { CId = itemId });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(result.Data);
+            }
+
+            /// <summary>Adds a manual item; gives what the page answers (JSON).</summary>
+            public string AddManualItem()
+            {
+                var result = (JsonResult)SignedIn(new InvoiceController()).ManualInvoiceItem(new ManualInvoiceItemModel { UserId = 3, Description = "Setup", Amount = 12.5m });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(result.Data);
+            }
+
+            /// <summary>The customers who owe something and what each owes.</summary>
+            public string UnbilledUsers()
+            {
+                var result = (ViewResult)SignedIn(new InvoiceController()).UnbilledUsersIndex(new InvoiceSearchModel());
+                return result.ViewName + "\n" + string.Join("\n", ((InvoiceSearchModel)result.Model).UserList.Select(x => $"{x.UserModel.UserId} {x.UserModel.FullName} {x.GrandTotal}"));
+            }
+
             /// <summary>The invoice page of an unlicensed panel: its status and what it says.</summary>
             public string Index(int invoiceId)
             {
@@ -68,6 +93,22 @@ namespace BRARENEX.Tests
         public void An_invoice_shows_its_customer_and_its_items_with_their_tax()
         {
             Assert.Equal("InvoiceDetail 8 Ann Cust\n21 Plan Basic 20.0 3.0\n22 Add-on Backup 9.0 1.35\n33.35 33.35", _page.Invoice(8));
+        }
+
+        [Fact]
+        public void An_item_is_cancelled_on_its_invoice_and_a_manual_item_the_api_refuses_answers_no_invoice()
+        {
+            Assert.Equal("{\"InvoiceId\":8}", _page.CancelItem(21));
+            Assert.Equal("{\"InvoiceItemId\":21,\"InvoiceId\":8}", _api.Bodies("PUT").Single());
+
+            Assert.Equal("{\"InvoiceId\":0}", _page.AddManualItem());
+            Assert.Contains("\"Description\":\"Setup\"", _api.Bodies("PUT").Last());
+        }
+
+        [Fact]
+        public void The_unbilled_users_page_lists_what_each_customer_owes()
+        {
+            Assert.Equal("UnbilledUsersList\n3 cust 33.35", _page.UnbilledUsers());
         }
 
         [Fact]

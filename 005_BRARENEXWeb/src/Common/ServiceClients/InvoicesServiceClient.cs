@@ -113,18 +113,16 @@ namespace BRARENEX.Web.Common.ServiceClients
             return new InvoiceModel();
         }
 
-        /// <summary>Cancels the item (PUT billing/Invoices/invoiceitem-cancel) and answers the id of its invoice.</summary>
+        /// <summary>Cancels the item (PUT billing/Invoices/invoiceitem-cancel); answers the id of its invoice, 0 when refused.</summary>
         public int DeleteInvoiceItem(InvoiceItem invoiceItem)
         {
-            var item = GetInvoiceItemDetail(invoiceItem.InvoiceItemId);
-            return CancelInvoiceItem(item ?? new InvoiceDetailModel { InvoiceItemId = invoiceItem.InvoiceItemId }).IsSuccessful ? item?.InvoiceId ?? 0 : 0;
+            return InvoiceIdOf(CallOperation("PUT billing/Invoices/invoiceitem-cancel", new { invoiceItem.InvoiceItemId, GetInvoiceItemDetail(invoiceItem.InvoiceItemId)?.InvoiceId }));
         }
 
-        /// <summary>Charges the item back (PUT billing/Invoices/invoiceitem-chargeback) and answers the id of its invoice.</summary>
+        /// <summary>Charges the item back (PUT billing/Invoices/invoiceitem-chargeback); answers the id of its invoice, 0 when refused.</summary>
         public int ChargeBackInvoiceItem(InvoiceItem invoiceItem)
         {
-            var item = GetInvoiceItemDetail(invoiceItem.InvoiceItemId);
-            return ChargeBackInvoiceItem(item ?? new InvoiceDetailModel { InvoiceItemId = invoiceItem.InvoiceItemId }).IsSuccessful ? item?.InvoiceId ?? 0 : 0;
+            return InvoiceIdOf(CallOperation("PUT billing/Invoices/invoiceitem-chargeback", new { invoiceItem.InvoiceItemId, GetInvoiceItemDetail(invoiceItem.InvoiceItemId)?.InvoiceId }));
         }
 
         /// <summary>The items of an invoice (GET billing/Invoices/{invoiceId}), each with its invoice's figures.</summary>
@@ -228,10 +226,10 @@ namespace BRARENEX.Web.Common.ServiceClients
             };
         }
 
-        /// <summary>Adds the manual item to the customer's open invoice (PUT billing/Invoices/generate-manual-invoice-item); answers the item's status.</summary>
-        public StatusModel AddInvoiceManualItem(InvoiceItem invoiceItem, int loginUserId)
+        /// <summary>Adds the manual item to the customer's open invoice (PUT billing/Invoices/generate-manual-invoice-item); answers the invoice's id, 0 when refused.</summary>
+        public int AddInvoiceManualItem(InvoiceItem invoiceItem, int loginUserId)
         {
-            return GetDetails<ManualInvoiceModel, StatusModel>("PUT billing/Invoices/generate-manual-invoice-item", invoiceItem);
+            return InvoiceIdOf(CallOperation("PUT billing/Invoices/generate-manual-invoice-item", invoiceItem));
         }
 
         /// <summary>One invoice item (GET billing/Invoices/invoiceitem-details/{id}).</summary>
@@ -257,6 +255,12 @@ namespace BRARENEX.Web.Common.ServiceClients
                 });
             }
             return result;
+        }
+
+        /// <summary>The invoice id of an answer that says it succeeded; else 0.</summary>
+        private static int InvoiceIdOf(Models.Common.APIOperationResult result)
+        {
+            return !result.OperationFailed() && (bool?)result.Data?["Success"] == true ? (int?)result.Data["InvoiceId"] ?? 0 : 0;
         }
 
         /// <summary>Mailing an invoice has no 002 route: nothing is sent, and the answer says so.</summary>
