@@ -24,7 +24,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// mail domain of the organization and in use by no other mailbox. A refusal throws an
     /// HttpResponseException with its status (404 unknown mailbox, 409 address in use, 400 otherwise).
     /// </summary>
-    public partial class ExgMailboxTransaction : ExchangeBaseTransaction, IExgMailboxTransaction
+    public partial class ExgMailboxTransaction : ExchangeBaseTransaction, IExgMailboxTransaction, IExchangeUserPhotoTransaction
     {
         public IEndpointsTransaction Endpoints { get; set; }
 
@@ -151,7 +151,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 var row = uow.Repository<ExgMailbox>().Get(exgMailboxId);
                 var reached = row != null && Reaches(uow, apiUserId, row.OrganizationId);
                 scope.Complete();
-                return Task.FromResult(reached ? ToDto(row, null) : null);
+                var mailbox = reached ? ToDto(row, null) : null;
+                if (mailbox != null)
+                {
+                    mailbox.IsPstExportAlreadyInProgress = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailbox.Id, Commands.OperationExecution.StepOperationTypes.MbxPstExportRequest);
+                    mailbox.IsPstImportAlreadyInProgress = Commands.OperationExecution.MailboxQueuedOperations.HasPending(mailbox.Id, Commands.OperationExecution.StepOperationTypes.MbxPstImportRequest);
+                }
+                return Task.FromResult(mailbox);
             }
         }
 
@@ -165,6 +171,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return Task.FromResult(reached ? GetAllExgMailboxes(searchDetails) : Ok(new ExgMailboxesDto { Mailboxes = new List<ExgMailboxDto>() }, null));
             }
         }
+
+        /// <summary>The mailbox, or null when there is none.</summary>
+        public Task<ExgMailboxDto> GetMailboxDetails(int exgMailboxId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = new UnitOfWork().Repository<ExgMailbox>().Get(exgMailboxId);
+                scope.Complete();
+                return Task.FromResult(row == null ? null : ToDto(row, null));
+            }
+        }
+
+        /// <summary>A previewed bulk upload; none are recorded here (nothing previews an upload), so there is none.</summary>
+        public Task<ExgBulkMailboxPreviewDto> GetExchangeBulkMailboxPreview(string referenceGuid) => Task.FromResult<ExgBulkMailboxPreviewDto>(null);
+
+        public Task<OWAMailboxPolicyListDto> GetUserMailboxOWAPolicyPlans(ExchangePolicySearchDto searchDto, int apiUserId) => Task.FromResult(GetAllOWAMailboxPolicies(searchDto));
+
+        public OWAMailboxPolicyDto GetExgMailboxOwaPolicyDetails(int serverRoleId, string policyName) =>
+            GetOWAPolicySetting(new DefaultExchangePolicyDto { ServerRoleId = serverRoleId, Name = policyName });
 
         internal static bool Reaches(int apiUserId, int organizationId)
         {
@@ -526,7 +551,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 try
                 {
-                    var added = AddExgMailbox(new ExgAddMailboxDto { OrganizationId = inputDto.OrganizationId, DisplayName = mailbox.DisplayName, FirstName = mailbox.FirstName, LastName = mailbox.LastName, UserName = mailbox.UserName, DomainName = mailbox.DomainName, Password = mailbox.Password, MailboxSize = mailbox.MailboxSize, ApiUserId = inputDto.ApiUserId }, serverRoleDetails);
+                    var added = AddExgMailbox(new ExgAddMailboxDto { OrganizationId = inputDto.OrganizationId, DisplayName = mailbox.DisplayName, FirstName = mailbox.FirstName, LastName = mailbox.LastName, UserName = mailbox.UserName, DomainName = mailbox.DomainName, Password = mailbox.Password, MailboxSize = mailbox.MailboxSize, MailboxType = mailbox.MailboxType, ApiUserId = inputDto.ApiUserId }, serverRoleDetails);
                     mailbox.Id = added.Id;
                     mailbox.Success = true;
                 }
@@ -560,6 +585,50 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             Exchange(orgOU.ServerRoleId).GetInActiveMailboxes(new ExchangeOrganizationPDto { OrganizationName = orgOU.SystemName }, inactiveDays);
             return new InactiveUserListDto { InactiveUser = new List<InactiveUserDto>() };
+        }
+
+        #endregion
+
+        #region The user photo of a mailbox (IExchangeUserPhotoTransaction; its first-commit class is another product's data access, see the README)
+
+        private ExchangeMailboxUserPhotoPdto Photo(ExgMailbox row, byte[] picture = null)
+        {
+            var mailbox = Settings(row);
+            return new ExchangeMailboxUserPhotoPdto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, Picture = picture };
+        }
+
+        /// <summary>Sets the user photo of a mailbox on its Exchange server.</summary>
+        public ExchangeMailboxUserPhotoDto SetUserPhoto(ExchangeMailboxUserPhotoDto dto)
+        {
+            if (dto == null) return null;
+            var row = Row(dto.MailboxId);
+            Exchange(row.ServerRoleId).SetUserPhoto(Photo(row, dto.PictuureBytes));
+            dto.IsSet = true;
+            return Ok(dto, "photo set");
+        }
+
+        /// <summary>The photo of the mailbox; null when it has none.</summary>
+        public ExchangeMailboxUserPhotoDto GetUserPhoto(int mailboxId, int serverRoleId)
+        {
+            var row = Row(mailboxId);
+            var photo = Exchange(row.ServerRoleId).GetUserPhoto(Photo(row));
+            return photo?.Picture == null ? null : Ok(new ExchangeMailboxUserPhotoDto { MailboxId = mailboxId, PictuureBytes = photo.Picture, IsSet = true }, null);
+        }
+
+        /// <summary>The photo of the organization's mailbox whose identity on the server is resourceId; null when it has none.</summary>
+        public Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location)
+        {
+            var mailbox = GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
+                ?? throw ExgConfTransaction.Refusal(HttpStatusCode.NotFound, "mailbox not found");
+            return Task.FromResult(GetUserPhoto(mailbox.Id, mailbox.ServerRoleId));
+        }
+
+        /// <summary>Removes the user photo; a mailbox without one is refused (not found).</summary>
+        public StatusDto RemoveUserPhoto(int mailboxId, int serverRoleId)
+        {
+            var row = Row(mailboxId);
+            ExgConfTransaction.Check(Exchange(row.ServerRoleId).RemoveUserPhoto(Photo(row)), HttpStatusCode.NotFound);
+            return Ok(new StatusDto(), "photo removed");
         }
 
         #endregion
