@@ -79,49 +79,28 @@ namespace BRARENEX.Tests
         }
 
         /// <summary>
-        /// RbxController's child action in a web domain whose API base URL is a listener handing the
-        /// request, with the host's token, to the in-memory API.
+        /// RbxController's child action in the web domain, its API the in-memory one (FakeApi.InProcess).
         /// </summary>
         [Fact]
         public void The_server_backup_grid_shows_the_servers_of_the_API()
         {
             DatabaseSchema.EnsureCreated();
             var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
-            const string apiUrl = "http://127.0.0.1:9282/";
-            var config = Path.Combine(Path.GetTempPath(), "diagnostic-tests-web.config");
-            File.WriteAllText(config, File.ReadAllText(typeof(DiagnosticTests).Assembly.Location + ".config").Replace("http://127.0.0.1:9281/", apiUrl));
-            var domain = AppDomain.CreateDomain("rbx", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            var api = new HttpListener();
-            api.Prefixes.Add(apiUrl);
-            api.Start();
-            new Thread(() =>
-            {
-                var context = api.GetContext();
-                var request = new HttpRequestMessage(HttpMethod.Get, context.Request.Url.PathAndQuery.TrimStart('/'));
-                request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
-                var answer = ApiStartTests.Send(request);
-                var body = answer.Content.ReadAsByteArrayAsync().Result;
-                context.Response.StatusCode = (int)answer.StatusCode;
-                context.Response.ContentType = "application/json";
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }) { IsBackground = true }.Start();
+            var grid = WebPage.Create<RbxGrid>();
+            var api = FakeApi.InProcess(grid, token);
             var name = AddServer();
             try
             {
-                var grid = (RbxGrid)domain.CreateInstanceAndUnwrap(typeof(RbxGrid).Assembly.FullName, typeof(RbxGrid).FullName);
-
                 Assert.Contains(name + " | 127.0.0.1 (example.local)", grid.Rows());
             }
             finally
             {
-                api.Close();
-                AppDomain.Unload(domain);
+                api.Dispose();
                 RemoveServer(name);
             }
         }
 
-        public class RbxGrid : MarshalByRefObject
+        public class RbxGrid : WebPage
         {
             public string[] Rows()
             {

@@ -249,60 +249,29 @@ namespace BRARENEX.Tests
         }
 
         /// <summary>
-        /// The web check form's action in a web domain whose API base URL is a listener handing
-        /// each request, with the host's token, to the in-memory API.
+        /// The web check form's action in the web domain, its API the in-memory one (FakeApi.InProcess).
         /// </summary>
         [Fact]
         public void Web_check_form_answers_whether_a_name_is_free()
         {
             var registry = EppRegistry.Start(0);
-            const string apiUrl = "http://127.0.0.1:9283/";
-            var config = Path.Combine(Path.GetTempPath(), "domain-tests-web.config");
-            File.WriteAllText(config, File.ReadAllText(typeof(DomainRegistrationTests).Assembly.Location + ".config").Replace("http://127.0.0.1:9281/", apiUrl));
-            var domain = AppDomain.CreateDomain("domains", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            var api = new HttpListener();
-            api.Prefixes.Add(apiUrl);
-            api.Start();
+            var form = WebPage.Create<CheckForm>();
             try
             {
                 var tldId = (int)Setup(registry, out var tld)["Id"];
-                new Thread(() =>
-                {
-                    while (api.IsListening)
-                    {
-                        HttpListenerContext context;
-                        try
-                        {
-                            context = api.GetContext();
-                        }
-                        catch (Exception)
-                        {
-                            return;
-                        }
-                        var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url.PathAndQuery.TrimStart('/'));
-                        request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
-                        var answer = ApiStartTests.Send(request);
-                        var body = answer.Content.ReadAsByteArrayAsync().Result;
-                        context.Response.StatusCode = (int)answer.StatusCode;
-                        context.Response.OutputStream.Write(body, 0, body.Length);
-                        context.Response.Close();
-                    }
-                }) { IsBackground = true }.Start();
-                var form = (CheckForm)domain.CreateInstanceAndUnwrap(typeof(CheckForm).Assembly.FullName, typeof(CheckForm).FullName);
 
-                Assert.Contains("\"DomailAvailability\":true", form.Answer("free", tld));
+                using (FakeApi.InProcess(form, _token))
+                    Assert.Contains("\"DomailAvailability\":true", form.Answer("free", tld));
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }
             finally
             {
-                api.Close();
-                AppDomain.Unload(domain);
                 Restore();
                 registry.Stop();
             }
         }
 
-        public class CheckForm : MarshalByRefObject
+        public class CheckForm : WebPage
         {
             public string Answer(string name, string tld)
             {

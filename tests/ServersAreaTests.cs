@@ -270,8 +270,7 @@ namespace BRARENEX.Tests
     }
 
     /// <summary>
-    /// The web servers page in a web domain whose API base URL is a listener handing each request,
-    /// with the host's token, to the in-memory API.
+    /// The web servers page in the web domain, its API the in-memory one (FakeApi.InProcess).
     /// </summary>
     public class ServersWebTests
     {
@@ -280,38 +279,13 @@ namespace BRARENEX.Tests
         {
             DatabaseSchema.EnsureCreated();
             var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
-            const string apiUrl = "http://127.0.0.1:9283/";
-            var config = Path.Combine(Path.GetTempPath(), "servers-tests-web.config");
-            File.WriteAllText(config, File.ReadAllText(typeof(ServersWebTests).Assembly.Location + ".config").Replace("http://127.0.0.1:9281/", apiUrl));
-            var domain = AppDomain.CreateDomain("servers", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
-            var api = new HttpListener();
-            api.Prefixes.Add(apiUrl);
-            api.Start();
-            new Thread(() =>
-            {
-                while (api.IsListening)
-                {
-                    HttpListenerContext context;
-                    try { context = api.GetContext(); } catch (Exception) { return; }
-                    var request = new HttpRequestMessage(new HttpMethod(context.Request.HttpMethod), context.Request.Url.PathAndQuery.TrimStart('/'));
-                    request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
-                    if (context.Request.HasEntityBody)
-                        request.Content = new StringContent(new StreamReader(context.Request.InputStream).ReadToEnd(), Encoding.UTF8, "application/json");
-                    var answer = ApiStartTests.Send(request);
-                    var body = answer.Content.ReadAsByteArrayAsync().Result;
-                    context.Response.StatusCode = (int)answer.StatusCode;
-                    context.Response.ContentType = "application/json";
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                }
-            }) { IsBackground = true }.Start();
+            var page = WebPage.Create<ServersPage>();
+            var api = FakeApi.InProcess(page, token);
             var name = "web-" + Guid.NewGuid().ToString("N");
             var (recorded, role, _) = ServersAreaTests.Record(0);
             int id = 0;
             try
             {
-                var page = (ServersPage)domain.CreateInstanceAndUnwrap(typeof(ServersPage).Assembly.FullName, typeof(ServersPage).FullName);
-
                 id = page.Add(name, "127.0.0.1");
                 Assert.True(id > 0);
                 Assert.Equal("", page.AddRole(id, role.Id));
@@ -320,14 +294,13 @@ namespace BRARENEX.Tests
             }
             finally
             {
-                api.Close();
-                AppDomain.Unload(domain);
+                api.Dispose();
                 if (id > 0) ServersAreaTests.Resolve<IServersTransaction>().DeleteServer(id, 0);
                 ServersAreaTests.Forget(recorded, role);
             }
         }
 
-        public class ServersPage : MarshalByRefObject
+        public class ServersPage : WebPage
         {
             /// <summary>Records the server as the servers page's client does; its id, 0 when the API refuses it.</summary>
             public int Add(string name, string ip)

@@ -5,6 +5,8 @@ using System.Collections.Specialized;
 using System.Configuration;
 using System.IO;
 using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
 using System.Web;
@@ -104,7 +106,7 @@ namespace BRARENEX.Tests
     public sealed class FakeApi : IDisposable
     {
         private readonly HttpListener _listener = new HttpListener();
-        private readonly Func<string, string, (int Status, string Json)?> _answer;
+        private readonly Func<HttpListenerRequest, string, (int Status, string Json)?> _answer;
 
         public List<string> Requests { get; } = new List<string>();
 
@@ -115,12 +117,28 @@ namespace BRARENEX.Tests
         }
 
         public FakeApi(WebPage page, Func<string, string, (int Status, string Json)?> answer)
+            : this(page, (request, body) => answer(request.HttpMethod + " " + request.Url.AbsolutePath, body))
+        {
+        }
+
+        private FakeApi(WebPage page, Func<HttpListenerRequest, string, (int Status, string Json)?> answer)
         {
             _answer = answer;
             _listener.Prefixes.Add(page.ApiBaseUrl);
             _listener.Start();
             new Thread(Serve) { IsBackground = true }.Start();
         }
+
+        /// <summary>The API itself, in this process (ApiStartTests.Send), each request made as host with the token.</summary>
+        public static FakeApi InProcess(WebPage page, string token) => new FakeApi(page, (request, body) =>
+        {
+            var message = new HttpRequestMessage(new HttpMethod(request.HttpMethod), request.Url.PathAndQuery.TrimStart('/'));
+            message.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
+            if (body.Length > 0)
+                message.Content = new StringContent(body, Encoding.UTF8, "application/json");
+            var answer = ApiStartTests.Send(message);
+            return ((int)answer.StatusCode, answer.Content.ReadAsStringAsync().Result);
+        });
 
         public void Dispose() => _listener.Close();
 
@@ -132,7 +150,7 @@ namespace BRARENEX.Tests
                 try { context = _listener.GetContext(); } catch (HttpListenerException) { return; } catch (ObjectDisposedException) { return; }
                 var body = new StreamReader(context.Request.InputStream).ReadToEnd();
                 lock (Requests) Requests.Add(context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery + " " + body);
-                var answer = _answer(context.Request.HttpMethod + " " + context.Request.Url.AbsolutePath, body) ?? (404, "{}");
+                var answer = _answer(context.Request, body) ?? (404, "{}");
                 var bytes = Encoding.UTF8.GetBytes(answer.Json);
                 context.Response.StatusCode = answer.Status;
                 context.Response.ContentType = "application/json";
