@@ -245,5 +245,42 @@ namespace BRARENEX.Tests
                 ServersAreaTests.Forget(server, role);
             }
         }
+            [Fact]
+        public void A_file_uploaded_through_the_file_manager_is_listed_and_downloaded_and_a_path_outside_the_website_is_refused()
+        {
+            var (server, role, _) = ServersAreaTests.Record(0);
+            Website website;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var name = Name("w");
+                var hostId = uow.Repository<User>().First(x => x.UserName == "host").Id;
+                website = uow.Repository<Website>().Add(new Website { DisplayName = name, DomainName = name + ".example", OwnerId = hostId, ServerId = server.Id,
+                    Path = "/inetpub/wwwroot/" + name, SystemUserName = "iusr_" + name, CreatedDate = DateTime.Now });
+                scope.Complete();
+            }
+            try
+            {
+                var io = "websites/" + website.Id + "/io";
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Post, io, new { FileName = "Index.html", BasePath = "docs", BinaryData = Encoding.UTF8.GetBytes("<h1>hello</h1>") }).StatusCode);
+
+                var files = Ok(Call(HttpMethod.Get, io + "?Path=docs"))["WebsiteFiles"]["Files"];
+                Assert.Equal("index.html", (string)files.Single()["Name"]);
+                var download = Call(HttpMethod.Get, io + "/content?Path=docs/index.html");
+                Assert.Equal("<h1>hello</h1>", (string)JToken.Parse(download.Content.ReadAsStringAsync().Result));
+
+                var outside = Ok(Call(HttpMethod.Get, io + "/content?Path=../../../etc/passwd"), HttpStatusCode.BadRequest);
+                Assert.Contains("outside the website folder", (string)outside["Message"]);
+            }
+            finally
+            {
+                using (var scope = new UnitOfWorkScope())
+                {
+                    new UnitOfWork().Repository<Website>().Delete(website);
+                    scope.Complete();
+                }
+                ServersAreaTests.Forget(server, role);
+            }
+        }
     }
 }

@@ -1,5 +1,6 @@
 // The file-system agent of the stand-in (see Program.cs): it reads the file system of the machine it
-// runs on, as an agent reads its server's, and changes nothing.
+// runs on, as an agent reads its server's, and changes nothing there; the websites' files that the
+// API writes are kept in memory (WebsiteFilesAgent.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -9,11 +10,13 @@ using BRARENEX.Common.Provisioning.Dtos.IO;
 
 namespace Agents
 {
-    public class IOAgent
+    public partial class IOAgent
     {
         /// <summary>The folders, then the files, of the folder; an unknown folder throws.</summary>
         public FileFoldersPDto GetAllFilesAndFolders(string path)
         {
+            if (IsKeptFolder(path))
+                return KeptFilesAndFolders(path);
             var folder = new DirectoryInfo(path);
             if (!folder.Exists)
                 throw new DirectoryNotFoundException("Could not find a part of the path '" + path + "'.");

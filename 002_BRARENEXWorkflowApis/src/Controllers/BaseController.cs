@@ -298,6 +298,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected HttpResponseMessage CreateResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
         protected HttpResponseMessage SuccessResponse(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
         protected HttpResponseMessage GetSuccessResponse(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+        protected HttpResponseMessage GetSuccessResponseDto(object response) { return CreateHttpResponse(HttpStatusCode.OK, response); }
+
+        /// <summary>The files or folders sorted by name in place (the list itself is answered).</summary>
+        protected IEnumerable<BRARENEX.Workflow.Services.Common.Dto.Common.FileInformation> orderSortByName(List<BRARENEX.Workflow.Services.Common.Dto.Common.FileInformation> items)
+        {
+            items.Sort((x, y) => string.Compare(x.Name, y.Name, StringComparison.OrdinalIgnoreCase));
+            return items;
+        }
         protected HttpResponseMessage ReplySuccess(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
         protected HttpResponseMessage GetHttpResponseMessageFromResult(object result) { return HandleResponse(result); }
         protected HttpResponseMessage SendCreatedResponse(object id, object response) { return CreateHttpResponse(HttpStatusCode.Created, response ?? id); }

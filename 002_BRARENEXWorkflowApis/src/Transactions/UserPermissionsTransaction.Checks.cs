@@ -44,6 +44,33 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Task.FromResult(CheckUserPermissions(null, permissionName));
         }
 
+        /// <summary>
+        /// What the user may do with the websites' files: its rights on the file manager
+        /// (WebsiteIO, the permission category ValidateRights checks it by); null when the user has
+        /// none to read.
+        /// </summary>
+        public Models.WebsiteIO.Responses.UserRightsDto GetByApiUserIdAndOwnerId(int apiUserId, int ownerId)
+        {
+            Models.PermissionCategory.UserPermissionDto rights;
+            try
+            {
+                rights = ValidateUserRolePermissions(apiUserId, "WebsiteIO", HttpMethod.Get);
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            return rights == null ? null : new Models.WebsiteIO.Responses.UserRightsDto
+            {
+                IsWebsiteFilesView = rights.Read,
+                IsWebsiteFilesCreate = rights.Create,
+                IsWebsiteFilesUpdate = rights.Update,
+                IsWebsiteFilesRename = rights.Update,
+                IsWebsiteFilesMove = rights.Update,
+                IsWebsiteFilesDelete = rights.Delete
+            };
+        }
+
         private bool CanRead(int userId, string permissionName)
         {
             try

@@ -28,6 +28,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        public Website GetEntityById(int websiteId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var website = new UnitOfWork().Repository<Website>().FirstOrDefault(x => x.Id == websiteId);
+                scope.Complete();
+                return website;
+            }
+        }
+
         internal static WebsiteDto ToDto(Website x) => new WebsiteDto
         {
             WebsiteId = x.Id, DisplayName = x.DisplayName, DomainName = x.DomainName, OwnerId = x.OwnerId, OwnerName = UserName(x.OwnerId),

@@ -20,5 +20,28 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         StatusPDto CheckUncConnectivity(string uncPath, string userName, string password);
 
         StatusPDto CheckFtpConnectivity(string ftpServer, string userName, string password);
+
+        // The websites' files (the API's file manager): read, written and changed on the server.
+
+        byte[] ReadFile(string path);
+
+        StatusPDto WriteFile(string path, byte[] content);
+
+        StatusPDto CreateFolder(string path);
+
+        StatusPDto RenameObject(string path, string newName);
+
+        StatusPDto DeleteObject(string path);
+
+        StatusPDto CopyObjects(string[] paths, string targetFolder);
+
+        StatusPDto ZipObjects(string[] paths, string zipPath);
+
+        StatusPDto UnzipFile(string zipPath);
+
+        StatusPDto SetAccessRule(string path, string user, string permission, bool recursive);
+
+        /// <summary>Whether the user holds the permission on the path.</summary>
+        bool HasAccess(string path, string user, string permission);
     }
 }

@@ -39,6 +39,56 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.CheckFtpConnectivity(ftpServer, userName, password);
         }
 
+        public byte[] ReadFile(string path)
+        {
+            return _client.ReadFile(path);
+        }
+
+        public StatusPDto WriteFile(string path, byte[] content)
+        {
+            return _client.WriteFile(path, content);
+        }
+
+        public StatusPDto CreateFolder(string path)
+        {
+            return _client.CreateFolder(path);
+        }
+
+        public StatusPDto RenameObject(string path, string newName)
+        {
+            return _client.RenameObject(path, newName);
+        }
+
+        public StatusPDto DeleteObject(string path)
+        {
+            return _client.DeleteObject(path);
+        }
+
+        public StatusPDto CopyObjects(string[] paths, string targetFolder)
+        {
+            return _client.CopyObjects(paths, targetFolder);
+        }
+
+        public StatusPDto ZipObjects(string[] paths, string zipPath)
+        {
+            return _client.ZipObjects(paths, zipPath);
+        }
+
+        public StatusPDto UnzipFile(string zipPath)
+        {
+            return _client.UnzipFile(zipPath);
+        }
+
+        public StatusPDto SetAccessRule(string path, string user, string permission, bool recursive)
+        {
+            return _client.SetAccessRule(path, user, permission, recursive);
+        }
+
+        public bool HasAccess(string path, string user, string permission)
+        {
+            return _client.HasAccess(path, user, permission);
+        }
+
         public void Dispose()
         {
             AgentConnection.Release(_client);

@@ -8,7 +8,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
 {
     /// <summary>
     /// Turns an exception that escapes an action (or its action filters) into a 500 answer carrying a
-    /// StatusDto with the exception's message, and logs it.
+    /// StatusDto with the exception's message (400 for an ApiException of the caller's mistake), and logs it.
     /// </summary>
     public class UnhandledExceptionAttribute : ExceptionFilterAttribute
     {
@@ -26,9 +26,10 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
                 Details = exception.ToString(),
                 UserId = actionExecutedContext.Request.GetApiUser()?.UserId ?? 0
             });
-            actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(HttpStatusCode.InternalServerError, new StatusDto
+            var status = (exception as Exceptions.ApiException)?.IsClientError == true ? HttpStatusCode.BadRequest : HttpStatusCode.InternalServerError;
+            actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(status, new StatusDto
             {
-                Code = ((int)HttpStatusCode.InternalServerError).ToString(),
+                Code = ((int)status).ToString(),
                 Success = false,
                 Message = exception.Message
             });

@@ -12,5 +12,9 @@ namespace BRARENEX.Workflow.Apis.Models.WebsiteIO
         /// </summary>
         [Required]
         public byte[] BinaryData { get; set; }
+
+        // The names WebsiteIOController reads: the file's path in the website and its content.
+        public string Path => string.IsNullOrEmpty(BasePath) ? FileName : BasePath.Trim('\\', '/') + "\\" + FileName;
+        public byte[] Bytes => BinaryData;
     }
 }

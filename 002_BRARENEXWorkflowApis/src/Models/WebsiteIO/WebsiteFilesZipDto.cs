@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 
@@ -15,5 +16,9 @@ namespace BRARENEX.Workflow.Apis.Models.WebsiteIO
         /// </summary>
         [Required]
         public string ArchieveName { get; set; }
+
+        // The names WebsiteIOController reads: the paths of the files and of the archive.
+        public List<string> SourceVirtualPaths => FilesName?.Select(f => (BasePath ?? "").TrimEnd('\\', '/') + "/" + f).ToList();
+        public string DestinationVirtualPath => (BasePath ?? "").TrimEnd('\\', '/') + "/" + ArchieveName;
     }
 }

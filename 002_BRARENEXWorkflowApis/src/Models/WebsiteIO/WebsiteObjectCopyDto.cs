@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
@@ -20,6 +21,10 @@ namespace BRARENEX.Workflow.Apis.Models.WebsiteIO
         [IgnoreDataMemberAttribute]
         public bool Overwrite { get; set; } = false;
         public string Flag { get; set; }
+
+        // The names WebsiteIOController reads: the paths of the objects copied and where they go.
+        public List<string> SourceVirtualPaths => CopyObjects?.Select(o => (FilePath ?? "").TrimEnd('\\', '/') + "/" + o.ObjectName).ToList();
+        public string DestinationFullPath => NewPath;
     }
 
     public class CopyObjectDto

@@ -9,6 +9,10 @@ namespace BRARENEX.Workflow.Apis.Models.WebsiteIO
         [Required]
         public string ObjectNewName { get; set; }
         public string BasePath { get; set; }
+
+        // The names WebsiteIOController reads: the object's path in the website and its new name.
+        public string OldName => (BasePath ?? "").TrimEnd('\\', '/') + "/" + ObjectName;
+        public string NewName => ObjectNewName;
         /// <summary>
         /// IsFile defaults to true, so a folder rename must send false explicitly.
         /// </summary>

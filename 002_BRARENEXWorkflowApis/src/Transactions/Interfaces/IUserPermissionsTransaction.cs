@@ -43,5 +43,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     
         /// <summary>The user of the API user id (null for an unknown id).</summary>
         BRARENEX.Workflow.Apis.Models.User.UserDto GetUserByApiUserId(int apiUserId);
+
+        Models.WebsiteIO.Responses.UserRightsDto GetByApiUserIdAndOwnerId(int apiUserId, int ownerId);
     }
 }

@@ -9,5 +9,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         /// <summary>Null when there is no website of that id.</summary>
         WebsiteDto GetWebsiteDetails(int websiteId);
+
+        /// <summary>The website's row; null when there is no website of that id.</summary>
+        BRARENEX.DAL.Entities.Website GetEntityById(int websiteId);
     }
 }

@@ -22,5 +22,21 @@ namespace BRARENEX.DAL.Entities
         public int StatusId { get; set; }
         public int CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
+        public bool LogicallyDeleted { get; set; }
+
+        // The names the file manager (WebsiteIOController) reads: the owner, the website's folder
+        // (with its separator, so that the website's own paths are appended to it), the site's name
+        // on the web server, and its system (IIS) user.
+        public int ApiUserId => OwnerId;
+        public string DirectoryPhysicalPath => string.IsNullOrEmpty(Path) ? Path : Path.TrimEnd('/', '\\') + "/";
+        public string ApplicationPath => DomainName;
+        public WebsiteIisUser IISUser => string.IsNullOrEmpty(SystemUserName) ? null : new WebsiteIisUser { UserName = SystemUserName, ApiUserId = OwnerId };
+    }
+
+    /// <summary>The system user a website runs as on its web server, of the website's owner.</summary>
+    public class WebsiteIisUser
+    {
+        public string UserName { get; set; }
+        public int ApiUserId { get; set; }
     }
 }
