@@ -113,6 +113,9 @@ namespace BRARENEX.Tests
             var vm = vms + "/" + (int)Body(added)["VirtualMachineId"];
             Assert.Contains(Body(Send(HttpMethod.Get, vms + "?ServerRoleId=" + roleId))["VirtualMachines"], x => (string)x["DisplayName"] == "web01" && (int)x["VirtualMachineState"] == (int)VirtualMachineStateDto.Off);
 
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm, "{\"DisplayName\":\"web01\",\"Cores\":4,\"Ram\":4096,\"HardDisk\":60}").StatusCode);
+            Assert.Equal(4, (int)Body(Send(HttpMethod.Get, vm))["Cores"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm, "{\"DisplayName\":\"web01\",\"Cores\":0,\"Ram\":4096,\"HardDisk\":60}").StatusCode);
             Assert.Equal(VirtualMachineStateDto.Started, (VirtualMachineStateDto)(int)Body(Send(HttpMethod.Put, vm + "/start"))["VirtualMachineState"]);
             var snapshot = Body(Send(HttpMethod.Put, vm + "/snapshots", "{\"SnapShotName\":\"before\"}"));
             Assert.Equal(VirtualMachineStateDto.Off, (VirtualMachineStateDto)(int)Body(Send(HttpMethod.Put, vm + "/shutdown"))["VirtualMachineState"]);
@@ -198,7 +201,10 @@ namespace BRARENEX.Tests
             Assert.StartsWith("i-", (string)listed["VirtualMachineGuid"]);
             Assert.Equal("running", (string)listed["Status"]);
 
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm, "{\"DisplayName\":\"app01\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":" + template + ",\"InstanceSize\":\"t3.large\"}").StatusCode);
             Assert.Equal("stopped", (string)Body(Send(HttpMethod.Put, vm + "/shutdown"))["Status"]);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm, "{\"DisplayName\":\"app01\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":" + template + ",\"InstanceSize\":\"t3.large\"}").StatusCode);
+            Assert.Equal("t3.large", (string)Body(Send(HttpMethod.Get, vm))["InstanceSize"]);
             Assert.Equal("stopped", (string)Body(Send(HttpMethod.Get, vm + "/state"))["Status"]);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm + "/reboot").StatusCode);
             Assert.Equal("running", (string)Body(Send(HttpMethod.Put, vm + "/start"))["Status"]);
@@ -236,6 +242,7 @@ namespace BRARENEX.Tests
                 scope.Complete();
             }
             Assert.Contains(Body(Send(HttpMethod.Get, "virtualization-server/" + serverId + "/virtual-machines"))["VirtualMachines"], x => (string)x["VirtualMachineGuid"] == guid);
+            Assert.Equal(1, (int)Body(Send(HttpMethod.Get, "virtualization-server/" + serverId + "/virtual-machines/" + guid))["Cores"]);
             var imported = Send(HttpMethod.Post, "virtualization/virtual-machines/importvm", "{\"VirtualMachineGuid\":\"" + guid + "\",\"ServerRoleId\":" + roleId + "}");
             Assert.True(imported.StatusCode == HttpStatusCode.OK, imported.Content.ReadAsStringAsync().Result);
             var again = (int)Body(imported)["VirtualMachineId"];

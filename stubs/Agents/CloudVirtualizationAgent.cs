@@ -49,6 +49,16 @@ namespace Agents
             return Program.Succeeded();
         }
 
+        /// <summary>Gives the instance the size it is sent; as on the cloud, only a stopped instance is resized.</summary>
+        public StatusPDto EditVirtualMachine(MicrosoftAzurePDto azureSettings, AzureEditVmPDto input)
+        {
+            var instance = Find(azureSettings, input.VirtualMachineGuid);
+            if (instance.Status != "stopped")
+                return Program.Failed("Instance " + input.VirtualMachineGuid + " is " + instance.Status + "; stop it to change its size");
+            instance.Details.InstanceSize = input.InstanceSize;
+            return Program.Succeeded();
+        }
+
         public AzureMachineIpAddressPDto StartVirtualMachine(AzureOsTemplatePDto tempSettings, AzureEditVmPDto input)
         {
             var instance = Find(tempSettings, input.VirtualMachineGuid);

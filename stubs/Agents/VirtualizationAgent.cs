@@ -123,6 +123,18 @@ namespace Agents
             return string.IsNullOrEmpty(virtualMachinePDto.AdminPassword) ? Program.Failed("No password given") : Program.Succeeded();
         }
 
+        /// <summary>Gives the machine the processors, memory and disk it is sent; a machine without one of them is refused.</summary>
+        public VirtualMachineOperationsStatusPDto UpdateVirtualMachine(VirtualMachinePDto virtualMachinePDto)
+        {
+            var machine = Find(virtualMachinePDto);
+            if (virtualMachinePDto.Cores < 1 || virtualMachinePDto.Ram < 1 || virtualMachinePDto.HardDisk < 1)
+                throw new InvalidOperationException("A virtual machine needs at least one core, some memory and a disk");
+            machine.Settings.Cores = virtualMachinePDto.Cores;
+            machine.Settings.Ram = virtualMachinePDto.Ram;
+            machine.Settings.HardDisk = virtualMachinePDto.HardDisk;
+            return Status(machine);
+        }
+
         public StatusPDto SetVLanId(VirtualMachinePDto virtualMachinePDto)
         {
             Find(virtualMachinePDto).Settings.VLanId = virtualMachinePDto.VLanId;

@@ -103,7 +103,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("AmazonVirtualMachines", "UpdateAmazonVirtualMachine", "virtualMachineId", "input.DisplayName")]
         public HttpResponseMessage UpdateAmazonVirtualMachine(int virtualMachineId, CloudAddVmDto input)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            input.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(amazonVirtualMachinesTransaction.UpdateAmazonVirtualMachine(account.AccessKeyId, account.SecretAccessKey, account.Region, input));
         }
         
 
@@ -166,7 +171,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{virtualMachineId:int:min(1)}/snapshots")]
         public HttpResponseMessage TakeAmazonSnapShot(int virtualMachineId, CloudSnapShotDetailDto snapshot)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            snapshot.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(amazonVirtualMachinesTransaction.TakeAmazonSnapShot(snapshot, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid));
         }
 
         [Audit("AmazonVirtualMachines", "ApplyAmazonSnapShot", "virtualMachineId", "input.VirtualMachineName")]
@@ -175,7 +185,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{virtualMachineId:int:min(1)}/snapshots/{snapShotId}")]
         public HttpResponseMessage ApplyAmazonSnapShot(int virtualMachineId, CloudSnapShotDetailDto snapshot)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            snapshot.VirtualMachineId = virtualMachineId;
+            if (int.TryParse(ControllerContext.RouteData.Values["snapShotId"] as string, out var snapShotId))
+                snapshot.SnapShotId = snapShotId;
+            return RespondWithCode(amazonVirtualMachinesTransaction.ApplyAmazonSnapShot(snapshot, account.AccessKeyId, account.SecretAccessKey, account.Region, vm.VirtualMachineGuid));
         }
 
         /// <summary>
@@ -199,7 +216,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteAmazonSnapShot(int virtualMachineId, int snapshotId)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.DeleteAmazonSnapShot(account.AccessKeyId, account.SecretAccessKey, account.Region, snapshotId, ApiUserId));
         }
 
         /// <summary>
@@ -276,7 +297,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage FetchAmazonMachinePassword(int virtualMachineId, FetchCloudMachinePasswordDto input)
         {
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse(VmNotFound);
+            var account = AccountOf(vm);
+            return RespondWithCode(amazonVirtualMachinesTransaction.FetchMachinePassword(virtualMachineId, vm.VirtualMachineGuid, account.AccessKeyId, account.SecretAccessKey, account.Region, input));
         }
 
     }

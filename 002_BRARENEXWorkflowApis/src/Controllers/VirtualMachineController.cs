@@ -177,7 +177,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The min(1) constraint means ids of 0 or below never reach this action and fall
             // through to no route at all. The audit entry records neither the id nor a name.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            input.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.UpdateVirtualMachine(_serversTransaction.GetServerRoleDetails(vm.ServerRoleId), input));
         }
 
         /// <summary>
@@ -246,7 +250,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The guid segment has no constraint, so any non-empty text matches and reaches this
             // action unchecked.
-            return null;
+            return RespondWithCode(_virtualizationServerTransaction.GetSystemVirtualMachineDetails(virtualMachineGuid, new VirtualizationServerDto { ServerId = serverId }));
         }
 
         /// <summary>
@@ -639,7 +643,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This action uses PUT, so the body DTO is bound from the request body. It carries no
             // audit or ValidateModel attribute.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.FetchMachinePassword(_serversTransaction.GetServerRoleDetails(vm.ServerRoleId), vm, input));
         }
 
         /// <summary>
@@ -655,7 +662,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // With no query values the image is 170 pixels high and 270 wide. Callers may pass
             // other sizes, including zero or negative values, since no constraint limits them.
-            return null;
+            var vm = Machine(virtualMachineId);
+            if (vm == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.GetVmThumbnailImage(vm, height, width));
         }
 
 
@@ -670,7 +680,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage ChangeVmNodeInFOC(int virtualMachineId, ChangeVmServerDto vmSearchDto)
         {
             // This action has no audit attribute, so node changes are not recorded through one.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            vmSearchDto.VirtualMachineId = virtualMachineId;
+            return RespondWithCode(_virtualizationServerTransaction.ChangeVmServer(vmSearchDto, true));
         }
 
         /// <summary>
@@ -684,7 +697,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The literal "resource-usage-report" segment keeps this GET apart from
             // "{virtualMachineId:int}". FromUri fills the search DTO from the query string.
-            return null;
+            vmBandwidthSearchDto = vmBandwidthSearchDto ?? new VmResourceStatsSearchDto();
+            if (vmBandwidthSearchDto.VirtualMachineId != 0 && Machine(vmBandwidthSearchDto.VirtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.VmBandwidthUsageReport(vmBandwidthSearchDto));
         }
 
         /// <summary>
@@ -699,7 +715,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Both arguments come from the query string. Without them, the int one cannot bind and
             // the action is not selected.
-            return null;
+            var serverRole = _serversTransaction.GetServerRoleDetails(serverRoleId);
+            if (!serverRole.Success)
+                return RespondWithCode(serverRole);
+            return RespondWithCode(_virtualizationServerTransaction.ListSystemVmIpAddress(new VirtualMachineDto { ServerRoleId = serverRoleId, ServerId = serverRole.ServerId }, vmGuid));
         }
 
         /// <summary>
@@ -713,7 +732,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetVMWebConsoleToken(int virtualMachineId)
         {
             // Requesting the console token is audited per machine id even though it is a GET.
-            return null;
+            if (Machine(virtualMachineId) == null)
+                return SendNotFoundResponse("Virtual machine not found");
+            return RespondWithCode(_virtualizationServerTransaction.GetVMWebConsoleToken(virtualMachineId));
         }
     }
 }

@@ -145,7 +145,29 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
-        public CloudVmAddUpdateResultDto UpdateAmazonVirtualMachine(string accessKeyId, string secretAccessKey, string region, CloudAddVmDto input) => throw NoOperation(nameof(UpdateAmazonVirtualMachine));
+        /// <summary>Renames the machine and gives it the instance size sent.</summary>
+        public CloudVmAddUpdateResultDto UpdateAmazonVirtualMachine(string accessKeyId, string secretAccessKey, string region, CloudAddVmDto input)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = Row(input.VirtualMachineId);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new CloudVmAddUpdateResultDto(), HttpStatusCode.NotFound, VmNotFound);
+                try
+                {
+                    OnCloud(cloud => cloud.EditVirtualMachine(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), new AzureEditVmPDto { VirtualMachineGuid = row.VirtualMachineGuid, InstanceSize = input.InstanceSize }));
+                }
+                catch (InvalidOperationException e)
+                {
+                    return OrganizationDirectory.Fail(new CloudVmAddUpdateResultDto { VirtualMachineId = row.Id }, HttpStatusCode.BadRequest, e.Message);
+                }
+                row.DisplayName = input.DisplayName;
+                row.InstanceSize = input.InstanceSize;
+                new UnitOfWork().Repository<CloudVirtualMachine>().Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(new CloudVmAddUpdateResultDto { VirtualMachineId = row.Id, VirtualMachineGuid = row.VirtualMachineGuid, IpAddress = row.IpAddress });
+            }
+        }
 
         public CloudVirtualMachineDto TransferAmazonVirtualMachine(TransferCloudVmDto input)
         {

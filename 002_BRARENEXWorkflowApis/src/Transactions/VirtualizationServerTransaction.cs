@@ -719,7 +719,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int height,
             int width)
         {
-            return null;
+            throw NoOperation(nameof(GetVmThumbnailImage));
         }
         #endregion
 
@@ -901,7 +901,28 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerRoleDto serverRoleSettings,
             UpdateVmDto virtualMachineDto)
         {
-            return null;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                var row = repository.FirstOrDefault(x => x.Id == virtualMachineDto.VirtualMachineId && !x.IsDeleted);
+                if (row == null)
+                    return OrganizationDirectory.Fail(new VmAddUpdateResultDto(), HttpStatusCode.NotFound, VmNotFound);
+                row.DisplayName = virtualMachineDto.DisplayName ?? row.DisplayName;
+                row.Cores = virtualMachineDto.Cores;
+                row.Ram = virtualMachineDto.Ram;
+                row.HardDisk = virtualMachineDto.HardDisk;
+                try
+                {
+                    OnHost(row.ServerId, host => host.UpdateVirtualMachine(ToPDto(row)));
+                }
+                catch (InvalidOperationException e)
+                {
+                    return OrganizationDirectory.Fail(new VmAddUpdateResultDto { VirtualMachineId = row.Id }, HttpStatusCode.BadRequest, e.Message);
+                }
+                repository.Update(row);
+                scope.Complete();
+                return OrganizationDirectory.Ok(new VmAddUpdateResultDto { VirtualMachineId = row.Id, VirtualMachineGuid = row.VirtualMachineGuid });
+            }
         }
 
         #endregion
@@ -1032,7 +1053,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             string virtualMachineGuid,
             VirtualizationServerDto virtualizationServerDto)
         {
-            return null;
+            var machine = ListSystemVirtualMachines(virtualizationServerDto).VirtualMachines.FirstOrDefault(x => x.VirtualMachineGuid == virtualMachineGuid);
+            return machine == null ? OrganizationDirectory.Fail(new VirtualMachineDto(), HttpStatusCode.NotFound, "The server has no virtual machine " + virtualMachineGuid) : OrganizationDirectory.Ok(machine);
         }
 
         /// <summary>
@@ -1059,7 +1081,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VmIpAddressesDto ListSystemVmIpAddress(VirtualMachineDto virtualMachineDto,
             string virtualMachineId)
         {
-            return null;
+            // The pool's addresses of the managed machine of that id on the server; an unmanaged one holds none.
+            var managed = new UnitOfWork().Repository<VirtualMachine>().FirstOrDefault(x => x.VirtualMachineGuid == virtualMachineId && x.ServerId == virtualMachineDto.ServerId && !x.IsDeleted);
+            return managed == null ? OrganizationDirectory.Ok(new VmIpAddressesDto { IpAddresses = new List<VMIPAddressDto>() }) : ListAllVmIpAddress(managed.Id);
         }
 
         /// <summary>
@@ -1411,7 +1435,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VmResourceStatsListDto VmBandwidthUsageReport(
             VmResourceStatsSearchDto vmResStatSearchDto)
         {
-            return null;
+            throw NoOperation(nameof(VmBandwidthUsageReport));
         }
 
         #endregion

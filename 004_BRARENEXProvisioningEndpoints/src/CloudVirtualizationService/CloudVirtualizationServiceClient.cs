@@ -18,6 +18,10 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
             return base.Channel.StartVirtualMachine(tempSettings, input);
         }
 
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto EditVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.EditVirtualMachine(azureSettings, input);
+        }
+
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto StopVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
             return base.Channel.StopVirtualMachine(azureSettings, input);
         }

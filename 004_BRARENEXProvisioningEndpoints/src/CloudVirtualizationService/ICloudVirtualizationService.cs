@@ -11,6 +11,9 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/DeleteVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/DeleteVirtualMachineResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureDeleteVmPDto input);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/EditVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/EditVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto EditVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/StartVirtualMachine", ReplyAction="http://tempuri.org/ICloudVirtualizationService/StartVirtualMachineResponse")]
         BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureMachineIpAddressPDto StartVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto tempSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
 

@@ -56,6 +56,9 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/ChangePassword", ReplyAction="http://tempuri.org/IVirtualizationService/ChangePasswordResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto ChangePassword(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/UpdateVirtualMachine", ReplyAction="http://tempuri.org/IVirtualizationService/UpdateVirtualMachineResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineOperationsStatusPDto UpdateVirtualMachine(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
+
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/SetVLanId", ReplyAction="http://tempuri.org/IVirtualizationService/SetVLanIdResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto SetVLanId(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
     }

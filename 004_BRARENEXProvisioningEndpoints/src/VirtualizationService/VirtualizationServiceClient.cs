@@ -74,6 +74,10 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
             return base.Channel.ChangePassword(virtualMachinePDto);
         }
 
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineOperationsStatusPDto UpdateVirtualMachine(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
+            return base.Channel.UpdateVirtualMachine(virtualMachinePDto);
+        }
+
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto SetVLanId(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
             return base.Channel.SetVLanId(virtualMachinePDto);
         }

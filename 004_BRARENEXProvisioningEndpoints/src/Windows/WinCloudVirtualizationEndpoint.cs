@@ -48,7 +48,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto EditVirtualMachine(MicrosoftAzurePDto azureSettings, AzureEditVmPDto input)
         {
-            throw new NotSupportedException("EditVirtualMachine has no operation in the agent's CloudVirtualizationService contract");
+            return _client.EditVirtualMachine(azureSettings, input);
         }
 
         public StatusPDto ExpandHardDisk(MicrosoftAzurePDto azureSettings, AzureExpandHardDrivePDto input)

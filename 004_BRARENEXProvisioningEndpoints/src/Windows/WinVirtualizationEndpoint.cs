@@ -80,7 +80,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineOperationsStatusPDto UpdateVirtualMachine(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("UpdateVirtualMachine has no operation in the agent's VirtualizationService contract");
+            return _client.UpdateVirtualMachine(virtualMachinePDto);
         }
 
         public StatusPDto SetupVirtualMachineConfigurations(VirtualMachinePDto virtualMachinePDto)

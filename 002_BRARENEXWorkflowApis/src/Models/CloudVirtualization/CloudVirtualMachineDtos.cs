@@ -45,6 +45,8 @@ namespace BRARENEX.Workflow.Apis.Models.CloudVirtualization
         public string AdminPassword { get; set; }
         /// <summary>The customer the machine is made for (the caller when 0).</summary>
         public int UserId { get; set; }
+        /// <summary>The machine that an update changes.</summary>
+        public int VirtualMachineId { get; set; }
     }
 
     public class CloudVmAddUpdateResultDto : StatusDto

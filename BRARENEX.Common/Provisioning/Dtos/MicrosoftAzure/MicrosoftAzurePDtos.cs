@@ -26,6 +26,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     {
         // The machine (instance) id the cloud gave it.
         [DataMember] public string VirtualMachineGuid { get; set; }
+        [DataMember] public string InstanceSize { get; set; }
     }
 
     [DataContract]
