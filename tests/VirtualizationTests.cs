@@ -258,5 +258,16 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, vm + "/ip-addresses/" + assigned["IpAddressId"]).StatusCode);
             Assert.Empty(Body(Send(HttpMethod.Get, vm + "/ip-addresses"))["IpAddresses"]);
         }
+
+        [Fact]
+        public void An_azure_account_signs_in_through_the_cloud_agent_and_one_without_its_password_is_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            var signedIn = Send(HttpMethod.Post, "msazure/details", "{\"UserName\":\"ops@example.test\",\"Password\":\"secret\"}");
+            Assert.True(signedIn.StatusCode == HttpStatusCode.OK, signedIn.Content.ReadAsStringAsync().Result);
+            Assert.Empty(Body(signedIn)["Subscriptions"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "msazure/details", "{\"UserName\":\"ops@example.test\"}").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Get, "msazure/regions").StatusCode);
+        }
 }
 }

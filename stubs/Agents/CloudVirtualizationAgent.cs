@@ -3,6 +3,7 @@
 // region, with its template, size and power state. State is in memory; no machine really runs.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure;
 
@@ -14,6 +15,7 @@ namespace Agents
         {
             public string Account;
             public string Region;
+            public string Subscription;
             public AzureAddVmPDto Details;
             public string IpAddress;
             public string Status;
@@ -37,7 +39,7 @@ namespace Agents
                 throw new InvalidOperationException("An account and an image are needed");
             var id = "i-" + Guid.NewGuid().ToString("N").Substring(0, 17);
             var n = ++_addresses;
-            var instance = new Instance { Account = azureSettings.ClientId, Region = azureSettings.Region, Details = input, IpAddress = "198.51.100." + (n % 254 + 1), Status = "running" };
+            var instance = new Instance { Account = azureSettings.ClientId, Region = azureSettings.Region, Subscription = azureSettings.SubscriptionId, Details = input, IpAddress = "198.51.100." + (n % 254 + 1), Status = "running" };
             _instances[id] = instance;
             return Address(id, instance);
         }
@@ -85,5 +87,29 @@ namespace Agents
 
         public AzureVmStatusPDto GetVMStatus(MicrosoftAzurePDto azureSettings, AzureEditVmPDto input) =>
             new AzureVmStatusPDto { IsSucceed = true, Errors = new List<string>(), Status = Find(azureSettings, input.VirtualMachineGuid).Status };
+
+        /// <summary>Signs the account in (an id and a secret are needed) and answers the subscriptions and regions its instances are in.</summary>
+        public MicrosoftAzureDetailsPDto GetAzureSettings(MicrosoftAzurePDto inputModel)
+        {
+            if (string.IsNullOrEmpty(inputModel.ClientId) || string.IsNullOrEmpty(inputModel.ClientSecret))
+                throw new InvalidOperationException("The account cannot sign in without its name and password");
+            var mine = _instances.Values.Where(x => x.Account == inputModel.ClientId).ToList();
+            return new MicrosoftAzureDetailsPDto
+            {
+                Subscriptions = mine.Select(x => x.Subscription).Where(x => !string.IsNullOrEmpty(x)).Distinct().ToList(),
+                Regions = mine.Select(x => x.Region).Where(x => !string.IsNullOrEmpty(x)).Distinct().ToList()
+            };
+        }
+
+        /// <summary>The account's instances launched from the image, and their sizes.</summary>
+        public AzureOsTemplateDetailsPDto GetOsTemplateSettings(AzureOsTemplatePDto inputModel)
+        {
+            var launched = _instances.Where(x => x.Value.Account == inputModel.ClientId && x.Value.Details.OsTemplateName == inputModel.OsTemplateName).ToList();
+            return new AzureOsTemplateDetailsPDto { VirtualMachineGuids = launched.Select(x => x.Key).ToList(), InstanceSizes = launched.Select(x => x.Value.Details.InstanceSize).Distinct().ToList() };
+        }
+
+        /// <summary>The regions the cloud runs instances in.</summary>
+        public AzureRegionsPDto ListAzureRegions(string provider) =>
+            new AzureRegionsPDto { Regions = _instances.Values.Select(x => x.Region).Where(x => !string.IsNullOrEmpty(x)).Distinct().ToList() };
     }
 }

@@ -33,5 +33,17 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureVmStatusPDto GetVMStatus(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
             return base.Channel.GetVMStatus(azureSettings, input);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzureDetailsPDto GetAzureSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto inputModel) {
+            return base.Channel.GetAzureSettings(inputModel);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplateDetailsPDto GetOsTemplateSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto inputModel) {
+            return base.Channel.GetOsTemplateSettings(inputModel);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureRegionsPDto ListAzureRegions(string provider) {
+            return base.Channel.ListAzureRegions(provider);
+        }
     }
 }

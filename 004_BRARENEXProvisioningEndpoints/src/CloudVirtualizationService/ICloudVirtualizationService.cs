@@ -25,5 +25,14 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetVMStatus", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetVMStatusResponse")]
         BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureVmStatusPDto GetVMStatus(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetAzureSettings", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetAzureSettingsResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzureDetailsPDto GetAzureSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto inputModel);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetOsTemplateSettings", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetOsTemplateSettingsResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplateDetailsPDto GetOsTemplateSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto inputModel);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/ListAzureRegions", ReplyAction="http://tempuri.org/ICloudVirtualizationService/ListAzureRegionsResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureRegionsPDto ListAzureRegions(string provider);
     }
 }

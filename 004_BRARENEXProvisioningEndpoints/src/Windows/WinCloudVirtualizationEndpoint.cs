@@ -23,7 +23,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public MicrosoftAzureDetailsPDto GetAzureSettings(MicrosoftAzurePDto inputModel)
         {
-            throw new NotSupportedException("GetAzureSettings has no operation in the agent's CloudVirtualizationService contract");
+            return _client.GetAzureSettings(inputModel);
         }
 
         public MicrosoftAzureDetailsPDto LoadSubscriptionsDetail(MicrosoftAzurePDto inputModel)
@@ -33,7 +33,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public AzureOsTemplateDetailsPDto GetOsTemplateSettings(AzureOsTemplatePDto inputModel)
         {
-            throw new NotSupportedException("GetOsTemplateSettings has no operation in the agent's CloudVirtualizationService contract");
+            return _client.GetOsTemplateSettings(inputModel);
         }
 
         public StatusPDto DeleteVirtualMachine(MicrosoftAzurePDto azureSettings, AzureDeleteVmPDto input)
@@ -83,7 +83,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public AzureRegionsPDto ListAzureRegions(string provider)
         {
-            throw new NotSupportedException("ListAzureRegions has no operation in the agent's CloudVirtualizationService contract");
+            return _client.ListAzureRegions(provider);
         }
 
         public void Dispose()

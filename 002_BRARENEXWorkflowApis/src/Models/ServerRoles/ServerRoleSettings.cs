@@ -88,6 +88,20 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
         }
     }
 
+    /// <summary>The Azure account of an Azure server role: its user, password, subscription and region.</summary>
+    public class AzureServerRole
+    {
+        public string UserName { get; set; }
+        public string Password { get; set; }
+        public string SubscriptionId { get; set; }
+        public string Region { get; set; }
+
+        /// <summary>The settings XML of the role read as this class; an empty account when there is none.</summary>
+        public static AzureServerRole Read(string settings) => string.IsNullOrEmpty(settings)
+            ? new AzureServerRole()
+            : (AzureServerRole)new System.Xml.Serialization.XmlSerializer(typeof(AzureServerRole)).Deserialize(new System.IO.StringReader(settings));
+    }
+
     public class Office365ExchangeSetting
     {
         public bool IsAzureAD { get; set; }

@@ -1,6 +1,7 @@
 using BRARENEX.Workflow.Apis.Models.MicrosoftAzure;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Office365;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -25,5 +26,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Spending is scoped by server role id.
         /// </summary>
         Office365AzureSpendingListDto GetAzureSpendings(int serverRoleId);
+
+        AzureOsTemplateDetailsDto GetAzureOsTemplateSettings(int serverRoleId, AzureOsTemplateDto input);
+
+        Office365AzureSpendingListDto GetAzureRoleServicePrice(int serverRoleId);
+
+        O365ResellerRelationshipUrlDto GetMicrosoftO365ResellerRelationshipUrl(string instanceUrl);
     }
 }

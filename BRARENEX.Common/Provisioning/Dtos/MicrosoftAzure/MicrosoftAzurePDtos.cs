@@ -45,6 +45,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     [DataContract]
     public class AzureOsTemplateDetailsPDto
     {
+        // The account's machines made from the image, and their sizes.
+        [DataMember] public List<string> VirtualMachineGuids { get; set; }
+        [DataMember] public List<string> InstanceSizes { get; set; }
     }
 
     [DataContract]
@@ -56,6 +59,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     [DataContract]
     public class AzureRegionsPDto
     {
+        [DataMember] public List<string> Regions { get; set; }
     }
 
     [DataContract]
@@ -77,6 +81,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     [DataContract]
     public class MicrosoftAzureDetailsPDto
     {
+        // The account's subscriptions and the regions it runs machines in.
+        [DataMember] public List<string> Subscriptions { get; set; }
+        [DataMember] public List<string> Regions { get; set; }
     }
 
     [DataContract]
