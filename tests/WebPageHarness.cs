@@ -79,6 +79,8 @@ namespace BRARENEX.Tests
             public override string this[string key] => Headers[key];
 
             public override Uri Url { get; } = new Uri("http://127.0.0.1:8080/");
+
+            public override NameValueCollection Params { get; } = new NameValueCollection();
         }
 
         private class PageResponse : HttpResponseBase

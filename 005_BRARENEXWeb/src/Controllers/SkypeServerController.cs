@@ -7,23 +7,22 @@ using System.Web.Mvc;
 using BRARENEX.Common;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Common.Resources;
+using Resources;
 using BRARENEX.Web.Common.ServiceClients;
-using BRARENEX.Web.Common.ServiceClients.ResponseTypes;
 using BRARENEX.Web.Helpers;
-using BRARENEX.Web.Models.Clusters;
 using BRARENEX.Web.Models.Company;
 using BRARENEX.Web.Models.Response;
 using BRARENEX.Web.Models.Servers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.Skype;
 using BRARENEX.Web.Models.User;
-using BRARENEX.Web.Controllers.Base;
 using DynamicExpresso;
 using System.Configuration;
 using BRARENEX.Web.Models.Exchange;
 using Newtonsoft.Json;
-using BRARENEX.Web.AD.Models;
+using BRARENEX.Web.Common;
+using Constants = BRARENEX.Common.Constants.Constants;
+using LogCategory = BRARENEX.Common.Constants.LogCategory;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -932,13 +931,13 @@ namespace BRARENEX.Web.Controllers
 
             var response = _skypeServerServiceClient.GetSkypeXmppFederatedPartnersList(serverRoleId);
             if (!response.IsSuccessStatusCode)
-                return PartialView("~/Views/Shared/Grid/_Grid.cshtml", new List<SkypeXmppFederatedPartnersModel>().ToDataSourceResult(Common.Constants.GridPageSize, 0));
+                return PartialView("~/Views/Shared/Grid/_Grid.cshtml", new List<SkypeXmppFederatedPartnersModel>().ToDataSourceResult(Constants.GridPageSize, 0));
 
             if (!string.IsNullOrWhiteSpace(response.Content.ReadAsStringAsync().Result))
             {
                 var skypeXmppFederatedPartnersModelResponse = new ApiResponse<SkypeXmppFederatedPartnersModel>(response);
                 skypeXmppFederatedPartnersListModel = skypeXmppFederatedPartnersModelResponse.Collection;
-                gridResult = skypeXmppFederatedPartnersListModel.ToDataSourceResult(Common.Constants.GridPageSize, 0, total: skypeXmppFederatedPartnersModelResponse.Total);
+                gridResult = skypeXmppFederatedPartnersListModel.ToDataSourceResult(Constants.GridPageSize, 0, total: skypeXmppFederatedPartnersModelResponse.Total);
             }
             return PartialView("~/Views/Shared/Grid/_Grid.cshtml", gridResult);
         }

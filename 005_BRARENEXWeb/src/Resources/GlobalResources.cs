@@ -3,7 +3,7 @@ using BRARENEX.Web.Common;
 namespace Resources
 {
     /// <summary>The panel's general messages: the "global." captions of Captions.resx.</summary>
-    public static class GlobalResources
+    public static partial class GlobalResources
     {
         private static readonly Localizer.CaptionDelegate Caption = Localizer.Make("global");
 

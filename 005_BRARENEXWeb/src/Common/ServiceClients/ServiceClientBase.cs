@@ -139,6 +139,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             return new BRARENEX.Web.Models.Shared.StatusModel { Code = result.StatusCode, IsSuccessful = !result.OperationFailed(), Message = result.ErrorList.FirstOrDefault()?.Message };
         }
 
+        /// <summary>The Skype clients' calls: POST of the input as JSON, GET and DELETE of the route; the answer as it comes.</summary>
+        protected HttpResponseMessage PostAsJsonAsync<T>(string route, T input) => HttpRequest.PostAsJsonAsync(route, input).Result;
+
+        protected HttpResponseMessage GetAsync(string route) => HttpRequest.GetAsync(route).Result;
+
+        protected HttpResponseMessage DeleteAsync(string route) => HttpRequest.DeleteAsync(route).Result;
+
         /// <summary>The older clients' helpers: "VERB route" as CallApi has it; the session's Basic header stands for the credential bytes.</summary>
         protected T GetContent<T>(string route, string accept, byte[] credentials)
         {

@@ -1,3 +1,7 @@
+using BRARENEX.Common.Constants;
+using Newtonsoft.Json.Linq;
+using System.Linq;
+using System;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.Skype;
 using Newtonsoft.Json;
@@ -14,6 +18,8 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// follows the same result contract. A 500 response returns the freshly constructed empty model
     /// without throwing. Any other non-2xx status throws HttpRequestException from
     /// EnsureSuccessStatusCode. Only 2xx bodies are deserialized.
+    /// The methods of the Skype server pages (SkypeServerController) return the API's answer itself,
+    /// whatever its status.
     /// </summary>
     public class SkypeServerServiceClient : ServiceClientBase
     {
@@ -139,20 +145,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method is used to add LineURIS 
-        public LineUriModel AddLineURI(LineUriModel input)
+        public HttpResponseMessage AddLineURI(LineUriModel input)
         {
-            // Default returned on 500. Callers must not treat its default id as a created record.
-            LineUriModel lineUriModel = new LineUriModel();
-            // Posted as the bare model, without the HttpRequestModel wrapper used by the
-            // settings-based calls.
-            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<LineUriModel>(
-                                                       UrlConstants.URL_SKYPE_LINEURI_ADD, input).Result;
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                lineUriModel = response.Content.ReadAsAsync<LineUriModel>().Result;
-            }
-            return lineUriModel;
+            return HttpRequest.PostAsJsonAsync(UrlConstants.URL_SKYPE_LINEURI_ADD, new { LineURI = input.LineURI, input.ServerRoleId, input.OrganizationId, input.BulkLimit }).Result;
         }
 
         //Method is used to Get LineURI Detail
@@ -190,38 +185,15 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method is used to Delete Skype LineURI
-        public StatusModel DeleteLineURI(int lineUriId)
+        public HttpResponseMessage DeleteLineURI(int lineUriId)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            // The id travels in the query string because the request is a DELETE with no body.
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                      UrlConstants.URL_SKYPE_LINEURI_DELETE + "?lineUriId=" + lineUriId + "&optionalparammeter=none"
-                                                      ).Result;
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_LINEURI_DELETE, lineUriId)).Result;
         }
 
         //Method is used to Get Skype Application Service
-        public SkypeApplicationServicesListModel GetSkypeApplicationServices(int serverRoleId)
+        public HttpResponseMessage GetSkypeApplicationServices(int serverRoleId)
         {
-            // Empty list returned when the backend answers 500.
-            SkypeApplicationServicesListModel skypeApplicationServicesListModel = new SkypeApplicationServicesListModel();
-            // Lists every application service for the server role.
-            // GetUserAssignedApplicationServices below adds userId to narrow the result to one
-            // user.
-            HttpResponseMessage response = HttpRequest.GetAsync(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET + "?serverRoleId=" + serverRoleId + "&optionalparammeter=none"
-                                                      ).Result;
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                skypeApplicationServicesListModel = response.Content.ReadAsAsync<SkypeApplicationServicesListModel>().Result;
-            }
-            return skypeApplicationServicesListModel;
+            return HttpRequest.GetAsync(string.Format(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET, serverRoleId)).Result;
         }
 
         //Method is used to Get Skype Application User Services
@@ -324,40 +296,16 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method is used to Add Skype Federated Domains
-        public SkypeFederatedDomainModel AddFederatedDomain(SkypeFederatedDomainModel inputModel)
+        public HttpResponseMessage AddFederatedDomain(SkypeFederatedDomainModel inputModel)
         {
-            // Default returned on 500, so a failed add and an empty result look alike to callers.
-            SkypeFederatedDomainModel skypeFederatedDomainModel = new SkypeFederatedDomainModel();
-            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<SkypeFederatedDomainModel>
-               (UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_ADD, inputModel).Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                skypeFederatedDomainModel = response.Content.ReadAsAsync<SkypeFederatedDomainModel>().Result;
-            }
-            return skypeFederatedDomainModel;
+            return HttpRequest.PostAsJsonAsync(string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_ADD, inputModel.ServerRoleId), inputModel).Result;
         }
 
         //Method is used to Delete Skype Federated Domains
-        public StatusModel DeleteFederatedDomain(int serverRoleId, string domainName, string domainType)
+        public HttpResponseMessage DeleteFederatedDomain(int serverRoleId, string domainName, string domainType)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            // domainName and domainType are strings inserted into the query exactly as given. A
-            // null renders as an empty value, for example "domainName=&domainType=...".
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                  UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                  "&domainName=" + domainName +
-                                                                                                  "&domainType=" + domainType +
-                                                                                                  "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            // The API deletes the domain of that name whatever its type.
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_DELETE, serverRoleId, Uri.EscapeDataString(domainName ?? ""))).Result;
         }
 
         //Method is used to Get Skype User Policies
@@ -698,23 +646,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method is used to Delete skype Dial Plan Policies
-        public StatusModel DeleteSkypeDialPlanPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeDialPlanPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            // The policy is identified by name within the server role, with policyName inserted
-            // into the query as given.
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_DAILPLANPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_DAILPLANPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion SkypeDialPlanPolicy
@@ -770,21 +704,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method is used to Delete  Skype Voice Policies
-        public StatusModel DeleteSkypeVoicePolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeVoicePolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_VOICEPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_VOICEPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         //Method is used to List Pstn Usage
@@ -927,21 +849,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Pin Policy
-        public StatusModel DeleteSkypePinPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypePinPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_CLIENTPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_CLIENTPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion PinPolicy
@@ -997,21 +907,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Location Policy
-        public StatusModel DeleteSkypeLocationPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeLocationPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_LOCATIONPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion LocationPolicy
@@ -1067,21 +965,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Archiving Policies
-        public StatusModel DeleteSkypeArchivingPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeArchivingPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion ArchivingPolicy
@@ -1137,21 +1023,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Conferencing Policies
-        public StatusModel DeleteSkypeConferencingPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeConferencingPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion ConferencingPolicy
@@ -1207,21 +1081,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype External Access Policies
-        public StatusModel DeleteSkypeExternalAccessPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeExternalAccessPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion ExternalAccessPolicy
@@ -1277,21 +1139,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Mobility Policy
-        public StatusModel DeleteSkypeMobilityPolicy(int serverRoleId, string policyName)
+        public HttpResponseMessage DeleteSkypeMobilityPolicy(int serverRoleId, string policyName)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_MOBILITYPOLICIES_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&policyName=" + policyName +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_MOBILITYPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
         }
 
         #endregion Skype MobilityPolicy
@@ -1347,26 +1197,189 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         //Method to Delete Skype Meeting Configuration
-        public StatusModel DeleteSkypeMeetingConfiguration(int serverRoleId, string name)
+        public HttpResponseMessage DeleteSkypeMeetingConfiguration(int serverRoleId, string name)
         {
-            // Empty status returned when the backend answers 500.
-            StatusModel statusModel = new StatusModel();
-            // Meeting configurations are keyed by a name query parameter, unlike the policyName
-            // parameter used by the policy deletes.
-            HttpResponseMessage response = HttpRequest.DeleteAsync(
-                                                     UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_DELETE + "?serverRoleId=" + serverRoleId +
-                                                                                                       "&name=" + name +
-                                                                                                       "&optionalparammeter=none").Result;
-
-            if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
-            {
-                response.EnsureSuccessStatusCode();
-                statusModel = response.Content.ReadAsAsync<StatusModel>().Result;
-            }
-            return statusModel;
+            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_DELETE, serverRoleId, Uri.EscapeDataString(name ?? ""))).Result;
         }
 
         #endregion
+
+        #endregion
+
+            #region Skype server pages (SkypeServerController): the API's answer itself
+
+        private HttpResponseMessage Get(string route, params object[] values)
+        {
+            return HttpRequest.GetAsync(string.Format(route, values.Select(v => (object)Uri.EscapeDataString(Convert.ToString(v))).ToArray())).Result;
+        }
+
+        private HttpResponseMessage Send(HttpMethod method, string route, object input)
+        {
+            return HttpRequest.SendAsync(new HttpRequestMessage(method, route) { Content = new StringContent(JsonConvert.SerializeObject(input), System.Text.Encoding.UTF8, "application/json") }).Result;
+        }
+
+        private static object Settings(string serverIp, string serverType, string hostName, string userName, string userPassword)
+        {
+            return new { ServerIp = serverIp, HostName = hostName, AdminUserName = userName, AdminUserPassword = userPassword, SkypeServerType = serverType };
+        }
+
+        /// <summary>The Skype for Business servers: the server roles named Lync (their id and server name).</summary>
+        public List<AyncComboboxDataOptionModel> GetSkypeServers()
+        {
+            var roles = JObject.Parse(Get("Server-Roles?roleName=" + ServerRoleNames.Lync).Content.ReadAsStringAsync().Result)["Roles"] ?? new JArray();
+            return roles.Select(x => new AyncComboboxDataOptionModel((string)x["RoleId"], (string)x["ServerName"])).ToList();
+        }
+
+        public HttpResponseMessage TestSkypeServerConnection(string serverIp, string serverType, string hostName, string userName, string userPassword) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_CONNECTIVITY_CHECK, Settings(serverIp, serverType, hostName, userName, userPassword));
+
+        public HttpResponseMessage GetRegistrarPoolsOfSkypeServer(string serverIp, string serverType, string hostName, string userName, string userPassword) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_REGISTRAR_POOLS_GET, Settings(serverIp, serverType, hostName, userName, userPassword));
+
+        public HttpResponseMessage GetApplicationServicesOfSkypeServer(string serverIp, string serverType, string hostName, string userName, string userPassword) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_APPLICATIONSERVICES_GET, Settings(serverIp, serverType, hostName, userName, userPassword));
+
+        /// <summary>A page of the line URIs (top of them after skip; all when top is 0) holding the search phrase.</summary>
+        public HttpResponseMessage GetLineURIList(int serverRoleId, int top, int skip, string sortBy, string sortOrder, string searchPhrase)
+        {
+            return Get(UrlConstants.URL_SEARCH_LINEURI + "?IsPaged={0}&PageSize={1}&PageNumber={2}&SearchTerm={3}", top > 0, top > 0 ? top : 10, top > 0 ? skip / top + 1 : 1, searchPhrase ?? "");
+        }
+
+        /// <summary>The line URIs the user (a login name) holds.</summary>
+        public HttpResponseMessage GetAssignedSkypeUsersLineUri(string userName) => Get(UrlConstants.URL_SEARCH_LINEURI + "?IsPaged=false&SearchTerm={0}", userName);
+
+        public HttpResponseMessage AssignSkypeLineURIs2User(AssignSkypeLineURIsModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_LINEURI_ASSIGN, input.UserId), new { IsClosureAllowed = false, LineUrisList = new[] { new { LineUriId = input.AssignedLineUriId } } });
+
+        public HttpResponseMessage GetFederatedDomainsBySearchString(int serverRoleId, string searchString) => Get(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_LIST_GET, serverRoleId);
+
+        public HttpResponseMessage GetUsersSkypeServerPool(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_GET, serverRoleId);
+
+        public HttpResponseMessage AssignSkypeServerPool2User(AssignSkypeServerPoolListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_ASSIGN, input.UserId), new { input.UserId, input.ServerRoleId, ServerPools = new object[0] });
+
+        public HttpResponseMessage GetUsersApplicationServices(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET, serverRoleId);
+
+        public HttpResponseMessage AssignSkypeServerApplicationServices2User(AssignSkypeServerApplicationServicesListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_ASSIGN, input.UserId), new { input.UserId, input.ServerRoleId, ApplicationServices = new[] { new { input.Id } } });
+
+        /// <summary>The policy profiles holding the search's filter; ErrorMessage is the API's message when it says it failed.</summary>
+        public SkypeResponseMessage GetSkypePolicyProfileList(SkypePolicyProfileSearchModel searchModel) => new SkypeResponseMessage(Get(UrlConstants.URL_SEARCH_POLICYPROFILE + "?IsPaged=false&SearchTerm={0}", searchModel.Filter ?? ""));
+
+        public HttpResponseMessage GetSkypeUserPoliciesDetail(int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERPOLICIES_GET, serverRoleId, 0);
+
+        public HttpResponseMessage GetSkypePolicyProfileDetail(int profileId) => Get(UrlConstants.URL_SKYPE_POLICYPROFILE_DETAIL_GET, profileId);
+
+        public HttpResponseMessage CreateSkypePolicyProfile(SkypePolicyProfileModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_POLICYPROFILE_ADD, model);
+
+        public HttpResponseMessage DeleteSkypePolicyProfile(int skypePolicyProfileId) => HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_POLICYPROFILE_DELETE, skypePolicyProfileId)).Result;
+
+        public HttpResponseMessage GetUsersSkypeUserPolicies(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERPOLICIES_GET, serverRoleId, 0);
+
+        public HttpResponseMessage AssignedSkypeUserPolicies2User(SkypeUserPoliciesListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_USERPOLICIES_ASSIGN, input.UserId), input);
+
+        public HttpResponseMessage GetSkypeXmppFederatedPartnersList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_LIST_GET, serverRoleId);
+
+        public HttpResponseMessage GetSkypeXmppFederatedPartnersForGrid(int serverRoleId) => Get(UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_LIST_GET, serverRoleId);
+
+        /// <summary>Adds each partner; the answer is the first refusal, else the last addition's.</summary>
+        public HttpResponseMessage CreateSkypeXmppFederatedPartners(List<SkypeXmppFederatedPartnersModel> partners)
+        {
+            HttpResponseMessage response = null;
+            foreach (var partner in partners)
+            {
+                response = Send(HttpMethod.Post, UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_ADD, partner);
+                if (!response.IsSuccessStatusCode) break;
+            }
+            return response;
+        }
+
+        public HttpResponseMessage EditSkypeXmppFederatedPartners(SkypeXmppFederatedPartnersModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_UPDATE, model);
+
+        public HttpResponseMessage DeleteSkypeXmppFederatedPartners(int serverRoleId, string domainName) => HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_DELETE, serverRoleId, Uri.EscapeDataString(domainName ?? ""))).Result;
+
+        public HttpResponseMessage GetSkypeDialPlanPolicyListWithDetail(int serverRoleId) => Get(UrlConstants.URL_SKYPE_DAILPLANPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage GetSkypeDialPlanPolicyList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_DAILPLANPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeDialPlanPolicy(SkypeDialPlanPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_DAILPLANPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeDialPlanPolicy(SkypeDialPlanPolicyModel model, IEnumerable<NormalizationRulesModel> normalizationRules)
+        {
+            model.NormalizationRules = normalizationRules?.ToList() ?? model.NormalizationRules;
+            return Send(HttpMethod.Put, UrlConstants.URL_SKYPE_DAILPLANPOLICIES_UPDATE, model);
+        }
+
+        public HttpResponseMessage GetSkypeVoicePoliciesListWithGridBind(int serverRoleId) => Get(UrlConstants.URL_SKYPE_VOICEPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage GetSkypeVoicePoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_VOICEPOLICIES_GET, serverRoleId);
+
+        /// <summary>Adds the voice policy with the PSTN usages chosen, then the custom ones (PstnUsage, ';' between them).</summary>
+        public HttpResponseMessage CreateSkypeVoicePolicy(VoicePolicyModel model, string[] selectedPstn) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_VOICEPOLICIES_ADD, WithUsages(model, selectedPstn));
+
+        public HttpResponseMessage EditSkypeVoicePolicy(VoicePolicyModel model, string[] selectedPstn) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_VOICEPOLICIES_UPDATE, WithUsages(model, selectedPstn));
+
+        private static VoicePolicyModel WithUsages(VoicePolicyModel model, string[] selectedPstn)
+        {
+            model.PstnUsages = (selectedPstn ?? new string[0]).Concat((model.PstnUsage ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)).Distinct().ToList();
+            return model;
+        }
+
+        public HttpResponseMessage GetSkypePersistentChatPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_CHATPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypePersistantChatPolicy(PersistentChatPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_CHATPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypePersistantChatPolicy(PersistentChatPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_CHATPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage DeleteSkypePersistentChatPolicy(int serverRoleId, string policyName) => HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_CHATPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+
+        public HttpResponseMessage GetSkypeArchivingPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeArchivingPolicy(ArchivingPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeArchivingPolicy(ArchivingPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypeMobilityPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_MOBILITYPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeMobilityPolicy(MobilityPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_MOBILITYPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeMobilityPolicy(MobilityPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_MOBILITYPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypeExternalAccessPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeExternalAccessPolicy(ExternalAccessPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeExternalAccessPolicy(ExternalAccessPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypeConferencingPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeConferencingPolicy(ConferencingPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeConferencingPolicy(ConferencingPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypePinPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_CLIENTPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypePinPolicy(PinPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_CLIENTPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypePinPolicy(PinPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_CLIENTPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypeLocationPolicyDetailList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage GetSkypeLocationPoliciesList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage GetSkypeLocationPolicyList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeLocationPolicy(LocationPolicyModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_LOCATIONPOLICIES_ADD, model);
+
+        public HttpResponseMessage EditSkypeLocationPolicy(LocationPolicyModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_LOCATIONPOLICIES_UPDATE, model);
+
+        public HttpResponseMessage GetSkypeMeetingConfigurationList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_GET, serverRoleId);
+
+        public HttpResponseMessage CreateSkypeMeetingConfiguration(MeetingConfigurationModel model) => Send(HttpMethod.Post, UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_ADD, model);
+
+        public HttpResponseMessage EditSkypeMeetingConfiguration(MeetingConfigurationModel model) => Send(HttpMethod.Put, UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_UPDATE, model);
+
+        public HttpResponseMessage GetSkypePoolsList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_GET, serverRoleId);
+
+        public HttpResponseMessage GetAssignedSkypeUsersServerPools(int userId, int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERREGISTRARPOOLS_GET, serverRoleId, userId);
+
+        public HttpResponseMessage GetAssignedSkypeUsersApplicationServices(int userId, int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERAPPLICATIONSERVICES_GET, serverRoleId, userId);
+
+        public HttpResponseMessage GetServerRelatedTimeZones(int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERTIMEZONES_LIST_GET, serverRoleId);
 
         #endregion
 

@@ -33,6 +33,7 @@ namespace BRARENEX.Web.Models.Shared
         public string OptionText { get { return Text; } set { Text = value; } }
         // ... and under the report pages' names
         public string value { get { return Value as string; } set { Value = value; } }
+        public string option { get { return Text; } set { Text = value; } }
         public string name { get { return Name; } set { Name = value; } }
         // ... and under the Active Directory pages' names
         public string id { get { return Id; } set { Id = value; Value = value; } }

@@ -1,6 +1,5 @@
 using BRARENEX.Web.Attributes.Validation;
 using static BRARENEX.Web.Common.Localizer;
-using BRARENEX.Web.Models.Organization;
 using BRARENEX.Web.Models.Shared;
 using System.ComponentModel.DataAnnotations;
 

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Models.Shared;
 using System.Web.Mvc;
@@ -9,6 +11,11 @@ namespace BRARENEX.Web.Models.Skype
         public int SkypeServerRoleId { get; set; }
         [LocalizedRequired("manage-slp", "name-req")]
         public string Name { get; set; }
+        /// <summary>The name and server role under the names the policy pages read.</summary>
+        public string PolicyName { get => Name; set => Name = value; }
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
+        /// <summary>The PSTN usages of PstnUsage (';' between them).</summary>
+        public List<string> PstnUsages => (PstnUsage ?? "").Split(new[] { ';' }, System.StringSplitOptions.RemoveEmptyEntries).ToList();
         public bool EnhancedEmergencyServicesEnabled { get; set; }
         public string LocationRequired { get; set; }
         public bool UseLocationForE911Only { get; set; }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 #region references
 
 using BRARENEX.Web.Attributes.Validation;
@@ -34,6 +35,10 @@ namespace BRARENEX.Web.Models.Skype
         /// </summary>
         [LocalizedRequired("manage-spcp", "name-req")]
         public string Name { get; set; }
+        /// <summary>The name and server role under the names the policy pages read.</summary>
+        public string PolicyName { get => Name; set => Name = value; }
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
+        public List<string> PstnUsages { get; set; } = new List<string>();
 
         public string Description { get; set; }
 

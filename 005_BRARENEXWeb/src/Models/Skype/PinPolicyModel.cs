@@ -9,6 +9,9 @@ namespace BRARENEX.Web.Models.Skype
         public int SkypeServerRoleId { get; set; }
         [LocalizedRequired("manage-sppp", "name-req")]
         public string Name { get; set; }
+        /// <summary>The name and server role under the names the policy pages read.</summary>
+        public string PolicyName { get => Name; set => Name = value; }
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public string Description { get; set; }
         [LocalizedRequired("manage-sppp", "min-length")]
         public int MinPasswordLength { get; set; }

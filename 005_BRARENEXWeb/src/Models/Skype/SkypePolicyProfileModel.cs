@@ -43,6 +43,24 @@ namespace BRARENEX.Web.Models.Skype
         /// </summary>
         [LocalizedRequired("skypepolicyprofile", "prof-name")]
         public string ProfileName { get; set; }
+        /// <summary>The profile's settings and policies as the profile form names them.</summary>
+        public bool HostedMigrationEnabled { get; set; }
+        public bool ExchangeHybridDeploymentEnabled { get; set; }
+        public bool MoveToSkypeOnlineEnabled { get; set; }
+        public bool MoveToExchangeOnlineEnabled { get; set; }
+        public bool AllowOfflineStatus { get; set; }
+        public bool VoiceRoutingEnabled { get; set; }
+        public bool ExternalAppURLProtocolEnabled { get; set; }
+        public string EnhancedPresenceAvailable { get; set; }
+        public string ClientVersionFilter { get; set; }
+        public string ExternalAccess { get; set; }
+        public string GroupingPolicy { get; set; }
+        public string HostedVoicemail { get; set; }
+        public string InternalPSTNPolicy { get; set; }
+        public string MeetingConfiguration { get; set; }
+        public string PINPolicy { get; set; }
+        public string PresencePolicy { get; set; }
+        public string SoftPhoneClientDataPolicy { get; set; }
 
         /// <summary>
         /// server role id of a record

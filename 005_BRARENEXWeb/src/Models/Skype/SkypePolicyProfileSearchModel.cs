@@ -7,6 +7,12 @@ namespace BRARENEX.Web.Models.Skype
     /// </summary>
     public class SkypePolicyProfileSearchModel:PaginationModel
     {
+        /// <summary>The grid's page (Take rows after Skip, or Top), order (Sort, SortBy/SortOrder) and filter text (Filter, SearchPhrase).</summary>
+        public int Take { get; set; }
+        public int Skip { get; set; }
+        public int Top { get => Take; set => Take = value; }
+        public string Sort { get; set; }
+        public string Filter { get; set; }
         /// <summary>
         /// The model binder builds this search model from query or form values through this
         /// parameterless constructor, so it must stay if others are added. Int filters absent from

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using System.Web;
 using BRARENEX.Web.Attributes.Validation;
@@ -15,6 +16,13 @@ namespace BRARENEX.Web.Models.Skype
         /// </summary>
         [LocalizedRequired("manage-sdvp", "name-req")]
         public string Name { get; set; }
+        /// <summary>The name and server role under the names the policy pages read.</summary>
+        public string PolicyName { get => Name; set => Name = value; }
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
+        /// <summary>The usages as the edit page lists them; PstnUsage the custom usages the form joins with ';'.</summary>
+        public string[] Pstn => PstnUsages?.ToArray() ?? new string[0];
+        public string PstnUsage { get; set; }
+        public bool PstnLustomPlace { get; set; }
         public string Description { get; set; }
         public bool AllowCallForwarding { get; set; }
         public bool EnableDelegation { get; set; }

@@ -1,0 +1,87 @@
+namespace BRARENEX.Web.Common.ServiceClients
+{
+    /// <summary>The API routes the Skype clients call (002's skype-server and organizations routes).</summary>
+    public static class UrlConstants
+    {
+        public const string URL_ORGANIZATIONS_LIST = "organizations";
+        public const string URL_ADD_ORGANIZATION = "organizations";
+        public const string URL_DELETE_ORGANIZATION = "organizations";
+        public const string URL_ORGANIZATION_DETAIL_GET = "organizations";
+        public const string URL_ORGANIZATION_IMPORT = "organizations/skype";
+        public const string URL_ORGSETDEFAULT_ADD = "organizations/general-profile-defaults";
+        public const string URL_ORGSETDEFAULT_GET = "organizations/general-profile-defaults";
+        public const string URL_SKYPE_CONNECTIVITY_CHECK = "skype-server/connect";
+        public const string URL_SKYPE_REGISTRAR_POOLS_GET = "skype-server/registrar-pools";
+        public const string URL_SKYPE_REGISTRAR_POOL_SITE_GET = "skype-server/{0}/registrar-pool-site";
+        public const string URL_SKYPE_APPLICATIONSERVICES_GET = "skype-server/application-services";
+        public const string URL_SKYPE_SERVERAPPLICATIONSERVICES_GET = "skype-server/{0}/application-services";
+        public const string URL_SKYPE_USERAPPLICATIONSERVICES_GET = "skype-server/{0}/application-services/{1}";
+        public const string URL_SKYPE_SERVERAPPLICATIONSERVICES_ASSIGN = "skype-server/application-services/{0}/assign";
+        public const string URL_SKYPE_SERVERREGISTRARPOOLS_GET = "skype-server/{0}/registrar-pools";
+        public const string URL_SKYPE_USERREGISTRARPOOLS_GET = "skype-server/{0}/registrar-pools/{1}";
+        public const string URL_SKYPE_SERVERREGISTRARPOOLS_ASSIGN = "skype-server/registrar-pools/{0}/assign";
+        public const string URL_SKYPE_SERVERTIMEZONES_LIST_GET = "skype-server/{0}/time-zones";
+        public const string URL_SEARCH_LINEURI = "skype-server/line-uris";
+        public const string URL_SKYPE_LINEURI_ADD = "skype-server/line-uris";
+        public const string URL_SKYPE_LINEURI_DETAIL_GET = "skype-server/line-uris/{0}";
+        public const string URL_SKYPE_LINEURI_DELETE = "skype-server/line-uris/{0}";
+        public const string URL_SKYPE_LINEURI_ASSIGN = "skype-server/line-uris/{0}/assign";
+        public const string URL_SKYPE_FEDERATEDDOMAIN_LIST_GET = "skype-server/{0}/federated-domains";
+        public const string URL_SKYPE_FEDERATEDDOMAIN_ADD = "skype-server/{0}/federated-domains";
+        public const string URL_SKYPE_FEDERATEDDOMAIN_DELETE = "skype-server/{0}/federated-domains/{1}";
+        public const string URL_SKYPE_USERPOLICIES_GET = "skype-server/{0}/user-policies/{1}";
+        public const string URL_SKYPE_USERPOLICIES_ASSIGN = "skype-server/user-policies/{0}/assign";
+        public const string URL_SEARCH_POLICYPROFILE = "skype-server/user-policy-profiles";
+        public const string URL_SKYPE_POLICYPROFILE_ADD = "skype-server/user-policy-profiles";
+        public const string URL_SKYPE_POLICYPROFILE_DETAIL_GET = "skype-server/user-policy-profiles/{0}";
+        public const string URL_SKYPE_POLICYPROFILE_DELETE = "skype-server/user-policy-profiles/{0}";
+        public const string URL_SKYPE_POLICYPROFILE2USERS_ADD = "skype-server/user-policy-profiles/assign";
+        public const string URL_SKYPE_POLICYPROFILE2USERS_LIST_GET = "skype-server/user-policy-profiles/assign";
+        public const string URL_SKYPE_USERPOLICYPROFILE_DELETE = "skype-server/user-policy-profiles/assign/{0}/{1}";
+        public const string URL_SKYPE_XMPP_FEDERATED_PARTNER_ADD = "skype-server/xmpp";
+        public const string URL_SKYPE_XMPP_FEDERATED_PARTNER_UPDATE = "skype-server/xmpp";
+        public const string URL_SKYPE_XMPP_FEDERATED_PARTNER_LIST_GET = "skype-server/xmpp/{0}";
+        public const string URL_SKYPE_XMPP_FEDERATED_PARTNER_DELETE = "skype-server/xmpp/{0}/{1}";
+        public const string URL_SKYPE_DAILPLANPOLICIES_ADD = "skype-server/dial-plan-policy";
+        public const string URL_SKYPE_DAILPLANPOLICIES_UPDATE = "skype-server/dial-plan-policy";
+        public const string URL_SKYPE_DAILPLANPOLICIES_GET = "skype-server/dial-plan-policy/{0}";
+        public const string URL_SKYPE_DAILPLANPOLICIES_DELETE = "skype-server/dial-plan-policy/{0}/{1}";
+        public const string URL_SKYPE_VOICEPOLICIES_ADD = "skype-server/voice-policy";
+        public const string URL_SKYPE_VOICEPOLICIES_UPDATE = "skype-server/voice-policy";
+        public const string URL_SKYPE_VOICEPOLICIES_GET = "skype-server/voice-policy/{0}";
+        public const string URL_SKYPE_VOICEPOLICIES_DELETE = "skype-server/voice-policy/{0}/{1}";
+        public const string URL_SKYPE_PSTNUSAGES_GET = "skype-server/pstn-usage/{0}";
+        public const string URL_SKYPE_CHATPOLICIES_ADD = "skype-server/persistant-chat-policy";
+        public const string URL_SKYPE_CHATPOLICIES_UPDATE = "skype-server/persistant-chat-policy";
+        public const string URL_SKYPE_CHATPOLICIES_GET = "skype-server/persistant-chat-policy/{0}";
+        public const string URL_SKYPE_CHATPOLICIES_DELETE = "skype-server/persistant-chat-policy/{0}/{1}";
+        public const string URL_SKYPE_CLIENTPOLICIES_ADD = "skype-server/pin-policy";
+        public const string URL_SKYPE_CLIENTPOLICIES_UPDATE = "skype-server/pin-policy";
+        public const string URL_SKYPE_CLIENTPOLICIES_GET = "skype-server/pin-policy/{0}";
+        public const string URL_SKYPE_CLIENTPOLICIES_DELETE = "skype-server/pin-policy/{0}/{1}";
+        public const string URL_SKYPE_LOCATIONPOLICIES_ADD = "skype-server/location-policy";
+        public const string URL_SKYPE_LOCATIONPOLICIES_UPDATE = "skype-server/location-policy";
+        public const string URL_SKYPE_LOCATIONPOLICIES_GET = "skype-server/location-policy/{0}";
+        public const string URL_SKYPE_LOCATIONPOLICIES_DELETE = "skype-server/location-policy/{0}/{1}";
+        public const string URL_SKYPE_ARCHIVINGPOLICIES_ADD = "skype-server/archiving-policy";
+        public const string URL_SKYPE_ARCHIVINGPOLICIES_UPDATE = "skype-server/archiving-policy";
+        public const string URL_SKYPE_ARCHIVINGPOLICIES_GET = "skype-server/archiving-policy/{0}";
+        public const string URL_SKYPE_ARCHIVINGPOLICIES_DELETE = "skype-server/archiving-policy/{0}/{1}";
+        public const string URL_SKYPE_CONFERENCINGPOLICIES_ADD = "skype-server/conferencing-policy";
+        public const string URL_SKYPE_CONFERENCINGPOLICIES_UPDATE = "skype-server/conferencing-policy";
+        public const string URL_SKYPE_CONFERENCINGPOLICIES_GET = "skype-server/conferencing-policy/{0}";
+        public const string URL_SKYPE_CONFERENCINGPOLICIES_DELETE = "skype-server/conferencing-policy/{0}/{1}";
+        public const string URL_SKYPE_EXTERNALACCESSPOLICIES_ADD = "skype-server/external-access-policy";
+        public const string URL_SKYPE_EXTERNALACCESSPOLICIES_UPDATE = "skype-server/external-access-policy";
+        public const string URL_SKYPE_EXTERNALACCESSPOLICIES_GET = "skype-server/external-access-policy/{0}";
+        public const string URL_SKYPE_EXTERNALACCESSPOLICIES_DELETE = "skype-server/external-access-policy/{0}/{1}";
+        public const string URL_SKYPE_MOBILITYPOLICIES_ADD = "skype-server/mobility-policy";
+        public const string URL_SKYPE_MOBILITYPOLICIES_UPDATE = "skype-server/mobility-policy";
+        public const string URL_SKYPE_MOBILITYPOLICIES_GET = "skype-server/mobility-policy/{0}";
+        public const string URL_SKYPE_MOBILITYPOLICIES_DELETE = "skype-server/mobility-policy/{0}/{1}";
+        public const string URL_SKYPE_MEETINGCONFIGURATION_ADD = "skype-server/meeting-configuration";
+        public const string URL_SKYPE_MEETINGCONFIGURATION_UPDATE = "skype-server/meeting-configuration";
+        public const string URL_SKYPE_MEETINGCONFIGURATION_GET = "skype-server/meeting-configuration/{0}";
+        public const string URL_SKYPE_MEETINGCONFIGURATION_DELETE = "skype-server/meeting-configuration/{0}/{1}";
+    }
+}

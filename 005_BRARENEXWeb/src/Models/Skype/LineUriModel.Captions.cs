@@ -1,0 +1,40 @@
+using BRARENEX.Web.Common;
+
+namespace BRARENEX.Web.Models.Skype
+{
+    /// <summary>LineUriModel's captions ("line-uris." captions) and the names the Skype pages give its fields.</summary>
+    public partial class LineUriModel
+    {
+        public int LineUriId { get => LineURIId; set => LineURIId = value; }
+
+        /// <summary>The line URI's id as the API names it.</summary>
+        public int Id { get => LineURIId; set => LineURIId = value; }
+
+        public string LineUri { get => LineURI; set => LineURI = value; }
+
+        public string ExchangeServerType { get; set; }
+
+        public string Description { get; set; }
+
+        private string TClientName() => Caption("ClientName");
+
+        private string TAssignedTo() => Caption("AssignedTo");
+
+        private string TUnassigned() => Caption("Unassigned");
+
+        private string Caption(string key) => (T ?? (T = Localizer.Make("line-uris")))(key);
+    }
+
+    /// <summary>The kinds of server a Skype page works on.</summary>
+    public static class SkypeServerTypes
+    {
+        public const string Skype = "Skype";
+    }
+
+    /// <summary>A user of the line URI grid.</summary>
+    public class AssignedSkypeUsersListItemModel
+    {
+        public int UserId { get; set; }
+        public string LineUri { get; set; }
+    }
+}
