@@ -14,7 +14,7 @@ namespace Agents
 {
     public class Office365Agent
     {
-        public const string Subscription = "Subscription";
+        public const string Subscription = Office365Kinds.Subscription;
 
         /// <summary>Tenant name -> kind -> object name -> object.</summary>
         static readonly Dictionary<string, Dictionary<string, Dictionary<string, Office365ObjectPDto>>> Tenants =

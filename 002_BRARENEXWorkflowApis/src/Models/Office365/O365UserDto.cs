@@ -6,7 +6,7 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.Office365
 {
-    public class O365UserDto : StatusDto
+    public class O365UserDto : O365UserLicencesDto
     {
         [Required]
         public string UserName { get; set; }
@@ -22,6 +22,8 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
 
         [Required]
         public string LastName { get; set; }
+
+        public string Surname { get => LastName; set => LastName = value; }
 
         public int MailDomainId { get; set; }
 

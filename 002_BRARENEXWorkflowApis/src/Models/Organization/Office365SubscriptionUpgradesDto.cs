@@ -13,7 +13,7 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         [Required]
         public string TenantId { get; set; }
         [Required]
-        public string SubscriptionId { get; set; }
+        public int SubscriptionId { get; set; }
         [Required]
         public string TargetOfferId { get; set; }
         /// <summary>

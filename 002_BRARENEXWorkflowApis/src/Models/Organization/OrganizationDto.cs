@@ -144,16 +144,23 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public DateTime DateAgreed { get; set; }
     }
 
-    public class SubscriptionDto
+    /// <summary>A subscription of an Office 365 organization: an order of Quantity seats of the offer (or of an add-on of it).</summary>
+    public class SubscriptionDto : StatusDto
     {
+        public int SubscriptionId { get; set; }
+        public int OrganizationId { get; set; }
         public string ProductId { get; set; }
-        public string OfferId { get; set; }
+        public int? OfferId { get; set; }
         public string OfferName { get; set; }
         public bool OfferActive { get; set; }
-        public string AddOnOfferId { get; set; }
+        public int? AddOnOfferId { get; set; }
         public string AddOnOfferName { get; set; }
         public bool AddOnOfferActive { get; set; }
         public int Quantity { get; set; }
+        public string OrderId { get; set; }
+        public bool IsActive { get; set; }
+        public bool IsPaid { get; set; }
+        public DateTime EndDate { get; set; }
     }
 
     public class O365OrganizationSearchDto : OrganizationSearchDto

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Resource;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -96,5 +97,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="subscription"></param>
         /// <returns></returns>
         Office365SubscriptionUpgradesOpsDto UpgradeSubscription(Office365SubscriptionUpgradesOpsDto inputDto, SubscriptionDto subscription);
+
+        // As O365OrganizationsController calls them
+        List<SubscriptionDto> GetO365SubscriptionsForOrganization(int organizationId, SubscriptionSearchDto search);
+        int AddUpdateSubscription(SubscriptionListDto input, bool isUpdate);
+        StatusDto UpdateSubscriptionDetails(SubscriptionDto input);
+        SubscriptionDto GetSubscriptionByOrganizationIdAndSubscriptionId(int organizationId, int subscriptionId);
+        StatusDto UpdateSubscriptionActivationStatus(int subscriptionId, bool isActive);
+        List<SubscriptionDto> GetSubscribedAddOnsOrder(int subscriptionId);
+        List<SubscriptionDto> GetSubscriptionsDetails(List<Param> filters, string orderBy);
+        StatusDto AddUpdateCustomerOfferOrders(Office365AddOnOfferOrdersDto input);
+        StatusDto UpgradeSubscription(Office365SubscriptionUpgradesOpsDto inputDto);
     }
 }

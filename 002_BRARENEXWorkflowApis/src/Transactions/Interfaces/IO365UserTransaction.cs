@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
@@ -60,5 +61,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="office365UserPasswordDto"></param>
         /// <returns></returns>
         StatusDto ChangeO365UserPassword(Office365UserPasswordDto office365UserPasswordDto);
+
+        // As O365OrganizationsController calls them
+        List<string> GetO365UserLicenses(int? exchangeArchiving, int? exchangeOnline, int? exchangeOnlineKiosk, int? exchangeOnlinePlan2, int? powerBi, int? powerBiPro, int? project1E, int? project3E, int? project5E, int? projectClient, int? projectOnlineWithProject, int? projectOnlineWithSharepoint, int? sharepointEnterpriseK1, int? sharepointOnlineServer, int? sharepointOnlineStandard, int? skypeOnline, int? skypeForBusinessPlan1, int? skypeForBusinessPlan2, int? skypeForBusinessPlan3, int? skypeForBusinessPlan2ZHub, int? stream, int? visioProPlanTwo, int? projectOnline);
+        string GetGoogleAuthCodeForO365User(int exchangeArchiving, int exchangeOnline, int exchangeOnlineKiosk, int exchangeOnlinePlan2, int powerBi, int powerBiPro, int project1E, int project3E, int project5E, int projectClient, int projectOnlineWithProject, int projectOnlineWithSharepoint, int sharepointEnterpriseK1, int sharepointOnlineServer, int sharepointOnlineStandard, int skypeOnline, int skypeForBusinessPlan1, int skypeForBusinessPlan2, int skypeForBusinessPlan3, int skypeForBusinessPlan2ZHub, int stream, int visioProPlanTwo, int projectOnline, string ipAddress);
+        StatusDto AddO365UserLicensesWithSubscriptionIdForOrganization(string firstName, string surname, string displayName, string userName, string password, List<string> licenses, int agentId, string country, string usageLocation, string state, string city, string streetAddress, string postCode, string phoneNumber, string mobilePhone, string faxNumber, int organizationId, string exchangeStorageGuidId, string userPrincipalName, string microsoftOnlineServicesId, bool enablePhoneService, string googleAuthCode, int? subscriptionId, bool replaceIfExists);
+        StatusDto AddO365ExistingUserLicensesWithSubscriptionIdForOrganization(int o365UserId, string firstName, string surname, string displayName, string userName, string password, List<string> licenses, int agentId, string country, string usageLocation, string state, string city, string streetAddress, string postCode, string phoneNumber, string mobilePhone, string faxNumber, int organizationId, string exchangeStorageGuidId, string userPrincipalName, string microsoftOnlineServicesId, bool enablePhoneService, string googleAuthCode, int? subscriptionId, bool replaceIfExists);
+        StatusDto RemoveO365ExistingUserLicensesWithSubscriptionIdForOrganization(int o365UserId, string firstName, string surname, string displayName, string userName, string password, List<string> licenses, int agentId, string country, string usageLocation, string state, string city, string streetAddress, string postCode, string phoneNumber, string mobilePhone, string faxNumber, int organizationId, string exchangeStorageGuidId, string userPrincipalName, string microsoftOnlineServicesId, bool enablePhoneService, string googleAuthCode, int? subscriptionId, bool replaceIfExists);
+        StatusDto DeleteO365User(int o365UserId);
+        O365UserListDto GetO365Users(int organizationId, string externalOrganizationId, int currentPage, int pageSize, string search, string licenceSku);
+        O365UserDto O365UsersByO365UserId(int o365UserId);
+        StatusDto ChangeO365UserPassword(int o365UserId, string password);
+        List<O365UserDto> GetO365UsersWithRolesAndLicenses(int organizationId, int ownerId);
     }
 }

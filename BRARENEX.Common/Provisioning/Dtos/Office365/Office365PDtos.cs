@@ -64,5 +64,6 @@ namespace BRARENEX.Common.Provisioning.Dtos.Office365
         public const string PublicFolder = "PublicFolder";
         public const string SharePointGroup = "SharePointGroup";
         public const string Settings = "Settings";
+        public const string Subscription = "Subscription";
     }
 }

@@ -8,5 +8,13 @@ namespace BRARENEX.DAL.Entities
     public class O365Subscription : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public string ProductId { get; set; }
+        public int? OfferId { get; set; }
+        public int? AddOnOfferId { get; set; }
+        public int? ParentSubscriptionId { get; set; }
+        public int Quantity { get; set; }
+        public string OrderId { get; set; }
+        public bool IsActive { get; set; }
     }
 }

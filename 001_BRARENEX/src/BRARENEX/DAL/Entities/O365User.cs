@@ -8,5 +8,10 @@ namespace BRARENEX.DAL.Entities
     public class O365User : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public string UserName { get; set; }
+        public string DisplayName { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
     }
 }
