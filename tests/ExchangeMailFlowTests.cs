@@ -135,5 +135,30 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, url).StatusCode);
             Assert.Equal(HttpStatusCode.InternalServerError, Send(HttpMethod.Delete, url).StatusCode);
         }
+    
+
+        [Fact]
+        public void Host_creates_a_distribution_list_with_members_and_an_administrator_changes_and_deletes_it()
+        {
+            var org = NewOrganization();
+            var input = "{\"DisplayName\":\"Sales\",\"Email\":\"sales@" + org.SystemName + ".example\",\"Organization\":{\"OrganizationId\":" + org.Id + ",\"SystemName\":\"" + org.SystemName + "\"},"
+                + "\"Members\":\"a@x.example;b@x.example\",\"DistributionListAdmin\":\"boss@x.example\"}";
+
+            var list = Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/distribution-lists", input));
+            var id = (int)list["Id"];
+            Assert.Equal("a@x.example;b@x.example", (string)list["Members"]);
+            Assert.Contains("boss@x.example", (string)list["DistributionListAdmin"]);
+            Assert.Equal(id, (int)Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/distribution-lists", input))["Id"]);
+            Assert.Equal("Sales", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/distribution-lists?OrganizationId=" + org.Id))["List"][0]["DisplayName"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/distribution-lists/" + id + "/members", "{\"SenderList\":\"a@x.example\"}"));
+            Assert.Equal("b@x.example", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/members"))["Members"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, "exchange/distribution-lists/" + id + "/rejected-senders", "{\"SenderList\":\"spam@y.example\"}"));
+            Assert.Equal("spam@y.example", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/rejected-senders"))["SenderList"]);
+            Assert.Equal(HttpStatusCode.BadGateway, Send(HttpMethod.Delete, "exchange/distribution-lists/" + id + "/email-addresses?email=sales@" + org.SystemName + ".example").StatusCode);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/distribution-lists/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "exchange/distribution-lists/" + id).StatusCode);
+        }
     }
 }

@@ -154,6 +154,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext UserSubscription { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
+        protected ApiUserContext UserContext { get { return ApiUserInfo; } }
+
+        protected static readonly NLog.Logger Logger = NLog.LogManager.GetLogger("BRARENEX.Workflow.Apis");
+
+        /// <summary>The audit entry of the request: the Audit filter writes it once the action has answered, so it has no id yet.</summary>
+        protected AuditLogReference AuditLogObject { get; } = new AuditLogReference();
+        public class AuditLogReference { public int ID { get; set; } }
 
         /// <summary>The host reaches every organization; other users those they belong to.</summary>
         protected bool CheckUserOrganizationAccessWithOrgId(int organizationId)
@@ -358,6 +365,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             return result == null ? SendNotFoundResponse() : CreateHttpResponse(HttpStatusCode.OK, result);
         }
+
+        /// <summary>The result with the HTTP status its Code names (200 when it names none), 404 when there is none.</summary>
+        protected HttpResponseMessage BuildResponse(object result)
+        {
+            return result is StatusDto status && int.TryParse(status.Code, out var code) ? Request.CreateResponse((HttpStatusCode)code, result) : HandleResponse(result);
+        }
+
+        protected HttpResponseMessage BuildResponse(object result, bool separateOrganizationAdministrator) { return BuildResponse(result); }
 
         #region Exchange mailboxes added in bulk
 

@@ -20,7 +20,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 {
     [ValidateRights]
     [RoutePrefix("exchange/distribution-lists")]
-    public class ExchangeDistributionListController : BaseController
+    public partial class ExchangeDistributionListController : BaseController
     {
         private readonly IUserPermissionsTransaction _userPermTransaction;
         private readonly IExchangeDistributionListTransaction _dlTransaction;

@@ -60,6 +60,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Organization GetById(int organizationId) => OrganizationDirectory.Find(organizationId);
 
+        public OrganizationDto GetOrganizationById(int organizationId)
+        {
+            var org = OrganizationDirectory.Find(organizationId);
+            return org == null ? null : ToDto(org);
+        }
+
+        public OrganizationDto GetOrganizationByName(string organizationName)
+        {
+            var org = new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.SystemName == organizationName);
+            return org == null ? null : ToDto(org);
+        }
+
         public OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args)
         {
             var org = OrganizationDirectory.Find(args.OrganizationId);

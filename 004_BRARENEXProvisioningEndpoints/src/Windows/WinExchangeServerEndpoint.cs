@@ -344,17 +344,17 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CreateList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.CreateList(groupInfo);
         }
 
         public StatusPDto RemoveList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.RemoveList(groupInfo);
         }
 
         public StatusPDto AddMemberToList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddMemberToList(groupInfo);
         }
 
         /// <summary>
@@ -382,22 +382,22 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto RemoveMemberFromList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.RemoveMemberFromList(groupInfo);
         }
 
         public MemberListPDto GetListMembers(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListMembers(groupInfo);
         }
 
         public StatusPDto UpdateListSettings(ExchangeGroupSettingPDto groupInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateListSettings(groupInfo, oProperties);
         }
 
         public ExchAdvancePropertiesPDto GetListSettings(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListSettings(groupInfo);
         }
 
         public StatusPDto IsUserMemberOfGroup(ExchangeMailboxSettingsPDto mailboxInfo)
@@ -412,22 +412,22 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto AddListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListAdministrators(groupInfo, toUsers);
         }
 
         public MemberListPDto GetListAdministrators(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListAdministrators(groupInfo);
         }
 
         public StatusPDto RemoveListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveListAdministrators(groupInfo, toUsers);
         }
 
         public ExchangeDistributionGroupListPDto GetAllLists(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetAllLists(groupInfo);
         }
 
         public ExchangeDistributionGroupListPDto GetAllDynamicLists(ExchangeGroupSettingPDto groupInfo)
@@ -438,32 +438,32 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public EmailAddressListPDto GetListEmailAddresses(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListEmailAddresses(groupInfo);
         }
 
         public StatusPDto AddListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddListEmailAddress(groupInfo);
         }
 
         public StatusPDto DeleteListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.DeleteListEmailAddress(groupInfo);
         }
 
         public StatusPDto SetListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.SetListPrimaryEmailAddress(groupInfo);
         }
 
         public ExchangeRecipientListPDto GetListAcceptedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListAcceptedSenders(groupInfo);
         }
 
         public StatusPDto AddListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListAcceptedSenders(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)

@@ -1,4 +1,5 @@
 using System.ComponentModel.DataAnnotations;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
@@ -78,5 +79,15 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         /// </summary>
         [IgnoreDataMember]
         public ResourceQtyViolationReportDto ViolationResourcesReport { get; set; }
+
+        /// <summary>The list as the panel's list routes take it: its recipients as members, its administrators as the list's.</summary>
+        public ExchangeDistributionListDto ToExchangeDistributionListDto() => new ExchangeDistributionListDto
+        {
+            DisplayName = DisplayName,
+            Email = EmailAddress,
+            Organization = new Organization.OrganizationDto { OrganizationId = OrganizationId, SystemName = OrganizationName },
+            Members = string.Join(";", (ExchangeRecipients ?? new ExchangeRecipients()).Select(x => x.EmailAddress)),
+            DistributionListAdmin = string.Join(";", new[] { ListAdmin }.Concat((ListAdministrators ?? new ExchangeRecipients()).Select(x => x.EmailAddress)).Where(x => !string.IsNullOrEmpty(x)))
+        };
     }
 }

@@ -33,6 +33,9 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
 
         public int RecipientId { get; set; }
 
+        /// <summary>The recipients as text, addresses separated by ';' or '|' (the distribution-list routes).</summary>
+        public string SenderList { get; set; }
+
         /// <summary>
         /// Left out of data-contract serialization, so a client cannot supply or read the owner.
         /// </summary>

@@ -9,6 +9,34 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class ExchangeRecipients : List<ExchangeRecipientDto>
     {
     }
+
+    public class RecipientEmailAddressesDto : StatusDto
+    {
+        public string PrimaryEmailAddress { get; set; }
+        public List<string> EmailAddresses { get; set; }
+    }
+
+    public class AddRecipientEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+        public bool isPrimaryEmailAddress { get; set; }
+    }
+
+    public class DeleteRecipientEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+    }
+
+    public class SetRecipientPrimaryEmailAddressDto
+    {
+        public int RecipientId { get; set; }
+        [Required]
+        public string email { get; set; }
+    }
 }
 
 namespace BRARENEX.Workflow.Apis.Models.Office365
@@ -52,33 +80,5 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
         public bool IsAllSenderAuthenticated { get; set; }
         public bool HideFromAddressList { get; set; }
         public int InComingMessageSizeLimit { get; set; }
-    }
-
-    public class RecipientEmailAddressesDto : StatusDto
-    {
-        public string PrimaryEmailAddress { get; set; }
-        public List<string> EmailAddresses { get; set; }
-    }
-
-    public class AddRecipientEmailAddressDto
-    {
-        public int RecipientId { get; set; }
-        [Required]
-        public string email { get; set; }
-        public bool isPrimaryEmailAddress { get; set; }
-    }
-
-    public class DeleteRecipientEmailAddressDto
-    {
-        public int RecipientId { get; set; }
-        [Required]
-        public string email { get; set; }
-    }
-
-    public class SetRecipientPrimaryEmailAddressDto
-    {
-        public int RecipientId { get; set; }
-        [Required]
-        public string email { get; set; }
     }
 }

@@ -20,6 +20,12 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         [Required]
         [RegularExpression(@"^[A-Za-z0-9][A-Za-z0-9._-]*$")]
         public string SystemName { get; set; }
+        /// <summary>SystemName under the name the distribution-list routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Name => SystemName;
+        /// <summary>The organization itself, under the name the bulk mailbox job reads (it awaited the lookup as a task).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public OrganizationDto Result => this;
         public string DisplayName { get; set; }
         public string OrganizationType { get; set; }
         public int OwnerId { get; set; }

@@ -44,6 +44,19 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         /// <summary>The host or a user of the Admin role.</summary>
         public bool IsAdmin { get; set; }
+        /// <summary>The host and the administrators manage the Exchange organizations.</summary>
+        public bool IsExchangeAdministrator => IsAdmin;
+
+        /// <summary>How the user signed in (the panel's sign-in sets none other).</summary>
+        public Process.LoginProvider LoginProvider { get; set; }
+
+        /// <summary>The organization settings the user's answers follow.</summary>
+        public UserOrganizationSettings Organization { get; } = new UserOrganizationSettings();
+
+        public class UserOrganizationSettings
+        {
+            public bool IsSupportSeparateOrganizationAdministrator { get; set; }
+        }
         /// <summary>No address restriction of the panel is kept: a signed-in request is allowed from where it comes.</summary>
         public bool IsIpAccessAllowed => true;
 

@@ -61,5 +61,18 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Takes and returns the same DTO type as the bulk add above.
         /// </summary>
         ExchangeBulkDistributionListDto CheckBulkDistributionListFeasibility(ExchangeBulkDistributionListDto inputDto);
+
+        /// <summary>One list of a bulk request, checked.</summary>
+        ExchangeDistributionListDto CheckBulkDistributionListFeasibility(ExchangeDistributionListDto listDetails);
+        /// <summary>The id of the organization's list of that address, 0 when there is none.</summary>
+        int IsExchangeListExist(int organizationId, string email);
+        ExchangeDistributionListDto GetExchangeList(int listId);
+        ExchangeDistributionListsDto GetExchangeList(ExchangeDistributionListSearchDto searchDetails);
+        ExchangeDistributionListDto GetExchangeListDetails(string email, string organizationName);
+        System.Collections.Generic.List<ExchangeDistributionListDto> GetExchangeListByAdmin(string administratorEmail);
+        /// <summary>The members of the self-managed lists (those holding the self-managed address).</summary>
+        System.Collections.Generic.List<ExchangeRecipientListDto> GetRALMEFENDistributionListByMembers();
+        ExchangeDistributionListCommandDto BuildDistributionListCommand(ExchangeDistributionListDto listDetails);
+        ExchangeDistributionListProvisionDto NewExchangeDistributionList(ExchangeDistributionListCommandDto command);
     }
 }

@@ -34,6 +34,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         OrganizationDto GetOrganizationDetails(int organizationId);
 
+        /// <summary>The organization of that id (the distribution-list routes); null when there is none.</summary>
+        OrganizationDto GetOrganizationById(int organizationId);
+
+        /// <summary>The organization of that system name; null when there is none.</summary>
+        OrganizationDto GetOrganizationByName(string organizationName);
+
         /// <summary>The organization's row, null when there is none.</summary>
         BRARENEX.DAL.Entities.Organization GetById(int organizationId);
 

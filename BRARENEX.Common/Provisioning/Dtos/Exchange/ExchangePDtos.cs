@@ -156,6 +156,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeDistributionGroupListPDto
     {
+        [DataMember] public List<ExchangeGroupSettingPDto> Groups { get; set; } = new List<ExchangeGroupSettingPDto>();
     }
 
     [DataContract]
@@ -191,6 +192,14 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeGroupSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        /// <summary>The list's address, which names it in its organization.</summary>
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        /// <summary>The member, administrator or address an operation adds, removes or sets.</summary>
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public List<string> Members { get; set; }
+        [DataMember] public List<string> Administrators { get; set; }
     }
 
     [DataContract]
@@ -500,6 +509,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class MemberListPDto
     {
+        [DataMember] public List<string> Members { get; set; } = new List<string>();
     }
 
     [DataContract]

@@ -1,0 +1,75 @@
+// The client side of IExchangeServerService.Lists.cs.
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
+
+namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
+    public partial class ExchangeServerServiceClient {
+        public StatusPDto CreateList(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.CreateList(groupInfo);
+        }
+
+        public StatusPDto RemoveList(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.RemoveList(groupInfo);
+        }
+
+        public StatusPDto AddMemberToList(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.AddMemberToList(groupInfo);
+        }
+
+        public StatusPDto RemoveMemberFromList(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.RemoveMemberFromList(groupInfo);
+        }
+
+        public MemberListPDto GetListMembers(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetListMembers(groupInfo);
+        }
+
+        public StatusPDto UpdateListSettings(ExchangeGroupSettingPDto groupInfo, ExchAdvancePropertiesPDto oProperties) {
+            return base.Channel.UpdateListSettings(groupInfo, oProperties);
+        }
+
+        public ExchAdvancePropertiesPDto GetListSettings(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetListSettings(groupInfo);
+        }
+
+        public StatusPDto AddListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) {
+            return base.Channel.AddListAdministrators(groupInfo, toUsers);
+        }
+
+        public MemberListPDto GetListAdministrators(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetListAdministrators(groupInfo);
+        }
+
+        public StatusPDto RemoveListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) {
+            return base.Channel.RemoveListAdministrators(groupInfo, toUsers);
+        }
+
+        public ExchangeDistributionGroupListPDto GetAllLists(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetAllLists(groupInfo);
+        }
+
+        public EmailAddressListPDto GetListEmailAddresses(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetListEmailAddresses(groupInfo);
+        }
+
+        public StatusPDto AddListEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.AddListEmailAddress(groupInfo);
+        }
+
+        public StatusPDto DeleteListEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.DeleteListEmailAddress(groupInfo);
+        }
+
+        public StatusPDto SetListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.SetListPrimaryEmailAddress(groupInfo);
+        }
+
+        public ExchangeRecipientListPDto GetListAcceptedSenders(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetListAcceptedSenders(groupInfo);
+        }
+
+        public StatusPDto AddListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) {
+            return base.Channel.AddListAcceptedSenders(groupInfo, toUsers);
+        }
+    }
+}
