@@ -249,16 +249,7 @@ namespace BRARENEX.Tests
         public void A_file_uploaded_through_the_file_manager_is_listed_and_downloaded_and_a_path_outside_the_website_is_refused()
         {
             var (server, role, _) = ServersAreaTests.Record(0);
-            Website website;
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                var name = Name("w");
-                var hostId = uow.Repository<User>().First(x => x.UserName == "host").Id;
-                website = uow.Repository<Website>().Add(new Website { DisplayName = name, DomainName = name + ".example", OwnerId = hostId, ServerId = server.Id,
-                    Path = "/inetpub/wwwroot/" + name, SystemUserName = "iusr_" + name, CreatedDate = DateTime.Now });
-                scope.Complete();
-            }
+            var website = RecordWebsite(server, 0);
             try
             {
                 var io = "websites/" + website.Id + "/io";
@@ -274,12 +265,57 @@ namespace BRARENEX.Tests
             }
             finally
             {
-                using (var scope = new UnitOfWorkScope())
-                {
-                    new UnitOfWork().Repository<Website>().Delete(website);
-                    scope.Complete();
-                }
+                Forget(website);
                 ServersAreaTests.Forget(server, role);
+            }
+        }
+
+        [Fact]
+        public void A_renamed_file_is_read_under_its_new_name_only_and_another_owners_website_is_refused()
+        {
+            var (server, role, _) = ServersAreaTests.Record(0);
+            var website = RecordWebsite(server, 0);
+            var others = RecordWebsite(server, 1);
+            try
+            {
+                var io = "websites/" + website.Id + "/io";
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Post, io, new { FileName = "a.txt", BinaryData = Encoding.UTF8.GetBytes("text") }).StatusCode);
+                Assert.Equal(HttpStatusCode.OK, Call(HttpMethod.Put, io + "/rename", new { ObjectName = "a.txt", ObjectNewName = "b.txt" }).StatusCode);
+
+                Assert.Equal("text", (string)JToken.Parse(Call(HttpMethod.Get, io + "/content?Path=b.txt").Content.ReadAsStringAsync().Result));
+                Ok(Call(HttpMethod.Get, io + "/content?Path=a.txt"), HttpStatusCode.BadRequest);
+                var refused = Ok(Call(HttpMethod.Get, "websites/" + others.Id + "/io?Path=/"), HttpStatusCode.BadRequest);
+                Assert.Equal("Not allowed this website operation.", (string)refused["Message"]);
+            }
+            finally
+            {
+                Forget(website);
+                Forget(others);
+                ServersAreaTests.Forget(server, role);
+            }
+        }
+
+        /// <summary>A website row on the server, of the host (or, offset, of another user id).</summary>
+        static Website RecordWebsite(Server server, int ownerOffset)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var name = Name("w");
+                var ownerId = uow.Repository<User>().First(x => x.UserName == "host").Id + ownerOffset * 1000000;
+                var website = uow.Repository<Website>().Add(new Website { DisplayName = name, DomainName = name + ".example", OwnerId = ownerId, ServerId = server.Id,
+                    Path = "/inetpub/wwwroot/" + name, SystemUserName = "iusr_" + name, CreatedDate = DateTime.Now });
+                scope.Complete();
+                return website;
+            }
+        }
+
+        static void Forget(Website website)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<Website>().Delete(website);
+                scope.Complete();
             }
         }
     }
