@@ -578,7 +578,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
 
 
-            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths, inputDto.DestinationVirtualPath, serverObj.Id);
+            var basePath = websiteDb.DirectoryPhysicalPath;
+            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationVirtualPath), serverObj.Id);
 
             //##################### END #################
             //#################### USER RIGHTS #################
@@ -1136,7 +1137,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
             }
             
-            uncModel.CopyFilesInUncPath(inputDto.SourceVirtualPaths, inputDto.DestinationFullPath, serverObj.Id);
+            var basePath = websiteDb.DirectoryPhysicalPath;
+            uncModel.CopyFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationFullPath), serverObj.Id);
             //##################### END //#################
             
             return GetSuccessResponse();
