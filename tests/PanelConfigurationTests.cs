@@ -265,6 +265,61 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void The_display_settings_are_saved_and_switching_the_background_agent_off_is_refused()
+        {
+            var path = "/srv/sites-" + Guid.NewGuid().ToString("N");
+            Assert.Equal(path, (string)Read(Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "WebsitePath", Value = path } } }))["WebsitePath"]);
+            Assert.Equal(path, (string)Read(Send(HttpMethod.Get, "settings/display-settings"))["WebsitePath"]);
+
+            var refused = Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "BackgroundAgentActive", Value = "false" } } });
+            Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
+            Assert.StartsWith("The Background agent is not configured", refused.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void The_exchange_hybrid_settings_keep_only_their_own_keys()
+        {
+            var server = "hybrid-" + Guid.NewGuid().ToString("N");
+            var saved = Read(Send(HttpMethod.Put, "exchange-hybrid-settings", new { ConfigurationItems = new[] { new { Key = "S1", Value = server }, new { Key = "WebsitePath", Value = "/nowhere" } } }))["ServerConfiguration"];
+            Assert.Equal(server, (string)saved.Single(x => (string)x["SettingName"] == "S1")["Value"]);
+            Assert.DoesNotContain(saved, x => (string)x["SettingName"] == "WebsitePath");
+            Assert.NotEqual("/nowhere", (string)Read(Send(HttpMethod.Get, "settings/display-settings"))["WebsitePath"]);
+        }
+
+        [Fact]
+        public void A_click_app_update_is_seen_and_its_install_refused_by_the_activation_service()
+        {
+            var hostId = (int)ApiCoreTests.SignIn("host", "host-password")["UserId"];
+            Read(Send(HttpMethod.Put, "third-party-apps/check-click-app-update"));
+            using (var scope = new UnitOfWorkScope())
+            {
+                // The host last saw version 1.0 of the ClickApp; 2.0 is installed (App.config).
+                var repository = new UnitOfWork().Repository<BRARENEX.DAL.Entities.UserAppConfiguration>();
+                foreach (var row in repository.Where(x => x.UserId == hostId && x.Status).ToList())
+                {
+                    row.Version = "1.0";
+                    repository.Update(row);
+                }
+                scope.Complete();
+            }
+            Assert.True((bool)Read(Send(HttpMethod.Put, "third-party-apps/check-click-app-update")));
+
+            Read(Send(HttpMethod.Put, "third-party-apps", new { ConfigurationItems = new[] { new { Key = "1", Value = Path.GetTempPath() } } }));
+            Assert.Equal("ClickUp", (string)Read(Send(HttpMethod.Get, "third-party-apps"))["ThirdPartyAppSettings"]["Name"]);
+            System.Runtime.Caching.MemoryCache.Default.Set("ClickAppUpdateInfo", new BRARENEX.Workflow.Apis.Models.ThirdPartyAppConfig.UpdateInfo { ProductVersion = new Version(9, 0) }, DateTimeOffset.Now.AddMinutes(1));
+            try
+            {
+                var install = Read(Send(HttpMethod.Put, "third-party-apps/click-app-update"));
+                Assert.Equal(400, (int)install["Status"]);
+                Assert.Contains("refuses", (string)install["Info"].Single());
+            }
+            finally
+            {
+                System.Runtime.Caching.MemoryCache.Default.Remove("ClickAppUpdateInfo");
+            }
+        }
+
+        [Fact]
         public void The_panel_configuration_of_a_server_role_is_read_by_platform()
         {
             var platform = "platform-" + Guid.NewGuid().ToString("N");

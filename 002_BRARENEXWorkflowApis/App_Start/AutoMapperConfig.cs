@@ -35,6 +35,9 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PersistentChatPolicyPDto, Models.Skype.PersistentChatPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PinPolicyPDto, Models.Skype.PinPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.MeetingConfigurationPDto, Models.Skype.MeetingConfigurationDto>(MemberList.None);
+                // DisplaySettingsController's configuration rows: the key is the setting's name
+                cfg.CreateMap<GlobalSettings.HcConfigurations.HCConfigDTO, GlobalSettings.HcConfigurations.ConfigurationItemDto>(MemberList.None).ForMember(d => d.SettingName, o => o.MapFrom(s => s.Key));
+                cfg.CreateMap<Models.Shared.ConfigurationItemInputDto, GlobalSettings.HcConfigurations.HCConfigDTO>(MemberList.None);
                 // the Gandi registrar's contact onto the API's contact (Gandi.GetContactDetails)
                 cfg.CreateMap<Gandi.Api.Domain.Contact, Models.DomainRegistration.DomainContactDto>(MemberList.None).ForMember(d => d.FName, o => o.MapFrom(s => s.FirstName))
                     .ForMember(d => d.LName, o => o.MapFrom(s => s.LastName)).ForMember(d => d.Address1, o => o.MapFrom(s => s.Address)).ForMember(d => d.EmailAddress, o => o.MapFrom(s => s.Email))

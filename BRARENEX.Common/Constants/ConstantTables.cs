@@ -396,6 +396,24 @@ namespace BRARENEX.Common.Constants
         public const string GeneralSettings = "GeneralSettings";
     }
 
+    /// <summary>A request's failure as a number: a failed request, a validation error.</summary>
+    public enum HttpStatus
+    {
+        FAILED_REQUEST = 400,
+        VALLIDATION_ERROR = 422
+    }
+
+    public enum ThirdPartyAppType
+    {
+        CLICK
+    }
+
+    /// <summary>Permission categories that controllers check by name.</summary>
+    public static class Sections
+    {
+        public const string MasterServerSettings = "MasterServerSettings";
+    }
+
     public enum AuthorizationTypes
     {
         Create,

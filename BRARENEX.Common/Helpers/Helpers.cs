@@ -233,6 +233,17 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
+    public static class ApiHelper
+    {
+        /// <summary>The value the process memory cache holds under the key, when it holds one of that type.</summary>
+        public static bool TryGetCachedEntity<T>(string key, out T value)
+        {
+            var cached = System.Runtime.Caching.MemoryCache.Default.Get(key);
+            value = cached is T typed ? typed : default(T);
+            return cached is T;
+        }
+    }
+
     /// <summary>Maps between two DTO types with the same member names (one mapper per pair).</summary>
     /// <summary>The collection a response carries, as a list.</summary>
     public static class Link
@@ -381,6 +392,18 @@ namespace BRARENEX.Common.Helpers
         {
             var version = ConfigurationManager.AppSettings["ExchangeVersion"];
             return version != null && version.Contains("2010");
+        }
+    }
+
+    public static class FormatHelper
+    {
+        /// <summary>The exception's message followed by those of its inner exceptions.</summary>
+        public static string FormatException(Exception exception)
+        {
+            var text = new StringBuilder(exception.Message);
+            for (var inner = exception.InnerException; inner != null; inner = inner.InnerException)
+                text.Append(" ").Append(inner.Message);
+            return text.ToString();
         }
     }
 

@@ -152,6 +152,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext RtUser { get { return ApiUserInfo; } }
         protected ApiUserContext UserPermissions { get { return ApiUserInfo; } }
         protected ApiUserContext UserSubscription { get { return ApiUserInfo; } }
+        protected ApiUserContext SessionHandler { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
 

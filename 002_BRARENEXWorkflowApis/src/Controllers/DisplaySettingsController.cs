@@ -11,9 +11,11 @@ using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.DAL;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Exceptions;
+using BRARENEX.Workflow.Apis.GlobalSettings.HcConfigurations;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using SectionName = BRARENEX.Workflow.Apis.Helper.Enums.ConfigurationSectionsEnum;
+using SectionPermission = BRARENEX.Common.Constants.AuthorizationTypes;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -207,7 +209,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The validation above reads settings.ConfigurationItems without a null check; this
             // check only decides whether to save. All posted items are saved, the validated ones
             // included.
-            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Length > 0)
+            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Count > 0)
             {
                 // Items are copied into new DTOs with only Key, Value and UserId, so any other
                 // fields are dropped before mapping to HCConfigDTO.
@@ -254,7 +256,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (!this._userPermTransaction.IsUserHasPermission(Sections.MasterServerSettings, SectionPermission.Update))
                 return this.Request.CreateErrorResponse(HttpStatusCode.Forbidden, CommonConstants.UserHasNotPermissionMsg);
 
-            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Length > 0)
+            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Count > 0)
             {
                 var serverSettings =
                     this.Mapper.Map<IEnumerable<HCConfigDTO>>(
@@ -306,7 +308,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (!this._userPermTransaction.IsUserHasPermission(Sections.MasterServerSettings, SectionPermission.Update))
                 return this.Request.CreateErrorResponse(HttpStatusCode.Forbidden, CommonConstants.UserHasNotPermissionMsg);
 
-            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Length > 0)
+            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Count > 0)
             {
                 var serverSettings =
                     this.Mapper.Map<IEnumerable<HCConfigDTO>>(
@@ -368,7 +370,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (!this._userPermTransaction.IsUserHasPermission(Sections.MasterServerSettings, SectionPermission.Update))
                 return this.Request.CreateErrorResponse(HttpStatusCode.Forbidden, CommonConstants.UserHasNotPermissionMsg);
 
-            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Length > 0)
+            if (settings.ConfigurationItems != null && settings.ConfigurationItems.Count > 0)
             {
                 var serverSettings =
                     this.Mapper.Map<IEnumerable<HCConfigDTO>>(
@@ -396,9 +398,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage UpdateClickApp()
         {
-            // Returns null, which Web API sends as an empty success response; the audit still
-            // runs.
-            return null;
+            // The ClickApp's install path is the value of its third-party-app row (Key "1").
+            var installPath = this._hcConfigurationsTransection.GetHcConfigurationByKey(SectionName.ThirdPartyApp, "1")?.Value;
+
+            return this.Request.CreateResponse(HttpStatusCode.OK, this._thirdPartyAppTransaction.UpdateClickApp(installPath));
         }
 
         // PUT third-party-apps/check-click-app-update
@@ -408,7 +411,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage CheckClickAppUpdate()
         {
-            return null;
+            return this.Request.CreateResponse(HttpStatusCode.OK, this._thirdPartyAppTransaction.CheckClickAppUpdate(this.UserId));
         }
 
         #endregion

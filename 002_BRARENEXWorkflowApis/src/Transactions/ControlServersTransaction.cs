@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Net;
 using BRARENEX.Common.Constants;
+using BRARENEX.Workflow.Apis.Helper.Enums;
 using BRARENEX.Workflow.Apis.Models.ControlServers;
 using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -137,6 +138,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var server = _serversTransaction.GetServerDetails(serverid);
             return server == null ? null : ToDto(server, true);
+        }
+
+        /// <summary>
+        /// True when the panel's data path (the DataPath setting of Display Settings, which the
+        /// background agent works in, for every organization) is set and is a folder of this server.
+        /// </summary>
+        public bool ConfigureDatPath(int? organizationId)
+        {
+            var dataPath = GetSectionSettings(ConfigurationSectionsEnum.DisplaySettings).FirstOrDefault(x => x.SettingName == ConfigurationKeys.DataPath)?.Value;
+            return !string.IsNullOrEmpty(dataPath) && System.IO.Directory.Exists(dataPath);
+        }
+
+        /// <summary>Stores the background agent's data path as the panel's DataPath setting.</summary>
+        public void SaveDatPath(string dataPath)
+        {
+            SaveSectionSettings(ConfigurationSectionsEnum.DisplaySettings, new[] { new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = ConfigurationKeys.DataPath, Value = dataPath } });
         }
 
         private static ControlServerDto ToDto(ServerDto server, bool withPassword)

@@ -7,6 +7,7 @@ using BRARENEX.Workflow.Apis.Models.UserProfile;
 using BRARENEX.Workflow.Apis.GlobalSettings.HcConfigurations;
 using BRARENEX.Workflow.Apis.Helper.Enums;
 using BRARENEX.Common.Enums;
+using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using System;
@@ -486,6 +487,82 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 LinqToDB.LinqExtensions.Delete(new UnitOfWork().Repository<HcConfigurations>().Where(x => x.Section == section));
                 scope.Complete();
             }
+        }
+
+        #endregion
+
+        #region As DisplaySettingsController calls them
+
+        /// <summary>
+        /// The keys that DisplaySettingsController's sections hold, by section: a key not stored
+        /// yet reads as empty and is stored in its section when it is first set. A third-party
+        /// app's row ("1": the ClickApp) is there only once it is set.
+        /// </summary>
+        private static readonly Dictionary<string, string> SectionOfKey = new Dictionary<string, string>
+        {
+            { ConfigurationKeys.WebsitePath, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.ExportFilePath, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.ServerDefaultOutgoing, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.ServerDefaultIncoming, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.ServerDefaultOutgoingPort, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.DataPath, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.BackgroundAgentActive, ConfigurationSectionsEnum.DisplaySettings },
+            { ConfigurationKeys.VmWebIps, ConfigurationSectionsEnum.VWebConsole },
+            { "S1", ConfigurationSectionsEnum.ExchangeHybridSettings },
+            { "S2", ConfigurationSectionsEnum.ExchangeHybridSettings },
+            { "O1", ConfigurationSectionsEnum.ExchangeHybridSettings },
+            { "O2", ConfigurationSectionsEnum.ExchangeHybridSettings },
+            { "1", ConfigurationSectionsEnum.ThirdPartyApp }
+        };
+
+        /// <summary>The panel's stored settings (OwnerId 0) of every section.</summary>
+        public IEnumerable<HCConfigDTO> GetAll()
+        {
+            return new UnitOfWork().Repository<HcConfigurations>().Where(x => x.OwnerId == 0).ToList()
+                .Select(x => new HCConfigDTO { Section = x.Section, Key = x.SettingName, Value = x.Value }).ToList();
+        }
+
+        /// <summary>The panel's setting of that key (in any section when section is empty); null for an unknown key.</summary>
+        public HCConfigDTO GetHcConfigurationByKey(string section, string key)
+        {
+            var stored = GetAll().FirstOrDefault(x => x.Key == key && (string.IsNullOrEmpty(section) || x.Section == section));
+            string knownSection;
+            if (stored == null && SectionOfKey.TryGetValue(key, out knownSection) && (string.IsNullOrEmpty(section) || section == knownSection))
+            {
+                return new HCConfigDTO { Section = knownSection, Key = key, Value = "" };
+            }
+            return stored;
+        }
+
+        /// <summary>
+        /// Sets the value of each of the panel's settings by key (the panel's, whatever the
+        /// organization); a key that is neither stored nor known is left out.
+        /// </summary>
+        public void UpdateConfigurations(IEnumerable<HCConfigDTO> configurations, int? organizationId)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<HcConfigurations>();
+                foreach (var configuration in configurations)
+                {
+                    var section = GetHcConfigurationByKey("", configuration.Key)?.Section;
+                    if (section == null)
+                    {
+                        continue;
+                    }
+                    var row = repository.FirstOrDefault(x => x.Section == section && x.SettingName == configuration.Key && x.OwnerId == 0)
+                              ?? new HcConfigurations { Section = section, SettingName = configuration.Key, OwnerId = 0 };
+                    row.Value = configuration.Value ?? "";
+                    repository.AddOrUpdate(row);
+                }
+                scope.Complete();
+            }
+        }
+
+        /// <summary>Empty when the background agent's data path is a folder of this server, else why not.</summary>
+        public string PerfromPreDepedencTestsForConfiguration(string dataPath)
+        {
+            return !string.IsNullOrWhiteSpace(dataPath) && System.IO.Directory.Exists(dataPath) ? "" : "The data path " + dataPath + " is not a folder of this server.";
         }
 
         #endregion

@@ -7,10 +7,9 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Logging;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Utilities.Helpers;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.ClickAppService;
-using BRARENEX.Workflow.Apis.Models.ContentRepository;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.ThirdPartyAppConfig;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
@@ -18,7 +17,7 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     [ValidateRights]
-    public class ThirdPartyAppTransaction : ServicesBaseTransaction, IThirdPartyAppTransaction
+    public partial class ThirdPartyAppTransaction : ServicesBaseTransaction, IThirdPartyAppTransaction
     {
         #region  Properties
         public IEndpointsTransaction Endpoints { get; set; }
@@ -67,11 +66,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
 #pragma warning disable 219
                 int totalCount = -1;
 #pragma warning restore 219
-                using (var scope = DbContext.CreateReadOnly())
+                using (var scope = new UnitOfWork())
                 {
-                    var UserAppConfigurationLog = scope.DbContexts.Get<ContentRepositoryEntities>().SettingRepository
-                        .UserAppConfigurationLog().Where(x => x.UserId == userId && x.Status && x.DeletionDate == null)
-                        .AsNoTracking().OrderByDescending(x => x.Id).ToList();
+                    var UserAppConfigurationLog = scope.Repository<UserAppConfiguration>().Where(x => x.UserId == userId && x.Status && x.DeletionDate == null)
+                        .OrderByDescending(x => x.Id).ToList();
 
                     totalCount = UserAppConfigurationLog.Count();
 
@@ -90,8 +88,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             CreationDate = DateTimeHelper.SaUtcTimeNow(),
                             LastChangedDate = DateTimeHelper.SaUtcTimeNow(),
                         };
-                        scope.DbContexts.Get<ContentRepositoryEntities>().Attach(appconfigdto);
-                        scope.DbContexts.Get<ContentRepositoryEntities>().SaveChanges(); // create version record for the first time with isupdated = false, instead of true
+                        scope.Repository<UserAppConfiguration>().AddOrUpdate(appconfigdto);
+                        scope.SaveChanges(); // create version record for the first time with isupdated = false, instead of true
                         return false;
                     }
                     else
@@ -120,12 +118,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     // Each row is fetched again through the tracked set because
                                     // the list above was read with AsNoTracking, and those
                                     // instances would not be saved.
-                                    var record = scope.DbContexts.Get<ContentRepositoryEntities>().UserAppConfigurations.FirstOrDefault(x => x.Id == item.Id);
+                                    var record = scope.Repository<UserAppConfiguration>().FirstOrDefault(x => x.Id == item.Id);
                                     record.Status = false;
                                     record.LastChangedDate = DateTimeHelper.SaUtcTimeNow();
                                     record.IsUpdateCompleted = false;
-                                    scope.DbContexts.Get<ContentRepositoryEntities>().Attach(record);
-                                    scope.DbContexts.Get<ContentRepositoryEntities>().SaveChanges();
+                                    scope.Repository<UserAppConfiguration>().AddOrUpdate(record);
+                                    scope.SaveChanges();
                                 }
 
                                 var appconfigdto = new UserAppConfiguration
@@ -138,8 +136,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     CreationDate = DateTimeHelper.SaUtcTimeNow(),
                                     LastChangedDate = DateTimeHelper.SaUtcTimeNow(),
                                 };
-                                scope.DbContexts.Get<ContentRepositoryEntities>().Attach(appconfigdto);
-                                scope.DbContexts.Get<ContentRepositoryEntities>().SaveChanges();
+                                scope.Repository<UserAppConfiguration>().AddOrUpdate(appconfigdto);
+                                scope.SaveChanges();
 
                             }
 
@@ -152,12 +150,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             // replaces it. The method still returns false here.
                             foreach (var item in UserAppConfigurationLog)
                             {
-                                var record = scope.DbContexts.Get<ContentRepositoryEntities>().UserAppConfigurations.FirstOrDefault(x => x.Id == item.Id);
+                                var record = scope.Repository<UserAppConfiguration>().FirstOrDefault(x => x.Id == item.Id);
                                 record.Status = false;
                                 record.LastChangedDate = DateTimeHelper.SaUtcTimeNow();
                                 record.IsUpdateCompleted = false;
-                                scope.DbContexts.Get<ContentRepositoryEntities>().Attach(record);
-                                scope.DbContexts.Get<ContentRepositoryEntities>().SaveChanges();
+                                scope.Repository<UserAppConfiguration>().AddOrUpdate(record);
+                                scope.SaveChanges();
                             }
 
                             var appconfigdto = new UserAppConfiguration
@@ -170,8 +168,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                 CreationDate = DateTimeHelper.SaUtcTimeNow(),
                                 LastChangedDate = DateTimeHelper.SaUtcTimeNow(),
                             };
-                            scope.DbContexts.Get<ContentRepositoryEntities>().Attach(appconfigdto);
-                            scope.DbContexts.Get<ContentRepositoryEntities>().SaveChanges();
+                            scope.Repository<UserAppConfiguration>().AddOrUpdate(appconfigdto);
+                            scope.SaveChanges();
                         }
                     }
                 }

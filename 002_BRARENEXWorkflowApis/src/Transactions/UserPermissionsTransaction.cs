@@ -364,6 +364,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 || new UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>().Any(x => x.Id == organizationId && x.OwnerId == user.UserId));
         }
 
+        public bool IsUserHasPermission(string section, AuthorizationTypes permission)
+        {
+            return ValidateUserPermission(section, permission, new BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext { UserId = TokenUtil.GetClaim("ApiUserId") as int? ?? -1 });
+        }
+
         public bool ValidateOrganization(int apiUserId, int orgId)
         {
             using (var dbScope = new UnitOfWorkScope())

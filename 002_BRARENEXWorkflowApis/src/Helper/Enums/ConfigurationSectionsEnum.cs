@@ -50,6 +50,10 @@ namespace BRARENEX.Workflow.Apis.Helper.Enums
         public static string O365NotificationSettings = "O365 Notification Settings";
         public static string DeviceNotification = "Notification Registration Tokens";
         public static string TwoFactorAuthSettings = "Two Factor Auth Settings";
+        // The same sections under the names DisplaySettingsController reads them by
+        public static string VWebConsole = VmWebSetting;
+        public static string ExchangeHybridSettings = HybridSettings;
+        public static string ThirdPartyApp = "Third Party App";
         
     }
 }

@@ -8,6 +8,11 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public string SystemName { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>The system name, as DisplaySettingsController names it.</summary>
+        public string Key { get { return SystemName; } set { SystemName = value; } }
+
+        public int UserId { get; set; }
     }
 
     /// <summary>Settings to store in a section (for the panel, or for UserId's own).</summary>

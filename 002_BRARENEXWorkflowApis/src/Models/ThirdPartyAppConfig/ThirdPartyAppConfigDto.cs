@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Xml.Serialization;
+using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.ThirdPartyAppConfig
@@ -27,6 +29,30 @@ namespace BRARENEX.Workflow.Apis.Models.ThirdPartyAppConfig
         /// </summary>
         [XmlElement(ElementName = "get-candiapp-recordrow")]
         public ClickAppDto AppDto { get; set; }
+
+        /// <summary>What ThirdPartyAppTransaction answers: a status, its messages, the update's kind and the app.</summary>
+        public int Status { get; set; }
+        public List<string> Info { get; set; }
+        public UpdateDetails UpdateDetails { get; set; }
+        public ThirdPartyAppType ThirdPartyAppType { get; set; }
+    }
+
+    public enum Updatetype
+    {
+        OPTIONAL,
+        FORCE
+    }
+
+    public class UpdateDetails
+    {
+        public Updatetype UpdateType { get; set; }
+    }
+
+    /// <summary>An update package of the ClickApp, as cached under HttpCacheKey.ClickAppUpdateInfo.</summary>
+    public class UpdateInfo
+    {
+        public System.Version ProductVersion { get; set; }
+        public bool IsSelentMode { get; set; }
     }
 
     [XmlRoot(ElementName = "get-candiapp-recordrow")]

@@ -39,5 +39,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateControlServer(int controlserverId, ControlServerUpdateDto controlserverUpdateDto);
 
         ControlServersDto GetAllLicensingControlServers();
+
+        /// <summary>Whether the background agent has its data path (DisplaySettingsController).</summary>
+        bool ConfigureDatPath(int? organizationId);
+
+        /// <summary>Gives the background agent its data path.</summary>
+        void SaveDatPath(string dataPath);
     }
 }

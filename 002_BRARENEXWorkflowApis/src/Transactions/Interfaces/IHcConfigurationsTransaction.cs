@@ -113,5 +113,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         UserProfileSettingsTemplateDto AssignTemplateToOrganizations(UserProfileSettingsTemplateDto input);
 
         #endregion
+
+        // As DisplaySettingsController calls them: the panel's rows, a setting by its key (any
+        // section when the section is empty), their values changed by key, the data path checked
+        System.Collections.Generic.IEnumerable<GlobalSettings.HcConfigurations.HCConfigDTO> GetAll();
+        GlobalSettings.HcConfigurations.HCConfigDTO GetHcConfigurationByKey(string section, string key);
+        void UpdateConfigurations(System.Collections.Generic.IEnumerable<GlobalSettings.HcConfigurations.HCConfigDTO> configurations, int? organizationId);
+        string PerfromPreDepedencTestsForConfiguration(string dataPath);
     }
 }

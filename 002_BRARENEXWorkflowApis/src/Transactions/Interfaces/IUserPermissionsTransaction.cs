@@ -30,6 +30,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
         bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);
+        /// <summary>The signed-in user's right of that kind on the permission category (DisplaySettingsController).</summary>
+        bool IsUserHasPermission(string section, BRARENEX.Common.Constants.AuthorizationTypes permission);
         bool ValidateSubOuRights(int apiUserId, int orgId, string subOu);
         System.Threading.Tasks.Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function);
         Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);
