@@ -160,5 +160,30 @@ namespace BRARENEX.Tests
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/distribution-lists/" + id));
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "exchange/distribution-lists/" + id).StatusCode);
         }
+    
+
+        [Fact]
+        public void Host_creates_a_dynamic_distribution_list_with_a_rule_removes_the_rule_and_deletes_it_and_a_taken_address_is_refused()
+        {
+            var org = NewOrganization();
+            var url = "exchange/dynamic-distribution-list";
+            var input = "{\"DisplayName\":\"Contoso staff\",\"EmailAddress\":\"staff@" + org.SystemName + ".example\",\"RecipientName\":\"staff\",\"OrganizationId\":" + org.Id + ",\"ServerRoleId\":" + _role.Id + ","
+                + "\"Rules\":{\"RuleCompany\":\"Contoso\",\"IncludeResourceMailboxes\":false},\"AdvProp\":{\"MaxSendSize\":\"10MB\"}}";
+
+            var id = (int)Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url, input))["Id"];
+            Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Post, url, input).StatusCode);
+            var rules = Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url + "/" + id + "/rules"));
+            Assert.Equal("Contoso", (string)rules["RuleCompany"]);
+            Assert.False((bool)rules["IncludeResourceMailboxes"]);
+            Assert.Equal("10MB", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url + "/" + id + "/advprop"))["MaxSendSize"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url + "/" + id + "/rule-remove", "{\"RuleName\":\"RuleCompany\"}"));
+            Assert.Null((string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url + "/" + id + "/rules"))["RuleCompany"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Put, url + "/" + id + "/accepted-senders", "{\"SenderList\":\"boss@x.example\"}"));
+            Assert.Equal("boss@x.example", (string)Expect(HttpStatusCode.OK, Send(HttpMethod.Get, url + "/" + id + "/accepted-senders"))["SenderList"]);
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url + "/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, url + "/" + id + "/rules").StatusCode);
+        }
     }
 }

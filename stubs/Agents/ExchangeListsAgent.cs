@@ -1,5 +1,5 @@
 // The Exchange agent's stand-in, distribution lists (see Program.cs and Agents.cs): each
-// organization's lists by address, with their members, administrators, addresses, sender lists,
+// organization's lists (static, or dynamic with their membership rules) by address, with their members, administrators, addresses, sender lists,
 // send-as rights and settings, kept in memory like the rest of the agent.
 using System;
 using System.Collections.Generic;
@@ -15,6 +15,8 @@ namespace Agents
         {
             public ExchangeGroupSettingPDto Settings;
             public ExchAdvancePropertiesPDto Properties = new ExchAdvancePropertiesPDto();
+            /// <summary>A dynamic list's membership rules and settings by name (null for a static list).</summary>
+            public Dictionary<string, string> Rules, DynamicProperties;
             public string PrimaryAddress;
             public readonly HashSet<string> Addresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             public readonly Dictionary<string, HashSet<string>> Recipients = Names.Map<HashSet<string>>();
@@ -135,5 +137,76 @@ namespace Agents
             });
 
         public ExchAdvancePropertiesPDto GetListSettings(ExchangeGroupSettingPDto groupInfo) => Group(groupInfo).Properties;
+
+        #region Dynamic lists: the same lists, with their rules and settings by name
+
+        static ExchangeGroupSettingPDto Named(string organization, string group) => new ExchangeGroupSettingPDto { OrganizationName = organization, GroupName = group };
+
+        public StatusPDto CreateDynamicList(ExchangeDynamicGroupSettingPDto pDto)
+        {
+            var status = CreateList(new ExchangeGroupSettingPDto { OrganizationName = pDto.OrganizationName, GroupName = pDto.GroupName, DisplayName = pDto.DisplayName });
+            if (status.IsSucceed)
+            {
+                var group = Group(Named(pDto.OrganizationName, pDto.GroupName));
+                group.Rules = new Dictionary<string, string>();
+                group.DynamicProperties = new Dictionary<string, string>();
+                Merge(group.Rules, pDto.Rules);
+                Merge(group.DynamicProperties, pDto.Properties);
+            }
+            return status;
+        }
+
+        public StatusPDto RemoveDynamicList(ExchangeDynamicGroupSettingPDto groupInfo) => RemoveList(Named(groupInfo.OrganizationName, groupInfo.GroupName));
+
+        public ExchangeDistributionGroupListPDto GetAllDynamicLists(ExchangeGroupSettingPDto groupInfo) => new ExchangeDistributionGroupListPDto
+        {
+            Groups = GetAllLists(groupInfo).Groups.Where(g => Lists(groupInfo.OrganizationName)[g.GroupName].Rules != null).ToList()
+        };
+
+        /// <summary>Sets the rules named (an empty value removes one).</summary>
+        public StatusPDto UpdateDynamicListRules(ExchangeDynamicGroupUpdateSettingsPDto groupInfo) =>
+            OnGroup(Named(groupInfo.OrganizationName, groupInfo.GroupName), g => Merge(g.Rules, groupInfo.Rules));
+
+        public StatusPDto UpdateDynamicListSettings(ExchangeDynamicGroupUpdateSettingsPDto groupInfo) =>
+            OnGroup(Named(groupInfo.OrganizationName, groupInfo.GroupName), g => Merge(g.DynamicProperties, groupInfo.Properties));
+
+        static StatusPDto Merge(Dictionary<string, string> target, Dictionary<string, string> values)
+        {
+            if (target == null)
+                return Program.Failed("The list is not a dynamic list");
+            foreach (var value in values ?? new Dictionary<string, string>())
+            {
+                if (string.IsNullOrEmpty(value.Value)) target.Remove(value.Key); else target[value.Key] = value.Value;
+            }
+            return Program.Succeeded();
+        }
+
+        public StatusPDto RemoveDynamicListRule(ExchangeDynamicGroupUpdateSettingsPDto groupInfo, string ruleName) =>
+            OnGroup(Named(groupInfo.OrganizationName, groupInfo.GroupName), g => g.Rules != null && g.Rules.Remove(ruleName ?? "") ? Program.Succeeded() : Program.Failed("The list has no rule " + ruleName));
+
+        public ExchangeDynamicGroupRulesPDto GetDynamicListRules(ExchangeDynamicGroupRulesPDto groupInfo) =>
+            new ExchangeDynamicGroupRulesPDto { OrganizationName = groupInfo.OrganizationName, GroupName = groupInfo.GroupName, Rules = Group(Named(groupInfo.OrganizationName, groupInfo.GroupName)).Rules };
+
+        public ExchangeDynamicListAdvPropPDto GetDynamicListAdvProp(ExchangeDynamicListAdvPropPDto groupInfo) =>
+            new ExchangeDynamicListAdvPropPDto { OrganizationName = groupInfo.OrganizationName, GroupName = groupInfo.GroupName, Properties = Group(Named(groupInfo.OrganizationName, groupInfo.GroupName)).DynamicProperties };
+
+        public EmailAddressListPDto GetDynamicListEmailAddresses(ExchangeGroupSettingPDto groupInfo) => GetListEmailAddresses(groupInfo);
+        public StatusPDto AddDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo) => AddListEmailAddress(groupInfo);
+        public StatusPDto DeleteDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo) => DeleteListEmailAddress(groupInfo);
+        public StatusPDto SetDynamicListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo) => SetListPrimaryEmailAddress(groupInfo);
+        public ExchangeRecipientListPDto GetDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo) => GetListAcceptedSenders(groupInfo);
+        public StatusPDto AddDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => AddListAcceptedSenders(groupInfo, toUsers);
+        public StatusPDto RemoveDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => RemoveListAcceptedSenders(groupInfo, toUsers);
+        public ExchangeRecipientListPDto GetDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo) => GetListRejectedSenders(groupInfo);
+        public StatusPDto AddDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => AddListRejectedSenders(groupInfo, toUsers);
+        public StatusPDto RemoveDynamicListRejectedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => RemoveListRejectedSenders(groupInfo, toUsers);
+        public ExchangeRecipientListPDto GetDynamicListsSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo) => GetListsSendOnBehalfUsers(groupInfo);
+        public StatusPDto AddDynamicListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => AddListSendOnBehalfUsers(groupInfo, toUsers);
+        public StatusPDto RemoveDynamicListSendOnBehalfUsers(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) => RemoveListSendOnBehalfUsers(groupInfo, toUsers);
+        public ExchangePermissionUserListPDto GetDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo) => GetListSendAsPermission(groupInfo);
+        public StatusPDto AddDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers) => AddListSendAsPermission(groupInfo, permissionUsers);
+        public StatusPDto RemoveDynamicListSendAsPermission(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto permissionUsers) => RemoveListSendAsPermission(groupInfo, permissionUsers);
+
+        #endregion
     }
 }

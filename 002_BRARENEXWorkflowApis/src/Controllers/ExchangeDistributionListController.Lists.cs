@@ -24,8 +24,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             if (overWrite)
             {
                 var current = _dlTransaction.GetExchangeListAdministrators(listId);
-                var keep = Transactions.ExchangeDistributionListTransaction.Split(adminsDto.DistributionListAdmin);
-                var drop = Transactions.ExchangeDistributionListTransaction.Split(current?.DistributionListAdmin).Where(x => !keep.Contains(x, System.StringComparer.OrdinalIgnoreCase));
+                var keep = Transactions.ExchangeLists.Split(adminsDto.DistributionListAdmin);
+                var drop = Transactions.ExchangeLists.Split(current?.DistributionListAdmin).Where(x => !keep.Contains(x, System.StringComparer.OrdinalIgnoreCase));
                 _dlTransaction.RemoveExchangeListAdministrators(new ExchangeDistributionLisAdministratorsDto { DistributionListId = listId, DistributionListAdmin = string.Join(";", drop) });
             }
             return BuildResponse(_dlTransaction.AddExchangeListAdministrators(adminsDto));

@@ -4,7 +4,6 @@ using System.Web.Http;
 using AutoMapper;
 
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Models.General;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
@@ -46,7 +45,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             "input.DisplayName")]
         public HttpResponseMessage AddExchangeDynamicDistributionList(ExchangeDynamicListDto input)
         {
-            return null;
+            if (!CheckUserOrganizationAccessWithOrgId(input.OrganizationId))
+            {
+                return ReplyForbidden();
+            }
+            input.ApiUserId = ConditionalApiUserId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddExchangeDynamicDistributionList(input));
         }
 
         /// <summary>
@@ -59,21 +63,21 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("ExchangeDynamicDistributionList", "DeleteExchangeDistributionList", "distributionListId", "")]
         public HttpResponseMessage DeleteExchangeDynamicDistributionList(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.DeleteExchangeDynamicDistributionList(distributionListId, ConditionalApiUserId));
         }
 
         [HttpGet]
         [Route("{distributionListId:int:min(1)}/rules")]
         public HttpResponseMessage GetDynamicListRules(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListRules(distributionListId));
         }
 
         [HttpGet]
         [Route("{distributionListId:int:min(1)}/advprop")]
         public HttpResponseMessage GetDynamicListAdvProp(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListAdvProp(distributionListId));
         }
 
         [HttpPut]
@@ -82,7 +86,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateDynamicListRules(int distributionListId, ExchangeDynamicListRulesDto rulesDto)
         {
-            return null;
+            rulesDto.Id = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.UpdateDynamicListRules(rulesDto));
         }
 
         [HttpPut]
@@ -91,7 +96,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveDynamicListRule(int distributionListId, ExchangeDynamicListRuleRemoveDto ruleDto)
         {
-            return null;
+            ruleDto.Id = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.RemoveDynamicListRule(ruleDto));
         }
 
         [HttpPut]
@@ -101,7 +107,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage UpdateDynamicListAdvProp(int distributionListId, ExchangeDynamicListAdvPropDto propDto)
         {
-            return null;
+            propDto.Id = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.UpdateDynamicListAdvProperties(propDto));
         }
 
         [HttpGet]
@@ -109,7 +116,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicListEmailAddresses(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListEmailAddresses(distributionListId));
         }
 
         [HttpPost]
@@ -118,7 +125,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDynamicListEmailAddress(int distributionListId, AddRecipientEmailAddressDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddDynamicListEmailAddress(listDet));
         }
 
         /// <summary>
@@ -131,7 +139,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage DeleteDynamicListEmailAddress(int distributionListId, [FromUri]DeleteRecipientEmailAddressDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.DeleteDynamicListEmailAddress(listDet));
         }
 
         [HttpPut]
@@ -140,7 +149,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage SetDynamicListPrimaryEmailAddress(int distributionListId, SetRecipientPrimaryEmailAddressDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.SetDynamicListPrimaryEmailAddress(listDet));
         }
 
         [HttpGet]
@@ -148,7 +158,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicListAcceptedSenders(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListAcceptedSenders(distributionListId));
         }
 
         /// <summary>
@@ -161,7 +171,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDynamicListAcceptedSenders(int distributionListId, ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddDynamicListAcceptedSenders(listDet));
         }
 
         /// <summary>
@@ -174,14 +185,15 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveDynamicListAcceptedSenders(int distributionListId, [FromBody]ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.RemoveDynamicListAcceptedSenders(listDet));
         }
 
         [HttpGet]
         [Route("{distributionListId:int:min(1)}/rejected-senders")]
         public HttpResponseMessage GetDynamicListRejectedSenders(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListRejectedSenders(distributionListId));
         }
 
         [HttpPut]
@@ -190,7 +202,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDynamicListRejectedSenders(int distributionListId, ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddDynamicListRejectedSenders(listDet));
         }
 
         [HttpDelete]
@@ -199,7 +212,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveDynamicListRejectedSenders(int distributionListId, [FromBody]ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.RemoveDynamicListRejectedSenders(listDet));
         }
 
         [HttpGet]
@@ -207,7 +221,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicListSendOnBehalfUsers(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListsSendOnBehalfUsers(distributionListId));
         }
 
         [HttpPut]
@@ -216,7 +230,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDynamicListSendOnBehalfUsers(int distributionListId, ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddDynamicListSendOnBehalfUsers(listDet));
         }
 
         [HttpDelete]
@@ -225,7 +240,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveDynamicListSendOnBehalfUsers(int distributionListId, [FromBody]ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.RemoveDynamicListSendOnBehalfUsers(listDet));
         }
 
         /// <summary>
@@ -239,7 +255,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage AddDynamicListSendAsPermission(int distributionListId, ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.AddDynamicListSendAsPermission(listDet));
         }
 
         /// <summary>
@@ -254,7 +271,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveDynamicListSendAsPermission(int distributionListId, ExchangeRecipientListDto listDet)
         {
-            return null;
+            listDet.RecipientId = distributionListId;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.RemoveDynamicListSendAsPermission(listDet));
         }
 
         [HttpGet]
@@ -262,7 +280,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage GetDynamicListSendAsPermission(int distributionListId)
         {
-            return null;
+            return BuildResponse(_exchangeDynamicDistributionListTransaction.GetDynamicListSendAsPermission(distributionListId));
         }
     }
 }

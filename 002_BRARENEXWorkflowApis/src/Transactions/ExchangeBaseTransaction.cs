@@ -12,7 +12,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Base for Exchange transactions; each lookup opens its own unit-of-work scope and returns an
     /// entity, id or path straight from the data layer.
     /// </summary>
-    public class ExchangeBaseTransaction : TransactionBase
+    public partial class ExchangeBaseTransaction : TransactionBase
     {
         /// <summary>A derived transaction sets its logger and name itself.</summary>
         protected ExchangeBaseTransaction() : base(null, nameof(ExchangeBaseTransaction))

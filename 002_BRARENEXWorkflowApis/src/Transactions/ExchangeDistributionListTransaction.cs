@@ -15,6 +15,7 @@ using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Process;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using static BRARENEX.Workflow.Apis.Transactions.ExchangeLists;
 using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -37,34 +38,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Rows and the Exchange server
 
-        /// <summary>The addresses of a text list (separated by ';', '|' or ','), each once.</summary>
-        public static List<string> Split(string addresses) =>
-            (addresses ?? "").Split(new[] { ';', '|', ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).Where(x => x.Length > 0)
-                .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
-
-        private static List<string> Addresses(ExchangeRecipientListDto recipients) =>
-            Split(recipients?.SenderList).Union((recipients?.ExchangeRecipients ?? new List<ExchangeRecipientDto>()).Select(x => x.EmailAddress).Where(x => !string.IsNullOrEmpty(x)), StringComparer.OrdinalIgnoreCase).ToList();
-
         private static bool IsAddress(string address)
         {
             try { return new MailAddress(address).Address == address; }
             catch (FormatException) { return false; }
-        }
-
-        /// <summary>The list's row; 404 when there is none.</summary>
-        private static ExchangeDistributionList Row(int listId) =>
-            new UnitOfWork().Repository<ExchangeDistributionList>().FirstOrDefault(x => x.Id == listId)
-            ?? throw new HttpResponseException(HttpStatusCode.NotFound);
-
-        private static ExchangeDistributionList Save(ExchangeDistributionList row)
-        {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var rows = new UnitOfWork().Repository<ExchangeDistributionList>();
-                if (row.Id == 0) rows.Add(row); else rows.Update(row);
-                scope.Complete();
-            }
-            return row;
         }
 
         private static OrganizationDto ToDto(Organization org) => org == null ? null : new OrganizationDto
@@ -72,22 +49,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             OrganizationId = org.Id, SystemName = org.SystemName, DisplayName = org.DisplayName, OrganizationType = org.OrganizationType, OwnerId = org.OwnerId, ServerRoleId = org.ServerRoleId, DefaultDomain = org.DefaultDomain
         };
 
-        private static ExchangeGroupSettingPDto Group(ExchangeDistributionList row, Organization org, string address = null) =>
-            new ExchangeGroupSettingPDto { OrganizationName = org?.SystemName, GroupName = row.Email, DisplayName = row.DisplayName, EmailAddress = address };
-
         /// <summary>Reads from the list's Exchange server.</summary>
-        private T Read<T>(ExchangeDistributionList row, Func<IExchangeServerEndpoint, ExchangeGroupSettingPDto, T> read) where T : class
-        {
-            var org = Find(row.OrganizationId);
-            return OrganizationExchange.Read(Endpoints, org, exchange => read(exchange, Group(row, org)));
-        }
+        private T Read<T>(ExchangeDistributionList row, Func<IExchangeServerEndpoint, ExchangeGroupSettingPDto, T> read) where T : class => ExchangeLists.Read(Endpoints, row, read);
 
         /// <summary>Runs the change on the list's Exchange server.</summary>
-        private StatusDto Run(int listId, Func<IExchangeServerEndpoint, ExchangeGroupSettingPDto, StatusPDto> change)
-        {
-            var row = Row(listId);
-            return OrganizationExchange.Run(Endpoints, row.OrganizationId, new StatusDto(), (exchange, org) => change(exchange, Group(row, org)));
-        }
+        private StatusDto Run(int listId, Func<IExchangeServerEndpoint, ExchangeGroupSettingPDto, StatusPDto> change) => ExchangeLists.Run(Endpoints, listId, change);
 
         /// <summary>Runs the change once for each address, stopping at the first refusal.</summary>
         private StatusDto RunEach(int listId, IEnumerable<string> addresses, Func<IExchangeServerEndpoint, ExchangeGroupSettingPDto, StatusPDto> change) =>
@@ -199,12 +165,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var status = Run(distributionlistId, (exchange, group) => exchange.RemoveList(group));
             if (status.Success)
             {
-                using (var scope = new UnitOfWorkScope())
-                {
-                    var rows = new UnitOfWork().Repository<ExchangeDistributionList>();
-                    rows.Delete(rows.FirstOrDefault(x => x.Id == distributionlistId));
-                    scope.Complete();
-                }
+                Delete(distributionlistId);
             }
             return status;
         }
@@ -250,13 +211,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #region Senders and send-as
 
-        private ExchangeRecipientListDto Recipients(int listId, List<string> addresses) => addresses == null ? null : Ok(new ExchangeRecipientListDto
-        {
-            RecipientId = listId, SenderList = string.Join(";", addresses), ExchangeRecipients = addresses.Select(x => new ExchangeRecipientDto { EmailAddress = x }).ToList()
-        });
-
-        private ExchangeRecipientListPDto ToPDto(ExchangeRecipientListDto listDet) => new ExchangeRecipientListPDto { EmailAddresses = Addresses(listDet) };
-
         public ExchangeRecipientListDto GetListAcceptedSenders(int listId) => Recipients(listId, Read(Row(listId), (exchange, group) => exchange.GetListAcceptedSenders(group))?.EmailAddresses);
         public StatusDto AddListAcceptedSenders(ExchangeRecipientListDto listDet) => Run(listDet.RecipientId, (exchange, group) => exchange.AddListAcceptedSenders(group, ToPDto(listDet)));
         public StatusDto RemoveListAcceptedSenders(ExchangeRecipientListDto listDet) => Run(listDet.RecipientId, (exchange, group) => exchange.RemoveListAcceptedSenders(group, ToPDto(listDet)));
@@ -279,22 +233,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public RecipientEmailAddressesDto GetListEmailAddresses(int listId)
         {
-            var addresses = Read(Row(listId), (exchange, group) => exchange.GetListEmailAddresses(group));
-            return addresses == null ? null : Ok(new RecipientEmailAddressesDto { PrimaryEmailAddress = addresses.PrimaryEmailAddress, EmailAddresses = addresses.EmailAddresses });
+            return EmailAddresses(Read(Row(listId), (exchange, group) => exchange.GetListEmailAddresses(group)));
         }
 
         public StatusDto AddListEmailAddress(AddRecipientEmailAddressDto listDet)
         {
-            var status = Run(listDet.RecipientId, (exchange, group) => { group.EmailAddress = listDet.email; return exchange.AddListEmailAddress(group); });
+            var status = RunOn(Endpoints, listDet.RecipientId, listDet.email, (exchange, group) => exchange.AddListEmailAddress(group));
             return status.Success && listDet.isPrimaryEmailAddress
                 ? SetListPrimaryEmailAddress(new SetRecipientPrimaryEmailAddressDto { RecipientId = listDet.RecipientId, email = listDet.email }) : status;
         }
 
         public StatusDto DeleteListEmailAddress(DeleteRecipientEmailAddressDto listDet) =>
-            Run(listDet.RecipientId, (exchange, group) => { group.EmailAddress = listDet.email; return exchange.DeleteListEmailAddress(group); });
+            RunOn(Endpoints, listDet.RecipientId, listDet.email, (exchange, group) => exchange.DeleteListEmailAddress(group));
 
         public StatusDto SetListPrimaryEmailAddress(SetRecipientPrimaryEmailAddressDto listDet) =>
-            Run(listDet.RecipientId, (exchange, group) => { group.EmailAddress = listDet.email; return exchange.SetListPrimaryEmailAddress(group); });
+            RunOn(Endpoints, listDet.RecipientId, listDet.email, (exchange, group) => exchange.SetListPrimaryEmailAddress(group));
 
         public ExchangeDistributionListAdvancePropertiesDto GetListSettings(int listId)
         {

@@ -71,5 +71,49 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         public StatusPDto AddListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers) {
             return base.Channel.AddListAcceptedSenders(groupInfo, toUsers);
         }
+
+        public StatusPDto CreateDynamicList(ExchangeDynamicGroupSettingPDto pDto) {
+            return base.Channel.CreateDynamicList(pDto);
+        }
+
+        public StatusPDto UpdateDynamicListSettings(ExchangeDynamicGroupUpdateSettingsPDto groupInfo) {
+            return base.Channel.UpdateDynamicListSettings(groupInfo);
+        }
+
+        public StatusPDto UpdateDynamicListRules(ExchangeDynamicGroupUpdateSettingsPDto groupInfo) {
+            return base.Channel.UpdateDynamicListRules(groupInfo);
+        }
+
+        public StatusPDto RemoveDynamicListRule(ExchangeDynamicGroupUpdateSettingsPDto groupInfo, string ruleName) {
+            return base.Channel.RemoveDynamicListRule(groupInfo, ruleName);
+        }
+
+        public ExchangeDynamicGroupRulesPDto GetDynamicListRules(ExchangeDynamicGroupRulesPDto groupInfo) {
+            return base.Channel.GetDynamicListRules(groupInfo);
+        }
+
+        public ExchangeDynamicListAdvPropPDto GetDynamicListAdvProp(ExchangeDynamicListAdvPropPDto groupInfo) {
+            return base.Channel.GetDynamicListAdvProp(groupInfo);
+        }
+
+        public EmailAddressListPDto GetDynamicListEmailAddresses(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetDynamicListEmailAddresses(groupInfo);
+        }
+
+        public StatusPDto AddDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.AddDynamicListEmailAddress(groupInfo);
+        }
+
+        public StatusPDto DeleteDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.DeleteDynamicListEmailAddress(groupInfo);
+        }
+
+        public StatusPDto SetDynamicListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.SetDynamicListPrimaryEmailAddress(groupInfo);
+        }
+
+        public ExchangeRecipientListPDto GetDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo) {
+            return base.Channel.GetDynamicListAcceptedSenders(groupInfo);
+        }
     }
 }

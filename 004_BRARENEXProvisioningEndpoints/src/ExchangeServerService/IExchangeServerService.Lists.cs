@@ -1,4 +1,4 @@
-// The Exchange agent's distribution-list operations that WinExchangeServerEndpoint calls and the
+// The Exchange agent's distribution-list (static and dynamic) operations that WinExchangeServerEndpoint calls and the
 // generated contract did not carry: same form as the rebuilt ones (svcutil's tempuri Action names).
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
@@ -55,5 +55,38 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/AddListAcceptedSenders", ReplyAction="http://tempuri.org/IExchangeServerService/AddListAcceptedSendersResponse")]
         StatusPDto AddListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/CreateDynamicList", ReplyAction="http://tempuri.org/IExchangeServerService/CreateDynamicListResponse")]
+        StatusPDto CreateDynamicList(ExchangeDynamicGroupSettingPDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/UpdateDynamicListSettings", ReplyAction="http://tempuri.org/IExchangeServerService/UpdateDynamicListSettingsResponse")]
+        StatusPDto UpdateDynamicListSettings(ExchangeDynamicGroupUpdateSettingsPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/UpdateDynamicListRules", ReplyAction="http://tempuri.org/IExchangeServerService/UpdateDynamicListRulesResponse")]
+        StatusPDto UpdateDynamicListRules(ExchangeDynamicGroupUpdateSettingsPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/RemoveDynamicListRule", ReplyAction="http://tempuri.org/IExchangeServerService/RemoveDynamicListRuleResponse")]
+        StatusPDto RemoveDynamicListRule(ExchangeDynamicGroupUpdateSettingsPDto groupInfo, string ruleName);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetDynamicListRules", ReplyAction="http://tempuri.org/IExchangeServerService/GetDynamicListRulesResponse")]
+        ExchangeDynamicGroupRulesPDto GetDynamicListRules(ExchangeDynamicGroupRulesPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetDynamicListAdvProp", ReplyAction="http://tempuri.org/IExchangeServerService/GetDynamicListAdvPropResponse")]
+        ExchangeDynamicListAdvPropPDto GetDynamicListAdvProp(ExchangeDynamicListAdvPropPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetDynamicListEmailAddresses", ReplyAction="http://tempuri.org/IExchangeServerService/GetDynamicListEmailAddressesResponse")]
+        EmailAddressListPDto GetDynamicListEmailAddresses(ExchangeGroupSettingPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/AddDynamicListEmailAddress", ReplyAction="http://tempuri.org/IExchangeServerService/AddDynamicListEmailAddressResponse")]
+        StatusPDto AddDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/DeleteDynamicListEmailAddress", ReplyAction="http://tempuri.org/IExchangeServerService/DeleteDynamicListEmailAddressResponse")]
+        StatusPDto DeleteDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/SetDynamicListPrimaryEmailAddress", ReplyAction="http://tempuri.org/IExchangeServerService/SetDynamicListPrimaryEmailAddressResponse")]
+        StatusPDto SetDynamicListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetDynamicListAcceptedSenders", ReplyAction="http://tempuri.org/IExchangeServerService/GetDynamicListAcceptedSendersResponse")]
+        ExchangeRecipientListPDto GetDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo);
     }
 }

@@ -1181,16 +1181,16 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CreateDynamicList(ExchangeDynamicGroupSettingPDto pDto)
         {
-            return null;
+            return client.CreateDynamicList(pDto);
         }
         public StatusPDto UpdateDynamicListSettings(ExchangeDynamicGroupUpdateSettingsPDto groupInfo)
         {
-            return null;
+            return client.UpdateDynamicListSettings(groupInfo);
         }
 
         public StatusPDto UpdateDynamicListRules(ExchangeDynamicGroupUpdateSettingsPDto groupInfo)
         {
-            return null;
+            return client.UpdateDynamicListRules(groupInfo);
         }
 
         public StatusPDto RemoveDynamicList(ExchangeDynamicGroupSettingPDto groupInfo)
@@ -1203,42 +1203,42 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         /// </summary>
         public StatusPDto RemoveDynamicListRule(ExchangeDynamicGroupUpdateSettingsPDto groupInfo, string ruleName)
         {
-            return null;
+            return client.RemoveDynamicListRule(groupInfo, ruleName);
         }
 
         public ExchangeDynamicGroupRulesPDto GetDynamicListRules(ExchangeDynamicGroupRulesPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListRules(groupInfo);
         }
 
         public ExchangeDynamicListAdvPropPDto GetDynamicListAdvProp(ExchangeDynamicListAdvPropPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListAdvProp(groupInfo);
         }
 
         public EmailAddressListPDto GetDynamicListEmailAddresses(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListEmailAddresses(groupInfo);
         }
 
         public StatusPDto AddDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddDynamicListEmailAddress(groupInfo);
         }
 
         public StatusPDto DeleteDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.DeleteDynamicListEmailAddress(groupInfo);
         }
 
         public StatusPDto SetDynamicListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.SetDynamicListPrimaryEmailAddress(groupInfo);
         }
 
         public ExchangeRecipientListPDto GetDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListAcceptedSenders(groupInfo);
         }
 
         public StatusPDto AddDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)

@@ -162,21 +162,37 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeDynamicGroupRulesPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        /// <summary>The membership rules by name (recipient kinds included, attributes matched).</summary>
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupUpdateSettingsPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicListAdvPropPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
