@@ -18,6 +18,10 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
             return base.Channel.StartVirtualMachine(tempSettings, input);
         }
 
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto EditVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
+            return base.Channel.EditVirtualMachine(azureSettings, input);
+        }
+
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto StopVirtualMachine(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
             return base.Channel.StopVirtualMachine(azureSettings, input);
         }
@@ -28,6 +32,18 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
 
         public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureVmStatusPDto GetVMStatus(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto azureSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input) {
             return base.Channel.GetVMStatus(azureSettings, input);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzureDetailsPDto GetAzureSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto inputModel) {
+            return base.Channel.GetAzureSettings(inputModel);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplateDetailsPDto GetOsTemplateSettings(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureOsTemplatePDto inputModel) {
+            return base.Channel.GetOsTemplateSettings(inputModel);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureRegionsPDto ListAzureRegions(string provider) {
+            return base.Channel.ListAzureRegions(provider);
         }
     }
 }

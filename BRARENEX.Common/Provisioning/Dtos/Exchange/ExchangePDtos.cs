@@ -156,26 +156,43 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeDistributionGroupListPDto
     {
+        [DataMember] public List<ExchangeGroupSettingPDto> Groups { get; set; } = new List<ExchangeGroupSettingPDto>();
     }
 
     [DataContract]
     public class ExchangeDynamicGroupRulesPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        /// <summary>The membership rules by name (recipient kinds included, attributes matched).</summary>
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupUpdateSettingsPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicListAdvPropPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
@@ -191,6 +208,14 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeGroupSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        /// <summary>The list's address, which names it in its organization.</summary>
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        /// <summary>The member, administrator or address an operation adds, removes or sets.</summary>
+        [DataMember] public string EmailAddress { get; set; }
+        [DataMember] public List<string> Members { get; set; }
+        [DataMember] public List<string> Administrators { get; set; }
     }
 
     [DataContract]
@@ -500,6 +525,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class MemberListPDto
     {
+        [DataMember] public List<string> Members { get; set; } = new List<string>();
     }
 
     [DataContract]
