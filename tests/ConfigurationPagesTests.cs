@@ -54,4 +54,63 @@ namespace BRARENEX.Tests
             Assert.Equal("nothing", _pages.SavePasswordComplexity(null));
         }
     }
+
+    /// <summary>
+    /// The Exchange hybrid and third-party-app settings pages in the web domain, their API the
+    /// in-memory one (FakeApi.InProcess): what they save, the API's settings routes keep.
+    /// </summary>
+    public class SettingsPagesTests
+    {
+        private readonly string _token;
+
+        public SettingsPagesTests()
+        {
+            BRARENEX.DAL.Core.DatabaseSchema.EnsureCreated();
+            _token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+        }
+
+        public class Pages : WebPage
+        {
+            public string SaveHybridSettings(Dictionary<string, string> itemValues)
+            {
+                return ((JsonResult)SignedIn(new ExgHybridSettingsController()).SaveSettings(itemValues)).Data.ToString();
+            }
+
+            public string OpenAndSaveThirdPartyApps(string installPath)
+            {
+                var page = SignedIn(new ThirdPartyAppsConfController());
+                var input = new BRARENEX.Web.Models.ThirdPartyApps.ClickAndInstallAppsModel();
+                input.ClickAndInstallAppsSettings["KeyValueIds"] = installPath;
+                return ((ViewResult)page.Index()).ViewName + " " + ((StatusModel)((JsonResult)page.SaveSettings(input)).Data).IsSuccessful;
+            }
+        }
+
+        private Newtonsoft.Json.Linq.JObject Api(string route)
+        {
+            return Newtonsoft.Json.Linq.JObject.Parse(ApiCoreTests.Get(route, "host", _token).Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void The_exchange_hybrid_settings_page_saves_them_through_the_api()
+        {
+            var pages = WebPage.Create<Pages>();
+            var server = "hybrid-page-" + Guid.NewGuid().ToString("N");
+            using (FakeApi.InProcess(pages, _token))
+            {
+                Assert.Equal(server, pages.SaveHybridSettings(new Dictionary<string, string> { { "S2", server } }));
+            }
+            Assert.Contains(Api("exchange-hybrid-settings")["ServerConfiguration"], x => (string)x["SettingName"] == "S2" && (string)x["Value"] == server);
+        }
+
+        [Fact]
+        public void The_third_party_apps_page_opens_and_saves_the_click_apps_setting()
+        {
+            var pages = WebPage.Create<Pages>();
+            using (FakeApi.InProcess(pages, _token))
+            {
+                Assert.Equal("ThirdPartyAppsConfController/Index True", pages.OpenAndSaveThirdPartyApps("/opt/clickapp"));
+            }
+            Assert.Equal("ClickUp", (string)Api("third-party-apps")["ThirdPartyAppSettings"]["Name"]);
+        }
+    }
 }

@@ -13,6 +13,16 @@ namespace BRARENEX.Web.Controllers
     /// </summary>
     public abstract partial class BaseController : Controller
     {
+        /// <summary>The web app's appSettings as ThirdPartyAppsConfController reads them: a missing setting is null.</summary>
+        protected static class AppSettingsReader
+        {
+            public static object GetValue(string key, System.Type type)
+            {
+                var value = System.Configuration.ConfigurationManager.AppSettings[key];
+                return value == null ? null : System.Convert.ChangeType(value, type);
+            }
+        }
+
         /// <summary>
         /// Set while a signed-in user still has to enter the one-time code (two-factor sign-in).
         /// </summary>

@@ -11,11 +11,7 @@ namespace BRARENEX.Web.Controllers
     using BRARENEX.Web.Common.ServiceClients;
     using BRARENEX.Web.Attributes.ActionFilter;
     using Common.Enums;
-    using Models.Patient;
     using Models.ThirdPartyApps;
-    using Models.Shared.Fields.FooterButton;
-    using Models.Shared.Fields.UserList;
-    using Models.Shared.Fields.TextField;
     using BRARENEX.Web.Models.Shared;
 
     using AppUtilities = Common.Helpers.FinalConfig;
@@ -29,6 +25,11 @@ namespace BRARENEX.Web.Controllers
 
         #endregion
 
+        public ExgHybridSettingsController()
+        {
+            _displaySettingsService = new DisplaySettingsServiceClient();
+        }
+
         #region HTTP Actions
 
         [LayoutInjecter(Layouts.Detail)]
@@ -40,8 +41,8 @@ namespace BRARENEX.Web.Controllers
         [HttpPost]
         public ActionResult SaveSettings(Dictionary<string, string> itemValues)
         {
-            // Each posted pair becomes a module-free ThirdPartyApp item. Select is lazy, so only
-            // the item read by FirstOrDefault is ever built.
+            // Each posted pair becomes a module-free ThirdPartyApp item, saved as the API's Exchange
+            // hybrid settings.
             var X = itemValues.Select(i => new ConfigurationItemInputModel
             {
                 KeyName = i.Key,
@@ -51,8 +52,10 @@ namespace BRARENEX.Web.Controllers
                 ModuleId = 0  // Key is not associated with any module
             });
 
-            // Echoes the value of the first enumerated pair. Nothing is persisted here. An empty
-            // dictionary makes FirstOrDefault return null, so reading KeyValue throws.
+            _displaySettingsService.UpdateExchangeHybridSettings(X);
+
+            // Echoes the value of the first enumerated pair. An empty dictionary makes
+            // FirstOrDefault return null, so reading KeyValue throws.
             return Json(X.FirstOrDefault().KeyValue, JsonRequestBehavior.AllowGet);
         }
 

@@ -11,8 +11,6 @@ namespace BRARENEX.Web.Controllers
     using Common.Enums;
     using Models.ThirdPartyApps;
     using Models.Shared;
-    using BRARENEX.Web.Models.Shared.Fields.TextField;
-    using BRARENEX.Web.Models.Shared.Fields.UserList;
 
     public class ThirdPartyAppsConfController : BaseController
     {

@@ -21,7 +21,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<EmailSearchModel, EmailsModel>("api/emails/GetAllEmails/", model, accept, byteArray);
+            return GetContent<EmailSearchModel, EmailsModel>("GET panel-email-conf/emails", model, accept, byteArray);
         }
         #endregion
 
@@ -34,7 +34,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/emails/DeleteEmail/" + emailId.ToString(), accept, byteArray);
+            return Delete("DELETE panel-email-conf/emails/" + emailId.ToString(), accept, byteArray);
         }
         #endregion
         #region Emails
@@ -48,7 +48,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/emails/DeleteSentToEmail/" + toaddress.ToString(), accept, byteArray);
+            return Delete("DELETE panel-email-conf/emails/sent-to/" + toaddress.ToString(), accept, byteArray);
         }
         #endregion
         #region Emails
@@ -61,7 +61,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/emails/DeleteEmailType/" + emailtype.ToString(), accept, byteArray);
+            return Delete("DELETE panel-email-conf/emails/email-type/" + emailtype.ToString(), accept, byteArray);
         }
         #endregion
         #region Emails
@@ -73,20 +73,20 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/emails/DeleteAllEmails/", accept, byteArray);
+            return Delete("DELETE panel-email-conf/emails/delete-all", accept, byteArray);
         }
         #endregion
         #region Emails
         /// <summary>
-        /// The DateTime is formatted with the current thread culture. The resulting path can
-        /// contain '/' and ':' characters, and the server has to parse that same culture's format.
+        /// The day goes in the path as yyyy-MM-dd, which the route's DateTime reads whatever the
+        /// culture.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel DeleteSentBefore(DateTime sentbefore)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/emails/DeleteSentBefore/" + sentbefore, accept, byteArray);
+            return Delete("DELETE panel-email-conf/emails/sent-before/" + sentbefore.ToString("yyyy-MM-dd"), accept, byteArray);
         }
         #endregion
         #region GetEmailDetail
@@ -95,20 +95,20 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<EmailModel>("api/emails/GetEmailDetail/" + emailId, accept, byteArray);
+            return GetContent<EmailModel>("GET panel-email-conf/emails/" + emailId, accept, byteArray);
         }
         #endregion
         #region Resend Email
 
         /// <summary>
-        /// Resending is requested through GetContent with the id in the path and no body.
+        /// Resending is requested through GetContent with the id in the path and no body (PUT).
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel ResendEmail(int emailId)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<StatusModel>("api/emails/ResendEmail/" + emailId, accept, byteArray);
+            return GetContent<StatusModel>("PUT panel-email-conf/emails/" + emailId + "/resend", accept, byteArray);
         }
         #endregion
         #region MailForWebsiteCreation
@@ -121,7 +121,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<MailForWebsiteCreationModel, StatusModel>("api/emails/SendCustomizedWebsiteCreationMail/", input, accept, byteArray);
+            return GetContent<MailForWebsiteCreationModel, StatusModel>("PUT panel-email-conf/emails/website", input, accept, byteArray);
         }
         #endregion
 
@@ -134,7 +134,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<InvoiceEmailModel, StatusModel>("api/emails/SendInvoiceEmail/", model, accept, byteArray);
+            return GetContent<InvoiceEmailModel, StatusModel>("POST panel-email-conf/emails/invoice-email", model, accept, byteArray);
         }
         #endregion
     }

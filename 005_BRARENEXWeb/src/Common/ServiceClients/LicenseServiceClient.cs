@@ -12,7 +12,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public LicenseModel SetLicenseKey(LicenseModel licenseModel)
         {
             return
-                GetDetails<LicensesModel, LicenseModel>("License/SetLicenseKey", licenseModel);
+                GetDetails<LicensesModel, LicenseModel>("POST license", licenseModel);
         }
 
         /// <summary>
@@ -22,7 +22,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel DeActivateLicense(int serverId)
         {
             return
-               GetDetails<LicensesModel, StatusModel>("License/DeActivateLicense?serverId=" + serverId);
+               GetDetails<LicensesModel, StatusModel>("PUT license/" + serverId + "/deactivate");
         }
 
         public LicenseModel GetLicenseDetail(int serverId)
@@ -30,13 +30,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             // The first type argument differs from the other licence calls, while the result is
             // still read as LicenseModel.
             return
-                GetDetails<LicenseDetailModel, LicenseModel>("License/GetLicenseDetail?serverId=" + serverId);
+                GetDetails<LicenseDetailModel, LicenseModel>("GET license/" + serverId);
         }
 
         public StatusModel UpgradeLicense(int serverId)
         {
             return
-              GetDetails<LicensesModel, StatusModel>("License/UpgradeLicense?serverId=" + serverId);
+              GetDetails<LicensesModel, StatusModel>("PUT license/" + serverId + "/upgrade");
         }
     }
 }

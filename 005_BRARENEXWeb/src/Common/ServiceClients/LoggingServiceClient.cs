@@ -12,33 +12,32 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public LoggingValuesModel GetLogValues(string serverIp)
         {
-            // serverIp is appended without encoding, so an empty value sends "serverIp=" with
-            // nothing after it.
+            // serverIp is appended without encoding; an empty value asks for this server's.
             return
                 GetDetails<LoggingValuesModel, LoggingValuesModel>(
-                    "Logging/GetLogValues?serverIp=" + serverIp);
+                    "GET debug-logs/" + serverIp);
         }
 
         public StatusModel SetLoggingValues(LoggingValuesModel logSetings)
         {
             return
-                GetDetails<LoggingValuesModel, StatusModel>("Logging/SetLoggingValues", logSetings);
+                GetDetails<LoggingValuesModel, StatusModel>("PUT debug-logs", logSetings);
         }
 
         public StatusModel DeleteLog(string logFile, string serverIp)
         {
-            // Neither value is encoded here, unlike in ViewLog, so a file name with spaces or '&'
+            // Neither value is encoded here, unlike in ViewLog, so a file name with spaces or '/'
             // reaches the service altered.
-            return GetDetails<LoggingValuesModel, StatusModel>("Logging/DeleteLog?logFile=" + logFile + "&serverIp=" + serverIp);
+            return GetDetails<LoggingValuesModel, StatusModel>("DELETE debug-logs/" + logFile + "/logfile/" + serverIp);
         }
 
         public LogFileModel ViewLog(string logFile, string serverIp)
         {
             // URL encode the logfile.
             logFile = System.Uri.EscapeUriString(logFile);
-            // EscapeUriString leaves '&', '=' and '?' as they are, so such characters in logFile
-            // still break the query.
-            return GetDetails<LoggingValuesModel, LogFileModel>("Logging/ViewLog?logFile=" + logFile + "&serverIp=" + serverIp);
+            // EscapeUriString leaves '/' and '?' as they are, so such characters in logFile
+            // still break the path.
+            return GetDetails<LoggingValuesModel, LogFileModel>("GET debug-logs/" + logFile + "/logfile/" + serverIp);
         }
 
         #endregion

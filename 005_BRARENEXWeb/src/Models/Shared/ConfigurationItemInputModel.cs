@@ -9,5 +9,18 @@ namespace BRARENEX.Web.Models.Shared
 
         public string Value { get; set; }
         public string Name { get; set; }
+
+        /// <summary>SystemName and Value as ExgHybridSettingsController names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string KeyName { get { return SystemName; } set { SystemName = value; } }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string KeyValue { get { return Value; } set { Value = value; } }
+
+        public BRARENEX.Web.Common.Enums.DomainTypes Domain { get; set; }
+
+        public int ApplicationId { get; set; }
+
+        public int ModuleId { get; set; }
     }
 }
