@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models;
@@ -60,6 +61,99 @@ namespace BRARENEX.Tests
             Assert.Equal("DB01 exch1 (192.0.2.5) Yes", _page.ListedDatabases());
             Assert.Equal("ActionResult True OK", _page.AddDatabase("DB02"));
             Assert.Equal("ActionResult False Mailbox database DB01 already exists", _page.AddDatabase("DB01"));
+        }
+    }
+
+    /// <summary>
+    /// The web mailboxes pages (ExgMailboxController with its ExgMailboxServiceClient) against the API
+    /// itself (FakeApi.InProcess) on a recorded Exchange server whose agent is the stand-in.
+    /// </summary>
+    public class ExgMailboxPagesTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public ExgMailboxPagesTests() : base("exgweb-")
+        {
+        }
+
+        /// <summary>The mailbox pages' actions as their forms post them, made in the web domain.</summary>
+        public class MailboxesPage : WebPage
+        {
+            private ExgMailboxController Controller() => SignedIn(new ExgMailboxController(), ajax: true);
+
+            /// <summary>Posts the add-mailbox form; what it answers: the status and the API's message.</summary>
+            public string Add(int organizationId, string user, string domain)
+            {
+                var form = (ExgMailboxModel)((ViewResult)Controller().AddMailbox(organizationId)).Model;
+                var mailbox = form.ExgMailboxModels.Mailboxes;
+                mailbox.DisplayName = mailbox.UserName = user;
+                mailbox.DomainName = domain;
+                mailbox.Password = "Pass-word1";
+                var result = (AddMailboxResultModel)((JsonResult)Controller().AddMailbox(form)).Data;
+                return result.Status + " " + result.Message;
+            }
+
+            /// <summary>The organization's mailboxes as the recipients list shows them: "address" each.</summary>
+            public List<string> List(int organizationId)
+            {
+                var model = (UserMailboxRecipientsModel)((ViewResult)Controller().ListMbxUsers(new UserMailboxRecipientsModel { OrganizationId = organizationId })).Model;
+                return model.Recipients.ConvertAll(x => x.EmailAddress);
+            }
+
+            /// <summary>Saves the send-as list, the forwarding and the litigation hold of the mailbox; each save's success, then what the settings and hold pages read.</summary>
+            public string Change(int mailboxId, string[] sendAs, string forwardTo)
+            {
+                var saved = new List<object>
+                {
+                    ((JsonResult)Controller().SaveUserMailboxSendAsPermission(new UserMailboxRecipientsModel { MailBoxId = mailboxId, PrimarySMTPAddressList = new List<string>(sendAs) })).Data,
+                    ((JsonResult)Controller().SaveUserMailboxEmailForwarding(new UserMailboxRecipientsModel { MailBoxId = mailboxId, PrimarySMTPAddress = forwardTo })).Data,
+                    ((JsonResult)Controller().EditLitigationHold(new ExgMailboxLitigationHoldModel { MailboxId = mailboxId, LitigationHoldEnabled = true })).Data
+                };
+                var settings = (UserMailboxSettingsModel)((ViewResult)Controller().EditUserMailboxSettings(mailboxId)).Model;
+                var hold = (ExgMailboxLitigationHoldModel)((ViewResult)Controller().EditLitigationHold(mailboxId)).Model;
+                return string.Join(" ", saved.ConvertAll(x => ((BRARENEX.Web.Models.Shared.StatusModel)x).IsSuccessful)) + " | " + settings.Forwarding.ForwardingAddress + " " + hold.ExgMailboxLitigationHold.LitigationHoldEnabled;
+            }
+
+            /// <summary>Disables, then deletes the mailbox: whether each succeeded and whether it was disabled.</summary>
+            public string DisableAndDelete(int mailboxId)
+            {
+                var disabled = ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().EnDisableMailbox(mailboxId, true)).Data).IsSuccessful;
+                var shown = new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().GetExgMailboxById(mailboxId).Data.IsDisabled;
+                var deleted = ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().DeleteMailbox(mailboxId)).Data).IsSuccessful;
+                return disabled + " " + shown + " " + deleted + " " + new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().GetExgMailboxById(mailboxId).IsSuccess;
+            }
+
+            public int Id(int organizationId, string user) =>
+                new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
+        }
+
+        [Fact]
+        public void The_mailboxes_page_adds_a_mailbox_lists_it_and_refuses_an_address_taken()
+        {
+            var org = NewOrganization(out var domain);
+            var page = WebPage.Create<MailboxesPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.StartsWith("Success", page.Add(org.Id, "eve", domain));
+                Assert.StartsWith("Failure", page.Add(org.Id, "eve", domain));
+                Assert.Equal(new List<string> { "eve@" + domain }, page.List(org.Id));
+                page.DisableAndDelete(page.Id(org.Id, "eve"));
+            }
+        }
+
+        [Fact]
+        public void The_mailbox_pages_set_send_as_forwarding_and_hold_then_disable_and_delete_it()
+        {
+            var org = NewOrganization(out var domain);
+            var page = WebPage.Create<MailboxesPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                page.Add(org.Id, "fay", domain);
+                page.Add(org.Id, "gus", domain);
+                var id = page.Id(org.Id, "fay");
+                Assert.Equal("True True True | desk@example.org True", page.Change(id, new[] { "gus@" + domain }, "desk@example.org"));
+                Assert.Equal("gus@" + domain, (string)Body(Send(System.Net.Http.HttpMethod.Get, "exchange/mailboxes/" + id + "/send-as-permissions"))["ExchangeRecipients"].Single()["EmailAddress"]);
+                Assert.Equal("True True True False", page.DisableAndDelete(id));
+                page.DisableAndDelete(page.Id(org.Id, "gus"));
+            }
         }
     }
 }

@@ -11,5 +11,15 @@ namespace BRARENEX.Web.Controllers
         {
             return "icon-" + (menuCaption ?? string.Empty).Trim().Replace(' ', '-').ToLowerInvariant();
         }
+
+        /// <summary>
+        /// Whether the product (a mailbox's export) has reached the lock threshold of its server: the API
+        /// sets no threshold on a product, so none is reached and nothing is shown instead.
+        /// </summary>
+        public static bool ProductReachedThreshold(string productName, int serverId, out ActionResult returnMe, bool respectCategory = true, bool includePolicyAsReason = false)
+        {
+            returnMe = null;
+            return false;
+        }
     }
 }

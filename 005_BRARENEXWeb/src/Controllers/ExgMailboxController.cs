@@ -20,7 +20,6 @@ using BRARENEX.Common.FileTransfer;
 using System.IO;
 using System.Net.Http.Headers;
 using System.Net.Http;
-using BRARENEX.Web.Models.Permissions;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -28,12 +27,10 @@ namespace BRARENEX.Web.Controllers
     public partial class ExgMailboxController : BaseController
     {
         private BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient _exhgMailboxClient;
-        private readonly BRARENEX.Web.Common.ServiceClients.ExgMailDomainServiceClient _exgMailDomainServiceClient;
         private readonly BRARENEX.Web.Common.ServiceClients.QueuedOperationServiceClient _queuedOperationServiceClient;
-        private readonly BRARENEX.Web.Common.ServiceClients.PermissionsServiceClient _permissionsServiceClient;
         private readonly BRARENEX.Web.Common.ServiceClients.ExgConfServiceClient _exgConfServiceClient;
 
-        public ExgMailboxController() { }
+        public ExgMailboxController() { _exhgMailboxClient = new ExgMailboxServiceClient(); _queuedOperationServiceClient = new QueuedOperationServiceClient(); _exgConfServiceClient = new ExgConfServiceClient(); }
 
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult MailboxDashboard(int mailboxId, string provider = "exchange")
@@ -172,7 +169,7 @@ namespace BRARENEX.Web.Controllers
 
         public JsonResult GetExgMailboxTypes()
         {
-            var result = ExchangeMailboxType.EnumToList<ExchangeMailboxType>();
+            var result = default(ExchangeMailboxType).EnumToList<ExchangeMailboxType>();
             return Json(result, JsonRequestBehavior.AllowGet);
         }
 

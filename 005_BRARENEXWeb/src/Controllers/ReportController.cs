@@ -9,6 +9,7 @@ using BRARENEX.Web.Models.ExchangeServer;
 using BRARENEX.Web.Models.Invoice;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Reports;
+using InactiveUserListModel = BRARENEX.Web.Models.Reports.InactiveUserListModel;
 using BRARENEX.Web.Models.Servers;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.User;

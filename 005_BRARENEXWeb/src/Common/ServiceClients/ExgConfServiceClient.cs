@@ -178,6 +178,17 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         #endregion
 
+        #region Mailbox pages
+
+        /// <summary>The organization the session works in (the organization pages keep it), 0 when none.</summary>
+        public ServiceResult<CurrentOrganizationModel> GetCurrentOrganizationDetails() =>
+            Result(new CurrentOrganizationModel { ExchangeOrgId = System.Web.HttpContext.Current?.Session?["CurrentOrganizationId"] as int? ?? 0 });
+
+        /// <summary>The Exchange servers set aside for a kind of request (export, import): the API sets none aside, so every server takes them.</summary>
+        public List<ExchangeServerScheduleModel> GetExchangeServerSchedule(string requestType) => new List<ExchangeServerScheduleModel>();
+
+        #endregion
+
         #region Calls
 
         private JToken Get(string route) => GetAsJsonAndDeserialize<JToken>(route);

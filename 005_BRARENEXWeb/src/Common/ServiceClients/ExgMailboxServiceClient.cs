@@ -7,7 +7,6 @@ using BRARENEX.Web.Models.Shared;
 using System.Net.Http.Formatting;
 using BRARENEX.Web.Models.QueuedOperation;
 using BRARENEX.Web.Models.Organizations;
-using BRARENEX.Web.Models.Settings;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
@@ -15,7 +14,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// Client for the mailbox endpoints of the backend service. Each route is built once in the
     /// constructor from a single prefix, so every route on one instance shares that prefix.
     /// </summary>
-    public class ExgMailboxServiceClient : ServiceClientBase
+    public partial class ExgMailboxServiceClient : ServiceClientBase
     {
         #region Service Route Definations .....
 
@@ -128,7 +127,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // Copy each path exactly as written instead of normalising the case, since the service
             // side decides how it matches them.
             GetQueuedOperationsDetailRoute = routePrefix + "/exgmailbox/GetQueuedOperationDetail";
-            GetAllExgMailboxsRoute = routePrefix + "/exgmailbox/getallexchangemailbox";
+            GetAllExgMailboxsRoute = routePrefix + "/mailboxes";
             // The field says "ASync" but the path says "ActiveSync". Search by the path text when
             // tracing the matching service action.
             UpdateUserASyncSettingsRoute = routePrefix + "/exgmailbox/UpdateUserActiveSyncSettings";
@@ -293,7 +292,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ExgMailboxesModel GetAllExgMailboxs(ExgMailboxSearchModel searchDetail)
         {
-            return null;
+            return new ExgMailboxesModel { Mailboxes = SearchMailboxes(searchDetail), CurrentPage = searchDetail.CurrentPage, PageSize = searchDetail.PageSize };
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -311,7 +310,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         [MethodImpl(MethodImplOptions.NoInlining)]
         public ArchiveMailboxModel AddArchiveMailbox(ArchiveMailboxModel mailboxDetail)
         {
-            return null;
+            return Change(HttpMethod.Post, GetAllExgMailboxsRoute + "/" + mailboxDetail.MailboxId + "/archive-mailbox", new { mailboxDetail.MailboxId, mailboxDetail.ArchiveName }).IsSuccessful ? GetExgArchiveMailboxById(mailboxDetail.MailboxId).Data : null;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -347,13 +346,13 @@ namespace BRARENEX.Web.Common.ServiceClients
         [MethodImpl(MethodImplOptions.NoInlining)]
         public StatusModel UpdateUserMailboxGeneralProperties(UpdateUserMailboxGeneralPropertiesModel exgMailboxDetail)
         {
-            return null;
+            return Change(HttpMethod.Put, GetAllExgMailboxsRoute + "/" + exgMailboxDetail.MailboxId + "/general-properties", exgMailboxDetail);
         }      
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public StatusModel UpdateUserMailboxAdvancedProperties(UserMailboxAdvancedPropertiesModel exgMailboxDetail)
         {
-            return null;
+            return Change(HttpMethod.Put, GetAllExgMailboxsRoute + "/" + exgMailboxDetail.MailboxId + "/advanced-properties", exgMailboxDetail);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -6,6 +6,7 @@ using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.ExchangeServer;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Reports;
+using InactiveUserListModel = BRARENEX.Web.Models.Reports.InactiveUserListModel;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Common;
 using BRARENEX.Common.Extensions;

@@ -26,6 +26,7 @@ namespace BRARENEX.Web.Models.Exchange
         /// </summary>
         public bool IsPermanentDelete { get; set; } = true;
         public bool IsRetentionDefault { get; set; } = true;
+        public UserMailboxRecipientsModel ExchangeMailboxes { get; set; }
     }
 
     public class ExchangePasswordResetSettingModel

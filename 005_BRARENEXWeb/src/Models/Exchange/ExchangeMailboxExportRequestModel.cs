@@ -26,5 +26,9 @@ namespace BRARENEX.Web.Models.Exchange
 
         [Required]
         public int ServerRoleId { get; set; }
+
+        public int SelectedExchangeOrg { get; set; }
+        public int SourceType { get; set; }
+        public string SubFolderName { get; set; }
     }
 }

@@ -28,5 +28,8 @@ namespace BRARENEX.Web.Models.Exchange
         /// fill it in.
         /// </summary>
         public string RequestQueuedOpStatus { get; set; }
+
+        public int ID { get; set; }
+        public string ImportPath { get; set; }
     }
 }

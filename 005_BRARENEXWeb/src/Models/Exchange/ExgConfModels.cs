@@ -222,6 +222,30 @@ namespace BRARENEX.Web.Models.ExchangeServer
         public int ServerRoleId { get; set; }
         public string ServerName { get; set; }
         public string Ip { get; set; }
+        public int ServerID { get; set; }
+        public int? ServerRoleID { get; set; }
+        public int OrganizationId { get; set; }
+        public string OrganizationMsolId { get; set; }
+        public bool IsConnected { get; set; }
+        public int MailboxCount { get; set; }
+        public int PendingOperationsCount { get; set; }
+        public ExchangeServerModel[] ExchangeServers { get; set; }
+    }
+
+    /// <summary>What a queued Exchange command runs on: the organization and the command.</summary>
+    public class ExchangeServerSearchModel
+    {
+        public ExchangeServerSearchCondition SearchCondition { get; set; }
+        public string OrganizationMsolId { get; set; }
+        public string IncrementalSearchString { get; set; }
+    }
+
+    public class ExchangeServerSearchCondition
+    {
+        public int? OrganizationId { get; set; }
+        public string CommandName { get; set; }
+        public string Format { get; set; }
+        public bool IsOnlyCommonActions { get; set; }
     }
 
     public class ExgCASServer

@@ -28,5 +28,13 @@ namespace BRARENEX.Web.Models.Exchange
         /// Only the export stats carry this field; the import stats type has no counterpart.
         /// </summary>
         public string OperationStatus { get; set; }
+
+        public int MailBoxId { get; set; }
+        public string MBName { get; set; }
+        public bool IsAllowed { get; set; }
+        public int ServerRoleID { get; set; }
+        public int ServerID { get; set; }
+        public BRARENEX.Web.Common.Enums.ExportRejectReasons Reason { get; set; }
+        public ExchangeMailboxExportRequestModel ExchangeMailboxes { get; set; }
     }
 }

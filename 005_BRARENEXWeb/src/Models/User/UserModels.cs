@@ -204,11 +204,6 @@ namespace BRARENEX.Web.Models.User
         public string FullName { get; set; }
     }
 
-    /// <summary>The sorting and page of the organizations list of a user.</summary>
-    public class UserMailboxRecipientsModel : PagedDataModel
-    {
-    }
-
     public class UserNameModel
     {
         public string UsernameFilter { get; set; }
