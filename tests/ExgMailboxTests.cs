@@ -57,6 +57,22 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_mailboxs_account_expiry_is_set_read_and_cleared_and_a_set_without_a_date_is_refused()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "ida", domain);
+            var url = "exchange/mailboxes/" + id + "/account-expiry";
+            Expect(HttpStatusCode.OK, Send(Put, url, "{\"MailboxId\":" + id + ",\"AccountExpiryDate\":\"2027-01-31T00:00:00\",\"IsAccntExpirySet\":true}"));
+            var expiry = Body(Send(HttpMethod.Get, url));
+            Assert.Equal(new DateTime(2027, 1, 31), (DateTime)expiry["AccountExpiryDate"]);
+            Assert.True((bool)expiry["IsAccntExpirySet"]);
+            Expect(HttpStatusCode.BadRequest, Send(Put, url, "{\"MailboxId\":" + id + ",\"IsAccntExpirySet\":true}"));
+            Expect(HttpStatusCode.OK, Send(Put, url, "{\"MailboxId\":" + id + ",\"IsAccntExpirySet\":false}"));
+            Assert.False((bool)Body(Send(HttpMethod.Get, url))["IsAccntExpirySet"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
+        }
+
+        [Fact]
         public void A_mailboxs_photo_is_set_read_and_removed_once()
         {
             var org = NewOrganization(out var domain);

@@ -133,6 +133,7 @@ namespace Agents
             public readonly Dictionary<string, string> PstRequests = Names.Map<string>();
             public byte[] Photo;
             public string Password;
+            public ExchangeUpdateAccountExpiryDatePDto Expiry;
 
             public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
         }
@@ -390,6 +391,28 @@ namespace Agents
 
         public StatusPDto ChangeUserPassword(ExchangeMailboxPasswordPDto pDto) =>
             Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => { if (string.IsNullOrEmpty(pDto.Password)) return "No password given"; m.Password = pDto.Password; return null; });
+
+        #endregion
+
+        #region The account expiry of a mailbox's user
+
+        /// <summary>Sets (IsAccntExpirySet) or clears the date the account expires.</summary>
+        public StatusPDto SetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m =>
+            {
+                if (pDto.IsAccntExpirySet == true && pDto.AccountExpiryDate == null) return "No expiry date given";
+                m.Expiry = pDto.IsAccntExpirySet == true ? pDto : null;
+                return null;
+            });
+
+        /// <summary>The date the account expires; IsAccntExpirySet is false when it never does.</summary>
+        public ExchangeUpdateAccountExpiryDatePDto GetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto)
+        {
+            var expiry = Find(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }).Expiry;
+            pDto.AccountExpiryDate = expiry?.AccountExpiryDate;
+            pDto.IsAccntExpirySet = expiry != null;
+            return pDto;
+        }
 
         #endregion
 

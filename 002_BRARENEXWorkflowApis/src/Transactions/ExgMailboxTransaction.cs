@@ -432,15 +432,21 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto UpdateAccountExpiryDate(ExchangeUpdateAccountExpiryDateDto accountExpiryDateDto)
         {
             var row = Row(accountExpiryDateDto.MailboxId);
-            ExgConfTransaction.Check(Exchange(row.ServerRoleId).SetAccountExpiryDate(new ExchangeUpdateAccountExpiryDatePDto()), HttpStatusCode.BadRequest);
+            ExgConfTransaction.Check(Exchange(row.ServerRoleId).SetAccountExpiryDate(Expiry(row, accountExpiryDateDto.AccountExpiryDate, accountExpiryDateDto.IsAccntExpirySet)), HttpStatusCode.BadRequest);
             return Ok(new StatusDto(), "account expiry date updated");
         }
 
         public ExchangeUpdateAccountExpiryDateDto GetAccountExpiryDate(int mailboxId)
         {
             var row = Row(mailboxId);
-            Exchange(row.ServerRoleId).GetAccountExpiryDate(new ExchangeUpdateAccountExpiryDatePDto());
-            return Ok(new ExchangeUpdateAccountExpiryDateDto { MailboxId = row.Id }, null);
+            var expiry = Exchange(row.ServerRoleId).GetAccountExpiryDate(Expiry(row, null, null));
+            return Ok(new ExchangeUpdateAccountExpiryDateDto { MailboxId = row.Id, AccountExpiryDate = expiry.AccountExpiryDate, IsAccntExpirySet = expiry.IsAccntExpirySet }, null);
+        }
+
+        private ExchangeUpdateAccountExpiryDatePDto Expiry(ExgMailbox row, DateTime? date, bool? isSet)
+        {
+            var mailbox = Settings(row);
+            return new ExchangeUpdateAccountExpiryDatePDto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, AccountExpiryDate = date, IsAccntExpirySet = isSet };
         }
 
         public ExchangeMailboxEmailSignatureDto GetEmailSignature(int mailboxId)

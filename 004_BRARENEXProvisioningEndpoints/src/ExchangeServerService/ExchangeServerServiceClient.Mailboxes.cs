@@ -105,5 +105,13 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
             return base.Channel.RemoveUserPhoto(pDto);
         }
 
+        public StatusPDto SetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto) {
+            return base.Channel.SetAccountExpiryDate(pDto);
+        }
+
+        public ExchangeUpdateAccountExpiryDatePDto GetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto) {
+            return base.Channel.GetAccountExpiryDate(pDto);
+        }
+
     }
 }

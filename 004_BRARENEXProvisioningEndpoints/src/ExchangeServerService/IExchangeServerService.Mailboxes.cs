@@ -80,5 +80,11 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/RemoveUserPhoto", ReplyAction="http://tempuri.org/IExchangeServerService/RemoveUserPhotoResponse")]
         StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/SetAccountExpiryDate", ReplyAction="http://tempuri.org/IExchangeServerService/SetAccountExpiryDateResponse")]
+        StatusPDto SetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetAccountExpiryDate", ReplyAction="http://tempuri.org/IExchangeServerService/GetAccountExpiryDateResponse")]
+        ExchangeUpdateAccountExpiryDatePDto GetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto pDto);
+
     }
 }

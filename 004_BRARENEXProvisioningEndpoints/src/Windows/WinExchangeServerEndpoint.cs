@@ -1156,12 +1156,12 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto SetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto accountExpiryDatePDto)
         {
-            return null;
+            return client.SetAccountExpiryDate(accountExpiryDatePDto);
         }
 
         public ExchangeUpdateAccountExpiryDatePDto GetAccountExpiryDate(ExchangeUpdateAccountExpiryDatePDto accountExpiryDatePDto)
         {
-            return null;
+            return client.GetAccountExpiryDate(accountExpiryDatePDto);
         }
 
         public StatusPDto SetUserAccountControl(ExchangeUpdateAccountControlPDto accountControlPDto)

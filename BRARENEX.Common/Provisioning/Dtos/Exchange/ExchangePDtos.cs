@@ -423,6 +423,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeUpdateAccountExpiryDatePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public DateTime? AccountExpiryDate { get; set; }
+        [DataMember] public bool? IsAccntExpirySet { get; set; }
     }
 
     [DataContract]
