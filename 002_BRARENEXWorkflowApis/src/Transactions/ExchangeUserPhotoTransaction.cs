@@ -1,4 +1,4 @@
-using BRARENEX.Provisioning.Endpoints.Exchange.Enums;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using System;
 using System.Linq;
 using System.Web;
@@ -10,9 +10,7 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.Logging;
 using System.Data.SqlClient;
 using System.Data;
-using ExchNtfyTablsRec = BRARENEX.DAL.ExchNtfyTablsRec;
-using User = BRARENEX.DAL.User;
-using BRARENEX.Provisioning.Endpoints.Exchange.Managers;
+using BRARENEX.DAL.Entities;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL;
 using BRARENEX.Workflow.Apis.Models.Exchange;
@@ -25,8 +23,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// </summary>
     public class ExchangeUserPhotoTransaction : TransactionBase, IExchangeUserPhotoTransaction
     {
+        public ExchangeUserPhotoTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
+
         public IEndpointsTransaction Endpoints { get; set; }
         public IExgMailboxTransaction ExgMailboxTransaction { get; set; }
+
+        private ExgMailboxTransaction Mailboxes => (ExgMailboxTransaction)ExgMailboxTransaction;
 
         /// <summary>
         /// Sets the user photo of a mailbox and stores it.
@@ -37,26 +41,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             if (dto == null) return null;
 
-            // Used as the remote session timeout in minutes when the role record has no PSTimeout
-            // of its own.
-            int timeOut = 90;
+            // The mailbox is read through its own scope, separate from the one used for the
+            // transaction below.
+            var exchMailbox = Mailboxes.Row(dto.MailboxId);
+            var mailbox = Mailboxes.Settings(exchMailbox);
 
-            // The source file is moved, so the path in the DTO may no longer hold the file after
-            // this call.
-            var dtoSrcFilePath = Helper.GetClonedAndModifiedSourcePath(dto.SrcFilePath, isMoveSrcFile: true);
+            var ret = Mailboxes.Exchange(exchMailbox.ServerRoleId).SetUserPhoto(new ExchangeMailboxUserPhotoPdto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, Picture = dto.PictuureBytes });
 
-            // The role record is read through its own new context, separate from the one used for
-            // the transaction below.
-            DAL.Exch_Role exchRoleRec = new MailGatewayDbEntities().Exch_Role.FirstOrDefault(x => x.ExchRoleId == dto.ExchRoleId);
-
-            var totalTimeoutLimitInMinutes = exchRoleRec.PSTimeout ?? timeOut;
-
-            BaseEndpointsAdapter powerShellAdapter = Endpoints.GetEndpoint(dto.ExchRoleId, totalTimeoutLimitInMinutes, dto.ExecutorAdUserId, dto.ExecutorDomainId);
-            var ret = ExgMailboxManager.SetUserPhoto(powerShellAdapter, dto.TargetPrimarySmtpAddress, dtoSrcFilePath);
-
-            // Only an empty string counts as failure here; any other result, null included, goes
-            // on to the database steps.
-            if (ret == string.Empty)
+            // Only a missing answer counts as failure here; any photo the server answers goes on
+            // to the database steps.
+            if (ret == null)
             {
                 dto.Success = false;
                 return dto;
@@ -66,44 +60,39 @@ namespace BRARENEX.Workflow.Apis.Transactions
             // it to false.
             dto.Success = true;
 
-            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
-            uow.BeginTransaction();
+            uow = new UnitOfWorkScope();
 
-            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
-            var exchRoleRecForServerAttr = context.Exch_Role.FirstOrDefault(x => x.ExchRoleId == dto.ExchRoleId);
-            var exchServerRecord = context.Exch_Server.FirstOrDefault(c => c.ExchServerId == exchRoleRecForServerAttr.ExchServerId);
-            var exchMaiboxId = context.ExgMailboxes.FirstOrDefault(c => c.PrimarySmtpAddress == dto.TargetPrimarySmtpAddress);
+            var context = new UnitOfWork();
 
             // Every existing row for this mailbox and role is deleted first, which leaves at most
             // one photo per pair.
-            var userPhoto = context.UserPhotos.Where(x => x.ExgMailboxId == exchMaiboxId.ExgMailboxId && x.ServerRoleId == dto.ExchRoleId).ToList();
-            // This repository is built without the unit of work context, so these deletes are not
-            // part of the transaction begun above.
-            ORM.MSSQL.Repository<UserPhoto> userPhotoRepository = new ORM.MSSQL.Repository<UserPhoto>();
+            var userPhoto = context.Repository<UserPhoto>().Where(x => x.ExgMailboxId == exchMailbox.Id && x.ServerRoleId == exchMailbox.ServerRoleId).ToList();
+            var userPhotoRepository = context.Repository<UserPhoto>();
 
             foreach (var photo in userPhoto)
             {
                 userPhotoRepository.Delete(photo);
             }
 
-            ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto> repository = new ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto>(uow.Context);
+            var repository = context.Repository<UserPhoto>();
 
-            // The lookup is by the server's FarmId, not by mailbox or role, so whether the insert
-            // or the update branch runs depends on that id.
-            BRARENEX.DAL.UserPhoto rec = repository.GetById(exchServerRecord.FarmId, false);
+            // The lookup is by the mailbox and role, whose rows were deleted above, so the insert
+            // branch runs.
+            UserPhoto rec = repository.Where(x => x.ExgMailboxId == exchMailbox.Id && x.ServerRoleId == exchMailbox.ServerRoleId).FirstOrDefault();
 
             if (rec == null)
             {
-                rec = new BRARENEX.DAL.UserPhoto();
-                rec.ExgMailboxId = exchMaiboxId.ExgMailboxId;
-                rec.ServerRoleId = exchRoleRecForServerAttr.ExchRoleId;
-                rec.Picture = dto.Picture;
+                rec = new UserPhoto();
+                rec.ExgMailboxId = exchMailbox.Id;
+                rec.ServerRoleId = exchMailbox.ServerRoleId;
+                rec.EmailAddress = exchMailbox.PrimarySmtpAddress;
+                rec.Picture = dto.PictuureBytes;
                 rec.LastVisitDate = DateTime.UtcNow;
                 rec.LastVisitAdUserId = dto.ExecutorAdUserId;
 
-                repository.Insert(rec);
-                uow.SubmitChanges();
-                uow.CommitTransaction();
+                repository.Add(rec);
+                uow.Complete();
+                uow.Dispose();
                 return dto;
             }
 
@@ -113,8 +102,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             rec.LastVisitAdUserId = dto.ExecutorAdUserId;
 
             repository.Update(rec);
-            uow.SubmitChanges();
-            uow.CommitTransaction();
+            uow.Complete();
+            uow.Dispose();
 
             return dto;
         }
@@ -126,24 +115,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             UnitOfWorkScope uow = null;
 
-            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
-            uow.BeginTransaction();
+            uow = new UnitOfWorkScope();
 
-            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
+            var context = new UnitOfWork();
 
             // The first row matching the mailbox and role is taken, and any others are ignored.
-            DAL.UserPhoto rec = context.UserPhotos.FirstOrDefault(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId);
+            UserPhoto rec = context.Repository<UserPhoto>().Where(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId).FirstOrDefault();
+            uow.Complete();
+            uow.Dispose();
 
-            // Returns here after BeginTransaction without committing the transaction.
             if (rec == null)
             {
                 return null;
             }
 
             ExchangeMailboxUserPhotoDto dto = new ExchangeMailboxUserPhotoDto();
-            dto.EmailAddress = rec.EmailAddress;
-            dto.Picture = rec.Picture;
-            dto.ExchRoleId = rec.ServerRoleId;
+            dto.MailboxId = rec.ExgMailboxId;
+            dto.PictuureBytes = rec.Picture;
+            dto.IsSet = true;
 
             return dto;
         }
@@ -155,29 +144,40 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             UnitOfWorkScope uow = null;
 
-            uow = IoC.Resolve<UnitOfWorkScope>(null, false);
-            uow.BeginTransaction();
+            uow = new UnitOfWorkScope();
 
-            MailGatewayDbEntities context = IoC.Resolve<MailGatewayDbEntities>(null, false);
+            var context = new UnitOfWork();
 
-            DAL.UserPhoto rec = context.UserPhotos.FirstOrDefault(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId);
+            UserPhoto rec = context.Repository<UserPhoto>().Where(x => x.ExgMailboxId == mailboxId && x.ServerRoleId == serverRoleId).FirstOrDefault();
 
             // Returns null rather than a StatusDto when nothing is stored, so callers must handle
             // a null status.
             if (rec == null)
             {
+                uow.Dispose();
                 return null;
             }
 
-            ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto> repository = new ORM.MSSQL.Repository<BRARENEX.DAL.UserPhoto>(uow.Context);
+            var repository = context.Repository<UserPhoto>();
             repository.Delete(rec);
-            uow.SubmitChanges();
-            uow.CommitTransaction();
+            uow.Complete();
+            uow.Dispose();
 
             StatusDto dto = new StatusDto();
             dto.StatusId = (int)BRARENEX.Common.Helpers.Enums.StatusIds.Success;
 
             return dto;
+        }
+
+        /// <summary>
+        /// The stored photo of the organization's mailbox whose identity on its server is resourceId;
+        /// null when none is stored.
+        /// </summary>
+        public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location)
+        {
+            var mailbox = Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
+                ?? throw ExgConfTransaction.Refusal(System.Net.HttpStatusCode.NotFound, "mailbox not found");
+            return System.Threading.Tasks.Task.FromResult(GetUserPhoto(mailbox.Id, mailbox.ServerRoleId));
         }
 
 

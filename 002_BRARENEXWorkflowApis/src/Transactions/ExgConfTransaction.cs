@@ -622,6 +622,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private ExgMailboxTransaction Mailboxes => new ExgMailboxTransaction(_logger, nameof(ExgMailboxTransaction)) { Endpoints = Endpoints };
 
+        private ExchangeUserPhotoTransaction Photos => new ExchangeUserPhotoTransaction(_logger, nameof(ExchangeUserPhotoTransaction)) { Endpoints = Endpoints, ExgMailboxTransaction = Mailboxes };
+
         /// <summary>The mailbox of the organization whose identity on the server is resourceId.</summary>
         private ExgMailboxDto MailboxOf(int organizationId, string resourceId) =>
             Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
@@ -635,7 +637,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         /// <summary>Sets the photo (Image, Base64) of the user's mailbox on its server.</summary>
         public System.Threading.Tasks.Task<ExchangeMailboxUserPhotoDto> SetUserPhoto(UserPhotoDto input, Commands.Infrastructure.ExchangeProvisioningContext context) =>
-            System.Threading.Tasks.Task.FromResult(Mailboxes
+            System.Threading.Tasks.Task.FromResult(Photos
                 .SetUserPhoto(new ExchangeMailboxUserPhotoDto { MailboxId = MailboxOf(context.OrganizationId, input.UserResourceGuid).Id, PictuureBytes = Convert.FromBase64String(input.Image ?? "") }));
 
         /// <summary>Removes the user's photo; the photo group's entry of a user (GroupName) is not kept here, so there is none to remove.</summary>
@@ -644,7 +646,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             if (!string.IsNullOrEmpty(input.GroupName))
                 return System.Threading.Tasks.Task.FromResult(Ok("no photo group entry is kept"));
             var mailbox = MailboxOf(context.OrganizationId, input.UserResourceGuid);
-            return System.Threading.Tasks.Task.FromResult(Mailboxes.RemoveUserPhoto(mailbox.Id, mailbox.ServerRoleId));
+            return System.Threading.Tasks.Task.FromResult(Photos.RemoveUserPhoto(mailbox.Id, mailbox.ServerRoleId) ?? throw Refusal(HttpStatusCode.NotFound, "the mailbox has no photo"));
         }
 
         public StatusDto UpdateAccountExpiryDate(ExchangeMailboxDetailsDto input, Commands.Infrastructure.ExgConfigurationOpContext context) =>

@@ -24,7 +24,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// mail domain of the organization and in use by no other mailbox. A refusal throws an
     /// HttpResponseException with its status (404 unknown mailbox, 409 address in use, 400 otherwise).
     /// </summary>
-    public partial class ExgMailboxTransaction : ExchangeBaseTransaction, IExgMailboxTransaction, IExchangeUserPhotoTransaction
+    public partial class ExgMailboxTransaction : ExchangeBaseTransaction, IExgMailboxTransaction
     {
         public IEndpointsTransaction Endpoints { get; set; }
 
@@ -592,50 +592,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             Exchange(orgOU.ServerRoleId).GetInActiveMailboxes(new ExchangeOrganizationPDto { OrganizationName = orgOU.SystemName }, inactiveDays);
             return new InactiveUserListDto { InactiveUser = new List<InactiveUserDto>() };
-        }
-
-        #endregion
-
-        #region The user photo of a mailbox (IExchangeUserPhotoTransaction; its first-commit class is another product's data access, see the README)
-
-        private ExchangeMailboxUserPhotoPdto Photo(ExgMailbox row, byte[] picture = null)
-        {
-            var mailbox = Settings(row);
-            return new ExchangeMailboxUserPhotoPdto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, Picture = picture };
-        }
-
-        /// <summary>Sets the user photo of a mailbox on its Exchange server.</summary>
-        public ExchangeMailboxUserPhotoDto SetUserPhoto(ExchangeMailboxUserPhotoDto dto)
-        {
-            if (dto == null) return null;
-            var row = Row(dto.MailboxId);
-            Exchange(row.ServerRoleId).SetUserPhoto(Photo(row, dto.PictuureBytes));
-            dto.IsSet = true;
-            return Ok(dto, "photo set");
-        }
-
-        /// <summary>The photo of the mailbox; null when it has none.</summary>
-        public ExchangeMailboxUserPhotoDto GetUserPhoto(int mailboxId, int serverRoleId)
-        {
-            var row = Row(mailboxId);
-            var photo = Exchange(row.ServerRoleId).GetUserPhoto(Photo(row));
-            return photo?.Picture == null ? null : Ok(new ExchangeMailboxUserPhotoDto { MailboxId = mailboxId, PictuureBytes = photo.Picture, IsSet = true }, null);
-        }
-
-        /// <summary>The photo of the organization's mailbox whose identity on the server is resourceId; null when it has none.</summary>
-        public Task<ExchangeMailboxUserPhotoDto> GetUserPhoto(int organizationId, string resourceId, string location)
-        {
-            var mailbox = GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId }).Mailboxes.FirstOrDefault(x => x.ResourceId == resourceId)
-                ?? throw ExgConfTransaction.Refusal(HttpStatusCode.NotFound, "mailbox not found");
-            return Task.FromResult(GetUserPhoto(mailbox.Id, mailbox.ServerRoleId));
-        }
-
-        /// <summary>Removes the user photo; a mailbox without one is refused (not found).</summary>
-        public StatusDto RemoveUserPhoto(int mailboxId, int serverRoleId)
-        {
-            var row = Row(mailboxId);
-            ExgConfTransaction.Check(Exchange(row.ServerRoleId).RemoveUserPhoto(Photo(row)), HttpStatusCode.NotFound);
-            return Ok(new StatusDto(), "photo removed");
         }
 
         #endregion

@@ -25,6 +25,9 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public string Image { get; set; }
         public string FileExtensions { get; set; }
 
+        /// <summary>The user who sets the photo, kept with the stored photo.</summary>
+        public int ExecutorAdUserId { get; set; }
+
         #endregion
     }
 }

@@ -36,6 +36,11 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [JsonIgnore]
         public string Description { get => Message; set => Message = value; }
 
+        /// <summary>Success as the status id the Exchange photo transaction sets (StatusIds.Success).</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public int StatusId { get => Success ? (int)BRARENEX.Common.Helpers.Enums.StatusIds.Success : 0; set => Success = value == (int)BRARENEX.Common.Helpers.Enums.StatusIds.Success; }
+
         /// <summary>
         /// Each error field is dropped from the JSON when null, so a successful status serializes
         /// without error keys.
