@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models;
 using BRARENEX.Web.Models.Exchange;
+using BRARENEX.Web.Models.ExchangeServer;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -61,6 +62,41 @@ namespace BRARENEX.Tests
             Assert.Equal("DB01 exch1 (192.0.2.5) Yes", _page.ListedDatabases());
             Assert.Equal("ActionResult True OK", _page.AddDatabase("DB02"));
             Assert.Equal("ActionResult False Mailbox database DB01 already exists", _page.AddDatabase("DB01"));
+        }
+    }
+
+    /// <summary>
+    /// The web Exchange server checks (ExchangeServerController) against the API's Server-Roles and
+    /// server-info routes (WebPageHarness).
+    /// </summary>
+    public class ExchangeServerWebTests
+    {
+        public class ExchangeServerPage : WebPage
+        {
+            private ExchangeServerController Controller() => SignedIn(new ExchangeServerController(), ajax: true);
+
+            /// <summary>The mailbox servers of a role as the page reads them: "name ip" each.</summary>
+            public string MbxServers(int serverRoleId) =>
+                string.Join(",", ((List<ExchangeServerModel>)Controller().GetExchangeMbxServers(serverRoleId).Data).ConvertAll(x => x.ServerName + " " + x.Ip));
+
+            /// <summary>What the connection check answers for the server at that address.</summary>
+            public string Check(string ip) => Newtonsoft.Json.JsonConvert.SerializeObject(Controller().CheckExchangeServerConnection(ip, "Exchange", null, "admin", "pw").Data);
+        }
+
+        [Fact]
+        public void The_exchange_server_page_lists_a_roles_mailbox_servers_and_checks_a_server_it_reaches()
+        {
+            var page = WebPage.Create<ExchangeServerPage>();
+            using (new FakeApi(page, (route, body) =>
+                route == "GET /Server-Roles" ? (200, "{\"Roles\":[{\"RoleId\":7,\"ServerName\":\"exch1\",\"ServerIp\":\"192.0.2.5\"},{\"RoleId\":8,\"ServerName\":\"exch2\",\"ServerIp\":\"192.0.2.6\"}]}")
+                : route == "GET /server-info" ? (200, "{\"MachineName\":\"EXCH1\",\"OperatingSystem\":\"Windows\"}")
+                : ((int, string)?)null))
+            {
+                Assert.Equal("exch1 192.0.2.5", page.MbxServers(7));
+                Assert.Contains("\"IsSuccess\":true,\"ServerName\":\"EXCH1\"", page.Check("192.0.2.5"));
+            }
+            using (new FakeApi(page, (route, body) => ((int, string)?)null))
+                Assert.Contains("\"IsSuccess\":false", page.Check("192.0.2.9"));
         }
     }
 

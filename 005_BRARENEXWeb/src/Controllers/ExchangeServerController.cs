@@ -3,7 +3,9 @@ using System.Web.Mvc;
 using System;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Common.ServiceClients;
-using BRARENEX.Web.ViewModels;
+using System.Linq;
+using BRARENEX.Web.Models.ActiveDirectory;
+using BRARENEX.Web.Models.Servers;
 using Newtonsoft.Json;
 using System.Web.Script.Serialization;
 using BRARENEX.Common.Models;
@@ -26,9 +28,14 @@ namespace BRARENEX.Web.Controllers
         private readonly ActiveDirectoryServiceClient _adServiceClient;
         private readonly ServersServiceClient _serverClient;
 
+        /// <summary>The API keeps list-object mode by organization (organizations/{id}/list-object), not by domain controller.</summary>
+        public const string NoListObjectModeRoute = "The API has no route that reads list-object mode on a domain controller";
+
         public ExchangeServerController()
         {
-
+            _exchangeServerServiceClient = new ExchangeServerServiceClient();
+            _adServiceClient = new ActiveDirectoryServiceClient();
+            _serverClient = new ServersServiceClient();
         }
 
         /// <summary>
@@ -41,7 +48,8 @@ namespace BRARENEX.Web.Controllers
                                                         string userName,
                                                         string userPassword)
         {
-            return null;
+            var server = _serverClient.GetServerInfoApi<ServerApiResponse>(0, serverIp, exchangeServerType, userName, userPassword);
+            return Json(new { server.IsSuccess, ServerName = server.Model?.ServerName, server.ErrorMessage }, JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult CheckAdConnectivity(string serverIp,
@@ -53,7 +61,8 @@ namespace BRARENEX.Web.Controllers
                                               string dcAdminLogin,
                                               string dcPassword)
         {
-            return null;
+            var controllers = _adServiceClient.GetActiveDirectoryDomainControllers(new ActiveDirectorySettingsModel { ServerIp = serverIp, DomainController = domainController, ADAdmin = dcAdminLogin, ADAdminPassword = dcPassword });
+            return Json(new { IsSuccess = controllers.DomainControllers.Any(), controllers.DomainControllers }, JsonRequestBehavior.AllowGet);
         }
 
         //Get Exchange Server status
@@ -63,7 +72,7 @@ namespace BRARENEX.Web.Controllers
                                              string userName,
                                              string userPassword)
         {
-            return null;
+            return Json(_exchangeServerServiceClient.GetAllServers().Data, JsonRequestBehavior.AllowGet);
         }
 
         //Get Exchange Public Folder Server status
@@ -73,13 +82,13 @@ namespace BRARENEX.Web.Controllers
                                                          string userName,
                                                          string userPassword)
         {
-            return null;
+            return Json(_exchangeServerServiceClient.GetAllServers().Data, JsonRequestBehavior.AllowGet);
         }
 
         //Get Exchange Mbx Server status
         public JsonResult GetExchangeMbxServers(int serverRoleId)
         {
-            return null;
+            return Json(_exchangeServerServiceClient.GetAllServers().Data.Where(x => x.ServerRoleId == serverRoleId).ToList(), JsonRequestBehavior.AllowGet);
         }
 
         //Get Exchange Domain Controllers
@@ -90,20 +99,22 @@ namespace BRARENEX.Web.Controllers
                                                        string userPassword,
                                                        string enabledDomains)
         {
-            return null;
+            return View(_serverClient.GetActiveDirectoryDomainControllers(serverIp, exchangeServerType, hostName, userName, userPassword));
         }
 
         //Get Active Sync policies
         public JsonResult GetAllActiveSyncPolicies(int serverRoleId)
         {
-            return null;
+            return Json(new ExgConfServiceClient().ListAllSyncPolicies((Common.Enums.ServerRoles)serverRoleId).Data.ActiveSyncPolicies, JsonRequestBehavior.AllowGet);
         }
 
         //Get Statuses and Exchange Servers HTML list
         public PartialViewResult GetExchangeServersCheckboxList(string selectedServerIp,
                                                                 string primaryExchangeServersIpsList)
         {
-            return null;
+            ViewBag.SelectedServerIp = selectedServerIp;
+            ViewBag.PrimaryServerIps = (primaryExchangeServersIpsList ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(x => x.Trim()).ToList();
+            return PartialView(_exchangeServerServiceClient.GetAllServers().Data);
         }
 
         //Check if List Object Mode is enabled on server
@@ -111,7 +122,7 @@ namespace BRARENEX.Web.Controllers
                                                           string dcAdminLogin,
                                                           string dcPassword)
         {
-            return null;
+            return Json(new { IsSuccess = false, Message = NoListObjectModeRoute }, JsonRequestBehavior.AllowGet);
         }
     }
 }
