@@ -162,21 +162,37 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeDynamicGroupRulesPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        /// <summary>The membership rules by name (recipient kinds included, attributes matched).</summary>
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicGroupUpdateSettingsPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Rules { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
     public class ExchangeDynamicListAdvPropPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string GroupName { get; set; }
+        [DataMember] public Dictionary<string, string> Properties { get; set; }
     }
 
     [DataContract]
@@ -432,6 +448,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeUpdateAccountExpiryDatePDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public DateTime? AccountExpiryDate { get; set; }
+        [DataMember] public bool? IsAccntExpirySet { get; set; }
     }
 
     [DataContract]
