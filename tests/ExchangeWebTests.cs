@@ -75,9 +75,9 @@ namespace BRARENEX.Tests
         {
             private ExchangeServerController Controller() => SignedIn(new ExchangeServerController(), ajax: true);
 
-            /// <summary>The mailbox servers of a role as the page reads them: "name ip" each.</summary>
+            /// <summary>The mailbox servers of a role as the page reads them, by name.</summary>
             public string MbxServers(int serverRoleId) =>
-                string.Join(",", ((List<ExchangeServerModel>)Controller().GetExchangeMbxServers(serverRoleId).Data).ConvertAll(x => x.ServerName + " " + x.Ip));
+                string.Join(",", ((List<ExchangeServerModel>)Controller().GetExchangeMbxServers(serverRoleId).Data).ConvertAll(x => x.ServerName));
 
             /// <summary>What the connection check answers for the server at that address.</summary>
             public string Check(string ip) => Newtonsoft.Json.JsonConvert.SerializeObject(Controller().CheckExchangeServerConnection(ip, "Exchange", null, "admin", "pw").Data);
@@ -88,11 +88,11 @@ namespace BRARENEX.Tests
         {
             var page = WebPage.Create<ExchangeServerPage>();
             using (new FakeApi(page, (route, body) =>
-                route == "GET /Server-Roles" ? (200, "{\"Roles\":[{\"RoleId\":7,\"ServerName\":\"exch1\",\"ServerIp\":\"192.0.2.5\"},{\"RoleId\":8,\"ServerName\":\"exch2\",\"ServerIp\":\"192.0.2.6\"}]}")
+                route == "GET /Server-Roles" ? (200, "{\"Roles\":[{\"Id\":1,\"ServerId\":3,\"ServerName\":\"exch1\",\"RoleId\":7,\"RoleName\":\"Exchange\"},{\"Id\":2,\"ServerId\":4,\"ServerName\":\"exch2\",\"RoleId\":8,\"RoleName\":\"Exchange\"}]}")
                 : route == "GET /server-info" ? (200, "{\"MachineName\":\"EXCH1\",\"OperatingSystem\":\"Windows\"}")
                 : ((int, string)?)null))
             {
-                Assert.Equal("exch1 192.0.2.5", page.MbxServers(7));
+                Assert.Equal("exch1", page.MbxServers(7));
                 Assert.Contains("\"IsSuccess\":true,\"ServerName\":\"EXCH1\"", page.Check("192.0.2.5"));
             }
             using (new FakeApi(page, (route, body) => ((int, string)?)null))
