@@ -69,6 +69,41 @@ namespace BRARENEX.Tests
             }
         }
 
+        [Fact]
+        public void Pin_persistent_chat_mobility_and_meeting_policies_go_to_the_skype_server_and_the_panel_keeps_its_pin_copies()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var roleId = RecordedRole();
+            try
+            {
+                using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+                {
+                    var pin = lifetime.Resolve<ISkypePinPolicyTransaction>();
+                    var chat = lifetime.Resolve<ISkypePersistanChatPolicyTransaction>();
+                    var mobility = lifetime.Resolve<ISkypeMobilityPolicyTransaction>();
+                    var meeting = lifetime.Resolve<ISkypeMeetingConfigurationTransaction>();
+
+                    Assert.True(pin.AddSkypePinPolicy(new PinPolicyDto { ServerID = roleId, Name = "pin", IsDefault = true }, 0).Success);
+                    Assert.True(chat.AddSkypePersistentChatPolicy(new PersistentChatPolicyDto { ServerID = roleId, Name = "chat" }, 0).Success);
+                    Assert.True(mobility.AddSkypeMobilityPolicy(new MobilityPolicyDto { ServerRoleId = roleId, Name = "mobile", EnableIPAudioVideo = true }, 0).Success);
+                    Assert.True(meeting.AddSkypeMeetingConfiguration(new MeetingConfigurationDto { ServerRoleId = roleId, Name = "meet", LogoUrl = "http://logo.example" }, 0).Success);
+                    var taken = Assert.Throws<System.Web.Http.HttpResponseException>(() => mobility.AddSkypeMobilityPolicy(new MobilityPolicyDto { ServerRoleId = roleId, Name = "mobile" }, 0));
+
+                    Assert.Equal(HttpStatusCode.BadRequest, taken.Response.StatusCode);
+                    Assert.True(Assert.Single(pin.ListPinPolicies(roleId).PinPolicyItems).IsDefault);
+                    Assert.Equal("chat", (string)Assert.Single(chat.ListSkypePersistentChatPolicies(roleId, 0).Items).ActionType);
+                    Assert.Equal("mobile", Assert.Single(mobility.ListMobilityPolicies(roleId).MobilityPolicy).Name);
+                    Assert.Equal("http://logo.example", Assert.Single(meeting.ListMeetingConfiguration(roleId).MeetingConfiguration).LogoURL);
+                    Assert.True(pin.DeleteSkypePinPolicy(roleId, "pin", 0).Success);
+                    Assert.Empty(pin.ListPinPolicies(roleId).PinPolicyItems);
+                }
+            }
+            finally
+            {
+                RemoveRole(roleId);
+            }
+        }
+
         /// <summary>A call of the API as the host.</summary>
         static HttpResponseMessage Call(HttpMethod method, string path, string token, string json = null)
         {

@@ -71,6 +71,14 @@ namespace BRARENEX.Common.Helpers
             NLog.LogManager.GetLogger(source ?? "BRARENEX").Error(exception, message);
         }
 
+        /// <summary>Logs a step of work on a managed server: its message, then what follows it.</summary>
+        public static void LogActivity(object dto, int serverId, Func<string> message, Func<string> next)
+        {
+            Log.Info("[server " + serverId + "] " + message() + " " + next());
+        }
+
+        public static void LogActivity(object dto, int serverId, Func<string> message, string next) => LogActivity(dto, serverId, message, () => next);
+
         public static void LogException(string message, string source, Exception exception)
         {
             LogError(message, source, exception);
@@ -127,6 +135,12 @@ namespace BRARENEX.Common.Helpers
 
         /// <summary>appSettings "ConditionalApiUserId".</summary>
         public static string ConditionalApiUserId => GetAppSettingValue("ConditionalApiUserId");
+    }
+
+    /// <summary>An object as JSON.</summary>
+    public static class JSONHelper
+    {
+        public static string SerializeObject(object value) => Newtonsoft.Json.JsonConvert.SerializeObject(value);
     }
 
     public enum ErrorCodes

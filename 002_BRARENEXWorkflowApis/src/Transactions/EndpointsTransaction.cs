@@ -86,6 +86,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ISkypeEndpoint GetSkypeEndpoint(ServerDto serverDetails) => GetSkypeEndpoint(serverDetails.Ip);
         public ISkypeEndpoint GetSkypeEndpoint(int serverRoleId) => GetSkypeEndpoint(serverRoleId, false);
 
+        public SkypeLocationPolicyEndpoint SkypeLocationPolicyPolicy => new SkypeLocationPolicyEndpoint();
+
         public IDatabasesEndpoint GetDatabasesEndpoint(string serverIp)
         {
             var endpoint = new WinDatabasesEndpoint();

@@ -235,5 +235,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        /// <summary>The first Skype (Lync) server role that a server holds; a remote copy's servers are this panel's own.</summary>
+        public int GenerateServerId(bool isRemote) =>
+            new UnitOfWork().Repository<ServerRole>().Where(x => x.Name == Common.Constants.ServerRoleNames.Lync).Select(x => x.Id).ToList().FirstOrDefault(id => ServerIp(id) != null);
     }
 }

@@ -1,20 +1,18 @@
-using System.Collections.Generic;
 using System.Linq;
-using BRARENEX.Common.Provisioning.Dtos.Skype;
-using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
+using BRARENEX.DAL.Skype;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using System.Collections.Generic;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
+using BRARENEX.Workflow.Apis.Models.Base.Enterprise;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// The XMPP partners (domain and port) that the Skype for Business server of a server role
-    /// (ServerId) federates with, kept on that server: a domain is added once, and only its port
-    /// changes.
-    /// </summary>
     public class SkypeXmppFederatedPartnerTransaction : TransactionBase, ISkypeXmppFederatedPartnerTransaction
     {
+        private readonly ISkypeServerTransaction _skypeServerTransaction;
+
         IEndpointsTransaction _endpoints;
         public IEndpointsTransaction Endpoints
         {
@@ -22,39 +20,104 @@ namespace BRARENEX.Workflow.Apis.Transactions
             set { _endpoints = value; }
         }
 
-        public SkypeXmppFederatedPartnerTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        public SkypeXmppFederatedPartnerTransaction(IErrorLogTransaction logger, string transectionName, ISkypeServerTransaction skypeServerTransaction) : base(logger, transectionName)
         {
+            _skypeServerTransaction = skypeServerTransaction;
         }
 
-        private static SkypeXmppFederatedDomainPDto ToPDto(SkypeXmppFederatedPartnerDto dto, SkypeServerSettingsPDto settings) =>
-            new SkypeXmppFederatedDomainPDto { Settings = settings, Domain = dto.DomainName, Port = dto.Port };
+        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto)
+        {
+            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
+            {
+                // The role id comes from isRemote, not from the caller. A domain may therefore
+                // exist once per server role.
+                int serverRoleId = _skypeServerTransaction.GenerateServerId(xmppFederatedPartnerDto.isRemote);
 
-        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto) =>
-            SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.AddXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings)));
+                // Uniqueness is keyed on role and domain only. Re-adding a known domain with
+                // another port is refused here and must go through
+                // UpdateSkypeXmppFederatedPartner.
+                if (skypeXmppFederatedPartnerRepository.GetAll().Any(e => e.ServerRoleId == serverRoleId && e.Domain == xmppFederatedPartnerDto.domain))
+                {
+                    return new StatusDto()
+                    {
+                        status = "FAILED",
+                        message = "Xampp Federated Partner Already Exist"
+                    };
+                }
+
+                var newSkypeXmppFederatedPartner = new SkypeXmppFederatedPartner()
+                {
+                    ServerRoleId = serverRoleId,
+                    Domain = xmppFederatedPartnerDto.domain,
+                    Port = xmppFederatedPartnerDto.port
+                };
+                // The add happens inside the using block, before the repository is disposed.
+                skypeXmppFederatedPartnerRepository.Add(newSkypeXmppFederatedPartner);
+
+                return new StatusDto()
+                {
+                    status = "SUCCESS",
+                    message = "Xampp Federated Partner Added Successfully"
+                };
+            }
+        }
 
         public SkypeXmppFederatedPartnersListDto ListSkypeXmppFederatedPartner(int serverRoleId)
         {
-            var output = new SkypeXmppFederatedPartnersListDto();
-            return SkypeServerCommunication.Read(output, () => output.Partners = SkypeServerCommunication.Call(Endpoints, serverRoleId, (skype, settings) => skype.GetXmppFederatedDomains(settings)).Domains
-                .Select(d => new SkypeXmppFederatedPartnerDto { ServerId = serverRoleId, DomainName = d.Domain, Port = d.Port }).ToList());
+            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
+            {
+                var skypeXmppFederatedPartnerDto = new SkypeXmppFederatedPartnersListDto
+                {
+                    skypeXmppFederatedPartnerList = skypeXmppFederatedPartnerRepository.GetAll().Where(e => e.ServerRoleId == serverRoleId).Select(e => new SkypeXmppFederatedPartnerDto
+                    {
+                        domain = e.Domain,
+                        port = e.Port
+                    }).ToList()
+                };
+
+                return skypeXmppFederatedPartnerDto;
+            }
         }
 
         public SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto)
         {
-            var status = SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.UpdateXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings)));
-            xmppFederatedPartnerDto.Success = status.Success;
-            xmppFederatedPartnerDto.HttpStatus = status.HttpStatus;
-            xmppFederatedPartnerDto.Message = status.Message;
-            return xmppFederatedPartnerDto;
+            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
+            {
+                int serverRoleId = _skypeServerTransaction.GenerateServerId(xmppFederatedPartnerDto.isRemote);
+
+                // First throws InvalidOperationException when no partner matches. Role and domain
+                // are the lookup key, so only the port can change here.
+                var editedSkypeXmppFederatedPartner =
+                    skypeXmppFederatedPartnerRepository.GetAll().First(e => e.ServerRoleId == serverRoleId && e.Domain == xmppFederatedPartnerDto.domain);
+                editedSkypeXmppFederatedPartner.Port = xmppFederatedPartnerDto.port;
+
+                skypeXmppFederatedPartnerRepository.Edit(editedSkypeXmppFederatedPartner);
+                // Returns the input DTO as given, not a copy re-read from the repository.
+                return xmppFederatedPartnerDto;
+            }
         }
 
-        public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain) =>
-            SkypeServerCommunication.Run(Endpoints, serverRoleId, (skype, settings) => skype.DeleteXmppFederatedDomain(settings, domain));
+        public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain)
+        {
+            using (var skypeXmppFederatedPartnerRepository = _unitOfWork.GetSkypeXmppFederatedPartnerRepository())
+            {
+                // This takes the role id directly, unlike add and update, which derive it from
+                // isRemote. Callers must pass the stored id. First throws
+                // InvalidOperationException when nothing matches, so a missing partner never
+                // yields a status.
+                skypeXmppFederatedPartnerRepository.Delete(skypeXmppFederatedPartnerRepository.GetAll().First(e => e.ServerRoleId == serverRoleId && e.Domain == domain));
+                return new StatusDto
+                {
+                    status = "SUCCESS",
+                    message = "Xmpp Federated Partner Deleted Successfully"
+                };
+            }
+        }
 
         /// <summary>The partners numbered from 1 (ServerFedPartnerId), each with its domain as ActionType.</summary>
         public ItemListDto<SkypeXmppFederatedPartnerItemDto> ListSkypeXmppFederatedPartners(int serverRoleId, int apiUserId)
         {
-            var partners = SkypeServerCommunication.Check(ListSkypeXmppFederatedPartner(serverRoleId)).Partners ?? new List<SkypeXmppFederatedPartnerDto>();
+            var partners = SkypeServerCommunication.Check(SkypeServerCommunication.Shell(() => ListSkypeXmppFederatedPartner(serverRoleId))).skypeXmppFederatedPartnerList ?? new List<SkypeXmppFederatedPartnerDto>();
             return new ItemListDto<SkypeXmppFederatedPartnerItemDto>
             {
                 Items = partners.Select((p, i) => new SkypeXmppFederatedPartnerItemDto { ServerFedPartnerId = i + 1, DomainName = p.DomainName, ActionType = p.DomainName }).ToList(),
@@ -67,13 +130,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public int IsSkypeXmppFederatedPartnerExist(int serverId, int partnerId, int apiUserId) => 0;
 
-        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) =>
-            SkypeServerCommunication.Check(AddSkypeXmppFederatedPartner(xmppFederatedPartnerDto));
+        private static SkypeXmppFederatedDomainPDto ToPDto(SkypeXmppFederatedPartnerDto dto, SkypeServerSettingsPDto settings) =>
+            new SkypeXmppFederatedDomainPDto { Settings = settings, Domain = dto.DomainName, Port = dto.Port };
 
-        public SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) =>
-            SkypeServerCommunication.Check(UpdateSkypeXmppFederatedPartner(xmppFederatedPartnerDto));
+        /// <summary>A partner of the server role the request names (ServerId).</summary>
+        public StatusDto AddSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId) =>
+            SkypeServerCommunication.Check(SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.AddXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings))));
+
+        public SkypeXmppFederatedPartnerDto UpdateSkypeXmppFederatedPartner(SkypeXmppFederatedPartnerDto xmppFederatedPartnerDto, int apiUserId)
+        {
+            var status = SkypeServerCommunication.Check(SkypeServerCommunication.Run(Endpoints, xmppFederatedPartnerDto.ServerId, (skype, settings) => skype.UpdateXmppFederatedDomain(ToPDto(xmppFederatedPartnerDto, settings))));
+            xmppFederatedPartnerDto.Success = status.Success;
+            xmppFederatedPartnerDto.HttpStatus = status.HttpStatus;
+            return xmppFederatedPartnerDto;
+        }
 
         public StatusDto DeleteSkypeXmppFederatedPartner(int serverRoleId, string domain, int apiUserId) =>
-            SkypeServerCommunication.Check(DeleteSkypeXmppFederatedPartner(serverRoleId, domain));
+            SkypeServerCommunication.Check(SkypeServerCommunication.Shell(() => DeleteSkypeXmppFederatedPartner(serverRoleId, domain)));
     }
 }

@@ -29,7 +29,7 @@ using BRARENEX.Workflow.Apis.Models.ServerResourcesReport;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    public class TransactionBase
+    public partial class TransactionBase
     {
         protected string _transectionName;
         protected IErrorLogTransaction _logger;

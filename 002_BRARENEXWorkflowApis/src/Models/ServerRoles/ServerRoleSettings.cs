@@ -18,6 +18,17 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
     /// </summary>
     public class SkypeServerRole
     {
+        public SkypeServerRole()
+        {
+        }
+
+        /// <summary>The role of the server at the given address (its front end).</summary>
+        public SkypeServerRole(string serverSettings)
+        {
+            FrontEndFQDN = Identity = SipFqdn = serverSettings;
+        }
+
+        public string FrontEndFQDN { get; set; }
         public SkypeServerRoleType ServerRoleType { get; set; } = new SkypeServerRoleType();
         public string TopologyMode { get; set; }
         public string Identity { get; set; }
@@ -57,6 +68,23 @@ namespace BRARENEX.Workflow.Apis.Models.ServerRoles
         public string ImplicitProvisionStatus { get; set; }
         public bool AutoRestoreServices { get; set; }
         public string ExternalServices { get; set; }
+        public int? PowerShellPort { get; set; }
+        public string PowerShellUsername { get; set; }
+        public string PowerShellPassword { get; set; }
+        public int VersionMajor { get; set; }
+        public int PSTNEquipmentInterval { get; set; }
+        public int PSTNPeerInterval { get; set; }
+        public int PSTNPhoneInterval { get; set; }
+        public int PSTNEquipmentAdditionalDurationMask { get; set; }
+        public int PSTNPhoneAdditionalDurationMask { get; set; }
+        public int PSTNPeerAdditionalDurationMask { get; set; }
+        public int NetworkRetryAmount { get; set; }
+        public int NetworkRetryTimeout { get; set; }
+        public int NetworkTransferRetryAmount { get; set; }
+        public int NetworkTransferRetryTimeout { get; set; }
+        public int TransactionMaxLoop { get; set; }
+        public int TransactionMaxTries { get; set; }
+        public int TransactionResponseTimeout { get; set; }
     }
 
     public class SkypeEndpointDto

@@ -8,6 +8,17 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
     public class StatusDto
     {
+        public StatusDto()
+        {
+        }
+
+        /// <summary>A status named by its code (Status.SUCCESS is a success).</summary>
+        public StatusDto(string status)
+        {
+            Code = status;
+            Success = status == "SUCCESS";
+        }
+
         /// <summary>
         /// Success flag and HTTP code are kept out of data-contract output; callers read them from
         /// the response itself.
@@ -73,6 +84,24 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public object AdditionalReturnValues { get; set; }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public bool Succeeded { get => Success; set => Success = value; }
+
+        /// <summary>Success under the name the provisioning answers (StatusPDto) carry.</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public bool IsSucceed { get => Success; set => Success = value; }
+
+        /// <summary>The status ("SUCCESS" or "FAILED") and message under the names the XMPP partner store answers with.</summary>
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string status { get => Code; set { Code = value; Success = value == "SUCCESS"; } }
+
+        [IgnoreDataMember]
+        [JsonIgnore]
+        public string message { get => Message; set => Message = value; }
 
         /// <summary>Message under the name the mailbox jobs answer with.</summary>
         [IgnoreDataMember]

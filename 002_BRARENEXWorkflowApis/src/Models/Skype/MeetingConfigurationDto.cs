@@ -12,6 +12,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     {
         [NonZero]
         public int SkypeServerRoleId { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public int ServerId { get; set; }
         [Required]
         public string Name { get; set; }
@@ -27,5 +29,15 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         public string HelpURL { get; set; }
         public string LegalURL { get; set; }
         public string CustomFooterText { get; set; }
+        public string Description { get; set; }
+        public string JoinLauncherUrl { get; set; }
+
+        /// <summary>The URLs under the names the server's shell commands use.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string LogoUrl { get => LogoURL; set => LogoURL = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string HelpUrl { get => HelpURL; set => HelpURL = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string LegalUrl { get => LegalURL; set => LegalURL = value; }
     }
 }

@@ -13,5 +13,10 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         /// use.
         /// </summary>
         public List<PersistentChatPolicyDto> PersistentChatPolicy;
+
+        /// <summary>The panel's copies of the server role's policies, and the role's server.</summary>
+        public List<PersistentChatPolicyDto> PersistentChatPolicyItems { get; set; }
+
+        public SkypeServerSettings.ServerSettingsDto Settings { get; set; }
     }
 }

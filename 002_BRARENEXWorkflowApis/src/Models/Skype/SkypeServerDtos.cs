@@ -372,11 +372,21 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         public int Port { get; set; }
         public string Action { get; set; }
         public List<SkypeXmppPartnerActionDto> Partners { get; set; } = new List<SkypeXmppPartnerActionDto>();
+
+        /// <summary>The domain and port under the names the partner store uses; isRemote: a remote copy's server.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string domain { get => DomainName; set => DomainName = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int port { get => Port; set => Port = value; }
+        public bool isRemote { get; set; }
     }
 
     public class SkypeXmppFederatedPartnersListDto : StatusDto
     {
         public List<SkypeXmppFederatedPartnerDto> Partners { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public List<SkypeXmppFederatedPartnerDto> skypeXmppFederatedPartnerList { get => Partners; set => Partners = value; }
     }
 
     public class SkypeXmppFederatedPartnerItemDto
@@ -523,10 +533,25 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         public int SkypePolicyProfileId { get; set; }
         public bool IsClosureAllowed { get; set; }
         public IEnumerable<ListSkypePolicyProfile2UserDto> AssignedUsers { get; set; }
+
+        /// <summary>One assignment: its record, the profile and the user, and whether the server holds it.</summary>
+        public int Id { get; set; }
+        public int PolicyProfileId { get; set; }
+        public int UserId { get; set; }
+        public bool IsInLiveMode { get; set; }
+    }
+
+    /// <summary>An assignment of a policy profile to a user as the server answers it.</summary>
+    public class SkypePolicyProfiles2UserDto
+    {
+        public int PolicyProfileId { get; set; }
+        public int UserId { get; set; }
     }
 
     public class SkypePolicyProfile2UsersSearchDto : ListInputDto
     {
+        public int PolicyProfileId { get; set; }
+        public int UserId { get; set; }
     }
 
     public class SkypePolicyProfileDto2UsersListDto
@@ -543,6 +568,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     public class SkypePolicyProfile2UsersListDto : StatusDto
     {
         public List<ListSkypePolicyProfile2UserDto> Users { get; set; }
+        public List<ListSkypePolicyProfile2UserDto> SkypePolicyProfile2UsersItems { get; set; }
+        public SkypeServerSettings.ServerSettingsDto Settings { get; set; }
     }
 }
 

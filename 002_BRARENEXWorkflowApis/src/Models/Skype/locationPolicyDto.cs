@@ -6,6 +6,11 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
     {
         public int SkypeServerRoleId { get; set; }
         public int ServerId { get; set; }
+
+        /// <summary>The customer, the location (a Skype server role) and the customer's stored policy.</summary>
+        public int UserId { get; set; }
+        public int LocationId { get; set; }
+        public int ServiceLocationPolicyId { get; set; }
         public string LocationInformation { get; set; }
         public string Name { get; set; }
         /// <summary>

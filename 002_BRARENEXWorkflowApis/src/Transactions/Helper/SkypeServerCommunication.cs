@@ -81,6 +81,25 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>The details of the server role's server (GetEndpointRole reads them from its rows).</summary>
         public SkypeServerRole GetServerDetails(SkypeServerRole role) => role;
 
+        /// <summary>
+        /// The answer of a step on the server: a GeneralException (the shell's refusal) or a status
+        /// that carries the server's errors answers 400, any other failure 502.
+        /// </summary>
+        public static T Shell<T>(Func<T> step) where T : StatusDto, new()
+        {
+            var result = new T();
+            var status = Read(new T(), () =>
+            {
+                try { result = step(); }
+                catch (Exceptions.GeneralException ex) { throw new ArgumentException(ex.Message); }
+            });
+            if (!status.Success)
+            {
+                return status;
+            }
+            return result.Success || result.Errors == null ? Ok(result) : Fail(result, HttpStatusCode.BadRequest, string.Join("; ", result.Errors));
+        }
+
         /// <summary>A status whose Error is set is a refusal (400); one without is a success.</summary>
         public static T Outcome<T>(T status) where T : StatusDto => status.Error == null ? Ok(status) : Fail(status, HttpStatusCode.BadRequest, status.Error);
     }

@@ -171,5 +171,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Get cloud virtualization endpoint
         /// </summary>
         ICloudVirtualizationEndpoint GetCloudVirtualizationEndpoint();
+
+        /// <summary>The location policies of the Skype servers of a location.</summary>
+        SkypeLocationPolicyEndpoint SkypeLocationPolicyPolicy { get; }
     }
 }

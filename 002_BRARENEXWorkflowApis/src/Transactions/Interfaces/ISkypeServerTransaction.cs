@@ -71,5 +71,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ItemListDto<UserServerPoolDto> ListUserApplicationServices(int userId, int serverRoleId, ListInputDto searchDto);
 
         StatusDto AssignApplicationServices2User(int userId, AssignSkypeApplicationServiceListDto assignApplicationServiceListDto);
+
+        /// <summary>The server role id of the panel's Skype server (isRemote: a remote copy's server).</summary>
+        int GenerateServerId(bool isRemote);
     }
 }

@@ -334,6 +334,19 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
         [DataMember] public string PowerShellUsername { get; set; }
         [DataMember] public string PowerShellPassword { get; set; }
         [DataMember] public int VersionMajor { get; set; }
+        [DataMember] public int PSTNEquipmentInterval { get; set; }
+        [DataMember] public int PSTNPeerInterval { get; set; }
+        [DataMember] public int PSTNPhoneInterval { get; set; }
+        [DataMember] public int PSTNEquipmentAdditionalDurationMask { get; set; }
+        [DataMember] public int PSTNPhoneAdditionalDurationMask { get; set; }
+        [DataMember] public int PSTNPeerAdditionalDurationMask { get; set; }
+        [DataMember] public int NetworkRetryAmount { get; set; }
+        [DataMember] public int NetworkRetryTimeout { get; set; }
+        [DataMember] public int NetworkTransferRetryAmount { get; set; }
+        [DataMember] public int NetworkTransferRetryTimeout { get; set; }
+        [DataMember] public int TransactionMaxLoop { get; set; }
+        [DataMember] public int TransactionMaxTries { get; set; }
+        [DataMember] public int TransactionResponseTimeout { get; set; }
     }
 
     [DataContract]
@@ -477,4 +490,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     {
     }
 
+    /// <summary>A policy profile given to a user, by the ids the server knows them by.</summary>
+    [DataContract]
+    public class PolicyProfile2UserPDto
+    {
+        [DataMember] public int Id { get; set; }
+        [DataMember] public int PolicyProfileId { get; set; }
+        [DataMember] public int UserId { get; set; }
+    }
 }

@@ -73,6 +73,11 @@ namespace BRARENEX.DAL.Core
             return Add(entity);
         }
 
+        public List<T> GetAll(Expression<Func<T, bool>> predicate)
+        {
+            return Table.Where(predicate).ToList();
+        }
+
         public T GetSingle(Expression<Func<T, bool>> predicate)
         {
             return Table.FirstOrDefault(predicate);
