@@ -344,17 +344,17 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CreateList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.CreateList(groupInfo);
         }
 
         public StatusPDto RemoveList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.RemoveList(groupInfo);
         }
 
         public StatusPDto AddMemberToList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddMemberToList(groupInfo);
         }
 
         /// <summary>
@@ -382,22 +382,22 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto RemoveMemberFromList(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.RemoveMemberFromList(groupInfo);
         }
 
         public MemberListPDto GetListMembers(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListMembers(groupInfo);
         }
 
         public StatusPDto UpdateListSettings(ExchangeGroupSettingPDto groupInfo, ExchAdvancePropertiesPDto oProperties)
         {
-            return null;
+            return client.UpdateListSettings(groupInfo, oProperties);
         }
 
         public ExchAdvancePropertiesPDto GetListSettings(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListSettings(groupInfo);
         }
 
         public StatusPDto IsUserMemberOfGroup(ExchangeMailboxSettingsPDto mailboxInfo)
@@ -412,22 +412,22 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto AddListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListAdministrators(groupInfo, toUsers);
         }
 
         public MemberListPDto GetListAdministrators(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListAdministrators(groupInfo);
         }
 
         public StatusPDto RemoveListAdministrators(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.RemoveListAdministrators(groupInfo, toUsers);
         }
 
         public ExchangeDistributionGroupListPDto GetAllLists(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetAllLists(groupInfo);
         }
 
         public ExchangeDistributionGroupListPDto GetAllDynamicLists(ExchangeGroupSettingPDto groupInfo)
@@ -438,32 +438,32 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public EmailAddressListPDto GetListEmailAddresses(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListEmailAddresses(groupInfo);
         }
 
         public StatusPDto AddListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddListEmailAddress(groupInfo);
         }
 
         public StatusPDto DeleteListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.DeleteListEmailAddress(groupInfo);
         }
 
         public StatusPDto SetListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.SetListPrimaryEmailAddress(groupInfo);
         }
 
         public ExchangeRecipientListPDto GetListAcceptedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetListAcceptedSenders(groupInfo);
         }
 
         public StatusPDto AddListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
         {
-            return null;
+            return client.AddListAcceptedSenders(groupInfo, toUsers);
         }
 
         public StatusPDto RemoveListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
@@ -1181,16 +1181,16 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CreateDynamicList(ExchangeDynamicGroupSettingPDto pDto)
         {
-            return null;
+            return client.CreateDynamicList(pDto);
         }
         public StatusPDto UpdateDynamicListSettings(ExchangeDynamicGroupUpdateSettingsPDto groupInfo)
         {
-            return null;
+            return client.UpdateDynamicListSettings(groupInfo);
         }
 
         public StatusPDto UpdateDynamicListRules(ExchangeDynamicGroupUpdateSettingsPDto groupInfo)
         {
-            return null;
+            return client.UpdateDynamicListRules(groupInfo);
         }
 
         public StatusPDto RemoveDynamicList(ExchangeDynamicGroupSettingPDto groupInfo)
@@ -1203,42 +1203,42 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
         /// </summary>
         public StatusPDto RemoveDynamicListRule(ExchangeDynamicGroupUpdateSettingsPDto groupInfo, string ruleName)
         {
-            return null;
+            return client.RemoveDynamicListRule(groupInfo, ruleName);
         }
 
         public ExchangeDynamicGroupRulesPDto GetDynamicListRules(ExchangeDynamicGroupRulesPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListRules(groupInfo);
         }
 
         public ExchangeDynamicListAdvPropPDto GetDynamicListAdvProp(ExchangeDynamicListAdvPropPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListAdvProp(groupInfo);
         }
 
         public EmailAddressListPDto GetDynamicListEmailAddresses(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListEmailAddresses(groupInfo);
         }
 
         public StatusPDto AddDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.AddDynamicListEmailAddress(groupInfo);
         }
 
         public StatusPDto DeleteDynamicListEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.DeleteDynamicListEmailAddress(groupInfo);
         }
 
         public StatusPDto SetDynamicListPrimaryEmailAddress(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.SetDynamicListPrimaryEmailAddress(groupInfo);
         }
 
         public ExchangeRecipientListPDto GetDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo)
         {
-            return null;
+            return client.GetDynamicListAcceptedSenders(groupInfo);
         }
 
         public StatusPDto AddDynamicListAcceptedSenders(ExchangeGroupSettingPDto groupInfo, ExchangeRecipientListPDto toUsers)
