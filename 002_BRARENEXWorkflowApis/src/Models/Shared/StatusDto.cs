@@ -94,14 +94,18 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [JsonIgnore]
         public bool IsSucceed { get => Success; set => Success = value; }
 
-        /// <summary>The status ("SUCCESS" or "FAILED") and message under the names the XMPP partner store answers with.</summary>
+        /// <summary>
+        /// The status ("SUCCESS" or "FAILED") and message as the XMPP partner store words them: plain
+        /// fields, so that the model binder, which matches property names regardless of case, never
+        /// takes them for Status or Message.
+        /// </summary>
         [IgnoreDataMember]
         [JsonIgnore]
-        public string status { get => Code; set { Code = value; Success = value == "SUCCESS"; } }
+        public string status;
 
         [IgnoreDataMember]
         [JsonIgnore]
-        public string message { get => Message; set => Message = value; }
+        public string message;
 
         /// <summary>Message under the name the mailbox jobs answer with.</summary>
         [IgnoreDataMember]
