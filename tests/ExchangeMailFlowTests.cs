@@ -5,6 +5,10 @@ using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using Newtonsoft.Json.Linq;
+using Autofac;
+using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Xunit;
 
 namespace BRARENEX.Tests
@@ -184,6 +188,33 @@ namespace BRARENEX.Tests
 
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url + "/" + id));
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, url + "/" + id + "/rules").StatusCode);
+        }
+    
+
+        [Fact]
+        public void A_public_folder_is_made_with_a_permission_and_mail_enabled_only_on_an_accepted_domain_then_deleted()
+        {
+            var org = NewOrganization();
+            using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+            {
+                var folders = lifetime.Resolve<IExchangePublicFolderTransaction>();
+                var folder = folders.AddExchangePublicFolder(new ExchangePublicFolderDto { OrganizationId = org.Id, PFName = "Projects" });
+                Assert.True(folder.Success, folder.Message);
+                Assert.Equal(HttpStatusCode.Conflict, folders.AddExchangePublicFolder(new ExchangePublicFolderDto { OrganizationId = org.Id, PFName = "Projects" }).HttpStatus);
+
+                Assert.True(folders.UpdatePublicFolderClientPermission(new UpdatePFClientPermission { PublicFolderId = folder.Id, User = "ann@x.example", Editor = true }).Success);
+                Assert.Equal(HttpStatusCode.BadRequest, folders.UpdatePublicFolderClientPermission(new UpdatePFClientPermission { PublicFolderId = folder.Id, User = "bob@x.example" }).HttpStatus);
+                var user = Assert.Single(folders.GetPublicFolderClientPermission(folder.Id).Users);
+                Assert.Equal("Editor", user.AccessRights);
+
+                Assert.Contains("no accepted domain", folders.MailEnablePublicFolder(new ExchangePublicFolderEnableDisableDto { PublicFolderId = folder.Id }).Message);
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mail-domains", "{\"OrganizationId\":" + org.Id + ",\"DomainName\":\"" + org.SystemName + ".example\"}").StatusCode);
+                Assert.True(folders.MailEnablePublicFolder(new ExchangePublicFolderEnableDisableDto { PublicFolderId = folder.Id }).Success);
+                Assert.Equal("Projects@" + org.SystemName + ".example", folders.GetExchangePublicFolderDetails(folder.Id).MailEntityAddress);
+
+                Assert.True(folders.DeletePublicFolder(new ExchangePublicFolderDeleteDto { PublicFolderId = folder.Id }).Success);
+                Assert.Empty(folders.GetAllExchangePublicFolders(new ExchangePublicFolderSearchDto { OrganizationId = org.Id }).PublicFolders);
+            }
         }
     }
 }

@@ -384,11 +384,22 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangePFSettingPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        /// <summary>The folder's name, which names it in its organization.</summary>
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string Alias { get; set; }
+        /// <summary>The address an operation adds, removes or sets.</summary>
+        [DataMember] public string EmailAddress { get; set; }
+        /// <summary>The user a client permission is granted to, and its access right.</summary>
+        [DataMember] public string User { get; set; }
+        [DataMember] public string AccessRights { get; set; }
     }
 
     [DataContract]
     public class ExchangePFUsersListPDto
     {
+        /// <summary>Each user's access right on the folder.</summary>
+        [DataMember] public Dictionary<string, string> Permissions { get; set; } = new Dictionary<string, string>();
     }
 
     [DataContract]
@@ -574,6 +585,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class PfForwardingListPDto
     {
+        [DataMember] public string ForwardingAddress { get; set; }
+        [DataMember] public bool DeliverToMailboxAndForward { get; set; }
     }
 
     [DataContract]
