@@ -83,6 +83,60 @@ namespace BRARENEX.Tests
                 input.ClickAndInstallAppsSettings["KeyValueIds"] = installPath;
                 return ((ViewResult)page.Index()).ViewName + " " + ((StatusModel)((JsonResult)page.SaveSettings(input)).Data).IsSuccessful;
             }
+
+            public string SaveAndReadVmWebConsole(string ips)
+            {
+                var client = new BRARENEX.Web.Common.ServiceClients.PanelConfigurationServiceClient();
+                client.SetPanelConfigurations(new Dictionary<string, string> { { "VmWebIps", ips } });
+                return client.GetPanelConfigurations().WhiteIps;
+            }
+        }
+
+        public class Clients : WebPage
+        {
+            public string SendListAndDeleteMail(string to)
+            {
+                var emails = new BRARENEX.Web.Common.ServiceClients.EmailsServiceClient();
+                emails.SendInvoiceEmail(new BRARENEX.Web.Models.Email.InvoiceEmailModel { EmailSubject = "Invoice 9", EmailBody = "due", ToEmailAddress = to });
+                var listed = emails.GetAllEmails(new BRARENEX.Web.Models.Email.EmailSearchModel { ToAddress = to }).Emails.Single();
+                var detail = emails.GetEmailDetail(listed.EmailId);
+                emails.DeleteSentToEmail(to);
+                return detail.Subject + " " + listed.IsSent;
+            }
+
+            public string ReadLogValues(string serverIp)
+            {
+                try
+                {
+                    return new BRARENEX.Web.Common.ServiceClients.LoggingServiceClient().GetLogValues(serverIp).ErrorMessage ?? "read";
+                }
+                catch (System.Net.Http.HttpRequestException exception)
+                {
+                    return exception.Message;
+                }
+            }
+        }
+
+        [Fact]
+        public void The_mail_and_debug_log_clients_reach_their_api_routes()
+        {
+            var clients = WebPage.Create<Clients>();
+            using (FakeApi.InProcess(clients, _token))
+            {
+                Assert.Equal("Invoice 9 True", clients.SendListAndDeleteMail("billing-" + Guid.NewGuid().ToString("N") + "@example.test"));
+                Assert.Equal("read", clients.ReadLogValues(""));
+                Assert.Contains("500", clients.ReadLogValues("elsewhere.example.test"));
+            }
+        }
+
+        [Fact]
+        public void The_vm_web_console_settings_are_saved_and_read_through_the_panel_configuration_client()
+        {
+            var pages = WebPage.Create<Pages>();
+            using (FakeApi.InProcess(pages, _token))
+            {
+                Assert.Equal("127.0.0.1,127.0.0.2", pages.SaveAndReadVmWebConsole("127.0.0.1,127.0.0.2"));
+            }
         }
 
         private Newtonsoft.Json.Linq.JObject Api(string route)

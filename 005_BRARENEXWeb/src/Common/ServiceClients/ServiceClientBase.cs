@@ -205,7 +205,8 @@ namespace BRARENEX.Web.Common.ServiceClients
             using (response)
             {
                 response.EnsureSuccessStatusCode();
-                return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
+                // A null in the answer (the API's StatusDto Code, for one) leaves the member as it is.
+                return JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
             }
         }
     }

@@ -10,7 +10,7 @@ namespace BRARENEX.Web.Models.Email
         public EmailSearchModel()
             : base()
         {
-
+            T = I().CreateCaptionProvider(this);
         }
         private CaptionDelegate T { get; set; }
         public int OwnerId { get; set; }
