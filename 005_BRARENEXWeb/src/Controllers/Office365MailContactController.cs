@@ -6,13 +6,11 @@ using System.Web.Mvc;
 using BRARENEX.Common;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common;
-using BRARENEX.Web.Common.CacheHelpers;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Models;
 using BRARENEX.Web.Models.Exchange;
-using BRARENEX.Web.Models.Organization;
 using BRARENEX.Web.Models.Office365;
 using BRARENEX.Web.Models.User;
 using System.Web.SessionState;
@@ -42,18 +40,24 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult MailContactDashboard(int mailContactId)
         {
-            return null;
+            var mailContact = _office365MailContactSerivceClient.GetMailContactDetail(mailContactId);
+            ViewBag.MailContactId = mailContactId;
+            ViewBag.Title = mailContact.DisplayName;
+            return View(mailContact);
         }
 
         [LayoutInjecter(Layouts.List)]
         public ActionResult Index(int organizationId,string organizationName="")
         {
-            return null;
+            ViewBag.OrganizationId = organizationId;
+            ViewBag.OrganizationName = organizationName;
+            return View(new Office365MailContactSearchModel { OrganizationId = organizationId });
         }
 
         public PartialViewResult ListMailContacts(Office365MailContactSearchModel mailContactSearch)
         {
-            return null;
+            ViewBag.OrganizationId = mailContactSearch.OrganizationId;
+            return PartialView("_ListMailContacts", _office365MailContactSerivceClient.GetAllMailContacts(mailContactSearch));
         }
 
         #endregion
@@ -67,7 +71,11 @@ namespace BRARENEX.Web.Controllers
         [HttpGet]
         public ActionResult AddMailContact(int organizationId)
         {
-            return null;
+            if (TempData["Error"] != null)
+            {
+                ViewBag.Error = TempData["Error"] as string;
+            }
+            return View(new Office365MailContactModel { OrganizationId = organizationId });
         }
 
         /// <summary>
@@ -77,7 +85,12 @@ namespace BRARENEX.Web.Controllers
         [HttpPost]
         public ActionResult AddMailContact(Office365MailContactModel mailContactModel)
         {
-            return null;
+            if (ModelState.IsValid)
+            {
+                var returnedObject = _office365MailContactSerivceClient.AddMailContact(mailContactModel);
+                return RedirectToAction("MailContactDashboard", new { mailContactId = returnedObject.MailContactId });
+            }
+            return View(mailContactModel);
         }
 
         #endregion
@@ -87,25 +100,36 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult AddBulkMailContact(int organizationId)
         {
-            return null;
+            if (TempData["Error"] != null)
+            {
+                ViewBag.Error = TempData["Error"] as string;
+            }
+            return View(new Office365BulkMailContactListModel { OrganizationId = organizationId });
         }
 
         [LayoutInjecter(Layouts.Browse)]
         public ActionResult BrowseCSVFile(int organizationId)
         {
-            return null;
+            return View(new Office365BulkMailContactListModel { OrganizationId = organizationId });
         }
 
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult CheckBulkMailContactFeasibility(string fileName, int organizationId)
         {
-            return null;
+            ViewBag.OrganizationId = organizationId;
+            var model = _office365MailContactSerivceClient.CheckBulkMailboxFeasibility(new Office365BulkMailContactListModel { FileName = fileName, OrganizationId = organizationId });
+            return View(model);
         }
 
         [HttpPost]
         public ActionResult SaveBulkMailContact(Office365BulkMailContactListModel model)
         {
-            return null;
+            var responseModel = _office365MailContactSerivceClient.AddBulkMailContact(model);
+            if (responseModel != null && responseModel.IsSuccessful)
+            {
+                return RedirectToAction("Index", new { organizationId = model.OrganizationId });
+            }
+            return RedirectToAction("AddBulkMailContact", new { organizationId = model.OrganizationId });
         }
 
         /// <summary>
@@ -114,7 +138,36 @@ namespace BRARENEX.Web.Controllers
         /// </summary>
         public ActionResult CheckFeasibility(IEnumerable<HttpPostedFileBase> files, int organizationId)
         {
-            return null;
+            if (files != null)
+            {
+                foreach (var file in files)
+                {
+                    if (!IsValidCSVFile(file))
+                    {
+                        continue;
+                    }
+                    var model = _office365MailContactSerivceClient.CheckBulkMailboxFeasibility(new Office365BulkMailContactListModel { FileName = file.FileName, OrganizationId = organizationId });
+                    TempData["ValidMailContacts"] = model.ValidMailContacts;
+                    TempData["InvalidMailContacts"] = model.InvalidMailContacts;
+                    if (!String.IsNullOrEmpty(model.ErrorMessage))
+                    {
+                        TempData["Error"] = model.ErrorMessage;
+                    }
+                    break;
+                }
+            }
+            return RedirectToAction("AddBulkMailContact", new { organizationId = organizationId });
+        }
+
+        /// <summary>The senders of a form (one address a line) as the API's recipient list of the contact.</summary>
+        private static ExchangeRecipientsModel Senders(int mailContactId, string senders)
+        {
+            var model = new ExchangeRecipientsModel { RecipientId = mailContactId, ExchangeRecipients = new List<ExchangeRecipientsModel>() };
+            foreach (var sender in (senders ?? "").Split(new[] { '\r', '\n', ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                model.ExchangeRecipients.Add(new ExchangeRecipientsModel { EmailAddress = sender.Trim() });
+            }
+            return model;
         }
 
         private static bool IsValidCSVFile(object a)
@@ -128,7 +181,7 @@ namespace BRARENEX.Web.Controllers
 
         public ActionResult EditMailContactGeneralSettings(int mailContactId)
         {
-            return null;
+            return View(_office365MailContactSerivceClient.GetMailContactGeneralProperties(mailContactId));
         }
 
         /// <summary>
@@ -138,18 +191,20 @@ namespace BRARENEX.Web.Controllers
         [HttpPost]
         public ActionResult EditMailContactGeneralSettings(Office365EditMailContactGeneralPropertiesModel model)
         {
-            return null;
+            _office365MailContactSerivceClient.UpdateMailContactGeneralProperties(model);
+            return RedirectToAction("MailContactDashboard", new { mailContactId = model.MailContactId });
         }
 
         public ActionResult EditMailContactAdvancedSettings(int mailContactId)
         {
-            return null;
+            return View(_office365MailContactSerivceClient.GetMailContactAdvancedProperties(mailContactId));
         }
 
         [HttpPost]
         public ActionResult EditMailContactAdvancedSettings(Office365EditMailContactAdvancedPropertiesModel model)
         {
-            return null;
+            _office365MailContactSerivceClient.UpdateMailContactAdvancedProperties(model);
+            return RedirectToAction("MailContactDashboard", new { mailContactId = model.MailContactId });
         }
         #endregion
 
@@ -157,7 +212,9 @@ namespace BRARENEX.Web.Controllers
 
         public ActionResult DeleteMailContact(int mailContactId)
         {
-            return null;
+            var mailContact = _office365MailContactSerivceClient.GetMailContactDetail(mailContactId);
+            _office365MailContactSerivceClient.DeleteMailContact(mailContactId);
+            return RedirectToAction("Index", new { organizationId = mailContact.OrganizationId });
         }
 
         #endregion
@@ -169,24 +226,34 @@ namespace BRARENEX.Web.Controllers
         /// </summary>
         public ActionResult MailContactRejectedSenders(int mailContactId)
         {
-            return null;
+            ViewBag.MailContactId = mailContactId;
+            return View(_office365MailContactSerivceClient.GetMailContactRejectedSenders(mailContactId));
         }
 
         [HttpPost]
         public ActionResult MailContactRejectedSenders(Office365MailContactRejectedSenderModel rejectedSender)
         {
-            return null;
+            var add = Senders(rejectedSender.MailContactId, rejectedSender.AddSenders);
+            var remove = Senders(rejectedSender.MailContactId, rejectedSender.RemoveSenders);
+            if (add.ExchangeRecipients.Count > 0) _office365MailContactSerivceClient.AddMailContactRejectedSenders(add);
+            if (remove.ExchangeRecipients.Count > 0) _office365MailContactSerivceClient.DeleteMailContactRejectedSenders(remove);
+            return RedirectToAction("MailContactRejectedSenders", new { mailContactId = rejectedSender.MailContactId });
         }
 
         public ActionResult MailContactAcceptedSenders(int mailContactId)
         {
-            return null;
+            ViewBag.MailContactId = mailContactId;
+            return View(_office365MailContactSerivceClient.GetMailContactAcceptedSenders(mailContactId));
         }
 
         [HttpPost]
         public ActionResult MailContactAcceptedSenders(Office365MailContactAcceptedSenderModel acceptedSender)
         {
-            return null;
+            var add = Senders(acceptedSender.MailContactId, acceptedSender.AddSenders);
+            var remove = Senders(acceptedSender.MailContactId, acceptedSender.RemoveSenders);
+            if (add.ExchangeRecipients.Count > 0) _office365MailContactSerivceClient.AddMailContactAcceptedSenders(add);
+            if (remove.ExchangeRecipients.Count > 0) _office365MailContactSerivceClient.DeleteMailContactAcceptedSenders(remove);
+            return RedirectToAction("MailContactAcceptedSenders", new { mailContactId = acceptedSender.MailContactId });
         }
 
         #endregion
@@ -201,7 +268,10 @@ namespace BRARENEX.Web.Controllers
         /// </summary>
         public ActionResult EnDisableMailContact(int mailContactId, bool isDisabled)
         {
-            return null;
+            var mailContact = _office365MailContactSerivceClient.GetMailContactDetail(mailContactId);
+            mailContact.IsActive = !isDisabled;
+            _office365MailContactSerivceClient.EnableDisableMailContact(mailContact);
+            return RedirectToAction("MailContactDashboard", new { mailContactId = mailContactId });
         }
 
         #endregion
@@ -217,13 +287,18 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Browse)]
         public ActionResult GetRecipients(int id, string formId = "")
         {
-            return null;
+            return View(new UserMailboxRecipientsModel { OrganizationId = id, formId = formId });
         }
 
         [LayoutInjecter(Layouts.List)]
         public ActionResult ListRecipients(UserMailboxRecipientsModel recipientsModel)
         {
-            return null;
+            var contacts = _office365MailContactSerivceClient.GetAllMailContacts(new Office365MailContactSearchModel { OrganizationId = recipientsModel.OrganizationId }).MailContacts;
+            foreach (var contact in contacts)
+            {
+                recipientsModel.Recipients.Add(new ExchangeRecipientsModel { DisplayName = contact.DisplayName, EmailAddress = contact.ExternalEmailAddress });
+            }
+            return PartialView("_SelectRecipientsPartial", recipientsModel);
         }
 
         #endregion
@@ -232,12 +307,13 @@ namespace BRARENEX.Web.Controllers
 
         public ActionResult EditMailContactEmailAddresses(int mailContactId)
         {
-            return null;
+            return View(_office365MailContactSerivceClient.GetMailContactDetail(mailContactId));
         }
 
         public PartialViewResult ListMailContactEmailAddresses(int mailContactId)
         {
-            return null;
+            ViewBag.MailContactId = mailContactId;
+            return PartialView("_MailContactEmailAddressesListPartial", _office365MailContactSerivceClient.GetMailContactEmailAddresses(mailContactId));
         }
 
         /// <summary>
@@ -246,22 +322,26 @@ namespace BRARENEX.Web.Controllers
         /// </summary>
         public JsonResult AddMailContactEmailAddresses(int mailContactId, string emailaddress,string organizationMSOLId="")
         {
-            return null;
+            var mailContactEmailAddress = new Office365MailContactEmailAddressModel { RecipientId = mailContactId, email = emailaddress };
+            return Json(_office365MailContactSerivceClient.AddMailContactEmailAddresses(mailContactEmailAddress), JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult DeleteMailContactEmailAddresses(int mailContactId, string emailaddress, string organizationMSOLId = "")
         {
-            return null;
+            var mailContactEmailAddress = new Office365MailContactEmailAddressModel { RecipientId = mailContactId, email = emailaddress };
+            return Json(_office365MailContactSerivceClient.DeleteMailContactEmailAddresses(mailContactEmailAddress), JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult SetPrimaryMailContactEmailAddresses(int mailContactId, string emailaddress, string organizationMSOLId = "")
         {
-            return null;
+            var mailContactEmailAddress = new Office365MailContactEmailAddressModel { RecipientId = mailContactId, email = emailaddress };
+            return Json(_office365MailContactSerivceClient.SetMailContactPrimaryEmailAddresses(mailContactEmailAddress), JsonRequestBehavior.AllowGet);
         }
 
         public JsonResult SetAsExternalMailContactEmailAddresses(int mailContactId, string emailaddress,string organizationMSOLId="")
         {
-            return null;
+            var mailContactEmailAddress = new Office365MailContactEmailAddressModel { RecipientId = mailContactId, email = emailaddress };
+            return Json(_office365MailContactSerivceClient.SetAsExternalMailContactEmailAddresses(mailContactEmailAddress), JsonRequestBehavior.AllowGet);
         }
         #endregion
     }

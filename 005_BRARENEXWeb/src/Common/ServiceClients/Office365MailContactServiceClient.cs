@@ -1,4 +1,5 @@
 using System.Net.Http;
+using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Office365;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
@@ -35,21 +36,21 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public Office365MailContactServiceClient(string provider = "office365")
         {
-            _mailContactUrl = $"{provider}/office365mailcontact/mailcontact";
+            _mailContactUrl = $"{provider}/mail-contacts";
             _addBulkMailContactUrl = $"{provider}/office365mailcontact/add-bulk-mailcontact";
             // The feasibility check posts the same list model the bulk add takes and returns that
             // list model, so a caller can check a list and then submit the returned list.
             _checkBulkMailboxFeasibilityUrl = $"{provider}/office365mailcontact/check-bulk-mailcontact-feasibility";
             _enableDisableMailContactUrl = $"{provider}/office365mailcontact/enable-disable-mailcontact";
-            _getAllMailContactUrl = $"{provider}/office365mailcontact/get-all-mailcontacts";
-            _mailContactGeneralPropertiesUrl = $"{provider}/office365mailcontact/mailcontact-general-properties";
-            _mailContactAdvancedPropertiesUrl = $"{provider}/office365mailcontact/mailcontact-advanced-properties";
-            _mailContactRejectedSendersUrl = $"{provider}/office365mailcontact/mailcontact-rejected-senders";
-            _mailContactAcceptedSendersUrl = $"{provider}/office365mailcontact/mailcontact-accepted-senders";
-            _mailContactEmailAddressesUrl = $"{provider}/office365mailcontact/mailcontact-email-addresses";
-            _deleteMailContactEmailAddressesUrl = $"{provider}/office365mailcontact/delete-mailcontact-email-addresses";
-            _setMailContactPrimaryEmailAddressesUrl = $"{provider}/office365mailcontact/set-mailcontact-primary-email-addresses";
-            _setAsExternalMailContactEmailAddressesUrl = $"{provider}/office365mailcontact/set-as-external-mailcontact-email-addresses";
+            _getAllMailContactUrl = $"{provider}/mail-contacts";
+            _mailContactGeneralPropertiesUrl = $"{provider}/mail-contacts/{{0}}/general-properties";
+            _mailContactAdvancedPropertiesUrl = $"{provider}/mail-contacts/{{0}}/advanced-properties";
+            _mailContactRejectedSendersUrl = $"{provider}/mail-contacts/{{0}}/rejected-senders";
+            _mailContactAcceptedSendersUrl = $"{provider}/mail-contacts/{{0}}/accepted-senders";
+            _mailContactEmailAddressesUrl = $"{provider}/mail-contacts/{{0}}/email-addresses";
+            _deleteMailContactEmailAddressesUrl = $"{provider}/mail-contacts/{{0}}/email-addresses?email={{1}}";
+            _setMailContactPrimaryEmailAddressesUrl = $"{provider}/mail-contacts/{{0}}/email-addresses/primary";
+            _setAsExternalMailContactEmailAddressesUrl = $"{provider}/mail-contacts/{{0}}/email-addresses/external";
         }
 
         /// <summary>
@@ -100,7 +101,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The search is posted as a body so the search model's fields reach the back end
             // unchanged.
-            var task = ExecutePostTaskAsync<Office365MailContactSearchModel, Office365MailContactsModel>(_getAllMailContactUrl, searchDetail);
+            var task = ExecuteGetTaskAsync<Office365MailContactsModel>($"{_getAllMailContactUrl}?OrganizationId={searchDetail.OrganizationId}&SearchTerm={System.Uri.EscapeDataString(searchDetail.SearchTerm ?? "")}");
             return task.Result;
         }
 
@@ -120,7 +121,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // General and advanced property reads both return the full contact model, but updates
             // take narrower edit models, so a read result cannot be sent back to update unchanged.
-            var task = ExecuteGetTaskAsync<Office365MailContactModel>($"{_mailContactGeneralPropertiesUrl}/{mailContactId}");
+            var task = ExecuteGetTaskAsync<Office365MailContactModel>(string.Format(_mailContactGeneralPropertiesUrl, mailContactId));
             return task.Result;
         }
 
@@ -129,7 +130,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel UpdateMailContactGeneralProperties(Office365EditMailContactGeneralPropertiesModel exchangeMailContactDetail)
         {
-            var task = ExecutePutTaskAsync<Office365EditMailContactGeneralPropertiesModel, StatusModel>(_mailContactGeneralPropertiesUrl, exchangeMailContactDetail);
+            var task = ExecutePutTaskAsync<Office365EditMailContactGeneralPropertiesModel, StatusModel>(string.Format(_mailContactGeneralPropertiesUrl, exchangeMailContactDetail.MailContactId), exchangeMailContactDetail);
             return task.Result;
         }
 
@@ -138,7 +139,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public Office365MailContactModel GetMailContactAdvancedProperties(int mailContactId)
         {
-            var task = ExecuteGetTaskAsync<Office365MailContactModel>($"{_mailContactAdvancedPropertiesUrl}/{mailContactId}");
+            var task = ExecuteGetTaskAsync<Office365MailContactModel>(string.Format(_mailContactAdvancedPropertiesUrl, mailContactId));
             return task.Result;
         }
 
@@ -147,7 +148,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel UpdateMailContactAdvancedProperties(Office365EditMailContactAdvancedPropertiesModel exchangeMailContactDetail)
         {
-            var task = ExecutePutTaskAsync<Office365EditMailContactAdvancedPropertiesModel, StatusModel>(_mailContactAdvancedPropertiesUrl, exchangeMailContactDetail);
+            var task = ExecutePutTaskAsync<Office365EditMailContactAdvancedPropertiesModel, StatusModel>(string.Format(_mailContactAdvancedPropertiesUrl, exchangeMailContactDetail.MailContactId), exchangeMailContactDetail);
             return task.Result;
         }
 
@@ -168,7 +169,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel DeleteMailContactRejectedSenders(ExchangeRecipientsModel mailContactModel)
         {
             // DELETE with a body: only the senders listed in the model are removed.
-            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(_mailContactRejectedSendersUrl, mailContactModel);
+            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_mailContactRejectedSendersUrl, mailContactModel.RecipientId), mailContactModel);
             return task.Result;
         }
 
@@ -177,7 +178,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddMailContactRejectedSenders(ExchangeRecipientsModel mailContactModel)
         {
-            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(_mailContactRejectedSendersUrl, mailContactModel);
+            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_mailContactRejectedSendersUrl, mailContactModel.RecipientId), mailContactModel);
             return task.Result;
         }
 
@@ -186,7 +187,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeRecipientsModel GetMailContactRejectedSenders(int mailContactId)
         {
-            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>($"{_mailContactRejectedSendersUrl}/{mailContactId}");
+            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>(string.Format(_mailContactRejectedSendersUrl, mailContactId));
             return task.Result;
         }
 
@@ -195,7 +196,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeRecipientsModel GetMailContactAcceptedSenders(int mailContactId)
         {
-            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>($"{_mailContactAcceptedSendersUrl}/{mailContactId}");
+            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>(string.Format(_mailContactAcceptedSendersUrl, mailContactId));
             return task.Result;
         }
 
@@ -204,7 +205,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel DeleteMailContactAcceptedSenders(ExchangeRecipientsModel mailContactModel)
         {
-            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(_mailContactAcceptedSendersUrl, mailContactModel);
+            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_mailContactAcceptedSendersUrl, mailContactModel.RecipientId), mailContactModel);
             return task.Result;
         }
 
@@ -213,7 +214,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddMailContactAcceptedSenders(ExchangeRecipientsModel mailContactModel)
         {
-            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(_mailContactAcceptedSendersUrl, mailContactModel);
+            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_mailContactAcceptedSendersUrl, mailContactModel.RecipientId), mailContactModel);
             return task.Result;
         }
 
@@ -224,7 +225,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The value is appended as the mail contact id even though the parameter is named
             // distributionListId.
-            var task = ExecuteGetTaskAsync<Office365MailContactEmailAddressesModel>($"{_mailContactEmailAddressesUrl}/{distributionListId}");
+            var task = ExecuteGetTaskAsync<Office365MailContactEmailAddressesModel>(string.Format(_mailContactEmailAddressesUrl, distributionListId));
             return task.Result;
         }
 
@@ -233,7 +234,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddMailContactEmailAddresses(Office365MailContactEmailAddressModel distributionListEmailAddressModel)
         {
-            var task = ExecutePostTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(_mailContactEmailAddressesUrl, distributionListEmailAddressModel);
+            var task = ExecutePostTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(string.Format(_mailContactEmailAddressesUrl, distributionListEmailAddressModel.RecipientId), distributionListEmailAddressModel);
             return task.Result;
         }
 
@@ -242,9 +243,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel DeleteMailContactEmailAddresses(Office365MailContactEmailAddressModel distributionListEmailAddressModel)
         {
-            // Removing addresses is a POST to a separate delete route, so the model travels in the
-            // body.
-            var task = ExecutePostTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(_deleteMailContactEmailAddressesUrl, distributionListEmailAddressModel);
+            // Removing an address is a DELETE naming the address in the query.
+            var task = ExecuteDeleteTaskAsync(string.Format(_deleteMailContactEmailAddressesUrl, distributionListEmailAddressModel.RecipientId, System.Uri.EscapeDataString(distributionListEmailAddressModel.email)));
             return task.Result;
         }
 
@@ -255,7 +255,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Setting the primary address is a PUT carrying the address model; the model names
             // which address becomes primary.
-            var task = ExecutePutTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(_setMailContactPrimaryEmailAddressesUrl, distributionListEmailAddressModel);
+            var task = ExecutePutTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(string.Format(_setMailContactPrimaryEmailAddressesUrl, distributionListEmailAddressModel.RecipientId), distributionListEmailAddressModel);
             return task.Result;
         }
 
@@ -265,7 +265,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel SetAsExternalMailContactEmailAddresses(Office365MailContactEmailAddressModel distributionListEmailAddressModel)
         {
             // Marks the address given in the model as external, using a PUT to its own route.
-            var task = ExecutePutTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(_setAsExternalMailContactEmailAddressesUrl, distributionListEmailAddressModel);
+            var task = ExecutePutTaskAsync<Office365MailContactEmailAddressModel, StatusModel>(string.Format(_setAsExternalMailContactEmailAddressesUrl, distributionListEmailAddressModel.RecipientId), distributionListEmailAddressModel);
             return task.Result;
         }
     }

@@ -91,6 +91,17 @@ namespace BRARENEX.Web.Common.ServiceClients
             return System.Threading.Tasks.Task.FromResult(GetAsJsonAndDeserialize<T>(route));
         }
 
+        protected System.Threading.Tasks.Task<TOut> ExecutePutTaskAsync<TIn, TOut>(string route, TIn input)
+        {
+            return System.Threading.Tasks.Task.FromResult(SendAsJsonAndDeserialize<TIn, TOut>(HttpMethod.Put, route, input));
+        }
+
+        /// <summary>DELETEs the route with the input as its JSON body.</summary>
+        protected System.Threading.Tasks.Task<TOut> ExecuteDeleteTaskAsync<TIn, TOut>(string route, TIn input)
+        {
+            return System.Threading.Tasks.Task.FromResult(SendAsJsonAndDeserialize<TIn, TOut>(HttpMethod.Delete, route, input));
+        }
+
         /// <summary>DELETEs the route; the status tells whether it succeeded.</summary>
         protected System.Threading.Tasks.Task<Models.Shared.StatusModel> ExecuteDeleteTaskAsync(string route)
         {

@@ -8,6 +8,11 @@ namespace BRARENEX.Web.Models.Exchange
         public string DisplayName { get; set; }
 
         public string EmailAddress { get; set; }
+
+        /// <summary>A list of recipients of a mail contact (the API's ExchangeRecipientListDto).</summary>
+        public int RecipientId { get; set; }
+
+        public System.Collections.Generic.List<ExchangeRecipientsModel> ExchangeRecipients { get; set; }
     }
 
     /// <summary>The search of an organization's recipients.</summary>
