@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Http;
 using BRARENEX.DAL.Core;
@@ -214,6 +215,51 @@ namespace BRARENEX.Tests
 
                 Assert.True(folders.DeletePublicFolder(new ExchangePublicFolderDeleteDto { PublicFolderId = folder.Id }).Success);
                 Assert.Empty(folders.GetAllExchangePublicFolders(new ExchangePublicFolderSearchDto { OrganizationId = org.Id }).PublicFolders);
+            }
+        }
+    
+
+        /// <summary>The web transport-rule pages (ExchangeTransportRuleController with its client), made in the web domain.</summary>
+        public class TransportRulePage : WebPage
+        {
+            private BRARENEX.Web.Controllers.ExchangeTransportRuleController Controller() => SignedIn(new BRARENEX.Web.Controllers.ExchangeTransportRuleController(), ajax: true);
+
+            /// <summary>Posts the add form with one condition and one action; its answer as JSON.</summary>
+            public string Add(int organizationId, string name)
+            {
+                var form = (BRARENEX.Web.Models.Exchange.ExchangeTransportRuleModel)((System.Web.Mvc.ViewResult)Controller().AddTransportRule(organizationId)).Model;
+                form.OrganizationId = organizationId;
+                form.TransportRuleName = name;
+                form.Conditions.Add(new BRARENEX.Web.Models.Exchange.ExchangeTransRuleConditionsModel { ConditionName = "Sent to", CmdParam = "-SentTo", Value = "a@x.example" });
+                form.Actions.Add(new BRARENEX.Web.Models.Exchange.ExchangeTransRuleActionsModel { ActionName = "Prepend subject", CmdParam = "-PrependSubject", Value = "[x]" });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(((System.Web.Mvc.JsonResult)Controller().AddTransportRule(form)).Data);
+            }
+
+            /// <summary>The list page's rules: "name disabled" each.</summary>
+            public List<string> List(int organizationId) =>
+                ((BRARENEX.Web.Models.Exchange.ExchangeTransportRulesListModel)Controller().ListExchangeTransportRules(new BRARENEX.Web.Models.Exchange.ExchangeTransRuleSearchModel { OrganizationId = organizationId }).Model)
+                    .ExchangeTransportRules.ConvertAll(x => x.TransportRuleName + " " + x.IsDisabled);
+
+            public void DisableAndDelete(int organizationId)
+            {
+                var id = new BRARENEX.Web.Common.ServiceClients.ExchangeTransportRuleServiceClient().GetFilteredList(new BRARENEX.Web.Models.Exchange.ExchangeTransRuleSearchModel { OrganizationId = organizationId })[0].TransportRuleId;
+                Controller().EnableDisableMailFlowRule(id, true);
+                Controller().DeleteExchangeTransportRule(id);
+            }
+        }
+
+        [Fact]
+        public void The_transport_rules_page_adds_a_rule_lists_it_disables_and_deletes_it()
+        {
+            var org = NewOrganization();
+            var page = WebPage.Create<TransportRulePage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.Contains("\"success\":true", page.Add(org.Id, "tag"));
+                Assert.Contains("\"success\":false", page.Add(org.Id, "tag"));
+                Assert.Equal(new List<string> { "tag False" }, page.List(org.Id));
+                page.DisableAndDelete(org.Id);
+                Assert.Empty(page.List(org.Id));
             }
         }
     }

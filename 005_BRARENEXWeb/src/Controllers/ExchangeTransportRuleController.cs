@@ -9,7 +9,7 @@ using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Helpers;
-using BRARENEX.Web.Persistence.ExchangeTransportRuleApi;
+using ExchangeTransRuleDetailsModel = BRARENEX.Web.Models.Exchange.ExchangeTransportRuleModel;
 
 namespace BRARENEX.Web.Controllers
 {

@@ -1,27 +1,22 @@
-using BRARENEX.Web.Common.WebUtilities;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.Exchange;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Each method calls one api/ExchangeTransportRule route for mail-flow rules and adds no logic
-    /// of its own.
+    /// Each method calls one exchange/transport-rules route of the API for mail-flow rules and adds
+    /// no logic of its own.
     /// </summary>
     public class ExchangeTransportRuleServiceClient : ServiceClientBase
     {
-        /// <summary>
-        /// This call has no request body. The false is its only argument, so this overload differs
-        /// from the body-carrying calls.
-        /// </summary>
         public ExchangeTransRuleConditionsListModel GetTransportRuleConditions()
         {
-            return CallApi<ExchangeTransRuleConditionsListModel>("api/ExchangeTransportRule/GetTransportRuleConditions", false);
+            return CallApi<ExchangeTransRuleConditionsListModel>("GET exchange/transport-rules/conditions", null);
         }
 
         public ExchangeTransRuleActionsListModel GetTransportRuleActions()
         {
-            return CallApi<ExchangeTransRuleActionsListModel>("api/ExchangeTransportRule/GetTransportRuleActions", false);
+            return CallApi<ExchangeTransRuleActionsListModel>("GET exchange/transport-rules/actions", null);
         }
 
         /// <summary>
@@ -30,20 +25,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeTransportRuleModel AddExchangeTransRule(ExchangeTransportRuleModel transRuleDetails)
         {
-            return CallApi<ExchangeTransportRuleModel>("api/ExchangeTransportRule/AddExchangeTransRule", transRuleDetails);
+            return CallApi<ExchangeTransportRuleModel>("POST exchange/transport-rules", transRuleDetails);
         }
 
-        /// <summary>
-        /// Unlike the other list calls, this search does not pass the trailing false.
-        /// </summary>
         public ExchangeTransportRulesListModel ListExchangeTransportRules(ExchangeTransRuleSearchModel searchDetail)
         {
-            return CallApi<ExchangeTransportRulesListModel>("api/ExchangeTransportRule/ListExchangeTransportRules", searchDetail);
+            return CallApi<ExchangeTransportRulesListModel>("GET exchange/transport-rules/rules-list", searchDetail);
         }
 
         public StatusModel DeleteExchangeTransportRules(int transportRuleId)
         {
-            return CallApi<StatusModel>("api/ExchangeTransportRule/DeleteExchangeTransportRules", transportRuleId);
+            return CallStatus("DELETE exchange/transport-rules/{0}", null, transportRuleId);
         }
 
         /// <summary>
@@ -52,21 +44,37 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel EnableDisableMailFlowRule(ExchangeTransportRuleModel transRuleDetails)
         {
-            return CallApi<StatusModel>("api/ExchangeTransportRule/EnableDisableMailFlowRule", transRuleDetails);
+            return CallStatus("PUT exchange/transport-rules/{0}", new { RuleState = !transRuleDetails.IsDisabled }, transRuleDetails.TransportRuleId);
         }
 
         public ExchangeTransportRuleModel GetExchangeTransportRuleDetails(int transportRuleId)
         {
-            return CallApi<ExchangeTransportRuleModel>("api/ExchangeTransportRule/GetExchangeTransportRuleDetails", transportRuleId);
+            return CallApi<ExchangeTransportRuleModel>("GET exchange/transport-rules/{0}/rules-details", transportRuleId);
         }
 
-        /// <summary>
-        /// This takes no arguments and passes only false, in the same way as the condition and
-        /// action lookups.
-        /// </summary>
         public ExchangeTransRuleCondDependencyListModel GetAllConditionDependencies()
         {
-            return CallApi<ExchangeTransRuleCondDependencyListModel>("api/ExchangeTransportRule/GetAllConditionDependencies", false);
+            return CallApi<ExchangeTransRuleCondDependencyListModel>("GET exchange/transport-rules/rules-condition-dependencies", null);
         }
+
+        /// <summary>The rule of that id (the rule form's names for the calls above).</summary>
+        public ExchangeTransportRuleModel GetRuleByRuleId(int transportRuleId) => GetExchangeTransportRuleDetails(transportRuleId);
+
+        /// <summary>Adds the rule; answers its id, 0 when the API refuses it. The API changes a rule only by enabling or disabling it.</summary>
+        public int AddEditExchTransRule(ExchangeTransportRuleModel transRuleDetails)
+        {
+            // The API's rule takes no null where the form leaves one (its priority): unset values are not sent.
+            var rule = Newtonsoft.Json.Linq.JObject.FromObject(transRuleDetails, Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore }));
+            var result = transRuleDetails.TransportRuleId > 0 ? null : CallOperation("POST exchange/transport-rules", rule);
+            return result == null || result.OperationFailed() ? 0 : (int?)result.Data?["TransportRuleId"] ?? 0;
+        }
+
+        public System.Collections.Generic.List<ExchangeTransportRuleModel> GetFilteredList(ExchangeTransRuleSearchModel searchDetail) =>
+            ListExchangeTransportRules(searchDetail)?.ExchangeTransportRules ?? new System.Collections.Generic.List<ExchangeTransportRuleModel>();
+
+        public StatusModel DeleteExchTransRule(int transportRuleId) => DeleteExchangeTransportRules(transportRuleId);
+
+        public StatusModel EnableDisableMailFlowRules(int transportRuleId, bool isDisabled) =>
+            EnableDisableMailFlowRule(new ExchangeTransportRuleModel { TransportRuleId = transportRuleId, IsDisabled = isDisabled });
     }
 }

@@ -29,6 +29,9 @@ namespace BRARENEX.Web.Models.Exchange
         /// list it sits in.
         /// </summary>
         public bool IsAdded { get; set; }
+
+        /// <summary>The conditions this one depends on.</summary>
+        public List<ExchangeTransRuleCondDependencyModel> Dependencies { get; set; } = new List<ExchangeTransRuleCondDependencyModel>();
     }
 
     /// <summary>
@@ -79,6 +82,8 @@ namespace BRARENEX.Web.Models.Exchange
         public int TransRulesCondDependenciesId { get; set; }
         public int TransRuleConditionId { get; set; }
         public int DependsOnConditionId { get; set; }
+
+        public string DependencyType { get; set; }
     }
 
     public class ExchangeTransRuleCondDependencyListModel : StatusModel

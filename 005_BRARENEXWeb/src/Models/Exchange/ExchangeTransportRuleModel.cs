@@ -91,5 +91,18 @@ namespace BRARENEX.Web.Models.Exchange
         public List<string> ActionsData { get; set; }
 
         public List<string> ExceptionsData { get; set; }
+
+        /// <summary>The rule's conditions and actions under the names the rule form posts (those of the lists above).</summary>
+        public List<ExchangeTransRuleConditionsModel> Conditions
+        {
+            get { return (TransportRuleConditionsList ?? (TransportRuleConditionsList = new ExchangeTransRuleConditionsListModel())).TransportRuleConditions ?? (TransportRuleConditionsList.TransportRuleConditions = new List<ExchangeTransRuleConditionsModel>()); }
+            set { (TransportRuleConditionsList ?? (TransportRuleConditionsList = new ExchangeTransRuleConditionsListModel())).TransportRuleConditions = value; }
+        }
+
+        public List<ExchangeTransRuleActionsModel> Actions
+        {
+            get { return (TransportRuleActionsList ?? (TransportRuleActionsList = new ExchangeTransRuleActionsListModel())).TransportRuleActions ?? (TransportRuleActionsList.TransportRuleActions = new List<ExchangeTransRuleActionsModel>()); }
+            set { (TransportRuleActionsList ?? (TransportRuleActionsList = new ExchangeTransRuleActionsListModel())).TransportRuleActions = value; }
+        }
     }
 }

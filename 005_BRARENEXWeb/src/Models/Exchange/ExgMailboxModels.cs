@@ -94,6 +94,9 @@ namespace BRARENEX.Web.Models.Exchange
         public string formId { get; set; }
         public bool isMultiSelect { get; set; }
         public bool isShortCust { get; set; }
+        /// <summary>Which recipients a picker looks for, and the choice it sends back (JSON).</summary>
+        public string SearchFlag { get; set; }
+        public string ResultJson { get; set; }
         /// <summary>The recipients found or set.</summary>
         public List<ExchangeRecipientsModel> Recipients { get; set; } = new List<ExchangeRecipientsModel>();
     }
