@@ -2,13 +2,15 @@ using System;
 using System.Collections.Generic;
 
 using System.Linq;
+using BRARENEX.DAL.Core.Base;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.DAL;
 using BRARENEX.DAL.Entities;
 using BRARENEX.DAL.Core;
-using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using static BRARENEX.Workflow.Apis.Transactions.ExchangeLists;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using DynamicExpresso;
 using NLog;
 using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
@@ -18,6 +20,8 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Net.Http;
 using BRARENEX.Provisioning.Endpoints;
 using System.Net.Mail;
+using BRARENEX.Workflow.Apis.Models.Triggers;
+using TriggerValueType = BRARENEX.Workflow.Apis.Models.Triggers.TriggerValueType;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -58,20 +62,103 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var logger = LogManager.GetCurrentClassLogger();
             try
             {
-                var distList = Row(listId);
-                var org = GetOrganizationDetail(distList.OrganizationId);
                 ExchangeDistributionListDto listDet = new ExchangeDistributionListDto();
-                listDet.Id = distList.Id;
-                // Type is always Dynamic here, since this transaction only reads dynamic
-                // lists.
-                listDet.Type = ListTypeConstants.Dynamic;
-                listDet.CreateDateTime = distList.CreatedDate;
-                listDet.DisplayName = distList.DisplayName;
-                listDet.Email = distList.Email;
-                listDet.Organization = new Models.Organization.OrganizationDto { OrganizationId = org.Id, SystemName = org.SystemName, DisplayName = org.DisplayName };
-                return OrganizationDirectory.Ok(listDet);
+
+                using (UnitOfWorkScope scope = new UnitOfWorkScope())
+                {
+                    var repo = scope.Resolve<IResourceRepository<CExchangeDistributionListsResource>>();
+                    // SingleOrDefault throws if more than one current, undeleted row shares the
+                    // id; the catch below then turns that into a null result, so callers must
+                    // handle null as well as an empty DTO.
+                    var distList = repo.GetAll()
+                        .Where(s => s.ResourceID == listId && s.IsCurrent == true && s.IsDeleted == false)
+                        .Select(s => new
+                        {
+                            s.ResourceID,
+                            s.CreationDate,
+                            s.SharedMailBoxName,
+                            s.DistributionListEmail,
+                            s.ResourceParentID,
+                            s.ResourceTypeId,
+                            s.DynamicFilterField,
+                            s.DynamicFilterString,
+                            s.DynamicFilterOperator,
+                            s.IsActive,
+                            s.ExchangeDistributionListsChild.AccountName,
+                            s.ExchangeDistributionListsChild.DisplayName,
+                            s.ExchangeDistributionListsChild.AdDistributionGroupReference,
+                            s.ScheduleTaskResourceReference,
+                            s.ExchangeDistributionListsChild.Email,
+                            s.ExchangeDistributionListsChild.ExchangeServer,
+                            s.ExchangeDistributionListsChild.SamAccountName
+                        }).SingleOrDefault();
+
+                    // When no matching list exists, an empty DTO with default values is returned
+                    // rather than null; null means an exception occurred.
+                    if (distList != null)
+                    {
+
+                        listDet.Id = distList.ResourceID;
+                        // Type is always Dynamic here, since this transaction only reads dynamic
+                        // lists.
+                        listDet.Type = ListTypeConstants.Dynamic;
+                        // Stored creation dates are converted to UTC before formatting, so callers
+                        // always receive UTC text whatever the server's time zone.
+                        listDet.DateCreated = distList.CreationDate.ToUniversalTime().ToString(ProvisioningConstants.DateTimeFormat);
+                        listDet.DisplayName = distList.DisplayName;
+                        listDet.Email = distList.Email;
+                        listDet.SamAccountName = distList.SamAccountName;
+                        listDet.ExchangeServer = distList.ExchangeServer;
+                        listDet.EmailAccountName = distList.AccountName;
+                        listDet.SharedMailBoxName = distList.SharedMailBoxName;
+                        listDet.DynamicFieldName = distList.DynamicFilterField;
+                        listDet.DynamicFieldValue = distList.DynamicFilterString;
+                        // The stored operator is an integer cast to the enum and returned by name;
+                        // a value outside the enum's defined members comes back as its number in
+                        // text.
+                        listDet.DynamicOperator =
+                            ((ExchangeDynamicListRuleOperator) distList.DynamicFilterOperator).ToString();
+
+                        listDet.DistributionListEmail = distList.DistributionListEmail;
+                        listDet.ParentId = distList.ResourceParentID;
+                        listDet.IsActive = distList.IsActive;
+                        listDet.AdGroupId = distList.AdDistributionGroupReference;
+                        // Each related collection is loaded by its own helper call, outside this
+                        // unit-of-work scope's repositories.
+                        listDet.EmailAddresses = DAL.StaticResourceHelper.GetListAddresses(distList.ResourceID);
+                        listDet.AcceptedSenders = DAL.StaticResourceHelper.GetListAcceptedSenders(distList.ResourceID);
+                        listDet.RejectedSenders = DAL.StaticResourceHelper.GetListRejectedSenders(distList.ResourceID);
+                        listDet.SendOnBehalfUsers = DAL.StaticResourceHelper.GetListSendOnBehalf(distList.ResourceID);
+                        listDet.GrantSendAsPermission = DAL.StaticResourceHelper.GetListGrantSendAs(distList.ResourceID);
+
+                        // The schedule is a separate resource linked through
+                        // ScheduleTaskResourceReference; a list with no current schedule row
+                        // simply has no Trigger.
+                        var triggerRepo =
+                            scope.Resolve<IResourceRepository<BRARENEX.DAL.Entities.CScheduleResourceResource>>();
+                        var trigger = triggerRepo.GetAll()
+                            .Where(t => t.ResourceID == distList.ScheduleTaskResourceReference
+                                        && t.IsCurrent == true
+                                        && t.IsDeleted == false).SingleOrDefault();
+                        if (trigger != null)
+                        {
+                            // Schedules are always reported as cron type, with the optional Time
+                            // in UTC.
+                            listDet.Trigger = new WorkflowScheduleTrigger()
+                            {
+                                Expression = trigger.Expression,
+                                ScheduleType = WorkflowScheduleTriggerType.Cron,
+                                Time = trigger.Time == null ? null : trigger.Time.Value.ToUniversalTime().ToString(ProvisioningConstants.DateTimeFormat)
+                            };
+                        }
+                    }
+
+
+                }
+
+                return listDet;
             }
-            catch (Exception ex) when (!(ex is System.Web.Http.HttpResponseException))
+            catch (Exception ex)
             {
                 logger.Error(ex);
                 return null;

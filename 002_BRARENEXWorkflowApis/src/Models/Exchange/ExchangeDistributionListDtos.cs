@@ -34,6 +34,36 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public List<string> MembersValidationResults { get; set; } = new List<string>();
         public List<string> NotFoundMembers { get; set; } = new List<string>();
         public List<string> NotFoundRejectedMembers { get; set; } = new List<string>();
+
+        /// <summary>A dynamic list as the dynamic-list transaction reads it: its account, rule, parent organization, addresses, senders and schedule.</summary>
+        public string DateCreated { get; set; }
+        public string SamAccountName { get; set; }
+        public string ExchangeServer { get; set; }
+        public string EmailAccountName { get; set; }
+        public string SharedMailBoxName { get; set; }
+        public string DynamicFieldName { get; set; }
+        public string DynamicFieldValue { get; set; }
+        public string DynamicOperator { get; set; }
+        public string DistributionListEmail { get; set; }
+        public int ParentId { get; set; }
+        public bool IsActive { get; set; }
+        public string AdGroupId { get; set; }
+        public List<string> EmailAddresses { get; set; }
+        public List<string> AcceptedSenders { get; set; }
+        public List<string> RejectedSenders { get; set; }
+        public List<string> SendOnBehalfUsers { get; set; }
+        public List<string> GrantSendAsPermission { get; set; }
+        public Triggers.WorkflowScheduleTrigger Trigger { get; set; }
+    }
+
+    /// <summary>How a dynamic list's rule compares its field with its value.</summary>
+    public enum ExchangeDynamicListRuleOperator
+    {
+        Equals,
+        NotEquals,
+        StartsWith,
+        EndsWith,
+        Contains
     }
 
     /// <summary>Who holds a right on a list (its administrators: full control).</summary>
