@@ -115,9 +115,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                 // user afterwards.
                                 foreach (var item in UserAppConfigurationLog)
                                 {
-                                    // Each row is fetched again through the tracked set because
-                                    // the list above was read with AsNoTracking, and those
-                                    // instances would not be saved.
+                                    // Each row is fetched again by its id before it is changed
+                                    // and saved.
                                     var record = scope.Repository<UserAppConfiguration>().FirstOrDefault(x => x.Id == item.Id);
                                     record.Status = false;
                                     record.LastChangedDate = DateTimeHelper.SaUtcTimeNow();
