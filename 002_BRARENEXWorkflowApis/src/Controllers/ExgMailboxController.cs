@@ -41,6 +41,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         private readonly IQueuedOperationTransaction _queuedOperationTx;
         private readonly IServerResourcesReportTransaction _serverResourcesReportTransaction;
         private readonly IServersTransaction _serverTransaction;
+        private readonly IExchangePublicFolderTransaction _exgPublicFolderTransaction;
         private readonly IExgConfTransaction _exgConfTransaction;
         private readonly IExchangePstFileTransaction _exgPstFileTransaction;
         private readonly IExchangeUserPhotoTransaction _usrPhoTransaction;
@@ -53,6 +54,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                                     IServerResourcesReportTransaction serverResourceTransaction,
                                     IServersTransaction serversTransaction,
                                     IQueuedOperationTransaction queuedOperationTransaction,
+                                    IExchangePublicFolderTransaction exgPublicFolderTransaction,
                                     IExgConfTransaction exchangeTransaction,
                                     IExchangePstFileTransaction exchangePstFileTransaction,
                                     IExchangeUserPhotoTransaction exchangeUserPhotoTransaction,
@@ -63,6 +65,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             _exgMailboxTransaction = imailboxTransaction;
             _usersPermissions = userPermTransaction;
             _orgTransaction = organizationTransaction;
+            _exgPublicFolderTransaction = exgPublicFolderTransaction;
             _serverResourcesReportTransaction = serverResourceTransaction;
             _serverTransaction = serversTransaction;
             _exgConfTransaction = exchangeTransaction;
