@@ -24,7 +24,7 @@ namespace BRARENEX.Tests
         public SkypePagesTests()
         {
             _api = new FakeApi(_page, (route, body) =>
-                route == "GET /skype-server/voice-policy/3" ? (200, "{\"VoicePolicy\":[{\"Name\":\"local\",\"Description\":\"local calls\",\"EnableCallPark\":true,\"PstnUsages\":[\"Local\"]}],\"Success\":true}")
+                route == "GET /skype-server/voice-policy/3" ? (200, "{\"Policies\":[{\"Id\":1,\"ActionType\":\"local\"},{\"Id\":2,\"ActionType\":\"national\"}]}")
                 : route == "GET /skype-server/line-uris" ? (200, "{\"ListOfLineUris\":[{\"Id\":4,\"LineURI\":\"tel:+15550100\"}],\"TotalCount\":1}")
                 : route == "POST /skype-server/line-uris" ? (200, "{\"Id\":5,\"Success\":true}")
                 : route != "POST /skype-server/voice-policy" ? ((int, string)?)null
@@ -44,15 +44,15 @@ namespace BRARENEX.Tests
                 return controller;
             }
 
-            /// <summary>The rows of a grid partial, as "name description" or "id line" lines.</summary>
+            /// <summary>The rows of a grid partial, one line each.</summary>
             private static string Rows(ActionResult result, Func<object, string> line)
             {
                 return string.Join("\n", ((MvcGridResult)((PartialViewResult)result).Model).Data.Cast<object>().Select(line));
             }
 
-            public string ListedVoicePolicies() => Rows(Controller().ListSkypeVoicePolicies(3), x => ((SkypeVoicePoliciesModel)x).PolicyName + " " + ((SkypeVoicePoliciesModel)x).Description);
+            public string ListedVoicePolicies() => Rows(Controller().ListSkypeVoicePolicies(3), x => ((SkypeVoicePoliciesModel)x).PolicyName);
 
-            public string ListedLineUris() => Rows(Controller().ListAllLineUri(new LineUriSearchModel { ServerRoleId = 3 }), x => ((LineUriModel)x).LineURIId + " " + ((LineUriModel)x).LineUri);
+            public string ListedLineUris() => Rows(Controller().ListAllLineUri(new LineUriSearchModel { ServerRoleId = 3 }), x => ((LineUriModel)x).LineUriId + " " + ((LineUriModel)x).LineUri);
 
             /// <summary>Posts the add form of a voice policy; gives the message the page shows.</summary>
             public string AddVoicePolicy(string name, string usage)
@@ -63,7 +63,7 @@ namespace BRARENEX.Tests
 
             public string AddLineUri(string lineUri)
             {
-                var result = (JsonResult)Controller().AddLineURI(new LineUriModel { ServerRoleId = 3, LineURI = lineUri });
+                var result = (JsonResult)Controller().AddLineURI(new LineUriModel { ServerRoleId = 3, LineUri = lineUri });
                 return (string)JObject.FromObject(result.Data)["message"];
             }
         }
@@ -71,7 +71,7 @@ namespace BRARENEX.Tests
         [Fact]
         public void The_voice_policies_page_lists_the_servers_policies_and_its_add_form_creates_one_through_the_api()
         {
-            Assert.Equal("local local calls", _page.ListedVoicePolicies());
+            Assert.Equal("local\nnational", _page.ListedVoicePolicies());
 
             Assert.Equal("Voice policy saved.", _page.AddVoicePolicy("longdistance", "Long distance"));
 

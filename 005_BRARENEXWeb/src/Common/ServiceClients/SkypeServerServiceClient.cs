@@ -147,7 +147,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to add LineURIS 
         public HttpResponseMessage AddLineURI(LineUriModel input)
         {
-            return HttpRequest.PostAsJsonAsync(UrlConstants.URL_SKYPE_LINEURI_ADD, new { LineURI = input.LineURI, input.ServerRoleId, input.OrganizationId, input.BulkLimit }).Result;
+            return HttpRequest.PostAsJsonAsync(UrlConstants.URL_SKYPE_LINEURI_ADD, new { LineURI = input.LineUri, input.ServerRoleId, input.OrganizationId, input.BulkLimit }).Result;
         }
 
         //Method is used to Get LineURI Detail

@@ -2,15 +2,11 @@ using BRARENEX.Web.Common;
 
 namespace BRARENEX.Web.Models.Skype
 {
-    /// <summary>LineUriModel's captions ("line-uris." captions) and the names the Skype pages give its fields.</summary>
+    /// <summary>LineUriModel's captions ("line-uris." captions) and the fields the Skype pages set.</summary>
     public partial class LineUriModel
     {
-        public int LineUriId { get => LineURIId; set => LineURIId = value; }
-
         /// <summary>The line URI's id as the API names it.</summary>
-        public int Id { get => LineURIId; set => LineURIId = value; }
-
-        public string LineUri { get => LineURI; set => LineURI = value; }
+        public int Id { get => LineUriId; set => LineUriId = value; }
 
         public string ExchangeServerType { get; set; }
 

@@ -8,12 +8,12 @@ namespace BRARENEX.Web.Models.Skype
     public partial class LineUriModel : TemplateModel
     {
         private CaptionDelegate T { get; set; }
-        public int LineURIId { get; set; }        
+        public int LineUriId { get; set; }        
         /// <summary>
         /// Only LineURI is required on binding; the numeric ids default to zero when absent.
         /// </summary>
         [LocalizedRequired("line-uris", "JS2")]
-        public string LineURI { get; set; }
+        public string LineUri { get; set; }
        
         public int BulkLimit { get; set; }
 

@@ -35,8 +35,9 @@ namespace BRARENEX.Web.Models.Skype
         /// </summary>
         [LocalizedRequired("manage-spcp", "name-req")]
         public string Name { get; set; }
-        /// <summary>The name and server role under the names the policy pages read.</summary>
+        /// <summary>The name and server role under the names the policy pages read (ActionType: the name as the API lists it).</summary>
         public string PolicyName { get => Name; set => Name = value; }
+        public string ActionType { get => Name; set => Name = value; }
         public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public List<string> PstnUsages { get; set; } = new List<string>();
 

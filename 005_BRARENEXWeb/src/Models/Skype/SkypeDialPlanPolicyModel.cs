@@ -14,8 +14,9 @@ namespace BRARENEX.Web.Models.Skype
         /// </summary>
         [LocalizedRequired("manage-sdpp", "name-req")]
         public string Name { get; set; }
-        /// <summary>The name under the name the dial-plan pages read; DisplayName as the form shows it.</summary>
+        /// <summary>The name under the names the dial-plan pages read and the API lists it (ActionType); DisplayName as the form shows it.</summary>
         public string PolicyName { get => Name; set => Name = value; }
+        public string ActionType { get => Name; set => Name = value; }
         public string DisplayName { get; set; }
 
         [LocalizedRequired("manage-sdpp", "simpleName-req")]

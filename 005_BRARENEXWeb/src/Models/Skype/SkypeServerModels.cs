@@ -11,6 +11,7 @@ namespace BRARENEX.Web.Models.Skype
         public string AccessProxyFqdn { get; set; }
         public bool Enabled { get; set; }
         public string DisplayName { get => DomainName; set => DomainName = value; }
+        public string ActionType { get => DomainName; set => DomainName = value; }
         public string Domains { get; set; }
     }
 
@@ -26,6 +27,7 @@ namespace BRARENEX.Web.Models.Skype
         public int SkypeServerRoleId { get; set; }
         public int ServerRoleId { get => SkypeServerRoleId; set => SkypeServerRoleId = value; }
         public string Name { get; set; }
+        public string ActionType { get => Name; set => Name = value; }
         public bool PstnCallersBypassLobby { get; set; }
         public string DesignateAsPresenter { get; set; }
         public bool AssignedConferenceTypeByDefault { get; set; }
@@ -128,10 +130,12 @@ namespace BRARENEX.Web.Models.Skype
         public string ProxyFqdn { get; set; }
     }
 
+    /// <summary>A federated domain as the API lists it (its name in ActionType).</summary>
     public class SkypeFederatedDomainsForGridModel
     {
         public int Id { get; set; }
-        public string ActionType { get; set; }
+        public string DomainName { get; set; }
+        public string ActionType { get => DomainName; set => DomainName = value; }
     }
 
     public class SkypeFederatedDomainListModel : StatusModel { }
