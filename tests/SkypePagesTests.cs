@@ -99,4 +99,91 @@ namespace BRARENEX.Tests
             Assert.Equal(3, (int)posted["ServerRoleId"]);
         }
     }
+    /// <summary>
+    /// The web front end's Skype users pages through SkypeUsersController and its
+    /// SkypeUsersServiceClient, against the API's skype/users routes (WebPageHarness).
+    /// </summary>
+    public class SkypeUsersPagesTests : IDisposable
+    {
+        private readonly SkypeUsersPage _page = WebPage.Create<SkypeUsersPage>();
+        private readonly FakeApi _api;
+
+        /// <summary>The API's answers: organization 9's Skype users, the token's user, user creation (409 for a SIP address in use) and a delegate.</summary>
+        public SkypeUsersPagesTests()
+        {
+            _api = new FakeApi(_page, (route, body) =>
+                route == "GET /skype/users" ? (200, "{\"Items\":[{\"Id\":7,\"SipAddress\":\"ann@example.test\",\"DisplayName\":\"Ann\"}],\"TotalItems\":1}")
+                : route == "GET /auth-tokens" ? (200, "{\"UserId\":5,\"Success\":true}")
+                : route == "POST /skype/users/delegate" ? (204, "")
+                : route != "POST /skype/users" ? ((int, string)?)null
+                : (string)JObject.Parse(body)["SipAddress"] == "ann@example.test" ? (409, "{\"Success\":false,\"Message\":\"SIP address in use\"}")
+                : (201, "{\"Id\":8}"));
+        }
+
+        public void Dispose() => _api.Dispose();
+
+        /// <summary>SkypeUsersController's actions in a signed-in session, made in the web domain.</summary>
+        public class SkypeUsersPage : WebPage
+        {
+            private SkypeUsersController Controller()
+            {
+                var controller = SignedIn(new SkypeUsersController());
+                controller.Url = new UrlHelper(controller.ControllerContext.RequestContext, new RouteCollection());
+                return controller;
+            }
+
+            /// <summary>The users the list partial shows, as "id address name" lines.</summary>
+            public string ListedUsers()
+            {
+                var model = (SkypeUsersModel)Controller().ListSkypeUsers(new SkypeUserSearchModel { OrganizationId = 9, Page = 1, RowCount = 50 }).Model;
+                return string.Join("\n", model.PagedList.Select(x => x.UserId + " " + x.SipAddress + " " + x.DisplayName));
+            }
+
+            /// <summary>Posts the add form; gives the error code the page answers.</summary>
+            public string AddUser(string sipAddress)
+            {
+                var result = (JsonResult)Controller().AddSkypeUser(new SkypeUserModel { OrganizationId = 9, SipAddress = sipAddress, UserName = "bob" });
+                return JObject.FromObject(result.Data).ToString(Newtonsoft.Json.Formatting.None);
+            }
+
+            /// <summary>Posts the delegate form; gives the message the delegates page shows next.</summary>
+            public string AddDelegate(string member)
+            {
+                var controller = Controller();
+                controller.TempData = new TempDataDictionary();
+                controller.AddSkypeUserDelegate(member, 7, "delegate");
+                return (string)controller.TempData["manageDelegateDelegateError"];
+            }
+        }
+
+        [Fact]
+        public void The_skype_users_page_lists_the_organizations_users_and_its_add_form_creates_one_through_the_api()
+        {
+            Assert.Equal("7 ann@example.test Ann", _page.ListedUsers());
+
+            Assert.Equal("{\"ErrorCode\":0}", _page.AddUser("bob@example.test"));
+
+            var posted = JObject.Parse(Assert.Single(_api.Bodies("POST")));
+            Assert.Equal("bob@example.test", (string)posted["SipAddress"]);
+            Assert.Equal(9, (int)posted["OrganizationId"]);
+            Assert.Equal(5, (int)posted["CreatedBy"]);
+            Assert.Contains("GET /skype/users?Organization.Id=9 ", _api.Requests);
+        }
+
+        [Fact]
+        public void The_add_form_answers_the_apis_refusal_of_a_sip_address_in_use()
+        {
+            Assert.Equal("{\"ErrorCode\":409}", _page.AddUser("ann@example.test"));
+        }
+
+        [Fact]
+        public void The_delegates_form_adds_the_member_as_the_users_delegate_through_the_api()
+        {
+            Assert.Equal("The change was sent.", _page.AddDelegate("8"));
+
+            var posted = JObject.Parse(_api.Bodies("POST").Last());
+            Assert.Equal(8, (int)posted["SkypeUserId"]);
+            Assert.Equal(7, (int)posted["SkypeUserAssignedId"]);
+        }
+    }
 }

@@ -57,7 +57,7 @@ namespace BRARENEX.Web.Controllers
             SkypeUsersModel SkypeUsersModel = new SkypeUsersModel();
             SkypeUsersModel.OrganizationId = organizationId;
             SkypeUsersModel.Organization = TempData["organizationName"] as string == null ? organizationName : TempData["organizationName"] as string;
-            SkypeUsersModel.OrganizationParentId = (int)TempData["organizationParentId"];
+            SkypeUsersModel.OrganizationParentId = (int?)TempData["organizationParentId"] ?? 0;
             TempData.Keep();
 
             return View("_Index", SkypeUsersModel);

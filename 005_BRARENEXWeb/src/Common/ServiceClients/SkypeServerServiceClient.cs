@@ -1381,6 +1381,15 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public HttpResponseMessage GetServerRelatedTimeZones(int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERTIMEZONES_LIST_GET, serverRoleId);
 
+        /// <summary>The server's policy profiles, each with the users it is given to (the users pages).</summary>
+        public List<SkypePolicyProfileModel> GetSkypePolicyProfiles(int serverRoleId)
+        {
+            var profiles = new ApiResponse<SkypePolicyProfileModel>(Get(UrlConstants.URL_SEARCH_POLICYPROFILE + "?IsPaged=false")).Collection;
+            foreach (var profile in profiles)
+                profile.Users = new ApiResponse<SkypePolicyProfile2UsersModel>(Get(UrlConstants.URL_SKYPE_POLICYPROFILE2USERS_LIST_GET + "/{0}", profile.SkypePolicyProfileId)).Collection;
+            return profiles;
+        }
+
         #endregion
 
     }

@@ -34,6 +34,9 @@ namespace BRARENEX.Web.Models.Shared
         // ... and under the report pages' names
         public string value { get { return Value as string; } set { Value = value; } }
         public string option { get { return Text; } set { Text = value; } }
+        public string DataOptionId { get { return Id; } set { Id = value; } }
+        public string DataOptionName { get { return Name; } set { Name = value; } }
+        public string DataOptionDescription { get { return Text; } set { Text = value; } }
         public string name { get { return Name; } set { Name = value; } }
         // ... and under the Active Directory pages' names
         public string id { get { return Id; } set { Id = value; Value = value; } }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Web.Models.Shared;
 using System.ComponentModel.DataAnnotations;
 using System.Web;
@@ -14,6 +15,11 @@ namespace BRARENEX.Web.Models.Skype
         #region Properties
         
         public int SkypeUserId { get; set; }
+        /// <summary>The user's id under the name the users pages give it, its voice mail and the policies chosen.</summary>
+        public int UserId { get => SkypeUserId; set => SkypeUserId = value; }
+        public bool EnableUserVoicemail { get; set; }
+        public bool EnableExchangeUnifiedMessaging { get; set; }
+        public List<SkypeUserPolicyItemModel> SkypeUserPolicyList { get; set; }
         public string TelephonyOption { get; set; }
         public string DialPlan { get; set; }
         public string VoicePolicy { get; set; }

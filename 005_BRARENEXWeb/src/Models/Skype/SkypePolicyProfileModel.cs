@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Models.Shared;
 using System;
@@ -61,6 +62,9 @@ namespace BRARENEX.Web.Models.Skype
         public string PINPolicy { get; set; }
         public string PresencePolicy { get; set; }
         public string SoftPhoneClientDataPolicy { get; set; }
+        /// <summary>The users the profile is given to, and whether the user a page asks for is one.</summary>
+        public List<SkypePolicyProfile2UsersModel> Users { get; set; }
+        public bool IsUserAssociated { get; set; }
 
         /// <summary>
         /// server role id of a record

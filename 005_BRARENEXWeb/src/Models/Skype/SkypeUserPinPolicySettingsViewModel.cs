@@ -5,6 +5,8 @@ namespace BRARENEX.Web.Models.Skype
     public class SkypeUserPinPolicySettingsViewModel : TemplateModel
     {
         public int SkypeUserId { get; set; }
+        /// <summary>The PIN settings the form posts.</summary>
+        public SkypeUserPinPolicySettingsModel PinPolicy { get; set; }
         public string UserName { get; set; }
         /// <summary>
         /// The PIN travels as a string, so leading zeros survive binding.

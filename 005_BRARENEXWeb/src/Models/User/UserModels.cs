@@ -174,6 +174,9 @@ namespace BRARENEX.Web.Models.User
 
     public class UserDetailsModel : UserModel
     {
+        /// <summary>The login the user signed in with, and whether the user may see the Skype users.</summary>
+        public string UserIdentity { get; set; }
+        public bool HasUserViewFeasibility { get; set; }
         public string PlanDescription { get; set; }
         public string PlanMigrationStatus { get; set; }
         public bool IsSpanish { get; set; }
@@ -207,6 +210,10 @@ namespace BRARENEX.Web.Models.User
     /// <summary>The sorting and page of the organizations list of a user.</summary>
     public class UserMailboxRecipientsModel : PagedDataModel
     {
+        /// <summary>The page asked (from 1), its rows, and the page of recipients listed.</summary>
+        public int Page { get; set; }
+        public int RowCount { get; set; }
+        public Shared.PagedList<UserMailboxRecipientsModel> PagedListMailbox { get; set; }
     }
 
     public class UserNameModel
