@@ -95,7 +95,7 @@ namespace BRARENEX.Tests
             Assert.Equal("Line URI added.", _page.AddLineUri("tel:+15550101"));
 
             var posted = JObject.Parse(Assert.Single(_api.Bodies("POST")));
-            Assert.Equal("tel:+15550101", (string)posted["LineURI"]);
+            Assert.Equal("tel:+15550101", (string)posted["LineUri"]);
             Assert.Equal(3, (int)posted["ServerRoleId"]);
         }
     }

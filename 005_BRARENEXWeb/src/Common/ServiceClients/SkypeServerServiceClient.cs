@@ -147,7 +147,11 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to add LineURIS 
         public HttpResponseMessage AddLineURI(LineUriModel input)
         {
-            return HttpRequest.PostAsJsonAsync(UrlConstants.URL_SKYPE_LINEURI_ADD, new { LineURI = input.LineUri, input.ServerRoleId, input.OrganizationId, input.BulkLimit }).Result;
+            // Posted as the bare model, without the HttpRequestModel wrapper used by the
+            // settings-based calls.
+            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<LineUriModel>(
+                                                       UrlConstants.URL_SKYPE_LINEURI_ADD, input).Result;
+            return response;
         }
 
         //Method is used to Get LineURI Detail
@@ -187,13 +191,20 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to Delete Skype LineURI
         public HttpResponseMessage DeleteLineURI(int lineUriId)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_LINEURI_DELETE, lineUriId)).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                      string.Format(UrlConstants.URL_SKYPE_LINEURI_DELETE, lineUriId)
+                                                      ).Result;
+            return response;
         }
 
         //Method is used to Get Skype Application Service
         public HttpResponseMessage GetSkypeApplicationServices(int serverRoleId)
         {
-            return HttpRequest.GetAsync(string.Format(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET, serverRoleId)).Result;
+            // Lists every application service for the server role.
+            // GetUserAssignedApplicationServices below adds userId to narrow the result to one
+            // user.
+            HttpResponseMessage response = HttpRequest.GetAsync(string.Format(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET, serverRoleId)).Result;
+            return response;
         }
 
         //Method is used to Get Skype Application User Services
@@ -298,14 +309,19 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to Add Skype Federated Domains
         public HttpResponseMessage AddFederatedDomain(SkypeFederatedDomainModel inputModel)
         {
-            return HttpRequest.PostAsJsonAsync(string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_ADD, inputModel.ServerRoleId), inputModel).Result;
+            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<SkypeFederatedDomainModel>
+               (string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_ADD, inputModel.ServerRoleId), inputModel).Result;
+
+            return response;
         }
 
         //Method is used to Delete Skype Federated Domains
         public HttpResponseMessage DeleteFederatedDomain(int serverRoleId, string domainName, string domainType)
         {
-            // The API deletes the domain of that name whatever its type.
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_DELETE, serverRoleId, Uri.EscapeDataString(domainName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                  string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_DELETE, serverRoleId, domainName)).Result;
+
+            return response;
         }
 
         //Method is used to Get Skype User Policies
@@ -648,7 +664,11 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to Delete skype Dial Plan Policies
         public HttpResponseMessage DeleteSkypeDialPlanPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_DAILPLANPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            // The policy is identified by name within the server role, with policyName inserted
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_DAILPLANPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion SkypeDialPlanPolicy
@@ -706,7 +726,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method is used to Delete  Skype Voice Policies
         public HttpResponseMessage DeleteSkypeVoicePolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_VOICEPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_VOICEPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         //Method is used to List Pstn Usage
@@ -851,7 +874,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Pin Policy
         public HttpResponseMessage DeleteSkypePinPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_CLIENTPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_CLIENTPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion PinPolicy
@@ -909,7 +935,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Location Policy
         public HttpResponseMessage DeleteSkypeLocationPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_LOCATIONPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion LocationPolicy
@@ -967,7 +996,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Archiving Policies
         public HttpResponseMessage DeleteSkypeArchivingPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_ARCHIVINGPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion ArchivingPolicy
@@ -1025,7 +1057,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Conferencing Policies
         public HttpResponseMessage DeleteSkypeConferencingPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_CONFERENCINGPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion ConferencingPolicy
@@ -1083,7 +1118,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype External Access Policies
         public HttpResponseMessage DeleteSkypeExternalAccessPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_EXTERNALACCESSPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion ExternalAccessPolicy
@@ -1141,7 +1179,10 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Mobility Policy
         public HttpResponseMessage DeleteSkypeMobilityPolicy(int serverRoleId, string policyName)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_MOBILITYPOLICIES_DELETE, serverRoleId, Uri.EscapeDataString(policyName ?? ""))).Result;
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_MOBILITYPOLICIES_DELETE, serverRoleId, policyName)).Result;
+
+            return response;
         }
 
         #endregion Skype MobilityPolicy
@@ -1199,7 +1240,11 @@ namespace BRARENEX.Web.Common.ServiceClients
         //Method to Delete Skype Meeting Configuration
         public HttpResponseMessage DeleteSkypeMeetingConfiguration(int serverRoleId, string name)
         {
-            return HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_DELETE, serverRoleId, Uri.EscapeDataString(name ?? ""))).Result;
+            // parameter used by the policy deletes.
+            HttpResponseMessage response = HttpRequest.DeleteAsync(
+                                                     string.Format(UrlConstants.URL_SKYPE_MEETINGCONFIGURATION_DELETE, serverRoleId, name)).Result;
+
+            return response;
         }
 
         #endregion
