@@ -71,6 +71,14 @@ namespace BRARENEX.Common.Helpers
             NLog.LogManager.GetLogger(source ?? "BRARENEX").Error(exception, message);
         }
 
+        /// <summary>Logs a step of work on a managed server: its message, then what follows it.</summary>
+        public static void LogActivity(object dto, int serverId, Func<string> message, Func<string> next)
+        {
+            Log.Info("[server " + serverId + "] " + message() + " " + next());
+        }
+
+        public static void LogActivity(object dto, int serverId, Func<string> message, string next) => LogActivity(dto, serverId, message, () => next);
+
         public static void LogException(string message, string source, Exception exception)
         {
             LogError(message, source, exception);
@@ -127,6 +135,12 @@ namespace BRARENEX.Common.Helpers
 
         /// <summary>appSettings "ConditionalApiUserId".</summary>
         public static string ConditionalApiUserId => GetAppSettingValue("ConditionalApiUserId");
+    }
+
+    /// <summary>An object as JSON.</summary>
+    public static class JSONHelper
+    {
+        public static string SerializeObject(object value) => Newtonsoft.Json.JsonConvert.SerializeObject(value);
     }
 
     public enum ErrorCodes
@@ -230,6 +244,17 @@ namespace BRARENEX.Common.Helpers
             if (value != null)
                 cache.Set(key, value, DateTimeOffset.Now.AddSeconds(timeoutSeconds));
             return value;
+        }
+    }
+
+    public static class ApiHelper
+    {
+        /// <summary>The value the process memory cache holds under the key, when it holds one of that type.</summary>
+        public static bool TryGetCachedEntity<T>(string key, out T value)
+        {
+            var cached = System.Runtime.Caching.MemoryCache.Default.Get(key);
+            value = cached is T typed ? typed : default(T);
+            return cached is T;
         }
     }
 
@@ -381,6 +406,18 @@ namespace BRARENEX.Common.Helpers
         {
             var version = ConfigurationManager.AppSettings["ExchangeVersion"];
             return version != null && version.Contains("2010");
+        }
+    }
+
+    public static class FormatHelper
+    {
+        /// <summary>The exception's message followed by those of its inner exceptions.</summary>
+        public static string FormatException(Exception exception)
+        {
+            var text = new StringBuilder(exception.Message);
+            for (var inner = exception.InnerException; inner != null; inner = inner.InnerException)
+                text.Append(" ").Append(inner.Message);
+            return text.ToString();
         }
     }
 

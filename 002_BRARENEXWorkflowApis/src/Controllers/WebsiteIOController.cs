@@ -8,12 +8,10 @@ using System.Text;
 using System.Web.Http;
 using AutoMapper;
 using BRARENEX.Common.FileTransfer;
-using BRARENEX.Workflow.Apis.Attributes.Filters.ValidateRights;
+using BRARENEX.Workflow.Apis.Attributes.Filters;
 using BRARENEX.Workflow.Apis.Constants;
 using BRARENEX.Workflow.Apis.Exceptions;
-using BRARENEX.Workflow.Apis.Models.Download;
 using BRARENEX.Workflow.Apis.Models.IO;
-using BRARENEX.Workflow.Apis.Models.Server;
 using BRARENEX.Workflow.Apis.Models.Website;
 using BRARENEX.Workflow.Apis.Models.WebsiteIO;
 using BRARENEX.Workflow.Apis.Models.WebsiteIO.Responses;
@@ -580,7 +578,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
 
 
-            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths, inputDto.DestinationVirtualPath, serverObj.Id);
+            var basePath = websiteDb.DirectoryPhysicalPath;
+            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationVirtualPath), serverObj.Id);
 
             //##################### END #################
             //#################### USER RIGHTS #################
@@ -1138,7 +1137,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
             }
             
-            uncModel.CopyFilesInUncPath(inputDto.SourceVirtualPaths, inputDto.DestinationFullPath, serverObj.Id);
+            var basePath = websiteDb.DirectoryPhysicalPath;
+            uncModel.CopyFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationFullPath), serverObj.Id);
             //##################### END //#################
             
             return GetSuccessResponse();

@@ -55,7 +55,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public List<SkypeUserModel> GetSkypeUsers(int organizationId, int userId) => ReadList<SkypeUserModel>(Route + "?Organization.Id=" + organizationId);
 
-        public List<SkypeUserModel> GetAllSkypeUsers(UserMailboxRecipientsModel search) => ReadList<SkypeUserModel>(Route + "?Organization.Id=" + search.Value("OrganizationId"));
+        public List<SkypeUserModel> GetAllSkypeUsers(UserMailboxRecipientsModel search) => ReadList<SkypeUserModel>(Route + "?Organization.Id=" + search.OrganizationId);
 
         public SkypeUserModel GetSkypeUser(int skypeUserId) => Read<SkypeUserModel>(Route + "/" + skypeUserId) ?? new SkypeUserModel();
 

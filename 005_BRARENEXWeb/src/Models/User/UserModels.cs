@@ -207,15 +207,6 @@ namespace BRARENEX.Web.Models.User
         public string FullName { get; set; }
     }
 
-    /// <summary>The sorting and page of the organizations list of a user.</summary>
-    public class UserMailboxRecipientsModel : PagedDataModel
-    {
-        /// <summary>The page asked (from 1), its rows, and the page of recipients listed.</summary>
-        public int Page { get; set; }
-        public int RowCount { get; set; }
-        public Shared.PagedList<UserMailboxRecipientsModel> PagedListMailbox { get; set; }
-    }
-
     public class UserNameModel
     {
         public string UsernameFilter { get; set; }
