@@ -17,6 +17,7 @@ namespace BRARENEX.Tests
     {
         private readonly MacAddressPage _page = WebPage.Create<MacAddressPage>();
         private readonly AzureOsTemplatesPage _azurePage = WebPage.Create<AzureOsTemplatesPage>();
+        private readonly VmPage _vmPage = WebPage.Create<VmPage>();
         private readonly FakeApi _api;
 
         public VirtualizationPagesTests()
@@ -26,6 +27,9 @@ namespace BRARENEX.Tests
                 : route == "POST /virtualization/mac-addresses" ? (200, "{\"MacAddressId\":5}")
                 : route == "GET /msazure/os-templates" ? (200, "{\"CloudOsTemplates\":[{\"CloudOsTemplateId\":3,\"DisplayName\":\"Ubuntu 22.04\",\"CloudOsTemplateName\":\"Canonical:ubuntu\"}],\"TotalRecords\":1}")
                 : route == "POST /msazure/os-templates" ? (200, "\"Success\"")
+                : route == "GET /virtualization/os-templates" ? (200, "{\"VmOsTemplates\":[{\"OsTemplateId\":7,\"DisplayName\":\"Server 2019\",\"OsType\":\"Windows\"}]}")
+                : route == "GET /virtualization/virtual-machines" ? (200, "{\"VirtualMachines\":[{\"VirtualMachineId\":9,\"DisplayName\":\"web01\",\"OsTemplate\":\"Server 2019\",\"Cores\":2}],\"TotalRecords\":1}")
+                : route == "POST /virtualization/virtual-machines" ? (JObject.Parse(body)["OsTemplateId"].ToObject<int>() == 7 ? 200 : 400, "{\"VirtualMachineId\":10,\"Message\":\"The OS template is not one of the server role's\"}")
                 : ((int, string)?)null);
         }
 
@@ -89,6 +93,36 @@ namespace BRARENEX.Tests
 
             Assert.Equal(CoreMessages.AlreadyExists, _azurePage.Add("Ubuntu again", "Canonical:ubuntu"));
             Assert.Single(_api.Bodies("POST"));
+        }
+
+        /// <summary>VmController's actions in a signed-in session, made in the web domain.</summary>
+        public class VmPage : WebPage
+        {
+            public string Listed()
+            {
+                var model = (VmListModel)SignedIn(new VmController()).ListVms(new VmSearchModel { PageSize = 50, CurrentPage = 1 }).Model;
+                return string.Join("\n", model.Items.Select(x => x.DisplayName + " " + x.OperatingSystem + " " + x.ProcessorCount));
+            }
+
+            /// <summary>Posts the add form; gives the result the page is answered.</summary>
+            public string Add(int osTemplateId)
+            {
+                var result = (System.Web.Mvc.JsonResult)SignedIn(new VmController()).CreateVm(new VmModel { DisplayName = "web02", ServerRoleId = 3, OsTemplateId = osTemplateId, ProcessorCount = 2, RamSize = 2048, Hdd = 40, AdminPassword = " pw " });
+                return (string)JObject.FromObject(result.Data)["Result"];
+            }
+        }
+
+        [Fact]
+        public void The_virtual_machines_page_lists_the_machines_and_adds_one_but_not_one_of_a_template_the_role_lacks()
+        {
+            Assert.Equal("web01 Windows 2", _vmPage.Listed());
+
+            Assert.Equal("Success", _vmPage.Add(7));
+            var sent = JObject.Parse(Assert.Single(_api.Bodies("POST")));
+            Assert.Equal(2048, (int)sent["Ram"]);
+            Assert.Equal("pw", (string)sent["OsAdminPassword"]);
+
+            Assert.Equal("ValidationError", _vmPage.Add(8));
         }
 }
 }

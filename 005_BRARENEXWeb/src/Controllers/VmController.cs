@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using BRARENEX.Common.Helpers;
 using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Attributes.CustomAttributes;
 using BRARENEX.Web.Common.Constants;
@@ -857,7 +858,7 @@ namespace BRARENEX.Web.Controllers
             var chartArea = WidgetConstants.VmHDDUsageReportId;
             int height = panelConfigurationServiceClient.GetHeightOfChart(heightFromSession, widthFromSession, chartArea);
             var searchModel = GetVmResourceStatsSearchModel(usageDate);
-            searchModel.StatsTypes = ResourceStatsType.ReadRate.ToId() + Constants.ApplicationConstants.CommaSeparator + ResourceStatsType.WriteRate.ToId() + Constants.ApplicationConstants.CommaSeparator + ResourceStatsType.IoRate.ToId();
+            searchModel.StatsTypes = ResourceStatsType.ReadRate.ToId() + ApplicationConstants.CommaSeparator + ResourceStatsType.WriteRate.ToId() + ApplicationConstants.CommaSeparator + ResourceStatsType.IoRate.ToId();
             //vm
             searchModel.IsForHostMachine = false;
             searchModel.VirtualMachineId = virtualMachineId;
@@ -878,7 +879,7 @@ namespace BRARENEX.Web.Controllers
             var chartArea = WidgetConstants.VmHDDUsageReportId;
             int height = panelConfigurationServiceClient.GetHeightOfChart(heightFromSession, widthFromSession, chartArea);
             var searchModel = GetVmResourceStatsSearchModel(DateTime.Now.AddDays(-WidgetConstants.VmTabDate));
-            searchModel.StatsTypes = ResourceStatsType.ReadRate.ToId() + Constants.ApplicationConstants.CommaSeparator + ResourceStatsType.WriteRate.ToId() + Constants.ApplicationConstants.CommaSeparator + ResourceStatsType.IoRate.ToId();
+            searchModel.StatsTypes = ResourceStatsType.ReadRate.ToId() + ApplicationConstants.CommaSeparator + ResourceStatsType.WriteRate.ToId() + ApplicationConstants.CommaSeparator + ResourceStatsType.IoRate.ToId();
             //vm 
             searchModel.IsForHostMachine = false;
             searchModel.VirtualMachineId = virtualMachineId;

@@ -19,6 +19,8 @@ namespace BRARENEX.Web.Models.Virtualization
 			set;
 		}
 
+		public string RetrievedPassword { get; set; }
+
 		public string FileContents
 		{
 			get;

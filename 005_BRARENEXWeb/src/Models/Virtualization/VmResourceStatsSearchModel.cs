@@ -17,5 +17,19 @@ namespace BRARENEX.Web.Models.Virtualization
         public DateTime UsageDate { get; set; }
 
         public int OwnerId { get; set; }
+
+        public int StatsType { get; set; }
+
+        public string StatsTypes { get; set; }
+
+        public string GraphInterval { get; set; }
+
+        public DateTime StartDate { get; set; }
+
+        public DateTime EndDate { get; set; }
+
+        public bool IsForHostMachine { get; set; }
+
+        public System.Collections.Generic.List<Availablity.ProvisionedResourceModel> Items { get; set; } = new System.Collections.Generic.List<Availablity.ProvisionedResourceModel>();
     }
 }
