@@ -45,8 +45,6 @@ namespace BRARENEX.Web.Common.Constants
 
 namespace BRARENEX.Web.Common.Enums
 {
-    public enum OperationResult { Success, ValidationError, Failure }
-
     public enum DisplayModes { Grid, List }
 
     public enum KeyValuesPairType { SshKey = 1, VLan = 2 }

@@ -147,10 +147,12 @@ namespace BRARENEX.Web.Models.Virtualization
         public int DiskSpaceSize { get; set; }
     }
 
+    public enum OperationResult { Success, ValidationError, Failure }
+
     /// <summary>What a machine's operation answered.</summary>
     public class OperationResponse
     {
-        public BRARENEX.Web.Common.Enums.OperationResult Result { get; set; }
+        public OperationResult Result { get; set; }
         public string Message { get; set; }
         public bool IsRedirect { get; set; }
         public string RedirectUrl { get; set; }
