@@ -142,7 +142,7 @@ namespace BRARENEX.Tests
         {
             DatabaseSchema.EnsureCreated();
             var serverId = new Random().Next(100000, 900000);
-            var network = "10.17." + new Random().Next(0, 255) + ".";
+            var unique = Guid.NewGuid().ToByteArray(); var network = "10." + (20 + unique[0] % 230) + "." + unique[1] + ".";
             const string pool = "virtualization/ip-addresses";
             Func<string, string, string> entry = (address, net) => "{\"IpAddress\":\"" + address + "\",\"NetworkAddress\":\"" + net + "\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}";
             var added = Send(HttpMethod.Post, pool, entry(network + "7", network + "0"));
@@ -248,7 +248,7 @@ namespace BRARENEX.Tests
             var again = (int)Body(imported)["VirtualMachineId"];
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Post, "virtualization/virtual-machines/importvm", "{\"VirtualMachineGuid\":\"no-such-guid\",\"ServerRoleId\":" + roleId + "}").StatusCode);
 
-            var network = "10.18." + new Random().Next(0, 255) + ".";
+            var unique = Guid.NewGuid().ToByteArray(); var network = "10." + (20 + unique[0] % 230) + "." + unique[1] + ".";
             Send(HttpMethod.Post, "virtualization/ip-addresses", "{\"IpAddress\":\"" + network + "9\",\"NetworkAddress\":\"" + network + "0\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}");
             var vm = "virtualization/virtual-machines/" + again;
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/ip-addresses", "{\"IpAddresses\":[{\"IpAddress\":\"" + network + "9\"}]}").StatusCode);
@@ -268,6 +268,16 @@ namespace BRARENEX.Tests
             Assert.Empty(Body(signedIn)["Subscriptions"]);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "msazure/details", "{\"UserName\":\"ops@example.test\"}").StatusCode);
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Get, "msazure/regions").StatusCode);
+        }
+
+        [Fact]
+        public void An_amazon_account_signs_in_through_the_cloud_agent_and_one_without_its_secret_is_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            var signedIn = Send(HttpMethod.Post, "amazon/details", "{\"AccessKeyId\":\"AKIA-NONE\",\"SecretAccessKey\":\"secret\"}");
+            Assert.True(signedIn.StatusCode == HttpStatusCode.OK, signedIn.Content.ReadAsStringAsync().Result);
+            Assert.Empty(Body(signedIn)["Regions"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "amazon/details", "{\"AccessKeyId\":\"AKIA-NONE\"}").StatusCode);
         }
 }
 }

@@ -14,5 +14,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="input"></param>
         /// <returns></returns>
         AmazonDetailsDto GetAmazonSettings(AmazonDto input);
+
+        AmazonDetailsDto GetAmazonSettings(int apiUserId, AmazonDto input);
+
+        Models.Users.UserPermissionResultDto CheckUserPermissions(int? userId, string permissionName);
     }
 }
