@@ -21,5 +21,11 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             return CallStatus("POST settings/virtulization-web-console", new { ConfigurationItems = itemValues.Select(i => new ConfigurationItemInputModel { SystemName = i.Key, Value = i.Value }).ToList() });
         }
+
+        /// <summary>The height of a virtual machine chart: the height of the area the page reported, else a plain 300 pixels.</summary>
+        public int GetHeightOfChart(int heightOfDiv, int widthOfDiv, string chartArea) => heightOfDiv > 0 ? heightOfDiv : 300;
+
+        /// <summary>The virtual machine charts show the usage hour by hour.</summary>
+        public string GetResourceGraphInterval() => Enums.ResourceGraphIntervals.HourlyInterval.ToString();
     }
 }
