@@ -104,6 +104,76 @@ namespace BRARENEX.Tests
             }
         }
 
+        [Fact]
+        public void Organization_user_enables_a_skype_user_gives_it_policies_a_pin_and_a_delegate_disables_and_deletes_it_and_a_wrong_sip_domain_is_refused()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            var roleId = RecordedRole();
+            var domain = "sfb" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".example";
+            User admin;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var organizationId = uow.Repository<Organization>().Add(new Organization { SystemName = domain, ServerRoleId = roleId, CreatedDate = DateTime.Now }).Id;
+                uow.Repository<SipDomain>().Add(new SipDomain { OrganizationId = organizationId, Name = domain, ServerRoleId = roleId });
+                admin = uow.Repository<User>().Add(new User { UserName = "sfb-" + domain, Password = "secret", IsHost = true, IsActive = true, CreatedDate = DateTime.Now });
+                uow.Repository<UserOrganizations>().Add(new UserOrganizations { UserId = admin.Id, OrganizationId = organizationId });
+                scope.Complete();
+            }
+            try
+            {
+                var token = (string)ApiCoreTests.SignIn(admin.UserName, "secret")["Token"];
+                var sipDomainId = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.Name == domain).Id;
+                Func<HttpMethod, string, string, HttpResponseMessage> call = (method, path, json) =>
+                {
+                    var request = new HttpRequestMessage(method, path) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
+                    request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(admin.UserName + ":" + token)));
+                    return ApiStartTests.Send(request);
+                };
+                Func<HttpResponseMessage, JObject> read = response =>
+                {
+                    var body = response.Content.ReadAsStringAsync().Result;
+                    Assert.True(body.StartsWith("{"), response.RequestMessage.RequestUri + " " + response.StatusCode + " " + body);
+                    return JObject.Parse(body);
+                };
+                Func<string, string, int> enable = (name, sip) =>
+                {
+                    var made = call(HttpMethod.Post, "skype/users", "{\"SipDomainId\":" + sipDomainId + ",\"SipDomain\":\"" + sip + "\",\"SipAddress\":\"" + name + "@" + domain + "\",\"LocationReference\":{\"Id\":" + roleId + "}}");
+                    Assert.Equal(HttpStatusCode.Created, made.StatusCode);
+                    return (int)read(made)["Id"];
+                };
+                var ann = enable("ann", domain);
+                var bob = enable("bob", domain);
+                var wrong = call(HttpMethod.Post, "skype/users", "{\"SipDomainId\":" + sipDomainId + ",\"SipDomain\":\"other.example\",\"SipAddress\":\"eve@" + domain + "\"}");
+                var policies = call(HttpMethod.Put, "skype/users/" + ann + "/policy-settings", "{\"Policies\":{\"VPId\":3}}");
+                var advanced = call(HttpMethod.Put, "skype/users/" + ann + "/advanced-properties", "{\"SkypeUserId\":" + ann + ",\"VoiceType\":0,\"VoicePolicy\":{\"Id\":3}}");
+                var telephony = call(HttpMethod.Put, "skype/users/" + ann + "/telephony-settings", "{\"VoicePolicyDetails\":{\"Id\":4}}");
+                var pin = read(call(HttpMethod.Put, "skype/users/pin-policy", "{\"SkypeUserId\":" + ann + ",\"Pin\":\"2468\"}"));
+                var delegated = call(HttpMethod.Post, "skype/users/delegate", "{\"SkypeUserId\":" + ann + ",\"SkypeUserAssignedId\":" + bob + ",\"IsAccepted\":true}");
+                var forwarding = read(call(HttpMethod.Get, "skype/users/" + ann + "/forwarding", null));
+                var disabled = call(HttpMethod.Put, "skype/users/" + ann + "/status", "{\"Status\":1}");
+                var listed = read(call(HttpMethod.Get, "skype/users?PageNumber=1", null));
+
+                Assert.Equal(HttpStatusCode.BadRequest, wrong.StatusCode);
+                Assert.Equal(HttpStatusCode.NoContent, policies.StatusCode);
+                Assert.Equal(3, (int)read(call(HttpMethod.Get, "skype-server/" + roleId + "/user-policies/" + ann, null))["Policies"]["VPId"]);
+                Assert.Equal(HttpStatusCode.NoContent, advanced.StatusCode);
+                Assert.Equal(HttpStatusCode.NoContent, telephony.StatusCode);
+                Assert.True((bool)pin["HasCustomPin"]);
+                Assert.Equal(HttpStatusCode.NoContent, delegated.StatusCode);
+                Assert.Equal(bob, (int)Assert.Single(forwarding["Delegates"]));
+                Assert.Equal(HttpStatusCode.Created, disabled.StatusCode);
+                Assert.Equal(1, (int)Assert.Single(listed["SkypeUsers"], x => (int)x["Id"] == ann)["State"]);
+                Assert.Equal(4, (int)read(call(HttpMethod.Get, "skype/users/" + ann, null))["AdvancedProperties"]["VoicePolicy"]["Id"]);
+                Assert.Equal(HttpStatusCode.NoContent, call(HttpMethod.Delete, "skype/users/" + ann, null).StatusCode);
+                Assert.Equal(HttpStatusCode.NotFound, call(HttpMethod.Get, "skype/users/" + ann, null).StatusCode);
+            }
+            finally
+            {
+                RemoveRole(roleId);
+            }
+        }
+
         /// <summary>A call of the API as the host.</summary>
         static HttpResponseMessage Call(HttpMethod method, string path, string token, string json = null)
         {

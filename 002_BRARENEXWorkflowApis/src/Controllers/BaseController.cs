@@ -316,8 +316,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
         protected HttpResponseMessage ReplySuccess(object response = null) { return CreateHttpResponse(HttpStatusCode.OK, response); }
         protected HttpResponseMessage GetHttpResponseMessageFromResult(object result) { return HandleResponse(result); }
-        protected HttpResponseMessage SendCreatedResponse(object id, object response) { return CreateHttpResponse(HttpStatusCode.Created, response ?? id); }
+        /// <summary>201 with the response; a message alone (a string) answers the created object's id instead.</summary>
+        protected HttpResponseMessage SendCreatedResponse(object id, object response) { return CreateHttpResponse(HttpStatusCode.Created, response == null || response is string ? id : response); }
         protected HttpResponseMessage SendBadRequestResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
+        /// <summary>400 with the message and, as its errors, each of the items' texts.</summary>
+        protected HttpResponseMessage SendBadRequestResponse<T>(string message, IEnumerable<T> errors) { return CreateStatusResponse(HttpStatusCode.BadRequest, message, errors.Select(e => Newtonsoft.Json.JsonConvert.SerializeObject(e)).ToList()); }
         protected HttpResponseMessage SendNotFoundResponse(string message = null) { return CreateStatusResponse(HttpStatusCode.NotFound, message); }
         protected HttpResponseMessage SendNoContentResponse(string message = null) { return CreateHttpResponse(HttpStatusCode.NoContent); }
         /// <summary>The response a transaction built, answered as it is.</summary>

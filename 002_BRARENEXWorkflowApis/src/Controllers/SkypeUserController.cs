@@ -13,6 +13,7 @@ using BRARENEX.Common.Constants.Enums.Skype;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
+    using Constants = BRARENEX.Common.Constants.Constants;
     [ValidateRights]
     [RoutePrefix("skype/users")]
     public class SkypeUserController : BaseController

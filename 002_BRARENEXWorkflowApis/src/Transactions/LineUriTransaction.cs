@@ -144,5 +144,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public bool CheckIfLineUriAlreadyExistInAssignedUrisList(int lineUriId, int apiUserId) =>
             new UnitOfWork().Repository<LineUri>().Any(x => x.Id == lineUriId && x.AssignedTo != 0);
+
+        public SkypeUserLineUriDto GetSkypeUserLineUri(int lineUriId)
+        {
+            var uri = new UnitOfWork().Repository<LineUri>().FirstOrDefault(x => x.Id == lineUriId);
+            return uri == null ? null : new SkypeUserLineUriDto { Id = uri.Id, Name = uri.LineURI, Available = uri.AssignedTo == 0, SkypeUserId = uri.AssignedTo };
+        }
     }
 }

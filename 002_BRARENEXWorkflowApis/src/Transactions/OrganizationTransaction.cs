@@ -1210,5 +1210,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ExchangeSettings.UpdateOrgMailboxDatabaseName(new OrganizationSearchDto { OrganizationId = organizationId });
 
         #endregion
+
+        public Models.Skype.ReferencePointDto Getlocation(int locationId)
+        {
+            var role = new UnitOfWork().Repository<ServerRole>().FirstOrDefault(x => x.Id == locationId && x.Name == ServerRoleNames.Lync);
+            return role == null ? null : new Models.Skype.ReferencePointDto { Id = role.Id, Name = role.Name };
+        }
     }
 }

@@ -592,5 +592,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return new ServerAddressInformationDto { NetworkAddress = first?.NetworkAddress, SubnetId = first?.CIDRNotation ?? 0 };
             }
         }
+
+        public Api_Pool GetPoolFromPoolId(int poolId)
+        {
+            var sip = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.ServerRoleId == poolId);
+            return sip == null ? null : new Api_Pool { PoolId = poolId, OrganizationId = sip.OrganizationId };
+        }
     }
 }

@@ -241,5 +241,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             SkypeServerCommunication.Check(PolicyProfile2UserExist(policyProfileId, userId)
                 ? SkypeServerCommunication.Shell(() => DeleteSkypePolicyProfiles2User(policyProfileId, userId))
                 : Fail(new StatusDto(), HttpStatusCode.NotFound, "The user does not hold the policy profile"));
+
+        public ISkypeUserTransaction SkypeUsers { get; set; }
+
+        public StatusDto UpdateSkypeUserPolicySettings(int userId, SkypeUserPolicySettingsDto userPolicySettingsDto)
+        {
+            userPolicySettingsDto.SkypeUserId = userId;
+            return SkypeUsers.UpdateSkypeUserPolicySettings(userPolicySettingsDto);
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using BRARENEX.DAL.Core;
@@ -93,5 +95,23 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var domain = AddSipDomain(new SkypeSipDomainDto { OrganizationId = imported.OrganizationId, SipDomain = orgInfo.SIPDomain, ServerRoleId = orgInfo.ServerRoleId, OwnerId = orgInfo.OwnerId }, null);
             return domain.Success ? imported : Fail(imported, domain.HttpStatus, domain.Message);
         }
+
+        public SkypeSipDomainDto GetSipDomain(int sipDomainId)
+        {
+            var sip = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.Id == sipDomainId);
+            return sip == null ? null : new SkypeSipDomainDto { SipDomainId = sip.Id, OrganizationId = sip.OrganizationId, SipDomain = sip.Name, ServerRoleId = sip.ServerRoleId, OwnerId = sip.OwnerId };
+        }
+
+        /// <summary>A registrar pool is the server of a Skype server role: it takes the SIP domains recorded on the role.</summary>
+        public List<Models.Servers.ServerRegistrarPoolDto> GetServerRegistrarPool() => Pools(x => true);
+
+        public List<Models.Servers.ServerRegistrarPoolDto> GetServerRegistrarPool(int organizationId) => Pools(x => x.OrganizationId == organizationId);
+
+        private static List<Models.Servers.ServerRegistrarPoolDto> Pools(Func<SipDomain, bool> which) =>
+            new UnitOfWork().Repository<SipDomain>().ToList().Where(which).GroupBy(x => x.ServerRoleId).Select(g => new Models.Servers.ServerRegistrarPoolDto
+            {
+                ServerPoolId = g.Key,
+                ServerPool = new Models.Servers.ServerPoolDto { Lyncserver = g.Select(x => new Models.Servers.LyncServerSipDto { SipAddress = x.Name }).ToList() }
+            }).ToList();
     }
 }

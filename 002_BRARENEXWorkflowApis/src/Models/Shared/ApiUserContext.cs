@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BRARENEX.Workflow.Apis.Models.Shared
 {
@@ -63,7 +64,7 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         /// <summary>The user's first organization, null when it belongs to none.</summary>
         public int? OrganizationId { get; set; }
 
-        public List<int> OrganizationIdsList { get; set; } = new List<int>();
+        public OrganizationIdList OrganizationIdsList { get; set; } = new OrganizationIdList();
 
         public ApiUserContext User => this;
 
@@ -107,5 +108,29 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
     public class AccessTokenAccounts
     {
         public int? ConditionalApiUserId { get; set; }
+    }
+
+    /// <summary>The ids of a user's organizations; each also reads as an organization (OrganizationId).</summary>
+    public class OrganizationIdList : List<UserOrganizationId>
+    {
+        public static implicit operator OrganizationIdList(List<int> ids)
+        {
+            var list = new OrganizationIdList();
+            list.AddRange(ids.Select(id => (UserOrganizationId)id));
+            return list;
+        }
+    }
+
+    public class UserOrganizationId
+    {
+        public int OrganizationId { get; set; }
+
+        public static implicit operator int(UserOrganizationId organization) => organization.OrganizationId;
+
+        public static implicit operator UserOrganizationId(int id) => new UserOrganizationId { OrganizationId = id };
+
+        public override bool Equals(object obj) => obj is UserOrganizationId other && other.OrganizationId == OrganizationId;
+
+        public override int GetHashCode() => OrganizationId;
     }
 }

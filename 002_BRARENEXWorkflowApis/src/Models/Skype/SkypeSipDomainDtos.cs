@@ -10,6 +10,8 @@ namespace BRARENEX.Workflow.Apis.Models.Skype
         public int OrganizationId { get; set; }
         [Required]
         public string SipDomain { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string SipAddress => SipDomain;
         public int ServerRoleId { get; set; }
         public int OwnerId { get; set; }
     }

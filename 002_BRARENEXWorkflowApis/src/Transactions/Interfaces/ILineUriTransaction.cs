@@ -65,5 +65,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto AssignLineUri2User(int userId, AssignLineUriListDto assignUriDto, int apiUserId);
 
         bool CheckIfLineUriAlreadyExistInAssignedUrisList(int lineUriId, int apiUserId);
+
+        /// <summary>A line URI as a Skype user's: free or assigned to which user; null when unknown.</summary>
+        SkypeUserLineUriDto GetSkypeUserLineUri(int lineUriId);
     }
 }

@@ -244,5 +244,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateResourceSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
         StatusDto UpdateADSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
         OrganizationSyncDto UpdateMailboxDatabaseName(int apiUserId, int organizationId);
+
+        /// <summary>A location of the Skype users: a Skype (Lync) server role, by its id; null when there is none.</summary>
+        Models.Skype.ReferencePointDto Getlocation(int locationId);
     }
 }

@@ -111,5 +111,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The servers that serve the organization's mail (those holding its server role).</summary>
         Models.Servers.Inputs.EssentialsServersDto GetEssentialsServers(Models.Servers.Inputs.EssentialsInput essentialsInput);
+
+        /// <summary>A Skype registrar pool (a Skype server role) and the organization of its first SIP domain; null when no SIP domain is on it.</summary>
+        Models.Servers.Api_Pool GetPoolFromPoolId(int poolId);
     }
 }

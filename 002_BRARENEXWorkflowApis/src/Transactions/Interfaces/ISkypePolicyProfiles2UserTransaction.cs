@@ -36,5 +36,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ItemListDto<ListSkypePolicyProfile2UserDto> ListAllPolicyProfiles2Users(SkypePolicyProfile2UsersSearchDto searchDetails, int apiUserId);
 
         StatusDto DeletePolicyProfile2User(int policyProfileId, int userId, int apiUserId);
+
+        /// <summary>A Skype user's policies (SkypeUserController's form).</summary>
+        StatusDto UpdateSkypeUserPolicySettings(int userId, SkypeUserPolicySettingsDto userPolicySettingsDto);
     }
 }

@@ -27,5 +27,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     
         /// <summary>Records a Skype organization that exists on the server, with its SIP domain (OrganizationsController).</summary>
         ImportSkypeOrganizationDto ImportSkypeOrganization(ImportSkypeOrganizationDto orgInfo, int apiUserId, int serverRoleId);
+
+        /// <summary>A SIP domain by its id (null when unknown), and the registrar pools of the SIP domains (of one organization).</summary>
+        SkypeSipDomainDto GetSipDomain(int sipDomainId);
+        System.Collections.Generic.List<Models.Servers.ServerRegistrarPoolDto> GetServerRegistrarPool();
+        System.Collections.Generic.List<Models.Servers.ServerRegistrarPoolDto> GetServerRegistrarPool(int organizationId);
     }
 }

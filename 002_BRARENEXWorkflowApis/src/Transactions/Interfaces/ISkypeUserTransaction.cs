@@ -78,5 +78,23 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         SkypeUserForwardingSettingsDto AddSkypeUserTeamMember(SkypeUserTeamDto dto);
 
         SkypeUserForwardingSettingsDto RemoveSkypeUserTeamMember(SkypeUserTeamDto dto);
+
+        /// <summary>The forms SkypeUserController calls: the user by its id, and the AD user, pool and SIP domain it is enabled with.</summary>
+        ReferencePointDto GetAdUserDetails(int adUserId);
+        SkypeUserDto AddSkypeUser(SkypeUserDto skypeUserDto, int poolId, SkypeSipDomainDto sip);
+        StatusDto UpdateSkypeUserState(int skypeUserId, int state);
+        StatusDto ChangeSkypeUserPassword(int userId, SkypeUserChangePasswordDto passwordDto);
+        StatusDto UpdateSkypeUserProperties(int userId, SkypeUserGeneralProfileDto profile);
+        StatusDto UpdateSkypeUserTelephonySettings(int userId, SkypeUserTelephonySettingsDto settings);
+        StatusDto UpdateSkypeUserAdvancedSettings(int userId, SkypeUserAdvancedPropertiesDto properties);
+        SkypeUserStatusDto UpdateSkypeUserStatus(int userId, SkypeUserStatusDto userStatusDto);
+        StatusDto UpdateSkypeUserForwardingSettings(int userId, SkypeUserForwardingSettingsDto forwarding);
+        SkypeBulkUsersFeasibilityListDto BulkUsersFeasibility(SkypeBulkUsersFeasibilityDto input);
+        SkypeBulkUsersFeasibilityListDto AddBulkSkypeUsers(SkypeBulkUsersFeasibilityDto input);
+        SkypeUserPinPolicySettingsDto UpdateSkypeUserPinPolicySettings(SkypeUserPinPolicySettingsDto dto);
+        SkypeUserDelegateDto GetUserDelegate(int skypeUserId, int assignedId);
+        SkypeUserDelegateDto GetSkypeUsersTeam(int skypeUserId, int assignedId);
+        SkypeUserForwardingSettingsDto AddSkypeUserTeam(SkypeUserTeamDto dto);
+        SkypeUserForwardingSettingsDto RemoveSkypeUserTeam(SkypeUserTeamDto dto);
     }
 }
