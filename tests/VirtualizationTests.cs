@@ -279,5 +279,20 @@ namespace BRARENEX.Tests
             Assert.Empty(Body(signedIn)["Regions"]);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "amazon/details", "{\"AccessKeyId\":\"AKIA-NONE\"}").StatusCode);
         }
+
+        [Fact]
+        public void A_virtualization_server_is_reached_through_its_agent_and_a_switch_list_without_a_server_refused()
+        {
+            DatabaseSchema.EnsureCreated();
+            int serverId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                serverId = new UnitOfWork().Repository<Server>().Add(new Server { Name = "hv-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.19" }).Id;
+                scope.Complete();
+            }
+            var connected = Send(HttpMethod.Post, "virtualization-server/Connect", "{\"ServerId\":" + serverId + "}");
+            Assert.True(connected.StatusCode == HttpStatusCode.OK, connected.Content.ReadAsStringAsync().Result);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, "virtualization-server/virtual-switches?ServerId=0").StatusCode);
+        }
 }
 }

@@ -611,7 +611,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VirtualSwitchListDto ListVirtualSwitches(
             VirtualizationServerDto serverDto)
         {
-            return null;
+            throw NoOperation(nameof(ListVirtualSwitches));
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public DataStoreListDto ListDataStores(
             VirtualizationServerDto serverDto)
         {
-            return null;
+            throw NoOperation(nameof(ListDataStores));
         }
 
         #region VM Creation Methods
@@ -735,7 +735,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int osTemplateId,
             string vhdPath = "")
         {
-            return null;
+            throw NoOperation(nameof(GetInspectDisk));
         }
 
         /// <summary>

@@ -12,6 +12,13 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         {
         }
 
+        /// <summary>The status as the answer of the controllers that return their transaction's result as it is: its Code as the HTTP status (OK when none), itself as the JSON body.</summary>
+        public static implicit operator System.Net.Http.HttpResponseMessage(StatusDto status) =>
+            new System.Net.Http.HttpResponseMessage(int.TryParse(status?.Code, out var code) ? (HttpStatusCode)code : HttpStatusCode.OK)
+            {
+                Content = status == null ? null : new System.Net.Http.ObjectContent(status.GetType(), status, new System.Net.Http.Formatting.JsonMediaTypeFormatter())
+            };
+
         /// <summary>A status named by its code (Status.SUCCESS is a success).</summary>
         public StatusDto(string status)
         {

@@ -19,5 +19,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto DeleteFailoverClsuter(int failoverCluterId, int deletedBy);
 
         StatusDto ChangeVmNodeManually(ChangeVmServerDto vmSearch);
+
+        FailoverCluterListDto GetAllFailoverCluster(FailoverCluterSearchDto searchDto);
+        FailoverCluterDto GetFailoverServerDeatils(int failoverClusterId);
+        FailoverCluterDto AddFailoverCluster(FailoverCluterDto input);
+        StatusDto DeleteFailoverCluster(int failoverClusterId);
+        StatusDto CheckFailoverConnection(Models.VirtualizationServer.FailoverClusterCredsDto input);
     }
 }
