@@ -174,6 +174,9 @@ namespace BRARENEX.Web.Models.User
 
     public class UserDetailsModel : UserModel
     {
+        /// <summary>The login the user signed in with, and whether the user may see the Skype users.</summary>
+        public string UserIdentity { get; set; }
+        public bool HasUserViewFeasibility { get; set; }
         public string PlanDescription { get; set; }
         public string PlanMigrationStatus { get; set; }
         public bool IsSpanish { get; set; }
