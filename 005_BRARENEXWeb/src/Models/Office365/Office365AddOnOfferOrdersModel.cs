@@ -25,5 +25,7 @@ namespace BRARENEX.Web.Models.Office365
     /// with this batch of Add-on Offer orders.
     /// </summary>
     public String ParentSubscriptionId { get; set; }
+
+    public List<Office365SubscriptionModel> OrganizationAddOns { get; set; }
   }
 }
