@@ -12,8 +12,9 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// </summary>
     public class Office365SubscriptionsServiceClient : ServiceClientBase
     {
+        /// <summary>The organization's subscriptions the search finds (none when the API finds no such organization).</summary>
         public List<Office365SubscriptionModel> FindSubscriptions(Office365SubscriptionSearchModel searchModel) =>
-            CallApi<List<Office365SubscriptionModel>>("GET office365/{0}/subscriptions", new { searchModel.Search, searchModel.IsActive }, searchModel.OrganizationId);
+            AddOns(CallOperation("GET office365/{0}/subscriptions", new { searchModel.Search, searchModel.IsActive }, searchModel.OrganizationId));
 
         /// <summary>The API keeps no route that records subscriptions bought outside the partner centre: none are recorded.</summary>
         public Office365NonCspSubscriptionsModel CreateNonCspSubscriptions(Office365SubscriptionSearchModel searchModel) => new Office365NonCspSubscriptionsModel();
@@ -85,7 +86,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             return result.OperationFailed() ? null : (result.Data as JValue)?.Value as string ?? result.Data?.ToString();
         }
 
-        /// <summary>The add-ons of an answer: a list, or an object holding AddOns.</summary>
+        /// <summary>The subscriptions or add-ons of an answer: a list, or an object holding AddOns; none when it failed.</summary>
         internal static List<Office365SubscriptionModel> AddOns(Models.Common.APIOperationResult result)
         {
             var data = result.OperationFailed() ? null : result.Data as JToken;

@@ -23,10 +23,11 @@ namespace BRARENEX.Web.Common.ServiceClients
             return result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserModel>();
         }
 
-        /// <summary>The users of the search's organization that the search finds.</summary>
+        /// <summary>The users of the search's organization that the search finds (none when the API finds no such organization).</summary>
         public Office365UserSearchModel GetOffice365UserSearchResult(Office365UserSearchModel searchModel)
         {
-            var found = CallApi<Office365UserSearchModel>("GET office365/organizations/{0}/users", new { searchModel.CurrentPage, searchModel.PageSize, searchModel.Search, searchModel.LicenceSku }, searchModel.Office365OrganizationId);
+            var result = CallOperation("GET office365/organizations/{0}/users", new { searchModel.CurrentPage, searchModel.PageSize, searchModel.Search, searchModel.LicenceSku }, searchModel.Office365OrganizationId);
+            var found = (result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserSearchModel>()) ?? new Office365UserSearchModel();
             found.Office365OrganizationId = searchModel.Office365OrganizationId;
             found.SubscriptionUsersFilter = searchModel.SubscriptionUsersFilter;
             return found;
