@@ -27,6 +27,8 @@ namespace BRARENEX.Tests
                 route == "GET /skype-server/voice-policy/3" ? (200, "{\"Policies\":[{\"Id\":1,\"ActionType\":\"local\"},{\"Id\":2,\"ActionType\":\"national\"}]}")
                 : route == "GET /skype-server/line-uris" ? (200, "{\"ListOfLineUris\":[{\"Id\":4,\"LineURI\":\"tel:+15550100\"}],\"TotalCount\":1}")
                 : route == "POST /skype-server/line-uris" ? (200, "{\"Id\":5,\"Success\":true}")
+                : route == "GET /skype-server/3/federated-domains" ? (200, "{\"ListOfDomains\":[{\"Id\":1,\"ActionType\":\"partner.example\"}]}")
+                : route == "POST /skype-server/3/federated-domains" ? (200, "{\"Success\":true}")
                 : route != "POST /skype-server/voice-policy" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["Name"] == "local" ? (400, "{\"Success\":false,\"Message\":\"The policy local exists\"}")
                 : (200, "{\"Success\":true}"));
@@ -61,6 +63,15 @@ namespace BRARENEX.Tests
                 return (string)JObject.FromObject(result.Data)["message"];
             }
 
+            public string ListedFederatedDomains() => Rows(Controller().ListAllSIPFederatedDomains(3), x => ((SkypeFederatedDomainsForGridModel)x).DomainName);
+
+            /// <summary>Posts the add form of a federated domain; gives the JSON the page answers.</summary>
+            public string AddFederatedDomain(string domainName)
+            {
+                var result = (JsonResult)Controller().AddFederatedDomain(new SkypeFederatedDomainModel { ServerRoleId = 3, DomainName = domainName, ProxyFqdn = "sip." + domainName });
+                return new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(result.Data);
+            }
+
             public string AddLineUri(string lineUri)
             {
                 var result = (JsonResult)Controller().AddLineURI(new LineUriModel { ServerRoleId = 3, LineUri = lineUri });
@@ -85,6 +96,15 @@ namespace BRARENEX.Tests
         public void The_add_form_says_so_when_the_api_refuses_a_policy_name_in_use()
         {
             Assert.Equal("Bad Request", _page.AddVoicePolicy("local", "Local"));
+        }
+
+        [Fact]
+        public void The_federated_domains_page_lists_the_domains_and_its_add_form_answers_the_apis_response()
+        {
+            Assert.Equal("partner.example", _page.ListedFederatedDomains());
+
+            Assert.Contains("\"message\":\"The federated domain other.example was added.\"", _page.AddFederatedDomain("other.example"));
+            Assert.Equal("sip.other.example", (string)JObject.Parse(Assert.Single(_api.Bodies("POST")))["ProxyFqdn"]);
         }
 
         [Fact]

@@ -311,7 +311,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             HttpResponseMessage response = HttpRequest.PostAsJsonAsync<SkypeFederatedDomainModel>
                (string.Format(UrlConstants.URL_SKYPE_FEDERATEDDOMAIN_ADD, inputModel.ServerRoleId), inputModel).Result;
-
+            // The page hands the answer on as it is; the request sent is no part of it.
+            response.RequestMessage = null;
             return response;
         }
 
