@@ -69,6 +69,11 @@ namespace BRARENEX.Workflow.Apis.Models.CloudVirtualization
         public string Status { get; set; }
     }
 
+    /// <summary>The Azure settings of a server, organization, subscription and region (IAzureVirtualMachinesTransaction.GetMsAzureSettings).</summary>
+    public class AzureConfigurationDto : StatusDto
+    {
+    }
+
     public class FetchCloudMachinePasswordDto : StatusDto
     {
         public string PrivateKey { get; set; }
