@@ -87,8 +87,17 @@ namespace BRARENEX.Web.Controllers
         {
             if (ModelState.IsValid)
             {
-                var returnedObject = _office365MailContactSerivceClient.AddMailContact(mailContactModel);
-                return RedirectToAction("MailContactDashboard", new { mailContactId = returnedObject.MailContactId });
+                try
+                {
+                    var returnedObject = _office365MailContactSerivceClient.AddMailContact(mailContactModel);
+                    return RedirectToAction("MailContactDashboard", new { mailContactId = returnedObject.MailContactId });
+                }
+                catch (System.Net.Http.HttpRequestException exception)
+                {
+                    // The add form shows the error that it is handed back (TempData["Error"]).
+                    TempData["Error"] = exception.Message;
+                    return RedirectToAction("AddMailContact", new { organizationId = mailContactModel.OrganizationId });
+                }
             }
             return View(mailContactModel);
         }
