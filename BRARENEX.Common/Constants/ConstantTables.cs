@@ -442,6 +442,7 @@ namespace BRARENEX.Common.Constants
     {
         StandardUser,
         User,
+        Administrator,
     }
 
     public enum AccountType
@@ -462,4 +463,49 @@ namespace BRARENEX.Common.Constants
         RoomMailbox,
     }
 
+    // Office 365 tenants (O365OrganizationsController)
+    public enum OrganizationSearchType
+    {
+        All,
+        WithOnlyCredentialsSettings,
+    }
+
+    public enum IntegrationIdentifier
+    {
+        O365SharePoint,
+    }
+
+    public enum GeneralStatus
+    {
+        Inactive,
+        Active,
+    }
+
+    public enum TypeBillingUnit
+    {
+        Month = 1,
+    }
+
+    public enum TypeBillingPeriod
+    {
+        Month = 1,
+        Year = 12,
+    }
+
+    public enum ServerRoleType
+    {
+        O365,
+    }
+
+    public enum GetOrganizationIntegrationUrlRequiredFor
+    {
+        O365PowerShell,
+    }
+
+    /// <summary>The settings of the Office 365 customer notifications (their section and the licence alert's default).</summary>
+    public static class O365EditableSettings
+    {
+        public const string O365Notifications = "O365Notifications";
+        public const string AlertLicenseDefaultDuration = "AlertLicenseDefaultDuration";
+    }
 }

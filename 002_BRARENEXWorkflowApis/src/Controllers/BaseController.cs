@@ -186,6 +186,66 @@ namespace BRARENEX.Workflow.Apis.Controllers
             throw new HttpResponseException(CreateStatusResponse(HttpStatusCode.NotFound, message));
         }
 
+        #region Office 365 (O365OrganizationsController)
+
+        /// <summary>Host and administrators act as themselves, an organization's sub-administrator as a user, any other as a standard user.</summary>
+        protected Common.Constants.AccessMode AccessMode =>
+            IsHost ? Common.Constants.AccessMode.Administrator : IsOrgSubadmin ? Common.Constants.AccessMode.User : Common.Constants.AccessMode.StandardUser;
+
+        /// <summary>The user whose organizations a search lists: none (all of them) for the host.</summary>
+        protected int? GetApiUserIdForSearchCriteria(object search) => IsHost ? (int?)null : ConditionalApiUserId;
+
+        /// <summary>The Office 365 organization when the caller sees it; else 404 is the request's answer.</summary>
+        protected void CanAccessO365Organization(int organizationId)
+        {
+            if (!Transactions.Office365Tenant.Visible(Transactions.OrganizationDirectory.Find(organizationId), IsHost ? 0 : ApiUserId))
+                ThrowEntityNotFoundException(Transactions.Office365Tenant.NotOffice365);
+        }
+
+        /// <summary>Skype Online is the tenant's own: whoever reaches the organization reaches it.</summary>
+        protected void CanAccessO365Skype(int organizationId) => CanAccessO365Organization(organizationId);
+
+        protected void CanAccessO365UserWithRoleConstrainsOnly(int o365UserId)
+        {
+            var user = new UnitOfWork().Repository<O365User>().FirstOrDefault(x => x.Id == o365UserId);
+            if (user == null)
+                ThrowEntityNotFoundException(Transactions.O365UserTransaction.UserNotFound);
+            CanAccessO365Organization(user.OrganizationId);
+        }
+
+        /// <summary>The organization of the subscription; 404 when there is none.</summary>
+        protected int ValidateAndGetOrganizationBySubscription(int subscriptionId)
+        {
+            var subscription = new UnitOfWork().Repository<O365Subscription>().FirstOrDefault(x => x.Id == subscriptionId);
+            if (subscription == null)
+                ThrowEntityNotFoundException(Transactions.Office365BaseTransaction.SubscriptionNotFound);
+            return subscription.OrganizationId;
+        }
+
+        protected void ThrowEntityNotFoundException(Type entity, object key)
+        {
+            ThrowEntityNotFoundException(entity.Name + " not found: " + Newtonsoft.Json.JsonConvert.SerializeObject(key));
+        }
+
+        /// <summary>The tenant's id on the Office 365 service for the integration (its MSOL id, else its name there).</summary>
+        protected Models.Office365.O365IntegrationDetailsDto GetIntegrationDetailsForOrgId(int organizationId, Common.Constants.IntegrationIdentifier integration)
+        {
+            var org = Transactions.OrganizationDirectory.Find(organizationId);
+            return new Models.Office365.O365IntegrationDetailsDto { OrganizationId = organizationId, ExternalOrganizationId = string.IsNullOrEmpty(org?.OrganizationMSOLId) ? org?.SystemName : org.OrganizationMSOLId };
+        }
+
+        public IEmailHelperTransaction EmailHelperTransaction { get; set; }
+
+        /// <summary>Mails the organization's owner the subscription as it was changed (template O365SubscriptionUpdated).</summary>
+        protected void AddUpdateSpecialO365Email(Models.Organization.SubscriptionDto subscription)
+        {
+            var org = Transactions.OrganizationDirectory.Find(subscription.OrganizationId);
+            if (org != null)
+                EmailHelperTransaction?.SendEmail("O365SubscriptionUpdated", org.OwnerId, subscription, org.OwnerId);
+        }
+
+        #endregion
+
         #endregion Common Properties
 
         #region Common Methods

@@ -5,6 +5,8 @@ using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Web.Models.CustomerSettings;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using BRARENEX.Workflow.Apis.Models.Office365;
+using BRARENEX.Workflow.Apis.Models.Shared;
 using LinqToDB;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -147,5 +149,71 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 CertificateFqdns = (x.Fqdns ?? "").Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries)
             }).ToList();
         }
+
+        #region The Office 365 offer catalogue and customers (O365OrganizationsController)
+
+        /// <summary>Each offer of the catalogue as a subscription offer (its SKU is the offer's id).</summary>
+        public List<Office365CustomerOfferModificationDto> GetO365Offers() =>
+            Office365Offers.Load().SelectMany(offer => (offer.Offers ?? new List<Amazon.OffersService.Models.CustomerOfferDetailDto>()).Select(detail => new Office365CustomerOfferModificationDto
+            {
+                SubscriptionDto = new Office365SubscriptionUpgradeOfferDto { ProductId = offer.Products?.ProductId, SkuId = detail.OfferId, OfferName = detail.Name, OfferActive = true }
+            })).ToList();
+
+        public StatusDto AddUpdateO365Offers(Office365OffersDto input)
+        {
+            Office365Offers.Save(input.Offers);
+            return OrganizationDirectory.Ok(new StatusDto());
+        }
+
+        /// <summary>The stored billing rows of the offer: the panel keeps none (an order carries no billing dates).</summary>
+        public List<O365CustomerOfferDetailsDto> GetO365CustomerOfferDetails(int? organizationId, string region, int offerId) => new List<O365CustomerOfferDetailsDto>();
+
+        public StatusDto DeleteO365Offers(string offerId) =>
+            Office365Offers.Remove(offerId) ? OrganizationDirectory.Ok(new StatusDto()) : OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "offer not found");
+
+        /// <summary>The partner's customers: the Office 365 organizations, by company name or search, paged.</summary>
+        public O365CustomerListDto GetO365Customer(bool hasApiUser, string companyName, int currentPage, int pageSize, string search, string authorizedUser, string adminName, string adminLicence)
+        {
+            var customers = new UnitOfWork().Repository<Organization>().Where(x => x.OrganizationType == OrganizationTransaction.Office365).OrderBy(x => x.SystemName).ToList()
+                .Where(x => string.IsNullOrEmpty(companyName) || string.Equals(x.SystemName, companyName, System.StringComparison.OrdinalIgnoreCase))
+                .Where(x => string.IsNullOrEmpty(search) || (x.SystemName + " " + x.DefaultDomain).IndexOf(search, System.StringComparison.OrdinalIgnoreCase) >= 0)
+                .Select(x => new O365CustomerDto { CompanyName = x.SystemName, DefaultDomain = x.DefaultDomain, CustomerMSOLId = x.OrganizationMSOLId, ServerRoleId = x.ServerRoleId, OwnerId = x.OwnerId });
+            return OrganizationDirectory.Ok(new O365CustomerListDto { Customers = (pageSize > 0 ? customers.Skip(pageSize * System.Math.Max(currentPage - 1, 0)).Take(pageSize) : customers).ToList() });
+        }
+
+        /// <summary>Records a tenant that the Office 365 service holds already as an organization of the owner.</summary>
+        public StatusDto ImportO365Customer(O365CustomerDto customerDto, int ownerId)
+        {
+            var rows = new UnitOfWork().Repository<Organization>();
+            if (rows.Any(x => x.SystemName == customerDto.CompanyName))
+            {
+                return SkypeServerCommunication.Check(OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.Conflict, customerDto.CompanyName + " is recorded already"));
+            }
+            var org = new Organization { SystemName = customerDto.CompanyName, DisplayName = customerDto.CompanyName, OrganizationType = OrganizationTransaction.Office365, OwnerId = ownerId, AddedBy = ownerId, ServerRoleId = customerDto.ServerRoleId, DefaultDomain = customerDto.DefaultDomain, OrganizationMSOLId = customerDto.CustomerMSOLId, Provider = "office365", CreatedDate = System.DateTime.UtcNow };
+            try
+            {
+                Office365Tenant.List(null, org, BRARENEX.Common.Provisioning.Dtos.Office365.Office365Kinds.Domain);
+            }
+            catch (System.Exception ex)
+            {
+                return SkypeServerCommunication.Check(OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.BadGateway, ex.Message));
+            }
+            using (var scope = new UnitOfWorkScope())
+            {
+                rows.Add(org);
+                scope.Complete();
+            }
+            return OrganizationDirectory.Ok(new StatusDto());
+        }
+
+        /// <summary>A panel setting by its name (HcConfigurations), else the API's appSetting of that name.</summary>
+        public ConfigurationItemInputDto GetConfigurationItemByCode(string code) => new ConfigurationItemInputDto
+        {
+            SystemName = code,
+            Value = new UnitOfWork().Repository<HcConfigurations>().Where(x => x.SettingName == code && x.OwnerId == 0).Select(x => x.Value).FirstOrDefault()
+                ?? System.Configuration.ConfigurationManager.AppSettings[code]
+        };
+
+        #endregion
     }
 }

@@ -6,6 +6,7 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.Provisioning.Dtos.Office365;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using O365Subscription = BRARENEX.DAL.Entities.O365Subscription;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;

@@ -776,46 +776,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
             });
         }
 
-        public Office365OffersDto GetOffice365Offers(string category, int serverRoleId)
+        /// <summary>The offer catalogue (Office365Offers), of the region given as category.</summary>
+        public Office365OffersDto GetOffice365Offers(string category, int serverRoleId) => Ok(new Office365OffersDto
         {
-            var offers = new UnitOfWork().Repository<Office365Offer>().Where(x => x.ServerRoleId == serverRoleId).ToList()
-                .Where(x => string.IsNullOrEmpty(category) || string.Equals(x.Category, category, StringComparison.OrdinalIgnoreCase));
-            return Ok(new Office365OffersDto
-            {
-                Category = category,
-                ServerRoleId = serverRoleId,
-                Offers = offers.Select(x => new Office365OfferDto { OfferId = x.OfferId, Name = x.Name, Category = x.Category, Price = x.Price, BillingCycle = x.BillingCycle }).ToList()
-            });
-        }
+            Category = category,
+            ServerRoleId = serverRoleId,
+            Offers = Office365Offers.Load().Where(x => string.IsNullOrEmpty(category) || string.Equals(x.Region, category, StringComparison.OrdinalIgnoreCase)).ToList()
+        });
 
-        /// <summary>Adds each offer of the list, or updates it when its OfferId is there already.</summary>
+        /// <summary>Adds each offer of the list to the catalogue, or replaces the one of its region and product.</summary>
         public Office365OfferDto AddUpdateOffice365Offers(Office365OffersDto offersList)
         {
-            var last = new Office365OfferDto();
-            using (var scope = new UnitOfWorkScope())
-            {
-                var rows = new UnitOfWork().Repository<Office365Offer>();
-                foreach (var offer in offersList.Offers ?? new List<Office365OfferDto>())
-                {
-                    var row = rows.FirstOrDefault(x => x.OfferId == offer.OfferId && x.ServerRoleId == offersList.ServerRoleId) ?? new Office365Offer { OfferId = offer.OfferId, ServerRoleId = offersList.ServerRoleId };
-                    row.Name = offer.Name;
-                    row.Category = offer.Category ?? offersList.Category;
-                    row.Price = offer.Price;
-                    row.BillingCycle = offer.BillingCycle;
-                    row.OwnerId = offersList.OwnerId;
-                    if (row.Id == 0)
-                    {
-                        rows.Add(row);
-                    }
-                    else
-                    {
-                        rows.Update(row);
-                    }
-                    last = offer;
-                }
-                scope.Complete();
-            }
-            return Ok(last);
+            Office365Offers.Save(offersList.Offers);
+            return Ok(new Office365OfferDto());
         }
 
         /// <summary>Moves the offers of the category to the next billing cycle (monthly and annual alternate).</summary>
@@ -871,6 +844,47 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public O365ResellerRelationshipUrlDto GetResellerRelationshipUrl(int serverRoleId) =>
             Fail(new O365ResellerRelationshipUrlDto(), HttpStatusCode.BadGateway, NoOffice365Service);
+
+        #endregion
+
+        #region The forms O365OrganizationsController calls
+
+        public O365OrganizationsDto GetAllOrganizationsForO365(int? apiUserId, O365OrganizationSearchDto orgSearch)
+        {
+            var list = List(Office365, orgSearch, apiUserId ?? 0);
+            return Ok(new O365OrganizationsDto { Organizations = list.Organizations.Select(x => ToO365(Find(x.OrganizationId))).ToList(), TotalRecords = list.TotalRecords });
+        }
+
+        /// <summary>Adds the Office 365 organization with its tenant; its id. A refusal is the request's answer.</summary>
+        public int AddOrganizationSetting(OrganizationSettingsDto input) => SkypeServerCommunication.Check(AddOffice365Organization(input, null)).OrganizationId;
+
+        public OrganizationSettingsDto GetOrganizationSettingByOrganizationId(int organizationId, OrganizationSearchType searchType)
+        {
+            var org = (OrganizationSettingsDto)SkypeServerCommunication.Check(GetO365OrganizationDetails(organizationId));
+            return searchType == OrganizationSearchType.WithOnlyCredentialsSettings
+                ? Ok(new OrganizationSettingsDto { OrganizationId = org.OrganizationId, SystemName = org.SystemName, UserName = GetOrganizationData(Find(organizationId).OrganizationData).O365UserName ?? org.UserName })
+                : org;
+        }
+
+        public StatusDto DeleteOrganization(int organizationId) => SkypeServerCommunication.Check(DeleteOffice365Organization(organizationId, 0));
+
+        public StatusDto TransferO365Organization(int organizationId, int oldOwnerId, int newOwnerId, string organizationCode, string newOrganizationCode) =>
+            SkypeServerCommunication.Check(TransferO365Organization(newOwnerId, new O365OrganizationDto { OrganizationId = organizationId, OwnerId = oldOwnerId }));
+
+        public StatusDto AddUpdateCustomerAgreement(int organizationId, CustomerAgreementDto input)
+        {
+            input.OrganizationId = organizationId;
+            return SkypeServerCommunication.Check(UpdateCustomerAgreementInDb(input));
+        }
+
+        public CustomerAgreementDto GetCustomerAgreementByOrganizationId(int organizationId) => GetCustomerAgreement(organizationId);
+
+        /// <summary>Stores the partner sign-in (email and password) of the tenant, so that it can be provisioned.</summary>
+        public StatusDto SetupO365ResellerOrganization(bool isStaging, int organizationId, string organizationCode, string tenantName, string email, string password, object adProperties) =>
+            SkypeServerCommunication.Check(EnableProvisioning(new OrganizationCredentialsDto { OrganizationId = organizationId, UserName = email, Password = password }));
+
+        public List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search) =>
+            List(null, new OrganizationSearchDto { OwnerId = ownerId, SearchTerm = search }, apiUserId).Organizations.ToList();
 
         #endregion
 
@@ -947,7 +961,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         O365OrganizationDto ToO365(Organization org)
         {
             var data = GetOrganizationData(org.OrganizationData);
-            return new O365OrganizationDto
+            return new OrganizationSettingsDto
             {
                 OrganizationId = org.Id,
                 OwnerId = org.OwnerId,

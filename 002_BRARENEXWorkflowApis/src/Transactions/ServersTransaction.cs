@@ -592,5 +592,26 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return new ServerAddressInformationDto { NetworkAddress = first?.NetworkAddress, SubnetId = first?.CIDRNotation ?? 0 };
             }
         }
+
+        #region As O365OrganizationsController calls them
+
+        public ServerRoleDto GetServerRoleById(int serverRoleId) => GetServerRoleBy(serverRoleId);
+
+        /// <summary>The address of the Office 365 service on the server (null when there is no such server).</summary>
+        public string GetMicrosoftOfficeScriptExeUrl(int serverId, int serverRoleId)
+        {
+            var ip = new UnitOfWork().Repository<Server>().Where(x => x.Id == serverId).Select(x => x.Ip).FirstOrDefault();
+            return ip == null ? null : AgentConnection.Address(new BRARENEX.Common.Provisioning.Dtos.ServiceDetailDto { HostName = ip }, "Office365Service").Uri.ToString();
+        }
+
+        /// <summary>The Office 365 service that holds the organization (by its name), as the caller reaches it.</summary>
+        public Models.Office365.O365IntegrationDetailsDto GetO365EnterpriseConfigAccessibleForApiUser(string identity, string organizationCode, GetOrganizationIntegrationUrlRequiredFor requiredFor, ServerRoleType roleType)
+        {
+            var org = new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.SystemName == identity);
+            var setting = org == null ? null : Settings().FirstOrDefault(x => x.ServerRoleId == org.ServerRoleId);
+            return new Models.Office365.O365IntegrationDetailsDto { OrganizationId = org?.Id ?? 0, ExternalOrganizationId = org?.OrganizationMSOLId, InstanceUrl = setting == null ? null : GetMicrosoftOfficeScriptExeUrl(setting.ServerId, setting.ServerRoleId) };
+        }
+
+        #endregion
     }
 }

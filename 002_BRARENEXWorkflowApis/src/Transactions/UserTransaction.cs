@@ -274,6 +274,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public UserDto LoadModelById(int userId) => GetUserDetails(userId);
 
+        public UserDto GetUserByPanelUserId(int panelUserId) => GetUserDetails(panelUserId);
+
         public UserDto GetUserDetails(int userId, bool addRole = false)
         {
             var user = FindUser(userId);

@@ -18,7 +18,9 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
         public string Category { get; set; }
         public int ServerRoleId { get; set; }
         public int OwnerId { get; set; }
-        public List<Office365OfferDto> Offers { get; set; }
+        public List<BRARENEX.Workflow.Amazon.OffersService.Models.CustomerOfferDto> Offers { get; set; }
+        public string OfferArea { get; set; }
+        public string Region { get; set; }
     }
 
     public class Office365PfMailboxSearchDto
@@ -31,6 +33,13 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
     {
         public int ServerRoleId { get; set; }
         public string SearchTerm { get; set; }
+        public string CompanyName { get; set; }
+        public int CurrentPage { get; set; }
+        public int PageSize { get; set; }
+        public string Search { get; set; }
+        public string AuthorizedUser { get; set; }
+        public string AdminName { get; set; }
+        public string AdminLicence { get; set; }
     }
 
     public class O365CustomerDto

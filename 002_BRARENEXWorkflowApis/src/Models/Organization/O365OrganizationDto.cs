@@ -70,6 +70,7 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public bool IsResourceSync { get; set; } = true;  
         public string BillingCycleType { get; set; } 
         public bool AgreementAccepted { get; set; }
+        public Office365.O365SharePointSiteDto Notifications { get; set; }
         public string Flag { get; set; }
         [IgnoreDataMember]
         public string OwnersIds { get; set; }

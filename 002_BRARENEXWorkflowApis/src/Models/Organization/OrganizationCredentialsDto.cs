@@ -14,5 +14,9 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public string UserName { set; get; }
         [Required]
         public string Password { get; set; }
+        public string OrganizationCode { get; set; }
+        public string TenantName { get; set; }
+        public string Email { get; set; }
+        public System.Collections.Generic.Dictionary<string, string> AdProperties { get; set; }
     }
 }

@@ -26,6 +26,11 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         /// <summary>The organization itself, under the name the bulk mailbox job reads (it awaited the lookup as a task).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public OrganizationDto Result => this;
+        /// <summary>SystemName under the name the Office 365 routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Identity => SystemName;
+        public string OrganizationCode { get; set; }
+        public string MicrosoftOnlineServicesId { get; set; }
         public string DisplayName { get; set; }
         public string OrganizationType { get; set; }
         public int OwnerId { get; set; }
@@ -151,7 +156,7 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
     }
 
     /// <summary>A subscription of an Office 365 organization: an order of Quantity seats of the offer (or of an add-on of it).</summary>
-    public class SubscriptionDto : StatusDto
+    public class SubscriptionDto
     {
         public int SubscriptionId { get; set; }
         public int OrganizationId { get; set; }

@@ -5,6 +5,14 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
     /// <summary>One setting of a configuration section, by its system name.</summary>
     public class ConfigurationItemInputDto
     {
+        public ConfigurationItemInputDto() { }
+
+        public ConfigurationItemInputDto(ConfigurationItemInputDto item)
+        {
+            SystemName = item.SystemName;
+            Value = item.Value;
+        }
+
         public string SystemName { get; set; }
 
         public string Value { get; set; }
@@ -16,6 +24,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public int UserId { get; set; }
 
         public List<ConfigurationItemInputDto> ConfigurationItems { get; set; } = new List<ConfigurationItemInputDto>();
+
+        public List<ConfigurationItemInputDto> Values { get => ConfigurationItems; set => ConfigurationItems = value; }
     }
 
     /// <summary>The stored settings of a configuration section.</summary>

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using BRARENEX.Web.Models.CustomerSettings;
+using BRARENEX.Workflow.Apis.Models.Office365;
+using BRARENEX.Workflow.Apis.Models.Shared;
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
     /// <summary>
@@ -32,5 +35,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     
         /// <summary>The certificates of the server roles given.</summary>
         System.Collections.Generic.IEnumerable<BRARENEX.Workflow.Apis.Models.Exchange.CertificateDto> GetCertificates(System.Collections.Generic.List<int> serverRoleIds);
+
+        // The Office 365 offer catalogue and customers, as O365OrganizationsController calls them
+        List<Office365CustomerOfferModificationDto> GetO365Offers();
+        StatusDto AddUpdateO365Offers(Office365OffersDto input);
+        List<O365CustomerOfferDetailsDto> GetO365CustomerOfferDetails(int? organizationId, string region, int offerId);
+        StatusDto DeleteO365Offers(string offerId);
+        O365CustomerListDto GetO365Customer(bool hasApiUser, string companyName, int currentPage, int pageSize, string search, string authorizedUser, string adminName, string adminLicence);
+        StatusDto ImportO365Customer(O365CustomerDto customerDto, int ownerId);
+        ConfigurationItemInputDto GetConfigurationItemByCode(string code);
     }
 }

@@ -1,4 +1,5 @@
 using BRARENEX.Workflow.Apis.Models.MicrosoftAzure;
+using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
@@ -25,5 +26,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Spending is scoped by server role id.
         /// </summary>
         Office365AzureSpendingListDto GetAzureSpendings(int serverRoleId);
+
+        /// <summary>The partner's reseller relationship invitation (as O365OrganizationsController calls it).</summary>
+        O365ResellerRelationshipUrlDto GetMicrosoftO365ResellerRelationshipUrl(string instanceUrl);
     }
 }

@@ -19,5 +19,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// callers.
         /// </summary>
         System.Func<string, bool> LogCallback { get; set; }
+
+        /// <summary>The partner's offer catalogue (as O365OrganizationsController calls it).</summary>
+        System.Collections.Generic.List<BRARENEX.Workflow.Amazon.OffersService.Models.CustomerOfferDto> GetOffice365Offers();
     }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.SharePoint;
@@ -24,5 +27,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         O365SharePointOnlineTenantDetailsDto GetSharePointTenantDetails(int organizationId);
 
         SharePointRoleListDto GetOffice365SharePointSiteRoles(GetO365SharePointSiteRolesDto siteRolesDto);
+
+        // As O365OrganizationsController calls them
+        O365SharePointSiteDto AddSharePointSiteCollection(int organizationId, string systemName, string urlTemplate, string title, string description, string externalOrganizationId, int status);
+        ExchangePfMailboxesDto GetAllExchangeOnlineArchivingMailBoxes(int organizationId);
+        O365SharePointOnlineWebTemplateListDto GetMicrosoftO365SharePointWebTemplate(int organizationId, O365SharePointGetWebTemplateDto webTemplateDto);
+        ActiveSyncPoliciesDto GetSpecificActiveSyncPolicies(string instanceUrl, string microsoftOnlineServicesId, int apiUserId, int organizationId);
+        List<ConfigurationItemInputDto> IsMicrosoftO365CustomerNotificationSettings(string alertDurationSetting, string section);
+        StatusDto SaveMicrosoftO365OrCloudServicesCustomerNotificationSettings(List<ConfigurationItemInputDto> items, string section);
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Office365Skype;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
@@ -38,5 +39,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateFederationSettings(SkypeOnlineFederationSettingsDto settings);
 
         SkypeOnlineFederationSettingsDto GetFederationSettings(int organizationId);
+
+        // As O365OrganizationsController calls them
+        Office365SkypeOrganizationDetailsDto GetOffice365SkypeOrganizationDetails(int organizationId, bool privacy, bool meeting, bool pushNotifications, bool federation = false, bool federationUpdated = false, bool allowedDomains = false, bool blockedDomains = false);
+        StatusDto UpdateOffice365OrganizationPrivacySettings(SkypeOnlinePrivacyConfigDto input);
+        StatusDto UpdateOffice365OrganizationMeetingConfigSettings(SkypeOnlineMeetingConfigDto input);
+        StatusDto UpdateOffice365OrganizationPushNotificationSettings(SkypeOnlinePushNotificationConfigDto input);
+        SkypeOnlineUserPoliciesListDto GetOffice365SkypeUserPolicies(int organizationId, SkypeOnlineUserPolicyDto userPolicy);
+        StatusDto AddAllowedFederatedDomain(int organizationId, List<string> domains);
+        StatusDto AddBlockedFederatedDomain(int organizationId, List<string> domains);
+        StatusDto RemoveAllowedFederatedDomain(int organizationId, List<string> domains);
+        StatusDto RemoveBlockedFederatedDomain(int organizationId, List<string> domains);
+        StatusDto UpdateFederationSettingsForOffice365Organization(SkypeOnlineFederationSettingsDto input);
     }
 }

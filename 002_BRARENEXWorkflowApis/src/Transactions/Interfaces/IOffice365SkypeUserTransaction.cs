@@ -35,5 +35,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Takes the general user DTO as input. The method name is used as it stands.
         /// </summary>
         SkypeOnlineUserDetailsDto GetSkypeUserDetials(O365UserDto user);
+
+        // As O365OrganizationsController calls them
+        SkypeOnlineUserDetailsDto GetOffice365SkypeUserDetails(int organizationId, int o365UserId);
+        StatusDto GetSkypeUserAudioVideoStatus(SkypeOnlineUserAudioVideoSettingsDto userAudioVideoSettingsDto);
+        StatusDto UpdateSkypeUserAudioVideoSettings(SkypeOnlineUserAudioVideoSettingsDto userAudioVideoSettingsDto);
     }
 }

@@ -244,5 +244,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateResourceSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
         StatusDto UpdateADSyncStatus(int apiUserId, int organizationId, ExgUpdateOrganizationADSyncDto input);
         OrganizationSyncDto UpdateMailboxDatabaseName(int apiUserId, int organizationId);
+
+        // The forms O365OrganizationsController calls
+        O365OrganizationsDto GetAllOrganizationsForO365(int? apiUserId, O365OrganizationSearchDto orgSearch);
+        int AddOrganizationSetting(OrganizationSettingsDto input);
+        OrganizationSettingsDto GetOrganizationSettingByOrganizationId(int organizationId, BRARENEX.Common.Constants.OrganizationSearchType searchType);
+        StatusDto DeleteOrganization(int organizationId);
+        StatusDto TransferO365Organization(int organizationId, int oldOwnerId, int newOwnerId, string organizationCode, string newOrganizationCode);
+        StatusDto AddUpdateCustomerAgreement(int organizationId, CustomerAgreementDto input);
+        CustomerAgreementDto GetCustomerAgreementByOrganizationId(int organizationId);
+        StatusDto SetupO365ResellerOrganization(bool isStaging, int organizationId, string organizationCode, string tenantName, string email, string password, object adProperties);
+        List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search);
     }
 }

@@ -111,5 +111,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The servers that serve the organization's mail (those holding its server role).</summary>
         Models.Servers.Inputs.EssentialsServersDto GetEssentialsServers(Models.Servers.Inputs.EssentialsInput essentialsInput);
+
+        // As O365OrganizationsController calls them
+        ServerRoleDto GetServerRoleById(int serverRoleId);
+        string GetMicrosoftOfficeScriptExeUrl(int serverId, int serverRoleId);
+        Models.Office365.O365IntegrationDetailsDto GetO365EnterpriseConfigAccessibleForApiUser(string identity, string organizationCode, BRARENEX.Common.Constants.GetOrganizationIntegrationUrlRequiredFor requiredFor, BRARENEX.Common.Constants.ServerRoleType roleType);
     }
 }

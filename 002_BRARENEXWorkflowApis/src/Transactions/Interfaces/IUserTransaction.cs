@@ -22,6 +22,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The user's details (GetUserDetails), as the queued operations read them.</summary>
         UserDto LoadModelById(int userId);
+        UserDto GetUserByPanelUserId(int panelUserId);
         UserBillingDetailDto GetUserBillingDetails(int userId);
         UsersDto GetAllUsers(UsersSearchDto user);
         StatusDto IsLoginNameAvailable(string userName);

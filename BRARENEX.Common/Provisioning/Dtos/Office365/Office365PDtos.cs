@@ -63,6 +63,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Office365
         public const string MailContact = "MailContact";
         public const string PublicFolder = "PublicFolder";
         public const string SharePointGroup = "SharePointGroup";
+        public const string SharePointSite = "SharePointSite";
         public const string Settings = "Settings";
         public const string Subscription = "Subscription";
     }

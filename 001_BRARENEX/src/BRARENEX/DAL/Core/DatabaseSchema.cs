@@ -94,7 +94,8 @@ namespace BRARENEX.DAL.Core
                 // that servers are recorded with.
                 if (!db.GetTable<ServerRole>().Any())
                     foreach (var role in new[] { Common.Constants.ServerRoleNames.ActiveDirectory, Common.Constants.ServerRoleNames.Exchange, Common.Constants.ServerRoleNames.SharePoint,
-                        Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal })
+                        Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal,
+                        Common.Constants.ServerRoleNames.Office365Exchange })
                         db.Insert(new ServerRole { Name = role });
                 if (!db.GetTable<Binding>().Any(b => b.Name == Common.Constants.ProvisioningServerBindings.Local))
                     db.Insert(new Binding { Name = Common.Constants.ProvisioningServerBindings.Local });

@@ -8,5 +8,12 @@ namespace BRARENEX.DAL.Entities
     public class O365SharePointSite : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public int OwnerId { get; set; }
+        public string Url { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public string Template { get; set; }
+        public int Status { get; set; }
     }
 }
