@@ -1,7 +1,7 @@
 using BRARENEX.Workflow.Apis.Models.MicrosoftAzure;
-using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.Office365;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -27,7 +27,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         Office365AzureSpendingListDto GetAzureSpendings(int serverRoleId);
 
-        /// <summary>The partner's reseller relationship invitation (as O365OrganizationsController calls it).</summary>
+        AzureOsTemplateDetailsDto GetAzureOsTemplateSettings(int serverRoleId, AzureOsTemplateDto input);
+
+        Office365AzureSpendingListDto GetAzureRoleServicePrice(int serverRoleId);
+
         O365ResellerRelationshipUrlDto GetMicrosoftO365ResellerRelationshipUrl(string instanceUrl);
     }
 }
