@@ -214,6 +214,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
             CanAccessO365Organization(user.OrganizationId);
         }
 
+        protected void CanAccessO365Mailbox(int mailboxId)
+        {
+            var mailbox = new UnitOfWork().Repository<O365Mailbox>().FirstOrDefault(x => x.Id == mailboxId);
+            if (mailbox == null)
+                ThrowEntityNotFoundException(Transactions.Office365MailboxTransaction.MailboxNotFound);
+            CanAccessO365Organization(mailbox.OrganizationId);
+        }
+
         /// <summary>The organization of the subscription; 404 when there is none.</summary>
         protected int ValidateAndGetOrganizationBySubscription(int subscriptionId)
         {

@@ -49,6 +49,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             , IServersTransaction serversTransaction
             , IQueuedOperationTransaction queuedOperationTransaction)
         {
+            _mailboxTransaction = imailboxTransaction;
+            _userPermTransaction = userPermTransaction;
+            _organizationTransaction = organizationTransaction;
+            _serverResourceTransaction = serverResourceTransaction;
+            _serversTransaction = serversTransaction;
+            _queuedOperationTransaction = queuedOperationTransaction;
         }
 
         #endregion CONSTRUCTORS [1]
@@ -68,7 +74,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The route name lets other code build links to this action by name. Renaming it
             // breaks those lookups even though the URL stays the same.
-            return null;
+            CanAccessO365Mailbox(exgMailboxId);
+            return RespondWithCode(_mailboxTransaction.GetO365MailboxDetails(exgMailboxId));
         }
 
 
@@ -84,7 +91,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The int:min(1) constraint means a mailbox id of zero or less never matches this
             // route, so such requests do not reach the action.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserStatistics(mailboxId));
         }
 
         /// <summary>
@@ -99,7 +107,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // GET and PUT share this general-properties template. The HTTP verb alone chooses
             // between this read and the update below.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserMailboxGeneralProperties(mailboxId));
         }
 
         /// <summary>
@@ -118,7 +127,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // audit entry is keyed on. Renaming mailboxId here without changing the attribute
             // breaks that link. The empty fourth argument means no value from the input is
             // recorded; compare the async-policy update below.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            input.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateUserMailboxGeneralProperties(input));
         }
 
         /// <summary>
@@ -136,7 +147,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This is a PUT with ValidateModel, so an invalid password body is rejected before the
             // action runs. The Audit attribute records the mailbox id but no input member, which
             // keeps the password out of the audit entry.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            input.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.ChangeUserMailboxPassword(input));
         }
 
         /// <summary>
@@ -151,7 +164,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The empty template binds to the prefix itself, office365/mailboxes. The search
             // criteria come from the query string through FromUri, so a request without parameters
             // still binds a search object.
-            return null;
+            searchDto = searchDto ?? new O365MailboxSearchDto();
+            if (searchDto.OrganizationId > 0)
+                CanAccessO365Organization(searchDto.OrganizationId);
+            else if (!IsHost)
+                return ReplyForbidden();
+            return RespondWithCode(_mailboxTransaction.GetAllO365Mailboxes(searchDto));
         }
 
         #endregion PUBLIC APIs
@@ -174,7 +192,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // POST on archive-mailbox creates the archive. GET on the same path reads it, and
             // status changes go through the separate enable-disable path, so creation and toggling
             // never share a verb.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            arcMbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddArchiveMailbox(arcMbxDet));
         }
 
         /// <summary>
@@ -189,7 +209,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This is the read counterpart of the archive POST above. It has no Audit attribute,
             // like every other GET here, so reads leave no audit entry.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetArchiveMailboxSettings(new GetArchiveMailboxSettingsDto { MailboxId = mailboxId }));
         }
 
         /// <summary>
@@ -207,7 +228,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Enabling and disabling use their own sub-path, so the PUT here cannot clash with the
             // POST that creates the archive.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            arcMbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateArchiveMailboxStatus(arcMbxDet));
         }
 
         /// <summary>
@@ -222,7 +245,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Four verbs share the email-addresses path: GET reads, POST adds, DELETE removes and
             // PUT sets the primary. Changing any one verb shifts which operation a client reaches.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserEmailAddresses(mailboxId));
         }
 
         /// <summary>
@@ -240,7 +264,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // POST adds addresses, while PUT on the same path sets the primary. Swapping the verbs
             // would silently change the meaning of existing client calls.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserEmailAddresses(mbxDet));
         }
 
         /// <summary>
@@ -258,7 +284,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The addresses to delete bind from the query string through FromUri, not from the
             // body, because this is a DELETE. ValidateModel still checks the bound object.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.DeleteUserEmailAddresses(mbxDet));
         }
 
         /// <summary>
@@ -276,7 +304,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // PUT on email-addresses sets the primary and does not replace the list. Adding goes
             // through POST.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.SetPrimaryEmailAddress(mbxDet));
         }
 
         /// <summary>
@@ -291,7 +321,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This GET returns the send-on-behalf list. Add and remove use PUT and DELETE on the
             // same path.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserSendOnBehalfUsers(mailboxId));
         }
 
         /// <summary>
@@ -309,7 +340,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Adding uses PUT with a recipient list body, which is the same DTO shape as removal,
             // so only the verb tells the two apart.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserSendOnBehalfUsers(mbxDet));
         }
 
         /// <summary>
@@ -324,7 +357,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [ValidateModel]
         public HttpResponseMessage RemoveUserSendOnBehalfUsers(int mailboxId, [FromBody] ExchangeRecipientListDto mbxDet)
         {
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserSendOnBehalfUsers(mbxDet));
         }
 
         /// <summary>
@@ -339,7 +374,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The route name lets other code generate links to the advanced properties, so it must
             // stay stable.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserMailboxAdvancedProperties(mailboxId));
         }
 
         /// <summary>
@@ -356,7 +392,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // ValidateModel rejects an invalid body before the action runs. The audit entry is
             // keyed on mailboxId only.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            input.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateUserMailboxAdvancedProperties(input));
         }
 
         /// <summary>
@@ -371,7 +409,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Accepted senders follow the same pattern as send-on-behalf: GET reads, PUT adds and
             // DELETE with a body removes.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserAcceptedSenders(mailboxId));
         }
 
         /// <summary>
@@ -389,7 +428,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Adding uses PUT, not POST, so accepted and rejected senders differ from email
             // addresses, which add through POST.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserAcceptedSenders(mbxDet));
         }
 
         /// <summary>
@@ -407,7 +448,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The recipients to remove come from the DELETE body, so the same body-stripping
             // caveat applies as for send-on-behalf removal.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserAcceptedSenders(mbxDet));
         }
 
         /// <summary>
@@ -422,7 +465,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The rejected-senders endpoints mirror the accepted-senders endpoints in verb and
             // DTO.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserRejectedSenders(mailboxId));
         }
 
         /// <summary>
@@ -440,7 +484,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The same ExchangeRecipientListDto carries the senders to add. Its validation rules
             // apply to every list endpoint in this controller.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserRejectedSenders(mbxDet));
         }
 
         /// <summary>
@@ -457,7 +503,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage RemoveUserRejectedSenders(int mailboxId, [FromBody] ExchangeRecipientListDto mbxDet)
         {
             // The removal list is bound from the body of a DELETE request.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserRejectedSenders(mbxDet));
         }
 
         /// <param name="mailboxId"></param>
@@ -468,7 +516,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetUserFullAccessPermission(int mailboxId)
         {
             // This is a read, so it carries no Audit attribute.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserFullAccessPermission(mailboxId));
         }
 
         /// <summary>
@@ -484,7 +533,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Full-access grants are audited with only the mailbox id, so the granted recipients
             // are not recorded by the attribute itself.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserFullAccessPermission(mbxDet));
         }
 
         /// <summary>
@@ -501,7 +552,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage RemoveUserFullAccessPermission(int mailboxId, [FromBody] ExchangeRecipientListDto mbxDet)
         {
             // The full-access grants to remove are read from the DELETE body.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserFullAccessPermission(mbxDet));
         }
 
         /// <summary>
@@ -518,7 +571,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddUserSendAsPermission(int mailboxId, ExchangeRecipientListDto mbxDet)
         {
             // Send-as grants add through PUT. Their removal shares this path with DELETE.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserSendAsPermission(mbxDet));
         }
 
         /// <summary>
@@ -535,7 +590,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage RemoveUserSendAsPermission(int mailboxId, [FromBody] ExchangeRecipientListDto mbxDet)
         {
             // The send-as entries to remove are bound from the DELETE body.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserSendAsPermission(mbxDet));
         }
 
         /// <summary>
@@ -550,7 +607,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This GET shares its path with the send-as add and remove actions. Only the verb
             // routes to it.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserSendAsPermission(mailboxId));
         }
 
         /// <summary>
@@ -565,7 +623,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // Forwarding has a single PUT for updates and no DELETE, so any clearing of the
             // address has to go through that update body.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetUserForwardingAddress(mailboxId));
         }
 
         /// <summary>
@@ -583,7 +642,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The forwarding settings arrive as one DTO, and ValidateModel checks it as a whole
             // before the action runs.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxDet.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateUserForwardingAddress(mbxDet));
         }
 
         /// <summary>
@@ -597,7 +658,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAllListsOfUserMailbox(int mailboxId)
         {
             // Memberships use the same GET, PUT and DELETE pattern as the other recipient lists.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetAllListsOfUserMailbox(mailboxId));
         }
 
         /// <summary>
@@ -614,7 +676,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddUserMailboxToList(int mailboxId, ExchangeRecipientListDto input)
         {
             // Adding list memberships uses PUT with a recipient list, audited by mailboxId.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            input.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.AddUserMailboxToList(input));
         }
 
         /// <summary>
@@ -631,7 +695,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage RemoveUserMailboxFromList(int mailboxId, [FromBody] ExchangeRecipientListDto input)
         {
             // The lists to leave are bound from the DELETE body.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            input.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.RemoveUserMailboxFromList(input));
         }
 
         #endregion PUBLIC APIs [USER MAILBOX ADVANCED PROPERTIES]
@@ -647,7 +713,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetMailboxLitigationHoldSettings(int mailboxId)
         {
             // Litigation hold settings are read here and updated through PUT on the same path.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            return RespondWithCode(_mailboxTransaction.GetMailboxLitigationHoldSettings(mailboxId));
         }
 
         /// <summary>
@@ -665,7 +732,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The update is audited by mailboxId only, so the new hold values are not named in the
             // attribute.
-            return null;
+            CanAccessO365Mailbox(mailboxId);
+            mbxLitigationHoldSettingsDto.MailboxId = mailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateMailboxLitigationHoldSettings(mbxLitigationHoldSettingsDto));
         }
         #endregion PUBLIC APIs [LITIGATION HOLD]
         #region GET ASYNCPOLICY
@@ -686,7 +755,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // the action. The fourth Audit argument names input.ActiveSyncMailboxPolicy, so the
             // chosen policy is recorded along with exgMailboxId, and renaming that property or the
             // parameter breaks the reference.
-            return null;
+            CanAccessO365Mailbox(exgMailboxId);
+            input.MailboxId = exgMailboxId;
+            return RespondWithCode(_mailboxTransaction.UpdateO365MailboxASyncPolicy(input));
         }
 
         /// <summary>
@@ -701,7 +772,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // This shares the unconstrained template with the update above. Its route name must
             // stay stable for link generation.
-            return null;
+            CanAccessO365Mailbox(exgMailboxId);
+            return RespondWithCode(_mailboxTransaction.GetO365MailboxASyncPolicy(new GetExgMailboxASyncPolicyDto { MailboxId = exgMailboxId }));
         }
         #endregion
     }

@@ -131,6 +131,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 var license = Office365Tenant.Item(org, Office365Kinds.License, row.UserName, new Dictionary<string, string> { ["Sku"] = sku });
                 SkypeServerCommunication.Check(Office365Tenant.Run(Endpoints, org, new StatusDto(), o => assign ? o.AssignLicense(license) : o.RemoveLicense(license)));
+                if (assign && sku.StartsWith("Exchange"))
+                {
+                    Office365MailboxTransaction.Ensure(Endpoints, org, row);
+                }
             }
             return Ok(new StatusDto());
         }
@@ -139,8 +143,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var (row, org) = Find365User(o365UserId);
             SkypeServerCommunication.Check(Office365Tenant.Run(Endpoints, org, new StatusDto(), o => o.RemoveObject(Office365Tenant.Item(org, Kind, row.UserName))));
+            var mailboxes = new UnitOfWork().Repository<O365Mailbox>();
+            foreach (var mailbox in mailboxes.Where(x => x.O365UserId == row.Id).ToList())
+            {
+                Office365Tenant.Run(Endpoints, org, new StatusDto(), o => o.RemoveObject(Office365Tenant.Item(org, Office365Kinds.Mailbox, mailbox.EmailAddress)));
+            }
             using (var scope = new UnitOfWorkScope())
             {
+                mailboxes.Where(x => x.O365UserId == row.Id).ToList().ForEach(mailboxes.Delete);
                 new UnitOfWork().Repository<O365User>().Delete(row);
                 scope.Complete();
             }

@@ -73,6 +73,36 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
         public string LicenceSku { get; set; }
     }
 
+    /// <summary>The mailbox of a user of the tenant.</summary>
+    public class O365MailboxDto : StatusDto
+    {
+        public int MailboxId { get; set; }
+        public int OrganizationId { get; set; }
+        public int O365UserId { get; set; }
+        public string EmailAddress { get; set; }
+        public string DisplayName { get; set; }
+    }
+
+    public class O365MailboxesDto : StatusDto
+    {
+        public List<O365MailboxDto> Mailboxes { get; set; }
+        public int TotalRecords { get; set; }
+    }
+
+    public class O365MailboxSearchDto
+    {
+        public int OrganizationId { get; set; }
+        public string SearchTerm { get; set; }
+    }
+
+    public class O365MailboxStatsDto : StatusDto
+    {
+        public int MailboxId { get; set; }
+        public int MailboxSize { get; set; }
+        public string IssueWarningQuota { get; set; }
+        public string ProhibitSendQuota { get; set; }
+    }
+
     public class O365UserListDto : StatusDto
     {
         public List<O365UserDto> Users { get; set; }

@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class O365Mailbox : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int OrganizationId { get; set; }
+        public int O365UserId { get; set; }
+        public string EmailAddress { get; set; }
+        public string DisplayName { get; set; }
     }
 }
