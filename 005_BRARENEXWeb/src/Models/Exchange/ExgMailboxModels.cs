@@ -96,6 +96,10 @@ namespace BRARENEX.Web.Models.Exchange
         public bool isShortCust { get; set; }
         /// <summary>The recipients found or set.</summary>
         public List<ExchangeRecipientsModel> Recipients { get; set; } = new List<ExchangeRecipientsModel>();
+        /// <summary>The page asked (from 1), its rows, and the page of recipients listed (the Skype users pages).</summary>
+        public int Page { get; set; }
+        public int RowCount { get; set; }
+        public Shared.PagedList<UserMailboxRecipientsModel> PagedListMailbox { get; set; }
     }
 
     public class RetrieveFilter
