@@ -644,7 +644,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private DomainRegistrationBase RegistrantsRegistrar(DomainRegistrants registrant)
         {
-            return Transactions.DomainRegistrantsTransaction.RegistrarOf(registrant, _logger);
+            return global::BRARENEX.Workflow.Apis.Transactions.DomainRegistrantsTransaction.RegistrarOf(registrant, _logger);
         }
 
         /// <summary>Runs a change at the registrar of the registration and records it; null when there is no registration.</summary>

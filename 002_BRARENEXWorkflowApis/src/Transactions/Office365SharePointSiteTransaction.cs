@@ -34,7 +34,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private static O365SharePointSiteDto ToDto(O365SharePointSite row) => new O365SharePointSiteDto
         {
-            SharePointSiteId = row.Id, OrganizationId = row.OrganizationId, Url = row.Url, Title = row.Title, Description = row.Description, Template = row.Template, Status = row.Status
+            SharePointSiteId = row.Id, OrganizationId = row.OrganizationId, OwnerApiUserId = row.OwnerId, Url = row.Url, Title = row.Title, Description = row.Description, Template = row.Template, Status = row.Status
         };
 
         /// <summary>Adds the site collection (its URL the template filled with the organization's name) to the tenant and records it.</summary>
@@ -54,6 +54,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 scope.Complete();
                 return Ok(ToDto(row));
             }
+        }
+
+        /// <summary>The site collection; null when there is none.</summary>
+        public O365SharePointSiteDto GetById(int siteId)
+        {
+            var row = new UnitOfWork().Repository<O365SharePointSite>().FirstOrDefault(x => x.Id == siteId);
+            return row == null ? null : ToDto(row);
         }
 
         public ExchangePfMailboxesDto GetAllExchangeOnlineArchivingMailBoxes(int organizationId) =>

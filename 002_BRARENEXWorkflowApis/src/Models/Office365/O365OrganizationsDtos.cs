@@ -7,6 +7,7 @@ using System.ComponentModel.DataAnnotations;
 using BRARENEX.Workflow.Amazon.OffersService.Models;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Models.SharePoint;
 
 namespace BRARENEX.Workflow.Apis.Models.Office365
 {
@@ -193,11 +194,44 @@ namespace BRARENEX.Workflow.Apis.Models.Office365
     {
         public int SharePointSiteId { get; set; }
         public int OrganizationId { get; set; }
+        public int OwnerApiUserId { get; set; }
         public string Url { get; set; }
         public string Title { get; set; }
         public string Description { get; set; }
         public string Template { get; set; }
         public int Status { get; set; }
+    }
+
+    /// <summary>A group of a site collection, with the roles or users a change names.</summary>
+    public class Office365SharePointGroupDto : StatusDto
+    {
+        public int SharePointSiteId { get; set; }
+        [Required]
+        public string GroupName { get; set; }
+        public SharePointRoleListDto Roles { get; set; }
+        public List<string> Users { get; set; }
+    }
+
+    public class Office365SharePointGroupDeleteDto
+    {
+        public int SharePointSiteId { get; set; }
+        public string GroupName { get; set; }
+    }
+
+    public class Office365SharePointGroupListDto : StatusDto
+    {
+        public List<string> Groups { get; set; }
+    }
+
+    public class Office365SharePointUserListDto : StatusDto
+    {
+        public List<string> Users { get; set; }
+    }
+
+    /// <summary>The rights a user holds on a feature of an organization.</summary>
+    public class O365FeaturePermissionsDto
+    {
+        public List<BRARENEX.Common.Constants.Common.FeaturePermissionAccesLevel> UserRightsList { get; set; }
     }
 
     public class O365SharePointSiteSearchDto

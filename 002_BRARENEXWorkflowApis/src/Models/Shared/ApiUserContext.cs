@@ -11,6 +11,11 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
     {
         public int UserId { get; set; }
 
+        /// <summary>Whether the user is the one of that id (the SharePoint group routes compare the caller with a site's owner so).</summary>
+        public static bool operator ==(ApiUserContext user, int userId) => user?.UserId == userId;
+
+        public static bool operator !=(ApiUserContext user, int userId) => !(user == userId);
+
         public int ApiUserId => UserId;
 
         public int Id => UserId;

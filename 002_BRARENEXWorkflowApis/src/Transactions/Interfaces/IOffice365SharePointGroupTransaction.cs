@@ -27,5 +27,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto RemoveharePointGroupRoles(Office365SharePointGroupDto sharePointGroupDto);
         StatusDto AddSharePointGroupUsers(Office365SharePointGroupDto sharePointGroupDto);
         StatusDto RemoveSharePointGroupUsers(Office365SharePointGroupDto sharePointGroupDto);
+
+        // As Office365SharePointGroupController calls them
+        StatusDto CreateGroup(O365SharePointSiteDto site, string groupName, BRARENEX.DAL.Entities.Organization organization);
+        System.Collections.Generic.IEnumerable<Transactions.Office365SharePointSiteGroup> GetGroupsForSite(O365SharePointSiteDto site, BRARENEX.DAL.Entities.Organization organization);
+        StatusDto DeleteGroup(O365SharePointSiteDto site, string groupName, BRARENEX.DAL.Entities.Organization organization);
+        SharePointRoleListDto GetGroupRoles(O365SharePointSiteDto site, string groupName, BRARENEX.DAL.Entities.Organization organization);
+        StatusDto AddGroupRoles(O365SharePointSiteDto site, string groupName, SharePointRoleListDto roleList, BRARENEX.DAL.Entities.Organization organization);
+        StatusDto RemoveGroupRoles(O365SharePointSiteDto site, string groupName, SharePointRoleListDto roleList, BRARENEX.DAL.Entities.Organization organization);
+        SharePointGroupMemberListDto GetGroupMembers(O365SharePointSiteDto site, string groupName, BRARENEX.DAL.Entities.Organization organization);
+        StatusDto AddMemberToGroup(O365SharePointSiteDto site, string groupName, SharePointGroupMemberListDto userList, BRARENEX.DAL.Entities.Organization organization);
+        StatusDto RemoveMemberFromGroup(O365SharePointSiteDto site, string groupName, SharePointGroupMemberListDto userList, BRARENEX.DAL.Entities.Organization organization);
     }
 }

@@ -28,7 +28,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         SharePointRoleListDto GetOffice365SharePointSiteRoles(GetO365SharePointSiteRolesDto siteRolesDto);
 
-        // As O365OrganizationsController calls them
+        // As O365OrganizationsController and Office365SharePointGroupController call them
+        O365SharePointSiteDto GetById(int siteId);
         O365SharePointSiteDto AddSharePointSiteCollection(int organizationId, string systemName, string urlTemplate, string title, string description, string externalOrganizationId, int status);
         ExchangePfMailboxesDto GetAllExchangeOnlineArchivingMailBoxes(int organizationId);
         O365SharePointOnlineWebTemplateListDto GetMicrosoftO365SharePointWebTemplate(int organizationId, O365SharePointGetWebTemplateDto webTemplateDto);

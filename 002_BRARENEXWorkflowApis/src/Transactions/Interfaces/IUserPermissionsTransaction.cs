@@ -47,5 +47,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         BRARENEX.Workflow.Apis.Models.User.UserDto GetUserByApiUserId(int apiUserId);
 
         Models.WebsiteIO.Responses.UserRightsDto GetByApiUserIdAndOwnerId(int apiUserId, int ownerId);
+
+        /// <summary>The user's rights on the feature in the organization (as Office365SharePointGroupController asks).</summary>
+        Models.Office365.O365FeaturePermissionsDto GetByPermissionTypeAndOrganizationId(int organizationId, string permissionType, Models.Shared.ApiUserContext user);
     }
 }
