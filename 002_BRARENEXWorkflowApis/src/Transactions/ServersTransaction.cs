@@ -613,5 +613,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        public Api_Pool GetPoolFromPoolId(int poolId)
+        {
+            var sip = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.ServerRoleId == poolId);
+            return sip == null ? null : new Api_Pool { PoolId = poolId, OrganizationId = sip.OrganizationId };
+        }
     }
 }

@@ -255,5 +255,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         CustomerAgreementDto GetCustomerAgreementByOrganizationId(int organizationId);
         StatusDto SetupO365ResellerOrganization(bool isStaging, int organizationId, string organizationCode, string tenantName, string email, string password, object adProperties);
         List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search);
+        /// <summary>A location of the Skype users: a Skype (Lync) server role, by its id; null when there is none.</summary>
+        Models.Skype.ReferencePointDto Getlocation(int locationId);
     }
 }

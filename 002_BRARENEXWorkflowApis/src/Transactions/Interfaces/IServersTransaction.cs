@@ -116,5 +116,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ServerRoleDto GetServerRoleById(int serverRoleId);
         string GetMicrosoftOfficeScriptExeUrl(int serverId, int serverRoleId);
         Models.Office365.O365IntegrationDetailsDto GetO365EnterpriseConfigAccessibleForApiUser(string identity, string organizationCode, BRARENEX.Common.Constants.GetOrganizationIntegrationUrlRequiredFor requiredFor, BRARENEX.Common.Constants.ServerRoleType roleType);
+        /// <summary>A Skype registrar pool (a Skype server role) and the organization of its first SIP domain; null when no SIP domain is on it.</summary>
+        Models.Servers.Api_Pool GetPoolFromPoolId(int poolId);
     }
 }
