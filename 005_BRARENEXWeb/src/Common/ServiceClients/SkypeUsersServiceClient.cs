@@ -98,7 +98,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public int DeleteSkypeUser(int skypeUserId, int deletedBy) => Change(HttpMethod.Delete, Route + "/" + skypeUserId);
 
-        public int EnDisableSkypeUser(int skypeUserId, bool isDisabled) => Change(HttpMethod.Put, Route + "/" + skypeUserId + "/status", new { IsEnabled = !isDisabled });
+        public int EnDisableSkypeUser(int skypeUserId, bool isDisabled) => Change(HttpMethod.Put, Route + "/" + skypeUserId + "/status", new { SkypeUserId = skypeUserId, Status = isDisabled ? 1 : 0 });
 
         public SkypeUserPinPolicySettingsModel GetUserPinPolicySettings(int skypeUserId) => Read<SkypeUserPinPolicySettingsModel>(Route + "/" + skypeUserId + "/pin-policy");
 
@@ -114,12 +114,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             return users == null || users.Count == 0 ? 0 : (int)users[0]["UserId"];
         }
 
-        /// <summary>The user's delegates, forward delegates and team members, as the API's user holds them.</summary>
+        /// <summary>The user's delegates and team members (Skype user ids), as the API's user holds them in its call management settings.</summary>
         public List<SkypeUserDelegateModel> GetSkypeUserDelegates(int skypeUserId)
         {
-            var user = Read<JObject>(Route + "/" + skypeUserId);
-            var delegates = user?["Delegates"] as JArray;
-            return delegates == null ? new List<SkypeUserDelegateModel>() : delegates.ToObject<List<SkypeUserDelegateModel>>();
+            var settings = Read<JObject>(Route + "/" + skypeUserId)?["CallManagementSettings"];
+            Func<string, bool, IEnumerable<SkypeUserDelegateModel>> members = (name, team) => ((settings?[name] as JArray) ?? new JArray())
+                .Select(id => new SkypeUserDelegateModel { UserId = (int)id, Member = (string)id, IsTeamMember = team, OrganizationType = Storage.Constants.EnvironmentType.Sfb });
+            return members("Delegates", false).Concat(members("TeamMembers", true)).ToList();
         }
 
         /// <summary>Adds the member (a Skype user's id) as the user's delegate, forward delegate or team member: 0 when the API took it.</summary>

@@ -12,6 +12,8 @@ namespace BRARENEX.Web.Models.Skype
         public string OrganizationType { get; set; }
         public string UserName { get; set; }
         public string SipAddress { get; set; }
+        /// <summary>The SIP domain of the user's address (the API asks for both).</summary>
+        public string SipDomain => SipAddress?.Substring(SipAddress.IndexOf('@') + 1);
         public string Password { get; set; }
         public string FirstName { get; set; }
         public string MiddleName { get; set; }
