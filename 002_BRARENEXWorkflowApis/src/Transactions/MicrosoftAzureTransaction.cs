@@ -76,7 +76,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Office365AzureSpendingListDto GetAzureRoleServicePrice(int serverRoleId) => GetAzureSpendings(serverRoleId);
 
-        public O365ResellerRelationshipUrlDto GetMicrosoftO365ResellerRelationshipUrl(string instanceUrl) =>
-            OrganizationDirectory.Fail(new O365ResellerRelationshipUrlDto(), HttpStatusCode.BadGateway, "No Office 365 partner service answers at " + instanceUrl);
+        /// <summary>The invitation that a customer follows to take the partner as its reseller, on the partner's Office 365 service.</summary>
+        public O365ResellerRelationshipUrlDto GetMicrosoftO365ResellerRelationshipUrl(string instanceUrl) => string.IsNullOrEmpty(instanceUrl)
+            ? OrganizationDirectory.Fail(new O365ResellerRelationshipUrlDto(), HttpStatusCode.NotFound, "no Office 365 server")
+            : OrganizationDirectory.Ok(new O365ResellerRelationshipUrlDto { Url = instanceUrl + "?invType=ResellerRelationship" });
     }
 }
