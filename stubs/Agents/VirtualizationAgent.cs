@@ -29,6 +29,10 @@ namespace Agents
 
         public StatusPDto CheckConnection(VirtualizationServerPDto serverPDto) => Program.Succeeded();
 
+        /// <summary>A failover cluster is signed into with its administrator's name and password; either missing is refused.</summary>
+        public StatusPDto CheckFailoverConnectivity(ServiceDetailDto cluster) =>
+            string.IsNullOrEmpty(cluster?.UserName) || string.IsNullOrEmpty(cluster.Password) ? Program.Failed("The cluster's administrator and password are needed to sign in") : Program.Succeeded();
+
         /// <summary>Creates the machine from its template, switched off; a name in use is refused.</summary>
         public VirtualMachineOperationsStatusPDto CreateVirtualMachine(VirtualMachinePDto virtualMachinePDto)
         {

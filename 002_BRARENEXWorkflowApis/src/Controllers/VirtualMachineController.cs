@@ -93,11 +93,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public VirtualMachineController(IVirtualizationServerTransaction virtualizationServerTransaction,
             IClusterConfigurationsTransaction clusterConfigurationTransaction, IUserPermissionsTransaction userPermTransaction, IServersTransaction serversTransaction,
             IOsTemplatesTransaction osTemplatesTransaction, IUserTransaction userTransaction, IEmailHelperTransaction emailHelperTransaction,
-            IServerResourcesReportTransaction serverResourceTransaction, IQueuedOperationTransaction queuedOperationTransaction, IProviderTransaction providerTransaction, ICResourceTransaction cResourceTransaction, ICustomerSettingTransaction customerSettingTransaction, IVLANTransaction vLANTransaction, IFailoverClusterTransaction failoverClusterTransaction = null)
+            IServerResourcesReportTransaction serverResourceTransaction, IQueuedOperationTransaction queuedOperationTransaction, IProviderTransaction providerTransaction, ICResourceTransaction cResourceTransaction, ICustomerSettingTransaction customerSettingTransaction, IVLANTransaction vLANTransaction, IFailoverClusterTransaction failoverClusterTransaction)
         {
             // The container supplies all fourteen transactions. The constructor order differs from
             // the field order, so match them by name when adding or removing a dependency.
-            // IFailoverClusterTransaction has no class yet: the container leaves it null (hence its default).
             _virtualizationServerTransaction = virtualizationServerTransaction;
             _userPermTransaction = userPermTransaction;
             _serversTransaction = serversTransaction;

@@ -26,7 +26,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public VirtualizationServerController(IVirtualizationServerTransaction webServerTransaction,
             IServersTransaction serversTransaction, IServerInfoTransaction serverInfoTransaction, 
             IEndpointsTransaction endpointTransaction,
-             IFailoverClusterTransaction failoverClusterTransaction = null)
+             IFailoverClusterTransaction failoverClusterTransaction)
         {
             _webServerTransaction = webServerTransaction;
             _serversTransaction = serversTransaction;

@@ -197,6 +197,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => GetVirtualizationEndpoint(serverDetails.Ip);
+        public IVirtualizationEndpoint GetFailoverClusterEndpoint(string clusterIp, string userName, string password)
+        {
+            var endpoint = new WinVirtualizationEndpoint();
+            var agent = Agent(new Server { Ip = clusterIp }, true);
+            agent.UserName = userName;
+            agent.Password = password;
+            endpoint.ConnectTo(agent);
+            return endpoint;
+        }
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
 

@@ -19,6 +19,8 @@ using BRARENEX.Workflow.Apis.Models.VirtualMachines;
 using BRARENEX.Common.Logging;
 using BRARENEX.Workflow.Apis.Services.Interfaces;
 using BRARENEX.Common.Helpers;
+using FailoverCluter = BRARENEX.DAL.Entities.FailoverCluster;
+using Roles = BRARENEX.Workflow.Apis.Models.VmServerRoles.Roles;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -26,6 +28,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
     {
         private readonly IVirtualizationServerTransaction _virtualizationServerTransaction;
         private IEndpointsTransaction _endpointsTransaction;
+        /// <summary>One unit of work for the request: the rows it attaches are written by its SaveChanges.</summary>
+        private new readonly UnitOfWork _unitOfWork = new UnitOfWork();
+
+        public FailoverClusterTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        {
+        }
 
         public IEndpointsTransaction Endpoints
         {
@@ -688,5 +696,76 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 StatusId = (int)HttpStatusCode.OK
             };
         }
+
+        /// <summary>The group the cluster's machines are made in, named after the cluster.</summary>
+        private int addVmGroup(int ownerId, string name)
+        {
+            return _unitOfWork.GetRepository<VirtualMachineGroup>().Add(new VirtualMachineGroup { Name = name, OwnerId = ownerId }).Id;
+        }
+
+        /// <summary>A cluster machine's name: the cluster's, then the role it plays.</summary>
+        private static string vmName(string clusterName, string supportedRoles)
+        {
+            return clusterName + "-" + (int.TryParse(supportedRoles, out var role) ? ((Roles)role).ToString() : supportedRoles);
+        }
+
+        #region The virtualization server's failover cluster routes
+
+        public FailoverCluterListDto GetAllFailoverCluster(FailoverCluterSearchDto searchDto)
+        {
+            return ListFailoverClusters(searchDto);
+        }
+
+        public FailoverCluterDto GetFailoverServerDeatils(int failoverClusterId)
+        {
+            var cluster = GetFailoverCluster(failoverClusterId);
+            return cluster.FailoverClusterId == 0 ? Answer(cluster, HttpStatusCode.NotFound, cluster.Status.Message) : cluster;
+        }
+
+        /// <summary>The cluster is signed into first (CheckFailoverConnection), then recorded with its nodes, volumes and machines.</summary>
+        public FailoverCluterDto AddFailoverCluster(FailoverCluterDto input)
+        {
+            var connection = CheckFailoverConnection(new Models.VirtualizationServer.FailoverClusterCredsDto { ClusterIp = input.FailoverIp, AdminUser = input.FailoverUser, Password = input.FailoverPassword });
+            if (!connection.Success)
+                return Answer(new FailoverCluterDto(), HttpStatusCode.BadRequest, connection.Message);
+            var added = AddFailoverClsuter(input, ApisContext.UserId);
+            if (added == null)
+                return Answer(new FailoverCluterDto(), HttpStatusCode.InternalServerError, "The failover cluster could not be added");
+            added.FailoverClusterId = _unitOfWork.GetRepository<FailoverCluter>().GetQuery().Where(x => x.Name == input.Name && x.DeletedDate == null).OrderByDescending(x => x.FailoverClusterId).Select(x => x.FailoverClusterId).FirstOrDefault();
+            return Answer(added, HttpStatusCode.OK, null);
+        }
+
+        public StatusDto DeleteFailoverCluster(int failoverClusterId)
+        {
+            var status = DeleteFailoverClsuter(failoverClusterId, ApisContext.UserId);
+            return Status(status.Message == null ? HttpStatusCode.OK : HttpStatusCode.NotFound, status.Message);
+        }
+
+        /// <summary>Signs into the cluster at its address through its agent.</summary>
+        public StatusDto CheckFailoverConnection(Models.VirtualizationServer.FailoverClusterCredsDto input)
+        {
+            try
+            {
+                using (var cluster = Endpoints.GetFailoverClusterEndpoint(input.ClusterIp, input.AdminUser, input.Password))
+                {
+                    var status = cluster.CheckFailoverConnectivity();
+                    return Status(status.IsSucceed ? HttpStatusCode.OK : HttpStatusCode.BadRequest, status.IsSucceed ? null : string.Join("; ", status.Errors ?? new List<string>()));
+                }
+            }
+            catch (Exception ex)
+            {
+                return Status(HttpStatusCode.BadRequest, ex.Message);
+            }
+        }
+
+        private static FailoverCluterDto Answer(FailoverCluterDto cluster, HttpStatusCode code, string message)
+        {
+            cluster.Code = ((int)code).ToString();
+            cluster.Success = code == HttpStatusCode.OK;
+            cluster.Message = message;
+            return cluster;
+        }
+
+        #endregion
     }
 }

@@ -61,5 +61,8 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/SetVLanId", ReplyAction="http://tempuri.org/IVirtualizationService/SetVLanIdResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto SetVLanId(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/CheckFailoverConnectivity", ReplyAction="http://tempuri.org/IVirtualizationService/CheckFailoverConnectivityResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto CheckFailoverConnectivity(BRARENEX.Common.Provisioning.Dtos.ServiceDetailDto serviceDetail);
     }
 }

@@ -81,5 +81,9 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto SetVLanId(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
             return base.Channel.SetVLanId(virtualMachinePDto);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto CheckFailoverConnectivity(BRARENEX.Common.Provisioning.Dtos.ServiceDetailDto serviceDetail) {
+            return base.Channel.CheckFailoverConnectivity(serviceDetail);
+        }
     }
 }

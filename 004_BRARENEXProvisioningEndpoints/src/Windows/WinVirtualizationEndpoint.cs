@@ -15,10 +15,12 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
     public class WinVirtualizationEndpoint : IVirtualizationEndpoint, IDisposable
     {
         VirtualizationServiceClient _client;
+        ServiceDetailDto _serviceDetail;
 
         /// <summary>Opens the client to the agent at the address in serviceDetail, replacing a faulted or closed one.</summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
+            _serviceDetail = serviceDetail;
             if (AgentConnection.NeedsNew(_client))
                 _client = new VirtualizationServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "VirtualizationService"));
         }
@@ -235,7 +237,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CheckFailoverConnectivity()
         {
-            throw new NotSupportedException("CheckFailoverConnectivity has no operation in the agent's VirtualizationService contract");
+            return _client.CheckFailoverConnectivity(_serviceDetail);
         }
 
         public virtualMachineOwnerPDto GetMachineOwner(VirtualMachinePDto virtualMachinePDto)

@@ -13,5 +13,9 @@ namespace BRARENEX.Workflow.Apis.Models.FailoverCluster
         public string DisplayName { get; set; }
         public string FailoverIp { get; set; }
         public int ServerRoleId { get; set; }
+        /// <summary>When true, only the clusters created from SDate to EDate.</summary>
+        public bool SadData { get; set; }
+        public System.DateTime SDate { get; set; }
+        public System.DateTime EDate { get; set; }
     }
 }

@@ -159,6 +159,10 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
         public int VirtualMachineId { get; set; }
         public int ServerRoleId { get; set; }
         public int OldServerRoleId { get; set; }
+        /// <summary>The failover cluster's node (and its server) the machine moves to, and the machine's role there.</summary>
+        public int ServerId { get; set; }
+        public int ClusterNodeId { get; set; }
+        public int VmServerRoleId { get; set; }
     }
 
     public class VmWebConsoleTokenDto : StatusDto
@@ -300,6 +304,8 @@ namespace BRARENEX.Workflow.Apis.Models.FailoverCluster
     public class FailoverCluterListDto : StatusDto
     {
         public IList<FailoverCluterDto> FailoverCluters { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public StatusDto Status { get; set; }
     }
 }
 

@@ -26,6 +26,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails);
 
+        /// <summary>The agent of a failover cluster at its address, signed into with the cluster's administrator.</summary>
+        IVirtualizationEndpoint GetFailoverClusterEndpoint(string clusterIp, string userName, string password);
+
         /// <summary>
         /// Get IO Endpoint
         /// </summary>

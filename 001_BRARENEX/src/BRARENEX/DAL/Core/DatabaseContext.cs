@@ -52,8 +52,19 @@ namespace BRARENEX.DAL.Core
             return new DatabaseCommand(WriteDb, procName);
         }
 
+        private readonly System.Collections.Generic.List<System.Action> _attached = new System.Collections.Generic.List<System.Action>();
+
+        /// <summary>The update of an attached entity, run at SaveChanges.</summary>
+        internal void Attach(System.Action update)
+        {
+            _attached.Add(update);
+        }
+
         public void SaveChanges()
         {
+            foreach (var update in _attached)
+                update();
+            _attached.Clear();
             if (_writer == null) return;
             _writer.CommitTransaction();
             _writer.Dispose();

@@ -145,7 +145,7 @@ namespace BRARENEX.DAL.Core
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && IsPlain(p.PropertyType)
-                    && p.DeclaringType != typeof(BusinessBaseObject));
+                    && p.DeclaringType != typeof(BusinessBaseObject) && !p.IsDefined(typeof(NotColumnAttribute)));
         }
 
         private static bool IsPlain(Type type)
@@ -205,6 +205,7 @@ namespace BRARENEX.DAL.Core
             builder.Entity<CResourceResourceComponent>().Association(x => x.CResource, x => x.CResourceId, y => y.Id);
             builder.Entity<QuotaReport>().Association(x => x.CResourceComponent, x => x.CResourceComponentId, y => y.Id, true);
             builder.Entity<Triggers>().Association(x => x.TriggerEntity, x => x.TriggerEntityId, y => y.Id, true);
+            builder.Entity<VirtualMachine>().Association(x => x.ClusterNode, x => x.ClusterNodeId, y => y.ClusterNodeId, true);
 
             builder.Build();
             return schema;

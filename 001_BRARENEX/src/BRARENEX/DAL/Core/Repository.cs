@@ -68,6 +68,23 @@ namespace BRARENEX.DAL.Core
             return entity;
         }
 
+        /// <summary>The entities as a query (the failover cluster's form of the repository).</summary>
+        public IQueryable<T> GetQuery()
+        {
+            return Table;
+        }
+
+        public IQueryable<T> GetAll()
+        {
+            return Table;
+        }
+
+        /// <summary>Tracks the entity: its changes are written by the unit of work's SaveChanges.</summary>
+        public void AttachOnly(T entity)
+        {
+            Context.Attach(() => Context.WriteDb.Update(entity));
+        }
+
         public T Insert(T entity)
         {
             return Add(entity);

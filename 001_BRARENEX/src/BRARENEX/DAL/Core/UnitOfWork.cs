@@ -822,6 +822,11 @@ namespace BRARENEX.DAL.Core
             return new Repository<T>(_dbContext);
         }
 
+        public Repository<T> GetRepository<T>() where T : BusinessBaseObject, new()
+        {
+            return Repository<T>();
+        }
+
         /// <summary>
         /// Initialize Unit Of Work Implementation
         /// </summary>
@@ -1306,5 +1311,11 @@ namespace BRARENEX.DAL.Core
             _disposed = true;
         }
         #endregion
+    }
+
+    /// <summary>The other data layer's context that the failover cluster reads the admin keys through: a unit of work.</summary>
+    public class zenbelix_DEVEntities : UnitOfWork
+    {
+        public System.Linq.IQueryable<AppAdminUserKeys> AppAdminUserKeys => Repository<AppAdminUserKeys>();
     }
 }

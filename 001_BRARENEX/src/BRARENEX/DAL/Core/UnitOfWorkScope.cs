@@ -9,4 +9,13 @@ namespace BRARENEX.DAL.Core
         Read = 0,
         Write = 1,
     }
+
+    /// <summary>The state an entity is marked with before SaveChanges (the failover cluster's code sets it).</summary>
+    public enum ObjectState
+    {
+        Unchanged,
+        Added,
+        Modified,
+        Deleted
+    }
 }

@@ -1,4 +1,8 @@
+using System;
+using System.Linq.Expressions;
+using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Core.Base;
+using LinqToDB.Mapping;
 
 namespace BRARENEX.DAL.Entities
 {
@@ -22,5 +26,42 @@ namespace BRARENEX.DAL.Entities
         public int State { get; set; }
         public bool IsDeleted { get; set; }
         public int DeletedBy { get; set; }
+
+        // The failover cluster's side of a machine (FailoverClusterTransaction).
+        public int ClusterNodeId { get; set; }
+        public ClusterNode ClusterNode { get; set; }
+        public int VmServerRoleId { get; set; }
+        public int GroupId { get; set; }
+        public int VmStatusTypeId { get; set; }
+        public int HardDiskStatusTypeId { get; set; }
+        public int VmOsTypeId { get; set; }
+        public string VmDetail { get; set; }
+        public int OwnerTypeId { get; set; }
+        public int MaximumMemoryForVm { get; set; }
+        public int MinimumMemoryForVm { get; set; }
+        public int TotalMsmqNode { get; set; }
+        public string PrivateQueueName { get; set; }
+        public string AdditionalParam { get; set; }
+        public int ClusterSharedVolumeId { get; set; }
+        public int ApplicatoinVipId { get; set; }
+        public int MenuItemId { get; set; }
+        public int JobVmActionId { get; set; }
+        public int CreatedBy { get; set; }
+        public DateTime? CreatedDate { get; set; }
+        public int UpdatedBy { get; set; }
+        public DateTime? UpdatedDate { get; set; }
+        public ObjectState ObjectState;
+
+        /// <summary>Id, VirtualMachineName and Cores under the names the failover cluster's code reads.</summary>
+        [NotColumn, LinqToDB.ExpressionMethod(nameof(IdExpression))]
+        public int VirtualMachineId { get => Id; set => Id = value; }
+        static Expression<Func<VirtualMachine, int>> IdExpression() => x => x.Id;
+
+        [NotColumn, LinqToDB.ExpressionMethod(nameof(NameExpression))]
+        public string Name { get => VirtualMachineName; set => VirtualMachineName = value; }
+        static Expression<Func<VirtualMachine, string>> NameExpression() => x => x.VirtualMachineName;
+
+        [NotColumn]
+        public int NumberOfCpucores { get => Cores; set => Cores = value; }
     }
 }

@@ -247,6 +247,7 @@ namespace BRARENEX.DAL.Core.Interfaces
         IRepository<FormMandatoryField> FormMandatoryFieldRepository { get; }
         IRepository<ExchangeOrganizationOffersReport> ExchangeOrganizationOffersReportRepository { get; }
         IRepository<FailoverCluster> FailoverCluster { get; }
+        Repository<T> GetRepository<T>() where T : Base.BusinessBaseObject, new();
         IRepository<EventNotifications> EventNotifications { get; }
         IRepository<ProvisioningItemConfig> ProvisioningItemConfig { get; }
         IRepository<VmResourceStats> VmResourceStats { get; }
