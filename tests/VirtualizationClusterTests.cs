@@ -36,5 +36,92 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization-server/failover-cluster/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization-server/failover-cluster/" + id).StatusCode);
         }
+
+        private static int HyperVRole(string ip, out int serverId)
+        {
+            DatabaseSchema.EnsureCreated();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                serverId = uow.Repository<Server>().Add(new Server { Name = "hv-" + Guid.NewGuid().ToString("N"), Ip = ip }).Id;
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "HyperV" });
+                var roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = serverId, ServerRoleId = role.Id, Settings = "<VirtualizationServerRole />" }).Id;
+                scope.Complete();
+                return roleId;
+            }
+        }
+
+        [Fact]
+        public void A_hyper_v_servers_switches_and_data_stores_are_its_agents_and_an_unrecorded_server_is_not_found()
+        {
+            HyperVRole("127.0.0.21", out var serverId);
+            var switches = Send(HttpMethod.Get, "virtualization-server/virtual-switches?ServerId=" + serverId);
+            Assert.True(switches.StatusCode == HttpStatusCode.OK, switches.Content.ReadAsStringAsync().Result);
+            Assert.Equal(System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Count(n => n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback), Body(switches)["VirtualSwitches"].Count());
+            Assert.Contains(Body(Send(HttpMethod.Get, "virtualization-server/data-stores?ServerId=" + serverId))["DataStores"], x => (string)x == "/");
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization-server/data-stores?ServerId=999999999").StatusCode);
+        }
+
+        [Fact]
+        public void A_machines_console_thumbnail_password_and_usage_come_from_its_host_and_a_console_of_a_machine_that_is_off_is_refused()
+        {
+            var roleId = HyperVRole("127.0.0.22", out _);
+            var name = "vm-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + roleId + "}");
+            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"].First()["OsTemplateId"];
+            var added = Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"" + name + "\",\"ServerRoleId\":" + roleId + ",\"OsTemplateId\":" + template + ",\"Cores\":2,\"Ram\":2048,\"HardDisk\":40,\"OsAdminPassword\":\"Pa55-word\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var id = (int)Body(added)["VirtualMachineId"];
+            var vm = "virtualization/virtual-machines/" + id;
+
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, vm + "/WMKSToken").StatusCode);
+            Send(HttpMethod.Put, vm + "/start");
+            var token = (string)Body(Send(HttpMethod.Get, vm + "/WMKSToken"))["Token"];
+            Assert.Equal(token, (string)Body(Send(HttpMethod.Get, vm + "/WMKSToken"))["Token"]);
+
+            var image = Convert.FromBase64String((string)Body(Send(HttpMethod.Get, vm + "/thumbnail?height=10&width=20"))["Image"]);
+            Assert.Equal(20, BitConverter.ToInt32(image, 18));
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, vm + "/thumbnail?height=0&width=20").StatusCode);
+            Assert.Equal("Pa55-word", (string)Body(Send(HttpMethod.Put, vm + "/fetchpassword", "{}"))["Password"]);
+
+            var usage = Body(Send(HttpMethod.Get, "virtualization/virtual-machines/resource-usage-report?VirtualMachineId=" + id))["VmResourceStats"].Single();
+            Assert.Equal(40, (int)usage["TotalDisk"]);
+            Assert.True((double)usage["RunningMinutes"] > 0);
+            Send(HttpMethod.Delete, vm);
+        }
+
+        [Fact]
+        public void An_amazon_machines_snapshot_is_taken_applied_and_deleted_and_its_password_given_only_with_its_private_key()
+        {
+            DatabaseSchema.EnsureCreated();
+            int roleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var server = uow.Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.23" });
+                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "Amazon" });
+                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<AmazonServerRole><AccessKeyId>AKIA23</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>" }).Id;
+                scope.Complete();
+            }
+            var name = "ami-" + Guid.NewGuid().ToString("N");
+            Send(HttpMethod.Post, "amazon/os-templates", "{\"DisplayName\":\"" + name + "\",\"CloudOsTemplateName\":\"ami-0abc\",\"OsType\":\"Windows\"}");
+            var template = (int)Body(Send(HttpMethod.Get, "amazon/os-templates"))["CloudOsTemplates"].Single(x => (string)x["DisplayName"] == name)["CloudOsTemplateId"];
+            var added = Send(HttpMethod.Post, "amazon/virtual-machines", "{\"DisplayName\":\"app23\",\"ServerRoleId\":" + roleId + ",\"CloudOsTemplateId\":" + template + ",\"InstanceSize\":\"t3.micro\",\"AdminPassword\":\"Aws-Pa55\"}");
+            Assert.True(added.StatusCode == HttpStatusCode.OK, added.Content.ReadAsStringAsync().Result);
+            var vm = "amazon/virtual-machines/" + (int)Body(added)["VirtualMachineId"];
+
+            var taken = Send(HttpMethod.Put, vm + "/snapshots", "{\"SnapShotName\":\"before\"}");
+            Assert.True(taken.StatusCode == HttpStatusCode.OK, taken.Content.ReadAsStringAsync().Result);
+            var snapshot = Body(taken);
+            Assert.StartsWith("snap-", (string)snapshot["SnapShotGuid"]);
+            Assert.Equal("before", (string)Body(Send(HttpMethod.Get, vm + "/snapshots"))["SnapShots"].Single()["SnapShotName"]);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/snapshots/" + snapshot["SnapShotId"], "{\"SnapShotName\":\"before\"}").StatusCode);
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, vm + "/snapshots/" + snapshot["SnapShotId"]).StatusCode);
+            Assert.Empty(Body(Send(HttpMethod.Get, vm + "/snapshots"))["SnapShots"]);
+
+            Assert.Equal("Aws-Pa55", (string)Body(Send(HttpMethod.Put, vm + "/fetchpassword", "{\"PrivateKey\":\"-----BEGIN RSA PRIVATE KEY-----\"}"))["Password"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm + "/fetchpassword", "{}").StatusCode);
+            Send(HttpMethod.Delete, vm);
+        }
     }
 }

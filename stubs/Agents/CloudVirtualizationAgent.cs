@@ -1,6 +1,8 @@
 // The agents' stand-in (see Program.cs): the public clouds (Azure, Amazon) that the cloud agent
 // commands. Machines (instances) by the id the cloud gives them, each of one account (ClientId) and
-// region, with its template, size and power state. State is in memory; no machine really runs.
+// region, with its template, size, power state and administrator's password (the one it is launched with,
+// else one the cloud makes), and the snapshots taken of them (each keeps the template and size it was taken
+// in). State is in memory; no machine really runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,6 +24,7 @@ namespace Agents
         }
 
         readonly Dictionary<string, Instance> _instances = Names.Map<Instance>();
+        readonly Dictionary<string, KeyValuePair<string, AzureAddVmPDto>> _snapshots = Names.Map<KeyValuePair<string, AzureAddVmPDto>>();
         int _addresses;
 
         /// <summary>The instance of the account; another account's or an unknown id is refused.</summary>
@@ -39,6 +42,8 @@ namespace Agents
                 throw new InvalidOperationException("An account and an image are needed");
             var id = "i-" + Guid.NewGuid().ToString("N").Substring(0, 17);
             var n = ++_addresses;
+            if (string.IsNullOrEmpty(input.AdminPassword))
+                input.AdminPassword = Guid.NewGuid().ToString("N").Substring(0, 12);
             var instance = new Instance { Account = azureSettings.ClientId, Region = azureSettings.Region, Subscription = azureSettings.SubscriptionId, Details = input, IpAddress = "198.51.100." + (n % 254 + 1), Status = "running" };
             _instances[id] = instance;
             return Address(id, instance);
@@ -111,5 +116,47 @@ namespace Agents
         /// <summary>The regions the cloud runs instances in.</summary>
         public AzureRegionsPDto ListAzureRegions(string provider) =>
             new AzureRegionsPDto { Regions = _instances.Values.Select(x => x.Region).Where(x => !string.IsNullOrEmpty(x)).Distinct().ToList() };
+
+        static AzureAddVmPDto Copy(AzureAddVmPDto details) =>
+            new AzureAddVmPDto { VirtualMachineName = details.VirtualMachineName, OsTemplateName = details.OsTemplateName, InstanceSize = details.InstanceSize, AdminPassword = details.AdminPassword };
+
+        /// <summary>Takes a snapshot of the instance's disks under a new id.</summary>
+        public CloudSnapshotPDto CreateSnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotName)
+        {
+            var instance = Find(cloudSettings, input.VirtualMachineGuid);
+            var id = "snap-" + Guid.NewGuid().ToString("N").Substring(0, 17);
+            _snapshots[id] = new KeyValuePair<string, AzureAddVmPDto>(input.VirtualMachineGuid, Copy(instance.Details));
+            return new CloudSnapshotPDto { SnapshotId = id, SnapshotName = snapshotName, CreatedTime = DateTime.UtcNow };
+        }
+
+        /// <summary>The instance's snapshot; one of another instance, or an unknown id, is refused.</summary>
+        KeyValuePair<string, AzureAddVmPDto> Snapshot(string instanceId, string snapshotId) =>
+            _snapshots.TryGetValue(snapshotId ?? "", out var snapshot) && snapshot.Key == instanceId ? snapshot : throw new InvalidOperationException("Snapshot " + snapshotId + " does not exist");
+
+        /// <summary>Puts the instance's disks back to the snapshot: the template and size it was taken in.</summary>
+        public StatusPDto ApplySnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotId)
+        {
+            var instance = Find(cloudSettings, input.VirtualMachineGuid);
+            instance.Details = Copy(Snapshot(input.VirtualMachineGuid, snapshotId).Value);
+            return Program.Succeeded();
+        }
+
+        public StatusPDto DeleteSnapshot(MicrosoftAzurePDto cloudSettings, string snapshotId)
+        {
+            if (!_snapshots.TryGetValue(snapshotId ?? "", out var snapshot))
+                return Program.Failed("Snapshot " + snapshotId + " does not exist");
+            Find(cloudSettings, snapshot.Key);
+            _snapshots.Remove(snapshotId);
+            return Program.Succeeded();
+        }
+
+        /// <summary>The instance administrator's password, which the cloud gives only to the holder of the private key of the instance's key pair.</summary>
+        public CloudMachinePasswordPDto GetMachinePassword(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string privateKey)
+        {
+            var instance = Find(cloudSettings, input.VirtualMachineGuid);
+            if (string.IsNullOrEmpty(privateKey))
+                return new CloudMachinePasswordPDto { IsSucceed = false, Errors = new List<string> { "The password is given with the private key of the instance's key pair" } };
+            return new CloudMachinePasswordPDto { IsSucceed = true, Errors = new List<string>(), Password = instance.Details.AdminPassword };
+        }
     }
 }

@@ -1,6 +1,7 @@
 // The agents' stand-in (see Program.cs): the Hyper-V agent. Virtual machines by name, each with its
-// settings, power state and snapshots (a snapshot keeps the settings and state it was taken in).
-// State is in memory; no machine really runs.
+// settings, power state and snapshots (a snapshot keeps the settings and state it was taken in),
+// its administrator password, the time it ran (its resource metering) and its console token. The host's switches and data stores are
+// the network adapters and volumes of the machine the stand-in runs on. State is in memory; no machine really runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +16,24 @@ namespace Agents
         {
             public VirtualMachinePDto Settings;
             public readonly List<KeyValuePair<VirtualMachineSnapshot, VirtualMachinePDto>> Snapshots = new List<KeyValuePair<VirtualMachineSnapshot, VirtualMachinePDto>>();
+            public readonly DateTime MeteredSince = DateTime.UtcNow;
+            public TimeSpan Ran;
+            public DateTime StateSince = DateTime.UtcNow;
+            public string ConsoleToken;
+
+            /// <summary>The time it has run so far, the current run included.</summary>
+            public TimeSpan Running(DateTime now) => Ran + (Settings.State == VirtualMachineState.Started ? now - StateSince : TimeSpan.Zero);
+
+            /// <summary>Changes the machine (its state among others), counting the run that ends; a console token ends with the run.</summary>
+            public void Change(Action change)
+            {
+                var now = DateTime.UtcNow;
+                Ran = Running(now);
+                StateSince = now;
+                change();
+                if (Settings.State != VirtualMachineState.Started)
+                    ConsoleToken = null;
+            }
         }
 
         readonly Dictionary<string, Machine> _machines = Names.Map<Machine>();
@@ -41,7 +60,6 @@ namespace Agents
             var machine = new Machine { Settings = Copy(virtualMachinePDto) };
             machine.Settings.VirtualMachineGuid = Guid.NewGuid().ToString();
             machine.Settings.State = VirtualMachineState.Off;
-            machine.Settings.AdminPassword = null;
             _machines[virtualMachinePDto.VirtualMachineName] = machine;
             return Status(machine);
         }
@@ -61,7 +79,7 @@ namespace Agents
             var machine = Find(vm);
             if (!from.Contains(machine.Settings.State))
                 throw new InvalidOperationException("Virtual machine " + vm.VirtualMachineName + " is " + machine.Settings.State);
-            machine.Settings.State = state;
+            machine.Change(() => machine.Settings.State = state);
             return Status(machine);
         }
 
@@ -106,7 +124,8 @@ namespace Agents
         public VirtualMachineOperationsStatusPDto ApplyVirtualMachineSnapshot(VirtualMachinePDto virtualMachinePDto)
         {
             var machine = Find(virtualMachinePDto);
-            machine.Settings = Copy(Snapshot(machine, virtualMachinePDto.SnapshotGuid).Value);
+            var settings = Copy(Snapshot(machine, virtualMachinePDto.SnapshotGuid).Value);
+            machine.Change(() => machine.Settings = settings);
             return Status(machine);
         }
 
@@ -120,11 +139,14 @@ namespace Agents
         public VirtualMachineSnapshotsListPDto ListVirtualMachineSnapshots(VirtualMachinePDto virtualMachinePDto) =>
             new VirtualMachineSnapshotsListPDto { Snapshots = Find(virtualMachinePDto).Snapshots.Select(s => s.Key).ToList() };
 
-        /// <summary>The guest's administrator password is set; the stand-in keeps no password to show.</summary>
+        /// <summary>The guest's administrator password is set; the machine's settings keep it (from its creation on).</summary>
         public StatusPDto ChangePassword(VirtualMachinePDto virtualMachinePDto)
         {
-            Find(virtualMachinePDto);
-            return string.IsNullOrEmpty(virtualMachinePDto.AdminPassword) ? Program.Failed("No password given") : Program.Succeeded();
+            var machine = Find(virtualMachinePDto);
+            if (string.IsNullOrEmpty(virtualMachinePDto.AdminPassword))
+                return Program.Failed("No password given");
+            machine.Settings.AdminPassword = virtualMachinePDto.AdminPassword;
+            return Program.Succeeded();
         }
 
         /// <summary>Gives the machine the processors, memory and disk it is sent; a machine without one of them is refused.</summary>
@@ -143,6 +165,59 @@ namespace Agents
         {
             Find(virtualMachinePDto).Settings.VLanId = virtualMachinePDto.VLanId;
             return Program.Succeeded();
+        }
+
+        /// <summary>The host's external switches: one on each network adapter of this machine.</summary>
+        public VirtualSwitchListPDto ListVirtualSwitches(VirtualizationServerPDto serverPDto) =>
+            new VirtualSwitchListPDto { VirtualSwitches = System.Net.NetworkInformation.NetworkInterface.GetAllNetworkInterfaces().Where(n => n.NetworkInterfaceType != System.Net.NetworkInformation.NetworkInterfaceType.Loopback).Select(n => n.Name).ToList() };
+
+        /// <summary>The host's data stores: the fixed volumes of this machine that are ready, by root path.</summary>
+        public DataStoreListPDto ListDataStores(VirtualizationServerPDto serverPDto) =>
+            new DataStoreListPDto { DataStores = System.IO.DriveInfo.GetDrives().Where(d => d.DriveType == System.IO.DriveType.Fixed && d.IsReady).Select(d => d.RootDirectory.FullName).ToList() };
+
+        /// <summary>The machine's screen at the size asked for, as a bitmap: dark while it is off, the console's blue while it runs.</summary>
+        public VirtualMachineThumbnailPDto GetVmThumbnailImage(VirtualMachineThumbnailInputPDto thumbnailDto)
+        {
+            var machine = Find(thumbnailDto.VirtualMachine);
+            int width = thumbnailDto.Width, height = thumbnailDto.Height;
+            if (width < 1 || height < 1)
+                throw new InvalidOperationException("A thumbnail needs a width and a height of at least one pixel");
+            var colour = machine.Settings.State == VirtualMachineState.Started ? new byte[] { 0x80, 0x30, 0x00 } : new byte[] { 0x00, 0x00, 0x00 };
+            int stride = (width * 3 + 3) / 4 * 4, size = 54 + stride * height;
+            var image = new byte[size];
+            var header = new System.IO.BinaryWriter(new System.IO.MemoryStream(image));
+            header.Write((byte)'B'); header.Write((byte)'M'); header.Write(size); header.Write(0); header.Write(54);
+            header.Write(40); header.Write(width); header.Write(height); header.Write((short)1); header.Write((short)24);
+            for (var y = 0; y < height; y++)
+                for (var x = 0; x < width; x++)
+                    Array.Copy(colour, 0, image, 54 + y * stride + x * 3, 3);
+            return new VirtualMachineThumbnailPDto { Image = image };
+        }
+
+        /// <summary>A token of the running machine's web console, the same until the machine stops; a machine not running has no console.</summary>
+        public VmWebConsoleTokenPDto GetVmWebConsoleToken(VirtualMachinePDto virtualMachinePDto)
+        {
+            var machine = Find(virtualMachinePDto);
+            if (machine.Settings.State != VirtualMachineState.Started)
+                throw new InvalidOperationException("Virtual machine " + virtualMachinePDto.VirtualMachineName + " is " + machine.Settings.State + ": its console is shown while it runs");
+            return new VmWebConsoleTokenPDto { Token = machine.ConsoleToken ?? (machine.ConsoleToken = Guid.NewGuid().ToString("N")) };
+        }
+
+        /// <summary>What the machine used since it was made: the time it ran, its memory averaged over the whole time, its disk.</summary>
+        public BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(VmMeteringPDto vmMeteringPDto)
+        {
+            var machine = Find(vmMeteringPDto.VirtualMachine);
+            var now = DateTime.UtcNow;
+            var duration = (now - machine.MeteredSince).TotalMinutes;
+            var running = machine.Running(now).TotalMinutes;
+            return new BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto
+            {
+                VirtualMachineName = machine.Settings.VirtualMachineName,
+                MeteringDurationMinutes = duration,
+                RunningMinutes = running,
+                AverageRam = duration > 0 ? machine.Settings.Ram * running / duration : 0,
+                TotalDisk = machine.Settings.HardDisk
+            };
         }
     }
 }

@@ -105,8 +105,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
-        private static NotSupportedException NoOperation(string name) => new NotSupportedException(name + " has no operation in the cloud agent's contract");
-
         #endregion
 
         /// <summary>Launches the machine from an Amazon template in the account of the server role.</summary>
@@ -239,11 +237,61 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
-        public StatusDto ApplyAmazonSnapShot(CloudSnapShotDetailDto snapshot, string accessKeyId, string secretAccessKey, string region, string instanceId) => throw NoOperation(nameof(ApplyAmazonSnapShot));
+        /// <summary>Puts the machine back to one of its snapshots; a snapshot of another machine is not found.</summary>
+        public StatusDto ApplyAmazonSnapShot(CloudSnapShotDetailDto snapshot, string accessKeyId, string secretAccessKey, string region, string instanceId)
+        {
+            var row = new UnitOfWork().Repository<CloudSnapShots>().FirstOrDefault(x => x.Id == snapshot.SnapShotId && x.VirtualMachineId == snapshot.VirtualMachineId && !x.IsDeleted);
+            if (row == null)
+                return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "Snapshot not found");
+            return OnCloudStatus(new StatusDto(), () => { OnStatus(OnCloud(cloud => cloud.ApplySnapshot(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), new AzureEditVmPDto { VirtualMachineGuid = instanceId }, row.SnapShotGuid))); return new StatusDto(); });
+        }
 
-        public CloudSnapShotDetailDto TakeAmazonSnapShot(CloudSnapShotDetailDto snapshot, string accessKeyId, string secretAccessKey, string region, string instanceId) => throw NoOperation(nameof(TakeAmazonSnapShot));
+        /// <summary>Takes a snapshot of the machine in the cloud and records it under the name it is given.</summary>
+        public CloudSnapShotDetailDto TakeAmazonSnapShot(CloudSnapShotDetailDto snapshot, string accessKeyId, string secretAccessKey, string region, string instanceId)
+        {
+            return OnCloudStatus(new CloudSnapShotDetailDto(), () =>
+            {
+                var taken = OnCloud(cloud => cloud.CreateSnapshot(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), new AzureEditVmPDto { VirtualMachineGuid = instanceId }, snapshot.SnapShotName));
+                using (var scope = new UnitOfWorkScope())
+                {
+                    var row = new UnitOfWork().Repository<CloudSnapShots>().Add(new CloudSnapShots { VirtualMachineId = snapshot.VirtualMachineId, SnapShotName = snapshot.SnapShotName, SnapShotGuid = taken.SnapshotId, CreatedDate = taken.CreatedTime });
+                    scope.Complete();
+                    return ToDto(row);
+                }
+            });
+        }
 
-        public StatusDto DeleteAmazonSnapShot(string accessKeyId, string secretAccessKey, string region, int snapShotId, int apiUserId) => throw NoOperation(nameof(DeleteAmazonSnapShot));
+        /// <summary>Deletes the snapshot in the cloud, then its record.</summary>
+        public StatusDto DeleteAmazonSnapShot(string accessKeyId, string secretAccessKey, string region, int snapShotId, int apiUserId)
+        {
+            var row = new UnitOfWork().Repository<CloudSnapShots>().FirstOrDefault(x => x.Id == snapShotId && !x.IsDeleted);
+            if (row == null)
+                return OrganizationDirectory.Fail(new StatusDto(), HttpStatusCode.NotFound, "Snapshot not found");
+            return OnCloudStatus(new StatusDto(), () =>
+            {
+                OnStatus(OnCloud(cloud => cloud.DeleteSnapshot(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), row.SnapShotGuid)));
+                using (var scope = new UnitOfWorkScope())
+                {
+                    row.IsDeleted = true;
+                    new UnitOfWork().Repository<CloudSnapShots>().Update(row);
+                    scope.Complete();
+                }
+                return new StatusDto();
+            });
+        }
+
+        /// <summary>The answer of the work in the cloud; a refusal of the cloud is a bad request with its message.</summary>
+        private static T OnCloudStatus<T>(T failed, Func<T> work) where T : StatusDto
+        {
+            try
+            {
+                return OrganizationDirectory.Ok(work());
+            }
+            catch (InvalidOperationException e)
+            {
+                return OrganizationDirectory.Fail(failed, HttpStatusCode.BadRequest, e.Message);
+            }
+        }
 
         public CloudSnapShotsDto ListAmazonSnapShots(int virtualMachineId)
         {
@@ -267,7 +315,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public CloudVirtualMachineStatusDto GetAmazonVmCurrentState(int virtualMachineId, string accessKeyId, string secretAccessKey, string region, string instanceId) =>
             (CloudVirtualMachineStatusDto)Power(virtualMachineId, instanceId, (cloud, vm) => cloud.GetVMStatus(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), vm).Status);
 
-        public FetchCloudMachinePasswordDto FetchMachinePassword(int vmId, string vmGuid, string accessKeyId, string secretAccessKey, string region, FetchCloudMachinePasswordDto passwordDto) => throw NoOperation(nameof(FetchMachinePassword));
+        /// <summary>The machine administrator's password, given by the cloud to the holder of the private key of the machine's key pair.</summary>
+        public FetchCloudMachinePasswordDto FetchMachinePassword(int vmId, string vmGuid, string accessKeyId, string secretAccessKey, string region, FetchCloudMachinePasswordDto passwordDto) =>
+            OnCloudStatus(new FetchCloudMachinePasswordDto(), () => new FetchCloudMachinePasswordDto
+            {
+                Password = OnCloud(cloud => cloud.GetMachinePassword(Account<MicrosoftAzurePDto>(accessKeyId, secretAccessKey, region), new AzureEditVmPDto { VirtualMachineGuid = vmGuid }, passwordDto?.PrivateKey)).Password
+            });
 
         /// <summary>A failed status of the cloud throws with its errors.</summary>
         private static void OnStatus(StatusPDto status)

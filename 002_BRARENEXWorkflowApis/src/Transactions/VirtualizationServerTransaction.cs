@@ -611,7 +611,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VirtualSwitchListDto ListVirtualSwitches(
             VirtualizationServerDto serverDto)
         {
-            throw NoOperation(nameof(ListVirtualSwitches));
+            return OnServer(new VirtualSwitchListDto(), serverDto, (host, server) => new VirtualSwitchListDto { VirtualSwitches = host.ListVirtualSwitches(server).VirtualSwitches });
         }
 
         /// <summary>
@@ -622,7 +622,38 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public DataStoreListDto ListDataStores(
             VirtualizationServerDto serverDto)
         {
-            throw NoOperation(nameof(ListDataStores));
+            return OnServer(new DataStoreListDto(), serverDto, (host, server) => new DataStoreListDto { DataStores = host.ListDataStores(server).DataStores });
+        }
+
+        /// <summary>Asks the agent of the server; a server not recorded is not found, a refusal of its agent a bad request.</summary>
+        private T OnServer<T>(T failed, VirtualizationServerDto serverDto, Func<IVirtualizationEndpoint, VirtualizationServerPDto, T> operation) where T : StatusDto
+        {
+            if (new UnitOfWork().Repository<Server>().FirstOrDefault(x => x.Id == serverDto.ServerId) == null)
+                return OrganizationDirectory.Fail(failed, HttpStatusCode.NotFound, "Server not found");
+            try
+            {
+                return OrganizationDirectory.Ok(OnHost(serverDto.ServerId, host => operation(host, new VirtualizationServerPDto { HostName = serverDto.ServerIp, UserName = serverDto.UserName, Password = serverDto.Password })));
+            }
+            catch (InvalidOperationException e)
+            {
+                return OrganizationDirectory.Fail(failed, HttpStatusCode.BadRequest, e.Message);
+            }
+        }
+
+        /// <summary>Asks the host of the machine about it; a refusal of the host is a bad request with its message.</summary>
+        private T OnVirtualMachine<T>(T failed, int virtualMachineId, Func<IVirtualizationEndpoint, VirtualMachinePDto, T> operation) where T : StatusDto
+        {
+            var row = new UnitOfWork().Repository<VirtualMachine>().FirstOrDefault(x => x.Id == virtualMachineId && !x.IsDeleted);
+            if (row == null)
+                return OrganizationDirectory.Fail(failed, HttpStatusCode.NotFound, VmNotFound);
+            try
+            {
+                return OrganizationDirectory.Ok(OnHost(row.ServerId, host => operation(host, ToPDto(row))));
+            }
+            catch (InvalidOperationException e)
+            {
+                return OrganizationDirectory.Fail(failed, HttpStatusCode.BadRequest, e.Message);
+            }
         }
 
         #region VM Creation Methods
@@ -719,7 +750,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int height,
             int width)
         {
-            throw NoOperation(nameof(GetVmThumbnailImage));
+            return OnVirtualMachine(new VirtualMachineThumbnailDto(), virtualMachineDto.VirtualMachineId, (host, vm) =>
+                new VirtualMachineThumbnailDto { Image = host.GetVmThumbnailImage(new VirtualMachineThumbnailInputPDto { VirtualMachine = vm, Height = height, Width = width }).Image });
         }
         #endregion
 
@@ -1435,7 +1467,22 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public VmResourceStatsListDto VmBandwidthUsageReport(
             VmResourceStatsSearchDto vmResStatSearchDto)
         {
-            throw NoOperation(nameof(VmBandwidthUsageReport));
+            var machines = new UnitOfWork().Repository<VirtualMachine>().Where(x => !x.IsDeleted && (vmResStatSearchDto.VirtualMachineId == 0 || x.Id == vmResStatSearchDto.VirtualMachineId));
+            var stats = new List<VmResourceStatsDto>();
+            foreach (var row in Page(machines.OrderBy(x => x.Id), vmResStatSearchDto).ToList())
+            {
+                // A machine its host no longer knows is left out of the whole report; asked for alone, its host's refusal answers.
+                var usage = OnVirtualMachine(new VmResourceStatsDto(), row.Id, (host, vm) =>
+                {
+                    var metered = host.CalculateResourceMetering(new VmMeteringPDto { VirtualMachine = vm });
+                    return new VmResourceStatsDto { VirtualMachineId = row.Id, VirtualMachineName = metered.VirtualMachineName, MeteringDurationMinutes = metered.MeteringDurationMinutes, RunningMinutes = metered.RunningMinutes, AverageRam = metered.AverageRam, TotalDisk = metered.TotalDisk };
+                });
+                if (!usage.Success && vmResStatSearchDto.VirtualMachineId != 0)
+                    return OrganizationDirectory.Fail(new VmResourceStatsListDto(), HttpStatusCode.BadRequest, usage.Message);
+                if (usage.Success)
+                    stats.Add(usage);
+            }
+            return OrganizationDirectory.Ok(new VmResourceStatsListDto { VmResourceStats = stats });
         }
 
         #endregion
@@ -1469,9 +1516,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         // The agent's contract has no operation for these: the stand-in runs no guest, console or cluster.
-        public VmWebConsoleTokenDto GetVMWebConsoleToken(int virtualMachineId) => throw NoOperation(nameof(GetVMWebConsoleToken));
+        public VmWebConsoleTokenDto GetVMWebConsoleToken(int virtualMachineId) =>
+            OnVirtualMachine(new VmWebConsoleTokenDto(), virtualMachineId, (host, vm) => new VmWebConsoleTokenDto { Token = host.GetVmWebConsoleToken(vm).Token });
 
-        public FetchMachinePasswordDto FetchMachinePassword(ServerRoleDto serverRoleSettings, VirtualMachineDto vmDetails, FetchMachinePasswordDto passwordDto) => throw NoOperation(nameof(FetchMachinePassword));
+        /// <summary>The guest administrator's password as the machine's host keeps it in its settings.</summary>
+        public FetchMachinePasswordDto FetchMachinePassword(ServerRoleDto serverRoleSettings, VirtualMachineDto vmDetails, FetchMachinePasswordDto passwordDto) =>
+            OnVirtualMachine(new FetchMachinePasswordDto(), vmDetails.VirtualMachineId, (host, vm) => new FetchMachinePasswordDto { PublicKeyUrl = passwordDto?.PublicKeyUrl, Password = host.GetVMSettings(vm).AdminPassword });
 
         public StatusDto ChangeVmServer(ChangeVmServerDto vmSearch, bool isFailover = false) => throw NoOperation(nameof(ChangeVmServer));
 

@@ -45,5 +45,21 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureRegionsPDto ListAzureRegions(string provider) {
             return base.Channel.ListAzureRegions(provider);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudSnapshotPDto CreateSnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string snapshotName) {
+            return base.Channel.CreateSnapshot(cloudSettings, input, snapshotName);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto ApplySnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string snapshotId) {
+            return base.Channel.ApplySnapshot(cloudSettings, input, snapshotId);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteSnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, string snapshotId) {
+            return base.Channel.DeleteSnapshot(cloudSettings, snapshotId);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudMachinePasswordPDto GetMachinePassword(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string privateKey) {
+            return base.Channel.GetMachinePassword(cloudSettings, input, privateKey);
+        }
     }
 }

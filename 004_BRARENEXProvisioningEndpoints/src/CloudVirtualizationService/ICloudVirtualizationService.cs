@@ -34,5 +34,17 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/ListAzureRegions", ReplyAction="http://tempuri.org/ICloudVirtualizationService/ListAzureRegionsResponse")]
         BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureRegionsPDto ListAzureRegions(string provider);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/CreateSnapshot", ReplyAction="http://tempuri.org/ICloudVirtualizationService/CreateSnapshotResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudSnapshotPDto CreateSnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string snapshotName);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/ApplySnapshot", ReplyAction="http://tempuri.org/ICloudVirtualizationService/ApplySnapshotResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto ApplySnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string snapshotId);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/DeleteSnapshot", ReplyAction="http://tempuri.org/ICloudVirtualizationService/DeleteSnapshotResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteSnapshot(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, string snapshotId);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetMachinePassword", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetMachinePasswordResponse")]
+        BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudMachinePasswordPDto GetMachinePassword(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string privateKey);
     }
 }

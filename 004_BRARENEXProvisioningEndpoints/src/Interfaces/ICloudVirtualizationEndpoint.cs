@@ -37,5 +37,11 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         /// connected subscription.
         /// </summary>
         AzureRegionsPDto ListAzureRegions(string provider);        
+
+        // Amazon instances' snapshots and their administrator's password
+        CloudSnapshotPDto CreateSnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotName);
+        StatusPDto ApplySnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotId);
+        StatusPDto DeleteSnapshot(MicrosoftAzurePDto cloudSettings, string snapshotId);
+        CloudMachinePasswordPDto GetMachinePassword(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string privateKey);
     }
 }

@@ -64,5 +64,20 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/CheckFailoverConnectivity", ReplyAction="http://tempuri.org/IVirtualizationService/CheckFailoverConnectivityResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto CheckFailoverConnectivity(BRARENEX.Common.Provisioning.Dtos.ServiceDetailDto serviceDetail);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/ListVirtualSwitches", ReplyAction="http://tempuri.org/IVirtualizationService/ListVirtualSwitchesResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualSwitchListPDto ListVirtualSwitches(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualizationServerPDto serverPDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/ListDataStores", ReplyAction="http://tempuri.org/IVirtualizationService/ListDataStoresResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.DataStoreListPDto ListDataStores(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualizationServerPDto serverPDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/GetVmThumbnailImage", ReplyAction="http://tempuri.org/IVirtualizationService/GetVmThumbnailImageResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineThumbnailPDto GetVmThumbnailImage(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineThumbnailInputPDto thumbnailDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/GetVmWebConsoleToken", ReplyAction="http://tempuri.org/IVirtualizationService/GetVmWebConsoleTokenResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmWebConsoleTokenPDto GetVmWebConsoleToken(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/CalculateResourceMetering", ReplyAction="http://tempuri.org/IVirtualizationService/CalculateResourceMeteringResponse")]
+        BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmMeteringPDto vmMeteringPDto);
     }
 }

@@ -85,5 +85,25 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto CheckFailoverConnectivity(BRARENEX.Common.Provisioning.Dtos.ServiceDetailDto serviceDetail) {
             return base.Channel.CheckFailoverConnectivity(serviceDetail);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualSwitchListPDto ListVirtualSwitches(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualizationServerPDto serverPDto) {
+            return base.Channel.ListVirtualSwitches(serverPDto);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.DataStoreListPDto ListDataStores(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualizationServerPDto serverPDto) {
+            return base.Channel.ListDataStores(serverPDto);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineThumbnailPDto GetVmThumbnailImage(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineThumbnailInputPDto thumbnailDto) {
+            return base.Channel.GetVmThumbnailImage(thumbnailDto);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmWebConsoleTokenPDto GetVmWebConsoleToken(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
+            return base.Channel.GetVmWebConsoleToken(virtualMachinePDto);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmMeteringPDto vmMeteringPDto) {
+            return base.Channel.CalculateResourceMetering(vmMeteringPDto);
+        }
     }
 }

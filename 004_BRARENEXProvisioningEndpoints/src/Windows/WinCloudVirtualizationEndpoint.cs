@@ -86,6 +86,26 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.ListAzureRegions(provider);
         }
 
+        public CloudSnapshotPDto CreateSnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotName)
+        {
+            return _client.CreateSnapshot(cloudSettings, input, snapshotName);
+        }
+
+        public StatusPDto ApplySnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotId)
+        {
+            return _client.ApplySnapshot(cloudSettings, input, snapshotId);
+        }
+
+        public StatusPDto DeleteSnapshot(MicrosoftAzurePDto cloudSettings, string snapshotId)
+        {
+            return _client.DeleteSnapshot(cloudSettings, snapshotId);
+        }
+
+        public CloudMachinePasswordPDto GetMachinePassword(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string privateKey)
+        {
+            return _client.GetMachinePassword(cloudSettings, input, privateKey);
+        }
+
         public void Dispose()
         {
             AgentConnection.Release(_client);

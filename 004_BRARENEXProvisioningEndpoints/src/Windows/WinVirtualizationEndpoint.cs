@@ -47,7 +47,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualSwitchListPDto ListVirtualSwitches(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListVirtualSwitches has no operation in the agent's VirtualizationService contract");
+            return _client.ListVirtualSwitches(serverPDto);
         }
 
         public VHDDetails GetVhdDetails(VirtualMachinePDto virtualMachinePDto)
@@ -177,7 +177,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public DataStoreListPDto ListDataStores(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListDataStores has no operation in the agent's VirtualizationService contract");
+            return _client.ListDataStores(serverPDto);
         }
 
         public FileFoldersPDto GetSubFolderStructure(VirtualMachinePDto virtualMachinePDto, FileFolderPDto fileFolderPDto)
@@ -197,7 +197,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineThumbnailPDto GetVmThumbnailImage(VirtualMachineThumbnailInputPDto thumbnailDto)
         {
-            throw new NotSupportedException("GetVmThumbnailImage has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmThumbnailImage(thumbnailDto);
         }
 
         public VirtualMachineOperationsStatusPDto UploadTemplate(UploadOsTemplatePDto input)
@@ -222,7 +222,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(VmMeteringPDto vmMeteringPDto)
         {
-            throw new NotSupportedException("CalculateResourceMetering has no operation in the agent's VirtualizationService contract");
+            return _client.CalculateResourceMetering(vmMeteringPDto);
         }
 
         public StatusPDto ChangeVmMacAddress(VmMacAddressPDto vmMacAddressPDto)
@@ -267,7 +267,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VmWebConsoleTokenPDto GetVmWebConsoleToken(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetVmWebConsoleToken has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmWebConsoleToken(virtualMachinePDto);
         }
 
         public void Dispose()

@@ -252,6 +252,12 @@ namespace BRARENEX.Workflow.Apis.Models.IO.VirtualizationIO
     public class VmResourceStatsDto : StatusDto
     {
         public int VirtualMachineId { get; set; }
+        /// <summary>What the machine used since its metering started (minutes), its average memory (MB) and its disk (GB).</summary>
+        public string VirtualMachineName { get; set; }
+        public double MeteringDurationMinutes { get; set; }
+        public double RunningMinutes { get; set; }
+        public double AverageRam { get; set; }
+        public int TotalDisk { get; set; }
     }
 
     public class VmResourceStatsListDto : StatusDto

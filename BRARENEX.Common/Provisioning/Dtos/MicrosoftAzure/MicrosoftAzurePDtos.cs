@@ -74,6 +74,21 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     }
 
     [DataContract]
+    public class CloudSnapshotPDto
+    {
+        // A snapshot of an instance's disks, by the id the cloud gives it.
+        [DataMember] public string SnapshotId { get; set; }
+        [DataMember] public string SnapshotName { get; set; }
+        [DataMember] public DateTime CreatedTime { get; set; }
+    }
+
+    [DataContract]
+    public class CloudMachinePasswordPDto : StatusPDto
+    {
+        [DataMember] public string Password { get; set; }
+    }
+
+    [DataContract]
     public class CSPAzurePDto
     {
     }

@@ -14,6 +14,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class DataStoreListPDto
     {
+        // The host's data stores (its volumes), by root path.
+        [DataMember] public List<string> DataStores { get; set; }
     }
 
     [DataContract]
@@ -96,16 +98,22 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualMachineThumbnailInputPDto
     {
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
+        [DataMember] public int Height { get; set; }
+        [DataMember] public int Width { get; set; }
     }
 
     [DataContract]
     public class VirtualMachineThumbnailPDto
     {
+        // The picture of the machine's screen (a bitmap).
+        [DataMember] public byte[] Image { get; set; }
     }
 
     [DataContract]
     public class VirtualSwitchListPDto
     {
+        [DataMember] public List<string> VirtualSwitches { get; set; }
     }
 
     [DataContract]
@@ -129,11 +137,13 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VmMeteringPDto
     {
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
     }
 
     [DataContract]
     public class VmWebConsoleTokenPDto
     {
+        [DataMember] public string Token { get; set; }
     }
 
     [DataContract]

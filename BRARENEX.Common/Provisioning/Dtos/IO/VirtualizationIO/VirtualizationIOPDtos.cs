@@ -9,6 +9,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO
     [DataContract]
     public class VmResourceStatsPDto
     {
+        // A machine's metered use since its metering started: how long that is, how long it ran, its average memory (MB) and its disk (GB).
+        [DataMember] public string VirtualMachineName { get; set; }
+        [DataMember] public double MeteringDurationMinutes { get; set; }
+        [DataMember] public double RunningMinutes { get; set; }
+        [DataMember] public double AverageRam { get; set; }
+        [DataMember] public int TotalDisk { get; set; }
     }
 
 }
