@@ -81,6 +81,8 @@ namespace BRARENEX.Tests
             public override Uri Url { get; } = new Uri("http://127.0.0.1:8080/");
 
             public override NameValueCollection Params { get; } = new NameValueCollection();
+
+            public override NameValueCollection QueryString { get; } = new NameValueCollection();
         }
 
         private class PageResponse : HttpResponseBase

@@ -1,4 +1,9 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Web.Mvc;
+using BRARENEX.Common.Constants.Enums;
+using BRARENEX.Web.Common;
 using BRARENEX.Web.Models.Shared;
 
 namespace BRARENEX.Web.Controllers
@@ -23,6 +28,28 @@ namespace BRARENEX.Web.Controllers
         protected string GetCustomErrorMessage(int builtinResultCode, string customResultCode)
         {
             return builtinResultCode == 0 && string.IsNullOrEmpty(customResultCode) ? null : (builtinResultCode + " " + customResultCode).Trim();
+        }
+    
+        /// <summary>The message of the key among the captions of the area (the key itself when it has none).</summary>
+        protected string GetResourceMessage(string key, CommonType area)
+        {
+            return Localizer.Make(area.ToString().ToLowerInvariant())(key);
+        }
+
+        /// <summary>The image drawn at the size given.</summary>
+        protected Image resizeImage(Image image, Size size)
+        {
+            return new Bitmap(image, size);
+        }
+
+        /// <summary>The image's bytes in the format given.</summary>
+        protected byte[] ToByteArray(Image image, ImageFormat format)
+        {
+            using (var stream = new MemoryStream())
+            {
+                image.Save(stream, format);
+                return stream.ToArray();
+            }
         }
     }
 }

@@ -53,7 +53,7 @@ namespace BRARENEX.Web.Controllers
             /// <summary>The signed-in user (its id and login).</summary>
         protected UserDetailsModel GetLoggedInUser()
         {
-            return new UserDetailsModel { UserId = CurrentUserId, UserIdentity = UserName, FirstName = UserName, LastName = "", HasUserViewFeasibility = CurrentUserId > 0 };
+            return new Models.Security.HCRoutingIdentityModel { UserId = CurrentUserId, UserIdentity = UserName, FirstName = UserName, LastName = "", HasUserViewFeasibility = CurrentUserId > 0, SecurityToken = bearerToken };
         }
 
         protected UserDetailsModel loggedInUser => GetLoggedInUser();

@@ -55,7 +55,7 @@ namespace BRARENEX.Web.Controllers
             {
                 KendoGridBinderModel = kendoGridBinderModel
             };
-            if (Session["UserType"].ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
+            if (Session["UserType"]?.ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
             {
                 organizationSearch.DemoRole = 0;
                 kendoGridBinderModel.Filters.Add(new KendoGridFilterModel("DemoRole", 0, KendoGridFilterOperator.IsEqualTo));
@@ -69,7 +69,7 @@ namespace BRARENEX.Web.Controllers
             orgSearch.KendoGridBinderModel = new KendoGridBinderModel<BRARENEX.Web.Models.Office365.Office365OrganizationSearchModel>(this.ControllerContext.RouteData,
                 this.ControllerContext.RequestContext.HttpContext.Request.QueryString);
 
-            if (Session["UserType"].ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
+            if (Session["UserType"]?.ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
             {
                 orgSearch.KendoGridBinderModel.Filters.Add(new KendoGridFilterModel("DemoRole", 0, KendoGridFilterOperator.IsEqualTo));
             }
@@ -225,7 +225,7 @@ namespace BRARENEX.Web.Controllers
         [HttpGet]
         public ActionResult Office365Resources(int userId = 0)
         {
-            if (Session["UserType"].ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
+            if (Session["UserType"]?.ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.Demo.ToString())
             {
                 return RedirectToAction("DemoDashboard", "Partner", new { area = "" });
             }
@@ -242,7 +242,7 @@ namespace BRARENEX.Web.Controllers
                     return RedirectToAction("UsersCSP", "ConsoleRoot", new { UserID = csr.UserId });
 
             }
-            else if (Session["UserType"].ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.BDM.ToString()
+            else if (Session["UserType"]?.ToString() == BRARENEX.Controllers.Console.Models.Users.UserType.BDM.ToString()
                 && userId != 0)
             {
                 return RedirectToAction("SetCSrUser", "ConsoleRoot", new { UserId = userId });

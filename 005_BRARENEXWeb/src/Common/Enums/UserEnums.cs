@@ -79,6 +79,10 @@ namespace BRARENEX.Web.Common.Enums
 
     public enum ResourceType
     {
-        MailQuota
+        MailQuota,
+        Mailbox,
+        SharepointStorage,
+        Lync,
+        SharePoint
     }
 }

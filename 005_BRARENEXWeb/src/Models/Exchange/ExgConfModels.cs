@@ -84,9 +84,12 @@ namespace BRARENEX.Web.Common.Data
 
 namespace BRARENEX.Web.Common.Enums
 {
-    /// <summary>The id of a server role, as the pages pass it.</summary>
+    /// <summary>The id of a server role, as the pages pass it; by name, the roles of the Office 365 statistics.</summary>
     public enum ServerRoles
     {
+        SQLSERVER,
+        SPWAW,
+        Office365
     }
 
     /// <summary>The kinds of action the Exchange configuration pages report on.</summary>

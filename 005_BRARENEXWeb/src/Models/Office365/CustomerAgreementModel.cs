@@ -10,6 +10,22 @@ namespace BRARENEX.Web.Models.Office365
   /// </summary>
   public class CustomerAgreementModel : TemplateModel
   {
+    public CustomerAgreementModel()
+    {
+    }
+
+    /// <summary>The agreement of the organization as the API keeps it (empty until one is accepted).</summary>
+    public CustomerAgreementModel(BRARENEX.Web.Models.User.UserDetailsModel user, BRARENEX.Web.Models.Resource.CustomerAgreementResourceModel agreement)
+    {
+      OrganizationId = agreement.OrgId;
+      FirstName = agreement.FirstName;
+      LastName = agreement.LastName;
+      Email = agreement.Email;
+      PhoneNumber = agreement.PhoneNumber;
+      DateAgreed = agreement.DateAgreed;
+      AgreementAccepted = agreement.AgreementAccepted;
+    }
+
     /// <summary>
     /// Gets or sets the id of the organization
     /// </summary>

@@ -6,6 +6,8 @@ using static BRARENEX.Web.Common.Localizer;
 using BRARENEX.Web.Models.Resource;
 using BRARENEX.Web.Models.Shared;
 using Newtonsoft.Json;
+using System.Web;
+using BRARENEX.Web.Models.User;
 
 namespace BRARENEX.Web.Models.Office365
 {
@@ -67,6 +69,13 @@ namespace BRARENEX.Web.Models.Office365
         #region Constructor
         public Office365OrganizationModel()
         {
+        }
+
+        /// <summary>The add form of the signed-in user: the organization is added for that user unless an owner is named.</summary>
+        public Office365OrganizationModel(UserDetailsModel user)
+        {
+            AddForMe = true;
+            OwnerId = user.UserId;
         }
 
         #endregion
@@ -404,6 +413,32 @@ namespace BRARENEX.Web.Models.Office365
         {
             get { return _isProvisioningEnabled; }
             set { _isProvisioningEnabled = value; }
+        }
+
+        /// <summary>The organization's id under the lists' name.</summary>
+        [JsonIgnore]
+        public int OrgId => OrganizationId;
+        [JsonIgnore]
+        public KendoGridBinderModel<Office365OrganizationModel> KendoGridBinderModel { get; set; }
+        public int DemoRole { get; set; }
+        public string SharepointUrlSuffix { get; set; }
+        public bool IsO365CSPProviderEnabled { get; set; }
+        /// <summary>The CSV file of organizations to import, and the partner's sign-in the import takes.</summary>
+        [JsonIgnore]
+        public HttpPostedFileBase CsvFile { get; set; }
+        public string O365AdminUser { get; set; }
+        public string FullAccessToken { get; set; }
+        public string ProvisioningAccessToken { get; set; }
+        /// <summary>The partner-centre company to import; empty (as posted) adds the organization of the form.</summary>
+        [DisplayFormat(ConvertEmptyStringToNull = false)]
+        public string CsPartnerOrganizationCompanyName { get; set; } = string.Empty;
+        [JsonIgnore]
+        public StatusModel SaveOrganizationResult { get; set; }
+
+        /// <summary>The form's choices shown again with its errors: the Office 365 regions of the choice.</summary>
+        public void PopulateDropDown()
+        {
+            Regions = Regions ?? new List<string>();
         }
         #endregion
     }

@@ -8,6 +8,10 @@ namespace BRARENEX.Web.Models.Office365
     public class OrganizationCredentials  : TemplateModel
     {
         public int OrganizationId { get; set; }
+        public string NewDomainName { get; set; }
+        public System.Collections.Generic.List<Office365SubscriptionModel> CSPSubscriptionsModel { get; set; }
+        public string FilePath { get; set; }
+        public string ServiceAdmin { get; set; }
         /// <summary>
         /// Required field; the message text is looked up by the JS1 key.
         /// </summary>

@@ -42,5 +42,7 @@ namespace BRARENEX.Web.Models.Shared
         public string id { get { return Id; } set { Id = value; Value = value; } }
         public string text { get { return Text; } set { Text = value; Name = value; } }
         public bool selected { get { return Selected == "true"; } set { Selected = value ? "true" : "false"; } }
+        /// <summary>A value the option carries for the page's next choice.</summary>
+        public object ParentParameter { get; set; }
     }
 }

@@ -5,6 +5,17 @@ namespace BRARENEX.Web.Models.Shared
     /// </summary>
     public class ConfigurationItemInputModel
     {
+        public ConfigurationItemInputModel()
+        {
+        }
+
+        /// <summary>The item of a setting given as its name and value.</summary>
+        public ConfigurationItemInputModel(System.Collections.Generic.KeyValuePair<string, string> setting)
+        {
+            SystemName = setting.Key;
+            Value = setting.Value;
+        }
+
         public string SystemName { get; set; }
 
         public string Value { get; set; }
