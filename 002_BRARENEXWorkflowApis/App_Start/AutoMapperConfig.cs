@@ -43,6 +43,16 @@ namespace BRARENEX.Workflow.Apis
                     .ForMember(d => d.LName, o => o.MapFrom(s => s.LastName)).ForMember(d => d.Address1, o => o.MapFrom(s => s.Address)).ForMember(d => d.EmailAddress, o => o.MapFrom(s => s.Email))
                     .ForMember(d => d.Phone, o => o.MapFrom(s => s.PhoneNumber)).ForMember(d => d.PostalCode, o => o.MapFrom(s => s.Zip)).ForMember(d => d.Organization, o => o.MapFrom(s => s.OrganizationName))
                     .ForMember(d => d.StateProvince, o => o.MapFrom(s => s.Region)).ForMember(d => d.ContactId, o => o.MapFrom(s => s.Id)).ForMember(d => d.OwnerInfo, o => o.Ignore());
+                // ExchangePublicFolderController's rows onto its DTOs (PFName, PFAlias: the row's Name, Alias), its listing onto its folders
+                cfg.CreateProfile("PublicFolders", p =>
+                {
+                    p.RecognizeDestinationPrefixes("PF");
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderDetailsDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderGeneralPropertiesDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderAdvancedPropertiesDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderEnableDisableDto>(MemberList.None);
+                });
+                cfg.CreateMap<Models.Exchange.ExchangePublicFoldersDto, System.Collections.Generic.List<Models.Exchange.ExchangePublicFolderDto>>().ConvertUsing(s => s.PublicFolders);
             });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {

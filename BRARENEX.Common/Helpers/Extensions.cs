@@ -44,6 +44,21 @@ namespace BRARENEX.Common.Helpers
             return value.ToString("00");
         }
 
+        /// <summary>The value as JSON.</summary>
+        public static string ToJson<T>(this T value)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(value);
+        }
+
+        /// <summary>The MD5 hash of the text's UTF-8 bytes, as lower-case hex (cache keys).</summary>
+        public static string ToMd5(this string text)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+            {
+                return BitConverter.ToString(md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(text ?? ""))).Replace("-", "").ToLowerInvariant();
+            }
+        }
+
         /// <summary>The time without its fraction of a second (as stored in the database).</summary>
         public static DateTime StandardDateTime(this DateTime value)
         {

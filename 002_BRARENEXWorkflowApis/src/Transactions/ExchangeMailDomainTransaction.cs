@@ -145,6 +145,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Ok(new StatusDto());
         }
 
+        public ExchangeMailDomainDto GetExchangeDomain(int exchangeDomainId)
+        {
+            var row = Row(exchangeDomainId);
+            return row == null || row.IsOffice365 ? null : ToDto(row);
+        }
+
         public ExchangeMailDomainDto GetExchangemailDomainDetails(int exgMaildomainId)
         {
             var row = Row(exgMaildomainId);

@@ -7,6 +7,7 @@ using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using BRARENEX.DAL.Models.Exchange;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
@@ -27,7 +28,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>The access rights a client permission names, most first (the flags of UpdatePFClientPermission).</summary>
         private static readonly string[] AccessRights = { "Owner", "PublishingEditor", "Editor", "PublishingAuthor", "Author", "Reviewer", "None" };
 
+        /// <summary>The user that stands for the folder's own organization in its client permissions.</summary>
+        private const string DefaultUser = "Default";
+
         public IEndpointsTransaction Endpoints { get; set; }
+        public IOrganizationTransaction Organizations { get; set; }
 
         public ExchangePublicFolderTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
@@ -113,7 +118,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var orgId = searchDetails?.OrganizationId ?? 0;
             var term = searchDetails?.SearchTerm;
+            var apiUserId = searchDetails?.ApiUserId ?? 0;
             var folders = new UnitOfWork().Repository<ExchangePublicFolder>().Where(x => orgId == 0 || x.OrganizationId == orgId).ToList()
+                .Where(x => apiUserId == 0 || Organizations.GetOrganizationDetails(apiUserId, x.OrganizationId) != null)
                 .Where(x => string.IsNullOrEmpty(term) || (x.Name ?? "").IndexOf(term, StringComparison.OrdinalIgnoreCase) >= 0).Select(ToDto).ToList();
             return Ok(new ExchangePublicFoldersDto { PublicFolders = folders, TotalRecords = folders.Count });
         }
@@ -217,6 +224,79 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 ForwardingAddress = publicFolderForwardingDto.EnableForwarding ? publicFolderForwardingDto.MailboxForwardAddress : null,
                 DeliverToMailboxAndForward = publicFolderForwardingDto.EnableForwarding && publicFolderForwardingDto.DeliverToMailboxAndForward
             }));
+
+        #endregion
+
+        #region The rows the public-folder routes read
+
+        public ExchangePublicFolder GetExchPublicFolders(int publicFolderId) =>
+            new UnitOfWork().Repository<ExchangePublicFolder>().FirstOrDefault(x => x.Id == publicFolderId);
+
+        public ExchangePublicFolder GetExchPublicFolders(int publicFolderId, ApiUserContext user)
+        {
+            var row = GetExchPublicFolders(publicFolderId);
+            return row != null && Organizations.GetOrganizationDetails(user.UserId, row.OrganizationId) != null ? row : null;
+        }
+
+        public ExchangePublicFolder GetExchPublicFolder(int publicFolderId) => GetExchPublicFolders(publicFolderId);
+
+        /// <summary>
+        /// Saves the row; the right its own organization holds (the most its flags name, else None)
+        /// goes to the folder's Default user on the Exchange server first. Throws the server's refusal.
+        /// </summary>
+        public StatusDto SaveExchPublicFolders(ExchangePublicFolder publicFolder)
+        {
+            var flags = new[] { publicFolder.HasOwner || publicFolder.HasFullAccess, publicFolder.HasPublishingEditor, publicFolder.HasEditor, publicFolder.HasPublishingAuthor, publicFolder.HasAuthor, publicFolder.HasReadOnly };
+            var right = AccessRights.Where((x, i) => i < flags.Length && flags[i]).FirstOrDefault() ?? "None";
+            var status = Run(publicFolder.Id, (exchange, folder) => { folder.User = DefaultUser; folder.AccessRights = right; return exchange.UpdatePublicFolderClientPermission(folder); });
+            if (!status.Success)
+            {
+                throw new HttpResponseException(new System.Net.Http.HttpResponseMessage(status.HttpStatus) { Content = new System.Net.Http.StringContent(status.Message ?? "") });
+            }
+            Save(publicFolder);
+            return status;
+        }
+
+        public ExchPublicFolderClientPerm[] GetAllExchPublicFolderClientOrgPerms(int publicFolderId) =>
+            new UnitOfWork().Repository<ExchPublicFolderClientPerm>().Where(x => x.PublicFolderId == publicFolderId).ToArray();
+
+        public ExchPublicFolderClientPerm GetExchPublicFolderClientOrgPerm(int clientPermId) =>
+            new UnitOfWork().Repository<ExchPublicFolderClientPerm>().FirstOrDefault(x => x.Id == clientPermId);
+
+        public void SaveExchPublicFolderClientOrgPerm(ExchPublicFolderClientPerm clientPerm)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<ExchPublicFolderClientPerm>().Update(clientPerm);
+                scope.Complete();
+            }
+        }
+
+        public List<ExchangeRecipientDto> GetAllExchangePublicFolderAcceptedSenders(int publicFolderId) => GetPublicFolderAcceptedSenders(publicFolderId)?.ExchangeRecipients?.ToList() ?? new List<ExchangeRecipientDto>();
+
+        public List<ExchangeRecipientDto> GetAllExchangePublicFolderRejectedSenders(int publicFolderId) => GetPublicFolderRejectedSenders(publicFolderId)?.ExchangeRecipients?.ToList() ?? new List<ExchangeRecipientDto>();
+
+        /// <summary>The folder's addresses on its server (none until it is mail-enabled).</summary>
+        public List<ExchangeRecipientEmailAddressDto> GetAllExchRecipientsOfPublicFolder(int publicFolderId)
+        {
+            var row = Row(publicFolderId);
+            var addresses = row.IsMailEnabled ? GetPublicFolderEmailAddresses(publicFolderId) : null;
+            return (addresses?.EmailAddresses ?? new List<string>())
+                .Select(x => new ExchangeRecipientEmailAddressDto { EmailAddress = x, IsPrimary = string.Equals(x, addresses.PrimaryEmailAddress, StringComparison.OrdinalIgnoreCase) }).ToList();
+        }
+
+        /// <summary>The primary address of the mailbox of that id; null when there is none.</summary>
+        public string GetPrimaryExchRecipientEmailAddress(int recipientId) =>
+            new UnitOfWork().Repository<ExgMailbox>().FirstOrDefault(x => x.Id == recipientId)?.PrimarySmtpAddress;
+
+        /// <summary>The panel keeps no mailbox plans (nothing in it makes one), so a plan id names none.</summary>
+        public ExchangeMailboxPlanDto GetMailboxPlanDetails(int mailboxPlanId) => null;
+
+        public ExchangeDistributionList GetDistributionGroup(int distributionGroupId) =>
+            new UnitOfWork().Repository<ExchangeDistributionList>().FirstOrDefault(x => x.Id == distributionGroupId);
+
+        public O365DistributionList GetUnifiedGroup(int unifiedGroupId) =>
+            new UnitOfWork().Repository<O365DistributionList>().FirstOrDefault(x => x.Id == unifiedGroupId);
 
         #endregion
 

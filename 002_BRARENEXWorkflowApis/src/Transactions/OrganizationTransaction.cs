@@ -84,6 +84,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return organization;
         }
 
+        public OrganizationDto GetOrganization(int organizationId) => GetOrganization(new Exchange.Args.GetOrganizationArgsDto { OrganizationId = organizationId });
+
+        /// <summary>Each resource link of the service's provider within the owner's quota (an owner holding no quota of it is not limited).</summary>
+        public bool HasServicePlanQuotaAvail(int organizationId, string service)
+        {
+            var org = Find(organizationId);
+            var uow = new UnitOfWork();
+            var resources = uow.Repository<CResource>().Where(x => x.Provider == service).Select(x => x.Id).ToList();
+            var linked = uow.Repository<CResourceResource>().Where(x => resources.Contains(x.CResourceId)).Select(x => x.CResourceId).Distinct().ToList();
+            return org != null && linked.All(id => IsQuotaOk(uow, org.OwnerId, id, "1", 0));
+        }
+
         public Organization GetAdminOrganization()
         {
             var uow = new UnitOfWork();
@@ -949,6 +961,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             OrganizationType = org.OrganizationType,
             OwnerId = org.OwnerId,
             OwnerName = UserById(org.OwnerId)?.UserName,
+            ContactEmail = UserById(org.OwnerId)?.Email,
             ServerRoleId = org.ServerRoleId,
             ParentId = org.ParentId,
             OuPath = org.OuPath,

@@ -30,6 +30,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ItemSourceId = args.OrganizationId, OperationTypeId = (int)args.QueueCommand, Data = Newtonsoft.Json.JsonConvert.SerializeObject(args)
         });
 
+        public void SaveQueuedOperations(List<BRARENEX.DAL.Models.Exchange.QueuedOperation> queuedOperations) =>
+            queuedOperations.ForEach(x => AddQueuedOperation(new QueuedOperationDto { ApiUserId = x.CreatedBy, ItemSourceId = x.ItemId, Data = Newtonsoft.Json.JsonConvert.SerializeObject(x) }));
+
         public QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())

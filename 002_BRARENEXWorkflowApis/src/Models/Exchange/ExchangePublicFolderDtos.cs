@@ -29,6 +29,43 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public string SearchTerm { get; set; }
         /// <summary>How long (seconds) a listing may be answered from the cache.</summary>
         public int CacheTimeout { get; set; }
+        /// <summary>The caller whose organizations are searched (0: all); set from the signed-in user, not the request.</summary>
+        [IgnoreDataMember]
+        public int ApiUserId { get; set; }
+
+        /// <summary>The search for the signed-in user's organizations.</summary>
+        public ExchangePublicFolderSearchDto ToSearchCriteria(ApiUserContext user) =>
+            new ExchangePublicFolderSearchDto { OrganizationId = OrganizationId, SearchTerm = SearchTerm, CacheTimeout = CacheTimeout, ApiUserId = user?.UserId ?? 0 };
+    }
+
+    /// <summary>An address of a recipient; IsPrimary marks its primary one.</summary>
+    public class ExchangeRecipientEmailAddressDto
+    {
+        public string EmailAddress { get; set; }
+        public bool? IsPrimary { get; set; }
+    }
+
+    /// <summary>A folder with its mail domain, forwarding and addresses.</summary>
+    public class ExchangePublicFolderDetailsDto : ExchangePublicFolderDto
+    {
+        public bool IsHidden { get; set; }
+        public bool IsExternalForwardingEnabled { get; set; }
+        public int ForwardingType { get; set; }
+        public int? ForwardingEmailAddressId { get; set; }
+        public string ForwardingEmailAddress { get; set; }
+        public bool DeliverToMailboxAndForward { get; set; }
+        public int ExchangeDomainId { get; set; }
+        public ExchangeMailDomainDto ExchangeDomain { get; set; }
+        public List<ExchangeRecipientEmailAddressDto> EmailAddresses { get; set; }
+        public string PrimaryEmailAddress { get; set; }
+        public bool ApplyLitigationHoldSettings { get; set; }
+    }
+
+    /// <summary>The mailbox plan a recipient follows.</summary>
+    public class ExchangeMailboxPlanDto
+    {
+        public int Id { get; set; }
+        public bool ApplyLitigationHoldSettings { get; set; }
     }
 
     public class ExchangePublicFoldersDto : StatusDto

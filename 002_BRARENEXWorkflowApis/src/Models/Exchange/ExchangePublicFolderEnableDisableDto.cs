@@ -9,6 +9,9 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
 
         public bool IsMailEnabled { get; set; }
 
+        /// <summary>1 disables mail on the folder, 2 enables it.</summary>
+        public int OperationVerb { get; set; }
+
         /// <summary>
         /// Left out of serialization, so the modifying user is set by the server, never taken from
         /// the request body.

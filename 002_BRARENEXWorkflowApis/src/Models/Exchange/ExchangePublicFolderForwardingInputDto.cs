@@ -16,5 +16,13 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public string MailboxForwardAddress { get; set; }
 
         public bool DeliverToMailboxAndForward { get; set; } = true;
+
+        /// <summary>MailboxForwardAddress under the name the forwarding route reads.</summary>
+        public string ForwardingEmailAddress { get => MailboxForwardAddress; set => MailboxForwardAddress = value; }
+
+        public bool IsExternalForwardingEnabled { get; set; }
+
+        /// <summary>SMTP when the address is outside the organization.</summary>
+        public string ForwardingType { get; set; }
     }
 }

@@ -20,6 +20,15 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
 
         public int MailboxSize { get; set; }
 
+        /// <summary>MailboxSize under the name the sender lists read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Size { get => MailboxSize; set => MailboxSize = value; }
+
+        /// <summary>The recipient's row and its kind (CN or OU a public folder, DL a distribution group, UV a unified group).</summary>
+        public int Id { get; set; }
+
+        public string Type { get; set; }
+
         public int CResourceId { get; set; }
 
         public string MailboxType { get; set; }

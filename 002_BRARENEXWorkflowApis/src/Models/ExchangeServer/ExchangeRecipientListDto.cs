@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Web;
 using System.Runtime.Serialization;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -12,6 +13,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         /// <summary>The recipients under the name the Office 365 list routes read; not sent.</summary>
         [IgnoreDataMember]
         public IList<ExchangeRecipientDto> List { get { return ExchangeRecipients; } set { ExchangeRecipients = value; } }
+
+        /// <summary>The recipients under the name the public-folder sender routes read; read from a request, not sent.</summary>
+        public List<ExchangeRecipientDto> Recipients { get => ExchangeRecipients?.ToList(); set => ExchangeRecipients = value; }
+
+        public bool ShouldSerializeRecipients() => false;
 
         public int MailboxId { get; set; }
 

@@ -22,6 +22,13 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         [Required]
         public string email { get; set; }
         public bool isPrimaryEmailAddress { get; set; }
+        /// <summary>email and isPrimaryEmailAddress under the names the public-folder routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string EmailAddress { get => email; set => email = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsPrimary { get => isPrimaryEmailAddress; set => isPrimaryEmailAddress = value; }
+        /// <summary>Whether the address is at the organization's default domain.</summary>
+        public bool DefaultDomainInput { get; set; }
     }
 
     public class DeleteRecipientEmailAddressDto
@@ -29,6 +36,9 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string EmailAddress { get => email; set => email = value; }
+        public bool DefaultDomainInput { get; set; }
     }
 
     public class SetRecipientPrimaryEmailAddressDto

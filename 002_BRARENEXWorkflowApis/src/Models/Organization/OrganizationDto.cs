@@ -32,6 +32,10 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public string OrganizationCode { get; set; }
         public string MicrosoftOnlineServicesId { get; set; }
         public string DisplayName { get; set; }
+        /// <summary>DisplayName under the name the public-folder permissions read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string CompanyName => DisplayName;
+        public string ContactEmail { get; set; }
         public string OrganizationType { get; set; }
         public int OwnerId { get; set; }
         public string OwnerName { get; set; }

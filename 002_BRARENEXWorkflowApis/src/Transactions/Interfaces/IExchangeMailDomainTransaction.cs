@@ -45,5 +45,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ExchangeMailDomainDto DeleteMailDomain(ExchangeMailDomainDto mailDomain);
         Office365MailDomainDto VerifyOffice365MailDomain(Office365MailDomainDto mailDomain);
         ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain);
+        /// <summary>The organization's accepted domain of that id; null when there is none.</summary>
+        ExchangeMailDomainDto GetExchangeDomain(int exchangeDomainId);
     }
 }

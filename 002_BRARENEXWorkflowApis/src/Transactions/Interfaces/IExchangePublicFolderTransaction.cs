@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using BRARENEX.DAL.Entities;
+using BRARENEX.DAL.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -56,5 +59,21 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Deletion takes a DTO rather than an id, unlike the contact and disclaimer deletes.
         /// </summary>
         StatusDto DeletePublicFolder(ExchangePublicFolderDeleteDto deleteDto);
+
+        /// <summary>The folder's row (null when there is none), for a caller only when it sees the folder's organization.</summary>
+        ExchangePublicFolder GetExchPublicFolders(int publicFolderId);
+        ExchangePublicFolder GetExchPublicFolders(int publicFolderId, ApiUserContext user);
+        ExchangePublicFolder GetExchPublicFolder(int publicFolderId);
+        StatusDto SaveExchPublicFolders(ExchangePublicFolder publicFolder);
+        ExchPublicFolderClientPerm[] GetAllExchPublicFolderClientOrgPerms(int publicFolderId);
+        ExchPublicFolderClientPerm GetExchPublicFolderClientOrgPerm(int clientPermId);
+        void SaveExchPublicFolderClientOrgPerm(ExchPublicFolderClientPerm clientPerm);
+        List<ExchangeRecipientDto> GetAllExchangePublicFolderAcceptedSenders(int publicFolderId);
+        List<ExchangeRecipientDto> GetAllExchangePublicFolderRejectedSenders(int publicFolderId);
+        List<ExchangeRecipientEmailAddressDto> GetAllExchRecipientsOfPublicFolder(int publicFolderId);
+        string GetPrimaryExchRecipientEmailAddress(int recipientId);
+        ExchangeMailboxPlanDto GetMailboxPlanDetails(int mailboxPlanId);
+        ExchangeDistributionList GetDistributionGroup(int distributionGroupId);
+        O365DistributionList GetUnifiedGroup(int unifiedGroupId);
     }
 }

@@ -49,6 +49,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The organization with the server of its role (CurrentExchangeServerId), null when there is none.</summary>
         OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args);
 
+        OrganizationDto GetOrganization(int organizationId);
+
+        /// <summary>Whether the organization's owner may take one more of the service (a provider's resources) within its quota.</summary>
+        bool HasServicePlanQuotaAvail(int organizationId, string service);
+
         StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
 
         /// <summary>

@@ -54,5 +54,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         QueuedOperationsDto GetAllQueuedOperations(int apiUserId, QueuedOperationSearchDto searchDto);
 
         bool DeleteQueuedOperation(int queuedOperationId);
+
+        /// <summary>Queues the Exchange operations, each kept whole as its operation's data.</summary>
+        void SaveQueuedOperations(List<BRARENEX.DAL.Models.Exchange.QueuedOperation> queuedOperations);
     }
 }
