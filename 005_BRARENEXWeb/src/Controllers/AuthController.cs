@@ -12,6 +12,8 @@ using BRARENEX.Web.Common.Enums;
 
 namespace BRARENEX.Web.Controllers
 {
+    using Constants = BRARENEX.Common.Constants.Constants;
+
     /// <summary>
     /// Controller for every sign-in path; each successful path stores the returned access_token in
     /// bearerToken and sends the user to the FrontEndWebsiteUrl app setting.

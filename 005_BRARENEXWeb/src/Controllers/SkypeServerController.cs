@@ -21,11 +21,12 @@ using System.Configuration;
 using BRARENEX.Web.Models.Exchange;
 using Newtonsoft.Json;
 using BRARENEX.Web.Common;
-using Constants = BRARENEX.Common.Constants.Constants;
 using LogCategory = BRARENEX.Common.Constants.LogCategory;
 
 namespace BRARENEX.Web.Controllers
 {
+    using Constants = BRARENEX.Common.Constants.Constants;
+
     [System.Web.Mvc.SessionState(System.Web.SessionState.SessionStateBehavior.ReadOnly)]
     public class SkypeServerController : BaseController
     {
