@@ -63,6 +63,20 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_templates_hard_disk_is_inspected_by_its_host_and_one_that_is_not_a_virtual_disk_refused()
+        {
+            var roleId = HyperVRole("127.0.0.24", out _);
+            var name = "disk-" + Guid.NewGuid().ToString("N");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"" + name + "\",\"OsTemplateName\":\"win2019\",\"OsTemplateHardDiskPath\":\"D:\\\\Templates\\\\win2019.vhdx\",\"ServerRoleId\":" + roleId + "}");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"" + name + "-iso\",\"OsTemplateName\":\"win2019\",\"OsTemplateHardDiskPath\":\"D:\\\\Templates\\\\win2019.iso\",\"ServerRoleId\":" + roleId + "}");
+            var templates = Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"];
+            var disk = Send(HttpMethod.Get, "virtualization/os-templates/" + templates.Single(x => (string)x["DisplayName"] == name)["OsTemplateId"] + "/inpect-disk");
+            Assert.True(disk.StatusCode == HttpStatusCode.OK, disk.Content.ReadAsStringAsync().Result);
+            Assert.Equal("VHDX", (string)Body(disk)["VhdFormat"]);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Get, "virtualization/os-templates/" + templates.Single(x => (string)x["DisplayName"] == name + "-iso")["OsTemplateId"] + "/inpect-disk").StatusCode);
+        }
+
+        [Fact]
         public void A_machines_console_thumbnail_password_and_usage_come_from_its_host_and_a_console_of_a_machine_that_is_off_is_refused()
         {
             var roleId = HyperVRole("127.0.0.22", out _);
@@ -122,6 +136,27 @@ namespace BRARENEX.Tests
             Assert.Equal("Aws-Pa55", (string)Body(Send(HttpMethod.Put, vm + "/fetchpassword", "{\"PrivateKey\":\"-----BEGIN RSA PRIVATE KEY-----\"}"))["Password"]);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, vm + "/fetchpassword", "{}").StatusCode);
             Send(HttpMethod.Delete, vm);
+        }
+
+        [Fact]
+        public void A_machine_moves_to_its_failover_clusters_node_on_another_server_and_a_move_to_the_node_it_is_on_is_refused()
+        {
+            var fromRole = HyperVRole("127.0.0.25", out _);
+            var toRole = HyperVRole("127.0.0.26", out var toServer);
+            var cluster = "foc-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"" + cluster + "\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[{\"ServerId\":" + toServer + "}]}");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + fromRole + "}");
+            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + fromRole))["VmOsTemplates"].First()["OsTemplateId"];
+            var id = (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"" + cluster + "\",\"ServerRoleId\":" + fromRole + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+            var move = "virtualization/virtual-machines/" + id + "/fail-over-server";
+
+            var moved = Send(HttpMethod.Put, move, "{\"ServerRoleId\":" + toRole + ",\"OldServerRoleId\":" + fromRole + "}");
+            Assert.True(moved.StatusCode == HttpStatusCode.OK, moved.Content.ReadAsStringAsync().Result);
+            var row = new UnitOfWork().Repository<VirtualMachine>().Single(x => x.Id == id);
+            Assert.Equal(toRole, row.ServerRoleId);
+            Assert.Equal(new UnitOfWork().Repository<ClusterNode>().Single(x => x.ServerId == toServer).ClusterNodeId, row.ClusterNodeId);
+            Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, move, "{\"ServerRoleId\":" + toRole + "}").StatusCode);
+            Send(HttpMethod.Delete, "virtualization/virtual-machines/" + id);
         }
     }
 }

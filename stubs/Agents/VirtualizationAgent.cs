@@ -1,6 +1,6 @@
 // The agents' stand-in (see Program.cs): the Hyper-V agent. Virtual machines by name, each with its
 // settings, power state and snapshots (a snapshot keeps the settings and state it was taken in),
-// its administrator password, the time it ran (its resource metering) and its console token. The host's switches and data stores are
+// its administrator password, the time it ran (its resource metering), its console token and the failover cluster node it is on. The host's switches and data stores are
 // the network adapters and volumes of the machine the stand-in runs on. State is in memory; no machine really runs.
 using System;
 using System.Collections.Generic;
@@ -20,6 +20,7 @@ namespace Agents
             public TimeSpan Ran;
             public DateTime StateSince = DateTime.UtcNow;
             public string ConsoleToken;
+            public string Node;
 
             /// <summary>The time it has run so far, the current run included.</summary>
             public TimeSpan Running(DateTime now) => Ran + (Settings.State == VirtualMachineState.Started ? now - StateSince : TimeSpan.Zero);
@@ -218,6 +219,31 @@ namespace Agents
                 AverageRam = duration > 0 ? machine.Settings.Ram * running / duration : 0,
                 TotalDisk = machine.Settings.HardDisk
             };
+        }
+
+        /// <summary>Inspects a template's virtual hard disk: its format by its file's extension (another file is refused) and the machines made from it.</summary>
+        public VHDDetails GetVhdDetails(VirtualMachinePDto virtualMachinePDto)
+        {
+            var path = virtualMachinePDto.OsTemplateHardDiskPath ?? "";
+            var extension = path.Substring(path.LastIndexOf('.') + 1).ToUpperInvariant();
+            if (path.IndexOf('.') < 0 || (extension != "VHD" && extension != "VHDX"))
+                throw new InvalidOperationException(path + " is not a virtual hard disk (.vhd or .vhdx)");
+            return new VHDDetails
+            {
+                Path = path,
+                VhdFormat = extension,
+                VirtualMachines = _machines.Values.Where(m => string.Equals(m.Settings.OsTemplateHardDiskPath, path, StringComparison.OrdinalIgnoreCase)).Select(m => m.Settings.VirtualMachineName).ToList()
+            };
+        }
+
+        /// <summary>Moves the machine to another node of its failover cluster; the node it is on is refused.</summary>
+        public VirtualMachineNodeMovePDto ChangeVmNodeManually(VirtualMachineNodeMovePDto virtualMachinePDto)
+        {
+            var machine = Find(virtualMachinePDto.VirtualMachine);
+            if (string.IsNullOrEmpty(virtualMachinePDto.TargetNode) || string.Equals(machine.Node, virtualMachinePDto.TargetNode, StringComparison.OrdinalIgnoreCase))
+                throw new InvalidOperationException("Virtual machine " + machine.Settings.VirtualMachineName + " is already on node " + virtualMachinePDto.TargetNode);
+            machine.Node = virtualMachinePDto.TargetNode;
+            return virtualMachinePDto;
         }
     }
 }

@@ -767,7 +767,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int osTemplateId,
             string vhdPath = "")
         {
-            throw NoOperation(nameof(GetInspectDisk));
+            var template = new UnitOfWork().Repository<VmOsTemplate>().FirstOrDefault(x => x.Id == osTemplateId && !x.IsDeleted);
+            var role = template == null ? null : new UnitOfWork().Repository<ServerRoleSetting>().FirstOrDefault(x => x.Id == template.ServerRoleId);
+            if (role == null)
+                return OrganizationDirectory.Fail(new VHDDetailsDto(), HttpStatusCode.NotFound, "OS template not found");
+            return OnServer(new VHDDetailsDto(), new VirtualizationServerDto { ServerId = role.ServerId }, (host, server) =>
+            {
+                var disk = host.GetVhdDetails(new VirtualMachinePDto { VirtualizationServer = server, OsTemplateName = template.OsTemplateName, OsTemplateHardDiskPath = string.IsNullOrEmpty(vhdPath) ? template.OsTemplateHardDiskPath : vhdPath });
+                return new VHDDetailsDto { Path = disk.Path, VhdFormat = disk.VhdFormat, VirtualMachines = disk.VirtualMachines };
+            });
         }
 
         /// <summary>
@@ -1523,7 +1531,46 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public FetchMachinePasswordDto FetchMachinePassword(ServerRoleDto serverRoleSettings, VirtualMachineDto vmDetails, FetchMachinePasswordDto passwordDto) =>
             OnVirtualMachine(new FetchMachinePasswordDto(), vmDetails.VirtualMachineId, (host, vm) => new FetchMachinePasswordDto { PublicKeyUrl = passwordDto?.PublicKeyUrl, Password = host.GetVMSettings(vm).AdminPassword });
 
-        public StatusDto ChangeVmServer(ChangeVmServerDto vmSearch, bool isFailover = false) => throw NoOperation(nameof(ChangeVmServer));
+        /// <summary>The failover clusters' records (FailoverClusterTransaction), set by the container.</summary>
+        public IFailoverClusterTransaction FailoverClusterTransaction { get; set; }
+
+        /// <summary>
+        /// Moves the machine to the server of another server role through its host (the cluster); in a failover
+        /// cluster the move is recorded on the cluster's node of that server, which the server must be.
+        /// </summary>
+        public StatusDto ChangeVmServer(ChangeVmServerDto vmSearch, bool isFailover = false)
+        {
+            var row = new UnitOfWork().Repository<VirtualMachine>().FirstOrDefault(x => x.Id == vmSearch.VirtualMachineId && !x.IsDeleted);
+            if (row == null)
+                return Status(HttpStatusCode.NotFound, VmNotFound);
+            var role = new UnitOfWork().Repository<ServerRoleSetting>().FirstOrDefault(x => x.Id == vmSearch.ServerRoleId);
+            var target = role == null ? null : new UnitOfWork().Repository<Server>().FirstOrDefault(x => x.Id == role.ServerId);
+            if (target == null)
+                return Status(HttpStatusCode.NotFound, "Server role not found");
+            var node = new UnitOfWork().Repository<ClusterNode>().FirstOrDefault(x => x.ServerId == target.Id);
+            if (isFailover && node == null)
+                return Status(HttpStatusCode.BadRequest, "The server of the server role is not a node of a failover cluster");
+            try
+            {
+                OnHost(row.ServerId, host => host.ChangeVmNodeManually(new VirtualMachineNodeMovePDto { VirtualMachine = ToPDto(row), TargetNode = target.Name }));
+            }
+            catch (InvalidOperationException e)
+            {
+                return Status(HttpStatusCode.BadRequest, e.Message);
+            }
+            if (isFailover)
+                FailoverClusterTransaction.ChangeVmNodeManually(new ChangeVmServerDto { VirtualMachineId = row.Id, ServerId = target.Id, ClusterNodeId = node.ClusterNodeId, VmServerRoleId = row.VmServerRoleId });
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<VirtualMachine>();
+                row = repository.FirstOrDefault(x => x.Id == vmSearch.VirtualMachineId);
+                row.ServerRoleId = vmSearch.ServerRoleId;
+                row.ServerId = target.Id;
+                repository.Update(row);
+                scope.Complete();
+            }
+            return Status(HttpStatusCode.OK, null);
+        }
 
         public StatusDto DoTransactionEx(string operationName, int virtualMachineId, VirtualizationServerRole virtualizationServerRoleSettings) => throw NoOperation(nameof(DoTransactionEx));
 

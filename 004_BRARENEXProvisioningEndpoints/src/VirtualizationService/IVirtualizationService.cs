@@ -79,5 +79,11 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/CalculateResourceMetering", ReplyAction="http://tempuri.org/IVirtualizationService/CalculateResourceMeteringResponse")]
         BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmMeteringPDto vmMeteringPDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/GetVhdDetails", ReplyAction="http://tempuri.org/IVirtualizationService/GetVhdDetailsResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VHDDetails GetVhdDetails(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/ChangeVmNodeManually", ReplyAction="http://tempuri.org/IVirtualizationService/ChangeVmNodeManuallyResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto ChangeVmNodeManually(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto virtualMachinePDto);
     }
 }

@@ -105,5 +105,13 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.IO.VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VmMeteringPDto vmMeteringPDto) {
             return base.Channel.CalculateResourceMetering(vmMeteringPDto);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VHDDetails GetVhdDetails(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
+            return base.Channel.GetVhdDetails(virtualMachinePDto);
+        }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto ChangeVmNodeManually(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto virtualMachinePDto) {
+            return base.Channel.ChangeVmNodeManually(virtualMachinePDto);
+        }
     }
 }

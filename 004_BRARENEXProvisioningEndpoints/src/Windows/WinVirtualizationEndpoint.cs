@@ -52,7 +52,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VHDDetails GetVhdDetails(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetVhdDetails has no operation in the agent's VirtualizationService contract");
+            return _client.GetVhdDetails(virtualMachinePDto);
         }
 
         public VirtualMachineOperationsStatusPDto CopyVhd(VirtualMachinePDto virtualMachinePDto)
@@ -257,7 +257,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineNodeMovePDto ChangeVmNodeManually(VirtualMachineNodeMovePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("ChangeVmNodeManually has no operation in the agent's VirtualizationService contract");
+            return _client.ChangeVmNodeManually(virtualMachinePDto);
         }
 
         public ActiveNodePDto GetActiveNode(ActiveNodePDto activeNodePDto)

@@ -26,6 +26,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VHDDetails
     {
+        // A virtual hard disk as the host inspects it: its path, its format (VHD or VHDX) and the machines made from it.
+        [DataMember] public string Path { get; set; }
+        [DataMember] public string VhdFormat { get; set; }
+        [DataMember] public List<string> VirtualMachines { get; set; }
     }
 
     [DataContract]
@@ -42,6 +46,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualMachineNodeMovePDto
     {
+        // The machine and the cluster node (server name) it moves to.
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
+        [DataMember] public string TargetNode { get; set; }
     }
 
     [DataContract]
