@@ -155,6 +155,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         protected ApiUserContext SessionHandler { get { return ApiUserInfo; } }
         protected ApiUserContext GetCurrentApiUser() { return ApiUserInfo; }
         protected ApiUserContext GetAuthenticatedUser() { return ApiUserInfo; }
+
+        /// <summary>The failure of a transaction's outcome: 404 for a record not found, else 400, with the user's message.</summary>
+        protected HttpResponseMessage CreateErrorResponse(ViewModels.Apis.OperationResult operationResult)
+        {
+            var status = operationResult.Number == (int)ViewModels.Apis.TransactionErrorTypes.RecordNotFound ? HttpStatusCode.NotFound : HttpStatusCode.BadRequest;
+            return Request.CreateResponse(status, new BRARENEX.DAL.CommonModel.ErrorModel(status, operationResult.UserMessage ?? operationResult.Message, null));
+        }
         protected ApiUserContext UserContext { get { return ApiUserInfo; } }
 
         protected static readonly NLog.Logger Logger = NLog.LogManager.GetLogger("BRARENEX.Workflow.Apis");

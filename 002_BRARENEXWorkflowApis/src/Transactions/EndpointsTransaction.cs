@@ -171,6 +171,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The Office 365 partner service, reached at the address of the Office 365 server.</summary>
+        public Helpers.Office365ExchangeServer ExchangeServer => new Helpers.Office365ExchangeServer();
+
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "")
         {
             var endpoint = new WinOffice365Endpoint();

@@ -6,21 +6,23 @@ using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Apis.Transactions.Enums;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using Newtonsoft.Json;
 using System.Net;
 using BRARENEX.DAL.Core;
 using BRARENEX.Workflow.Apis.Models.Exchange;
-using DAL = BRARENEX.DAL.Entities;
 using AutoMapper;
+using BRARENEX.Workflow.Apis.ViewModels.Apis;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
+    using DAL = BRARENEX.DAL.Entities;
+    using Constants = BRARENEX.Common.Constants.Constants;
+
     /// <summary>
     /// Office 365 PublicFolder Transaction
     /// </summary>
-    public class Office365PublicFolderTransaction : TransactionBase, IOffice365PublicFolderTransaction
+    public partial class Office365PublicFolderTransaction : TransactionBase, IOffice365PublicFolderTransaction
     {
         /// <summary>
         /// private variable for endpoints transaction
@@ -403,7 +405,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return status;
         }
 
-        public Models.Exchange.RecipientEmailAddressesDto GetPublicFolderEmailAddresses(int publicFolderId)
+        public Models.ExchangeServer.RecipientEmailAddressesDto GetPublicFolderEmailAddresses(int publicFolderId)
         {
             RecipientEmailAddressesDto recipientEmailAddressDto = null;
             using (var scope = UnitOfWorkScope.CreateScope())
@@ -421,7 +423,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return recipientEmailAddressDto;
         }
 
-        public Models.Shared.StatusDto AddPublicFolderEmailAddress(Models.Exchange.AddRecipientEmailAddressDto publicFolderDet)
+        public Models.Shared.StatusDto AddPublicFolderEmailAddress(Models.ExchangeServer.AddRecipientEmailAddressDto publicFolderDet)
         {
             StatusDto status = null;
             HttpStatusCode responseCode = HttpStatusCode.InternalServerError;
@@ -460,7 +462,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return status;
         }
 
-        public Models.Shared.StatusDto DeletePublicFolderEmailAddress(Models.Exchange.DeleteRecipientEmailAddressDto publicFolderDet)
+        public Models.Shared.StatusDto DeletePublicFolderEmailAddress(Models.ExchangeServer.DeleteRecipientEmailAddressDto publicFolderDet)
         {
             StatusDto status = null;
             HttpStatusCode responseCode = HttpStatusCode.InternalServerError;

@@ -1225,6 +1225,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #endregion
 
+        public string TranslateToLineageSearchTerm(string lineage, string searchTerm) => searchTerm;
+
         public Models.Skype.ReferencePointDto Getlocation(int locationId)
         {
             var role = new UnitOfWork().Repository<ServerRole>().FirstOrDefault(x => x.Id == locationId && x.Name == ServerRoleNames.Lync);

@@ -30,6 +30,30 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ItemSourceId = args.OrganizationId, OperationTypeId = (int)args.QueueCommand, Data = Newtonsoft.Json.JsonConvert.SerializeObject(args)
         });
 
+        /// <summary>
+        /// Keeps the operation, carries it out at once, and records its outcome: Completed, or Failed
+        /// when it threw or answered a failed status; the log holds the sub type and the answer.
+        /// </summary>
+        public int QueueOperation(QueuedOperationInput queuedOperation)
+        {
+            var row = AddQueuedOperation(queuedOperation);
+            object answer;
+            bool done;
+            try
+            {
+                answer = queuedOperation.Execute?.Invoke();
+                done = !(answer is StatusDto status) || status.Success;
+            }
+            catch (Exception ex)
+            {
+                answer = ex.InnerException?.Message ?? ex.Message;
+                done = false;
+            }
+            row.StatusId = (int)(done ? QueuedOperationStatus.Completed : QueuedOperationStatus.Failed);
+            row.Log = queuedOperation.SubType + ": " + Newtonsoft.Json.JsonConvert.SerializeObject(answer);
+            return SaveQueuedOperation(row) ? row.Id : 0;
+        }
+
         public QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())

@@ -287,6 +287,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// owner or created any user along the chain.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public bool HasAccessToUser(int apiUserId, int principalId) => ValidateRights(apiUserId, principalId);
+
         public bool ValidateRights(int conditionalApiUserId, int ownerId)
         {
             if (conditionalApiUserId == ownerId)

@@ -46,6 +46,7 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
     {
         public int Id { get; set; }
         public int PublicFolderId { get; set; }
+        public int Office365PublicFolderId { get; set; }
         public int? OrganizationId { get; set; }
         public string ClientName { get; set; }
         public string User { get; set; }

@@ -19,6 +19,7 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class AddRecipientEmailAddressDto
     {
         public int RecipientId { get; set; }
+        public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
         public bool isPrimaryEmailAddress { get; set; }
@@ -27,6 +28,7 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class DeleteRecipientEmailAddressDto
     {
         public int RecipientId { get; set; }
+        public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
     }

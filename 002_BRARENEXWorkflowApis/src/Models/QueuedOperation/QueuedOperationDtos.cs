@@ -61,3 +61,18 @@ namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
         public int? StatusId { get; set; }
     }
 }
+
+namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
+{
+    /// <summary>
+    /// An operation that a controller queues (IQueuedOperationTransaction.QueueOperation): the row to
+    /// keep (its Data the input), the sub type it names, and the work that carries it out.
+    /// </summary>
+    public class QueuedOperationInput : QueuedOperationDto
+    {
+        public string SubType { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public System.Func<object> Execute { get; set; }
+    }
+}

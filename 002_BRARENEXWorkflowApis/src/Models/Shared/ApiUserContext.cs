@@ -52,6 +52,7 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public bool IsAdmin { get; set; }
         /// <summary>The host and the administrators manage the Exchange organizations.</summary>
         public bool IsExchangeAdministrator => IsAdmin;
+        public BRARENEX.DAL.CommonModel.Role Role => IsAdmin ? BRARENEX.DAL.CommonModel.Role.Admin : BRARENEX.DAL.CommonModel.Role.User;
 
         /// <summary>How the user signed in (the panel's sign-in sets none other).</summary>
         public Process.LoginProvider LoginProvider { get; set; }
@@ -62,6 +63,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public class UserOrganizationSettings
         {
             public bool IsSupportSeparateOrganizationAdministrator { get; set; }
+            /// <summary>The user's place in the organizations' tree (the panel keeps none: empty).</summary>
+            public string Lineage { get; set; }
         }
         /// <summary>No address restriction of the panel is kept: a signed-in request is allowed from where it comes.</summary>
         public bool IsIpAccessAllowed => true;

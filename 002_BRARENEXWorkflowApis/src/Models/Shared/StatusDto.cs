@@ -19,6 +19,42 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
                 Content = status == null ? null : new System.Net.Http.ObjectContent(status.GetType(), status, new System.Net.Http.Formatting.JsonMediaTypeFormatter())
             };
 
+        public StatusDto(bool success)
+        {
+            Success = success;
+        }
+
+        /// <summary>The status of a transaction's outcome (SetOperationResult).</summary>
+        public StatusDto(ViewModels.Apis.OperationResult result)
+        {
+            SetOperationResult(result);
+        }
+
+        public void SetOperationResult(bool success)
+        {
+            Success = success;
+        }
+
+        /// <summary>A failure with its message (the user's message where one is given).</summary>
+        public void SetOperationResult(string message, string user_message = null)
+        {
+            Success = false;
+            Message = user_message ?? message;
+        }
+
+        /// <summary>Success, or failure with the user's message and its code: 404 for a record not found, else 400.</summary>
+        public void SetOperationResult(ViewModels.Apis.OperationResult result)
+        {
+            Success = result.Success;
+            Message = result.UserMessage ?? result.Message;
+            Code = ((int)(result.Success ? HttpStatusCode.OK : result.Number == (int)ViewModels.Apis.TransactionErrorTypes.RecordNotFound ? HttpStatusCode.NotFound : HttpStatusCode.BadRequest)).ToString();
+        }
+
+        /// <summary>The status itself, as the transactions that set it by SetOperationResult return it.</summary>
+        [JsonIgnore]
+        [IgnoreDataMember]
+        public StatusDto OperationResult => this;
+
         /// <summary>A status named by its code (Status.SUCCESS is a success).</summary>
         public StatusDto(string status)
         {

@@ -147,6 +147,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         IOffice365Endpoint GetOffice365Endpoint(string serverIp = "");
 
+        /// <summary>The Exchange Online side of the organizations' Office 365 tenants (their public folders).</summary>
+        Helpers.Office365ExchangeServer ExchangeServer { get; }
+
         /// <summary>
         /// Get Skype endpoint for a particular server
         /// </summary>

@@ -2,6 +2,8 @@ using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Office365;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.ViewModels.Apis;
+using System.Collections.Generic;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -59,5 +61,15 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Deletion takes a DTO rather than an id plus api user id.
         /// </summary>
         StatusDto DeletePublicFolder(O365PublicFolderDeleteDto deleteDto);
+
+        /// <summary>The forms Office365PublicFolderController calls (Office365PublicFolderTransaction.Online).</summary>
+        OperationResult<O365PublicFolderSearchCollectionDto<O365PublicFolderDto>> GetO365PublicFolders(O365PublicFolderSearchDto searchDto, ApiUserContext user);
+        OperationResult<PublicFolderDto> GetO365PublicFolder(int publicFolderId, ApiUserContext user);
+        OperationResult<O365PublicFolderGeneralPropertiesDto> GetO365PublicFolderGeneralProperties(int publicFolderId);
+        OperationResult<O365PublicFolderAdvancedPropertiesDto> GetO365PublicFolderAdvancedProperties(int publicFolderId);
+        int AddPublicFolderAcceptedSenders(int publicFolderId, IEnumerable<string> emailAddresses);
+        int RemovePublicFolderAcceptedSenders(int publicFolderId, IEnumerable<string> emailAddresses);
+        int AddPublicFolderRejectedSenders(int publicFolderId, IEnumerable<string> emailAddresses);
+        int RemovePublicFolderRejectedSenders(int publicFolderId, IEnumerable<string> emailAddresses);
     }
 }

@@ -257,5 +257,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search);
         /// <summary>A location of the Skype users: a Skype (Lync) server role, by its id; null when there is none.</summary>
         Models.Skype.ReferencePointDto Getlocation(int locationId);
+        /// <summary>The search term as it searches within the user's lineage; the panel keeps no lineage, so it stays as given.</summary>
+        string TranslateToLineageSearchTerm(string lineage, string searchTerm);
     }
 }

@@ -12,6 +12,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation);
 
+        /// <summary>Keeps the operation and carries it out: its id (0 when it could not be kept).</summary>
+        int QueueOperation(QueuedOperationInput queuedOperation);
+
         /// <summary>Queues a command of an organization (its arguments kept as the operation's data).</summary>
         QueuedOperationDto Add(Queue.Args.AddQueuedOperationArgs args);
 

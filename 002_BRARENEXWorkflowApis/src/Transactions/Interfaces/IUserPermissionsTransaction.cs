@@ -24,6 +24,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>Whether selling the plan would pass a resource's MaxQty.</summary>
         BRARENEX.Workflow.Apis.Models.Plan.ResourceIncreaseReportDto ReportResourceIncrease(int planId);
         bool ValidateRights(int conditionalApiUserId, int ownerId);
+        /// <summary>Whether the user may act on the principal's items (ValidateRights).</summary>
+        bool HasAccessToUser(int apiUserId, int principalId);
         bool ValidateOrganization(int apiUserId, int orgId);
         /// <summary>The host reaches every organization; another user those it belongs to.</summary>
         bool UserOrganizationIsValid(int apiUserId, int orgId);

@@ -205,6 +205,9 @@ namespace BRARENEX.DAL.Core
             builder.Entity<CResourceResourceComponent>().Association(x => x.CResource, x => x.CResourceId, y => y.Id);
             builder.Entity<QuotaReport>().Association(x => x.CResourceComponent, x => x.CResourceComponentId, y => y.Id, true);
             builder.Entity<Triggers>().Association(x => x.TriggerEntity, x => x.TriggerEntityId, y => y.Id, true);
+            builder.Entity<Office365PublicFolder>()
+                .Association(x => x.ExchangeMailDomain, x => x.ExchangeMailDomainId, y => y.Id, true)
+                .Association(x => x.Organization, x => x.OrganizationId, y => y.Id, true);
 
             builder.Build();
             return schema;

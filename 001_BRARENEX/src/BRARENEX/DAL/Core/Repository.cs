@@ -116,6 +116,44 @@ namespace BRARENEX.DAL.Core
             return Table.FirstOrDefault(KeyEquals(id));
         }
 
+        public T SingleById(int id)
+        {
+            return Get(id);
+        }
+
+        public T Create(T entity)
+        {
+            return Add(entity);
+        }
+
+        /// <summary>
+        /// One page (1-based pageIndex; a pageSize of 0 means every row) of the rows that match, and
+        /// their count. The sort, "ASC Field" or "DESC Field", orders by that field, else orderBy does.
+        /// </summary>
+        public List<T> GetAllByPage<TKey>(Expression<Func<T, bool>> predicate, out int recordsCount, int pageSize, int pageIndex, Expression<Func<T, TKey>> orderBy, string sort)
+        {
+            var query = Table.Where(predicate);
+            recordsCount = query.Count();
+            var parts = (sort ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var field = parts.Length == 2 ? typeof(T).GetProperty(parts[1], BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase) : null;
+            if (field != null)
+            {
+                var x = Expression.Parameter(typeof(T), "x");
+                var byField = Expression.Lambda(Expression.Property(x, field), x);
+                var order = string.Equals(parts[0], "DESC", StringComparison.OrdinalIgnoreCase) ? "OrderByDescending" : "OrderBy";
+                query = query.Provider.CreateQuery<T>(Expression.Call(typeof(Queryable), order, new[] { typeof(T), field.PropertyType }, query.Expression, Expression.Quote(byField)));
+            }
+            else
+            {
+                query = query.OrderBy(orderBy);
+            }
+            if (pageSize > 0)
+            {
+                query = query.Skip(pageSize * (pageIndex > 0 ? pageIndex - 1 : 0)).Take(pageSize);
+            }
+            return query.ToList();
+        }
+
         /// <summary>
         /// Every mapped field of the criteria that holds a value other than its type's default is
         /// an equality filter.

@@ -815,6 +815,12 @@ namespace BRARENEX.DAL.Core
         }
 
         /// <summary>
+        /// The context in the form the first commit's transactions call (Commit, Entry(x).Reload()):
+        /// every write has gone to the database already, inside the open scope.
+        /// </summary>
+        public UnitOfWorkContext CurrentContext => new UnitOfWorkContext(this);
+
+        /// <summary>
         /// The LINQ repository of any entity, over this unit of work's context.
         /// </summary>
         public Repository<T> Repository<T>() where T : BusinessBaseObject, new()

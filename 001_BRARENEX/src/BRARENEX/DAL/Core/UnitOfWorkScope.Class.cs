@@ -24,6 +24,12 @@ namespace BRARENEX.DAL.Core
             _current = this;
         }
 
+        /// <summary>Opens a scope (the form the first commit's transactions call).</summary>
+        public static UnitOfWorkScope CreateScope()
+        {
+            return new UnitOfWorkScope();
+        }
+
         internal static UnitOfWorkScope Current => _current;
 
         internal bool IsOpen => !_disposed;

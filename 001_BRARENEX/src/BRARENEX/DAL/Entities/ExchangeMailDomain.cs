@@ -1,3 +1,4 @@
+using System.Linq;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -15,5 +16,19 @@ namespace BRARENEX.DAL.Entities
         public string DomainName { get; set; }
         public int OrganizationId { get; set; }
         public int OwnerId { get; set; }
+        /// <summary>
+        /// The Office 365 subscription whose licences the domain's public folders take: the first
+        /// active one of its organization (none for a domain that is not an Office 365 one).
+        /// </summary>
+        public int? Office365SubscriptionId => IsOffice365
+            ? new Core.UnitOfWork().Repository<O365Subscription>().Where(x => x.OrganizationId == OrganizationId && x.IsActive && x.ParentSubscriptionId == null)
+                .OrderBy(x => x.Id).Select(x => (int?)x.Id).FirstOrDefault()
+            : null;
+
+        /// <summary>The domain's id under the name the Office 365 public folders read it by.</summary>
+        [LinqToDB.ExpressionMethod(nameof(IdExpression))]
+        public int ExchangeMailDomainId => Id;
+
+        private static System.Linq.Expressions.Expression<System.Func<ExchangeMailDomain, int>> IdExpression() => x => x.Id;
     }
 }

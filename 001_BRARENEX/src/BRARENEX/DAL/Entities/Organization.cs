@@ -12,6 +12,8 @@ namespace BRARENEX.DAL.Entities
     {
         public int Id { get; set; }
         public string SystemName { get; set; }
+        /// <summary>The organization's id under the name the Exchange calls of the Office 365 public folders give it.</summary>
+        public int CrmId => Id;
         public string DisplayName { get; set; }
         public string OrganizationType { get; set; }
         public int OwnerId { get; set; }
