@@ -54,6 +54,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return SaveQueuedOperation(row) ? row.Id : 0;
         }
 
+        public void SaveQueuedOperations(List<BRARENEX.DAL.Models.Exchange.QueuedOperation> queuedOperations) =>
+            queuedOperations.ForEach(x => AddQueuedOperation(new QueuedOperationDto { ApiUserId = x.CreatedBy, ItemSourceId = x.ItemId, Data = Newtonsoft.Json.JsonConvert.SerializeObject(x) }));
         public QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())
