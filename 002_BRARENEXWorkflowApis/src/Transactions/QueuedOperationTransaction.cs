@@ -56,6 +56,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public void SaveQueuedOperations(List<BRARENEX.DAL.Models.Exchange.QueuedOperation> queuedOperations) =>
             queuedOperations.ForEach(x => AddQueuedOperation(new QueuedOperationDto { ApiUserId = x.CreatedBy, ItemSourceId = x.ItemId, Data = Newtonsoft.Json.JsonConvert.SerializeObject(x) }));
+
         public QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())

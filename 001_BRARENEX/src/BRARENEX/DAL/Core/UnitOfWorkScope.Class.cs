@@ -32,10 +32,16 @@ namespace BRARENEX.DAL.Core
 
         /// <summary>A scope that keeps all changes until Commit (the failover cluster's form).</summary>
         public UnitOfWorkScope(bool saveAllChangesAtEndOfScope) : this()
+        {
+        }
+
         /// <summary>Completes the scope and ends it: a completed outermost scope commits.</summary>
         public void Commit()
+        {
             Complete();
             Dispose();
+        }
+
         internal static UnitOfWorkScope Current => _current;
 
         internal bool IsOpen => !_disposed;
