@@ -39,6 +39,8 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Models.Office365.O365PublicFolderDto, DAL.Entities.Office365PublicFolder>(MemberList.None).ForMember(d => d.ExchangeMailDomain, o => o.Ignore()).ForMember(d => d.Organization, o => o.Ignore());
                 cfg.CreateMap<DAL.Entities.Office365PublicFolder, Models.Office365.O365PublicFolderDto>(MemberList.None);
                 cfg.CreateMap<Models.Office365.O365PublicFolderDto, Models.Office365.PublicFolderDto>(MemberList.None);
+                // a started or completed migration batch onto its mailbox staging row (ExchangeHybridMigrationController)
+                cfg.CreateMap<BRARENEX.Workflow.Dto.MigrationBatchOpsDto, BRARENEX.Workflow.Dto.ExchangeMailboxStagingDto>(MemberList.None);
                 // DisplaySettingsController's configuration rows: the key is the setting's name
                 cfg.CreateMap<GlobalSettings.HcConfigurations.HCConfigDTO, GlobalSettings.HcConfigurations.ConfigurationItemDto>(MemberList.None).ForMember(d => d.SettingName, o => o.MapFrom(s => s.Key));
                 cfg.CreateMap<Models.Shared.ConfigurationItemInputDto, GlobalSettings.HcConfigurations.HCConfigDTO>(MemberList.None);

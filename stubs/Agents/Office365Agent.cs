@@ -12,7 +12,7 @@ using BRARENEX.Common.Provisioning.Dtos.Office365;
 
 namespace Agents
 {
-    public class Office365Agent
+    public partial class Office365Agent
     {
         public const string Subscription = Office365Kinds.Subscription;
 

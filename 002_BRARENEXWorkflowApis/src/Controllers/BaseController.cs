@@ -446,6 +446,29 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         protected HttpResponseMessage ApiValidationResponse() { return ReplyBadModel(); }
+        protected HttpResponseMessage ApiValidationResponse(string message) { return CreateStatusResponse(HttpStatusCode.BadRequest, message); }
+
+        #region Exchange hybrid migration (ExchangeHybridMigrationController)
+
+        /// <summary>The request carries a signed-in API user.</summary>
+        protected bool ValidateAPI() => Request.GetApiUser() != null;
+
+        /// <summary>The host (global administrator), or an administrator who reaches the organization.</summary>
+        protected bool ValidateCompanyAdminOrGlobalAdmin(int? organizationId) =>
+            IsHost || (ApiUserInfo.IsAdmin && organizationId != null && CheckUserOrganizationAccessWithOrgId(organizationId.Value));
+
+        /// <summary>The organization is recorded on a server role.</summary>
+        protected bool ValidateOFS(int? organizationId) => organizationId != null && Transactions.OrganizationDirectory.Find(organizationId.Value) != null;
+
+        /// <summary>The request acts for a user other than the signed-in one.</summary>
+        protected bool ValidateAPIConditionalUser(int? userId) => userId != null && userId.Value != ApiUserId;
+
+        /// <summary>The user belongs to the organization, and the caller is that user or the host.</summary>
+        protected bool ValidateSelfServiceOrganizationApi(int? organizationId, int? userId) =>
+            organizationId != null && userId != null && (IsHost || userId.Value == ApiUserId)
+            && new UnitOfWork().Repository<UserOrganizations>().Any(o => o.UserId == userId.Value && o.OrganizationId == organizationId.Value);
+
+        #endregion
 
         /// <summary>200 with the result, 404 when there is none.</summary>
         protected HttpResponseMessage HandleResponse(object result)

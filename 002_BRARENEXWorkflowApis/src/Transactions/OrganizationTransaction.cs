@@ -60,10 +60,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Organization GetById(int organizationId) => OrganizationDirectory.Find(organizationId);
 
+        /// <summary>The organization, with the address and service account of the server holding its role (the hybrid migration reads them).</summary>
         public OrganizationDto GetOrganizationById(int organizationId)
         {
             var org = OrganizationDirectory.Find(organizationId);
-            return org == null ? null : ToDto(org);
+            return org == null ? null : GetOrganizationByOFSId(org.Id, org.ServerRoleId);
         }
 
         public OrganizationDto GetOrganizationByName(string organizationName)
@@ -952,6 +953,50 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var org = Visible(new UnitOfWork(), apiUserId).FirstOrDefault(x => x.Id == organizationId && (type == null || x.OrganizationType == type));
             return org == null ? Fail(new OrganizationDto { OrganizationId = organizationId }, HttpStatusCode.NotFound, OrganizationNotFound) : Ok(ToDto(org));
         }
+
+        #region Exchange hybrid migration
+
+        public OrganizationDto GetOrganizationByOFSId(int organizationId, int serverRoleId)
+        {
+            var org = new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.Id == organizationId && x.ServerRoleId == serverRoleId);
+            if (org == null)
+            {
+                return null;
+            }
+            var organization = ToDto(org);
+            var settings = GetOrgAutoDiscoverSettings(org.Id);
+            organization.AutoDiscoverUrl = settings.MachineName;
+            organization.AutoDiscoverUsername = settings.ServiceUserName;
+            organization.AutoDiscoverPassword = settings.ServicePassword;
+            organization.AutoDiscoverDomain = settings.ServiceDomainName;
+            return organization;
+        }
+
+        /// <summary>The server holding the organization's role and its first credential, the password encrypted as the callers decrypt it.</summary>
+        public BRARENEX.Workflow.Dto.OrgAutoDiscoverSettingsDto GetOrgAutoDiscoverSettings(int organizationId)
+        {
+            var uow = new UnitOfWork();
+            var org = OrganizationDirectory.Find(organizationId);
+            var serverId = uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == org.ServerRoleId).Select(x => x.ServerId).FirstOrDefault();
+            var server = uow.Repository<Server>().FirstOrDefault(x => x.Id == serverId);
+            var credential = uow.Repository<ServerCredential>().FirstOrDefault(x => x.ServerId == serverId);
+            return new BRARENEX.Workflow.Dto.OrgAutoDiscoverSettingsDto
+            {
+                MachineName = server?.Ip,
+                ServiceUserName = credential?.UserName,
+                ServicePassword = string.IsNullOrEmpty(credential?.Password) ? credential?.Password : BRARENEX.Common.Constants.EncryptionHelper.Encrypt(credential.Password),
+                ServiceDomainName = server?.Domain,
+                LocalDomain = org.DefaultDomain
+            };
+        }
+
+        public BRARENEX.Workflow.Dto.MailboxServerRecordsDto GetMailboxServerRecords(int serverRoleType, int serverRoleId) => new BRARENEX.Workflow.Dto.MailboxServerRecordsDto
+        {
+            ServerRoleId = serverRoleId,
+            MailboxSkus = new UnitOfWork().Repository<ExgMailboxDatabase>().FirstOrDefault(x => x.ServerRoleId == serverRoleId)
+        };
+
+        #endregion
 
         static OrganizationDto ToDto(Organization org) => new OrganizationDto
         {

@@ -22,5 +22,10 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         StatusPDto AssignLicense(Office365ObjectPDto license);
         StatusPDto RemoveLicense(Office365ObjectPDto license);
         Office365OrderPDto PlaceOrder(Office365OrderPDto order);
+        /// <summary>The migration of mailboxes from an on-premises Exchange (TenantName: its address) to the tenant: endpoints, batches and their users.</summary>
+        StatusPDto NewMigrationObject(Office365ObjectPDto item);
+        StatusPDto SetMigrationBatchState(Office365ObjectPDto batch);
+        StatusPDto RemoveMigrationObject(Office365ObjectPDto item);
+        Office365ObjectsPDto GetMigrationObjects(Office365ObjectPDto filter);
     }
 }

@@ -34,5 +34,17 @@ namespace BRARENEX.Provisioning.Endpoints.Office365Service {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOffice365Service/PlaceOrder", ReplyAction="http://tempuri.org/IOffice365Service/PlaceOrderResponse")]
         BRARENEX.Common.Provisioning.Dtos.Office365.Office365OrderPDto PlaceOrder(BRARENEX.Common.Provisioning.Dtos.Office365.Office365OrderPDto order);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOffice365Service/NewMigrationObject", ReplyAction="http://tempuri.org/IOffice365Service/NewMigrationObjectResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto NewMigrationObject(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto item);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOffice365Service/SetMigrationBatchState", ReplyAction="http://tempuri.org/IOffice365Service/SetMigrationBatchStateResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto SetMigrationBatchState(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto batch);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOffice365Service/RemoveMigrationObject", ReplyAction="http://tempuri.org/IOffice365Service/RemoveMigrationObjectResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto RemoveMigrationObject(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto item);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IOffice365Service/GetMigrationObjects", ReplyAction="http://tempuri.org/IOffice365Service/GetMigrationObjectsResponse")]
+        BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectsPDto GetMigrationObjects(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto filter);
     }
 }

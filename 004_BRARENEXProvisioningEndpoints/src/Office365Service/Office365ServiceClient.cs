@@ -51,5 +51,21 @@ namespace BRARENEX.Provisioning.Endpoints.Office365Service {
         public BRARENEX.Common.Provisioning.Dtos.Office365.Office365OrderPDto PlaceOrder(BRARENEX.Common.Provisioning.Dtos.Office365.Office365OrderPDto order) {
             return base.Channel.PlaceOrder(order);
         }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto NewMigrationObject(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto item) {
+            return base.Channel.NewMigrationObject(item);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto SetMigrationBatchState(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto batch) {
+            return base.Channel.SetMigrationBatchState(batch);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto RemoveMigrationObject(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto item) {
+            return base.Channel.RemoveMigrationObject(item);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectsPDto GetMigrationObjects(BRARENEX.Common.Provisioning.Dtos.Office365.Office365ObjectPDto filter) {
+            return base.Channel.GetMigrationObjects(filter);
+        }
     }
 }

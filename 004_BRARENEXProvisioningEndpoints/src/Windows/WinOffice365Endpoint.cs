@@ -73,6 +73,26 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.PlaceOrder(order);
         }
 
+        public StatusPDto NewMigrationObject(Office365ObjectPDto item)
+        {
+            return _client.NewMigrationObject(item);
+        }
+
+        public StatusPDto SetMigrationBatchState(Office365ObjectPDto batch)
+        {
+            return _client.SetMigrationBatchState(batch);
+        }
+
+        public StatusPDto RemoveMigrationObject(Office365ObjectPDto item)
+        {
+            return _client.RemoveMigrationObject(item);
+        }
+
+        public Office365ObjectsPDto GetMigrationObjects(Office365ObjectPDto filter)
+        {
+            return _client.GetMigrationObjects(filter);
+        }
+
         public void Dispose()
         {
             AgentConnection.Release(_client);

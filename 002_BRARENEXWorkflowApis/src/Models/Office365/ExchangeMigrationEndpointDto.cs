@@ -5,8 +5,11 @@ using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Models.Office365
 {
-    public class ExchangeMigrationEndpointDto : StatusDto
+    public class ExchangeMigrationEndpointDto : MigrationOrganizationDto
     {
+        /// <summary>MigrationEndpointName under the name the endpoint route reads.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string EndpointName => MigrationEndpointName;
         public int EndpointId { get; set; }
 
         [Required]

@@ -50,6 +50,17 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public int AddedBy { get; set; }
         [IgnoreDataMember]
         public int ApiUserId { get; set; }
+        /// <summary>The distributor that owns the organization; none in this panel.</summary>
+        public int? DistributorAccountId { get; set; }
+        /// <summary>The on-premises Exchange of the organization (GetOrganizationByOFSId): the address of the server holding its role, and the service account (the password encrypted).</summary>
+        [IgnoreDataMember]
+        public string AutoDiscoverUrl { get; set; }
+        [IgnoreDataMember]
+        public string AutoDiscoverUsername { get; set; }
+        [IgnoreDataMember]
+        public string AutoDiscoverPassword { get; set; }
+        [IgnoreDataMember]
+        public string AutoDiscoverDomain { get; set; }
     }
 
     public class SharePointOrganizationDto : OrganizationDto

@@ -18,6 +18,10 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public static bool operator !=(ApiUserContext user, int userId) => !(user == userId);
 
         public int ApiUserId => UserId;
+        /// <summary>UserId under the names the hybrid migration's mailbox staging reads: the user is its own global user, profile and base user.</summary>
+        public int GlobalUserUserId => UserId;
+        public int UserProfileId => UserId;
+        public int BaseUserId => UserId;
 
         public int Id => UserId;
 

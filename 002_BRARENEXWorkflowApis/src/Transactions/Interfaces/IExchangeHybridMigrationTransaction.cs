@@ -31,5 +31,19 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ExchangeMigrationEndpointListsDto ExchangeMigrationEndpointList(ExchangeMigrationEndpointSearchDto searchDetails);
         StatusDto RemoveMigrationUser(string migrationUserName, int serverRoleId, string tenantId);
+
+        // The forms ExchangeHybridMigrationController calls: the on-premises Exchange at exchangeUrl
+        // with its service account.
+        BRARENEX.Workflow.Dto.ExchangeMigrationEndpointOpsDto CreateMigrationEndpoint(ExchangeMigrationEndpointDto emepDto, string exchangeUrl, string tenantId, string userName, string password, string userDomain, string localDomain);
+        System.Collections.Generic.List<ExchangeMigrationEndpointDto> GetAllMigrationEndpoints(string exchangeUrl, string tenantId, string userName, string password, string userDomain);
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto CreateMigrationBatch(NewMigrationBatchDto mbDto, string exchangeUrl, string tenantId, string targetDeliveryDomain, string userName, string password, string userDomain);
+        System.Collections.Generic.List<MigrationBatchDto> GetMigrationBatches(string exchangeUrl, string tenantId, string userName, string password, string userDomain);
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto StartMigrationBatch(string exchangeUrl, string batchName, string tenantId, string userName, string password, string userDomain);
+        /// <summary>The batch staged with the id (its mailbox staging row), null when there is none.</summary>
+        MigrationBatchDto GetMigrationBatchById(int batchId);
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto CompleteMigrationBatch(string exchangeUrl, string batchName, bool completeImmediate, System.DateTime? completeDateTime, int? expirationHours, string tenantId, string userName, string password, string userDomain);
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto RemoveMigrationBatch(string exchangeUrl, string batchName, string tenantId, string userName, string password, string userDomain);
+        System.Collections.Generic.List<MigrationUserDto> GetMigrationBatchUsers(string exchangeUrl, string batchName, string migrationStatus, string tenantId, string userName, string password, string userDomain);
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto RemoveMigrationBatchUser(string exchangeUrl, string migrationUserName, string tenantId, string userName, string password, bool deleteDataFromService, string userDomain);
     }
 }

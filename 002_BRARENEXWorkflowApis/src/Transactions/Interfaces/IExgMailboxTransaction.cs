@@ -18,6 +18,12 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         ExgMailboxDto AddExgMailbox(ExgAddMailboxDto exgMailboxDetails, ServerRoleDto serverRoleDetails);
         ExgMailboxDto UpdateExgMailbox(ExgMailboxDto exgMailboxDetails);
+        /// <summary>The user's mailbox address in the organization; else, unless mailboxOnly, the address of its account.</summary>
+        string GetUserEmailByOrgandUserName(ApiUserContext user, int organizationId, bool mailboxOnly);
+        /// <summary>The organization's staged migration batch of the user's address, null when there is none.</summary>
+        BRARENEX.DAL.Entities.ExgMailboxStaging GetExgMailboxbyOrgandUserName(ApiUserContext user, int organizationId, string email);
+        /// <summary>Records the staged migration batch; ExgMailboxId is its row.</summary>
+        BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto CreateExgMailBox(BRARENEX.Workflow.Dto.ExchangeMailboxStagingDto staging);
         /// <summary>
         /// Takes the acting API user's id along with the mailbox id.
         /// </summary>

@@ -36,6 +36,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The organization of that id (the distribution-list routes); null when there is none.</summary>
         OrganizationDto GetOrganizationById(int organizationId);
+        /// <summary>The organization on the server role, with the address and service account of the server holding the role.</summary>
+        OrganizationDto GetOrganizationByOFSId(int organizationId, int serverRoleId);
+        BRARENEX.Workflow.Dto.OrgAutoDiscoverSettingsDto GetOrgAutoDiscoverSettings(int organizationId);
+        BRARENEX.Workflow.Dto.MailboxServerRecordsDto GetMailboxServerRecords(int serverRoleType, int serverRoleId);
 
         /// <summary>The organization of that system name; null when there is none.</summary>
         OrganizationDto GetOrganizationByName(string organizationName);

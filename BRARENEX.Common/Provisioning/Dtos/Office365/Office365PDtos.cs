@@ -66,5 +66,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.Office365
         public const string SharePointSite = "SharePointSite";
         public const string Settings = "Settings";
         public const string Subscription = "Subscription";
+        public const string MigrationEndpoint = "MigrationEndpoint";
+        public const string MigrationBatch = "MigrationBatch";
+        public const string MigrationUser = "MigrationUser";
     }
 }
