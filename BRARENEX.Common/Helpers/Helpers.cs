@@ -183,7 +183,7 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
-    public static class CommonHelper
+    public static partial class CommonHelper
     {
         private static readonly Random Random = new Random();
 

@@ -1561,5 +1561,36 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             return ReturnResponse(HttpStatusCode.OK,"Success");
         }
+
+        /// <summary>
+        /// Adds one contact of a bulk list with its external address. A failure is thrown as
+        /// "message:contact id:1 when the contact was made on its Exchange server", for the caller to undo.
+        /// </summary>
+        private int? AddBulkMailContactTask(ExchangeBulkMailContactDto mailContact, int organizationId, int count)
+        {
+            int? mailContactId;
+            try
+            {
+                mailContactId = _exchangeMailContactTxn.AddExchangeMailContact(organizationId, ApiContext.ApiUser, mailContact.Name,
+                    mailContact.DisplayName, null, null, ApiContext.ApiUserId);
+            }
+            catch (BusinessServiceException ex)
+            {
+                throw new BusinessServiceException("Mail contact not added:0:0", ex);
+            }
+            try
+            {
+                _exchangeMailContactTxn.SetRecipientPrimaryEmailAddress(mailContactId.Value, mailContact.ExternalEmailAddress, ApiContext.ApiUserId, 60);
+            }
+            catch (Exception ex)
+            {
+                throw new BusinessServiceException("Mail contact not completed:" + mailContactId + ":1", ex);
+            }
+            return mailContactId;
+        }
+
+        /// <summary>The organization a failed bulk contact was of, by name, for the activity log.</summary>
+        private string GetBulkMailcontactUPN(int? organizationId) =>
+            organizationId == null ? "" : _orgTxn.GetOrganizationById(organizationId.Value)?.SystemName;
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BRARENEX.Common.Hooks;
 using BRARENEX.DAL.Enums;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Workflow.Apis.Infrastructure.ExceptionHandling.Exceptions;
@@ -11,6 +12,7 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Transactions.ExchangeTransactions;
 using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Logging;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -296,7 +298,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     SearchedExchangeMailContactsV2 contacts = new SearchedExchangeMailContactsV2();
                     // The sync host is resolved with affinity per organisation. A host id of 0
                     // means no sync endpoint is configured.
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + orgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + orgKey);
 
                     // With no sync host, an empty page with a total of 0 is returned instead of an
                     // error, keeping the requested page number and size.
@@ -363,7 +365,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = mailContact.SelectedServerId;
 
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + mailContact.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + mailContact.ExchangeOrgKey);
 
                     // The directory lookup runs only on the ESH path. There, a missing sync host
                     // fails with an LDAP error rather than returning partial data.
@@ -477,7 +479,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             // The directory endpoint is chosen by the organisation's sync endpoint
                             // name. This uses the original organisation key even if the request
                             // carries a different one.
-                            var specs = BRARENEX.Provisioning.Endpoints.Specifications.Endpoint<BRARENEX.Provisioning.Endpoints.ActiveDirectoryEndpointPS>.Create(new[] { Provisioning.Endpoints.Constants.SyncEndpointPrefix + origMailContactDto.ExchangeOrgKey });
+                            var specs = BRARENEX.Provisioning.Endpoints.Specifications.Endpoint<BRARENEX.Provisioning.Endpoints.ActiveDirectoryEndpointPS>.Create(new[] { SyncEndpointPrefix + origMailContactDto.ExchangeOrgKey });
                             Provisioning.Endpoints.ActiveDirectoryEndpointPS ps = (Provisioning.Endpoints.ActiveDirectoryEndpointPS)EndpointSelector.GetEndpoint(specs);
 
 
@@ -628,7 +630,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -695,7 +697,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     // validateHostId is false only when no sync host exists. In that case the ESH
                     // step below throws, so a false flag reaches the add only on the non-ESH path.
                     var validateHostId = true;
@@ -766,7 +768,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -839,7 +841,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -904,7 +906,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -971,7 +973,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1045,7 +1047,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     int selectedServerId = 0;
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -1108,7 +1110,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     int selectedServerId = 0;
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1173,7 +1175,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     int selectedServerId = 0;
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1237,7 +1239,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     int selectedServerId = 0;
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1301,7 +1303,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     int selectedServerId = 0;
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1369,7 +1371,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -1438,7 +1440,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1514,7 +1516,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
 
                     objExchangeMailContactDto.RunESHOnly(() =>
                     {
@@ -1582,7 +1584,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     selectedServerId = objExchangeMailContactDto.SelectedServerId;
                     Logger.Debug("selectedServerId - " + selectedServerId);
 
-                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
+                    int hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + objExchangeMailContactDto.ExchangeOrgKey);
                     var validateHostId = true;
                     if (hostId == 0)
                         validateHostId = false;
@@ -1819,7 +1821,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             else
             {
                 int hostId = 0;
-                hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + inputDto.ExchangeOrgKey);
+                hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + inputDto.ExchangeOrgKey);
                 EnsureHierarchy(inputDto);
                 // The feasibility run still sends the allowed addresses to BulkMailContactAdd. The
                 // outcome is written onto inputDto through SetResult.
@@ -1932,7 +1934,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     }
                     else
                     {
-                        var hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(BRARENEX.Provisioning.Endpoints.Constants.SyncEndpointPrefix + inputDto.ExchangeOrgKey);
+                        var hostId = SelectEndpointsTransaction(Common.Constants.VpnLocations.LosAngeles).ResolveHostIdForEndpointsWithAffinity(SyncEndpointPrefix + inputDto.ExchangeOrgKey);
                         // A missing sync host aborts the whole batch with an LDAP error before any
                         // contact is sent, unlike the single-contact reads that only fail inside
                         // the ESH step.

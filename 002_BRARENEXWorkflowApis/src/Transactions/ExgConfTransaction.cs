@@ -663,5 +663,37 @@ namespace BRARENEX.Workflow.Apis.Transactions
         private static StatusDto Ok(string message) => new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true, Message = message };
 
         #endregion
+
+        #region An organization's Exchange server as the mail-contact routes ask about it
+
+        /// <summary>An organization on an Exchange server of the panel (a server role), not in a cloud.</summary>
+        public bool IsOrgOnPremises(int? organizationId) =>
+            organizationId != null && new UnitOfWork().Repository<Organization>().Any(x => x.Id == organizationId && x.ServerRoleId > 0);
+
+        /// <summary>The address of the organization's Exchange server; empty when none holds its role.</summary>
+        public string GetExchangeServerCredDetails(int? organizationId, string columns)
+        {
+            var organization = new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.Id == organizationId);
+            return organization == null ? "" : OrganizationDirectory.ServerIp(organization.ServerRoleId) ?? "";
+        }
+
+        /// <summary>The panel's Exchange servers are reached with credentials that do not expire.</summary>
+        public bool CheckMaxPasswordExpireTime(int? organizationId) => true;
+
+        /// <summary>No organization of the panel is moved to Microsoft 365 (0).</summary>
+        public int CheckXOnboardBasedOnOrg(int? organizationId) => 0;
+
+        /// <summary>A mailbox can be made for the organization when an Exchange server holds its role.</summary>
+        public Models.CheckMailboxPlan CheckProvisionedM365Dedicateplan(int? organizationId) =>
+            new Models.CheckMailboxPlan { PlanAvailable = GetExchangeServerCredDetails(organizationId, null) == "" ? 0 : 1 };
+
+        public Models.CheckMailboxPlan CheckProvisionedM365SharedPlan(int? organizationId) => CheckProvisionedM365Dedicateplan(organizationId);
+
+        /// <summary>The panel's organizations have no cloud directory their users could be turned on or off in.</summary>
+        public bool EnableUserOnBoardClient(int? organizationId, string userPrincipalName) => false;
+
+        public bool DisableUserOnBoardClient(int? organizationId, string userPrincipalName) => false;
+
+        #endregion
     }
 }

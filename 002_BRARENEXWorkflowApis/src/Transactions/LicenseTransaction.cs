@@ -127,6 +127,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Endpoints.LicenseEndpoint.GetClickAndInstallAppsStatus(null);
         }
 
+        /// <summary>The panel keeps a product's use by organization: the organization's id (0 when none has the name).</summary>
+        public int GetResourceSubscriptionId(string exchangeOrgKey, string resource) =>
+            new BRARENEX.DAL.Core.UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>().Where(x => x.SystemName == exchangeOrgKey).Select(x => x.Id).FirstOrDefault();
+
+        /// <summary>The licence service counts the use itself; the panel writes it to its log.</summary>
+        public void IncrementResourceUtilizationCounter(int subscriptionId, int action, string details, string resource, int count) =>
+            BRARENEX.Common.Logging.Logger.Info("Licence use: " + resource + " +" + count + " for subscription " + subscriptionId);
+
         #endregion
     }
 }

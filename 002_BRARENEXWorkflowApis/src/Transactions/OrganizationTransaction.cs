@@ -1230,5 +1230,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var role = new UnitOfWork().Repository<ServerRole>().FirstOrDefault(x => x.Id == locationId && x.Name == ServerRoleNames.Lync);
             return role == null ? null : new Models.Skype.ReferencePointDto { Id = role.Id, Name = role.Name };
         }
+
+        public bool CheckEmailContactDomain(int? organizationId, string emailAddresses)
+        {
+            var domains = new UnitOfWork().Repository<ExchangeMailDomain>().Where(x => x.OrganizationId == organizationId && x.IsEnabled).Select(x => x.DomainName).ToList();
+            return (emailAddresses ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
+                .All(address => domains.Contains(address.Split('@').Last(), StringComparer.OrdinalIgnoreCase));
+        }
     }
 }

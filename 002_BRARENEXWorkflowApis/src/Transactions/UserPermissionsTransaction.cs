@@ -469,5 +469,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var user = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().FirstOrDefault(x => x.Id == apiUserId);
             return user == null ? null : new BRARENEX.Workflow.Apis.Models.User.UserDto { UserId = user.Id, UserName = user.UserName, RoleId = user.RoleId, OwnerId = user.OwnerId, IsHost = user.IsHost };
         }
+
+        /// <summary>The host holds every right; another user those over the organizations it belongs to, owns, or whose owner it is.</summary>
+        public bool CheckConditionalRights(int? organizationId, int partnerId, int apiUserId, Global.Modules module, Global.Permissions permission, string rightColumns) =>
+            organizationId != null && UserOrganizationIsValid(apiUserId, organizationId.Value)
+            || new UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>().Any(x => x.Id == organizationId && (x.OwnerId == apiUserId || x.OwnerId == partnerId && partnerId > 0));
     }
 }

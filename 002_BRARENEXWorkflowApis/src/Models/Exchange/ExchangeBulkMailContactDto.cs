@@ -70,5 +70,30 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public int ExchangeMailContactId { get; set; }
 
         public string Company { get; set; }
+
+        /// <summary>The organization the contact is added to.</summary>
+        public int OrganizationId { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string TempUserAuthenticationCode { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public Transactions.ExchangeTransactions.ExchangeResults ExchangeResult { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public AuthorizedUserDto AppContext { get; private set; }
+
+        /// <summary>The user the batch is made for, handed on to each contact of it.</summary>
+        public void SetAppContext(AuthorizedUserDto user) => AppContext = user;
+
+        /// <summary>Marks the item with the outcome of its request.</summary>
+        public void SetResult(Infrastructure.ExceptionHandling.Exceptions.TransactionResponse response)
+        {
+            IsCreated = Feasible = response.StatusCode == System.Net.HttpStatusCode.OK;
+            StatusMessage = response.StatusText;
+        }
     }
 }

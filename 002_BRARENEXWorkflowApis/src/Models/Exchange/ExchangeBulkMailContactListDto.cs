@@ -28,5 +28,39 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         }
 
         public List<ExchangeBulkMailContactDto> MailContacts { get; set; }
+
+        /// <summary>MailContacts under the name the bulk routes read.</summary>
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public List<ExchangeBulkMailContactDto> itemList { get => MailContacts; set => MailContacts = value; }
+
+        /// <summary>The rows of the file the caller found invalid before sending it.</summary>
+        public int InvalidMbxCount { get; set; }
+
+        /// <summary>Whether every contact of the list can be added.</summary>
+        public bool AllowSubmit { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public AuthorizedUserDto AuthorizedUser { get; set; } = new AuthorizedUserDto();
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string TempUserAuthenticationCode { get; set; }
+
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public int SelectedServerId { get; set; }
+
+        public AuthorizedUserDto GetAppContext() => AuthorizedUser;
+
+        /// <summary>Marks the list with the outcome of its request.</summary>
+        public void SetResult(Infrastructure.ExceptionHandling.Exceptions.TransactionResponse response)
+        {
+            Success = response.StatusCode == System.Net.HttpStatusCode.OK;
+            Message = response.StatusText;
+        }
+
+        /// <summary>Runs the step on the sync host's path and marks the list with whether it succeeded.</summary>
+        public void RunWithEsh(System.Func<bool> step) => Success = step();
     }
 }

@@ -11,6 +11,9 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         [Required]
         public string EmailAddress { get; set; }
 
+        /// <summary>EmailAddress under the name the mail-contact sender routes send it.</summary>
+        public string UserPrincipalName { get => EmailAddress; set => EmailAddress = value; }
+
         public string DisplayName { get; set; }
         
         /// <summary>

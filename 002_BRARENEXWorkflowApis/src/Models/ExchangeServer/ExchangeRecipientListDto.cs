@@ -9,6 +9,21 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     {
         public IList<ExchangeRecipientDto> ExchangeRecipients { get; set; }
 
+        /// <summary>The recipients under the name the mail-contact sender routes send them.</summary>
+        public IList<ExchangeRecipientDto> RecipientList { get { return ExchangeRecipients; } set { ExchangeRecipients = value; } }
+
+        /// <summary>The mail contact the senders are of, and the connector and list the request names.</summary>
+        public int ContactId { get; set; }
+        public int ConnectorId { get; set; }
+        public string ConnectorName { get; set; }
+        public int? BlvId { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public StatusDto StatusDto { get; set; }
+
         /// <summary>The recipients under the name the Office 365 list routes read; not sent.</summary>
         [IgnoreDataMember]
         public IList<ExchangeRecipientDto> List { get { return ExchangeRecipients; } set { ExchangeRecipients = value; } }

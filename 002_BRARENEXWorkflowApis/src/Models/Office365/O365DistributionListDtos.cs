@@ -12,6 +12,8 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
 
     public class RecipientEmailAddressesDto : StatusDto
     {
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
         public string PrimaryEmailAddress { get; set; }
         public List<string> EmailAddresses { get; set; }
     }
@@ -21,6 +23,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
+
+        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
+        public string EmailAddress { get => email; set => email = value; }
         public bool isPrimaryEmailAddress { get; set; }
     }
 
@@ -29,6 +36,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
+
+        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
+        public string EmailAddress { get => email; set => email = value; }
     }
 
     public class SetRecipientPrimaryEmailAddressDto
@@ -36,6 +48,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
+
+        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
+        public string EmailAddress { get => email; set => email = value; }
     }
 }
 

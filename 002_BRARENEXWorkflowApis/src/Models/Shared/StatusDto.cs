@@ -127,6 +127,13 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         /// <summary>The reference of the queued operation that carries the job on, when one does.</summary>
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string ReferenceNumber { get; set; }
+
+        /// <summary>The processing state and its text that the Exchange mail-contact steps report; not sent.</summary>
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string Status { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string StatusText { get; set; }
     }
 
     public class SyncStatusDto : StatusDto

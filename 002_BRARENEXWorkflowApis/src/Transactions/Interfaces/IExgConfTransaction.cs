@@ -266,5 +266,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         System.Threading.Tasks.Task<StatusDto> RemoveUserPhoto(UserPhotoDetailDto input, Commands.Infrastructure.ExchangeProvisioningContext context);
         StatusDto UpdateAccountExpiryDate(ExchangeMailboxDetailsDto input, Commands.Infrastructure.ExgConfigurationOpContext context);
         #endregion
+
+        #region An organization's Exchange server as the mail-contact routes ask about it
+        bool IsOrgOnPremises(int? organizationId);
+        string GetExchangeServerCredDetails(int? organizationId, string columns);
+        bool CheckMaxPasswordExpireTime(int? organizationId);
+        int CheckXOnboardBasedOnOrg(int? organizationId);
+        Models.CheckMailboxPlan CheckProvisionedM365Dedicateplan(int? organizationId);
+        Models.CheckMailboxPlan CheckProvisionedM365SharedPlan(int? organizationId);
+        bool EnableUserOnBoardClient(int? organizationId, string userPrincipalName);
+        bool DisableUserOnBoardClient(int? organizationId, string userPrincipalName);
+        #endregion
     }
 }

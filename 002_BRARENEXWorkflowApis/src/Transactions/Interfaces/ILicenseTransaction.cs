@@ -26,5 +26,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpgradeLicense(string serverIp, string serverGuid);
 
         ClickAppStatusDto GetClickAndInstallAppsStatus();
+
+        /// <summary>The subscription an organization (by its system name) holds the product under, and its use counted up.</summary>
+        int GetResourceSubscriptionId(string exchangeOrgKey, string resource);
+        void IncrementResourceUtilizationCounter(int subscriptionId, int action, string details, string resource, int count);
     }
 }

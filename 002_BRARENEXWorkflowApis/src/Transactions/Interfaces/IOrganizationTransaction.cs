@@ -257,5 +257,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search);
         /// <summary>A location of the Skype users: a Skype (Lync) server role, by its id; null when there is none.</summary>
         Models.Skype.ReferencePointDto Getlocation(int locationId);
+        /// <summary>Whether every address of the list (',' between them) is of one of the organization's accepted domains.</summary>
+        bool CheckEmailContactDomain(int? organizationId, string emailAddresses);
     }
 }

@@ -50,5 +50,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The user's rights on the feature in the organization (as Office365SharePointGroupController asks).</summary>
         Models.Office365.O365FeaturePermissionsDto GetByPermissionTypeAndOrganizationId(int organizationId, string permissionType, Models.Shared.ApiUserContext user);
+
+        /// <summary>Whether the user holds the right in the module over the organization (the column list names the right as the data of another version kept it).</summary>
+        bool CheckConditionalRights(int? organizationId, int partnerId, int apiUserId, Global.Modules module, Global.Permissions permission, string rightColumns);
     }
 }
