@@ -35,6 +35,10 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PersistentChatPolicyPDto, Models.Skype.PersistentChatPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PinPolicyPDto, Models.Skype.PinPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.MeetingConfigurationPDto, Models.Skype.MeetingConfigurationDto>(MemberList.None);
+                // the Office 365 public folders' rows (Office365PublicFolderTransaction)
+                cfg.CreateMap<Models.Office365.O365PublicFolderDto, DAL.Entities.Office365PublicFolder>(MemberList.None).ForMember(d => d.ExchangeMailDomain, o => o.Ignore()).ForMember(d => d.Organization, o => o.Ignore());
+                cfg.CreateMap<DAL.Entities.Office365PublicFolder, Models.Office365.O365PublicFolderDto>(MemberList.None);
+                cfg.CreateMap<Models.Office365.O365PublicFolderDto, Models.Office365.PublicFolderDto>(MemberList.None);
                 // DisplaySettingsController's configuration rows: the key is the setting's name
                 cfg.CreateMap<GlobalSettings.HcConfigurations.HCConfigDTO, GlobalSettings.HcConfigurations.ConfigurationItemDto>(MemberList.None).ForMember(d => d.SettingName, o => o.MapFrom(s => s.Key));
                 cfg.CreateMap<Models.Shared.ConfigurationItemInputDto, GlobalSettings.HcConfigurations.HCConfigDTO>(MemberList.None);
@@ -43,6 +47,16 @@ namespace BRARENEX.Workflow.Apis
                     .ForMember(d => d.LName, o => o.MapFrom(s => s.LastName)).ForMember(d => d.Address1, o => o.MapFrom(s => s.Address)).ForMember(d => d.EmailAddress, o => o.MapFrom(s => s.Email))
                     .ForMember(d => d.Phone, o => o.MapFrom(s => s.PhoneNumber)).ForMember(d => d.PostalCode, o => o.MapFrom(s => s.Zip)).ForMember(d => d.Organization, o => o.MapFrom(s => s.OrganizationName))
                     .ForMember(d => d.StateProvince, o => o.MapFrom(s => s.Region)).ForMember(d => d.ContactId, o => o.MapFrom(s => s.Id)).ForMember(d => d.OwnerInfo, o => o.Ignore());
+                // ExchangePublicFolderController's rows onto its DTOs (PFName, PFAlias: the row's Name, Alias), its listing onto its folders
+                cfg.CreateProfile("PublicFolders", p =>
+                {
+                    p.RecognizeDestinationPrefixes("PF");
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderDetailsDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderGeneralPropertiesDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderAdvancedPropertiesDto>(MemberList.None);
+                    p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderEnableDisableDto>(MemberList.None);
+                });
+                cfg.CreateMap<Models.Exchange.ExchangePublicFoldersDto, System.Collections.Generic.List<Models.Exchange.ExchangePublicFolderDto>>().ConvertUsing(s => s.PublicFolders);
             });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {

@@ -171,6 +171,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The Office 365 partner service, reached at the address of the Office 365 server.</summary>
+        public Helpers.Office365ExchangeServer ExchangeServer => new Helpers.Office365ExchangeServer();
+
         public IOffice365Endpoint GetOffice365Endpoint(string serverIp = "")
         {
             var endpoint = new WinOffice365Endpoint();
@@ -197,6 +199,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return endpoint;
         }
         public IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails) => GetVirtualizationEndpoint(serverDetails.Ip);
+        public IVirtualizationEndpoint GetFailoverClusterEndpoint(string clusterIp, string userName, string password)
+        {
+            var endpoint = new WinVirtualizationEndpoint();
+            var agent = Agent(new Server { Ip = clusterIp }, true);
+            agent.UserName = userName;
+            agent.Password = password;
+            endpoint.ConnectTo(agent);
+            return endpoint;
+        }
         public ILoggingEndpoint GetLoggingEndpoint(string serverIp) => throw NoAgent("logging");
         public ILoggingEndpoint GetLoggingEndpoint(ServerDto serverDetails) => throw NoAgent("logging");
 

@@ -21,26 +21,34 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class AddRecipientEmailAddressDto
     {
         public int RecipientId { get; set; }
+        public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
-
-        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ContactId { get => RecipientId; set => RecipientId = value; }
-        public string EmailAddress { get => email; set => email = value; }
         public bool isPrimaryEmailAddress { get; set; }
+        /// <summary>email and isPrimaryEmailAddress under the names the public-folder routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string EmailAddress { get => email; set => email = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public bool IsPrimary { get => isPrimaryEmailAddress; set => isPrimaryEmailAddress = value; }
+        /// <summary>Whether the address is at the organization's default domain.</summary>
+        public bool DefaultDomainInput { get; set; }
     }
 
     public class DeleteRecipientEmailAddressDto
     {
         public int RecipientId { get; set; }
+        public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
-
-        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ContactId { get => RecipientId; set => RecipientId = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public string EmailAddress { get => email; set => email = value; }
+        public bool DefaultDomainInput { get; set; }
     }
 
     public class SetRecipientPrimaryEmailAddressDto
@@ -48,10 +56,10 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
-
-        /// <summary>The recipient and address under the names the mail-contact routes read.</summary>
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public int ContactId { get => RecipientId; set => RecipientId = value; }
+        [Newtonsoft.Json.JsonIgnore]
         public string EmailAddress { get => email; set => email = value; }
     }
 }

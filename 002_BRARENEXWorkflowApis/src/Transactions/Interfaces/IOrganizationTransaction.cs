@@ -49,6 +49,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The organization with the server of its role (CurrentExchangeServerId), null when there is none.</summary>
         OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args);
 
+        OrganizationDto GetOrganization(int organizationId);
+
+        /// <summary>Whether the organization's owner may take one more of the service (a provider's resources) within its quota.</summary>
+        bool HasServicePlanQuotaAvail(int organizationId, string service);
+
         StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
 
         /// <summary>
@@ -259,5 +264,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         Models.Skype.ReferencePointDto Getlocation(int locationId);
         /// <summary>Whether every address of the list (',' between them) is of one of the organization's accepted domains.</summary>
         bool CheckEmailContactDomain(int? organizationId, string emailAddresses);
+        /// <summary>The search term as it searches within the user's lineage; the panel keeps no lineage, so it stays as given.</summary>
+        string TranslateToLineageSearchTerm(string lineage, string searchTerm);
     }
 }

@@ -815,11 +815,22 @@ namespace BRARENEX.DAL.Core
         }
 
         /// <summary>
+        /// The context in the form the first commit's transactions call (Commit, Entry(x).Reload()):
+        /// every write has gone to the database already, inside the open scope.
+        /// </summary>
+        public UnitOfWorkContext CurrentContext => new UnitOfWorkContext(this);
+
+        /// <summary>
         /// The LINQ repository of any entity, over this unit of work's context.
         /// </summary>
         public Repository<T> Repository<T>() where T : BusinessBaseObject, new()
         {
             return new Repository<T>(_dbContext);
+        }
+
+        public Repository<T> GetRepository<T>() where T : BusinessBaseObject, new()
+        {
+            return Repository<T>();
         }
 
         /// <summary>
@@ -1306,5 +1317,11 @@ namespace BRARENEX.DAL.Core
             _disposed = true;
         }
         #endregion
+    }
+
+    /// <summary>The other data layer's context that the failover cluster reads the admin keys through: a unit of work.</summary>
+    public class zenbelix_DEVEntities : UnitOfWork
+    {
+        public System.Linq.IQueryable<AppAdminUserKeys> AppAdminUserKeys => Repository<AppAdminUserKeys>();
     }
 }
