@@ -30,6 +30,7 @@ namespace BRARENEX.Tests
             Expect(HttpStatusCode.OK, response);
             var id = int.Parse(response.Content.ReadAsStringAsync().Result);
             Assert.Contains("already exists", Send(HttpMethod.Post, "exchange/mail-contacts", input).Content.ReadAsStringAsync().Result);
+            Expect(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "exchange/mail-contacts", "{\"OrganizationId\":" + org.Id + ",\"ContactName\":\"eve\",\"ExternalEmailAddress\":\"eve-at-outside\"}"));
             Expect(HttpStatusCode.OK, Send(HttpMethod.Put, "exchange/mail-contacts/" + id + "/email-addresses/external", "{\"email\":\"ann@outside.example\"}"));
 
             var contact = List(org.Id).Single();

@@ -27,7 +27,8 @@ namespace BRARENEX.Workflow.Apis.Models.Exchange
         public string FirstName { get; set; }
         public string LastName { get; set; }
         public string Initials { get; set; }
-        /// <summary>The outside address mail to the contact goes to.</summary>
+        /// <summary>The outside address mail to the contact goes to; one that is not an address is refused.</summary>
+        [EmailAddress]
         public string ExternalEmailAddress { get; set; }
         /// <summary>The contact's address in the organization.</summary>
         public string PrimaryAddress { get; set; }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq;
 using System.Web;
 using System.Runtime.Serialization;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -10,8 +11,12 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     {
         public IList<ExchangeRecipientDto> ExchangeRecipients { get; set; }
 
-        /// <summary>The recipients under the name the mail-contact sender routes send them.</summary>
-        public IList<ExchangeRecipientDto> RecipientList { get { return ExchangeRecipients; } set { ExchangeRecipients = value; } }
+        /// <summary>The recipients under the name the mail-contact sender routes read them (those of SenderList when none are sent).</summary>
+        public IList<ExchangeRecipientDto> RecipientList
+        {
+            get { return ExchangeRecipients ?? SenderList?.Split(new[] { ';', '|' }, System.StringSplitOptions.RemoveEmptyEntries).Select(x => new ExchangeRecipientDto { EmailAddress = x.Trim() }).ToList(); }
+            set { ExchangeRecipients = value; }
+        }
 
         /// <summary>The mail contact the senders are of, and the connector and list the request names.</summary>
         public int ContactId { get; set; }
