@@ -16,6 +16,24 @@ namespace BRARENEX.Web
             RouteConfig.RegisterRoutes(RouteTable.Routes);
             ViewEngines.Engines.Insert(0, new PrecompiledViewEngine(typeof(MvcApplication).Assembly));
         }
+
+        /// <summary>
+        /// A request of a signed-in session (its API token, no one-time code pending) is made by the
+        /// session's user, before the filters run: the pages read it as an HCRoutingIdentityModel.
+        /// </summary>
+        protected void Application_PostAcquireRequestState()
+        {
+            var session = Context.Session;
+            if (session?[Common.ServiceClients.ServiceClientBase.TokenSessionKey] != null && session[Controllers.BaseController.OtpPendingSessionKey] == null)
+            {
+                Context.User = new System.Security.Principal.GenericPrincipal(new Models.Security.HCRoutingIdentityModel
+                {
+                    UserId = session["UserId"] as int? ?? 0,
+                    UserIdentity = session[Common.ServiceClients.ServiceClientBase.UserNameSessionKey] as string,
+                    SecurityToken = (string)session[Common.ServiceClients.ServiceClientBase.TokenSessionKey]
+                }, new string[0]);
+            }
+        }
     }
 
     /// <summary>

@@ -21,13 +21,6 @@ namespace BRARENEX.Web.Attributes.ActionFilter
             var session = filterContext.HttpContext.Session;
             if (session?[ServiceClientBase.TokenSessionKey] != null && session[BaseController.OtpPendingSessionKey] == null)
             {
-                // The request is made by the session's user (the pages read it as an HCRoutingIdentityModel).
-                filterContext.HttpContext.User = new System.Security.Principal.GenericPrincipal(new Models.Security.HCRoutingIdentityModel
-                {
-                    UserId = session["UserId"] as int? ?? 0,
-                    UserIdentity = session[ServiceClientBase.UserNameSessionKey] as string,
-                    SecurityToken = (string)session[ServiceClientBase.TokenSessionKey]
-                }, new string[0]);
                 return;
             }
             filterContext.Result = filterContext.HttpContext.Request.IsAjaxRequest()

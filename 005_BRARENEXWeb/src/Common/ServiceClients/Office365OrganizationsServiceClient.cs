@@ -6,6 +6,7 @@ using BRARENEX.Model;
 using BRARENEX.Web.Models.Office365;
 using BRARENEX.Web.Models.Resource;
 using BRARENEX.Web.Models.Shared;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace BRARENEX.Web.Common.ServiceClients
@@ -16,13 +17,16 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// </summary>
     public class Office365OrganizationsServiceClient : ServiceClientBase
     {
+        /// <summary>Reads the API's answers; a null the API gives leaves the model's value as it is.</summary>
+        private static readonly JsonSerializer Reader = JsonSerializer.Create(new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
+
         /// <summary>The add-ons the subscription's offer can have.</summary>
         public List<Office365SubscriptionModel> GetOrganizationSubscriptionAddOns(int organizationId, int subscriptionId) =>
             Office365SubscriptionsServiceClient.AddOns(CallOperation("GET office365/subscriptions/{0}/addons/all", null, subscriptionId));
 
         /// <summary>The page of organizations the search finds (its text, its owner: 0 for all the user may see); none when the API refuses.</summary>
         public List<Office365OrganizationModel> GetOffice365Organizations(Office365OrganizationSearchModel search) =>
-            FindOrganizations(search)?["Organizations"]?.ToObject<List<Office365OrganizationModel>>() ?? new List<Office365OrganizationModel>();
+            FindOrganizations(search)?["Organizations"]?.ToObject<List<Office365OrganizationModel>>(Reader) ?? new List<Office365OrganizationModel>();
 
         public int GetOffice365OrganizationsCount(Office365OrganizationSearchModel search) => (int?)FindOrganizations(search)?["TotalRecords"] ?? 0;
 
@@ -37,7 +41,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         private Office365OrganizationModel GetOrganization(int organizationId)
         {
             var result = CallOperation("GET office365/organizations/{0}", null, organizationId);
-            return result.OperationFailed() ? null : result.Data?.ToObject<Office365OrganizationModel>();
+            return result.OperationFailed() ? null : result.Data?.ToObject<Office365OrganizationModel>(Reader);
         }
 
         /// <summary>Adds the organization (with its tenant) of the form.</summary>
@@ -104,7 +108,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public O365ServerRoleModel GetServerRole(int serverRoleId)
         {
             var result = CallOperation("GET servers/{0}/office365role", null, serverRoleId);
-            return (result.OperationFailed() ? null : result.Data?.ToObject<O365ServerRoleModel>()) ?? new O365ServerRoleModel();
+            return (result.OperationFailed() ? null : result.Data?.ToObject<O365ServerRoleModel>(Reader)) ?? new O365ServerRoleModel();
         }
 
         /// <summary>The organization's default domain (null when the API does not find it).</summary>
@@ -131,7 +135,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public O365OrganizationDetailsModel GetOrgDetails(int organizationId)
         {
             var result = CallOperation("GET office365/organizations/{0}", null, organizationId);
-            return (result.OperationFailed() ? null : result.Data?.ToObject<O365OrganizationDetailsModel>()) ?? new O365OrganizationDetailsModel();
+            return (result.OperationFailed() ? null : result.Data?.ToObject<O365OrganizationDetailsModel>(Reader)) ?? new O365OrganizationDetailsModel();
         }
 
         public List<Office365SubscriptionModel> GetOrganizationSubscription(int organizationId, bool isActive) =>
@@ -153,14 +157,14 @@ namespace BRARENEX.Web.Common.ServiceClients
         public Office365SkypeOrganizationSettingsModel GetOrganizationsSkypeDomainFederationSettings(int organizationId)
         {
             var result = CallOperation("GET office365/organizations/{0}/skype-federation", null, organizationId);
-            return (result.OperationFailed() ? null : result.Data?.ToObject<Office365SkypeOrganizationSettingsModel>()) ?? new Office365SkypeOrganizationSettingsModel { OrganizationId = organizationId };
+            return (result.OperationFailed() ? null : result.Data?.ToObject<Office365SkypeOrganizationSettingsModel>(Reader)) ?? new Office365SkypeOrganizationSettingsModel { OrganizationId = organizationId };
         }
 
         /// <summary>The organization's Skype Online settings (all their parts).</summary>
         private Office365SkypeOrganizationSettingsModel SkypeSettings(int organizationId)
         {
             var result = CallOperation("GET office365/organizations/{0}/skype", null, organizationId);
-            return (result.OperationFailed() ? null : result.Data?.ToObject<Office365SkypeOrganizationSettingsModel>()) ?? new Office365SkypeOrganizationSettingsModel { OrganizationId = organizationId };
+            return (result.OperationFailed() ? null : result.Data?.ToObject<Office365SkypeOrganizationSettingsModel>(Reader)) ?? new Office365SkypeOrganizationSettingsModel { OrganizationId = organizationId };
         }
 
         /// <summary>Each change answers null when the API made it, else the API's message.</summary>

@@ -13,6 +13,9 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// </summary>
     public class Office365UserServiceClient : ServiceClientBase
     {
+        /// <summary>Reads the API's users: a licence count the API gives as null stays 0.</summary>
+        private static readonly Newtonsoft.Json.JsonSerializer Reader = Newtonsoft.Json.JsonSerializer.Create(new Newtonsoft.Json.JsonSerializerSettings { NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore });
+
         public StatusModel AddOffice365User(Office365UserModel model) =>
             CallStatus("POST office365/organizations/{0}/users", model, model.OrganizationId);
 
@@ -20,14 +23,14 @@ namespace BRARENEX.Web.Common.ServiceClients
         public Office365UserModel GetUserDetails(int organizationId, int userId)
         {
             var result = CallOperation("GET office365/users/{0}/0", null, userId);
-            return result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserModel>();
+            return result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserModel>(Reader);
         }
 
         /// <summary>The users of the search's organization that the search finds (none when the API finds no such organization).</summary>
         public Office365UserSearchModel GetOffice365UserSearchResult(Office365UserSearchModel searchModel)
         {
             var result = CallOperation("GET office365/organizations/{0}/users", new { searchModel.CurrentPage, searchModel.PageSize, searchModel.Search, searchModel.LicenceSku }, searchModel.Office365OrganizationId);
-            var found = (result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserSearchModel>()) ?? new Office365UserSearchModel();
+            var found = (result.OperationFailed() ? null : (result.Data as JToken)?.ToObject<Office365UserSearchModel>(Reader)) ?? new Office365UserSearchModel();
             found.Office365OrganizationId = searchModel.Office365OrganizationId;
             found.SubscriptionUsersFilter = searchModel.SubscriptionUsersFilter;
             return found;

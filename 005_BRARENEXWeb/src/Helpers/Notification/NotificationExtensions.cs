@@ -13,7 +13,7 @@ namespace BRARENEX.Web.Helpers.Notification
         {
             return controller.Request.IsJsonResultAjaxRequest()
                 ? (ActionResult)new JsonResult { Data = new { reload = true, success = true }, JsonRequestBehavior = JsonRequestBehavior.AllowGet }
-                : new RedirectToRouteResult(new System.Web.Routing.RouteValueDictionary { { "action", "Index" } });
+                : new RedirectToRouteResult(new System.Web.Routing.RouteValueDictionary { { "action", "Index" }, { "controller", controller.RouteData.Values["controller"] } });
         }
     }
 }
