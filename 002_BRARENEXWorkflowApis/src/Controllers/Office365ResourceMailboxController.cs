@@ -73,7 +73,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// ValidateModel runs before this body, so invalid input never reaches it. The Audit
 			// entry is keyed by input.DisplayName, since no mailbox id exists before creation.
-			return null;
+			CanAccessO365Organization(input.OrganizationId);
+			return RespondWithCode(office365ResourceMailboxTransaction.AddO365ResourceMailbox(input));
 		}
 		/// <summary>
 		/// API to fetch Exchange resource mailbox.
@@ -91,7 +92,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 			// The int:min(1) constraint means an id of 0 or a negative id matches no route here,
 			// so this action only ever sees ids of 1 or more. The route name lets other actions
 			// build a link to this resource.
-			return null;
+			CanAccessO365Mailbox(exgMailboxId);
+			return RespondWithCode(office365ResourceMailboxTransaction.GetResourceMailboxDetails(exgMailboxId));
 		}
 
 		/// <summary>
@@ -109,7 +111,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 		  // The search criteria are bound from the query string because of FromUri, so a GET with
 		  // no body still supplies them.
-		  return null;
+		  searchDto = searchDto ?? new O365ResourceMailboxSearchDto();
+		  if (searchDto.OrganizationId > 0)
+		  	CanAccessO365Organization(searchDto.OrganizationId);
+		  else if (!IsHost)
+		  	return ReplyForbidden();
+		  return RespondWithCode(office365ResourceMailboxTransaction.GetAllO365ResourceMailboxes(searchDto));
 		}
 
 		/// <summary>
@@ -131,7 +138,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 		   // The audit key is exgMailboxId, the same name as the route parameter, so the audit
 		   // record carries the id of the mailbox being deleted.
-		   return null;
+		   CanAccessO365Mailbox(exgMailboxId);
+		   office365ResourceMailboxTransaction.GetResourceMailboxDetails(exgMailboxId);
+		   return RespondWithCode(office365MailboxTransaction.DeleteO365Mailbox(exgMailboxId, ApiUserId));
 		}
 
 		/// <summary>
@@ -152,7 +161,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 		  // This action shares its route with the GET below and is told apart only by the HTTP
 		  // verb. The mailbox id comes from the route and the archive details from the body.
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  arcMbxDet.MailboxId = mailboxId;
+		  return RespondWithCode(office365MailboxTransaction.AddArchiveMailbox(arcMbxDet));
 		}
 
 		/// <summary>
@@ -168,7 +179,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetArchiveResourceMailboxSettings(int mailboxId)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   return RespondWithCode(office365MailboxTransaction.GetArchiveMailboxSettings(new GetArchiveMailboxSettingsDto { MailboxId = mailboxId }));
 		}
 
 		/// <summary>
@@ -191,7 +203,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 		  // The enable-disable segment keeps this PUT apart from the archive POST and GET on the
 		  // parent route.
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  arcMbxDet.MailboxId = mailboxId;
+		  return RespondWithCode(office365MailboxTransaction.UpdateArchiveMailboxStatus(arcMbxDet));
 		}
         
 		/// <summary>
@@ -211,7 +225,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		UpdateUserGeneralPropertiesDto input)
 		{
 		  // This route's parameter is named mailboxId, but the audit key names exgMailboxId.
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  input.MailboxId = mailboxId;
+		  return RespondWithCode(office365MailboxTransaction.UpdateUserMailboxGeneralProperties(input));
 		}
 
 		/// <summary>
@@ -227,7 +243,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetOffice365ResourceMailboxGeneralProperties(int mailboxId)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   return RespondWithCode(office365MailboxTransaction.GetUserMailboxGeneralProperties(mailboxId));
 		}
 		/// <summary>
 		/// API to Get Advanced properties for Exchange Resource mailboxes.
@@ -242,7 +259,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetOffice365ResourceMailboxAdvancedProperties(int mailboxId)
 		{
-		return null;
+		CanAccessO365Mailbox(mailboxId);
+		return RespondWithCode(office365MailboxTransaction.GetUserMailboxAdvancedProperties(mailboxId));
 		}
 
 		/// <summary>
@@ -264,7 +282,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage UpdateExchangeResourceMailboxAdvancedProperties(int mailboxId,
 		UserMailboxAdvancedPropertiesDto input)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   input.MailboxId = mailboxId;
+		   return RespondWithCode(office365ResourceMailboxTransaction.UpdateResourceMailboxAdvancedProperties(input));
 		}
 		/// <summary>
 		/// API to Get Resource mailbox email Addresses.
@@ -279,7 +299,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxEmailAddresses(int mailboxId)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365MailboxTransaction.GetUserEmailAddresses(mailboxId));
 		}
 
 		/// <summary>
@@ -299,7 +320,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// POST, DELETE and PUT on email-addresses share one route and are told apart only by
 			// the verb, so changing a verb changes which action a request reaches.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.AddUserEmailAddresses(mbxDet));
 		}
 
 		/// <summary>
@@ -320,7 +343,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// The addresses to remove are bound from the query string because of FromUri. The
 			// other DELETE actions in this controller read their lists from the body.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.DeleteUserEmailAddresses(mbxDet));
 		}
 
 		/// <summary>
@@ -342,7 +367,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage SetPrimaryEmailAddresses(int mailboxId, SetPrimaryEmailAddressDto mbxDet)
 		{
 			// PUT on this route sets the primary address, while POST adds addresses.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.SetPrimaryEmailAddress(mbxDet));
 		}
 		/// <summary>
 		/// API to Get Resource mailbox SendOnBehalf users.
@@ -357,7 +384,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxSendOnBehalfUsers(int mailboxId)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365MailboxTransaction.GetUserSendOnBehalfUsers(mailboxId));
 		}
 
 		/// <summary>
@@ -377,7 +405,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// Adding senders on behalf uses PUT on the same route that DELETE uses for removal.
 			// Both take an ExchangeRecipientListDto.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.AddUserSendOnBehalfUsers(mbxDet));
 		}
 
 		/// <summary>
@@ -398,7 +428,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// FromBody makes this DELETE read its recipient list from the request body, so a
 			// client must send one for model validation to pass.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.RemoveUserSendOnBehalfUsers(mbxDet));
 		}
 		/// <summary>
 		/// API to get Resource mailbox Accepted senders.
@@ -413,7 +445,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxAcceptedSenders(int mailboxId)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   return RespondWithCode(office365MailboxTransaction.GetUserAcceptedSenders(mailboxId));
 		}
 		/// <summary>
 		/// API to add Resource mailbox Accepted senders.
@@ -432,7 +465,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// Accepted and rejected senders follow the same verb pattern: PUT adds, DELETE with a
 			// body removes, and GET lists.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.AddUserAcceptedSenders(mbxDet));
 		}
 		/// <summary>
 		/// API to remove Resource mailbox Accepted senders.
@@ -450,7 +485,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveResourceMailboxAcceptedSenders(int mailboxId,
 		[FromBody] ExchangeRecipientListDto mbxDet)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   mbxDet.MailboxId = mailboxId;
+		   return RespondWithCode(office365MailboxTransaction.RemoveUserAcceptedSenders(mbxDet));
 		}
 		/// <summary>
 		/// API to Get Resource mailbox Rejected senders.
@@ -465,7 +502,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxRejectedSenders(int mailboxId)
 		{
-		    return null;
+		    CanAccessO365Mailbox(mailboxId);
+		    return RespondWithCode(office365MailboxTransaction.GetUserRejectedSenders(mailboxId));
 		}
 
 		/// <summary>
@@ -483,7 +521,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[ValidateModel]
 		public HttpResponseMessage AddResourceMailboxRejectedSenders(int mailboxId, ExchangeRecipientListDto mbxDet)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   mbxDet.MailboxId = mailboxId;
+		   return RespondWithCode(office365MailboxTransaction.AddUserRejectedSenders(mbxDet));
 		}
 		/// <summary>
 		/// API to remove Resource mailbox Rejected senders.
@@ -501,7 +541,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveResourceMailboxRejectedSenders(int mailboxId,
 		[FromBody] ExchangeRecipientListDto mbxDet)
 		{
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  mbxDet.MailboxId = mailboxId;
+		  return RespondWithCode(office365MailboxTransaction.RemoveUserRejectedSenders(mbxDet));
 		}
 		/// <summary>
 		/// API to Get Resource mailbox Full access permission users.
@@ -516,7 +558,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetUserFullAccessPermission(int mailboxId)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365MailboxTransaction.GetUserFullAccessPermission(mailboxId));
 		}
 
 		/// <summary>
@@ -536,7 +579,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// Full access and send-as grants also use PUT to add and DELETE with a body to remove,
 			// each keyed by the route mailbox id.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.AddUserFullAccessPermission(mbxDet));
 		}
 		/// <summary>
 		/// API to remove Resource mailbox Full access permission users.
@@ -554,7 +599,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveUserFullAccessPermission(int mailboxId,
 		[FromBody] ExchangeRecipientListDto mbxDet)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.RemoveUserFullAccessPermission(mbxDet));
 		}
 		/// <summary>
 		/// API to add Resource mailbox SendAs users permissions.
@@ -571,7 +618,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[ValidateModel]
 		public HttpResponseMessage AddUserSendAsPermission(int mailboxId, ExchangeRecipientListDto mbxDet)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   mbxDet.MailboxId = mailboxId;
+		   return RespondWithCode(office365MailboxTransaction.AddUserSendAsPermission(mbxDet));
 		}
 
 		/// <summary>
@@ -590,7 +639,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveUserSendAsPermission(int mailboxId,
 		[FromBody] ExchangeRecipientListDto mbxDet)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.RemoveUserSendAsPermission(mbxDet));
 		}
 		/// <summary>
 		/// API to get Resource mailbox Sendas permission users
@@ -605,7 +656,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetUserSendAsPermission(int mailboxId)
 		{
-		 return null;
+		 CanAccessO365Mailbox(mailboxId);
+		 return RespondWithCode(office365MailboxTransaction.GetUserSendAsPermission(mailboxId));
 		}
         
 		/// <summary>
@@ -621,7 +673,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetUserForwardingAddress(int mailboxId)
 		{
-		return null;
+		CanAccessO365Mailbox(mailboxId);
+		return RespondWithCode(office365MailboxTransaction.GetUserForwardingAddress(mailboxId));
 		}
 		/// <summary>
 		/// API to update Resource mailbox forwarding address.
@@ -639,7 +692,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage UpdateUserForwardingAddress(int mailboxId, ExchangeMailboxForwardingDto mbxDet)
 		{
 			// Forwarding has no DELETE on this route, so PUT is the only way to change it here.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			mbxDet.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.UpdateUserForwardingAddress(mbxDet));
 		}
 
 		/// <summary>
@@ -655,7 +710,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxStatistics(int mailboxId)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365MailboxTransaction.GetUserStatistics(mailboxId));
 		}
 
 		/// <summary>
@@ -675,7 +731,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// Delegates and the booking policy user lists all take an ExchangeRecipientListDto, so
 			// one body shape serves every add and remove call.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365ResourceMailboxTransaction.AddDelegatesForResourceMailbox(input));
 		}
 		/// <summary>
 		/// API to fetch resource mailbox list of delegates.
@@ -690,7 +748,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetDelegatesForResourceMailbox(int mailboxId)
 		{
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  return RespondWithCode(office365ResourceMailboxTransaction.GetDelegatesForResourceMailbox(mailboxId));
 		}
     
 		/// <summary>
@@ -709,7 +768,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveDelegatesForResourceMailbox(int mailboxId,
 		[FromBody] ExchangeRecipientListDto input)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365ResourceMailboxTransaction.RemoveDelegatesForResourceMailbox(input));
 		}
 		/// <summary>
 		/// API to add Exchange resource mailboxes bookinpolicy users.
@@ -727,7 +788,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
 		public HttpResponseMessage AddResourceMailboxBookInPolicyRequest(int mailboxId, ExchangeRecipientListDto input)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365ResourceMailboxTransaction.AddResourceMailboxBookInPolicyRequest(input));
 		}
 
 		/// <summary>
@@ -743,7 +806,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxBookInPolicyUsers(int mailboxId)
 		{
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  return RespondWithCode(office365ResourceMailboxTransaction.GetResourceMailboxBookInPolicyUsers(mailboxId));
 		}
 		/// <summary>
 		/// API to remove Exchange resource mailbox bookinpolicy users.
@@ -761,7 +825,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveResourceMailboxBookInPolicyUsers(int mailboxId,
 		[FromBody] ExchangeRecipientListDto input)
 		{
-		   return null;
+		   CanAccessO365Mailbox(mailboxId);
+		   input.MailboxId = mailboxId;
+		   return RespondWithCode(office365ResourceMailboxTransaction.RemoveResourceMailboxBookInPolicyUsers(input));
 		}
 
 		/// <summary>
@@ -779,7 +845,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[ValidateModel]
 		public HttpResponseMessage AddResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365ResourceMailboxTransaction.AddResourceMailboxRequestInPolicyUsers(input));
 		}
 		/// <summary>
 		/// API to fetch resource mailbox request inpolicy users.
@@ -794,7 +862,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxRequestInPolicyUsers(int mailboxId)
 		{
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  return RespondWithCode(office365ResourceMailboxTransaction.GetResourceMailboxRequestInPolicyUsers(mailboxId));
 		}
 		/// <summary>
 		/// API to remove resource mailbox requestinpolicy users.
@@ -812,7 +881,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId,
 		[FromBody] ExchangeRecipientListDto input)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365ResourceMailboxTransaction.RemoveResourceMailboxRequestInPolicyUsers(input));
 		}
 		/// <summary>
 		/// API to add resource mailbox requestoutpolicy users.
@@ -830,7 +901,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[ValidateModel]
 		public HttpResponseMessage AddResourceMailboxOutPolicyUsers(int mailboxId, ExchangeRecipientListDto input)
 		{
-		    return null;
+		    CanAccessO365Mailbox(mailboxId);
+		    input.MailboxId = mailboxId;
+		    return RespondWithCode(office365ResourceMailboxTransaction.AddResourceMailboxOutPolicyUsers(input));
 		}
 		/// <summary>
 		/// API to fetch resource mailbox request out policy users.
@@ -845,7 +918,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetResourceMailboxOutPolicyUsers(int mailboxId)
 		{
-		 return null;
+		 CanAccessO365Mailbox(mailboxId);
+		 return RespondWithCode(office365ResourceMailboxTransaction.GetResourceMailboxOutPolicyUsers(mailboxId));
 		}
 		/// <summary>
 		/// API to remove resource mailbox requestoutpolicy users.
@@ -863,7 +937,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		public HttpResponseMessage RemoveResourceMailboxOutPolicyUsers(int mailboxId,
 		[FromBody] ExchangeRecipientListDto input)
 		{
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  input.MailboxId = mailboxId;
+		  return RespondWithCode(office365ResourceMailboxTransaction.RemoveResourceMailboxOutPolicyUsers(input));
 		}
 		/// <summary>
 		/// API to Update Exchange resource mailbox polciy settings.
@@ -885,7 +961,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		ResourceMailboxPropertiesDto input)
 		{
 		  // The audit key names exgMailboxId, while this route's parameter is mailboxId.
-		  return null;
+		  CanAccessO365Mailbox(mailboxId);
+		  input.MailboxId = mailboxId;
+		  return RespondWithCode(office365ResourceMailboxTransaction.UpdateResourceMaiboxPolicySettings(input));
 		}
 		/// <summary>
 		/// API to fetch resource mailbox policy settings.
@@ -902,7 +980,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// This route name is used for link generation and must stay unique across the
 			// application.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365ResourceMailboxTransaction.GetResourceMaiboxPolicySettings(mailboxId));
 		}
 
 		/// <summary>
@@ -918,7 +997,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[HttpGet]
 		public HttpResponseMessage GetAllListsOfUserMailbox(int mailboxId)
 		{
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			return RespondWithCode(office365MailboxTransaction.GetAllListsOfUserMailbox(mailboxId));
 		}
 
 		/// <summary>
@@ -941,7 +1021,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		{
 			// These membership actions are audited under the Office365Mailbox category, not under
 			// Office365ResourceMailbox like the rest of this controller.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.AddUserMailboxToList(input));
 		}
 		/// <summary>
 		/// API to Remove Exchange resource mailbox from one or many lists.
@@ -960,7 +1042,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[FromBody] ExchangeRecipientListDto input)
 		{
 			// The lists to leave are read from the request body, the same as the add call.
-			return null;
+			CanAccessO365Mailbox(mailboxId);
+			input.MailboxId = mailboxId;
+			return RespondWithCode(office365MailboxTransaction.RemoveUserMailboxFromList(input));
 		}
 
 	}

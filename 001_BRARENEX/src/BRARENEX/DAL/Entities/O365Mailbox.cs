@@ -12,5 +12,7 @@ namespace BRARENEX.DAL.Entities
         public int O365UserId { get; set; }
         public string EmailAddress { get; set; }
         public string DisplayName { get; set; }
+        /// <summary>Room or Equipment for a resource mailbox (of no user); null for a user's mailbox.</summary>
+        public string ResourceType { get; set; }
     }
 }
