@@ -17,7 +17,7 @@ using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Reports;
 using BRARENEX.Web.Models.Setting;
 using BRARENEX.Web.Models.Shared;
-using ZALVOLIO.BLL;
+using BRARENEX.Web.Models.User;
 
 namespace BRARENEX.Web.Controllers
 {
@@ -1235,7 +1235,7 @@ namespace BRARENEX.Web.Controllers
 
                 case RecipientConst
                     .DistributionListGroupManager:
-                    var exchangeDlUserMailbox1 =
+                    IEnumerable<ExchangeMailboxModel> exchangeDlUserMailbox1 =
                         _exchangeDistributionListServiceClient
                             .ListExchangeDistributionMailBoxList(
                                 domainName,
@@ -1917,6 +1917,7 @@ a.CountryCode.ToLower() != "fi" && a.PrimarySmtpAddress.ToLower().Contains("sg-s
                     }
 
                 }
+                return Json(new { success = true }, JsonRequestBehavior.AllowGet);
             }
             else
             {

@@ -5,7 +5,9 @@ namespace BRARENEX.Web.Common.Enums
     {
         Developers,
         Sales,
-        Management
+        Management,
+        /// <summary>The Exchange server role that holds an organization's distribution lists.</summary>
+        DistributionList
     }
 
     /// <summary>The roles a manual invoice item can be billed for.</summary>

@@ -103,6 +103,27 @@ namespace BRARENEX.Web.Models.Exchange
         public int Page { get; set; }
         public int RowCount { get; set; }
         public Shared.PagedList<UserMailboxRecipientsModel> PagedListMailbox { get; set; }
+        /// <summary>The distribution-list pickers: the list, the text searched, the recipient type and country asked, a list's name.</summary>
+        public int DistributionListId { get; set; }
+        public string SearchText { get; set; }
+        public string RecipientType { get; set; }
+        public string CountryCode { get; set; }
+        public string Name { get; set; }
+
+        public UserMailboxRecipientsModel()
+        {
+        }
+
+        public UserMailboxRecipientsModel(int distributionListId, string formId)
+        {
+            DistributionListId = distributionListId;
+            this.formId = formId;
+        }
+
+        public UserMailboxRecipientsModel(int organizationId)
+        {
+            OrganizationId = organizationId;
+        }
     }
 
     public class RetrieveFilter

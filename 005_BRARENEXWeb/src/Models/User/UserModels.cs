@@ -12,6 +12,8 @@ namespace BRARENEX.Web.Models.User
     public class UserModel
     {
         public int UserId { get; set; }
+        /// <summary>Whether the user's account is active (the mail application's users).</summary>
+        public bool UserAccountStatus { get; set; }
         [Required]
         public string UserName { get; set; }
         public string Password { get; set; }
@@ -147,6 +149,9 @@ namespace BRARENEX.Web.Models.User
     public class UserProfileModel : PaginationModel
     {
         public int UserId { get; set; }
+        /// <summary>A row of the distribution-list settings page's choices: its number and name.</summary>
+        public int Id { get; set; }
+        public string Name { get; set; }
         public string FullName { get; set; }
         public string EmailPrimary { get; set; }
         public string UserName { get; set; }

@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Http;
+using System.Web.Mvc;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Web.Controllers;
+using BRARENEX.Web.Models.Exchange;
+using BRARENEX.Web.Models.Shared;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>
+    /// The web distribution-list pages (ExchangeDistributionListController with its
+    /// ExchangeDistributionListServiceClient) on the API itself, as the host, on a recorded Exchange
+    /// server whose agent is the stand-in.
+    /// </summary>
+    public class ExchangeDistributionListWebTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public ExchangeDistributionListWebTests() : base("dlweb-")
+        {
+        }
+
+        /// <summary>An Exchange organization of the recorded server, made on its agent, with its mail domain.</summary>
+        private Organization NewOrganization()
+        {
+            var name = "org-" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            Assert.True(new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip).CreateVirtualOrganization(new ExchangeOrganizationPDto { OrganizationName = name }).IsSucceed);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var org = new UnitOfWork().Repository<Organization>().Add(new Organization { SystemName = name, DisplayName = name, DefaultDomain = name + ".example", OrganizationType = "Exchange", ServerRoleId = _role.Id, CreatedDate = DateTime.Now });
+                scope.Complete();
+                return org;
+            }
+        }
+
+        /// <summary>The pages' actions as the browser reaches them, made in the web domain.</summary>
+        public class DistributionListPage : WebPage
+        {
+            /// <summary>The controller, with the page opened for the organization (its action filter runs first).</summary>
+            private ExchangeDistributionListController Opened(int organizationId)
+            {
+                var controller = SignedIn(new ExchangeDistributionListController(), ajax: true);
+                ((IActionFilter)controller).OnActionExecuting(new ActionExecutingContext { ActionParameters = new Dictionary<string, object> { ["organizationId"] = organizationId } });
+                return controller;
+            }
+
+            /// <summary>The list page's rows: "name address members administrators" each.</summary>
+            public List<string> List(int organizationId)
+            {
+                var controller = Opened(organizationId);
+                controller.Index(organizationId);
+                var lists = (ResultModel<ExchangeDistributionListModel>)controller.ListDistributionList(new ExchangeDistributionListSearchModel { SearchBtnClick = "true" }).Model;
+                return lists.Data.ConvertAll(l => l.Name + " " + l.EmailAddress + " " + string.Join(";", l.Members) + " " + l.DistributionListAdmin);
+            }
+
+            /// <summary>Posts the add form; its answer as JSON.</summary>
+            public string Add(int organizationId, string name, int mailboxKind)
+            {
+                var controller = Opened(organizationId);
+                Assert.IsType<ViewResult>(controller.AddDistributionList(organizationId));
+                var answer = (JsonResult)controller.AddDistributionList(new ExchangeDistributionListModel
+                {
+                    OrganizationId = organizationId, Name = name, EmailAddress = name, MavenMailBoxId = mailboxKind,
+                    RequireSenderAuthenticationEnabled = "true", MobileSms = "-1"
+                });
+                return Newtonsoft.Json.JsonConvert.SerializeObject(answer.Data);
+            }
+        }
+
+        [Fact]
+        public void The_lists_page_shows_a_list_made_through_the_api_and_its_add_form_adds_one()
+        {
+            var org = NewOrganization();
+            var domain = org.SystemName + ".example";
+            var made = Send(HttpMethod.Post, "exchange/distribution-lists", "{\"DisplayName\":\"Sales\",\"Email\":\"sales@" + domain + "\",\"Organization\":{\"OrganizationId\":" + org.Id + ",\"SystemName\":\"" + org.SystemName + "\"},"
+                + "\"Members\":\"a@x.example;b@x.example\",\"DistributionListAdmin\":\"boss@x.example\"}");
+            Expect(HttpStatusCode.OK, made);
+
+            var page = WebPage.Create<DistributionListPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                var rows = page.List(org.Id);
+                Assert.Single(rows);
+                Assert.StartsWith("Sales sales@" + domain + " a@x.example;b@x.example ", rows[0]);
+                Assert.Contains("boss@x.example", rows[0]);
+
+                Assert.Contains("\"success\":true", page.Add(org.Id, "team", 1));
+                Assert.Contains("team@" + domain, string.Join("\n", page.List(org.Id)));
+
+                // Mailbox kinds 0 and 3 need a server in Finland; the panel records none.
+                Assert.Contains("GotAllErrorCode", page.Add(org.Id, "other", 0));
+                Assert.Equal(2, page.List(org.Id).Count);
+            }
+        }
+    }
+}
