@@ -69,6 +69,38 @@ namespace BRARENEX.Tests
                 });
                 return Newtonsoft.Json.JsonConvert.SerializeObject(answer.Data);
             }
+
+            /// <summary>Posts the members form (recipients to add and to take off); its answer as JSON.</summary>
+            public string EditMembers(int organizationId, int listId, string[] add, string[] remove) =>
+                Json(Opened(organizationId).EditDistributionListMember(new ExchangeDistributionListMemberModel { Id = listId, DistributionListName = listId.ToString(), SelectedList = add, UnassignedList = remove }));
+
+            /// <summary>Posts the accepted-senders form; its answer as JSON.</summary>
+            public string AcceptSenders(int organizationId, int listId, string[] add) =>
+                Json(Opened(organizationId).DistributionListAcceptedSenders(new ExchangeDistributionListAcceptedSenderModel { DistributionListName = listId.ToString(), SelectedList = add }));
+
+            /// <summary>Posts the advanced settings form; its answer as JSON.</summary>
+            public string EditSettings(int organizationId, int listId, string displayName, bool hidden) =>
+                Json(Opened(organizationId).EditAdvanceProperties(new ExchangeDistributionListAdvancePropertiesModel { DistributionListId = listId, OrganizationId = organizationId, DisplayName = displayName, HiddenFromAddressLists = hidden }));
+
+            /// <summary>The advanced settings form as it opens: "name hidden".</summary>
+            public string Settings(int organizationId, int listId)
+            {
+                var settings = (ExchangeDistributionListAdvancePropertiesModel)((ViewResult)Opened(organizationId).EditAdvanceProperties(listId)).Model;
+                return settings.DisplayName + " " + settings.HiddenFromAddressLists;
+            }
+
+            public string Delete(int organizationId, int listId) => Json(Opened(organizationId).DeleteDistributionList(listId));
+
+            private static string Json(ActionResult result) => Newtonsoft.Json.JsonConvert.SerializeObject(((JsonResult)result).Data);
+        }
+
+        /// <summary>The organization's list made through the API: its id.</summary>
+        private int MadeList(Organization org)
+        {
+            var made = Send(HttpMethod.Post, "exchange/distribution-lists", "{\"DisplayName\":\"Sales\",\"Email\":\"sales@" + org.DefaultDomain + "\",\"Organization\":{\"OrganizationId\":" + org.Id + ",\"SystemName\":\"" + org.SystemName + "\"},"
+                + "\"Members\":\"a@x.example;b@x.example\",\"DistributionListAdmin\":\"boss@x.example\"}");
+            Expect(HttpStatusCode.OK, made);
+            return (int)Body(made)["Id"];
         }
 
         [Fact]
@@ -76,9 +108,7 @@ namespace BRARENEX.Tests
         {
             var org = NewOrganization();
             var domain = org.SystemName + ".example";
-            var made = Send(HttpMethod.Post, "exchange/distribution-lists", "{\"DisplayName\":\"Sales\",\"Email\":\"sales@" + domain + "\",\"Organization\":{\"OrganizationId\":" + org.Id + ",\"SystemName\":\"" + org.SystemName + "\"},"
-                + "\"Members\":\"a@x.example;b@x.example\",\"DistributionListAdmin\":\"boss@x.example\"}");
-            Expect(HttpStatusCode.OK, made);
+            MadeList(org);
 
             var page = WebPage.Create<DistributionListPage>();
             using (FakeApi.InProcess(page, _token))
@@ -94,6 +124,52 @@ namespace BRARENEX.Tests
                 // Mailbox kinds 0 and 3 need a server in Finland; the panel records none.
                 Assert.Contains("GotAllErrorCode", page.Add(org.Id, "other", 0));
                 Assert.Equal(2, page.List(org.Id).Count);
+            }
+        }
+
+        [Fact]
+        public void The_members_form_adds_and_takes_off_members_and_the_list_is_deleted_from_the_page()
+        {
+            var org = NewOrganization();
+            var id = MadeList(org);
+            var page = WebPage.Create<DistributionListPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.Contains("\"success\":true", page.EditMembers(org.Id, id, new[] { "c@x.example" }, new[] { "a@x.example" }));
+                Assert.Equal("b@x.example;c@x.example", (string)Body(Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/members"))["Members"]);
+
+                Assert.Contains("\"success\":true", page.Delete(org.Id, id));
+                Assert.Empty(page.List(org.Id));
+                Assert.Contains("\"success\":false", page.Delete(org.Id, id));
+            }
+        }
+
+        [Fact]
+        public void The_accepted_senders_form_gives_the_list_its_senders()
+        {
+            var org = NewOrganization();
+            var id = MadeList(org);
+            var page = WebPage.Create<DistributionListPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.Contains("\"success\":true", page.AcceptSenders(org.Id, id, new[] { "partner@y.example", "" }));
+                Assert.Contains("partner@y.example", (string)Body(Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/accepted-senders"))["SenderList"]);
+            }
+        }
+
+        [Fact]
+        public void The_advanced_settings_form_renames_the_list_and_hides_it_from_the_address_lists()
+        {
+            var org = NewOrganization();
+            var id = MadeList(org);
+            var page = WebPage.Create<DistributionListPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.Equal("Sales False", page.Settings(org.Id, id));
+                Assert.Contains("\"success\":true", page.EditSettings(org.Id, id, "Sales team", true));
+                var settings = Body(Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/properties"));
+                Assert.Equal("Sales team", (string)settings["DisplayName"]);
+                Assert.True((bool)settings["HiddenFromAddressLists"]);
             }
         }
     }

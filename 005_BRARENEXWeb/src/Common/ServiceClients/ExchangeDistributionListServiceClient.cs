@@ -58,7 +58,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         /// <summary>The organization's lists at that address (the part before the @, or the whole address).</summary>
         public List<ExchangeDistributionListModel> CheckExistingExchangeDistributionList(string organizationName, string recipientType, string emailAddress) =>
-            ReadLists(CurrentOrganizationId, emailAddress).Where(l => SameAddress(l.EmailAddress, emailAddress)).ToList();
+            ReadLists(null, emailAddress).Where(l => l.OrganizationName == organizationName && SameAddress(l.EmailAddress, emailAddress)).ToList();
 
         /// <summary>The list as the API has it, with its members (an unknown id reads as an empty list).</summary>
         public ExchangeDistributionListModel GetDistributionGroup(int distributionListId)
@@ -127,19 +127,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             }).ToList();
         }
 
-        public MailCreateQueueResultMode SaveExchangeDistributionGroup(ExchangeBulkDistributionListModel model)
-        {
-            var org = GetOrganizationFromId(model.OrganizationId);
-            return Result(CallOperation("POST " + Lists + "/bulk", new
+        /// <summary>Adds the rows' lists (the API makes them one by one, after it answers).</summary>
+        public MailCreateQueueResultMode SaveExchangeDistributionGroup(ExchangeBulkDistributionListModel model) =>
+            Result(CallOperation("POST " + Lists + "/bulk", new
             {
-                BulkList = model.ExchangeBulkDistributionModel.Select(r => new
-                {
-                    DisplayName = r.DistributionListName,
-                    Email = r.DistributionListEmailAddress,
-                    Organization = new { OrganizationId = model.OrganizationId, SystemName = org.Name }
-                })
+                model.OrganizationId,
+                BulkList = model.ExchangeBulkDistributionModel.Select(r => new { Name = r.DistributionListName, Email = r.DistributionListEmailAddress })
             }));
-        }
 
         // ---- members, senders and rights ----
 
@@ -162,7 +156,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             addList = addList.Where(a => !string.IsNullOrWhiteSpace(a)).ToArray();
             removeList = removeList.Where(a => !string.IsNullOrWhiteSpace(a)).ToArray();
             var result = addList.Length == 0 ? new MailCreateQueueResultMode { IsSuccess = true } : Result(CallOperation("PUT " + Lists + "/{0}/send-as-permissions", new { SenderList = string.Join(";", addList) }, id));
-            return !result.IsSuccess || removeList.Length == 0 ? result : Result(CallOperation("DELETE " + Lists + "/{0}/send-as-permissions/delete", new { SenderList = string.Join(";", removeList) }, id));
+            return !result.IsSuccess || removeList.Length == 0 ? result : Remove(Lists + "/" + id + "/send-as-permissions/delete", new { SenderList = string.Join(";", removeList) });
         }
 
         public List<ExchangeRecipientsModel> GetDistributionGroupAcceptedSenderList(int distributionListId) => Senders(distributionListId, "accepted-senders");
@@ -329,6 +323,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             Id = (int?)list["Id"] ?? 0,
             OrganizationId = (int?)list["Organization"]?["OrganizationId"] ?? 0,
+            OrganizationName = (string)list["Organization"]?["SystemName"],
             Name = (string)list["DisplayName"],
             DisplayName = (string)list["DisplayName"],
             EmailAddress = (string)list["Email"],
@@ -385,14 +380,28 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Split(senders).ConvertAll(s => new ExchangeRecipientsModel { Name = s, DisplayName = s, EmailAddress = s, EmailAddresses = s, PrimarySmtpAddress = s });
         }
 
-        /// <summary>Adds the recipients to the list's right (PUT), then takes the others off (DELETE).</summary>
+        /// <summary>Adds the recipients to the list's right (PUT; members go as Members, senders as SenderList), then takes the others off (DELETE with the recipients as its body).</summary>
         private MailCreateQueueResultMode Change(int distributionListId, string right, string[] addList, string[] removeList)
         {
-            var route = Lists + "/{0}/" + right;
+            var route = Lists + "/" + distributionListId + "/" + right;
             addList = addList.Where(a => !string.IsNullOrWhiteSpace(a)).ToArray();
             removeList = removeList.Where(a => !string.IsNullOrWhiteSpace(a)).ToArray();
-            var result = addList.Length == 0 ? new MailCreateQueueResultMode { IsSuccess = true } : Result(CallOperation("PUT " + route, new { SenderList = string.Join(";", addList) }, distributionListId));
-            return !result.IsSuccess || removeList.Length == 0 ? result : Result(CallOperation("DELETE " + route, new { SenderList = string.Join(";", removeList) }, distributionListId));
+            var added = string.Join(";", addList);
+            var result = addList.Length == 0 ? new MailCreateQueueResultMode { IsSuccess = true } : Result(CallOperation("PUT " + route, right == "members" ? (object)new { Members = added } : new { SenderList = added }));
+            return !result.IsSuccess || removeList.Length == 0 ? result : Remove(route, new { SenderList = string.Join(";", removeList) });
+        }
+
+        private MailCreateQueueResultMode Remove(string route, object body)
+        {
+            try
+            {
+                SendAsJsonAndDeserialize<object, JToken>(System.Net.Http.HttpMethod.Delete, route, body);
+                return new MailCreateQueueResultMode { IsSuccess = true };
+            }
+            catch (Exception exception) when (exception is System.Net.Http.HttpRequestException || exception is AggregateException)
+            {
+                return new MailCreateQueueResultMode { GotErrorCode = true, Message = exception.GetBaseException().Message };
+            }
         }
 
         private MailCreateQueueResultMode UpdateSettings(int distributionListId, string displayName, bool hiddenFromAddressLists) =>

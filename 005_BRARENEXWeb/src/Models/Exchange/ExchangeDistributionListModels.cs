@@ -8,6 +8,7 @@ namespace BRARENEX.Web.Models.Exchange
         public int Id { get; set; }
         public int DistributionListId { get => Id; set => Id = value; }
         public int OrganizationId { get; set; }
+        public string OrganizationName { get; set; }
         /// <summary>The list's name and its address (the add form posts the part before the @).</summary>
         public string Name { get; set; }
         public string DisplayName { get; set; }
