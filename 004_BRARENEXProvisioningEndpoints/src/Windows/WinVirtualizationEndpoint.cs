@@ -47,12 +47,12 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualSwitchListPDto ListVirtualSwitches(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListVirtualSwitches has no operation in the agent's VirtualizationService contract");
+            return _client.ListVirtualSwitches(serverPDto);
         }
 
         public VHDDetails GetVhdDetails(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetVhdDetails has no operation in the agent's VirtualizationService contract");
+            return _client.GetVhdDetails(virtualMachinePDto);
         }
 
         public VirtualMachineOperationsStatusPDto CopyVhd(VirtualMachinePDto virtualMachinePDto)
@@ -177,7 +177,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public DataStoreListPDto ListDataStores(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListDataStores has no operation in the agent's VirtualizationService contract");
+            return _client.ListDataStores(serverPDto);
         }
 
         public FileFoldersPDto GetSubFolderStructure(VirtualMachinePDto virtualMachinePDto, FileFolderPDto fileFolderPDto)
@@ -197,7 +197,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineThumbnailPDto GetVmThumbnailImage(VirtualMachineThumbnailInputPDto thumbnailDto)
         {
-            throw new NotSupportedException("GetVmThumbnailImage has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmThumbnailImage(thumbnailDto);
         }
 
         public VirtualMachineOperationsStatusPDto UploadTemplate(UploadOsTemplatePDto input)
@@ -222,7 +222,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(VmMeteringPDto vmMeteringPDto)
         {
-            throw new NotSupportedException("CalculateResourceMetering has no operation in the agent's VirtualizationService contract");
+            return _client.CalculateResourceMetering(vmMeteringPDto);
         }
 
         public StatusPDto ChangeVmMacAddress(VmMacAddressPDto vmMacAddressPDto)
@@ -257,7 +257,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineNodeMovePDto ChangeVmNodeManually(VirtualMachineNodeMovePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("ChangeVmNodeManually has no operation in the agent's VirtualizationService contract");
+            return _client.ChangeVmNodeManually(virtualMachinePDto);
         }
 
         public ActiveNodePDto GetActiveNode(ActiveNodePDto activeNodePDto)
@@ -267,7 +267,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VmWebConsoleTokenPDto GetVmWebConsoleToken(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetVmWebConsoleToken has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmWebConsoleToken(virtualMachinePDto);
         }
 
         public void Dispose()
