@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Web.Mvc;
@@ -89,6 +90,14 @@ namespace BRARENEX.Tests
                 return settings.DisplayName + " " + settings.HiddenFromAddressLists;
             }
 
+            /// <summary>Posts the bulk form's rows ("name address" each); its answer as JSON.</summary>
+            public string AddBulk(int organizationId, params string[] rows) =>
+                Json(Opened(organizationId).SaveBulkDistributionList(new ExchangeBulkDistributionListModel
+                {
+                    OrganizationId = organizationId, MavenMailBoxId = 1,
+                    ExchangeBulkDistributionModel = Array.ConvertAll(rows, r => new ExchangeBulkDistributionModel { DistributionListName = r.Split(' ')[0], DistributionListEmailAddress = r.Split(' ')[1] }).ToList()
+                }));
+
             public string Delete(int organizationId, int listId) => Json(Opened(organizationId).DeleteDistributionList(listId));
 
             private static string Json(ActionResult result) => Newtonsoft.Json.JsonConvert.SerializeObject(((JsonResult)result).Data);
@@ -170,6 +179,23 @@ namespace BRARENEX.Tests
                 var settings = Body(Send(HttpMethod.Get, "exchange/distribution-lists/" + id + "/properties"));
                 Assert.Equal("Sales team", (string)settings["DisplayName"]);
                 Assert.True((bool)settings["HiddenFromAddressLists"]);
+            }
+        }
+
+        [Fact]
+        public void The_bulk_form_adds_its_lists_and_refuses_an_address_the_organization_has()
+        {
+            var org = NewOrganization();
+            MadeList(org);
+            var page = WebPage.Create<DistributionListPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.Contains("\"success\":false", page.AddBulk(org.Id, "Ops ops@" + org.DefaultDomain, "Sales sales@" + org.DefaultDomain));
+                Assert.Contains("\"success\":true", page.AddBulk(org.Id, "Ops ops@" + org.DefaultDomain, "Dev dev@" + org.DefaultDomain));
+                var lists = new List<string>();
+                for (var i = 0; i < 50 && lists.Count < 3; i++, System.Threading.Thread.Sleep(200))
+                    lists = page.List(org.Id);
+                Assert.Equal(3, lists.Count);
             }
         }
     }

@@ -23,11 +23,21 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         private static int CurrentOrganizationId => System.Web.HttpContext.Current?.Session?["CurrentOrganizationId"] as int? ?? 0;
 
+        /// <summary>The organizations this client has read, by name and by mail domain (the pages name them so), to their ids.</summary>
+        private readonly Dictionary<string, int> _organizations = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>The organization of that name or mail domain as read before, else the session's current one.</summary>
+        private int OrganizationOf(string nameOrDomain) =>
+            nameOrDomain != null && _organizations.TryGetValue(nameOrDomain, out var id) ? id : CurrentOrganizationId;
+
         // ---- organizations and lists ----
 
         public ExchangeListOrganizationModel GetOrganizationFromId(int organizationId)
         {
             var org = CallOperation("GET organizations/{0}", null, organizationId).Data as JObject ?? new JObject();
+            foreach (var key in new[] { (string)org["SystemName"], (string)org["DefaultDomain"] })
+                if (!string.IsNullOrEmpty(key))
+                    _organizations[key] = organizationId;
             return new ExchangeListOrganizationModel
             {
                 OrganizationId = organizationId,
@@ -58,7 +68,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         /// <summary>The organization's lists at that address (the part before the @, or the whole address).</summary>
         public List<ExchangeDistributionListModel> CheckExistingExchangeDistributionList(string organizationName, string recipientType, string emailAddress) =>
-            ReadLists(null, emailAddress).Where(l => l.OrganizationName == organizationName && SameAddress(l.EmailAddress, emailAddress)).ToList();
+            ReadLists(OrganizationOf(organizationName), emailAddress).Where(l => SameAddress(l.EmailAddress, emailAddress)).ToList();
 
         /// <summary>The list as the API has it, with its members (an unknown id reads as an empty list).</summary>
         public ExchangeDistributionListModel GetDistributionGroup(int distributionListId)
@@ -96,7 +106,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             ReadLists(null, recipientName).ConvertAll(Address);
 
         public List<ExchangeDistributionListEmailAddressModel> GetExchangeDistributionList(string organizationName, string recipientType) =>
-            ReadLists(CurrentOrganizationId, null).ConvertAll(Address);
+            ReadLists(OrganizationOf(organizationName), null).ConvertAll(Address);
 
         public List<ExchangeDistributionListEmailAddressModel> GetLocalExchangeDistributionList(string organizationName) =>
             GetExchangeDistributionList(organizationName, null);
@@ -109,7 +119,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         public List<ExchangeDistributionListEmailAddressModel> GetExchangeSimpleDisplayName(string domainName, string emailAddress, string recipientType) =>
-            ReadLists(CurrentOrganizationId, emailAddress).Where(l => string.Equals(l.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase)).Select(Address).ToList();
+            ReadLists(OrganizationOf(domainName), emailAddress).Where(l => string.Equals(l.EmailAddress, emailAddress, StringComparison.OrdinalIgnoreCase)).Select(Address).ToList();
 
         // ---- bulk ----
 
@@ -245,25 +255,25 @@ namespace BRARENEX.Web.Common.ServiceClients
         // ---- recipients the pickers offer ----
 
         public List<ExchangeMailboxModel> ListExchangeDistributionMailBoxList(string domainName, string searchText, string recipientType) =>
-            Recipients(CurrentOrganizationId, searchText, recipientType);
+            Recipients(OrganizationOf(domainName), searchText, recipientType);
 
         public List<ExchangeMailboxModel> ListExchangeDistributionMailUniversalList(string domainName, string searchText, string recipientType) =>
-            Recipients(CurrentOrganizationId, searchText, recipientType);
+            Recipients(OrganizationOf(domainName), searchText, recipientType);
 
         public List<ExchangeMailboxModel> ListExchangeDistributionMailContactList(string domainName, string searchText, string recipientType) =>
-            Recipients(CurrentOrganizationId, searchText, recipientType);
+            Recipients(OrganizationOf(domainName), searchText, recipientType);
 
         /// <summary>The mailboxes that may manage a list (the role is the group-management one): the organization's user mailboxes.</summary>
         public IEnumerable<ExchangeMailboxModel> ListExchangeDistributionManagementRoleAssignment(string searchText, string name, string role) =>
             Recipients(CurrentOrganizationId, searchText, BRARENEX.Web.Constants.Global.RecipientTypesConst.UserMailbox);
 
         public List<ExchangeRecipientsModel> GetExchangeDistributionMailBoxList(string domainName, string searchText, string recipientType) =>
-            Recipients(CurrentOrganizationId, searchText, recipientType).ConvertAll(Recipient);
+            Recipients(OrganizationOf(domainName), searchText, recipientType).ConvertAll(Recipient);
 
         public List<ExchangeRecipientsModel> GetExchangeDistributionMailUniversalList(string domainName, string searchText, string recipientType) =>
-            Recipients(CurrentOrganizationId, searchText, recipientType).ConvertAll(Recipient);
+            Recipients(OrganizationOf(domainName), searchText, recipientType).ConvertAll(Recipient);
 
-        public List<ExchangeMailboxModel> GetExchangeRecipientsListData(string domainName, bool all) => Recipients(CurrentOrganizationId, null, null);
+        public List<ExchangeMailboxModel> GetExchangeRecipientsListData(string domainName, bool all) => Recipients(OrganizationOf(domainName), null, null);
 
         public List<ExchangeRoomResourceModel> GetDistributionEquipmentMember(string searchText) =>
             Recipients(CurrentOrganizationId, searchText, BRARENEX.Web.Constants.Global.RecipientTypesConst.RoomMailbox)
@@ -287,12 +297,12 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         // ---- the organization's Exchange log ----
 
-        /// <summary>The organization's Exchange log: the API's audit entries of the distribution lists (null when the API does not answer).</summary>
+        /// <summary>The organization's Exchange log: the API's audit of the distribution lists, its latest entry and count (null when the API does not answer).</summary>
         public AuditLogsModel GetExchangeLogs(int organizationId)
         {
             try
             {
-                return CallApi<AuditLogsModel>("GET audit-logs", new AuditLogsSearchModel { Module = "ExchangeDistributionList" });
+                return CallApi<AuditLogsModel>("GET audit-logs", new { Module = "ExchangeDistributionList", Page = 1, PageSize = 1 });
             }
             catch (Exception exception) when (exception is System.Net.Http.HttpRequestException || exception is AggregateException)
             {
