@@ -24,6 +24,12 @@ namespace BRARENEX.DAL.Core
             _current = this;
         }
 
+        /// <summary>Opens a scope (the form the first commit's transactions call).</summary>
+        public static UnitOfWorkScope CreateScope()
+        {
+            return new UnitOfWorkScope();
+        }
+
         /// <summary>A scope that keeps all changes until Commit (the failover cluster's form).</summary>
         public UnitOfWorkScope(bool saveAllChangesAtEndOfScope) : this()
         {
