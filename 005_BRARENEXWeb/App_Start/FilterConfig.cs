@@ -12,7 +12,7 @@ namespace BRARENEX.Web
         public static void RegisterGlobalFilters(GlobalFilterCollection filters)
         {
             filters.Add(new SignedInAttribute());
-            filters.Add(new ValidateAntiForgeryOnPostAttribute());
+            filters.Add(new ValidateAntiForgeryOnPostAttribute(), 1);
         }
     }
 }
