@@ -32,13 +32,6 @@ namespace BRARENEX.Web.Models.Exchange
         public bool IsDistributionGroupCreated { get; set; }
         /// <summary>How many lists the search found.</summary>
         public int Count { get; set; }
-        /// <summary>The list's addresses as the dynamic-list pages read them.</summary>
-        public string PrimarySmtpAddress { get; set; }
-        public string PrimaryAddress { get; set; }
-        public string RunspaceId { get; set; }
-        public string OrganizationMSOLId { get; set; }
-        public bool IsEnabled { get; set; }
-        public string AddressesInSingleCSV { get; set; }
     }
 
     /// <summary>The answer of a list operation: whether it succeeded, its message and error code.</summary>
@@ -61,18 +54,14 @@ namespace BRARENEX.Web.Models.Exchange
         public string[] UnassignedList { get; set; }
         public bool IsAccepted { get; set; }
         public List<ExchangeRecipientsModel> Members { get; set; } = new List<ExchangeRecipientsModel>();
-        /// <summary>The holders, ';'-separated (the dynamic-list pages' form).</summary>
-        public string SendOnBehalfRecipients { get; set; }
     }
 
     public class ExchangeDistributionListAcceptedSenderModel : ExchangeDistributionListSendOnBehalfModel
     {
-        public string AcceptedSenders { get; set; }
     }
 
     public class ExchangeDistributionListRejectedSenderModel : ExchangeDistributionListSendOnBehalfModel
     {
-        public string RejectedSenders { get; set; }
     }
 
     public class ExchangeDistributionListMemberModel : ExchangeDistributionListSendOnBehalfModel
@@ -128,14 +117,6 @@ namespace BRARENEX.Web.Models.Exchange
         public int AuthenticationType { get; set; }
         public string RequireSenderAuthenticationEnabledRadioButton { get; set; }
         public bool IsModuleAdmin { get; set; }
-        /// <summary>The administrators as the browse form shows them, and where the form sends its choice back.</summary>
-        public ExchangeRecipientsModel Administrators { get; set; }
-        public string FormId { get; set; }
-        public string ContainerId { get; set; }
-        public string ReturnProperty { get; set; }
-
-        public static implicit operator ExchangeDistributionListAdminModel(ExchangeRecipientsModel administrators) =>
-            new ExchangeDistributionListAdminModel { Administrators = administrators };
     }
 
     /// <summary>A bulk add of lists read from a CSV file.</summary>
@@ -163,10 +144,6 @@ namespace BRARENEX.Web.Models.Exchange
         public string PrimaryEmailAddress { get; set; }
         public string EmailAddresses { get; set; }
         public string SimpleDisplayName { get; set; }
-        /// <summary>The address as the API's email-addresses routes take it.</summary>
-        public int RecipientId { get; set; }
-        public string email { get; set; }
-        public bool isPrimaryEmailAddress { get; set; }
     }
 
     /// <summary>The recipient picker of a list (which list, which form and container it fills).</summary>
