@@ -175,7 +175,7 @@ namespace BRARENEX.Tests
         }
 
         /// <summary>A call of the API as the host.</summary>
-        static HttpResponseMessage Call(HttpMethod method, string path, string token, string json = null)
+        internal static HttpResponseMessage Call(HttpMethod method, string path, string token, string json = null)
         {
             var request = new HttpRequestMessage(method, path) { Content = json == null ? null : new StringContent(json, Encoding.UTF8, "application/json") };
             request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + token)));
@@ -227,7 +227,7 @@ namespace BRARENEX.Tests
             }
         }
 
-        static void RemoveRole(int roleId)
+        internal static void RemoveRole(int roleId)
         {
             using (var scope = new UnitOfWorkScope())
             {

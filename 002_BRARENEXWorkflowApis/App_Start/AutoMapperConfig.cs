@@ -35,6 +35,11 @@ namespace BRARENEX.Workflow.Apis
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PersistentChatPolicyPDto, Models.Skype.PersistentChatPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.PinPolicyPDto, Models.Skype.PinPolicyDto>(MemberList.None);
                 cfg.CreateMap<Common.Provisioning.Dtos.Skype.MeetingConfigurationPDto, Models.Skype.MeetingConfigurationDto>(MemberList.None);
+                // SkypeWorkflowController's workflow: its id and name as NameIdDto, its servers by id
+                cfg.CreateMap<Api.Model.SkypeWorkflow, Models.Base.NameIdDto>(MemberList.None).ForMember(d => d.Id, o => o.MapFrom(s => s.SkypeWorkflowId)).ForMember(d => d.Name, o => o.MapFrom(s => s.WorkflowName));
+                cfg.CreateMap<Api.Model.SkypeWorkflow, Models.Skype.SkypeWorkflowDto>(MemberList.None).ForMember(d => d.ServerIds, o => o.MapFrom(s => s.Servers == null ? null : s.Servers.Select(x => x.ServerId).ToList()));
+                cfg.CreateMap<Models.Skype.SkypeWorkflowDto, Api.Model.SkypeWorkflow>(MemberList.None).ForMember(d => d.Servers, o => o.MapFrom(s => s.ServerIds == null ? null : s.ServerIds.Select(id => new Api.Model.Server { ServerId = id }).ToList()));
+                cfg.CreateMap<Models.Skype.SkypeWorkflowDto, DAL.Wrappers.SkypeWorkflow>(MemberList.None).IncludeBase<Models.Skype.SkypeWorkflowDto, Api.Model.SkypeWorkflow>();
                 // DisplaySettingsController's configuration rows: the key is the setting's name
                 cfg.CreateMap<GlobalSettings.HcConfigurations.HCConfigDTO, GlobalSettings.HcConfigurations.ConfigurationItemDto>(MemberList.None).ForMember(d => d.SettingName, o => o.MapFrom(s => s.Key));
                 cfg.CreateMap<Models.Shared.ConfigurationItemInputDto, GlobalSettings.HcConfigurations.HCConfigDTO>(MemberList.None);

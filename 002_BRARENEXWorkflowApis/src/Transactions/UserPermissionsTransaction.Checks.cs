@@ -1,7 +1,9 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
+using BRARENEX.Common.Constants;
 using BRARENEX.Common.Enums;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -16,6 +18,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// </summary>
     public partial class UserPermissionsTransaction
     {
+        public int GetOrganizationId()
+        {
+            using (var dbScope = new UnitOfWorkScope())
+            using (var dbContext = dbScope.CreateContext())
+            {
+                return DAL.UserDetail.GetActiveUserDetailsByUserId(dbContext, TokenUtil.GetClaim("ApiUserId") as int? ?? -1)?.Select(detail => detail.OrganizationId).FirstOrDefault() ?? 0;
+            }
+        }
+
         public Task<bool> HasPermission(int permissionCategoryId, int apiUserId, int function)
         {
             string name;

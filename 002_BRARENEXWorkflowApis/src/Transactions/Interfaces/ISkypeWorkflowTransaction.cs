@@ -12,7 +12,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         SkypeWorkflowListDto ListSkypeWorkflows(SkypeWorkflowSearchDto searchDetails);
 
-        SkypeWorkflowDto GetSkypeWorkflowDetails(int skypeWorkflowId);
+        Api.Model.SkypeWorkflow GetSkypeWorkflowDetails(int skypeWorkflowId);
 
         StatusDto DeleteSkypeWorkflow(SkypeWorkflowDeleteDto deleteSkypeWorkflow);
 
@@ -53,5 +53,23 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Reads the welcome message settings that the update above takes.
         /// </summary>
         WelcomeMessageSettingsDto GetWorkflowWelcomeMessageSettings(int workflowId);
+
+        // The forms that SkypeWorkflowController calls (with the API layer's models).
+        Api.Model.SkypeWorkflow AddSkypeWorkflow(Api.Model.SkypeWorkflow skypeWorkflow);
+        Api.Model.SearchResult<Api.Model.NameId> ListSkypeWorkflows(Api.Model.Search search);
+        void DeleteSkypeWorkflow(int workflowId);
+        Api.Model.SkypeWorkflowSettings GetSkypeWorkflowSettings(int workflowId);
+        bool UpdateWorkflowActivationStatus(int workflowId, bool? active);
+        bool UpdateWorkflowFederationStatus(int workflowId, bool federation);
+        bool UpdateWorkflowAnonymityStatus(int workflowId, bool anonymity);
+        bool UpdateSkypeWorkflowSettings(int organizationId, int workflowId, string workflowName, bool? federation, bool? anonymity, string greetingMessage, string musicOnHold);
+        void UpdateSkypeWorkflowIvrSettings(int workflowId, bool? enabled, bool useMusicOnHoldSettings);
+        void UpdateSkypeWorkflowWelcomeMessage(int workflowId, Api.Model.WorkflowWelcomeMessage welcomeMessage);
+        void UpdateSkypeWorkflowMusicOnHold(int workflowId, Api.Model.WorkflowMusicOnHold musicOnHold);
+        Api.Model.WorkflowWelcomeMessage GetWorkflowWelcomeMessage(int workflowId);
+        Api.Model.WorkflowMusicOnHold GetWorkflowMusicOnHoldSettings(int workflowId);
+        bool GetSkypeWorkflowIvrSettings(int workflowId);
+        System.Collections.Generic.List<Api.Model.WorkflowMenuOption> GetWorkflowIvrMenuOptions(int workflowId);
+        void UpdateSkypeWorkflowManagerSettings(int organizationId, int workflowId, int[] managerIds);
     }
 }

@@ -27,6 +27,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateOrganization(int apiUserId, int orgId);
         /// <summary>The host reaches every organization; another user those it belongs to.</summary>
         bool UserOrganizationIsValid(int apiUserId, int orgId);
+        /// <summary>The organization of the signed-in user (0 for a user of none, such as the host).</summary>
+        int GetOrganizationId();
 
         /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
         bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);

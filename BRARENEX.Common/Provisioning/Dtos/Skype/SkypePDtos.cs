@@ -225,6 +225,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeCreateWorkflowPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public bool Ivr { get; set; }
+        [DataMember] public bool Active { get; set; }
     }
 
     [DataContract]
@@ -284,6 +289,12 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeResponseQueuePDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Description { get; set; }
+        [DataMember] public int TimeoutThreshold { get; set; }
+        [DataMember] public int OverflowThreshold { get; set; }
+        [DataMember] public List<string> AgentGroups { get; set; }
     }
 
     [DataContract]
@@ -413,36 +424,71 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeWorkflowDeletePDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowDetailsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public bool Active { get; set; }
+        [DataMember] public bool Federation { get; set; }
+        [DataMember] public bool Anonymity { get; set; }
+        [DataMember] public string GreetingMessage { get; set; }
+        [DataMember] public string MusicOnHold { get; set; }
+        [DataMember] public List<string> Managers { get; set; }
+        [DataMember] public SkypeWorkflowIvrSettingsPDto IvrSettings { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowGeneralSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string NewName { get; set; }
+        [DataMember] public bool? Federation { get; set; }
+        [DataMember] public bool? Anonymity { get; set; }
+        [DataMember] public string GreetingMessage { get; set; }
+        [DataMember] public string MusicOnHold { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowIvrSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool? Enabled { get; set; }
+        [DataMember] public bool UseMusicOnHoldSettings { get; set; }
+        [DataMember] public string MOHPlayType { get; set; }
+        [DataMember] public string WelcomeMessage { get; set; }
+        [DataMember] public List<string> MenuOptions { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowManagersSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public List<string> Managers { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowMusicOnHoldSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string MOHPlayType { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowStatusPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
@@ -488,6 +534,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class WelcomeMessageSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Message { get; set; }
     }
 
     /// <summary>A policy profile given to a user, by the ids the server knows them by.</summary>
