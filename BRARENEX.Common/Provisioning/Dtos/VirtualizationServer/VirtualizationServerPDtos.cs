@@ -14,6 +14,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class DataStoreListPDto
     {
+        // The host's data stores (its volumes), by root path.
+        [DataMember] public List<string> DataStores { get; set; }
     }
 
     [DataContract]
@@ -24,6 +26,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VHDDetails
     {
+        // A virtual hard disk as the host inspects it: its path, its format (VHD or VHDX) and the machines made from it.
+        [DataMember] public string Path { get; set; }
+        [DataMember] public string VhdFormat { get; set; }
+        [DataMember] public List<string> VirtualMachines { get; set; }
     }
 
     [DataContract]
@@ -40,6 +46,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualMachineNodeMovePDto
     {
+        // The machine and the cluster node (server name) it moves to.
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
+        [DataMember] public string TargetNode { get; set; }
     }
 
     [DataContract]
@@ -96,16 +105,22 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VirtualMachineThumbnailInputPDto
     {
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
+        [DataMember] public int Height { get; set; }
+        [DataMember] public int Width { get; set; }
     }
 
     [DataContract]
     public class VirtualMachineThumbnailPDto
     {
+        // The picture of the machine's screen (a bitmap).
+        [DataMember] public byte[] Image { get; set; }
     }
 
     [DataContract]
     public class VirtualSwitchListPDto
     {
+        [DataMember] public List<string> VirtualSwitches { get; set; }
     }
 
     [DataContract]
@@ -129,11 +144,13 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class VmMeteringPDto
     {
+        [DataMember] public VirtualMachinePDto VirtualMachine { get; set; }
     }
 
     [DataContract]
     public class VmWebConsoleTokenPDto
     {
+        [DataMember] public string Token { get; set; }
     }
 
     [DataContract]
