@@ -7,6 +7,7 @@ using System.Net.Http.Headers;
 using System.Text;
 using Autofac;
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis;
@@ -165,6 +166,15 @@ namespace BRARENEX.Tests
                 Assert.Equal(HttpStatusCode.Created, disabled.StatusCode);
                 Assert.Equal(1, (int)Assert.Single(listed["SkypeUsers"], x => (int)x["Id"] == ann)["State"]);
                 Assert.Equal(4, (int)read(call(HttpMethod.Get, "skype/users/" + ann, null))["AdvancedProperties"]["VoicePolicy"]["Id"]);
+                using (var skype = AutofacWebApiConfig.Container.Resolve<IEndpointsTransaction>().GetSkypeEndpoint("127.0.0.21"))
+                {
+                    var onServer = skype.GetSkypeUserAdvancedSettings(new SkypeUserPDto { SipAddress = "ann@" + domain });
+                    Assert.False(onServer.Enabled);
+                    Assert.Equal("2468", onServer.Pin);
+                    Assert.Equal(4, onServer.VoicePolicyId);
+                    Assert.Equal(3, onServer.Policies["VPId"]);
+                    Assert.Equal("bob@" + domain, Assert.Single(onServer.Delegates));
+                }
                 Assert.Equal(HttpStatusCode.NoContent, call(HttpMethod.Delete, "skype/users/" + ann, null).StatusCode);
                 Assert.Equal(HttpStatusCode.NotFound, call(HttpMethod.Get, "skype/users/" + ann, null).StatusCode);
             }

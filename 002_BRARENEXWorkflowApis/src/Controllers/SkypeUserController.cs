@@ -121,6 +121,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage ListSkypeUsers([FromUri] SkypeUserSearchDto searchDetails)
         {
+            searchDetails = searchDetails ?? new SkypeUserSearchDto();
             searchDetails.Organization = new ReferencePointDto()
             {
                 Id = (RtUser.OrganizationId != null) ? RtUser.OrganizationId.Value : searchDetails.Organization.Id

@@ -3,8 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Constants.Enums.Skype;
+using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.Skype;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Skype;
@@ -15,6 +18,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// <summary>
     /// The users enabled for Skype for Business (SkypeUser rows), with their settings, delegates and
     /// team members (SkypeUserDelegate rows); a user's line URI is the LineUri row assigned to it.
+    /// Each change is made first on the user's registrar pool (its Skype server role) through the
+    /// pool's agent (ISkypeEndpoint); a refusal there is the request's answer and changes no row.
     /// </summary>
     public class SkypeUserTransaction : TransactionBase, ISkypeUserTransaction
     {
@@ -63,6 +68,26 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return OrganizationDirectory.Ok(new StatusDto());
         }
 
+        public IEndpointsTransaction Endpoints { get; set; }
+
+        /// <summary>The change on the registrar pool's server; its refusal is thrown as the request's answer.</summary>
+        private void OnServer(int poolId, Func<ISkypeEndpoint, SkypeServerSettingsPDto, StatusPDto> operation) =>
+            SkypeServerCommunication.Check(SkypeServerCommunication.Run(Endpoints, poolId, operation));
+
+        /// <summary>The change on the server of the user (not deleted) for its SIP address.</summary>
+        private void OnServer(int skypeUserId, Func<ISkypeEndpoint, SkypeServerSettingsPDto, string, StatusPDto> operation)
+        {
+            var user = new UnitOfWork().Repository<SkypeUser>().FirstOrDefault(x => x.Id == skypeUserId && x.State != 7);
+            if (user != null)
+            {
+                OnServer(user.PoolId, (skype, settings) => operation(skype, settings, user.SipAddress));
+            }
+        }
+
+        private static string SipAddress(int skypeUserId) => new UnitOfWork().Repository<SkypeUser>().FirstOrDefault(x => x.Id == skypeUserId)?.SipAddress;
+
+        private static string LineUriName(int? lineUriId) => lineUriId == null ? null : new UnitOfWork().Repository<LineUri>().FirstOrDefault(x => x.Id == lineUriId)?.LineURI;
+
         public ReferencePointDto GetAdUserDetails(int adUserId)
         {
             var user = new UnitOfWork().Repository<ActiveDirectoryObject>().FirstOrDefault(x => x.Id == adUserId);
@@ -79,6 +104,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 LocationId = skypeUserDto.LocationReference.Id, DisplayName = profile.DisplayName, FirstName = profile.FirstName, LastName = profile.LastName,
                 Title = profile.Title, Department = profile.Department, Phone = profile.Phone
             };
+            OnServer(poolId, (skype, settings) => skype.AddSkypeUser(new SkypeUserAdvancedSettingsPDto { Settings = settings, SipAddress = user.SipAddress, DisplayName = user.DisplayName, RegistrarPool = "Registrar:" + settings.SkypeFqdn }));
             using (var unitOfWork = new UnitOfWork())
             {
                 unitOfWork.Repository<SkypeUser>().Insert(user);
@@ -110,7 +136,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return user == null ? null : ToDto(user);
         }
 
-        public StatusDto UpdateSkypeUserState(int skypeUserId, int state) => Change(skypeUserId, x => x.State = state);
+        /// <summary>Enables (0) or disables (1) the user on its pool, or removes it from the pool (7: deleted).</summary>
+        public StatusDto UpdateSkypeUserState(int skypeUserId, int state)
+        {
+            OnServer(skypeUserId, (skype, settings, sip) => state == 7 ? skype.DeleteSkypeUser(new SkypeUserPDto { Settings = settings, SipAddress = sip })
+                : skype.UpdateSkypeUserStatus(new SkypeUserStatusPDto { Settings = settings, SipAddress = sip, Enabled = state == 0 }));
+            return Change(skypeUserId, x => x.State = state);
+        }
 
         public StatusDto DeleteSkypeUser(SkypeUserDeleteDto deleteSkypeUser) => UpdateSkypeUserState(deleteSkypeUser.SkypeUserId, 7);
 
@@ -121,20 +153,32 @@ namespace BRARENEX.Workflow.Apis.Transactions
             Change(userId, x => { x.DisplayName = profile.DisplayName; x.FirstName = profile.FirstName; x.LastName = profile.LastName; x.Title = profile.Title; x.Department = profile.Department; x.Phone = profile.Phone; });
 
         /// <summary>The user's line URI (assigned to the user, freed from the one it had) or voice policy.</summary>
-        public StatusDto UpdateSkypeUserTelephonySettings(int userId, SkypeUserTelephonySettingsDto settings) =>
-            Change(userId, x =>
+        public StatusDto UpdateSkypeUserTelephonySettings(int userId, SkypeUserTelephonySettingsDto settings)
+        {
+            OnServer(userId, (skype, server, sip) => skype.UpdateSkypeUserTelephonySettings(new SkypeUserTelephonySettingsPDto
+            {
+                Settings = server, SipAddress = sip, LineUri = LineUriName(settings.LineUriDetails?.Id), VoicePolicyId = settings.VoicePolicyDetails?.Id
+            }));
+            return Change(userId, x =>
             {
                 AssignLineUri(x, settings.LineUriDetails?.Id);
                 x.VoicePolicyId = settings.VoicePolicyDetails?.Id;
             });
+        }
 
-        public StatusDto UpdateSkypeUserAdvancedSettings(int userId, SkypeUserAdvancedPropertiesDto properties) =>
-            Change(userId, x =>
+        public StatusDto UpdateSkypeUserAdvancedSettings(int userId, SkypeUserAdvancedPropertiesDto properties)
+        {
+            OnServer(userId, (skype, server, sip) => skype.UpdateSkypeUserAdvancedSettings(new SkypeUserAdvancedSettingsPDto
+            {
+                Settings = server, SipAddress = sip, LineUri = LineUriName(properties.LineUri?.Id), VoiceType = (int?)properties.VoiceType, VoicePolicyId = properties.VoicePolicy?.Id
+            }));
+            return Change(userId, x =>
             {
                 x.VoiceType = (int?)properties.VoiceType;
                 AssignLineUri(x, properties.LineUri?.Id);
                 x.VoicePolicyId = properties.VoicePolicy?.Id;
             });
+        }
 
         private static void AssignLineUri(SkypeUser user, int? lineUriId)
         {
@@ -153,7 +197,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>Enables (0), disables (1) or deletes (2) the user; the answer's OrderId is the user's id.</summary>
         public SkypeUserStatusDto UpdateSkypeUserStatus(int userId, SkypeUserStatusDto userStatusDto)
         {
-            Change(userId, x => x.State = userStatusDto.Status == 2 ? 7 : userStatusDto.Status);
+            UpdateSkypeUserState(userId, userStatusDto.Status == 2 ? 7 : userStatusDto.Status);
             return new SkypeUserStatusDto { Status = userStatusDto.Status, OrderId = userId };
         }
 
@@ -192,6 +236,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>Sets the user's custom PIN; the answer holds the PIN settings without the PIN.</summary>
         public SkypeUserPinPolicySettingsDto UpdateSkypeUserPinPolicySettings(SkypeUserPinPolicySettingsDto dto)
         {
+            OnServer(dto.SkypeUserId, (skype, settings, sip) => skype.UpdateSkypeUserPin(new SkypeUserPinSettingPDto { Settings = settings, SipAddress = sip, Pin = dto.Pin }));
             Change(dto.SkypeUserId, x => { x.HasCustomPin = !string.IsNullOrEmpty(dto.Pin); x.Pin = dto.Pin; });
             return GetSkypeUserPinPolicySettings(dto.SkypeUserId);
         }
@@ -226,25 +271,43 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Forwarding(new UnitOfWork().Repository<SkypeUser>().FirstOrDefault(x => x.Id == skypeUserId));
         }
 
-        public SkypeUserForwardingSettingsDto AddSkypeUserDelegate(SkypeUserDelegateDto dto) =>
-            Save(dto.SkypeUserId, dto.SkypeUserAssignedId, false, (link, rows) =>
+        private void Delegate(int skypeUserId, int assignedId, Func<ISkypeEndpoint, SkypeServerSettingsPDto, string, string, StatusPDto> operation)
+        {
+            var assigned = SipAddress(assignedId);
+            OnServer(skypeUserId, (skype, settings, sip) => operation(skype, settings, sip, assigned));
+        }
+
+        public SkypeUserForwardingSettingsDto AddSkypeUserDelegate(SkypeUserDelegateDto dto)
+        {
+            Delegate(dto.SkypeUserId, dto.SkypeUserAssignedId, (skype, settings, sip, assigned) => skype.AddSkypeUserDelegate(new SkypeUserDelegatePDto { Settings = settings, SipAddress = sip, DelegateSipAddress = assigned }));
+            return Save(dto.SkypeUserId, dto.SkypeUserAssignedId, false, (link, rows) =>
             {
                 link.IsAccepted = dto.IsAccepted;
                 link.DeclineMessage = dto.DeclineMessage;
                 rows.AddOrUpdate(link);
             });
+        }
 
-        public SkypeUserForwardingSettingsDto RemoveSkypeUserDelegate(SkypeUserDelegateDto dto) =>
-            Save(dto.SkypeUserId, dto.SkypeUserAssignedId, false, (link, rows) => { if (link.Id != 0) rows.Delete(link); });
+        public SkypeUserForwardingSettingsDto RemoveSkypeUserDelegate(SkypeUserDelegateDto dto)
+        {
+            Delegate(dto.SkypeUserId, dto.SkypeUserAssignedId, (skype, settings, sip, assigned) => skype.RemoveSkypeUserDelegate(new SkypeUserDelegatePDto { Settings = settings, SipAddress = sip, DelegateSipAddress = assigned }));
+            return Save(dto.SkypeUserId, dto.SkypeUserAssignedId, false, (link, rows) => { if (link.Id != 0) rows.Delete(link); });
+        }
 
         public SkypeUserDelegateDto GetSkypeUsersTeam(int skypeUserId, int assignedId) =>
             Link(skypeUserId, assignedId, true) == null ? null : new SkypeUserDelegateDto { SkypeUserId = skypeUserId, SkypeUserAssignedId = assignedId, IsAccepted = true };
 
-        public SkypeUserForwardingSettingsDto AddSkypeUserTeam(SkypeUserTeamDto dto) =>
-            Save(dto.SkypeUserId, dto.SkypeUserAssignedId, true, (link, rows) => rows.AddOrUpdate(link));
+        public SkypeUserForwardingSettingsDto AddSkypeUserTeam(SkypeUserTeamDto dto)
+        {
+            Delegate(dto.SkypeUserId, dto.SkypeUserAssignedId, (skype, settings, sip, assigned) => skype.AddSkypeUserTeamMember(new SkypeUserTeamPDto { Settings = settings, SipAddress = sip, TeamMemberSipAddress = assigned }));
+            return Save(dto.SkypeUserId, dto.SkypeUserAssignedId, true, (link, rows) => rows.AddOrUpdate(link));
+        }
 
-        public SkypeUserForwardingSettingsDto RemoveSkypeUserTeam(SkypeUserTeamDto dto) =>
-            Save(dto.SkypeUserId, dto.SkypeUserAssignedId, true, (link, rows) => { if (link.Id != 0) rows.Delete(link); });
+        public SkypeUserForwardingSettingsDto RemoveSkypeUserTeam(SkypeUserTeamDto dto)
+        {
+            Delegate(dto.SkypeUserId, dto.SkypeUserAssignedId, (skype, settings, sip, assigned) => skype.RemoveSkypeUserTeamMember(new SkypeUserTeamPDto { Settings = settings, SipAddress = sip, TeamMemberSipAddress = assigned }));
+            return Save(dto.SkypeUserId, dto.SkypeUserAssignedId, true, (link, rows) => { if (link.Id != 0) rows.Delete(link); });
+        }
 
         public SkypeUserGeneralProfileDto GetSkypeUserProperties(SkypeUserGeneralProfileDto userProfileDto) => GetSkypeUserDetails(userProfileDto.SkypeUserId)?.GeneralProfileDetails;
 
@@ -282,8 +345,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto UpdateSkypeUserTelephonySettings(SkypeUserTelephonySettingsDto telephonySettingsDto) => UpdateSkypeUserTelephonySettings(telephonySettingsDto.SkypeUserId, telephonySettingsDto);
 
         /// <summary>The user's policies on its registrar pool (the Skype server role).</summary>
-        public StatusDto UpdateSkypeUserPolicySettings(SkypeUserPolicySettingsDto userPolicySettingsDto) =>
-            SkypeServers.AssignUserSkypePolicies(userPolicySettingsDto.SkypeUserId, new AssignSkypeUserPolicyListDto { UserId = userPolicySettingsDto.SkypeUserId, ServerRoleId = GetSkypeUserDetails(userPolicySettingsDto.SkypeUserId).PoolId, Policies = userPolicySettingsDto.Policies });
+        public StatusDto UpdateSkypeUserPolicySettings(SkypeUserPolicySettingsDto userPolicySettingsDto)
+        {
+            var given = userPolicySettingsDto.Policies ?? new SkypeUserPoliciesListDto();
+            OnServer(userPolicySettingsDto.SkypeUserId, (skype, settings, sip) => skype.UpdateSkypeUserPolicySettings(new SkypeUserPolicySettingsPDto
+            {
+                Settings = settings, SipAddress = sip, Policies = typeof(SkypeUserPoliciesListDto).GetProperties().Where(x => x.GetValue(given) != null).ToDictionary(x => x.Name, x => (int)x.GetValue(given))
+            }));
+            return SkypeServers.AssignUserSkypePolicies(userPolicySettingsDto.SkypeUserId, new AssignSkypeUserPolicyListDto { UserId = userPolicySettingsDto.SkypeUserId, ServerRoleId = GetSkypeUserDetails(userPolicySettingsDto.SkypeUserId).PoolId, Policies = userPolicySettingsDto.Policies });
+        }
 
         public ISkypeServerTransaction SkypeServers { get; set; }
 

@@ -374,26 +374,49 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeUserAdvancedSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string RegistrarPool { get; set; }
+        [DataMember] public bool Enabled { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public int? VoiceType { get; set; }
+        [DataMember] public int? VoicePolicyId { get; set; }
+        [DataMember] public string Pin { get; set; }
+        [DataMember] public Dictionary<string, int> Policies { get; set; }
+        [DataMember] public List<string> Delegates { get; set; }
+        [DataMember] public List<string> TeamMembers { get; set; }
     }
 
     [DataContract]
     public class SkypeUserDelegatePDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string DelegateSipAddress { get; set; }
     }
 
     [DataContract]
-    public class SkypeUserForwardingSettingsPDto
+    /// <summary>A user's delegates and team members as the server holds them after a change (its status says whether the change was made).</summary>
+    public class SkypeUserForwardingSettingsPDto : StatusPDto
     {
+        [DataMember] public List<string> Delegates { get; set; }
+        [DataMember] public List<string> TeamMembers { get; set; }
     }
 
     [DataContract]
     public class SkypeUserPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
     }
 
     [DataContract]
     public class SkypeUserPinSettingPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string Pin { get; set; }
     }
 
     [DataContract]
@@ -404,21 +427,34 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeUserPolicySettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public Dictionary<string, int> Policies { get; set; }
     }
 
     [DataContract]
     public class SkypeUserStatusPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
     public class SkypeUserTeamPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string TeamMemberSipAddress { get; set; }
     }
 
     [DataContract]
     public class SkypeUserTelephonySettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public int? VoicePolicyId { get; set; }
     }
 
     [DataContract]
