@@ -1,7 +1,6 @@
-// The Skype for Business agent's response-group workflows and response queues (see Program.cs and
-// SkypeAgent.cs): each workflow is kept in memory by name with its line URI, status, federation and
-// anonymity, greeting, music on hold, managers and IVR settings, so what is set can be read back;
-// queues are kept by name like the response groups.
+// The Skype for Business agent's response-group workflows (see Program.cs and SkypeAgent.cs): each
+// workflow is kept in memory by name with its line URI, status, federation and anonymity, greeting,
+// music on hold, managers and IVR settings, so what is set can be read back.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,7 +12,6 @@ namespace Agents
     public partial class SkypeAgent
     {
         readonly Dictionary<string, SkypeWorkflowDetailsPDto> _workflows = Names.Map<SkypeWorkflowDetailsPDto>();
-        readonly Named<SkypeResponseQueuePDto> _responseQueues = new Named<SkypeResponseQueuePDto>("Response queue", q => q.Name);
 
         public StatusPDto CreateWorkflow(SkypeCreateWorkflowPDto workflow)
         {
@@ -90,12 +88,5 @@ namespace Agents
 
         public StatusPDto DeleteWorkflow(SkypeWorkflowDeletePDto workflow) =>
             _workflows.Remove(workflow.Name ?? "") ? Program.Succeeded() : Program.Failed("Workflow " + workflow.Name + " does not exist");
-
-        public StatusPDto AddResponseQueue(SkypeResponseQueuePDto queue) => _responseQueues.Add(queue);
-        public StatusPDto UpdateResponseQueue(SkypeResponseQueuePDto queue) => _responseQueues.Update(queue);
-        public StatusPDto DeleteResponseQueue(SkypeResponseQueuePDto queue) => _responseQueues.Remove(queue.Name);
-
-        public SkypeResponseQueuePDto GetResponseQueue(SkypeResponseQueuePDto queue) =>
-            _responseQueues.All.FirstOrDefault(q => string.Equals(q.Name, queue.Name, StringComparison.OrdinalIgnoreCase)) ?? throw new ArgumentException("Response queue " + queue.Name + " does not exist");
     }
 }

@@ -289,12 +289,6 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeResponseQueuePDto
     {
-        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
-        [DataMember] public string Name { get; set; }
-        [DataMember] public string Description { get; set; }
-        [DataMember] public int TimeoutThreshold { get; set; }
-        [DataMember] public int OverflowThreshold { get; set; }
-        [DataMember] public List<string> AgentGroups { get; set; }
     }
 
     [DataContract]
