@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq;
 using System.Web;
 using System.Runtime.Serialization;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -9,6 +10,25 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class ExchangeRecipientListDto : StatusDto
     {
         public IList<ExchangeRecipientDto> ExchangeRecipients { get; set; }
+
+        /// <summary>The recipients under the name the mail-contact sender routes read them (those of SenderList when none are sent).</summary>
+        public IList<ExchangeRecipientDto> RecipientList
+        {
+            get { return ExchangeRecipients ?? SenderList?.Split(new[] { ';', '|' }, System.StringSplitOptions.RemoveEmptyEntries).Select(x => new ExchangeRecipientDto { EmailAddress = x.Trim() }).ToList(); }
+            set { ExchangeRecipients = value; }
+        }
+
+        /// <summary>The mail contact the senders are of, and the connector and list the request names.</summary>
+        public int ContactId { get; set; }
+        public int ConnectorId { get; set; }
+        public string ConnectorName { get; set; }
+        public int? BlvId { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public StatusDto StatusDto { get; set; }
 
         /// <summary>The recipients under the name the Office 365 list routes read; not sent.</summary>
         [IgnoreDataMember]
