@@ -29,6 +29,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateOrganization(int apiUserId, int orgId);
         /// <summary>The host reaches every organization; another user those it belongs to.</summary>
         bool UserOrganizationIsValid(int apiUserId, int orgId);
+        /// <summary>The organization of the signed-in user (0 for a user of none, such as the host).</summary>
+        int GetOrganizationId();
 
         /// <summary>The user's right of that kind over the application object, and over the organization when one is given.</summary>
         bool ValidateUserPermission(string applicationObject, BRARENEX.Common.Constants.AuthorizationTypes authorizationType, BRARENEX.Workflow.Apis.Models.Shared.ApiUserContext user, int organizationId = 0);
@@ -52,5 +54,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The user's rights on the feature in the organization (as Office365SharePointGroupController asks).</summary>
         Models.Office365.O365FeaturePermissionsDto GetByPermissionTypeAndOrganizationId(int organizationId, string permissionType, Models.Shared.ApiUserContext user);
+
+        /// <summary>Whether the user holds the right in the module over the organization (the column list names the right as the data of another version kept it).</summary>
+        bool CheckConditionalRights(int? organizationId, int partnerId, int apiUserId, Global.Modules module, Global.Permissions permission, string rightColumns);
     }
 }
