@@ -225,6 +225,11 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeCreateWorkflowPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public bool Ivr { get; set; }
+        [DataMember] public bool Active { get; set; }
     }
 
     [DataContract]
@@ -363,26 +368,49 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeUserAdvancedSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string DisplayName { get; set; }
+        [DataMember] public string RegistrarPool { get; set; }
+        [DataMember] public bool Enabled { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public int? VoiceType { get; set; }
+        [DataMember] public int? VoicePolicyId { get; set; }
+        [DataMember] public string Pin { get; set; }
+        [DataMember] public Dictionary<string, int> Policies { get; set; }
+        [DataMember] public List<string> Delegates { get; set; }
+        [DataMember] public List<string> TeamMembers { get; set; }
     }
 
     [DataContract]
     public class SkypeUserDelegatePDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string DelegateSipAddress { get; set; }
     }
 
     [DataContract]
-    public class SkypeUserForwardingSettingsPDto
+    /// <summary>A user's delegates and team members as the server holds them after a change (its status says whether the change was made).</summary>
+    public class SkypeUserForwardingSettingsPDto : StatusPDto
     {
+        [DataMember] public List<string> Delegates { get; set; }
+        [DataMember] public List<string> TeamMembers { get; set; }
     }
 
     [DataContract]
     public class SkypeUserPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
     }
 
     [DataContract]
     public class SkypeUserPinSettingPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string Pin { get; set; }
     }
 
     [DataContract]
@@ -393,56 +421,104 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class SkypeUserPolicySettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public Dictionary<string, int> Policies { get; set; }
     }
 
     [DataContract]
     public class SkypeUserStatusPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
     public class SkypeUserTeamPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string TeamMemberSipAddress { get; set; }
     }
 
     [DataContract]
     public class SkypeUserTelephonySettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string SipAddress { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public int? VoicePolicyId { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowDeletePDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowDetailsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string LineUri { get; set; }
+        [DataMember] public bool Active { get; set; }
+        [DataMember] public bool Federation { get; set; }
+        [DataMember] public bool Anonymity { get; set; }
+        [DataMember] public string GreetingMessage { get; set; }
+        [DataMember] public string MusicOnHold { get; set; }
+        [DataMember] public List<string> Managers { get; set; }
+        [DataMember] public SkypeWorkflowIvrSettingsPDto IvrSettings { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowGeneralSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string NewName { get; set; }
+        [DataMember] public bool? Federation { get; set; }
+        [DataMember] public bool? Anonymity { get; set; }
+        [DataMember] public string GreetingMessage { get; set; }
+        [DataMember] public string MusicOnHold { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowIvrSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool? Enabled { get; set; }
+        [DataMember] public bool UseMusicOnHoldSettings { get; set; }
+        [DataMember] public string MOHPlayType { get; set; }
+        [DataMember] public string WelcomeMessage { get; set; }
+        [DataMember] public List<string> MenuOptions { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowManagersSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public List<string> Managers { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowMusicOnHoldSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string MOHPlayType { get; set; }
     }
 
     [DataContract]
     public class SkypeWorkflowStatusPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public bool Enabled { get; set; }
     }
 
     [DataContract]
@@ -488,6 +564,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.Skype
     [DataContract]
     public class WelcomeMessageSettingsPDto
     {
+        [DataMember] public SkypeServerSettingsPDto Settings { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Message { get; set; }
     }
 
     /// <summary>A policy profile given to a user, by the ids the server knows them by.</summary>
