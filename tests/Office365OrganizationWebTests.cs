@@ -20,6 +20,9 @@ namespace BRARENEX.Tests
                 route == "GET /office365/organizations" ? (200, "{\"Organizations\":[{\"OrganizationId\":5,\"SystemName\":\"contoso\",\"DefaultDomain\":\"contoso.example\",\"OwnerName\":\"host\"}],\"TotalRecords\":1}")
                 : route == "POST /office365/organizations" ? (200, "{\"OrganizationId\":6}")
                 : route == "DELETE /office365/organizations/5" ? (200, "")
+                : route == "PUT /office365/organizations/5/skype-meeting" ? (200, "{\"OrganizationId\":5}")
+                : route == "PUT /office365/organizations/5/enable-provisioning" ? (200, "")
+                : route == "PUT /office365/o365-noti-settings" ? (200, "")
                 : ((int, string)?)null);
         }
 
@@ -42,6 +45,18 @@ namespace BRARENEX.Tests
                 var model = new Office365OrganizationModel { MailServerType = "office365", Provider = "office365", SystemName = name, DefaultDomain = domain };
                 return (string)((RedirectToRouteResult)Organizations().AddOrganization(model)).RouteValues["action"];
             }
+
+            /// <summary>Posts the Skype meeting settings form; gives whether the page says it succeeded.</summary>
+            public bool UpdateMeetingSettings(int organizationId, bool admitAnonymous) =>
+                (bool)JObject.FromObject(((JsonResult)Organizations().UpdateOffice365OrganizationSkypeMeetingSettings(new Office365SkypeMeetingConfigModel { OrganizationId = organizationId, AdmitAnonymousUsersByDefault = admitAnonymous })).Data)["Success"];
+
+            /// <summary>Posts the provisioning sign-in; gives whether the page says it succeeded.</summary>
+            public bool EnableProvisioning(int organizationId, string userName) =>
+                (bool)JObject.FromObject(((JsonResult)Organizations().EnableProvisioning(new OrganizationCredentials { OrganizationId = organizationId, UserName = userName, Password = "pw" })).Data)["Success"];
+
+            /// <summary>Saves one notification setting; gives whether the page says it did.</summary>
+            public bool SaveNotificationSetting(string name, string value) =>
+                (bool)JObject.FromObject(((JsonResult)Organizations().SaveNotificationSettings(new System.Collections.Generic.Dictionary<string, string> { { name, value } })).Data)["Success"];
 
             /// <summary>The answer of the delete link.</summary>
             public string DeleteOrganization(int organizationId) =>
@@ -68,6 +83,29 @@ namespace BRARENEX.Tests
         {
             Assert.Equal("Successfully deleted the organization", _page.DeleteOrganization(5));
             Assert.NotEqual("Successfully deleted the organization", _page.DeleteOrganization(7));
+        }
+
+        [Fact]
+        public void The_skype_meeting_settings_form_puts_the_settings_on_the_organizations_route_and_a_refusal_is_no_success()
+        {
+            Assert.True(_page.UpdateMeetingSettings(5, true));
+            Assert.Equal("True", (string)JObject.Parse(_api.Bodies("PUT")[0])["AdmitAnonymousUsersByDefault"]);
+            Assert.False(_page.UpdateMeetingSettings(7, true));
+        }
+
+        [Fact]
+        public void Enabling_provisioning_sends_the_tenants_admin_sign_in()
+        {
+            Assert.True(_page.EnableProvisioning(5, "admin@contoso.example"));
+            Assert.Contains(_api.Requests, x => x.StartsWith("PUT /office365/organizations/5/enable-provisioning") && x.Contains("admin@contoso.example"));
+        }
+
+        [Fact]
+        public void The_notification_settings_are_saved_as_configuration_items()
+        {
+            Assert.True(_page.SaveNotificationSetting("NotifyOnNewUser", "true"));
+            var item = JObject.Parse(_api.Bodies("PUT")[0])["ConfigurationItems"][0];
+            Assert.Equal("NotifyOnNewUser true", item["SystemName"] + " " + item["Value"]);
         }
     }
 }

@@ -273,6 +273,39 @@ namespace BRARENEX.Web.Models.Office365
     }
 }
 
+namespace BRARENEX.Web.Models.Office365
+{
+    /// <summary>The settings the Office 365 token steps take (O365TokenHelper).</summary>
+    public class Office365SettingsModel
+    {
+    }
+
+    /// <summary>The offer a subscription is upgraded to (Office365SubscriptionUpgradeModel).</summary>
+    public class Office365OfferModel
+    {
+    }
+
+    /// <summary>A recipient of a distribution list: a member or an administrator of it.</summary>
+    public class ExchangeRecipientModel
+    {
+    }
+
+    /// <summary>The dynamic distribution list the rules, rule removal and advanced properties forms are of.</summary>
+    public class Office365DynamicDistributionListInfoModel
+    {
+    }
+
+    /// <summary>The states of an add-on subscription.</summary>
+    public enum Office365SubscriptionStatus
+    {
+    }
+}
+
+namespace BRARENEX.Web.Models.Offers
+{
+    // The offer models of the add-on subscription pages that name this namespace: none is used here.
+}
+
 namespace BRARENEX.Web.Models.Demo
 {
     // The demo-partner models of the pages that name this namespace: none is used here.
