@@ -142,7 +142,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var orgId = searchDetails?.OrganizationId ?? 0;
             var term = searchDetails?.SearchTerm;
-            var rows = StaticLists().Where(x => orgId == 0 || x.OrganizationId == orgId).ToList()
+            // The organization's lists of both kinds, each with its Type (the dynamic-list page reads its own from here).
+            var rows = new UnitOfWork().Repository<ExchangeDistributionList>().Where(x => orgId == 0 || x.OrganizationId == orgId).ToList()
                 .Where(x => string.IsNullOrEmpty(term) || (x.DisplayName ?? "").IndexOf(term, StringComparison.OrdinalIgnoreCase) >= 0 || (x.Email ?? "").IndexOf(term, StringComparison.OrdinalIgnoreCase) >= 0);
             return Ok(new ExchangeDistributionListsDto { List = rows.Select(ToDto).ToList() });
         }

@@ -11,12 +11,10 @@ using BRARENEX.Web.Attributes.ActionFilter;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Common.ServiceClients;
 using BRARENEX.Web.Controllers;
-using BRARENEX.Web.Constants;
 using BRARENEX.Web.Models;
 using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Option;
 using Resources;
-using SharedResources;
 
 #endregion
 

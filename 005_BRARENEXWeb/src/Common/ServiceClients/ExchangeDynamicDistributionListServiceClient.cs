@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using System.Web;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
-using BRARENEX.Web.Models.BulkUpload;
 using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
-using BRARENEX.Web.Models.Shared.Enums;
 
 namespace BRARENEX.Web.Common.ServiceClients
 {
@@ -14,7 +12,7 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// Client for the on-premises dynamic distribution list routes. It shares most path shapes with
     /// the cloud client but uses its own prefix.
     /// </summary>
-    public class ExchangeDynamicDistributionListServiceClient : ServiceClientBase
+    public partial class ExchangeDynamicDistributionListServiceClient : ServiceClientBase
     {
         #region Private Members
 
@@ -123,7 +121,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeDistributionListModel GetDistributionListDetail(int distributionListId)
         {
-            return null;
+            var list = CallApi<Newtonsoft.Json.Linq.JObject>("GET exchange/distribution-lists/{0}", distributionListId);
+            return new ExchangeDistributionListModel { DistributionListId = distributionListId, PrimarySmtpAddress = (string)list["Email"], PrimaryAddress = (string)list["Email"], IsEnabled = true };
         }
 
         /// <summary>
@@ -131,12 +130,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeDynamicListModel AddDynamicDistributionList(ExchangeDynamicListModel model)
         {
-            return null;
+            return CallApi<ExchangeDynamicListModel>("POST exchange/dynamic-distribution-list", ToInput(model));
         }
 
         public StatusModel DeleteDynamicDistributionList(int distributionListId)
         {
-            return null;
+            return CallStatus("DELETE exchange/dynamic-distribution-list/{0}", null, distributionListId);
         }
 
         /// <summary>
@@ -145,12 +144,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel UpdateDynamicListRules(ExchangeDynamicListRulesModel rulesModel)
         {
-            return null;
+            return CallStatus("PUT exchange/dynamic-distribution-list/{0}/rules", rulesModel, rulesModel.Id);
         }
 
         public StatusModel UpdateDynamicListAdvProp(ExchangeDynamicListAdvPropModel rulesModel)
         {
-            return null;
+            return CallStatus("PUT exchange/dynamic-distribution-list/{0}/advprop", rulesModel, rulesModel.Id);
         }
 
         /// <summary>
@@ -158,12 +157,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeDynamicListRulesModel GetDynamicListRules(int id)
         {
-            return null;
+            return CallApi<ExchangeDynamicListRulesModel>("GET exchange/dynamic-distribution-list/{0}/rules", id);
         }
 
         public ExchangeDynamicListAdvPropModel GetDynamicListAdvProp(int id)
         {
-            return null;
+            return CallApi<ExchangeDynamicListAdvPropModel>("GET exchange/dynamic-distribution-list/{0}/advprop", id);
         }
 
         /// <summary>
@@ -173,7 +172,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteDynamicDistributionListAcceptedSenders(ExchangeRecipientsModel listDetail)
         {
-            return null;
+            return Recipients("DELETE", "accepted-senders", listDetail);
         }
 
         /// <summary>
@@ -183,7 +182,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel AddDynamicDistributionListAcceptedSenders(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("PUT", "accepted-senders", distributionListModel);
         }
 
         /// <summary>
@@ -192,7 +191,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel EditDynamicDistributionListAdministrator(ExchangeDistributionListAdminModel distributionListModel)
         {
-            return null;
+            return CallStatus("PUT exchange/distribution-lists/{0}/administrator", new { DistributionListAdmin = string.Join(";", (distributionListModel.Administrators?.ExchangeRecipients ?? new List<ExchangeRecipientsModel>()).ConvertAll(x => x.EmailAddress)) }, distributionListModel.Administrators?.RecipientId ?? 0);
         }
 
         /// <summary>
@@ -202,7 +201,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeRecipientsModel GetDynamicDistributionListAdministrator(int distributionListId)
         {
-            return null;
+            var admins = CallApi<Newtonsoft.Json.Linq.JObject>("GET exchange/distribution-lists/{0}/administrator", distributionListId);
+            return ToRecipients(distributionListId, (string)admins["DistributionListAdmin"]);
         }
 
 
@@ -213,17 +213,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeRecipientsModel GetDynamicDistributionListSendOnBehalfUser(int distributionListId)
         {
-            return null;
+            return CallApi<ExchangeRecipientsModel>("GET exchange/dynamic-distribution-list/{0}/send-on-behalf", distributionListId);
         }
 
         public StatusModel DeleteDynamicDistributionListSendOnBehalfUsers(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("DELETE", "send-on-behalf", distributionListModel);
         }
 
         public StatusModel AddDynamicDistributionListSendOnBehalfUsers(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("PUT", "send-on-behalf", distributionListModel);
         }
 
         /// <summary>
@@ -233,7 +233,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeRecipientsModel GetDynamicDistributionListAcceptedSenders(int distributionListId)
         {
-            return null;
+            return CallApi<ExchangeRecipientsModel>("GET exchange/dynamic-distribution-list/{0}/accepted-senders", distributionListId);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteDynamicDistributionListRejectedSenders(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("DELETE", "rejected-senders", distributionListModel);
         }
 
         /// <summary>
@@ -253,7 +253,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel AddDynamicDistributionListRejectedSenders(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("PUT", "rejected-senders", distributionListModel);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeRecipientsModel GetDynamicDistributionListRejectedSenders(int distributionListId)
         {
-            return null;
+            return CallApi<ExchangeRecipientsModel>("GET exchange/dynamic-distribution-list/{0}/rejected-senders", distributionListId);
         }
 
         /// <summary>
@@ -275,7 +275,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Email address calls use the Exchange distribution list email models, not
             // dynamic-specific types.
-            return null;
+            return CallApi<ExchangeDistributionListEmailAddressesModel>("GET exchange/dynamic-distribution-list/{0}/email-addresses", distributionListId);
         }
 
         /// <summary>
@@ -285,7 +285,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel AddDynamicDistributionListEmailAddresses(ExchangeDistributionListEmailAddressModel distributionListEmailAddressModel)
         {
-            return null;
+            return CallStatus("POST exchange/dynamic-distribution-list/{0}/email-addresses", distributionListEmailAddressModel, distributionListEmailAddressModel.RecipientId);
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteDynamicDistributionListEmailAddresses(ExchangeDistributionListEmailAddressModel distributionListEmailAddressModel)
         {
-            return null;
+            return CallStatus("DELETE exchange/dynamic-distribution-list/{0}/email-addresses", distributionListEmailAddressModel, distributionListEmailAddressModel.RecipientId);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel SetDynamicDistributionListPrimaryEmailAddresses(ExchangeDistributionListEmailAddressModel distributionListEmailAddressModel)
         {
-            return null;
+            return CallStatus("PUT exchange/dynamic-distribution-list/{0}/email-addresses", distributionListEmailAddressModel, distributionListEmailAddressModel.RecipientId);
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public ExchangeRecipientsModel GetDynamicDistributionListSendAsPermission(int distributionListId)
         {
-            return null;
+            return CallApi<ExchangeRecipientsModel>("GET exchange/dynamic-distribution-list/{0}/send-as-permissions", distributionListId);
         }
 
         /// <summary>
@@ -325,7 +325,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel DeleteDynamicDistributionListSendAsPermission(ExchangeRecipientsModel distributionListModel)
         {          
-            return null;
+            return Recipients("DELETE", "send-as-permissions/delete", distributionListModel);
         }
 
         /// <summary>
@@ -335,7 +335,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <returns></returns>
         public StatusModel AddDynamicDistributionListSendAsPermission(ExchangeRecipientsModel distributionListModel)
         {
-            return null;
+            return Recipients("PUT", "send-as-permissions", distributionListModel);
         }
        
         /// <summary>
@@ -344,7 +344,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel DeleteDynamicDistributionListRule(ExchangeDynamicListRuleRemoveModel model)
         {
-            return null;
+            return CallStatus("PUT exchange/dynamic-distribution-list/{0}/rule-remove", model, model.Id);
         }
         #endregion
     }

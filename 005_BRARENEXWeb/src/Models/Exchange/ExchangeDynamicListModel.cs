@@ -20,5 +20,11 @@ namespace BRARENEX.Web.Models.Exchange
         /// </summary>
         [LocalizedRequired("add-ExchageDistributionList", "AdminReq")]
         public string RecipientName { get; set; }
+
+        /// <summary>The organizations the list may be added to (the form's choice).</summary>
+        public System.Collections.Generic.List<System.Web.Mvc.SelectListItem> OrganizationList { get; set; }
+
+        /// <summary>The organization chosen in the form, as the choice's value.</summary>
+        public new string OrganizationId { get; set; }
     }
 }

@@ -36,6 +36,14 @@ namespace BRARENEX.Web.Models.Exchange
         public bool IncludeResourceMailboxes { get; set; } = true;
         public bool IncludeMailContactWithExternalEmailAddresses { get; set; } = true;
         public bool IncludeMailEnabledGroups { get; set; } = true;
+
+        /// <summary>The list the rules form posts for (its Id).</summary>
+        public int DistributionListId { get => Id; set => Id = value; }
+
+        public Option.DistributionListMember ExchangeDeliveryMemberSelection { get; set; }
+
+        /// <summary>The rules form's own entry, beside the list's rules that it shows.</summary>
+        public ExchangeDynamicListRulesModel ExchangeOperationModel { get; set; }
     }
 
     public class ExchangeDynamicListRuleRemoveModel : ExchangeDynamicDistributionListInfoModel
