@@ -35,13 +35,12 @@ namespace BRARENEX.Tests
             private BRARENEX.Web.Controllers.ExchangeDynamicDistributionListController Controller() => SignedIn(new BRARENEX.Web.Controllers.ExchangeDynamicDistributionListController(), ajax: true);
 
             /// <summary>Opens the add form for the organization and posts it with a company rule; its answer as JSON, or the form's errors.</summary>
-            public string Add(int organizationId, int serverRoleId, string address)
+            public string Add(int organizationId, string address)
             {
                 var form = (BRARENEX.Web.Models.Exchange.ExchangeDynamicListModel)((System.Web.Mvc.ViewResult)Controller().AddDynamicDistributionList(organizationId)).Model;
                 form.DisplayName = "Staff";
                 form.EmailAddress = address;
                 form.RecipientName = "staff";
-                form.ServerRoleId = serverRoleId;
                 form.Rules = new BRARENEX.Web.Models.Exchange.ExchangeDynamicListRulesModel { RuleCompany = "Contoso" };
                 var controller = Controller();
                 var answer = controller.AddDynamicDistributionList(form);
@@ -68,9 +67,9 @@ namespace BRARENEX.Tests
             var page = WebPage.Create<DynamicListPage>();
             using (FakeApi.InProcess(page, _token))
             {
-                var added = page.Add(org.Id, _role.Id, address);
+                var added = page.Add(org.Id, address);
                 Assert.Contains("\"isSaveSuccessful\":true", added);
-                Assert.Contains("already exists", page.Add(org.Id, _role.Id, address));
+                Assert.Contains("already exists", page.Add(org.Id, address));
                 Assert.Equal(new List<string> { "Staff " + address }, page.List(org.Id));
                 var id = (int)Newtonsoft.Json.Linq.JObject.Parse(added)["distributionListId"];
                 Assert.Equal("Contoso", page.Company(id));

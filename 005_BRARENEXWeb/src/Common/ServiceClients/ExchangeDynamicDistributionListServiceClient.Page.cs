@@ -97,14 +97,21 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel SaveDynamicDistributionListChangeSendAsMembers(ExchangeDistributionListSendOnBehalfModel model) =>
             Replace(GetDynamicDistributionListSendAsPermission(model.DistributionListId), model.DistributionListId, model.SendOnBehalfRecipients, "send-as-permissions", "send-as-permissions/delete");
 
-        /// <summary>The API's list as it takes it: the organization's id as a number, rules and settings always sent.</summary>
-        private static object ToInput(ExchangeDynamicListModel model) => new
+        /// <summary>
+        /// The API's list as it takes it: the organization's id as a number, rules and settings always
+        /// sent, and the organization's Exchange server role where the form names none.
+        /// </summary>
+        private object ToInput(ExchangeDynamicListModel model)
         {
-            model.DisplayName, model.EmailAddress, model.RecipientName, model.MailDomainName, model.ServerRoleId,
-            OrganizationId = int.TryParse(model.OrganizationId, out var organizationId) ? organizationId : 0,
-            Rules = model.Rules ?? new ExchangeDynamicListRulesModel(),
-            AdvProp = model.AdvProp ?? new ExchangeDynamicListAdvPropModel()
-        };
+            var organizationId = int.TryParse(model.OrganizationId, out var id) ? id : 0;
+            var serverRoleId = model.ServerRoleId != 0 || organizationId == 0 ? model.ServerRoleId : (int?)CallApi<JObject>("GET organizations/{0}", organizationId)["ServerRoleId"] ?? 0;
+            return new
+            {
+                model.DisplayName, model.EmailAddress, model.RecipientName, model.MailDomainName, OrganizationId = organizationId, ServerRoleId = serverRoleId,
+                Rules = model.Rules ?? new ExchangeDynamicListRulesModel(),
+                AdvProp = model.AdvProp ?? new ExchangeDynamicListAdvPropModel()
+            };
+        }
 
         /// <summary>Sends the recipients as the JSON body (the API's DELETE routes read it there too).</summary>
         private StatusModel Recipients(string verb, string path, ExchangeRecipientsModel recipients)
