@@ -77,5 +77,43 @@ namespace BRARENEX.Tests
                 Assert.Empty(page.List(org.Id));
             }
         }
+
+        public class MailContactPage : WebPage
+        {
+            private BRARENEX.Web.Controllers.ExchangeMailContactController Controller() => SignedIn(new BRARENEX.Web.Controllers.ExchangeMailContactController());
+
+            /// <summary>Posts the add form: where it goes ("action id"), or back to the form with the error it leaves for it.</summary>
+            public string Add(int organizationId, string alias, string externalAddress)
+            {
+                var controller = Controller();
+                var form = (BRARENEX.Web.Models.Exchange.ExchangeMailContactModel)((System.Web.Mvc.ViewResult)controller.AddMailContact(organizationId)).Model;
+                form.MailContact = new BRARENEX.Web.Models.Exchange.ExchangeMailContactModel { ContactName = alias, DisplayName = alias, ExternalEmailAddress = externalAddress };
+                var next = (System.Web.Mvc.RedirectToRouteResult)controller.AddMailContact(form);
+                return next.RouteValues["action"] + " " + (next.RouteValues["mailContactId"] ?? controller.TempData["Error"]);
+            }
+
+            /// <summary>The list partial's contacts: "name address" each.</summary>
+            public List<string> List(int organizationId) =>
+                ((BRARENEX.Web.Models.Exchange.ExchangeMailContactsModel)Controller().ListMailContacts(new BRARENEX.Web.Models.Exchange.ExchangeMailContactSearchModel { OrganizationId = organizationId, PageSize = 10 }).Model)
+                    .ContactsList.Select(x => x.DisplayName + " " + x.ExternalEmailAddress).ToList();
+        }
+
+        [Fact]
+        public void The_mail_contacts_page_adds_a_contact_lists_the_organizations_contacts_and_goes_back_to_the_form_with_the_refusal_of_an_invalid_address()
+        {
+            var page = WebPage.Create<MailContactPage>();
+            using (var api = new FakeApi(page, (route, body) =>
+                route == "GET /exchange/mail-contacts" ? (200, "{\"MailContacts\":[{\"Id\":7,\"OrganizationId\":3,\"ContactName\":\"ann\",\"DisplayName\":\"Ann\",\"ExternalEmailAddress\":\"ann@elsewhere.example\"}],\"TotalCount\":1}")
+                : route != "POST /exchange/mail-contacts" ? ((int, string)?)null
+                : ((string)Newtonsoft.Json.Linq.JObject.Parse(body)["ExternalEmailAddress"]).Contains("@") ? (200, "7")
+                : (400, "{\"Message\":\"The external address is not valid\"}")))
+            {
+                Assert.Equal("MailContactDashboard 7", page.Add(3, "ann", "ann@elsewhere.example"));
+                Assert.Contains("\"OrganizationId\":3,\"ContactName\":\"ann\"", api.Bodies("POST")[0]);
+                Assert.Equal("AddMailContact The external address is not valid", page.Add(3, "bob", "bob-at-elsewhere"));
+                Assert.Equal(new List<string> { "Ann ann@elsewhere.example" }, page.List(3));
+                Assert.Contains(api.Requests, x => x.StartsWith("GET /exchange/mail-contacts?OrganizationId=3&"));
+            }
+        }
     }
 }

@@ -120,7 +120,13 @@ namespace BRARENEX.Web.Controllers
             if (ModelState.IsValid)
             {
                 mailContactModel.CreatedBy = this.LoggedInUser.UserId;
-                var returnedObject = _exchangeMailContactServiceClient.AddExchangeMailContact(mailContactModel).Data as ExchangeMailContactModel;
+                var response = _exchangeMailContactServiceClient.AddExchangeMailContact(mailContactModel);
+                var returnedObject = response.Data as ExchangeMailContactModel;
+                if (returnedObject == null)
+                {
+                    TempData["Error"] = response.Message;
+                    return RedirectToAction("AddMailContact", new { organizationId = mailContactModel.OrganizationId });
+                }
                 return RedirectToAction("MailContactDashboard", new { mailContactId = returnedObject.MailContact.MailContactId });
 
             }

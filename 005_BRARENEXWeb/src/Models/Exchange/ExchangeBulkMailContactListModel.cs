@@ -22,5 +22,14 @@ namespace BRARENEX.Web.Models.Exchange
         /// Not set by the constructor, so it is null until rows are assigned.
         /// </summary>
         public List<ExchangeBulkMailContactModel> MailContacts { get; set; }
+
+        /// <summary>The file's contacts the API can add and those it refuses, the file's columns and what was wrong with it.</summary>
+        public List<ExchangeBulkMailContactModel> ValidMailContacts { get; set; } = new List<ExchangeBulkMailContactModel>();
+
+        public List<ExchangeBulkMailContactModel> InvalidMailContacts { get; set; } = new List<ExchangeBulkMailContactModel>();
+
+        public int ColumnCount { get; set; }
+
+        public string ErrorMessage { get; set; }
     }
 }

@@ -43,5 +43,8 @@ namespace BRARENEX.Web.Models.Exchange
         public int CResourceId { get; set; }
 
         public string ErrorMsg { get; set; }
+
+        /// <summary>The contact's outside address, under the name the bulk pages group it by.</summary>
+        public string EmailAddress { get => ExternalEmailAddress; set => ExternalEmailAddress = value; }
     }
 }

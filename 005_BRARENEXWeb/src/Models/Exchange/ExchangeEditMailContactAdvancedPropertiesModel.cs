@@ -12,6 +12,9 @@ namespace BRARENEX.Web.Models.Exchange
     {
         public int ExchangeMailContactId { get; set; }
 
+        /// <summary>The contact's id under the name the contact pages read.</summary>
+        public int MailContactId { get => ExchangeMailContactId; set => ExchangeMailContactId = value; }
+
         /// <summary>
         /// Display name and external address are the only required fields here.
         /// </summary>

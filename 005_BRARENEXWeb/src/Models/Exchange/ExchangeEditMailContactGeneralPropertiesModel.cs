@@ -14,6 +14,9 @@ namespace BRARENEX.Web.Models.Exchange
     {
         public int ExchangeMailContactId { get; set; }
 
+        /// <summary>The contact's id under the name the contact pages read.</summary>
+        public int MailContactId { get => ExchangeMailContactId; set => ExchangeMailContactId = value; }
+
         /// <summary>
         /// Country is an int, so binding always yields a value and a missing field binds as zero.
         /// </summary>

@@ -96,6 +96,11 @@ namespace BRARENEX.Web.Models.Exchange
         public bool isShortCust { get; set; }
         /// <summary>Which recipients a picker looks for, and the choice it sends back (JSON).</summary>
         public string SearchFlag { get; set; }
+
+        /// <summary>The mailbox whose contacts a picker lists, and the contacts it already holds.</summary>
+        public int UserMailboxId { get; set; }
+
+        public List<string> ExistingMailContacts { get; set; } = new List<string>();
         public string ResultJson { get; set; }
         /// <summary>The recipients found or set.</summary>
         public List<ExchangeRecipientsModel> Recipients { get; set; } = new List<ExchangeRecipientsModel>();
