@@ -15,10 +15,12 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
     public class WinVirtualizationEndpoint : IVirtualizationEndpoint, IDisposable
     {
         VirtualizationServiceClient _client;
+        ServiceDetailDto _serviceDetail;
 
         /// <summary>Opens the client to the agent at the address in serviceDetail, replacing a faulted or closed one.</summary>
         public void ConnectTo(ServiceDetailDto serviceDetail)
         {
+            _serviceDetail = serviceDetail;
             if (AgentConnection.NeedsNew(_client))
                 _client = new VirtualizationServiceClient(AgentConnection.Binding(), AgentConnection.Address(serviceDetail, "VirtualizationService"));
         }
@@ -45,7 +47,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualSwitchListPDto ListVirtualSwitches(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListVirtualSwitches has no operation in the agent's VirtualizationService contract");
+            return _client.ListVirtualSwitches(serverPDto);
         }
 
         public VHDDetails GetVhdDetails(VirtualMachinePDto virtualMachinePDto)
@@ -175,7 +177,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public DataStoreListPDto ListDataStores(VirtualizationServerPDto serverPDto)
         {
-            throw new NotSupportedException("ListDataStores has no operation in the agent's VirtualizationService contract");
+            return _client.ListDataStores(serverPDto);
         }
 
         public FileFoldersPDto GetSubFolderStructure(VirtualMachinePDto virtualMachinePDto, FileFolderPDto fileFolderPDto)
@@ -195,7 +197,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualMachineThumbnailPDto GetVmThumbnailImage(VirtualMachineThumbnailInputPDto thumbnailDto)
         {
-            throw new NotSupportedException("GetVmThumbnailImage has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmThumbnailImage(thumbnailDto);
         }
 
         public VirtualMachineOperationsStatusPDto UploadTemplate(UploadOsTemplatePDto input)
@@ -220,7 +222,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VirtualizationIO.VmResourceStatsPDto CalculateResourceMetering(VmMeteringPDto vmMeteringPDto)
         {
-            throw new NotSupportedException("CalculateResourceMetering has no operation in the agent's VirtualizationService contract");
+            return _client.CalculateResourceMetering(vmMeteringPDto);
         }
 
         public StatusPDto ChangeVmMacAddress(VmMacAddressPDto vmMacAddressPDto)
@@ -235,7 +237,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public StatusPDto CheckFailoverConnectivity()
         {
-            throw new NotSupportedException("CheckFailoverConnectivity has no operation in the agent's VirtualizationService contract");
+            return _client.CheckFailoverConnectivity(_serviceDetail);
         }
 
         public virtualMachineOwnerPDto GetMachineOwner(VirtualMachinePDto virtualMachinePDto)
@@ -265,7 +267,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public VmWebConsoleTokenPDto GetVmWebConsoleToken(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetVmWebConsoleToken has no operation in the agent's VirtualizationService contract");
+            return _client.GetVmWebConsoleToken(virtualMachinePDto);
         }
 
         public void Dispose()

@@ -26,6 +26,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         IVirtualizationEndpoint GetVirtualizationEndpoint(ServerDto serverDetails);
 
+        /// <summary>The agent of a failover cluster at its address, signed into with the cluster's administrator.</summary>
+        IVirtualizationEndpoint GetFailoverClusterEndpoint(string clusterIp, string userName, string password);
+
         /// <summary>
         /// Get IO Endpoint
         /// </summary>
@@ -146,6 +149,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Get Office365 endpoint
         /// </summary>
         IOffice365Endpoint GetOffice365Endpoint(string serverIp = "");
+
+        /// <summary>The Exchange Online side of the organizations' Office 365 tenants (their public folders).</summary>
+        Helpers.Office365ExchangeServer ExchangeServer { get; }
 
         /// <summary>
         /// Get Skype endpoint for a particular server

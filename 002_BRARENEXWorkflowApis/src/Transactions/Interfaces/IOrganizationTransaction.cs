@@ -49,6 +49,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The organization with the server of its role (CurrentExchangeServerId), null when there is none.</summary>
         OrganizationDto GetOrganization(Exchange.Args.GetOrganizationArgsDto args);
 
+        OrganizationDto GetOrganization(int organizationId);
+
+        /// <summary>Whether the organization's owner may take one more of the service (a provider's resources) within its quota.</summary>
+        bool HasServicePlanQuotaAvail(int organizationId, string service);
+
         StatusDto AssignUserOrganizations(UserAssignedOrganizationsDto input);
 
         /// <summary>
@@ -257,5 +262,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         List<OrganizationDto> GetAllOrganizations(int apiUserId, int ownerId, string search);
         /// <summary>A location of the Skype users: a Skype (Lync) server role, by its id; null when there is none.</summary>
         Models.Skype.ReferencePointDto Getlocation(int locationId);
+        /// <summary>The search term as it searches within the user's lineage; the panel keeps no lineage, so it stays as given.</summary>
+        string TranslateToLineageSearchTerm(string lineage, string searchTerm);
     }
 }

@@ -12,6 +12,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     {
         QueuedOperationDto AddQueuedOperation(QueuedOperationDto queuedOperation);
 
+        /// <summary>Keeps the operation and carries it out: its id (0 when it could not be kept).</summary>
+        int QueueOperation(QueuedOperationInput queuedOperation);
+
         /// <summary>Queues a command of an organization (its arguments kept as the operation's data).</summary>
         QueuedOperationDto Add(Queue.Args.AddQueuedOperationArgs args);
 
@@ -54,5 +57,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         QueuedOperationsDto GetAllQueuedOperations(int apiUserId, QueuedOperationSearchDto searchDto);
 
         bool DeleteQueuedOperation(int queuedOperationId);
+
+        /// <summary>Queues the Exchange operations, each kept whole as its operation's data.</summary>
+        void SaveQueuedOperations(List<BRARENEX.DAL.Models.Exchange.QueuedOperation> queuedOperations);
     }
 }
