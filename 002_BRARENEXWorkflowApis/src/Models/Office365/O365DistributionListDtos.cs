@@ -12,6 +12,8 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
 
     public class RecipientEmailAddressesDto : StatusDto
     {
+        [System.Runtime.Serialization.IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string ExchangeOrgKey { get; set; }
         public string PrimaryEmailAddress { get; set; }
         public List<string> EmailAddresses { get; set; }
     }
@@ -22,6 +24,9 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
         public bool isPrimaryEmailAddress { get; set; }
         /// <summary>email and isPrimaryEmailAddress under the names the public-folder routes read.</summary>
         [Newtonsoft.Json.JsonIgnore]
@@ -38,6 +43,9 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int Office365PublicFolderId { get; set; }
         [Required]
         public string email { get; set; }
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
         [Newtonsoft.Json.JsonIgnore]
         public string EmailAddress { get => email; set => email = value; }
         public bool DefaultDomainInput { get; set; }
@@ -48,6 +56,11 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public int RecipientId { get; set; }
         [Required]
         public string email { get; set; }
+        /// <summary>The recipient under the name the mail-contact routes read.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => RecipientId; set => RecipientId = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public string EmailAddress { get => email; set => email = value; }
     }
 }
 
