@@ -12,7 +12,7 @@ namespace BRARENEX.Web
         public static void RegisterGlobalFilters(GlobalFilterCollection filters)
         {
             filters.Add(new SignedInAttribute());
-            filters.Add(new ValidateAntiForgeryOnPostAttribute(), 1);
+            filters.Add(new ValidateAntiForgeryOnPostAttribute());
         }
     }
 }
