@@ -107,6 +107,84 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExgMailboxesDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId) =>
             Mailboxes.GetAllExgMailboxes(new ExgMailboxSearchDto { OrganizationId = organizationId });
 
+        public IUserServicesTransaction UserServicesTransaction { get; set; }
+
+        public IUserTransaction UserTransaction { get; set; }
+
+        /// <summary>
+        /// Takes each queued or started operation, oldest first, carries it out through the
+        /// transaction that does its job and records it (and its steps) Completed or Failed, with a
+        /// line in its log. Operations of other types (revert, restore, website moves) are left as
+        /// they are: their own routes carry them out.
+        /// </summary>
+        public StatusDto DoQueuedOperationsSync(bool logging)
+        {
+            var pending = (QueuedOperations.GetAllQueuedOperations(new QueuedOperationSearchDto()).QueuedOperations ?? new List<QueuedOperationDto>())
+                .Where(x => x.StatusId == (int)QueuedOperationStatus.Queued || x.StatusId == (int)QueuedOperationStatus.InProgress).ToList();
+            int completed = 0, failed = 0;
+            foreach (var operation in pending)
+            {
+                var job = QueuedJob(operation);
+                if (job == null)
+                    continue;
+                string outcome;
+                try
+                {
+                    outcome = job();
+                }
+                catch (Exception e)
+                {
+                    outcome = e.InnerException?.Message ?? e.Message;
+                }
+                var done = outcome == null;
+                if (done) completed++; else failed++;
+                var status = done ? QueuedOperationStatus.Completed : QueuedOperationStatus.Failed;
+                operation.StatusId = (int)status;
+                operation.Log += DateTime.UtcNow.ToString("u") + " " + (done ? "completed" : "failed: " + outcome) + Environment.NewLine;
+                QueuedOperations.SaveQueuedOperation(operation);
+                var steps = QueuedOperations.GetAllOperationsDetail(operation.Id);
+                steps.ForEach(x => x.Status = status.ToString());
+                if (steps.Count > 0)
+                    QueuedOperations.UpdateQueuedOperation(new OperationsDto { QueuedOperationId = operation.Id, Operations = steps });
+                Log(logging, "Queued operation " + operation.Id + " (" + operation.OperationTypeId + "): " + (done ? "completed" : "failed: " + outcome));
+            }
+            return new SyncStatusDto
+            {
+                Success = failed == 0, Code = ((int)(failed == 0 ? HttpStatusCode.OK : HttpStatusCode.InternalServerError)).ToString(),
+                Message = completed + " of " + (completed + failed) + " queued operations completed", TotalSuccessful = completed.ToString(), TotalFailed = failed.ToString()
+            };
+        }
+
+        /// <summary>The job of a queued operation: it answers null when done, else why it failed; null when this processor does not carry out its type.</summary>
+        private Func<string> QueuedJob(QueuedOperationDto operation)
+        {
+            switch ((OperationTypes)operation.OperationTypeId)
+            {
+                case OperationTypes.DISABLE_USER:
+                    var options = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.User.UserDisableOptionDto>(operation.Data ?? "{}") ?? new Models.User.UserDisableOptionDto();
+                    return () => !UserServicesTransaction.EnabledDisabledUsers(operation.ApiUserId, operation.UserId, 1) ? "the user could not be disabled"
+                        : options.SuspendResources && !UserServicesTransaction.SuspendResumeResources(operation.UserId, operation.ApiUserId, true) ? "the user's resources could not be suspended" : null;
+                case OperationTypes.ENABLE_USER:
+                    return () => UserServicesTransaction.EnabledDisabledUsers(operation.ApiUserId, operation.UserId, 0) ? null : "the user could not be enabled";
+                case OperationTypes.CHANGE_USER_PASSWORD:
+                    var password = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.User.UserChangePasswordDto>(operation.Data ?? "{}")?.Password;
+                    return () => string.IsNullOrEmpty(password) ? "no password given" : Failure(UserTransaction.ChangePassword(operation.UserId, password));
+                case OperationTypes.DELETE_USER:
+                case OperationTypes.ADVANCED_DELETE_USER:
+                    return () => Failure(UserTransaction.DeleteUser(operation.ApiUserId, operation.UserId));
+                default:
+                    return null;
+            }
+        }
+
+        private static string Failure(StatusDto status) => status.Success ? null : status.Message ?? "failed";
+
+        /// <summary>The Exchange organizations' resources (their mailboxes), of every organization or of orgId.</summary>
+        public StatusDto SyncOrganizationResources(bool logging, int orgId) => SyncExchangeResources(0, logging, orgId);
+
+        /// <summary>The mailboxes of every Exchange organization.</summary>
+        public StatusDto SyncMailboxResources(bool logging) => SyncExchangeResources(0, logging, 0, true, false, false, false);
+
         private void Log(bool logging, string line)
         {
             if (logging)

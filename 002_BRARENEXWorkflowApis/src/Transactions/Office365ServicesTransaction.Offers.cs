@@ -57,6 +57,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto ImportOffice365Resources(bool logging = false, string hostUrl = "", bool runOnlySKUSync = false) => SyncOffice365Resources(0, logging);
 
+        public StatusDto Office365SyncOrganizationResources(bool logging, int orgId) => SyncOffice365Resources(0, logging, orgId);
+
+        public StatusDto AzureOfficeTenantsResources(bool logging, bool runOnlySKUSync) => ImportOffice365Resources(logging, "", runOnlySKUSync);
+
+        /// <summary>The renewal notices of each day offset given (subscriptions ending within that many days).</summary>
+        public StatusDto SendSubscriptionNotifications(List<int> notificationDaysOffSet) =>
+            Ok(new StatusDto { Message = string.Join("; ", notificationDaysOffSet.Select(days => SendSubscriptionRenewalNotifications(0, days).Message)) });
+
         /// <summary>Renewal notices go for subscriptions that end within renewDays: an order on the tenant carries no end, so none is due.</summary>
         public StatusDto SendSubscriptionRenewalNotifications(int hostId, int renewDays) => Ok(new StatusDto { Message = "0 notification(s) sent" });
     }

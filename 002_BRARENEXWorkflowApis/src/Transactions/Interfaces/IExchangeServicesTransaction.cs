@@ -39,5 +39,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool CleanUpOperation(OperationsDto operation);
 
         BRARENEX.Workflow.Apis.Models.Exchange.ExgMailboxesDto GetAllSystemMailboxesByOrganizationId(int organizationId, int apiUserId);
+
+        /// <summary>Carries out each pending queued operation and records it done or failed (services/exchange-queued-op).</summary>
+        StatusDto DoQueuedOperationsSync(bool logging);
+
+        /// <summary>Synchronises the Exchange organizations' resources (services/exchange-sync-resources).</summary>
+        StatusDto SyncOrganizationResources(bool logging, int orgId);
+
+        /// <summary>Synchronises the Exchange organizations' mailboxes (services/mailboxes).</summary>
+        StatusDto SyncMailboxResources(bool logging);
     }
 }

@@ -22,5 +22,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The partner's offer catalogue (as O365OrganizationsController calls it).</summary>
         System.Collections.Generic.List<BRARENEX.Workflow.Amazon.OffersService.Models.CustomerOfferDto> GetOffice365Offers();
+
+        /// <summary>Synchronises the Office 365 organizations' resources (services/office365-sync-resources).</summary>
+        StatusDto Office365SyncOrganizationResources(bool logging, int orgId);
+
+        /// <summary>Imports the tenants' resources, or only the licence SKUs (services/office365-import-resources).</summary>
+        StatusDto AzureOfficeTenantsResources(bool logging, bool runOnlySKUSync);
+
+        /// <summary>Sends the renewal notices of subscriptions ending in each of the days given (services/office365-notifications).</summary>
+        StatusDto SendSubscriptionNotifications(System.Collections.Generic.List<int> notificationDaysOffSet);
     }
 }

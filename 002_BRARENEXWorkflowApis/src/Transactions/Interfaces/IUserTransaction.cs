@@ -15,6 +15,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// without error.
         /// </summary>
         StatusDto DeleteUser(int apiUserId, int userId);
+        StatusDto ChangePassword(int userId, string password);
         /// <summary>
         /// addRole defaults to false, so roles are only requested when the caller asks.
         /// </summary>
