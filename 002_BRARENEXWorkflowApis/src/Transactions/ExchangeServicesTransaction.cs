@@ -111,6 +111,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public IUserTransaction UserTransaction { get; set; }
 
+        public IExchangePublicFolderTransaction ExchangePublicFolderTransaction { get; set; }
+
+        public IExchangeJournalRuleTransaction ExchangeJournalRuleTransaction { get; set; }
+
         /// <summary>
         /// Takes each queued or started operation, oldest first, carries it out through the
         /// transaction that does its job and records it (and its steps) Completed or Failed, with a
@@ -160,6 +164,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             switch ((OperationTypes)operation.OperationTypeId)
             {
+                case OperationTypes.ADD_USER:
+                    return () => UserTransaction.GetUserById(operation.UserId, false) != null ? null : "the user was not added";
                 case OperationTypes.DISABLE_USER:
                     var options = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.User.UserDisableOptionDto>(operation.Data ?? "{}") ?? new Models.User.UserDisableOptionDto();
                     return () => !UserServicesTransaction.EnabledDisabledUsers(operation.ApiUserId, operation.UserId, 1) ? "the user could not be disabled"
@@ -172,10 +178,58 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 case OperationTypes.DELETE_USER:
                 case OperationTypes.ADVANCED_DELETE_USER:
                     return () => Failure(UserTransaction.DeleteUser(operation.ApiUserId, operation.UserId));
+                case (OperationTypes)Queue.Args.QueuedCommands.UpdateJournalRule:
+                    var args = Newtonsoft.Json.JsonConvert.DeserializeObject<Queue.Args.AddQueuedOperationArgs>(operation.Data ?? "{}");
+                    return () =>
+                    {
+                        var rule = ExchangeJournalRuleTransaction.GetAllJournalRules(new ExchangeJournalRuleSearchDto { OrganizationId = args.OrganizationId }).JournalRules.FirstOrDefault();
+                        return rule == null ? "the organization has no journal rule" : Failure(ExchangeJournalRuleTransaction.EnableDisableJournalRule(new ExchangeJournalRuleEnableDisableDto { OrganizationId = args.OrganizationId, IsEnabled = rule.IsEnabled }));
+                    };
+                default:
+                    var exchange = operation.OperationTypeId == 0 ? Newtonsoft.Json.JsonConvert.DeserializeObject<BRARENEX.DAL.Models.Exchange.QueuedOperation>(operation.Data ?? "{}") : null;
+                    return exchange?.ModuleName == "ExchangePublicFolder" ? PublicFolderJob(exchange) : null;
+            }
+        }
+
+        /// <summary>The public-folder operations that ExchangePublicFolderController queues (its Data fields as it fills them).</summary>
+        private Func<string> PublicFolderJob(BRARENEX.DAL.Models.Exchange.QueuedOperation operation)
+        {
+            var folders = ExchangePublicFolderTransaction;
+            var folderId = operation.ItemId;
+            switch (operation.SubModuleName)
+            {
+                case "AcceptedSenders":
+                case "RejectedSenders":
+                    return () =>
+                    {
+                        var address = SenderAddress(Convert.ToInt32(operation.Data2), operation.Data6);
+                        if (string.IsNullOrEmpty(address))
+                            return "the sender has no address";
+                        var senders = new Models.ExchangeServer.ExchangeRecipientListDto { PublicFolderId = folderId, ExchangeRecipients = new List<Models.ExchangeServer.ExchangeRecipientDto> { new Models.ExchangeServer.ExchangeRecipientDto { EmailAddress = address } } };
+                        var add = operation.Data3 == ((int)BRARENEX.DAL.Models.Exchange.common.ModificationType.Add).ToString();
+                        return Failure(operation.SubModuleName == "AcceptedSenders"
+                            ? (add ? folders.AddPublicFolderAcceptedSenders(senders) : folders.RemovePublicFolderAcceptedSenders(senders))
+                            : (add ? folders.AddPublicFolderRejectedSenders(senders) : folders.RemovePublicFolderRejectedSenders(senders)));
+                    };
+                case "EmailAddress":
+                    return () => Failure(operation.Data3 == "0"
+                        ? folders.AddPublicFolderEmailAddress(new Models.ExchangeServer.AddRecipientEmailAddressDto { RecipientId = folderId, email = operation.Data4, isPrimaryEmailAddress = string.Equals(operation.Data8, "true", StringComparison.OrdinalIgnoreCase) })
+                        : folders.DeletePublicFolderEmailAddress(new Models.ExchangeServer.DeleteRecipientEmailAddressDto { RecipientId = folderId, email = operation.Data4 }));
+                case "ForwardingEmail":
+                    return () => Failure(folders.UpdatePublicFolderForwardingAddresses(new ExchangePublicFolderForwardingInputDto { PublicFolderId = folderId, MailboxForwardAddress = operation.Data4, DeliverToMailboxAndForward = operation.Data7 == "True" }));
+                case "EnablePublicFolder":
+                    var enableDisable = new ExchangePublicFolderEnableDisableDto { PublicFolderId = folderId, ModifiedBy = operation.CreatedBy };
+                    return () => Failure(operation.Data3 == "1" ? folders.MailEnablePublicFolder(enableDisable) : folders.MailDisablePublicFolder(enableDisable));
                 default:
                     return null;
             }
         }
+
+        /// <summary>The address of a sender the public-folder routes name: a distribution list, a unified group, or a public folder (its primary address).</summary>
+        private string SenderAddress(int recipientId, string recipientType) =>
+            recipientType == "ExchDistributionGroup" ? ExchangePublicFolderTransaction.GetDistributionGroup(recipientId)?.Email
+            : recipientType == "UnifiedGroup" ? ExchangePublicFolderTransaction.GetUnifiedGroup(recipientId)?.EmailAddress
+            : ExchangePublicFolderTransaction.GetPublicFolderEmailAddresses(recipientId)?.PrimaryEmailAddress;
 
         private static string Failure(StatusDto status) => status.Success ? null : status.Message ?? "failed";
 

@@ -1,0 +1,60 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using BRARENEX.Common.Constants;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis;
+using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using Autofac;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>The queued operations of the users routes, carried out by the Exchange services' processor (services/exchange-queued-op).</summary>
+    public class QueuedOperationsTests
+    {
+        [Fact]
+        public void Disable_enable_password_and_delete_of_a_user_take_effect_once_the_queued_operations_run()
+        {
+            DatabaseSchema.EnsureCreated();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = "queued-" + Guid.NewGuid().ToString("N");
+            Func<HttpMethod, string, object, HttpStatusCode> send = (method, url, body) => UsersTests.Send(method, url, body, "host", token).StatusCode;
+            Assert.Equal(HttpStatusCode.Created, send(HttpMethod.Post, "panel-users", new { UserName = name, Password = "secret1", FullName = "Customer", Email = name + "@localhost.localdomain", RoleId = 7 }));
+            int id;
+            using (var scope = new UnitOfWorkScope())
+            {
+                id = new UnitOfWork().Repository<User>().First(u => u.UserName == name).Id;
+                scope.Complete();
+            }
+            var processor = AutofacWebApiConfig.Container.Resolve<IExchangeServicesTransaction>();
+            Func<string, bool> signsIn = password => (bool)ApiCoreTests.SignIn(name, password)["Success"];
+
+            Assert.Equal(HttpStatusCode.OK, send(HttpMethod.Put, "panel-users/" + id + "/disable", new { }));
+            Assert.True(signsIn("secret1"));
+            processor.DoQueuedOperationsSync(false);
+            Assert.False(signsIn("secret1"));
+
+            Assert.Equal(HttpStatusCode.OK, send(HttpMethod.Put, "panel-users/" + id + "/enable", null));
+            processor.DoQueuedOperationsSync(false);
+            Assert.True(signsIn("secret1"));
+
+            Assert.Equal(HttpStatusCode.OK, send(HttpMethod.Put, "panel-users/" + id + "/change-password", new { Password = "secret2" }));
+            processor.DoQueuedOperationsSync(false);
+            Assert.True(signsIn("secret2"));
+
+            Assert.Equal(HttpStatusCode.OK, send(HttpMethod.Delete, "panel-users/" + id, null));
+            processor.DoQueuedOperationsSync(false);
+            Assert.Equal(HttpStatusCode.BadRequest, send(HttpMethod.Get, "panel-users/" + id, null));
+            using (var scope = new UnitOfWorkScope())
+            {
+                var states = new UnitOfWork().Repository<QueuedOperation>().Where(q => q.UserId == id).Select(q => q.StatusId).ToList();
+                scope.Complete();
+                Assert.Equal(Enumerable.Repeat((int)QueuedOperationStatus.Completed, 5), states);
+            }
+        }
+    }
+}
