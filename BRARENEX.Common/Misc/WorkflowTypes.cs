@@ -108,6 +108,37 @@ namespace BRARENEX.Common.WebApi.Models
 
         public int? SiteId { get; set; }
     }
+
+    /// <summary>Keys of the API's texts (no resource file holds them: a text is its key).</summary>
+    public static class ResourceConstants
+    {
+        public static class Keys
+        {
+            public const string CATEGORY_Addons__RESOURCE_NAME = "CATEGORY_Addons__RESOURCE_NAME";
+            public const string CATEGORY_SoldPlan__RESOURCE_NAME = "CATEGORY_SoldPlan__RESOURCE_NAME";
+            public const string BUSINESS_SITE_ID = "BUSINESS_SITE_ID";
+        }
+
+        public static class ModelState
+        {
+            public const string BUSINESS_SITE_ID__REQUIRED = "BUSINESS_SITE_ID__REQUIRED";
+        }
+    }
+
+    public static class HttpResources
+    {
+        public const string FORBIDDEN_ACCESS_DO_NOT_HAVE_RIGHTS = "FORBIDDEN_ACCESS_DO_NOT_HAVE_RIGHTS";
+        public const string INVALID_MODEL = "INVALID_MODEL";
+    }
+
+    /// <summary>The system mails an administrator gets, by area (the name of each is its template's).</summary>
+    public static class SystemEmailFlags
+    {
+        public static class AddOnFlags
+        {
+            public const string AddOnSaleNotification = "AddOnSaleNotification";
+        }
+    }
 }
 
 namespace BRARENEX.Common.Mapper.Configuration

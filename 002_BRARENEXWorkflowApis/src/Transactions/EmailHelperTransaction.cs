@@ -67,6 +67,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return userIds.Select(userId => SendEmail(code.ToString(), userId, mailData)).ToList().All(sent => sent);
         }
 
+        public bool SendOrderConfirmationEmailToCustomerFromAdminUsingGroup(int apiUserId, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto)
+        {
+            return SendEmail("AddOnOrderConfirmation", emailDto.CustomerUserId, emailDto, apiUserId);
+        }
+
+        public bool SendOrderConfirmationEmailtoAdminUsingGroup(int apiUserId, string emailFlag, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto)
+        {
+            return SendEmail(emailFlag, apiUserId, emailDto, apiUserId);
+        }
+
         public bool SendEmail(string emailTemplateName, UserDto userDetails, object mailData, int ownerId = 0, string subject = "")
         {
             return userDetails != null

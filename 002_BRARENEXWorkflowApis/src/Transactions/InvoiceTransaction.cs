@@ -8,6 +8,7 @@ using BRARENEX.Workflow.Apis.Models.Invoice;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using LinqToDB;
+using TaxRuleEntity = BRARENEX.DAL.Entities.TaxRule;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -378,7 +379,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private static string Ok => ((int)HttpStatusCode.OK).ToString();
 
-        private static Invoice NewInvoice(UnitOfWork uow, int userId, int ownerId, int createdBy, DateTime? dueDate)
+        internal static Invoice NewInvoice(UnitOfWork uow, int userId, int ownerId, int createdBy, DateTime? dueDate)
         {
             return uow.Repository<Invoice>().Add(new Invoice
             {
@@ -391,7 +392,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             });
         }
 
-        private static void AddItem(UnitOfWork uow, Invoice invoice, int soldPlanId, string description, int quantity, decimal unitPrice, string state)
+        internal static void AddItem(UnitOfWork uow, Invoice invoice, int soldPlanId, string description, int quantity, decimal unitPrice, string state)
         {
             var item = uow.Repository<InvoiceItems>().Add(new InvoiceItems
             {
@@ -413,7 +414,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>Stores the taxes of the owner's rules of that state on the item; their sum.</summary>
         private static decimal Tax(UnitOfWork uow, InvoiceItems item, string state)
         {
-            var rules = uow.Repository<TaxRule>().Where(x => x.OwnerId == item.OwnerId && !x.IsDisabled
+            var rules = uow.Repository<TaxRuleEntity>().Where(x => x.OwnerId == item.OwnerId && !x.IsDisabled
                 && (x.State == null || x.State == "" || x.State == state)).ToList();
             decimal total = 0;
             foreach (var rule in rules)

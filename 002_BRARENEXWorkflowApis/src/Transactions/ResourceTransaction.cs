@@ -115,6 +115,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return resource;
         }
 
+        public string GetByKeyAndCulture(string key, string culture) => key;
+
         public ResourceDto GetResourcBasiceDetails(int resourceId)
         {
             using (var scope = new UnitOfWorkScope())

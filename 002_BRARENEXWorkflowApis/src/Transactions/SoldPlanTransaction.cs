@@ -76,6 +76,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        public SoldPlan GetAgainstSoldPlanId(int? soldPlanId)
+        {
+            return (soldPlanId.HasValue ? GetSoldPlan(soldPlanId.Value) : null) ?? new SoldPlan();
+        }
+
         public List<int> GetSoldPlanIds(int userId)
         {
             using (var scope = new UnitOfWorkScope())

@@ -8,6 +8,7 @@ using BRARENEX.Workflow.Apis.Models.BillingConfig;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using LinqToDB;
+using TaxRuleEntity = BRARENEX.DAL.Entities.TaxRule;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
@@ -22,9 +23,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var rule = new TaxRule { OwnerId = ownerId };
+                var rule = new TaxRuleEntity { OwnerId = ownerId };
                 Copy(taxRule, rule);
-                new UnitOfWork().Repository<TaxRule>().Add(rule);
+                new UnitOfWork().Repository<TaxRuleEntity>().Add(rule);
                 scope.Complete();
                 return ToDto(rule);
             }
@@ -34,7 +35,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var rules = new UnitOfWork().Repository<TaxRule>();
+                var rules = new UnitOfWork().Repository<TaxRuleEntity>();
                 var rule = rules.Get(taxRuleId);
                 if (rule == null || rule.OwnerId != ownerId)
                 {
@@ -51,7 +52,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var deleted = new UnitOfWork().Repository<TaxRule>().Where(x => x.Id == taxRuleId && x.OwnerId == ownerId).Delete();
+                var deleted = new UnitOfWork().Repository<TaxRuleEntity>().Where(x => x.Id == taxRuleId && x.OwnerId == ownerId).Delete();
                 scope.Complete();
                 return deleted > 0 ? Status(HttpStatusCode.OK, "tax rule deleted") : Status(HttpStatusCode.NotFound, "tax rule not found");
             }
@@ -61,7 +62,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var rule = new UnitOfWork().Repository<TaxRule>().Get(taxRuleId);
+                var rule = new UnitOfWork().Repository<TaxRuleEntity>().Get(taxRuleId);
                 scope.Complete();
                 return rule == null ? new TaxRuleDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "tax rule not found" } : ToDto(rule);
             }
@@ -71,7 +72,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var query = new UnitOfWork().Repository<TaxRule>().Where(x => !x.IsDisabled && (x.State == null || x.State == "" || x.State == state));
+                var query = new UnitOfWork().Repository<TaxRuleEntity>().Where(x => !x.IsDisabled && (x.State == null || x.State == "" || x.State == state));
                 if (ownerId > 0)
                 {
                     query = query.Where(x => x.OwnerId == ownerId);
@@ -86,13 +87,50 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var rules = new UnitOfWork().Repository<TaxRule>().Where(x => x.OwnerId == ownerId).ToList();
+                var rules = new UnitOfWork().Repository<TaxRuleEntity>().Where(x => x.OwnerId == ownerId).ToList();
                 scope.Complete();
                 return new TaxRulesDto { TaxRuleList = rules.Select(ToDto).ToList(), Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
             }
         }
 
-        private static void Copy(TaxRuleDto dto, TaxRule rule)
+        public TaxAssignmentsDto GetTaxAssignmentsOperation(int[] entityIds, int entityType)
+        {
+            var result = new TaxAssignmentsDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true };
+            if (entityType != BRARENEX.Common.Constants.EntityTypeConstants.APP_ADD_ONS)
+            {
+                return result;
+            }
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var addOns = uow.Repository<Resource>().Where(x => entityIds.Contains(x.Id)).ToList();
+                var ownerIds = addOns.Select(x => x.OwnerId).Distinct().ToList();
+                var rules = uow.Repository<TaxRuleEntity>().Where(x => ownerIds.Contains(x.OwnerId) && !x.IsDisabled).ToList();
+                scope.Complete();
+                result.TaxRules = addOns.SelectMany(a => rules.Where(r => r.OwnerId == a.OwnerId)
+                    .Select(r => new TaxAssignmentDto { TaxRuleId = r.Id, EntityId = a.Id, EntityType = entityType })).ToList();
+                return result;
+            }
+        }
+
+        public List<AssignedTaxDto> GetAllAssignedTaxesResponseByIds(List<int> taxRuleIds)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rules = new UnitOfWork().Repository<TaxRuleEntity>().Where(x => taxRuleIds.Contains(x.Id)).OrderBy(x => x.Id).ToList();
+                scope.Complete();
+                return rules.Select(r => new AssignedTaxDto
+                {
+                    TaxRuleId = r.Id,
+                    Title = r.TaxName,
+                    Description = r.TaxDescription,
+                    RuleType = TaxRule.TaxRuleType.PERCENT,
+                    Percent = r.Rate
+                }).ToList();
+            }
+        }
+
+        private static void Copy(TaxRuleDto dto, TaxRuleEntity rule)
         {
             rule.TaxName = dto.TaxRuleName;
             rule.TaxDescription = dto.TaxDescription;
@@ -101,7 +139,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             rule.Rate = dto.Rate;
         }
 
-        private static TaxRuleDto ToDto(TaxRule rule)
+        private static TaxRuleDto ToDto(TaxRuleEntity rule)
         {
             return new TaxRuleDto
             {

@@ -165,6 +165,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return BRARENEX.Common.Helpers.UserClaimHelper.GetUserId();
         }
 
+        public bool IsSuperAdmin() => GetApiUser().IsHost;
+
+        public int GetUserApiUserId() => 0;
+
+        public bool IsProspectPortalApplicationUser() => false;
+
+        public int GetUserAgainstApiUserId(int apiUserId) => apiUserId;
+
+        public int GetParentId(int userId) => GetAccountOwnerId(userId);
+
         public int ConditionalApiUser(bool ownerBilling = false, object item = null)
         {
             var userId = GetConditionalApiUserId();

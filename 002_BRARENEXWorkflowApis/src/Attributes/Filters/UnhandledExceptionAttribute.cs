@@ -8,7 +8,8 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
 {
     /// <summary>
     /// Turns an exception that escapes an action (or its action filters) into a 500 answer carrying a
-    /// StatusDto with the exception's message (400 for an ApiException of the caller's mistake), and logs it.
+    /// StatusDto with the exception's message (400 for an ApiException of the caller's mistake or an
+    /// InvalidModelException, 403 for a ForbiddenRequestException), and logs it.
     /// </summary>
     public class UnhandledExceptionAttribute : ExceptionFilterAttribute
     {
@@ -26,7 +27,9 @@ namespace BRARENEX.Workflow.Apis.Attributes.Filters
                 Details = exception.ToString(),
                 UserId = actionExecutedContext.Request.GetApiUser()?.UserId ?? 0
             });
-            var status = (exception as Exceptions.ApiException)?.IsClientError == true ? HttpStatusCode.BadRequest : HttpStatusCode.InternalServerError;
+            var status = exception is BRARENEX.Common.Validation.Exceptions.ForbiddenRequestException ? HttpStatusCode.Forbidden
+                : (exception as Exceptions.ApiException)?.IsClientError == true || exception is BRARENEX.Common.Validation.Exceptions.InvalidModelException ? HttpStatusCode.BadRequest
+                : HttpStatusCode.InternalServerError;
             actionExecutedContext.Response = actionExecutedContext.Request.CreateResponse(status, new StatusDto
             {
                 Code = ((int)status).ToString(),

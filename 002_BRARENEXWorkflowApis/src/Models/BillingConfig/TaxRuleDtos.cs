@@ -28,4 +28,27 @@ namespace BRARENEX.Workflow.Apis.Models.BillingConfig
     {
         public IEnumerable<TaxRuleDto> TaxRuleList { get; set; } = new List<TaxRuleDto>();
     }
+    /// <summary>The tax rules assigned to entities of one type (TaxRules: one a rule and entity).</summary>
+    public class TaxAssignmentsDto : StatusDto
+    {
+        public List<TaxAssignmentDto> TaxRules { get; set; } = new List<TaxAssignmentDto>();
+    }
+
+    public class TaxAssignmentDto
+    {
+        public int TaxRuleId { get; set; }
+        public int EntityId { get; set; }
+        public int EntityType { get; set; }
+    }
+
+    /// <summary>An assigned tax as the order mails show it.</summary>
+    public class AssignedTaxDto
+    {
+        public int TaxRuleId { get; set; }
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public Transactions.TaxRule.TaxRuleType RuleType { get; set; }
+        public decimal AmountFixed { get; set; }
+        public decimal Percent { get; set; }
+    }
 }

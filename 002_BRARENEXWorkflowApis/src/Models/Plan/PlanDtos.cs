@@ -78,6 +78,8 @@ namespace BRARENEX.Workflow.Apis.Models.Plan
         public int UserId { get; set; }
         public int OwnerId { get; set; }
         public bool IsDisabled { get; set; }
+        /// <summary>The customer the plan is sold to.</summary>
+        public int ZAPICustomerUserId => UserId;
     }
 
     public class SoldPlanSearchDto : PaginationDto

@@ -51,6 +51,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public int AccountTypeId => CurrentUserRoleTypeId;
 
         public bool IsHost { get; set; }
+        /// <summary>No prospect-portal application signs in to the panel.</summary>
+        public bool IsProspectPortalApplicationUser => false;
 
         /// <summary>The host or a user of the Admin role.</summary>
         public bool IsAdmin { get; set; }

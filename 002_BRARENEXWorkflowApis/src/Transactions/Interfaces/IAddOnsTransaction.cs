@@ -66,5 +66,22 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <param name="apiUserId"></param>
         /// <returns>SoldAddonStatusDto</returns>
         SoldAddonStatusDto UpdateAddonQuantity(int addonId, int quantity, int apiUserId);
+
+        // As AddOnsController calls them
+        /// <summary>Sells the add-on (a resource) to the sold plan's customer and bills it on a new invoice.</summary>
+        AddOnSellDetails SellAddOn(int addOnId, int conditionalApiUserId, int quantity, int? soldPlanId, int? siteId);
+
+        SellAddonsDto GetAllSoldAddOns(SellAddonSearchDto searchDto);
+
+        /// <summary>Null when there is no such sold add-on.</summary>
+        SoldAddOnDto GetSoldAddOnDetails(int soldAddOnId, int apiUserId);
+
+        bool CanUpdateSoldAddon(int soldAddOnId, int apiUserId);
+
+        bool CanDeleteSoldAddon(int soldAddOnId, int apiUserId);
+
+        void UpdateSoldAddOn(BRARENEX.Common.WebApi.Models.UpdateSoldAddOnRequestDto soldAddOn);
+
+        void DeleteSoldAddon(int soldAddOnId);
     }
 }

@@ -46,5 +46,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void SendPlanChangedNotification(BRARENEX.Workflow.Apis.Models.Plan.PlanNotificationEvent planEvent);
         /// <summary>Sends the template named by the code to each user; true when every mail went.</summary>
         bool SendWithGenericEmails(BRARENEX.Workflow.Apis.Transactions.Enum.EmailSystemCode code, object attachment, System.Collections.Generic.List<int> userIds, object mailData);
+
+        // As AddOnsController calls them
+        /// <summary>Sends the customer of the order the seller's "AddOnOrderConfirmation" mail.</summary>
+        bool SendOrderConfirmationEmailToCustomerFromAdminUsingGroup(int apiUserId, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto);
+        /// <summary>Sends the seller the mail of the flag's template about the order.</summary>
+        bool SendOrderConfirmationEmailtoAdminUsingGroup(int apiUserId, string emailFlag, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto);
     }
 }

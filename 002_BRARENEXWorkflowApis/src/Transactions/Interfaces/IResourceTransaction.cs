@@ -53,5 +53,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         CloudVmAddSettingsDto GetAmazonSettingsForAddingVm(int ownerId);
 
         StatusDto IsResourceNameAvailable(string resourceName, int ownerId);
+
+        /// <summary>The text of the key in the culture (the API holds no texts: the key itself).</summary>
+        string GetByKeyAndCulture(string key, string culture);
     }
 }

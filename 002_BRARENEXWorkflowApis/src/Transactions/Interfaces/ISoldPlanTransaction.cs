@@ -40,5 +40,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         bool IsPlanSoldtoUser(int planId, int userId, int ownerId);
 
+        /// <summary>The sold plan of that id (an empty one when there is none).</summary>
+        SoldPlan GetAgainstSoldPlanId(int? soldPlanId);
+
     }
 }

@@ -26,5 +26,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// The rule type doubles as the search filter for the listing.
         /// </summary>
         TaxRulesDto GetAllTaxRules(int ownerId);
+
+        // As AddOnsController calls them
+        /// <summary>The rules assigned to the entities (of EntityTypeConstants' type): an add-on's are its owner's rules in force.</summary>
+        TaxAssignmentsDto GetTaxAssignmentsOperation(int[] entityIds, int entityType);
+
+        System.Collections.Generic.List<AssignedTaxDto> GetAllAssignedTaxesResponseByIds(System.Collections.Generic.List<int> taxRuleIds);
     }
 }

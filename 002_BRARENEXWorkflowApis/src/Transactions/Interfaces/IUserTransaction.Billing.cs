@@ -25,5 +25,17 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         int GetConditionalApiUserId();
         /// <summary>The signed-in user, or its account owner when the owner's settings are asked for.</summary>
         int ConditionalApiUser(bool ownerBilling = false, object item = null);
+
+        // As AddOnsController calls them
+        /// <summary>Whether the caller is the host.</summary>
+        bool IsSuperAdmin();
+        /// <summary>The customer-portal user who signed in (0: the panel's callers are its own users).</summary>
+        int GetUserApiUserId();
+        /// <summary>False: no prospect-portal application signs in to the panel.</summary>
+        bool IsProspectPortalApplicationUser();
+        /// <summary>The user of an API user (a panel user is its own API user).</summary>
+        int GetUserAgainstApiUserId(int apiUserId);
+        /// <summary>The user's owner.</summary>
+        int GetParentId(int userId);
     }
 }

@@ -11,14 +11,14 @@ namespace BRARENEX.Web.Common.ServiceClients
     {
         #region GetAllAddOns
         /// <summary>
-        /// Search filters travel in the body, not the query string.
+        /// Search filters travel in the query string.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public SellAddonsModel GetAllSoldAddOns(SellAddonSearchModel model)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<SellAddonSearchModel, SellAddonsModel>("api/addon/GetAllSoldAddOns", model, accept, byteArray);
+            return GetContent<SellAddonSearchModel, SellAddonsModel>("GET sold-addons", model, accept, byteArray);
         }
         #endregion
 
@@ -32,7 +32,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Add<SellAddOnModel, StatusModel>("api/addon/AddAddOn/", resourceDetail, accept, byteArray);
+            return Add<SellAddOnModel, StatusModel>("POST sold-addons", resourceDetail, accept, byteArray);
         }
         #endregion
 
@@ -42,7 +42,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<SellAddOnModel, StatusModel>("api/addon/UpdateAddOn/", resourceDetail, accept, byteArray);
+            return GetContent<SellAddOnModel, StatusModel>("PUT sold-addons/" + resourceDetail.SoldAddOnId, resourceDetail, accept, byteArray);
         }
         #endregion
         #region UpdateSoldAddon
@@ -55,20 +55,20 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<AddUpdateSoldAddOnModel, StatusModel>("api/addon/UpdateSoldAddOn/", resourceDetail, accept, byteArray);
+            return GetContent<AddUpdateSoldAddOnModel, StatusModel>("PUT sold-addons/" + resourceDetail.SoldAddOnId, resourceDetail, accept, byteArray);
         }
         #endregion
 
         #region DeleteAddon
         /// <summary>
-        /// With addOnId = 3 the path is "api/addon/DeleteAddOn/3".
+        /// With addOnId = 3 the path is "sold-addons/3".
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public StatusModel DeleteAddon(int addOnId)
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return Delete("api/addon/DeleteAddOn/" + addOnId.ToString(), accept, byteArray);
+            return Delete("DELETE sold-addons/" + addOnId.ToString(), accept, byteArray);
         }
         #endregion
 
@@ -81,7 +81,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             byte[] byteArray = Encoding.ASCII.GetBytes("API_USERNAME:API_PASSWORD");
             var accept = "application/json";
-            return GetContent<SoldAddOnModel>("api/addon/GetSoldAddOnDetail/" + addOnId, accept, byteArray);
+            return GetContent<SoldAddOnModel>("GET sold-addons/" + addOnId, accept, byteArray);
         }
         #endregion
     }
