@@ -34,7 +34,7 @@ namespace BRARENEX.Tests
             Assert.Equal(5.5m, (decimal)details["Price"]);
             Assert.Equal(2, (int)details["Quantity"]);
 
-            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "sold-addons/" + id).StatusCode);
+            Assert.True((bool)Body(Send(HttpMethod.Delete, "sold-addons/" + id))["Success"]);
             Assert.Equal(HttpStatusCode.Forbidden, Send(HttpMethod.Get, "sold-addons/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.Forbidden, Send(HttpMethod.Delete, "sold-addons/" + id).StatusCode);
         }

@@ -81,9 +81,10 @@ namespace BRARENEX.Common.Validation.Exceptions
 
 namespace BRARENEX.Common.WebApi.Models
 {
+    /// <summary>The answer of a done request: successful unless it says otherwise.</summary>
     public class CResponseDto
     {
-        public bool Success { get; set; }
+        public bool Success { get; set; } = true;
     }
 
     public class UpdateSoldAddOnRequestDto
