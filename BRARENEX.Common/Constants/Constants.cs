@@ -70,6 +70,24 @@ namespace BRARENEX.Common.Constants
         /// <summary>Directory object type names by AD object type.</summary>
         public static readonly Dictionary<AdObjectType, string> ObjectTypes = Enum.GetValues(typeof(AdObjectType))
             .Cast<AdObjectType>().ToDictionary(t => t, t => t.ToString());
+
+        /// <summary>
+        /// The attribute values of the directory objects found, as text: the agents answer every
+        /// attribute as text already, so a value is only trimmed of the blanks around it.
+        /// </summary>
+        public static void GetAttributeValues<T>(System.Collections.Generic.IEnumerable<T> objects)
+        {
+            foreach (var item in objects ?? new T[0])
+            {
+                foreach (var property in typeof(T).GetProperties())
+                {
+                    if (property.PropertyType == typeof(string) && property.CanWrite && property.GetIndexParameters().Length == 0)
+                    {
+                        property.SetValue(item, ((string)property.GetValue(item))?.Trim());
+                    }
+                }
+            }
+        }
     }
 
     public static class CommonConstants
@@ -118,6 +136,13 @@ namespace BRARENEX.Common.Constants
         public const int TeacherRoleId = 4;
         public const int StudentRoleId = 5;
         public const char KeySplit = ',';
+    }
+
+    /// <summary>The group policy an Active Directory object path is managed under.</summary>
+    public enum GpoType
+    {
+        DefaultGpo,
+        TrustGpo
     }
 
     public static class Constants

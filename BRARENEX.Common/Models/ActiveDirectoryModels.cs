@@ -41,6 +41,20 @@ namespace BRARENEX.Common.Models
         public string GroupPolicyPrefix { get; set; }
     }
 
+    /// <summary>A directory subnet and the site links it belongs to.</summary>
+    public class Subnet
+    {
+        public List<string> SiteLink { get; set; } = new List<string>();
+    }
+
+    /// <summary>The settings of one API group (whether it manages the directory's information).</summary>
+    public class ApiConfiguration
+    {
+        public string ApiGroup { get; set; }
+
+        public bool IsManagedInformationEnabled { get; set; }
+    }
+
     public class GroupPolicyConfigurationListDto
     {
         public List<GroupPolicyConfigurationDto> GroupPolcyConfigurationList { get; set; } = new List<GroupPolicyConfigurationDto>();

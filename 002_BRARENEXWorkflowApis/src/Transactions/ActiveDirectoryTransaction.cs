@@ -1,5 +1,4 @@
-using BRARENEX.Common.Provisioning.Dtos;
-using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
+using BRARENEX.Common.Helpers;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Shared;
@@ -7,428 +6,823 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
+using BRARENEX.Common.Logging;
+using System.DirectoryServices;
+using BRARENEX.Common.Constants;
+using System.Configuration;
+using System.Web.Script.Serialization;
+using System.Text.RegularExpressions;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
-using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Organization;
-using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
+using System.Net.NetworkInformation;
+using System.DirectoryServices.ActiveDirectory;
+using BRARENEX.Common.Models;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// The Active Directory infrastructure: the OUs and domain controllers of a directory server
-    /// (reached at the server address its settings give), the trusted directories
-    /// (ActiveDirectoryTrust rows) with the organizations that use them, and an organization's
-    /// objects and groups on its own directory. A directory operation that fails throws, with the
-    /// directory's message.
-    /// </summary>
+    using Constants = BRARENEX.Common.Constants;
+
     public partial class ActiveDirectoryTransaction : TransactionBase, IActiveDirectoryTransaction
     {
         public IEndpointsTransaction Endpoints { get; set; }
 
-        public ActiveDirectoryTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
+        public OrganizationalUnitListDto GetChildOUs(ExchangeSettingsDto exchangeSettingsDto, string parentOu)
         {
+            var ouList = new OrganizationalUnitListDto();
+
+            ouList = GetActiveDirectoryChildOUs(exchangeSettingsDto.AdOUPath, parentOu);
+
+            return ouList;
         }
 
-        #region Directory server
-
-        private T OnServer<T>(string serverIp, Func<IActiveDirectoryEndpoint, T> operation)
+        public StatusDto CheckADConnectivity(ExchangeSettingsDto exchangeSettingsDto)
         {
-            using (var directory = Endpoints.GetActiveDirectoryEndpoint(serverIp))
+            Ping pingSender = new Ping();
+            PingReply reply = pingSender.Send(exchangeSettingsDto.ADDomainController);
+            // When the ping fails, no LDAP bind is attempted, so an unreachable host is reported
+            // separately from bad credentials.
+            if (reply.Status == IPStatus.Success)
             {
-                return operation(directory);
+                // The administrator name and password are passed exactly as received here.
+                // GetADDomainDN decrypts the same fields first.
+                DirectoryEntry dirEntry = new DirectoryEntry(exchangeSettingsDto.ADDomainController + "/" + exchangeSettingsDto.AdOUPath,
+                                            exchangeSettingsDto.ADAdministrator, exchangeSettingsDto.ADAdministratorPassword);
+
+                if (Helper.DoesPathExists(dirEntry))
+                {
+                    return GetDefaultSuccessMessage("Active Directory connection established successfully");
+                }
+                else
+                {
+                    return GetDefaultErrorMessage("Please check the active directory credentials");
+                }
+            }
+            else
+            {
+                return GetDefaultErrorMessage("Active directory server is not reachable");
             }
         }
 
-        private static ActiveDirectorySettingsPDto Settings(string domainController, string rootOu, string userName, string password) =>
-            new ActiveDirectorySettingsPDto { DomainController = domainController, RootOu = rootOu, UserName = userName, Password = password };
-
-        private static ActiveDirectorySettingsPDto Settings(ExchangeSettingsDto settings) =>
-            Settings(settings.DomainController, settings.ParentOU, settings.ADAdmin, settings.ADPassword);
-
-        private static ActiveDirectorySettingsPDto Settings(ActiveDirectorySettingsDto settings) =>
-            Settings(settings.DomainController, settings.RootOrganizationalUnitPath, settings.ADAdmin, settings.ADAdminPassword);
-
-        private static OrganizationalUnitListDto Ous(OrganizationalUnitListPDto ous) => Ok(new OrganizationalUnitListDto
-        {
-            OrganizationalUnits = (ous.OrganizationalUnits ?? new List<string>())
-                .Select(ou => new OrganizationalUnitDto { OuPath = ou, Name = ou.Split(',')[0].Replace("OU=", "") }).ToList()
-        });
-
-        public OrganizationalUnitListDto GetChildOUs(ExchangeSettingsDto exchangeSettingsDto, string parentOu) =>
-            Ous(OnServer(exchangeSettingsDto.ServerIp, directory => directory.GetChildOUs(Settings(exchangeSettingsDto), parentOu)));
-
-        public StatusDto CheckADConnectivity(ExchangeSettingsDto exchangeSettingsDto) =>
-            Connectivity(exchangeSettingsDto.ServerIp, Settings(exchangeSettingsDto));
-
-        public StatusDto CheckADConnectivity(ActiveDirectorySettingsDto adSettings) => Connectivity(adSettings.ServerIp, Settings(adSettings));
-
-        private StatusDto Connectivity(string serverIp, ActiveDirectorySettingsPDto settings)
-        {
-            try
-            {
-                var status = OnServer(serverIp, directory => directory.CheckADConnectivity(settings));
-                return status.IsSucceed
-                    ? Ok(new StatusDto { Message = "Active Directory connection established successfully" })
-                    : Fail(new StatusDto(), HttpStatusCode.BadGateway, "Please check the active directory credentials: " + string.Join("; ", status.Errors));
-            }
-            catch (Exception ex)
-            {
-                return Fail(new StatusDto(), HttpStatusCode.BadGateway, "Active directory server is not reachable: " + ex.Message);
-            }
-        }
-
-        /// <summary>The directory's domain DN in Message.</summary>
         public StatusDto GetADDomainDN(ExchangeSettingsDto exchangeSettingsDto)
         {
-            var dn = OnServer(exchangeSettingsDto.ServerIp, directory => directory.GetADDomainDN(Settings(exchangeSettingsDto)));
-            return Ok(new StatusDto { Message = dn.DistinguishedName });
-        }
+            StatusDto status = new StatusDto();
+            DirectoryEntry dirEntry = new DirectoryEntry(exchangeSettingsDto.ADDomainController + "/" + exchangeSettingsDto.AdOUPath,
+                                _Utilities.DecryptString(exchangeSettingsDto.ADAdministrator),
+                                _Utilities.DecryptString(exchangeSettingsDto.ADAdministratorPassword));
 
-        public OrganizationalUnitListDto GetAllOrganizationalUnits(ActiveDirectorySettingsDto adSettings) =>
-            Ous(OnServer(adSettings.ServerIp, directory => directory.GetChildOUs(Settings(adSettings), adSettings.RootOrganizationalUnitPath)));
 
-        /// <summary>The sub-OUs of the organization's OU (or of the OU path given).</summary>
-        public OrganizationalUnitListDto GetAllChildOrganizationalUnits(int organizationId, ActiveDirectorySettingsDto adSettings, OrganizationalUnitDto organizationalUnitDto)
-        {
-            var organization = OrganizationDirectory.Find(organizationId);
-            if (organization == null)
+            do
             {
-                return Fail(new OrganizationalUnitListDto(), HttpStatusCode.NotFound, "organization not found");
+                if (dirEntry.Parent.Name.ToLower() == "dc=peltavan")
+                {
+                    status.Message = dirEntry.Parent.Path.Split(new[] { "//" }, StringSplitOptions.None)[1];
+                    break;
+                }
+                else
+                    dirEntry = dirEntry.Parent;
             }
-            var parent = string.IsNullOrEmpty(organizationalUnitDto?.OuPath) ? organization.OuPath : organizationalUnitDto.OuPath;
-            return Ous(OrganizationDirectory.Call(Endpoints, organization, directory => directory.GetChildOUs(Settings(adSettings), parent)));
+            while (dirEntry != null);
+
+            return status;
         }
 
-        /// <summary>The sub-OUs of the organization.</summary>
-        public OrganizationalUnitListDto GetSubOUs(int organizationId, int ownerId) =>
-            GetAllChildOrganizationalUnits(organizationId, new ActiveDirectorySettingsDto(), null);
-
-        public OrganizationalUnitListDto GetChildOUs(OrganizationalUnitDto organizationalUnitDto, string ouPath)
+        public OrganizationalUnitListDto GetSubOUs(int organizationId, int ownerId)
         {
-            var organization = new UnitOfWork().Repository<Organization>().Where(x => x.OuPath != null).ToList()
-                .FirstOrDefault(x => (ouPath ?? organizationalUnitDto.OuPath ?? "").EndsWith(x.OuPath, StringComparison.OrdinalIgnoreCase) && x.ParentId == 0);
-            if (organization == null)
-            {
-                return Fail(new OrganizationalUnitListDto(), HttpStatusCode.NotFound, "No organization holds " + ouPath);
-            }
-            return Ous(OrganizationDirectory.Call(Endpoints, organization, directory => directory.GetChildOUs(new ActiveDirectorySettingsPDto(), ouPath ?? organizationalUnitDto.OuPath)));
-        }
+            var ouList = new OrganizationalUnitListDto();
 
-        public OrganizationalUnitListDto GetActiveDirectoryChildOUs(OrganizationalUnitDto organizationalUnitDto) => GetChildOUs(organizationalUnitDto, organizationalUnitDto.OuPath);
+            // Only the first trusted directory returned for the owner is used, and its stored
+            // credentials are decrypted before the bind.
+            var adList = GetTrustedActiveDirectoryDetails(ownerId);
+            if (adList.TrustedActiveDirectoryList.Count > 0)
+            {
+                ExchangeSettingsDto exchandeSettings = new ExchangeSettingsDto();
+                exchandeSettings.ADAdministrator = _Utilities.DecryptString(adList.TrustedActiveDirectoryList[0].ActiveDirectoryAdmin);
+                exchandeSettings.ADAdministratorPassword = _Utilities.DecryptString(adList.TrustedActiveDirectoryList[0].ActiveDirectoryPassword);
+                exchandeSettings.ADDomainController = adList.TrustedActiveDirectoryList[0].DomainController;
+                exchandeSettings.AdOUPath = adList.TrustedActiveDirectoryList[0].RootOuPath;
+                ouList = GetActiveDirectoryChildOUs(exchandeSettings.AdOUPath);
+                // The owner id is copied into TrustedActiveDirectoryId, so callers read the owner
+                // id back from that field.
+                ouList.TrustedActiveDirectoryId = ownerId;
+            }
+
+            return ouList;
+        }
 
         public DomainControllerListDto GetDomainControllers(ActiveDirectorySettingsDto adSettingsDto)
         {
-            var controllers = OnServer(adSettingsDto.ServerIp, directory => directory.GetDomainControllers(Settings(adSettingsDto)));
-            var list = new List<DomainControllerDto>();
-            foreach (var controller in controllers.DomainControllers ?? new List<string>())
+            DomainControllerListDto dcList = new DomainControllerListDto();
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                var status = CheckADConnectivity(new ActiveDirectorySettingsDto { ServerIp = adSettingsDto.ServerIp, DomainController = controller, ADAdmin = adSettingsDto.ADAdmin, ADAdminPassword = adSettingsDto.ADAdminPassword, RootOrganizationalUnitPath = adSettingsDto.RootOrganizationalUnitPath });
-                list.Add(new DomainControllerDto { Name = (controller ?? "").Split('.')[0], Fqdn = controller, Connectivity = status.Success });
+                foreach (var item in adSettingsDto.DomainControllers)
+                {
+                    var isDcAccessible = false;
+                    Ping pingSender = new Ping();
+                    PingReply reply = pingSender.Send(item);
+                    var ldapOUPath = $"{GetLdapPrefix(item, adSettingsDto.retrieveSsl)}/{adSettingsDto.RootOuPath}";
+
+                    // A controller that does not answer a ping is still added to the list, marked
+                    // as not accessible, and no bind is tried.
+                    if (reply.Status == IPStatus.Success)
+                    {
+                        DirectoryEntry dirEntry = new DirectoryEntry(ldapOUPath, _Utilities.DecryptString(adSettingsDto.AdminUserName),
+                        _Utilities.DecryptString(adSettingsDto.AdminUserPassword));
+                        if (Helper.DoesPathExists(dirEntry))
+                        {
+                            isDcAccessible = true;
+                        }
+                    }
+
+                    dcList.DomainControllerList.Add(new DomainControllerDto()
+                    {
+                        DomainControllerPath = item,
+                        IsDomainControllerAccessible = isDcAccessible
+                    });
+                    // A non-zero trust id takes precedence over the group policy id. Either way
+                    // the value is reassigned on every iteration, but it is the same each time.
+                    if (adSettingsDto.ActiveDirectoryTrustId != 0)
+                        dcList.TrustedActiveDirectoryId = adSettingsDto.ActiveDirectoryTrustId;
+                    else
+                        dcList.GroupPolicyObjId = adSettingsDto.GroupPolicyConfigurationId;
+
+                }
             }
-            return Ok(new DomainControllerListDto { DomainControllers = list });
+
+            return dcList;
         }
 
-        public DomainControllerListDto GetActiveDirectoryDomainControllers(ActiveDirectorySettingsDto adSettings) => GetDomainControllers(adSettings);
 
-        /// <summary>Whether list-object mode is on at the directory server.</summary>
-        public ListObjectSettingsDto IsListObjectModeEnabledOnServer(ExchangeSettingsDto serverSettingsDto)
+        public OrganizationalUnitListDto GetChildOUs(OrganizationalUnitDto organizationalUnitDto, string ouPath)
         {
-            var mode = OnServer(serverSettingsDto.ServerIp, directory => directory.IsListObjectModeEnabledOnServer(new ADOrganizationListObjectModePDto()));
-            return Ok(new ListObjectSettingsDto { IsEnabled = mode.IsEnabled });
+            var ouList = new OrganizationalUnitListDto();
+            string localDC = string.Empty;
+
+            try
+            {
+                // The cross-domain lookup is used only when at least one configured domain
+                // controller is supplied. Otherwise the plain path lookup is used.
+                if ((organizationalUnitDto != null) && (organizationalUnitDto.DomainControllerConfiguredOu != null) && (organizationalUnitDto.DomainControllerConfiguredOu.Count > 0))
+                {
+                    ouList = GetCrossDomainChildOUs(organizationalUnitDto, ouPath, localDC);
+                }
+                else
+                {
+                    ouList = GetActiveDirectoryChildOUs(ouPath);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                // Any failure is returned in Status rather than thrown, together with an otherwise
+                // empty list.
+                ouList.Status = GetDefaultErrorMessage(ex.Message.ToString());
+            }
+
+            return ouList;
         }
 
-        #endregion
+        private OrganizationalUnitListDto GetActiveDirectoryChildOUs(OrganizationalUnitDto organizationalUnitDto, string ouPath, string dC)
+        {
+            var ouList = new OrganizationalUnitListDto();
+            // A controller qualifies only if it is marked accessible and its path either contains
+            // dC after lowercasing or is contained in dC. With an empty dC, the first accessible
+            // controller matches.
+            var organizationalUnitDomainControllerDto = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(c => c.IsDomainControllerAccessible && (c.DomainControllerPath.ToLower().Contains(dC) || dC.Contains(c.DomainControllerPath)));
+            if (organizationalUnitDomainControllerDto != null)
+            {
+                var directoryEntry = new DirectoryEntry(string.Concat(organizationalUnitDto.IsUseSSLConfigured ? "LDAPS://" : "LDAP://", ouPath), _Utilities.DecryptString(organizationalUnitDto.AdminUserName), _Utilities.DecryptString(organizationalUnitDto.AdminUserPassword));
+
+                foreach (DirectoryEntry child in directoryEntry.Children)
+                {
+                    // Only children whose schema class is organizationalUnit are counted, and each
+                    // one adds a new empty entry to the list.
+                    if (child.SchemaClassName == "organizationalUnit")
+                        ouList.OUList.Add(new OrganizationalUnitDto());
+                }
+
+                // OrganizationalUnitPath is filled only when the OU path exists, so a null path
+                // tells the caller it was not found.
+                if (Helper.DoesOuPathExist(directoryEntry))
+                {
+                    ouList.OrganizationalUnitPath = ouPath;
+                }
+            }
+
+            return ouList;
+        }
+
+        private OrganizationalUnitListDto GetCrossDomainChildOUs(OrganizationalUnitDto organizationalUnitDto, string ouPath, string localDC)
+        {
+            var ouList = new OrganizationalUnitListDto();
+            string remoteDC = string.Empty;
+
+            // Each configured controller is reduced to the first capture group of
+            // ExtractDomainRegex. The target path's domain, extracted the same way, is looked up
+            // in that list.
+            List<string> replaceableDomains = organizationalUnitDto.DomainControllerConfiguredOu.Select(c => Regex.Match(c.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value).ToList();
+
+            var targetDomain = Regex.Match(ouPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value;
+            if (replaceableDomains.Contains(targetDomain))
+            {
+                // FirstOrDefault followed by .DomainControllerPath requires a controller whose
+                // extracted domain equals targetDomain; otherwise a NullReferenceException is
+                // thrown.
+                remoteDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
+                // The local controller is the first configured controller whose domain equals that
+                // of the first configured entry. In practice this is the first entry itself.
+                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == Regex.Match(organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value).DomainControllerPath;
+                // remoteDC is used as a regex pattern, and the replacement ignores case. Every
+                // occurrence of the remote controller in the path is rewritten to the local one
+                // before binding.
+                string tempOuPath = new Regex(remoteDC, RegexOptions.Compiled | RegexOptions.IgnoreCase).Replace(ouPath, localDC);
+                ouList = GetActiveDirectoryChildOUs(organizationalUnitDto, tempOuPath, localDC);
+                // The caller always gets back the path it passed in, not the rewritten one used
+                // for the bind.
+                ouList.OrganizationalUnitPath = ouPath;
+            }
+            else
+            {
+                // When the domain is not configured, the path is used unchanged. The
+                // local-controller lookup still requires a matching domain, or the next line
+                // throws.
+                remoteDC = ouPath;
+                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
+                string tempOuPath = ouPath;
+                ouList = GetActiveDirectoryChildOUs(organizationalUnitDto, tempOuPath, localDC);
+                ouList.OrganizationalUnitPath = ouPath;
+            }
+
+            return ouList;
+        }
+
+        public OrganizationalUnitListDto GetActiveDirectoryChildOUs(OrganizationalUnitDto organizationalUnitDto)
+        {
+            var ouList = new OrganizationalUnitListDto();
+            string localDC = string.Empty;
+
+            try
+            {
+                if ((organizationalUnitDto != null) && (organizationalUnitDto.DomainControllerConfiguredOu != null) && (organizationalUnitDto.DomainControllerConfiguredOu.Count > 0))
+                {
+                    // localDC is empty on entry. GetCrossDomainChildOUs assigns its own local
+                    // copy, so it does not come back to this method.
+                    ouList = GetCrossDomainChildOUs(organizationalUnitDto, organizationalUnitDto.OrganizationalUnitPath, localDC);
+
+                }
+                else
+                {
+                    ouList = GetActiveDirectoryChildOUs(organizationalUnitDto.OrganizationalUnitPath);
+                }
+
+            }
+            catch (Exception ex)
+            {
+                ouList.Status = GetDefaultErrorMessage(ex.Message.ToString());
+            }
+
+            return ouList;
+        }
 
         #region Trusted AD
 
-        private static IQueryable<ActiveDirectoryTrust> Trusts(UnitOfWork uow) => uow.Repository<ActiveDirectoryTrust>();
-
-        private static ActiveDirectoryTrust FindTrust(int adTrustId) => Trusts(new UnitOfWork()).FirstOrDefault(x => x.Id == adTrustId);
-
-        private static List<int> TrustOrganizationIds(ActiveDirectoryTrust trust) =>
-            (trust.OrganizationIds ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToList();
-
-        private static ActiveDirectoryDto ToDto(ActiveDirectoryTrust trust) => new ActiveDirectoryDto
-        {
-            ActiveDirectoryTrustId = trust.Id,
-            DisplayName = trust.DisplayName,
-            DomainController = trust.DomainController,
-            ADAdmin = trust.ADAdmin,
-            RootOU = trust.RootOU,
-            ServerRoleId = trust.ServerRoleId,
-            OrganizationId = trust.OrganizationId,
-            OrganizationCount = TrustOrganizationIds(trust).Count
-        };
 
         public ActiveDirectoryDto AddTrustedActiveDirectory(ActiveDirectoryDto activeDirectoryDto)
         {
-            var trust = new ActiveDirectoryTrust
+            var status = default(bool);
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                DisplayName = activeDirectoryDto.DisplayName,
-                DomainController = activeDirectoryDto.DomainController,
-                ADAdmin = activeDirectoryDto.ADAdmin,
-                ADAdminPassword = activeDirectoryDto.ADAdminPassword,
-                RootOU = activeDirectoryDto.RootOU,
-                ServerRoleId = activeDirectoryDto.ServerRoleId,
-                OrganizationId = activeDirectoryDto.OrganizationId,
-                OrganizationIds = activeDirectoryDto.OrganizationId > 0 ? activeDirectoryDto.OrganizationId.ToString() : "",
-                AddedBy = activeDirectoryDto.AddedBy
-            };
-            using (var scope = new UnitOfWorkScope())
-            {
-                new UnitOfWork().Repository<ActiveDirectoryTrust>().Add(trust);
-                scope.Complete();
+                // The status starts as an error and becomes success only when the datastore
+                // returns true.
+                activeDirectoryDto.Status = GetDefaultErrorMessage();
+                status = new ActiveDirectoryDatastore(Entities).AddTrustedActiveDirectory(activeDirectoryDto);
+                if (status == true)
+                    activeDirectoryDto.Status = GetDefaultSuccessMessage();
             }
-            return Ok(ToDto(trust));
-        }
 
-        public ActiveDirectoryDto AddTrustedActiveDirectory(string displayName, string domainController, ApiUserContext apiUser, int defaultOrgId) =>
-            AddTrustedActiveDirectory(new ActiveDirectoryDto { DisplayName = displayName, DomainController = domainController, OrganizationId = defaultOrgId, AddedBy = apiUser?.UserId ?? 0 });
+            return activeDirectoryDto;
+        }
 
         public ActiveDirectoryDto EditTrustedActiveDirectory(ActiveDirectoryDto activeDirectoryDto)
         {
-            using (var scope = new UnitOfWorkScope())
+            var status = false;
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                var rows = new UnitOfWork().Repository<ActiveDirectoryTrust>();
-                var trust = rows.FirstOrDefault(x => x.Id == activeDirectoryDto.ActiveDirectoryTrustId);
-                if (trust == null)
-                {
-                    return Fail(activeDirectoryDto, HttpStatusCode.NotFound, "trusted Active Directory not found");
-                }
-                trust.DisplayName = activeDirectoryDto.DisplayName ?? trust.DisplayName;
-                trust.DomainController = activeDirectoryDto.DomainController ?? trust.DomainController;
-                trust.ADAdmin = activeDirectoryDto.ADAdmin ?? trust.ADAdmin;
-                trust.ADAdminPassword = activeDirectoryDto.ADAdminPassword ?? trust.ADAdminPassword;
-                trust.RootOU = activeDirectoryDto.RootOU ?? trust.RootOU;
-                rows.Update(trust);
-                scope.Complete();
-                return Ok(ToDto(trust));
+                activeDirectoryDto.Status = GetDefaultErrorMessage();
+                status = new ActiveDirectoryDatastore(Entities).EditTrustedActiveDirectory(activeDirectoryDto);
+                if (status == true)
+                    activeDirectoryDto.Status = GetDefaultSuccessMessage();
             }
-        }
 
-        public ActiveDirectoryDto EditTrustedActiveDirectory(int adTrustId, string displayName, string domainController) =>
-            EditTrustedActiveDirectory(new ActiveDirectoryDto { ActiveDirectoryTrustId = adTrustId, DisplayName = displayName, DomainController = domainController });
+            return activeDirectoryDto;
+        }
 
         public ActiveDirectoryListDto GetAllTrustedActiveDirectories(ActiveDirectorySearchDto searchDetails)
         {
-            var trusts = Trusts(new UnitOfWork()).ToList()
-                .Where(x => (searchDetails.ServerRoleId == 0 || x.ServerRoleId == searchDetails.ServerRoleId)
-                    && (searchDetails.OrganizationId == 0 || x.OrganizationId == searchDetails.OrganizationId || TrustOrganizationIds(x).Contains(searchDetails.OrganizationId)))
-                .OrderBy(x => x.Id).ToList();
-            var page = searchDetails.PageSize > 0 ? trusts.Skip(Math.Max(searchDetails.Page - 1, 0) * searchDetails.PageSize).Take(searchDetails.PageSize) : trusts;
-            return Ok(new ActiveDirectoryListDto { ActiveDirectoryList = page.Select(ToDto).ToList(), TotalRecords = trusts.Count });
+            var activeDirectoryList = new ActiveDirectoryListDto();
+            var gpoList = new GroupPolicyConfigurationListDto();
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+                activeDirectoryList = new ActiveDirectoryDatastore(Entities).GetAllTrustedActiveDirectories(searchDetails);
+
+                //Update GPO Owner Name
+                gpoList = new ActiveDirectoryDatastore(Entities).GetGroupPolicyOwnerNames(ApplicationConstants.GroupPolicyApiGroup);
+                foreach (var item in activeDirectoryList.TrustedActiveDirectoryList)
+                {
+                    item.GroupPolicyObjId = gpoList.GroupPolcyConfigurationList.Where(c => c.GroupPolicyOwnerId == item.TrustedActiveDirectoryId)
+                                                                .Select(a => a.GroupPolicyConfigurationId).FirstOrDefault();
+                    if (item.GroupPolicyObjId == 0)
+                    {
+                        // This is the fallback when no owner-linked policy exists. It compares
+                        // "prefix-domain" with the root OU path minus its first three characters,
+                        // e.g. prefix "ABC" and domain "x.com" against "OU=ABC-x.com".
+                        item.GroupPolicyObjId = gpoList.GroupPolcyConfigurationList.Where(c => string.Concat(c.GroupPolicyPrefix.Trim(), "-", item.DomainName) == item.RootOuPath.Substring(3))
+                                .Select(a => a.GroupPolicyConfigurationId).FirstOrDefault();
+                    }
+                }
+            }
+
+            return activeDirectoryList;
         }
 
         public ActiveDirectoryDto GetTrustedActiveDirectoryDetails(int adTrustId)
         {
-            var trust = FindTrust(adTrustId);
-            return trust == null ? Fail(new ActiveDirectoryDto(), HttpStatusCode.NotFound, "trusted Active Directory not found") : Ok(ToDto(trust));
-        }
+            var activeDirectoryObj = new ActiveDirectoryDto();
 
-        /// <summary>The trust's domain controller and its default organization (an empty, failed DTO for an unknown trust).</summary>
-        public ActiveDirectoryDto GetTrustedActiveDirectoryServerFqdn(int adTrustId) => GetTrustedActiveDirectoryDetails(adTrustId);
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+                // This status is replaced by the datastore result. If nothing is found, null is
+                // returned rather than a DTO carrying an error.
+                activeDirectoryObj.Status = GetDefaultErrorMessage();
+                activeDirectoryObj = new ActiveDirectoryDatastore(Entities).GetTrustedActiveDirectoryDetails(adTrustId);
+                if (null != activeDirectoryObj)
+                {
+                    activeDirectoryObj.Status = GetDefaultSuccessMessage();
+                }
+            }
+
+
+
+            return activeDirectoryObj;
+        }
 
         public StatusDto DeleteTrustedActiveDirectory(int adTrustId)
         {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var rows = new UnitOfWork().Repository<ActiveDirectoryTrust>();
-                var trust = rows.FirstOrDefault(x => x.Id == adTrustId);
-                if (trust == null)
-                {
-                    return Fail(new StatusDto(), HttpStatusCode.NotFound, "trusted Active Directory not found");
-                }
-                rows.Delete(trust);
-                scope.Complete();
-            }
-            return Ok(new StatusDto());
-        }
+            var status = false;
+            var statusDto = new StatusDto();
+            string gpoAppTypeGuid = ConfigurationManager.AppSettings[ApplicationConstants.OnboardingGpoAppType];
 
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+
+                //Dataprotection
+                var retrieveAdStatus = new ActiveDirectoryDatastore(Entities).RetriveManagedInformation(adTrustId, ApplicationConstants.ActiveDirectoryApiGroup, gpoAppTypeGuid);
+
+                statusDto = retrieveAdStatus.Status;
+                // Managed data protection entries are made inactive before the trust itself is
+                // deleted.
+                if (retrieveAdStatus.ActiveDirectoryList.Count > 0)
+                {
+                    statusDto = new ActiveDirectoryDatastore(Entities).MakeDataProtectionInactive(retrieveAdStatus.ActiveDirectoryList, statusDto);
+                }
+
+                // The delete runs whatever the data protection step returned, and its result alone
+                // decides the returned status.
+                status = new ActiveDirectoryDatastore(Entities).DeleteTrustedActiveDirectory(adTrustId);
+                if (status == true)
+                    statusDto = GetDefaultSuccessMessage();
+                else
+                    statusDto = GetDefaultErrorMessage();
+            }
+
+            return statusDto;
+        }
         #endregion
 
         #region AD-Trust-Organization
 
         public ActiveDirectoryTrustOrganizationListDto GetActiveDirectoryTrustOrganizations(int adTrustId)
         {
-            var trust = FindTrust(adTrustId);
-            if (trust == null)
+            var activeDirectoryTrustOrganizationDtoList = new ActiveDirectoryTrustOrganizationListDto();
+            var GPOList = new List<GroupPolicyConfigurationDto>();
+            var activeDirectoryGpoOWnerList = new List<int>();
+
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                return Fail(new ActiveDirectoryTrustOrganizationListDto { ActiveDirectoryTrustId = adTrustId }, HttpStatusCode.NotFound, "trusted Active Directory not found");
+                GPOList = new ActiveDirectoryDatastore(Entities).GetGroupPolicyConfigurationsByGPOwners(ApplicationConstants.ActiveDirectoryApiGroup, adTrustId).ToList();
+
+                if (GPOList.Count>0)//for Trusted AD
+                {
+                    activeDirectoryGpoOWnerList = GPOList.Select(t => t.GroupPolicyOwnerId).ToList();
+                    activeDirectoryTrustOrganizationDtoList = new ActiveDirectoryDatastore(Entities).GetActiveDirectoryTrustOrganizations(activeDirectoryGpoOWnerList, adTrustId);
+
+                    foreach (var item in activeDirectoryTrustOrganizationDtoList.ActiveDirectoryTrustOrganizationList)
+                    {
+                        // First throws if a returned organization has no policy configuration
+                        // owned by it, so the datastore must only return owners taken from
+                        // GPOList.
+                        item.GroupPolicyDefinitionId = GPOList.First(a => a.GroupPolicyOwnerId == item.OrganizationId).GroupPolicyConfigurationId;
+                    }
+                }
+
+                // An empty result leaves Status as constructed, without a success message.
+                if (activeDirectoryTrustOrganizationDtoList.ActiveDirectoryTrustOrganizationList.Count > 0)
+                {
+                    activeDirectoryTrustOrganizationDtoList.Status = GetDefaultSuccessMessage();
+                }
+
             }
-            var ids = TrustOrganizationIds(trust);
-            var organizations = new UnitOfWork().Repository<Organization>().Where(x => ids.Contains(x.Id)).ToList()
-                .Select(x => new ActiveDirectoryTrustOrganizationDto { OrganizationId = x.Id, OrganizationName = x.SystemName }).ToList();
-            return Ok(new ActiveDirectoryTrustOrganizationListDto { ActiveDirectoryTrustId = adTrustId, Organizations = organizations, TotalRecords = organizations.Count });
+
+            return activeDirectoryTrustOrganizationDtoList;
         }
 
-        /// <summary>The organizations of the list (those with Success false are removed) use the trust.</summary>
-        public StatusDto AddRemoveTrustOrganizations(ActiveDirectoryTrustOrganizationListDto trustOrganizationList) =>
-            AddRemoveTrustOrganizations(trustOrganizationList.ActiveDirectoryTrustId, trustOrganizationList.Organizations);
-
-        /// <summary>Sets the organizations that use the trust to those listed.</summary>
-        public StatusDto AddRemoveTrustOrganizations(int adTrustId, IList<ActiveDirectoryTrustOrganizationDto> organizations)
+        public StatusDto AddRemoveTrustOrganizations(ActiveDirectoryTrustOrganizationListDto trustOrganizationList)
         {
-            using (var scope = new UnitOfWorkScope())
+            List<ActiveDirectoryTrustOrganizationDto> activeDirectoryTrustOrganizationList = new List<ActiveDirectoryTrustOrganizationDto>();
+            ActiveDirectoryTrustOrganizationListDto activeDirectoryTrustOrganizationListDto = new ActiveDirectoryTrustOrganizationListDto();
+            StatusDto manageAdOrganizationTrustStatus = new StatusDto();
+            AuditAddDto auditData = new AuditAddDto();
+
+            // Existing links are loaded only when the request carries at least one organization.
+            if (trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList.Count > 0)
             {
-                var uow = new UnitOfWork();
-                var trust = uow.Repository<ActiveDirectoryTrust>().FirstOrDefault(x => x.Id == adTrustId);
-                if (trust == null)
+                using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
                 {
-                    return Fail(new StatusDto(), HttpStatusCode.NotFound, "trusted Active Directory not found");
+                    activeDirectoryTrustOrganizationListDto = GetActiveDirectoryTrustOrganizations(trustOrganizationList.TrustedActiveDirectoryId);
                 }
-                var ids = (organizations ?? new List<ActiveDirectoryTrustOrganizationDto>()).Select(x => x.OrganizationId).Distinct().ToList();
-                var known = uow.Repository<Organization>().Where(x => ids.Contains(x.Id)).Select(x => x.Id).ToList();
-                if (known.Count != ids.Count)
-                {
-                    return Fail(new StatusDto(), HttpStatusCode.NotFound, "organization not found: " + string.Join(",", ids.Except(known)));
-                }
-                trust.OrganizationIds = string.Join(",", ids);
-                uow.Repository<ActiveDirectoryTrust>().Update(trust);
-                scope.Complete();
             }
-            return Ok(new StatusDto());
+
+            List<int> addedRecords = new List<int>();
+
+            if (activeDirectoryTrustOrganizationListDto != null && activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList != null && activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList.Count > 0
+                && trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList.Count > 0)
+            {
+                // Except works as a set difference, so duplicate ids in the request collapse into
+                // one. Added ids are those requested but not yet linked. Deleted ids are those
+                // linked but absent from the request.
+                addedRecords = trustOrganizationList.ActiveDirectoryTrustOrganizationList.Select(x => x.OrganizationId).Except(activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList.Select(x => x.OrganizationId)).ToList();
+
+                List<int> deleteRecords = activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList.Select(x => x.OrganizationId).Except(trustOrganizationList.ActiveDirectoryTrustOrganizationList.Select(x => x.OrganizationId)).ToList();
+                if (deleteRecords.Count() > 0)
+                {
+                    using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+                    {
+                        manageAdOrganizationTrustStatus = new ActiveDirectoryDatastore(Entities).DeleteOrganizationFromAdTrust(deleteRecords, trustOrganizationList.TrustedActiveDirectoryId);
+                    }
+
+                    OrganizationalUnitListDto organizationalUnitListDto = new OrganizationalUnitListDto();
+                    IOnboardingTransaction onBoardingTransaction = _TransactionFactory.GetTransaction<IOnboardingTransaction>();
+                    AuditLinkDataDto auditLinkDataDto = new AuditLinkDataDto();
+                    auditLinkDataDto.AuditFlowSource = DataAuditFlowSourceConstants.WPF;
+                    auditLinkDataDto.TrustedADId = trustOrganizationList.TrustedActiveDirectoryId;
+
+                    organizationalUnitListDto.ManageAdOrganizationTrustAuditData = auditLinkDataDto;
+                    // The removal audit is written in its own scope, after the delete's scope has
+                    // been disposed.
+                    using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+                    {
+                        onBoardingTransaction.AssignAdTrustToOrganizationAudit(organizationalUnitListDto, deleteRecords);
+                    }
+                }
+            }
+            else if (trustOrganizationList.ActiveDirectoryTrustOrganizationList.Count() > 0)
+            {
+                addedRecords = trustOrganizationList.ActiveDirectoryTrustOrganizationList.Select(x => x.OrganizationId).ToList();
+            }
+
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+                foreach (int newRecordOrgId in addedRecords)
+                {
+                    // When the request repeats an organization id, the first matching entry
+                    // supplies the data.
+                    activeDirectoryTrustOrganizationList.Add(trustOrganizationList.ActiveDirectoryTrustOrganizationList.First(a => a.OrganizationId == newRecordOrgId));
+                }
+
+                // This runs even when addedRecords is empty, and its status replaces the status
+                // returned by the delete.
+                manageAdOrganizationTrustStatus = new ActiveDirectoryDatastore(Entities).AddOrganizationToAdTrust(activeDirectoryTrustOrganizationList, trustOrganizationList.TrustedActiveDirectoryId);
+            }
+
+            OrganizationalUnitListDto listDto = new OrganizationalUnitListDto();
+            IOnboardingTransaction transaction = _TransactionFactory.GetTransaction<IOnboardingTransaction>();
+            AuditLinkDataDto linkDataDto = new AuditLinkDataDto();
+            linkDataDto.AuditFlowSource = DataAuditFlowSourceConstants.WPF;
+            linkDataDto.TrustedADId = trustOrganizationList.TrustedActiveDirectoryId;
+
+            listDto.ManageAdOrganizationTrustAuditData = linkDataDto;
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+                // Additions are audited with the same audit link data as removals, but in a
+                // separate call.
+                transaction.AssignAdTrustToOrganizationAudit(listDto, addedRecords);
+            }
+
+            return manageAdOrganizationTrustStatus;
+
         }
 
         #endregion
 
-        #region Organization objects
-
-        private static Organization GetOrganization(int organizationId) =>
-            OrganizationDirectory.Find(organizationId) ?? throw new InvalidOperationException("Organization " + organizationId + " does not exist");
-
-        private T OnOrganization<T>(Organization organization, Func<IActiveDirectoryEndpoint, T> operation) =>
-            OrganizationDirectory.Call(Endpoints, organization, operation);
-
-        private StatusDto Run(Organization organization, Func<IActiveDirectoryEndpoint, StatusPDto> operation)
-        {
-            var status = OnOrganization(organization, operation);
-            if (status == null || !status.IsSucceed)
-            {
-                throw new InvalidOperationException(string.Join("; ", status?.Errors ?? new List<string>()));
-            }
-            return Ok(new StatusDto());
-        }
-
-        /// <summary>The distinguished name of the organization's group named groupName (as given when it is one).</summary>
-        private static string GroupDn(Organization organization, string groupName)
-        {
-            var group = new UnitOfWork().Repository<ActiveDirectoryObject>()
-                .FirstOrDefault(x => x.OrganizationId == organization.Id && x.ObjectType == (int)ActiveDirectoryObjectType.Group && (x.SystemName == groupName || x.DistinguishedName == groupName));
-            return group?.DistinguishedName ?? groupName;
-        }
-
-        private AdObjectsListDto Members(Organization organization, string groupName)
-        {
-            var dn = GroupDn(organization, groupName);
-            var members = OnOrganization(organization, directory => directory.GetGroupMembers(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn }));
-            var items = (members.Objects ?? new List<AdObjectPDto>()).Select(x => new AdObjectDto
-            {
-                Name = x.Name, DisplayName = x.DisplayName, ObjectType = x.ObjectType, OuPath = x.OuPath, DistinguishedName = x.DistinguishedName,
-                UserPrincipalName = x.UserPrincipalName, EmailAddress = x.EmailAddress, IsEnabled = x.IsEnabled, OrganizationId = organization.Id, GroupName = groupName
-            }).ToList();
-            return Ok(new AdObjectsListDto { OrganizationId = organization.Id, DistinguishedName = dn, Items = items, TotalCount = items.Count });
-        }
-
-        /// <summary>The members of the group of the organization whose directory the domain controller serves.</summary>
-        public AdObjectsListDto GetGroupMembers(string dc, string rootOu, string adAdmin, string adAdminPwd, string groupName)
-        {
-            var group = new UnitOfWork().Repository<ActiveDirectoryObject>()
-                .FirstOrDefault(x => x.ObjectType == (int)ActiveDirectoryObjectType.Group && (x.SystemName == groupName || x.DistinguishedName == groupName))
-                ?? throw new InvalidOperationException("Group " + groupName + " does not exist");
-            return Members(GetOrganization(group.OrganizationId), groupName);
-        }
-
-        public AdObjectsListDto GetAdGroupMembers(int organizationId, ActiveDirectorySettingsDto adSettings, string groupName) =>
-            Members(GetOrganization(organizationId), groupName);
-
-        /// <summary>Adds the objects marked IsActive (by UserName, a name or distinguished name) to the group, removes the others.</summary>
-        public StatusDto UpdateGroupMembers(int organizationId, string groupName, AdObjectsListDto input) =>
-            UpdateADGroupMembers(groupName, organizationId, null, input.Items);
-
-        public StatusDto UpdateADGroupMembers(string groupName, int organizationId, ActiveDirectorySettingsDto adSettings, IList<AdObjectDto> members)
-        {
-            var organization = GetOrganization(organizationId);
-            var rows = new UnitOfWork().Repository<ActiveDirectoryObject>().Where(x => x.OrganizationId == organizationId).ToList();
-            var objects = (members ?? new List<AdObjectDto>()).Select(x => new AdObjectPDto
-            {
-                DistinguishedName = x.DistinguishedName ?? rows.FirstOrDefault(r => r.SystemName == x.Name || r.Id.ToString() == x.DdObjectGudId)?.DistinguishedName ?? x.Name,
-                IsActive = x.IsActive
-            }).ToList();
-            return Run(organization, directory => directory.UpdateGroupMembers(new AdObjectsListPDto { OrganizationName = organization.SystemName, DistinguishedName = GroupDn(organization, groupName), Objects = objects }));
-        }
-
-        private static OrganizationObjectsDto Objects(IEnumerable<AdObjectPDto> objects) => Ok(new OrganizationObjectsDto
-        {
-            OrganizationObjects = objects.Select(x => new OrganizationObjectDto
-            {
-                Name = x.Name,
-                DistinguishedName = x.DistinguishedName,
-                EmailAddress = x.EmailAddress ?? x.UserPrincipalName,
-                Description = x.DisplayName,
-                Enabled = x.IsEnabled,
-                ObjectType = x.ObjectType,
-                ObjectDetailedType = x.ObjectType == "organizationalUnit" ? "OU" : x.ObjectType
-            }).ToList()
-        });
-
-        /// <summary>The objects of the organization's directory (in ouPath, of objectType, named like objName when given; pageSize of them when above 0).</summary>
         public OrganizationObjectsDto GetOrganizationObjects(string dc, string rootOu, string admin, string password, string ouPath, string objectType, int orgId, int ApiUserId, string objName = "", int pageSize = 0)
         {
-            var organization = GetOrganization(orgId);
-            var found = OnOrganization(organization, directory => directory.GetOrganizationObjects(new OrganizationObjectSearchPDto
+            var result = new OrganizationObjectsDto();
+            // ouPath must contain SubOUSplitPattern. With IndexOf returning -1, Substring throws
+            // ArgumentOutOfRangeException. subOU is taken before ouPath is reassigned.
+            var subOU = ouPath.Substring(0, ouPath.IndexOf(ApplicationConstants.SubOUSplitPattern));
+
+            ouPath = $"{RetrieveSecuredDataProperty(ouPath, ApplicationConstants.OnboardingGpoAppType)}";
+
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                OrganizationName = organization.SystemName,
-                OuPath = string.IsNullOrEmpty(ouPath) ? organization.OuPath : ouPath,
-                ObjectType = objectType,
-                SearchKey = objName
-            })).Objects ?? new List<AdObjectPDto>();
-            return Objects(pageSize > 0 ? found.Take(pageSize) : found);
+                ApiConfiguration ApiConfiguration = new AdminDatastore(Entities).GetApiConfiguration(ApplicationConstants.ActiveDirectoryApiGroup);
+                if (ApiConfiguration != null && ApiConfiguration.IsManagedInformationEnabled == true)
+                {
+                    // The plural of the object type is passed, e.g. "User" becomes "Users".
+                    ouPath = AdOuPathExtractManagedObject(ouPath, objectType + "s", (int)GpoType.TrustGpo, ApiUserId);
+                    OrganizationalUnitListDto subOuListDto = GetSubOUs(orgId, ApiUserId);
+                    // FirstOrDefault followed by a member access requires GetSubOUs to have
+                    // returned at least one configured controller.
+                    var value = subOuListDto.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath;
+                    var subOuPath = subOuListDto.OrganizationalUnitPath;
+                    if (subOuPath != null)
+                        value += "/" + subOuPath;
+
+                    // The controller and sub-OU prefix is stripped, so only the remainder below it
+                    // is appended to the managed path.
+                    subOU = subOU.Replace(value, "");
+                    if (!string.IsNullOrEmpty(subOU))
+                    {
+                        subOU = subOU.Replace("LDAP://", "");
+                        if (subOU.StartsWith("/"))
+                            subOU = subOU.TrimStart('/');
+
+                        ouPath = ouPath + "/" + subOU;
+                    }
+                }
+                else
+                {
+                    ouPath = AdOuPathExtractManagedObject(ouPath, objectType + "s", (int)GpoType.DefaultGpo, ApiUserId);
+                    ouPath = $"{ouPath}/{objectType}s";
+                    //if Limit Exceeds show red V = 30,when unmanaged
+                    Int32.TryParse(ConfigurationManager.AppSettings["ObjectAddUserLimit"], out int limitExceedNoOfObjects);
+
+                    ///Default or Unmanaged - Get No of Children's present in OU
+                    if (!string.IsNullOrEmpty(dc))
+                    {
+                        result.NoOfObjectChildExists = Helper.GetPresentChildOUCount(ouPath, dc, admin, password);
+                    }
+
+                    // When over the limit, only the child count is returned. Objects and Status
+                    // stay unset.
+                    if (result.NoOfObjectChildExists > limitExceedNoOfObjects)
+                    {
+                        return result;
+                    }
+                }
+            }
+
+            var decryptDC = dc;
+            var decryptAdmin = admin;
+            var decryptPwd = password;
+
+            // Values that fail to decrypt are kept as passed in. The calls run in order, so a
+            // failure on the password leaves the admin already decrypted and the dc still raw.
+            try
+            {
+                decryptAdmin = _Utilities.DecryptString(admin);
+                decryptPwd = _Utilities.DecryptString(password);
+                decryptDC = _Utilities.DecryptString(dc);
+            }
+            catch
+            {
+
+            }
+
+            ActiveDirectoryDto activeDirectoryInfo = Helper.GetActiveDirectoryPathForDomains(new DirectoryEntry(ouPath, decryptAdmin, decryptPwd));
+
+            if ((activeDirectoryInfo.Status != null) && (activeDirectoryInfo.Status.IsError == true))
+            {
+                result.Status = activeDirectoryInfo.Status;
+                return result;
+            }
+
+            // A non-empty dc selects the domain lookup. An empty dc selects the plain LDAP lookup.
+            if (!string.IsNullOrEmpty(dc))
+            {
+                activeDirectoryInfo = Helper.GetSingleActiveDirectoryObjects(new DirectoryEntry(ouPath, decryptAdmin, decryptPwd), objectType, objName, pageSize);
+            }
+            else
+            {
+                activeDirectoryInfo = Helper.GetSingleLDAPActiveDirectoryObjects(new DirectoryEntry(ouPath, decryptAdmin, decryptPwd), objectType, objName, pageSize);
+            }
+
+            ApplicationConstants.GetAttributeValues(activeDirectoryInfo.AdObjectsList);
+
+            // An empty result is not reported as an error, even if the lookup flagged one.
+            if ((activeDirectoryInfo.AdObjectsList.Count() == 0))
+            {
+                activeDirectoryInfo.Status.IsError = false;
+            }
+
+            result.NoOfObjectChildExists = activeDirectoryInfo.AdObjectsList.Count();
+            result.Objects = activeDirectoryInfo.AdObjectsList;
+            result.Status = activeDirectoryInfo.Status;
+            // SubErrorCode is set to 1 on every result that reaches this point, success or not.
+            result.Status.SubErrorCode = 1;
+            return result;
         }
 
-        public OrganizationObjectsDto GetAdOrganizationObjects(int organizationId, ActiveDirectorySettingsDto adSettings, OrganizationObjectSearchDto input) =>
-            GetOrganizationObjects(adSettings?.DomainController, adSettings?.RootOrganizationalUnitPath, adSettings?.ADAdmin, adSettings?.ADAdminPassword, input?.OuPath, input?.ObjectType, organizationId, 0, input?.ObjectName, input?.PageSize ?? 0);
-
-        /// <summary>The objects of the organization named name exactly.</summary>
-        public OrganizationObjectsDto GetADSingleUserDetails(int organizationId, ActiveDirectorySettingsDto adSettings, string name)
-        {
-            var objects = GetOrganizationObjects(null, null, null, null, null, null, organizationId, 0, name);
-            objects.OrganizationObjects = objects.OrganizationObjects.Where(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase)).ToList();
-            return objects.OrganizationObjects.Count == 0 ? Fail(objects, HttpStatusCode.NotFound, "Object " + name + " does not exist") : objects;
-        }
-
-        /// <summary>Deletes the objects (by distinguished name) from the organization's directory, and their rows.</summary>
+        #region Delete Objects
         public StatusDto DeleteMultipleAdObjects(AdObjectsDto input)
         {
-            var organization = GetOrganization(input.OrganizationId);
-            var dns = (input.AdObjects ?? new List<AdObjectDto>()).Select(x => x.DistinguishedName).Where(x => !string.IsNullOrEmpty(x)).ToList();
-            var status = Run(organization, directory => directory.DeleteMultipleObjects(new AdObjectsPDto { OrganizationName = organization.SystemName, DistinguishedNames = dns }));
-            using (var scope = new UnitOfWorkScope())
+            StatusDto status = GetDefaultSuccessMessage();
+            ApiConfiguration apiGpoConfiguration = new ApiConfiguration();
+            bool isManagedInformation = false;
+            string objectType = string.Empty;
+
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
             {
-                var rows = new UnitOfWork().Repository<ActiveDirectoryObject>();
-                foreach (var row in rows.Where(x => x.OrganizationId == organization.Id).ToList().Where(x => dns.Contains(x.DistinguishedName)))
-                {
-                    rows.Delete(row);
-                }
-                scope.Complete();
+                apiGpoConfiguration = new AdminDatastore(Entities).GetApiConfiguration(ApplicationConstants.ActiveDirectoryApiGroup);
             }
-            status.Message = dns.Count + " object(s) deleted";
+            if (apiGpoConfiguration != null && apiGpoConfiguration.IsManagedInformationEnabled)
+            {
+                isManagedInformation = apiGpoConfiguration.IsManagedInformationEnabled;
+            }
+
+            foreach (var item in input.Objects)
+            {
+                var result = new OrganizationObjectsDto();
+
+                //if dc is empty then delete request is from OnboardingManager
+                if (string.IsNullOrEmpty(item.DomainControllerAddress) || string.IsNullOrEmpty(item.DomainControllerAdmin) || string.IsNullOrEmpty(item.DomainControllerAdminPassword))
+                {
+                    var dcList = GetSubOUs(input.OrgId, input.ApiUserId);
+                    if (dcList.DomainControllerConfiguredOu != null && dcList.DomainControllerConfiguredOu.Count > 0)
+                    {
+                        item.DomainControllerAddress = dcList.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath;
+                        item.DomainControllerAdmin = dcList.DomainControllerConfiguredOu.FirstOrDefault().AdminUserName;
+                        item.DomainControllerAdminPassword = dcList.DomainControllerConfiguredOu.FirstOrDefault().AdminUserPassword;
+                    }
+                }
+
+                // The dictionary indexer throws KeyNotFoundException for an ObjectTypeId that has
+                // no mapped name.
+                objectType = ApplicationConstants.ObjectTypes[((AdObjectType)item.ObjectTypeId)];
+
+                Subnet subnetObj = new Subnet();
+                if ((AdObjectType)item.ObjectTypeId == AdObjectType.Subnet)
+                {
+                    // Site links are read before deletion, because the subnet can no longer be
+                    // queried once it has been removed.
+                    subnetObj.SiteLink = Helper.GetSubnetDetails(item.DistinguishedName, _Utilities.DecryptString(item.DomainControllerAdmin), _Utilities.DecryptString(item.DomainControllerAdminPassword));
+                }
+
+                status = DeleteMultipleAdObjects(item, item.DomainControllerAddress, isManagedInformation, objectType, input.OrgId, input.ApiUserId);
+
+                // Delete object from destination LDAP
+                result = GetOrganizationObjects(item.DomainControllerAddress, item.RootOu, item.DomainControllerAdmin, item.DomainControllerAdminPassword, item.OuPath, objectType, input.OrgId, input.ApiUserId);
+
+                if (result != null && result.Objects != null && result.Objects.Count > 0)
+                {
+                    status = DeleteMultipleAdObjects(item, item.DomainControllerAddress, isManagedInformation, objectType, input.OrgId, input.ApiUserId);
+                }
+
+                if ((AdObjectType)item.ObjectTypeId == AdObjectType.Subnet)
+                {
+                    // IndexOf("DC") is case-sensitive and uses the first match, so the suffix
+                    // begins at the first "DC" in the distinguished name.
+                    string dc = item.DistinguishedName.Substring(item.DistinguishedName.IndexOf("DC"));
+                    dc = $"{GetLdapPrefix(item.DomainControllerAddress, true)}/CN=Sites,CN=Configuration,{dc}";
+                    var ldapPath = new DirectoryEntry(dc, item.DomainControllerAdmin, item.DomainControllerAdminPassword);
+
+                    foreach (DirectoryEntry child in ldapPath.Children)
+                    {
+                        switch (child.SchemaClassName)
+                        {
+                            case ApplicationConstants.SchemaSubnetContainer:
+                                foreach (DirectoryEntry childsite in child.Children)
+                                {
+                                    foreach (var siteLink in subnetObj.SiteLink)
+                                    {
+                                        // result is replaced for each matching site link, so only
+                                        // the last check decides the removal below.
+                                        if (childsite.Properties[Constants.Constants.EmailAddressConstants.CN].Value.ToString().ToLower() == siteLink.ToLower())
+                                            result = CheckPostSubnetDeletion(ApplicationConstants.SchemaSubnetContainer, siteLink, childsite, item.DomainControllerAdmin, item.DomainControllerAdminPassword);
+                                    }
+                                }
+                                if (result != null && result.Objects != null && result.Objects.Count == 0)
+                                {
+                                    // The first two comma-separated parts of the child's path give
+                                    // the container type and the site link name, with the CN
+                                    // prefix removed.
+                                    string[] ou = child.Path.Split(',');
+                                    string containerType;
+                                    string stLink;
+                                    if (ou != null)
+                                    {
+                                        containerType = ou[0].Replace(ApplicationConstants.CN, "");
+                                        stLink = ou[1].Replace(ApplicationConstants.CN, "");
+                                        if (containerType != null && stLink != null)
+                                            subnetObj.SiteLink.Add(stLink);
+                                    }
+                                    child.Close();
+                                }
+                                break;
+                            default:
+                                break;
+                        }
+
+                    }
+                }
+            }
+
             return status;
         }
-
-        /// <summary>
-        /// Deletes the members of the organization's group groupName (the bulk "Manage AD objects"
-        /// deletion). The agent of the organization's server does the work; remotePowerShellPort is
-        /// the port the server's remote shell would take, which the agent does not need.
-        /// </summary>
-        public StatusDto DeleteMadObjects(int organizationId, string groupName, int remotePowerShellPort)
-        {
-            var members = GetAdGroupMembers(organizationId, null, groupName);
-            return DeleteMultipleAdObjects(new AdObjectsDto { OrganizationId = organizationId, AdObjects = members.Items });
-        }
-
         #endregion
 
+        #region List Object Mode
+        public ListObjectSettingsDto IsListObjectModeEnabledOnServer(ExchangeSettingsDto serverSettingsDto)
+        {
+
+            var listObjectSettingsDto = new ListObjectSettingsDto();
+
+            var userDirEntry = new DirectoryEntry("LDAP://" + serverSettingsDto.ADDomainController + "/" + serverSettingsDto.AdOUPath, serverSettingsDto.ADAdministrator, serverSettingsDto.ADAdministratorPassword);
+
+            listObjectSettingsDto.ListObjectMode = Helper.CheckListObjectMode(userDirEntry);
+
+            listObjectSettingsDto.UserPrincipalNameSuffix = "@" + Helper.GetUserPrincipalNameSuffix(userDirEntry);
+
+            return listObjectSettingsDto;
+        }
+        #endregion
+
+        #region Group Members
+        public StatusDto UpdateGroupMembers(int organizationId, string groupName, AdObjectsListDto input)
+        {
+            StatusDto status = GetDefaultSuccessMessage();
+            OrganizationDto org = null;
+
+            using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
+            {
+                org = new OrganizationDatastore(Entities).RetrieveOrganizationByOrgId(organizationId);
+            }
+
+            foreach (var item in input.Objects)
+            {
+                // Split always returns at least one element, so the count test never fails. A
+                // single name, including an empty one, takes the edit path.
+                var usernames = item.UserName.Split(';');
+
+                if (usernames.Count() > 0)
+                {
+                    // Managed organizations do not change status, so the success default is
+                    // returned for them.
+                    if (org != null && org.IsManagedAndConfigured == true)
+                    {
+                        // Edit Group Member
+                        if (usernames.Count() == 1)
+                        {
+                            //update
+                            EditGroupMember(organizationId, item.ObjectTypeId, item.ObjectGuid, item.RootOu, groupName, item.UserName, item.AdminUserName, item.AdminUserPassword);
+
+                        }// end of edit Group Member
+                        // Add Multiple Group Member
+                        else
+                        {
+                            //add
+                            AddMultipleGroupMember(organizationId, item.ObjectTypeId, item.ObjectGuid, item.RootOu, groupName, usernames, item.AdminUserName, item.AdminUserPassword);
+
+                        }// end of add Multiple Group Member
+                    }
+                    else
+                    {
+                        // status is overwritten for each item, so only the last unmanaged item's
+                        // result is returned.
+                        status = AddGroupMembers(item.RootOu, groupName, item.AdminUserName, item.AdminUserPassword, usernames);
+                    }
+                }
+
+            }
+
+            return status;
+
+        }
+
+        public AdObjectsListDto GetGroupMembers(string dc, string rootOu, string adAdmin, string adAdminPwd, string groupName)
+        {
+            var adList = new AdObjectsListDto();
+
+            adList = Helper.GetADGroupMembers(new DirectoryEntry(GetLdapPrefix(dc, true) + rootOu, adAdmin, adAdminPwd), groupName, Constants.Constants.ActiveDirectoryConstants.AD_ObjectClass_User);
+
+            // Throws only when the list is empty and an error was flagged. An error together with
+            // members still returns the members.
+            if ((adList.Objects.Count() == 0) && (adList.Status.IsError == true))
+            {
+                throw new Exception(adList.Status.Message);
+            }
+
+            return adList;
+        }
+        #endregion
     }
 }

@@ -55,6 +55,30 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public int OrganizationCount { get; set; }
 
         public bool IsDeleted { get; set; }
+
+        /// <summary>The trust's fields under the names the first commit's Active Directory transaction uses.</summary>
+        [JsonIgnore]
+        public int TrustedActiveDirectoryId { get => ActiveDirectoryTrustId; set => ActiveDirectoryTrustId = value; }
+        [JsonIgnore]
+        public string ActiveDirectoryAdmin { get => ADAdmin; set => ADAdmin = value; }
+        [JsonIgnore]
+        public string ActiveDirectoryPassword { get => ADAdminPassword; set => ADAdminPassword = value; }
+        [JsonIgnore]
+        public string RootOuPath { get => RootOU; set => RootOU = value; }
+        /// <summary>The domain of the domain controller (what follows its host name).</summary>
+        [JsonIgnore]
+        public string DomainName => (DomainController ?? "").Contains(".") ? DomainController.Substring(DomainController.IndexOf('.') + 1) : DomainController;
+        public int GroupPolicyObjId { get; set; }
+        /// <summary>The trusted directories a lookup found (this one).</summary>
+        [JsonIgnore]
+        public List<ActiveDirectoryDto> TrustedActiveDirectoryList { get; set; } = new List<ActiveDirectoryDto>();
+        /// <summary>The objects a directory lookup found.</summary>
+        [JsonIgnore]
+        public List<OrganizationObjectDto> AdObjectsList { get; set; } = new List<OrganizationObjectDto>();
+
+        /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new StatusDto Status { get => this; set => CopyStatus(value); }
     }
 
     public class ActiveDirectoryListDto : StatusDto
@@ -64,6 +88,13 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         /// </summary>
         public IList<ActiveDirectoryDto> ActiveDirectoryList { get; set; }
 
+
+        [JsonIgnore]
+        public IList<ActiveDirectoryDto> TrustedActiveDirectoryList { get => ActiveDirectoryList ?? (ActiveDirectoryList = new List<ActiveDirectoryDto>()); set => ActiveDirectoryList = value; }
+
+        /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new StatusDto Status { get => this; set => CopyStatus(value); }
         public int TotalRecords { get; set; }
     }
 

@@ -112,6 +112,13 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         /// <summary>Items under the name the panel-users job reads.</summary>
         [JsonIgnore]
         public IList<AdObjectDto> AdObjectDtos { get => Items; set => Items = value; }
+
+        [JsonIgnore]
+        public IList<AdObjectDto> Objects { get => Items ?? (Items = new List<AdObjectDto>()); set => Items = value; }
+
+        /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new StatusDto Status { get => this; set => CopyStatus(value); }
     }
 
     public class GroupMangaedByDto : StatusDto
@@ -140,10 +147,29 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
     {
         public string Name { get; set; }
         public string OuPath { get; set; }
+        [JsonIgnore]
+        public string OrganizationalUnitPath { get => OuPath; set => OuPath = value; }
+        /// <summary>The domain controllers (and their accounts) the OU is read through; SSL when IsUseSSLConfigured.</summary>
+        public List<ExchangeServer.DomainControllerDto> DomainControllerConfiguredOu { get; set; }
+        public string AdminUserName { get; set; }
+        public string AdminUserPassword { get; set; }
+        public bool IsUseSSLConfigured { get; set; }
     }
 
     public class OrganizationalUnitListDto : StatusDto
     {
         public IList<OrganizationalUnitDto> OrganizationalUnits { get; set; }
+
+        [JsonIgnore]
+        public IList<OrganizationalUnitDto> OUList => OrganizationalUnits ?? (OrganizationalUnits = new List<OrganizationalUnitDto>());
+        public int TrustedActiveDirectoryId { get; set; }
+        public string OrganizationalUnitPath { get; set; }
+        public List<ExchangeServer.DomainControllerDto> DomainControllerConfiguredOu { get; set; }
+        [JsonIgnore]
+        public BRARENEX.Common.Models.AuditLinkDataDto ManageAdOrganizationTrustAuditData { get; set; }
+
+        /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new StatusDto Status { get => this; set => CopyStatus(value); }
     }
 }

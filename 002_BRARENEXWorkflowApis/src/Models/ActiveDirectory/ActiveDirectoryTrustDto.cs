@@ -15,6 +15,8 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public int OrganizationId { get; set; }
 
         public string OrganizationName { get; set; }
+
+        public int GroupPolicyDefinitionId { get; set; }
     }
 
     public class ActiveDirectoryTrustOrganizationListDto : StatusDto
@@ -31,5 +33,14 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public int ActiveDirectoryTrustId { get; set; }
 
         public int TotalRecords { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public IList<ActiveDirectoryTrustOrganizationDto> ActiveDirectoryTrustOrganizationList { get => Organizations ?? (Organizations = new List<ActiveDirectoryTrustOrganizationDto>()); set => Organizations = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int TrustedActiveDirectoryId { get => ActiveDirectoryTrustId; set => ActiveDirectoryTrustId = value; }
+
+        /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public new StatusDto Status { get => this; set => CopyStatus(value); }
     }
 }

@@ -48,6 +48,16 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public string ADPassword { get; set; }
         public string ParentOU { get; set; }
         public bool WebRole { get; set; }
+
+        /// <summary>The directory's fields under the names the first commit's Active Directory transaction uses.</summary>
+        [JsonIgnore]
+        public string AdOUPath { get => ParentOU; set => ParentOU = value; }
+        [JsonIgnore]
+        public string ADDomainController { get => DomainController; set => DomainController = value; }
+        [JsonIgnore]
+        public string ADAdministrator { get => ADAdmin; set => ADAdmin = value; }
+        [JsonIgnore]
+        public string ADAdministratorPassword { get => ADPassword; set => ADPassword = value; }
     }
 
     public class ActiveDirectorySettingsDto
@@ -71,11 +81,28 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public string ServerIPAddress { get => ServerIp; set => ServerIp = value; }
         [JsonIgnore]
         public string ControllerFQDN { get => DomainController; set => DomainController = value; }
+
+        /// <summary>The settings under the names the first commit's Active Directory transaction uses; DomainControllers are those it checks.</summary>
+        [JsonIgnore]
+        public string RootOuPath { get => RootOrganizationalUnitPath; set => RootOrganizationalUnitPath = value; }
+        [JsonIgnore]
+        public string AdminUserName { get => ADAdmin; set => ADAdmin = value; }
+        [JsonIgnore]
+        public string AdminUserPassword { get => ADAdminPassword; set => ADAdminPassword = value; }
+        public List<string> DomainControllers { get; set; } = new List<string>();
+        public bool retrieveSsl { get; set; }
+        public int ActiveDirectoryTrustId { get; set; }
+        public int GroupPolicyConfigurationId { get; set; }
     }
 
     public class DomainControllerListDto:StatusDto
     {
         public IList<DomainControllerDto> DomainControllers { get; set; }
+
+        [JsonIgnore]
+        public IList<DomainControllerDto> DomainControllerList => DomainControllers ?? (DomainControllers = new List<DomainControllerDto>());
+        public int TrustedActiveDirectoryId { get; set; }
+        public int GroupPolicyObjId { get; set; }
     }
 
     public class DomainControllerDto
@@ -83,6 +110,14 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
         public string Name { get; set; }
         public string Fqdn { get; set; }
         public bool Connectivity { get; set; }
+        [JsonIgnore]
+        public string DomainControllerPath { get => Fqdn; set => Fqdn = value; }
+        [JsonIgnore]
+        public bool IsDomainControllerAccessible { get => Connectivity; set => Connectivity = value; }
+        [JsonIgnore]
+        public string AdminUserName { get; set; }
+        [JsonIgnore]
+        public string AdminUserPassword { get; set; }
         /// <summary>
         /// IpAddress is left out of the JSON when null, so a consumer must treat the property as
         /// optional rather than expect an explicit null.

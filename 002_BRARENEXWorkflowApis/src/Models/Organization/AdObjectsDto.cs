@@ -13,6 +13,16 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         /// </summary>
         public IList<AdObjectDto> AdObjects { get; set; }
 
+        /// <summary>AdObjects, OrganizationId and the deleting user under the names the first commit's Active Directory transaction uses.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public IList<AdObjectDto> Objects { get => AdObjects ?? (AdObjects = new List<AdObjectDto>()); set => AdObjects = value; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int OrgId { get => OrganizationId; set => OrganizationId = value; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public int ApiUserId { get; set; }
+
         /// <summary>
         ///   Gets or sets object type.
         /// </summary>

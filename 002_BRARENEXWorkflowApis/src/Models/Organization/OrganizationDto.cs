@@ -149,6 +149,17 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public string UserPrincipalName { get; set; }
         public string EmailAddress { get; set; }
         public bool IsEnabled { get; set; }
+
+        /// <summary>The object's directory and account, as the first commit's Active Directory transaction reads them.</summary>
+        public string UserName { get; set; }
+        public int ObjectTypeId { get; set; }
+        public string ObjectGuid { get; set; }
+        public string RootOu { get; set; }
+        public string AdminUserName { get; set; }
+        public string AdminUserPassword { get; set; }
+        public string DomainControllerAddress { get; set; }
+        public string DomainControllerAdmin { get; set; }
+        public string DomainControllerAdminPassword { get; set; }
     }
 
     public class ProfileDefaultDto

@@ -170,6 +170,23 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
         public string StatusText { get; set; }
+
+        /// <summary>Failure, and the sub-code the directory listings set, as the first commit's Active Directory transaction reads them.</summary>
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public bool IsError { get => !Success; set => Success = !value; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public int SubErrorCode { get; set; }
+
+        /// <summary>Takes the outcome (success, code and message) of another status.</summary>
+        protected void CopyStatus(StatusDto status)
+        {
+            Success = status?.Success ?? false;
+            Code = status?.Code;
+            Message = status?.Message;
+            HttpStatus = status?.HttpStatus ?? 0;
+            SubErrorCode = status?.SubErrorCode ?? 0;
+        }
     }
 
     public class SyncStatusDto : StatusDto

@@ -35,6 +35,15 @@ namespace BRARENEX.DAL.Core
         {
         }
 
+        /// <summary>
+        /// A scope over the entities given whose work is saved at its end (the form the first
+        /// commit's Active Directory transaction opens, which never completes its scopes).
+        /// </summary>
+        public UnitOfWorkScope(Interfaces.IUnitOfWork entities) : this()
+        {
+            _completed = true;
+        }
+
         /// <summary>Completes the scope and ends it: a completed outermost scope commits.</summary>
         public void Commit()
         {
