@@ -63,6 +63,32 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void Trusted_directory_is_added_given_an_organization_listed_and_deleted()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            using (var lifetime = AutofacWebApiConfig.Container.BeginLifetimeScope())
+            using (new UnitOfWorkScope()) // never completed: the rows are not kept
+            {
+                var uow = new UnitOfWork();
+                var roleId = DirectoryRole(uow);
+                var host = uow.Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                var organization = lifetime.Resolve<IOrganizationTransaction>().SaveActiveDirectoryOrganization(new ActiveDirectoryOrganizationDto { SystemName = "tr" + Guid.NewGuid().ToString("N").Substring(0, 8), ServerRoleId = roleId }, host);
+                var trusts = lifetime.Resolve<IActiveDirectoryTransaction>();
+
+                var trust = trusts.AddTrustedActiveDirectory(new ActiveDirectoryDto { DisplayName = "Corp", DomainController = "dc1.corp.example", ADAdmin = "admin", ADAdminPassword = "secret" });
+                trusts.AddRemoveTrustOrganizations(trust.ActiveDirectoryTrustId, new[] { new ActiveDirectoryTrustOrganizationDto { OrganizationId = organization.OrganizationId } });
+                var linked = trusts.GetActiveDirectoryTrustOrganizations(trust.ActiveDirectoryTrustId);
+                var stored = trusts.GetTrustedActiveDirectoryDetails(trust.ActiveDirectoryTrustId);
+
+                Assert.True(trust.Success, trust.Message);
+                Assert.Equal(organization.OrganizationId, Assert.Single(linked.Organizations).OrganizationId);
+                Assert.Equal("admin", stored.ADAdmin);
+                Assert.True(trusts.DeleteTrustedActiveDirectory(trust.ActiveDirectoryTrustId).Success);
+                Assert.Null(trusts.GetTrustedActiveDirectoryDetails(trust.ActiveDirectoryTrustId));
+            }
+        }
+
+        [Fact]
         public void Directory_objects_are_made_joined_changed_listed_and_deleted()
         {
             Assert.NotNull(ApiStartTests.Client);
