@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using AutoMapper;
@@ -12,10 +15,10 @@ using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Common.Constants;
 using BRARENEX.Workflow.Apis.Models;
-using BRARENEX.Workflow.Apis.Models.ExchangeMailDomain;
+using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.VirtualizationServer;
-using BRARENEX.Workflow.Apis.Models.Websites;
-using BRARENEX.Workflow.Apis.Models.ExchangeMailBox;
+using BRARENEX.Workflow.Apis.Models.Website;
+using BRARENEX.Workflow.Apis.Models.Virtualization;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -62,24 +65,60 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage TerminateOrder(TerminateOrderDto orderDto)
         {
-            return null;
+            // The order's services, of its user only: the mailbox and the mail domain of its
+            // organization, the organization, the sold plan of the plan's name, the machine and the website.
+            var customer = _userTransaction.GetOwnerByUsername(orderDto.UserName);
+            if (IsMockMapping(customer.UserId))
+                return SendNotFoundResponse("user not found");
+            var userId = customer.UserId;
+            var organization = string.IsNullOrEmpty(orderDto.OrganizationName) ? null : _organizationTransaction.GetOrganizationByName(orderDto.OrganizationName);
+            if (organization != null && organization.OwnerId == userId)
+            {
+                var mailboxes = string.IsNullOrEmpty(orderDto.MailBoxName) ? new List<ExgMailboxDto>()
+                    : _exgMailboxTransaction.GetMailboxDetailsByName(orderDto.MailBoxName).Mailboxes.Where(m => m.OrganizationId == organization.OrganizationId).ToList();
+                var mailDomains = _exchangeMailDomainTransaction.GetAllExchangemailDomains(new ExchangeMailDomainSearchDto { OrganizationId = organization.OrganizationId })
+                    .MailDomains.Where(d => d.DomainName == orderDto.MailDomainName).ToList();
+                var status = mailboxes.Select(m => _exgMailboxTransaction.DeleteExgMailbox(m.Id, CurrentApiUserId))
+                    .Concat(mailDomains.Select(d => _exchangeMailDomainTransaction.DeleteOrganizationMailDomain(d.MailDomainId, CurrentApiUserId)))
+                    .FirstOrDefault(deleted => !deleted.Success)
+                    ?? _organizationTransaction.DeleteExchangeOrganization(MapToDeleteDto(organization));
+                if (!status.Success)
+                    return CreateResponseMessage(status);
+            }
+            foreach (var soldPlanId in _soldPlanTransaction.GetSoldPlanIds(userId).Where(id => _soldPlanTransaction.GetSellPlanDto(id)?.PlanName == orderDto.PlanName).ToList())
+                _soldPlanTransaction.DeleteSoldPlan(soldPlanId);
+            if (!string.IsNullOrEmpty(orderDto.VMachineName))
+                foreach (var machine in _virtualizationServerTransaction.GetAllVirtualMachines(new VirtualMachineSearchDto { OwnerId = userId, DisplayName = orderDto.VMachineName })
+                    .VirtualMachines.Where(vm => vm.DisplayName == orderDto.VMachineName).ToList())
+                {
+                    var status = _virtualizationServerTransaction.DeleteVirtualMachine(null, machine);
+                    if (!status.Success)
+                        return CreateResponseMessage(status);
+                }
+            orderDto.Success = true;
+            orderDto.Code = ((int)HttpStatusCode.OK).ToString();
+            orderDto.Message = "order terminated";
+            return CreateResponseMessage(orderDto);
         }
 
         /// <summary>
-        /// This always returns null, whatever organization is passed in.
+        /// The organization's delete, made by the caller.
         /// </summary>
         private OrganizationDeleteDto MapToDeleteDto(OrganizationDto organization)
         {
-            return null;
+            var deleteDto = MapperFactory.GetMapper<OrganizationDto, OrganizationDeleteDto>().Map<OrganizationDeleteDto>(organization);
+            deleteDto.ApiUserId = CurrentApiUserId;
+            return deleteDto;
         }
 
         /// <summary>
-        /// This returns true for every id, so any caller that branches on it always takes the mock
+        /// True when the order's user maps to no customer under the caller (no such user, or the
+        /// caller's own account): then nothing is terminated, the mock
         /// branch.
         /// </summary>
         private bool IsMockMapping(int conditionalApiUserId)
         {
-            return true;
+            return conditionalApiUserId <= 0 || !_userTransaction.IsUserUnderParent(CurrentApiUserId, conditionalApiUserId);
         }
 
 
