@@ -2,7 +2,10 @@
 // commands. Machines (instances) by the id the cloud gives them, each of one account (ClientId) and
 // region, with its template, size, power state and administrator's password (the one it is launched with,
 // else one the cloud makes), and the snapshots taken of them (each keeps the template and size it was taken
-// in). State is in memory; no machine really runs.
+// in). It keeps the hours each instance has run (while running, counted up to the moment asked), and the
+// buckets that accounts have their usage report delivered to (a bucket is of the account that first names
+// it; another account is refused): the report lists what the account's instances used. State is in memory;
+// no machine really runs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,10 +24,23 @@ namespace Agents
             public AzureAddVmPDto Details;
             public string IpAddress;
             public string Status;
+            public double Hours;
+            public DateTime Since = DateTime.UtcNow;
+
+            /// <summary>The status it goes to; running time is counted while it runs.</summary>
+            public void Set(string status)
+            {
+                Hours = RunHours;
+                Since = DateTime.UtcNow;
+                Status = status;
+            }
+
+            public double RunHours => Status == "running" ? Hours + (DateTime.UtcNow - Since).TotalHours : Hours;
         }
 
         readonly Dictionary<string, Instance> _instances = Names.Map<Instance>();
         readonly Dictionary<string, KeyValuePair<string, AzureAddVmPDto>> _snapshots = Names.Map<KeyValuePair<string, AzureAddVmPDto>>();
+        readonly Dictionary<string, string> _buckets = Names.Map<string>();
         int _addresses;
 
         /// <summary>The instance of the account; another account's or an unknown id is refused.</summary>
@@ -71,7 +87,7 @@ namespace Agents
             var instance = Find(tempSettings, input.VirtualMachineGuid);
             if (instance.Status != "stopped")
                 throw new InvalidOperationException("Instance " + input.VirtualMachineGuid + " is " + instance.Status);
-            instance.Status = "running";
+            instance.Set("running");
             return Address(input.VirtualMachineGuid, instance);
         }
 
@@ -80,7 +96,7 @@ namespace Agents
             var instance = Find(azureSettings, input.VirtualMachineGuid);
             if (instance.Status != "running")
                 return Program.Failed("Instance " + input.VirtualMachineGuid + " is " + instance.Status);
-            instance.Status = "stopped";
+            instance.Set("stopped");
             return Program.Succeeded();
         }
 
@@ -157,6 +173,29 @@ namespace Agents
             if (string.IsNullOrEmpty(privateKey))
                 return new CloudMachinePasswordPDto { IsSucceed = false, Errors = new List<string> { "The password is given with the private key of the instance's key pair" } };
             return new CloudMachinePasswordPDto { IsSucceed = true, Errors = new List<string>(), Password = instance.Details.AdminPassword };
+        }
+
+        /// <summary>
+        /// The usage report in the account's bucket: one line per instance of the account, with the hours it has
+        /// run. The account signs in with its name and password; a bucket another account holds is refused.
+        /// </summary>
+        public List<CloudUsageRecordPDto> GetBucketUsage(MicrosoftAzurePDto cloudSettings, string bucketName)
+        {
+            if (string.IsNullOrEmpty(cloudSettings.ClientId) || string.IsNullOrEmpty(cloudSettings.ClientSecret))
+                throw new InvalidOperationException("The account cannot sign in without its name and password");
+            if (string.IsNullOrEmpty(bucketName))
+                throw new InvalidOperationException("A bucket name is needed");
+            if (!_buckets.TryGetValue(bucketName, out var account))
+                _buckets[bucketName] = account = cloudSettings.ClientId;
+            if (account != cloudSettings.ClientId)
+                throw new InvalidOperationException("Access to bucket " + bucketName + " is denied");
+            return _instances.Where(x => x.Value.Account == account).Select(x => new CloudUsageRecordPDto
+            {
+                ResourceId = x.Key,
+                Region = x.Value.Region,
+                InstanceSize = x.Value.Details.InstanceSize,
+                UsageHours = Math.Round(x.Value.RunHours, 4)
+            }).ToList();
         }
     }
 }

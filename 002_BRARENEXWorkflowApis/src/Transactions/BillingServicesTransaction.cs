@@ -19,11 +19,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         /// <summary>
         /// IaaS buckets are billed from their usage records (IIaasBucketBillingTransaction), which
-        /// are not in the build: refused.
+        /// keep the hours instances ran but no price: refused.
         /// </summary>
         public StatusDto ProcessIaasBucketBilling(int apiUserId)
         {
-            return Status(HttpStatusCode.NotImplemented, "IaaS bucket billing needs the bucket usage records, which are not kept here");
+            return Status(HttpStatusCode.NotImplemented, "IaaS bucket usage records hold no price to bill");
         }
 
         /// <summary>The owner's recurring and usage-based invoice items, then today's invoices.</summary>

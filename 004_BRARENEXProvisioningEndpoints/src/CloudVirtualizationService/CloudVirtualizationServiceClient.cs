@@ -61,5 +61,9 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudMachinePasswordPDto GetMachinePassword(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string privateKey) {
             return base.Channel.GetMachinePassword(cloudSettings, input, privateKey);
         }
+
+        public System.Collections.Generic.List<BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudUsageRecordPDto> GetBucketUsage(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, string bucketName) {
+            return base.Channel.GetBucketUsage(cloudSettings, bucketName);
+        }
     }
 }

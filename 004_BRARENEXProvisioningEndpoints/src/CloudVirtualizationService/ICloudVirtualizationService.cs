@@ -46,5 +46,8 @@ namespace BRARENEX.Provisioning.Endpoints.CloudVirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetMachinePassword", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetMachinePasswordResponse")]
         BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudMachinePasswordPDto GetMachinePassword(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.AzureEditVmPDto input, string privateKey);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ICloudVirtualizationService/GetBucketUsage", ReplyAction="http://tempuri.org/ICloudVirtualizationService/GetBucketUsageResponse")]
+        System.Collections.Generic.List<BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.CloudUsageRecordPDto> GetBucketUsage(BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure.MicrosoftAzurePDto cloudSettings, string bucketName);
     }
 }

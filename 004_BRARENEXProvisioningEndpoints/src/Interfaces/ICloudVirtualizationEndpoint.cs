@@ -43,5 +43,8 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         StatusPDto ApplySnapshot(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string snapshotId);
         StatusPDto DeleteSnapshot(MicrosoftAzurePDto cloudSettings, string snapshotId);
         CloudMachinePasswordPDto GetMachinePassword(MicrosoftAzurePDto cloudSettings, AzureEditVmPDto input, string privateKey);
+
+        // Amazon usage reports: what the account's instances used, from the report in its bucket
+        System.Collections.Generic.List<CloudUsageRecordPDto> GetBucketUsage(MicrosoftAzurePDto cloudSettings, string bucketName);
     }
 }

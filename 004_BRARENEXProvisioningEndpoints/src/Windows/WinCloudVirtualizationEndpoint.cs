@@ -106,6 +106,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.GetMachinePassword(cloudSettings, input, privateKey);
         }
 
+        public System.Collections.Generic.List<CloudUsageRecordPDto> GetBucketUsage(MicrosoftAzurePDto cloudSettings, string bucketName)
+        {
+            return _client.GetBucketUsage(cloudSettings, bucketName);
+        }
+
         public void Dispose()
         {
             AgentConnection.Release(_client);

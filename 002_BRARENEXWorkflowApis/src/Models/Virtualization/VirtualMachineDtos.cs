@@ -275,8 +275,11 @@ namespace BRARENEX.Workflow.Apis.Models.BandWidthUsage
 
 namespace BRARENEX.Workflow.Apis.Models.Iaas
 {
+    /// <summary>A report file taken from a bucket and the folder it is unpacked to.</summary>
     public class IaasBucketFileConfigDto
     {
+        public string FilePath { get; set; }
+        public string DestinationPath { get; set; }
     }
 
     public class IaasBucketFileDetailFromAmazonDto : StatusDto

@@ -1,6 +1,8 @@
 using BRARENEX.Workflow.Apis.Models.Iaas;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
+using BRARENEX.Workflow.Apis.Transactions.ServiceModels.Results;
+using System.Collections.Generic;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
@@ -21,6 +23,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         StatusDto AddVmUsageData(VmUsageDataDto vmUsageData,UpdateIaasBucketBillingDto updateIaasBucket);
         VmsUsageDataDtoDto GetVmUsageData(VmUsageDataDtoSearchDto vmUsageSerachDto);
+        /// <summary>
+        /// The usage of the buckets the caller configured, by bucket and user, fresh from the
+        /// reports in the buckets.
+        /// </summary>
+        UserIaasBucketBillingListResultVM GetUsersIaasBucketBilling(Dictionary<string, object> searchParams, int apiUserId, out int totalCount);
         
 
 

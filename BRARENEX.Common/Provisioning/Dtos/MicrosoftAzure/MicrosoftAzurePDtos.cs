@@ -83,6 +83,16 @@ namespace BRARENEX.Common.Provisioning.Dtos.MicrosoftAzure
     }
 
     [DataContract]
+    public class CloudUsageRecordPDto
+    {
+        // One line of the account's usage report that the cloud delivers to a bucket: an instance, where and how big it runs, and the hours it ran.
+        [DataMember] public string ResourceId { get; set; }
+        [DataMember] public string Region { get; set; }
+        [DataMember] public string InstanceSize { get; set; }
+        [DataMember] public double UsageHours { get; set; }
+    }
+
+    [DataContract]
     public class CloudMachinePasswordPDto : StatusPDto
     {
         [DataMember] public string Password { get; set; }

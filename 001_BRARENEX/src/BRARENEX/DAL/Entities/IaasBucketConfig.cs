@@ -8,5 +8,11 @@ namespace BRARENEX.DAL.Entities
     public class IaasBucketConfig : BusinessBaseObject
     {
         public int Id { get; set; }
+        /// <summary>The user who keeps the configuration; the bucket the cloud account delivers its usage report to.</summary>
+        public int OwnerId { get; set; }
+        public string BucketName { get; set; }
+        public string AccessKeyId { get; set; }
+        public string SecretAccessKey { get; set; }
+        public string Region { get; set; }
     }
 }

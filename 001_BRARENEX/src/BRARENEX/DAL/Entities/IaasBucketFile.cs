@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class IaasBucketFile : BusinessBaseObject
     {
         public int Id { get; set; }
+        /// <summary>A report file taken from a bucket, and whether its lines are in the billing.</summary>
+        public int BacketId { get; set; }
+        public string FileName { get; set; }
+        public bool IsMerged { get; set; }
     }
 }
