@@ -147,6 +147,8 @@ namespace BRARENEX.Tests
                 Assert.Equal(new[] { "ns1.example.com" }, details["NameServers"].Select(x => (string)x));
                 Assert.Equal("1", (string)details["RegistrantContactId"]);
                 Assert.False((bool)details["IsLocked"]);
+                Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
+                Assert.Equal(((DateTime)details["ExpirationDate"]).Year + 2, ((DateTime)Call(HttpMethod.Get, "domain-registration/" + id)["ExpirationDate"]).Year);
                 Call(HttpMethod.Delete, "domain-registration/" + id);
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }

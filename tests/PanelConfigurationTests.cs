@@ -133,6 +133,12 @@ namespace BRARENEX.Tests
             Assert.Equal((int)sent["Id"], (int)message["Id"]);
             Assert.False((bool)message["IsRead"]);
             Assert.Equal(HttpStatusCode.OK, ApiCoreTests.Get("message-center/" + sent["Id"], recipient.UserName, token).StatusCode);
+
+            int host;
+            using (new UnitOfWorkScope())
+                host = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().FirstOrDefault(x => x.UserName == "host").Id;
+            // the reply is mailed (with the seeded template, to the host's address): "Sent!"
+            Read(Send(HttpMethod.Post, "message-center/" + sent["Id"] + "/message-replies", new { MessageId = (int)sent["Id"], SenderId = host, ReplySubject = "re: " + subject, ReplyMessage = "thanks" }));
         }
 
         [Fact]

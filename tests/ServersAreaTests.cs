@@ -34,6 +34,28 @@ namespace BRARENEX.Tests
 
         internal static JToken Body(HttpResponseMessage response) => JToken.Parse(response.Content.ReadAsStringAsync().Result);
 
+        /// <summary>Gives the server the role of that name (a row of the schema's seed) through servers/{id}/roles, as a user does: the server role answered.</summary>
+        internal static JToken GiveRole(int serverId, string roleName, string settings)
+        {
+            int roleId;
+            using (new UnitOfWorkScope())
+                roleId = new UnitOfWork().Repository<ServerRole>().Where(x => x.Name == roleName).OrderBy(x => x.Id).First().Id;
+            var given = Send(HttpMethod.Post, "servers/" + serverId + "/roles/" + roleId, new JObject { ["Settings"] = settings }.ToString());
+            Assert.True(given.StatusCode == HttpStatusCode.OK, given.Content.ReadAsStringAsync().Result);
+            return Body(given);
+        }
+
+        [Fact]
+        public void List_routes_called_without_a_query_string_answer_200()
+        {
+            DatabaseSchema.EnsureCreated();
+            foreach (var route in new[] { "sold-plans", "providers", "control-servers", "domain-registrant", "exchange/organizations/journal-rules" })
+            {
+                var listed = Send(HttpMethod.Get, route);
+                Assert.True(listed.StatusCode == HttpStatusCode.OK, route + ": " + listed.StatusCode + " " + listed.Content.ReadAsStringAsync().Result);
+            }
+        }
+
         [Fact]
         public void A_server_is_recorded_read_and_refused_without_a_name_through_control_servers()
         {

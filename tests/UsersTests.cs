@@ -166,23 +166,13 @@ namespace BRARENEX.Tests
         {
             var name = "cust-" + Guid.NewGuid().ToString("N");
             AddCustomer(name);
-            using (var scope = new UnitOfWorkScope())
-            {
-                var templates = new UnitOfWork().Repository<EmailTemplate>();
-                if (!templates.Any(t => t.TemplateName == "PasswordRetrieval" && t.OwnerId == 0))
-                {
-                    templates.Add(new EmailTemplate { TemplateName = "PasswordRetrieval", Subject = "Password of {{login_name}}", TemplateBody = "Confirm: {{confirmation_hash}}" });
-                    templates.Add(new EmailTemplate { TemplateName = "PasswordChanged", Subject = "New password of {{login_name}}", TemplateBody = "Password: {{password}}" });
-                }
-                scope.Complete();
-            }
 
             Body(ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/" + name + "/request")), HttpStatusCode.OK);
-            var hash = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "Password of " + name), @"Confirm: (\w+)").Groups[1].Value;
+            var hash = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "Password recovery of " + name), @"code: (\w+)").Groups[1].Value;
             Assert.Equal(HttpStatusCode.BadRequest, ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/wrong-hash/confirm")).StatusCode);
             Body(ApiStartTests.Send(new HttpRequestMessage(HttpMethod.Get, "panel-users/passwords/" + hash + "/confirm")), HttpStatusCode.OK);
 
-            var password = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "New password of " + name), @"Password: (\w+)").Groups[1].Value;
+            var password = Regex.Match(EmailTests.MailTo(name + "@localhost.localdomain", "Password of " + name + " changed"), @"password is (\w+)").Groups[1].Value;
             Assert.False((bool)ApiCoreTests.SignIn(name, "secret1")["Success"]);
             Assert.True((bool)ApiCoreTests.SignIn(name, password)["Success"]);
         }

@@ -108,15 +108,13 @@ namespace BRARENEX.Tests
         public void An_amazon_machines_snapshot_is_taken_applied_and_deleted_and_its_password_given_only_with_its_private_key()
         {
             DatabaseSchema.EnsureCreated();
-            int roleId;
+            Server server;
             using (var scope = new UnitOfWorkScope())
             {
-                var uow = new UnitOfWork();
-                var server = uow.Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.23" });
-                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "Amazon" });
-                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<AmazonServerRole><AccessKeyId>AKIA23</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>" }).Id;
+                server = new UnitOfWork().Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.23" });
                 scope.Complete();
             }
+            var roleId = (int)ServersAreaTests.GiveRole(server.Id, "Amazon", "<AmazonServerRole><AccessKeyId>AKIA23</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>")["Id"];
             var name = "ami-" + Guid.NewGuid().ToString("N");
             Send(HttpMethod.Post, "amazon/os-templates", "{\"DisplayName\":\"" + name + "\",\"CloudOsTemplateName\":\"ami-0abc\",\"OsType\":\"Windows\"}");
             var template = (int)Body(Send(HttpMethod.Get, "amazon/os-templates"))["CloudOsTemplates"].Single(x => (string)x["DisplayName"] == name)["CloudOsTemplateId"];

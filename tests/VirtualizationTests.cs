@@ -180,15 +180,13 @@ namespace BRARENEX.Tests
         public void An_amazon_machine_is_launched_in_its_roles_account_stopped_started_and_deleted()
         {
             DatabaseSchema.EnsureCreated();
-            int roleId;
+            Server server;
             using (var scope = new UnitOfWorkScope())
             {
-                var uow = new UnitOfWork();
-                var server = uow.Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.17" });
-                var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "Amazon" });
-                roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<AmazonServerRole><AccessKeyId>AKIA17</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>" }).Id;
+                server = new UnitOfWork().Repository<Server>().Add(new Server { Name = "aws-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.17" });
                 scope.Complete();
             }
+            var roleId = (int)ServersAreaTests.GiveRole(server.Id, "Amazon", "<AmazonServerRole><AccessKeyId>AKIA17</AccessKeyId><SecretAccessKey>secret</SecretAccessKey><Region>eu-west-1</Region></AmazonServerRole>")["Id"];
             var name = "ami-" + Guid.NewGuid().ToString("N");
             Send(HttpMethod.Post, "amazon/os-templates", "{\"DisplayName\":\"" + name + "\",\"CloudOsTemplateName\":\"ami-0abc\",\"OsType\":\"Linux\"}");
             var template = (int)Body(Send(HttpMethod.Get, "amazon/os-templates"))["CloudOsTemplates"].Single(x => (string)x["DisplayName"] == name)["CloudOsTemplateId"];

@@ -10,6 +10,7 @@ namespace BRARENEX.Workflow.Apis
         {
             config.MapHttpAttributeRoutes();
             config.MessageHandlers.Add(new AuditHandler());
+            config.Filters.Add(new EmptySearchAttribute());
             AutofacWebApiConfig.Initialize(config);
             // The rights ValidateRights checks: one permission category per controller.
             Transactions.PermissionCategoryTransaction.AddMissingCategories(typeof(WebApiConfig).Assembly.GetTypes()

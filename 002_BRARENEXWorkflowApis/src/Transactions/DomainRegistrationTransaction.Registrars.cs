@@ -120,8 +120,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             inputDto.DomainName = name;
             var status = registrar.RegisterDomain(inputDto);
-            // Gandi answers the registry's own state of the creation: ok, or waiting while it is pending
-            if (status != DomainRegistrationStatus.Success && !(registrar is Helper.DomainRegistration.Gandi && (status.ToLower().Contains("ok") || status.ToLower().Contains("waiting"))))
+            if (!Accepted(registrar, status))
             {
                 return Failed(status ?? "The registrar cannot register domains.");
             }
@@ -647,6 +646,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return global::BRARENEX.Workflow.Apis.Transactions.DomainRegistrantsTransaction.RegistrarOf(registrant, _logger);
         }
 
+        /// <summary>Gandi answers the registry's own state of an operation: ok, or waiting while it is pending.</summary>
+        private static bool Accepted(DomainRegistrationBase registrar, string status)
+        {
+            return status == DomainRegistrationStatus.Success || registrar is Helper.DomainRegistration.Gandi && status != null && (status.ToLower().Contains("ok") || status.ToLower().Contains("waiting"));
+        }
+
         /// <summary>Runs a change at the registrar of the registration and records it; null when there is no registration.</summary>
         private StatusDto Change(int registrationId, Func<DomainRegistrationBase, string> change, Action<RegisteredDomains> record)
         {
@@ -657,7 +662,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             var registrar = RegistrarOfRegistration(row, out var error);
             var status = registrar == null ? error : change(registrar) ?? "The registrar does not offer this operation.";
-            if (status != DomainRegistrationStatus.Success)
+            if (registrar == null || !Accepted(registrar, status))
             {
                 return Status(HttpStatusCode.BadRequest, status);
             }

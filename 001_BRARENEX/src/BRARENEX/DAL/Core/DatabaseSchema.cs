@@ -25,6 +25,7 @@ namespace BRARENEX.DAL.Core
         public const string ConnectionStringName = "BRARENEX";
         public const string AdminUserNameSetting = "AdminUserName";
         public const string AdminPasswordSetting = "AdminPassword";
+        public const string AdminEmailSetting = "AdminEmail";
 
         private static readonly ConcurrentDictionary<Type, PropertyInfo> Keys = new ConcurrentDictionary<Type, PropertyInfo>();
         private static readonly Lazy<MappingSchema> Mapping = new Lazy<MappingSchema>(BuildMapping);
@@ -89,13 +90,35 @@ namespace BRARENEX.DAL.Core
                     // The host owns and created itself: the top of every CreatedBy chain.
                     db.GetTable<User>().Where(u => u.Id == id).Set(u => u.CreatedBy, id).Set(u => u.OwnerId, id).Update();
                 }
+                // The host's e-mail address (the mails it is sent and replies it makes go there).
+                var adminEmail = ConfigurationManager.AppSettings[AdminEmailSetting];
+                if (!string.IsNullOrEmpty(adminEmail))
+                    db.GetTable<User>().Where(u => u.UserName == adminName && (u.Email == null || u.Email == "")).Set(u => u.Email, adminEmail).Update();
+
+                // The panel's mail templates (OwnerId 0) that the code sends by name, in their plainest form.
+                foreach (var template in new[]
+                {
+                    new[] { "PasswordRetrieval", "Password recovery of {{login_name}}", "Dear {{customer_name}}, confirm the password recovery with this code: {{confirmation_hash}}" },
+                    new[] { "PasswordChanged", "Password of {{login_name}} changed", "Dear {{customer_name}}, your new password is {{password}}" },
+                    new[] { "AuthenticationToken", "Sign-in code of {{login_name}}", "Your sign-in code is {{otp}}; it expires at {{expiry_time}}." },
+                    new[] { "MobileNumberUpdate", "Mobile number of {{login_name}} changed", "Your mobile number is now {{mobile_number}}." },
+                    new[] { "EmailAddressUpdate", "E-mail address of {{login_name}} changed", "Your e-mail address is now {{email_address}}." },
+                    new[] { "EventNotification", "{{module_name}}: {{event_name}}", "{{event_name}} ({{module_name}}) of {{customer}}, {{orgnization_name}}." },
+                    new[] { "MsgMsgNotificationTemplate", "A reply in the message centre", "[OWNER] replied to your message in the message centre." },
+                    new[] { "MsgMsgReplyNotificationTemplate", "A reply in the message centre", "[USER] replied to your message in the message centre." },
+                    new[] { Common.Constants.EmailTemplates.PlanPurchased, "Plan purchased", "Dear {{customer_name}}, your plan is purchased." },
+                    new[] { Common.Constants.EmailTemplates.SubUserPlanPurchased, "Plan purchased", "Dear {{customer_name}}, your plan is purchased." },
+                })
+                    if (!db.GetTable<EmailTemplate>().Any(t => t.TemplateName == template[0] && t.OwnerId == 0))
+                        db.Insert(new EmailTemplate { TemplateName = template[0], Subject = template[1], TemplateBody = template[2] });
 
                 // The server roles, the binding of the local provisioning server and the platforms
                 // that servers are recorded with.
-                if (!db.GetTable<ServerRole>().Any())
-                    foreach (var role in new[] { Common.Constants.ServerRoleNames.ActiveDirectory, Common.Constants.ServerRoleNames.Exchange, Common.Constants.ServerRoleNames.SharePoint,
-                        Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal,
-                        Common.Constants.ServerRoleNames.Office365Exchange })
+                // (each role name the code reads: the names of ServerRoleNames, and Office365 and Amazon)
+                foreach (var role in new[] { Common.Constants.ServerRoleNames.ActiveDirectory, Common.Constants.ServerRoleNames.Exchange, Common.Constants.ServerRoleNames.SharePoint,
+                    Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal,
+                    Common.Constants.ServerRoleNames.Office365Exchange, Common.Constants.ServerRoleNames.Office365SharePoint, Common.Constants.ServerRoleNames.Office365Skype, "Office365", "Amazon" })
+                    if (!db.GetTable<ServerRole>().Any(x => x.Name == role))
                         db.Insert(new ServerRole { Name = role });
                 if (!db.GetTable<Binding>().Any(b => b.Name == Common.Constants.ProvisioningServerBindings.Local))
                     db.Insert(new Binding { Name = Common.Constants.ProvisioningServerBindings.Local });
