@@ -263,7 +263,10 @@ namespace BRARENEX.Tests
                 var tldId = (int)Setup(registry, out var tld)["Id"];
 
                 using (FakeApi.InProcess(form, _token))
+                {
                     Assert.Contains("\"DomailAvailability\":true", form.Answer("free", tld));
+                    Assert.Contains(tldId.ToString(), form.ContactsPageTlds("Reflex").Split(' '));
+                }
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }
             finally
@@ -280,6 +283,10 @@ namespace BRARENEX.Tests
                 var result = (JsonResult)new DomainRegistrationController().CheckDomain(new CheckDomainModel { DomainName = name, TopLevelDomain = tld });
                 return Newtonsoft.Json.JsonConvert.SerializeObject(result.Data);
             }
+
+            /// <summary>The TLDs the registrant's contacts page offers (its registrant rows carry "Code":null).</summary>
+            public string ContactsPageTlds(string registrant) =>
+                string.Join(" ", ((List<SelectListItem>)((ViewResult)new DomainRegistrationController().ContactsIndex(registrant)).ViewBag.GandiClosetsList).Select(x => x.Value));
         }
     }
 }

@@ -37,10 +37,6 @@ namespace BRARENEX.Tests
                 var uow = new UnitOfWork();
                 var user = uow.Repository<User>().Add(new User { UserName = email, Email = email, Password = "secret", RoleId = 7, IsActive = true, CreatedDate = DateTime.Now });
                 uow.Repository<TwoFASetting>().Add(new TwoFASetting { UserId = user.Id, IsEmailEnabled = true, IsEnabled = true });
-                if (!uow.Repository<EmailTemplate>().Any(t => t.TemplateName == "AuthenticationToken" && t.OwnerId == 0))
-                {
-                    uow.Repository<EmailTemplate>().Add(new EmailTemplate { TemplateName = "AuthenticationToken", Subject = "Sign-in of {{login_name}}", TemplateBody = "<html>Your token: {{otp}}</html>" });
-                }
                 scope.Complete();
             }
             var token = ApiCoreTests.SignIn(email, "secret");
@@ -52,7 +48,7 @@ namespace BRARENEX.Tests
 
             Assert.Equal(HttpStatusCode.OK, right.StatusCode);
             Assert.True((bool)JObject.Parse(right.Content.ReadAsStringAsync().Result)["OTPVerified"]);
-            Assert.Contains("Your token: " + authToken, MailTo(email, "Sign-in of " + email));
+            Assert.Contains("Your sign-in code: " + authToken, MailTo(email, "Sign-in code of " + email));
             Assert.NotEqual(HttpStatusCode.NotFound, ApiCoreTests.Get("auth-tokens?token=x", email, authToken).StatusCode);
         }
     }

@@ -313,6 +313,10 @@ namespace BRARENEX.Tests
                 Assert.Equal("", page.AddRole(id, role.Id));
                 Assert.Equal(new[] { name + " | 127.0.0.1" }, page.Rows(name));
                 Assert.Equal(0, page.Add("", "127.0.0.1"));
+                var refused = page.Post("", "127.0.0.1");
+                Assert.DoesNotContain("redirecturl", refused);
+                Assert.Matches("\"message\":\"[^\"]+\"", refused);
+                Assert.Equal("Index", page.EditUnknown());
             }
             finally
             {
@@ -338,6 +342,13 @@ namespace BRARENEX.Tests
                 var model = new BRARENEX.Web.Models.Servers.ServerModel { ServerId = serverId, Roles = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>> { new System.Collections.Generic.KeyValuePair<int, int>(roleId, 0) } };
                 return new BRARENEX.Web.Common.ServiceClients.ServersServiceClient().SaveAddServerRolesApi<BRARENEX.Web.Models.Servers.ServerApiResponse>(model).ErrorMessage;
             }
+
+            /// <summary>Posts the server form as the page does (with no name, the API refuses it): what the page is answered.</summary>
+            public string Post(string name, string ip) => new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(((System.Web.Mvc.JsonResult)SignedIn(new BRARENEX.Web.Controllers.ServersController(), true)
+                .AddServer(new BRARENEX.Web.Models.Servers.ServerModel { ServerName = name, ServerIp = ip, UserName = "admin", Password = "pw" })).Data);
+
+            /// <summary>Opens the edit page of a server that does not exist: the action it sends the user to.</summary>
+            public string EditUnknown() => (string)((System.Web.Mvc.RedirectToRouteResult)SignedIn(new BRARENEX.Web.Controllers.ServersController()).EditServer(int.MaxValue)).RouteValues["action"];
 
             public string[] Rows(string name)
             {

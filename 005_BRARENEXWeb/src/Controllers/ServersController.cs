@@ -114,6 +114,11 @@ namespace BRARENEX.Web.Controllers
         public ActionResult EditServer(int serverId)
         {
             var response = _serverClient.GetServerById<ServerApiResponse>(serverId);
+            if (response?.Model == null)
+            {
+                Classes.Messages.AddErrorMessage(response?.ErrorMessage);
+                return RedirectToAction("Index");
+            }
 
             if (TempData["Message"] != null)
             {
@@ -285,7 +290,7 @@ namespace BRARENEX.Web.Controllers
             var response = _serverClient.AddServerDetailApi<ServerApiResponse>(serverModel);
 
             var cntrl = Request.Params["TitleFrom"];
-            if (response.StatusCode != HttpStatusCode.NotFound)
+            if (response.IsSuccess)
             {
                 if (serverModel.ClusterId > 0 && cntrl != "Databases" &&
                     cntrl != "Servers" && cntrl != "Repositories")
@@ -317,7 +322,8 @@ namespace BRARENEX.Web.Controllers
             }
             else
             {
-                Classes.Messages.AddErrorMessage(Resources.InfoRecordExists);
+                Classes.Messages.AddErrorMessage(response.ErrorMessage);
+                return Json(new { message = response.ErrorMessage }, JsonRequestBehavior.AllowGet);
             }
 
             if (!serverModel.OnPremises) return Json(new { redirecturl = Url.Action("EditServerRole", response.Model) }, JsonRequestBehavior.AllowGet);

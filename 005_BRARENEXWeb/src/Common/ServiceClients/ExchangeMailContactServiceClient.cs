@@ -61,12 +61,16 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             var path = System.Web.Hosting.HostingEnvironment.MapPath("~/App_Data/" + Path.GetFileName(fileName ?? "")) ?? fileName;
             var list = new ExchangeBulkMailContactListModel { OrganizationId = organizationId, FileName = fileName };
-            if (!File.Exists(path))
+            // the file as it was uploaded with the request (the page names it), else as kept in App_Data
+            var files = System.Web.HttpContext.Current?.Request.Files;
+            var posted = files?.AllKeys.Select(k => files[k]).FirstOrDefault(x => Path.GetFileName(x.FileName) == Path.GetFileName(fileName ?? ""));
+            if (posted == null && !File.Exists(path))
             {
                 list.ErrorMessage = "The file " + fileName + " is not found";
                 return new ResponseModel { Code = 404, Data = list, Message = list.ErrorMessage };
             }
-            var lines = File.ReadAllLines(path).Where(l => l.Trim().Length > 0).ToList();
+            var text = posted == null ? File.ReadAllText(path) : new StreamReader(posted.InputStream).ReadToEnd();
+            var lines = text.Split('\n').Select(l => l.TrimEnd('\r')).Where(l => l.Trim().Length > 0).ToList();
             list.ColumnCount = lines.Count == 0 ? 0 : lines[0].Split(',').Length;
             list.MailContacts = lines.Skip(1).Select(l => l.Split(',').Select(v => v.Trim()).ToArray()).Select(v => new Models.Exchange.ExchangeBulkMailContactModel
             {

@@ -36,10 +36,13 @@ namespace BRARENEX.Web.Models.Common
             return result;
         }
 
+        /// <summary>Reads the body into the page's models: a null (such as a row's "Code":null) leaves the member as it is.</summary>
+        private static readonly JsonSerializer Reader = JsonSerializer.CreateDefault(new JsonSerializerSettings { MissingMemberHandling = MissingMemberHandling.Ignore, NullValueHandling = NullValueHandling.Ignore });
+
         public T GetSingleObjectResult<T>() where T : new()
         {
             var item = Data is JObject wrapper && wrapper["data"] is JObject inner ? inner : Data as JObject;
-            return item == null ? new T() : item.ToObject<T>(JsonSerializer.CreateDefault(new JsonSerializerSettings { MissingMemberHandling = MissingMemberHandling.Ignore }));
+            return item == null ? new T() : item.ToObject<T>(Reader);
         }
 
         /// <summary>The list in the body: the body itself, or its first array (Results, RegisteredDomains, ...).</summary>
@@ -47,7 +50,7 @@ namespace BRARENEX.Web.Models.Common
         {
             var list = Data as JArray ?? (Data as JObject)?.Properties().Select(p => p.Value).OfType<JArray>().FirstOrDefault() ?? new JArray();
             var total = (Data as JObject)?.Properties().FirstOrDefault(p => p.Name == "TotalRecords" || p.Name == "TotalCount")?.Value;
-            return new DataSetResult<T> { DataList = list.ToObject<List<T>>(), TotalCount = total?.Type == JTokenType.Integer ? (int)total : list.Count };
+            return new DataSetResult<T> { DataList = list.ToObject<List<T>>(Reader), TotalCount = total?.Type == JTokenType.Integer ? (int)total : list.Count };
         }
 
         /// <summary>The body's message, else the given resource key.</summary>

@@ -100,7 +100,7 @@ namespace BRARENEX.DAL.Core
                 {
                     new[] { "PasswordRetrieval", "Password recovery of {{login_name}}", "Dear {{customer_name}}, confirm the password recovery with this code: {{confirmation_hash}}" },
                     new[] { "PasswordChanged", "Password of {{login_name}} changed", "Dear {{customer_name}}, your new password is {{password}}" },
-                    new[] { "AuthenticationToken", "Sign-in code of {{login_name}}", "Your sign-in code is {{otp}}; it expires at {{expiry_time}}." },
+                    new[] { "AuthenticationToken", "Sign-in code of {{login_name}}", "Your sign-in code: {{otp}}" },
                     new[] { "MobileNumberUpdate", "Mobile number of {{login_name}} changed", "Your mobile number is now {{mobile_number}}." },
                     new[] { "EmailAddressUpdate", "E-mail address of {{login_name}} changed", "Your e-mail address is now {{email_address}}." },
                     new[] { "EventNotification", "{{module_name}}: {{event_name}}", "{{event_name}} ({{module_name}}) of {{customer}}, {{orgnization_name}}." },
