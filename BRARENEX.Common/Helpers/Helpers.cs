@@ -104,6 +104,12 @@ namespace BRARENEX.Common.Helpers
         }
     }
 
+    /// <summary>The prefix of a scheduled service's log line: the service's name and the thread it runs on.</summary>
+    public static class HttpApplicationThreadId
+    {
+        public static string HttpApplicationId(string name) => "[" + name + ":" + System.Threading.Thread.CurrentThread.ManagedThreadId + "] ";
+    }
+
     public static class SerializationHelper
     {
         public static string ToJsonString(object value)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Web.Mvc;
 
 namespace BRARENEX.Workflow.Apis.Controllers
@@ -16,5 +17,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // This renders the default view for Index; no model is passed.
             return View();
         }
+
+        /// <summary>The resource lists (the panel's plans) that the Office 365 sync reads.</summary>
+        public Models.Provisioning.ResourceListDto GetResourcesLists() => new Models.Provisioning.ResourceListDto
+        {
+            HCPlans = new BRARENEX.DAL.Core.UnitOfWork().Repository<BRARENEX.DAL.Entities.Plan>().Where(x => !x.IsDisabled).ToList()
+        };
     }
 }

@@ -96,6 +96,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        public NotificationDto AddNotification(int ownerId, string notificationType, string title, string referenceUrl, bool isread, List<DetailKeyValuePairDto> detail, string reportXml = "")
+        {
+            var lines = new[] { notificationType }.Concat((detail ?? new List<DetailKeyValuePairDto>()).Select(x => x.Key + ": " + x.Value)).Concat(new[] { reportXml });
+            var notification = AddNotification(new NotificationDto { UserId = ownerId, Title = title, ActionURL = referenceUrl, Description = string.Join(Environment.NewLine, lines.Where(x => !string.IsNullOrEmpty(x))) });
+            if (isread && notification != null)
+            {
+                MarkAsReadNotification(notification.NotificationId, ownerId);
+            }
+            return notification;
+        }
+
         public NotificationDto GetNotificationDetails(int notificationId)
         {
             var result = GetNotificationById(notificationId);

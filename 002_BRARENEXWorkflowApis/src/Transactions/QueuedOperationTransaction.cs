@@ -109,6 +109,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Status(HttpStatusCode.OK, "queued operation updated");
         }
 
+        public List<QueuedOperationDto> GetQueuedOperationList() => GetAllQueuedOperations(new QueuedOperationSearchDto()).QueuedOperations;
+
+        public StatusDto UpdateQueuedOperation(int queuedOperationId, string searchFlag, string operationStatus, string errorDetail = null)
+        {
+            var operation = LoadModelById(queuedOperationId);
+            if (operation == null || !string.IsNullOrEmpty(searchFlag) && operation.Status != searchFlag)
+            {
+                return Status(HttpStatusCode.NotFound, NotFound);
+            }
+            if (!System.Enum.TryParse(operationStatus, true, out QueuedOperationStatus status))
+            {
+                return Status(HttpStatusCode.BadRequest, "unknown status: " + operationStatus);
+            }
+            operation.StatusId = (int)status;
+            operation.Log += string.IsNullOrEmpty(errorDetail) ? "" : DateTime.UtcNow.ToString("u") + " " + errorDetail + Environment.NewLine;
+            return SaveQueuedOperation(operation) ? Status(HttpStatusCode.OK, "queued operation updated") : Status(HttpStatusCode.NotFound, NotFound);
+        }
+
         public OperationsDto GetQueuedOperationDetails(int queuedOperationId)
         {
             var operation = Row(queuedOperationId);

@@ -4,10 +4,9 @@ using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    // The members of ServicesBaseTransaction that ThirdPartyAppTransaction, built on it, calls.
-    // ServicesBaseTransaction's own first-commit file (queued operations, notifications and the
-    // command log of the scheduled services) is not built yet; it joins this part once it is made
-    // partial.
+    // The members of ServicesBaseTransaction that its first-commit file (queued operations,
+    // notifications and the command log of the scheduled services) lacks: the constructor and
+    // LogByAsync that ThirdPartyAppTransaction calls, and the command log's indent.
     public partial class ServicesBaseTransaction : TransactionBase
     {
         public ServicesBaseTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
@@ -20,5 +19,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var source = GetType().Name;
             return Task.Run(() => Logger.Info(source + ": " + operation + " " + stage));
         }
+
+        /// <summary>The indent of a command-log line: two spaces a level.</summary>
+        protected static string GetIndent(int logIndentLevel) => new string(' ', 2 * System.Math.Max(0, logIndentLevel));
     }
 }

@@ -16,7 +16,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// must be assigned before the matching methods are called, or those calls throw
     /// NullReferenceException.
     /// </summary>
-    public class ServicesBaseTransaction : TransactionBase
+    public partial class ServicesBaseTransaction : TransactionBase
     {
         IQueuedOperationTransaction _queuedOperationTransaction;
         INotificationTransaction _notificationTransaction;

@@ -18,6 +18,13 @@ namespace BRARENEX.Workflow.Apis.Models.Notification
         public DateTime CreatedDate { get; set; }
     }
 
+    /// <summary>One line of a notification's detail.</summary>
+    public class DetailKeyValuePairDto
+    {
+        public string Key { get; set; }
+        public string Value { get; set; }
+    }
+
     public class NotificationSearchDto : PaginationDto
     {
         public int UserId { get; set; }

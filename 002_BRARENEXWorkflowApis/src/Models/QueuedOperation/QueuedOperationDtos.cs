@@ -25,6 +25,14 @@ namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
         /// <summary>The data of the operation (its Data as JSON when it is saved).</summary>
         [Newtonsoft.Json.JsonIgnore]
         public object OperationItemDataContainer { get; set; }
+
+        /// <summary>The state the scheduled services search the operation by (its Status).</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string searchFlag => Status;
+
+        /// <summary>The name of the operation's type.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string operationName => ((BRARENEX.Common.Constants.OperationTypes)OperationTypeId).ToString();
     }
 
     /// <summary>One step of a queued operation.</summary>
@@ -50,6 +58,10 @@ namespace BRARENEX.Workflow.Apis.Models.QueuedOperation
     {
         public List<QueuedOperationDto> QueuedOperations { get; set; }
         public int TotalRecords { get; set; }
+
+        /// <summary>QueuedOperations under the name the scheduled services set.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<QueuedOperationDto> queuedOperationList { get => QueuedOperations; set => QueuedOperations = value; }
     }
 
     /// <summary>Filters of the queued operation list; a filter left empty keeps all.</summary>

@@ -12,6 +12,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         NotificationDto AddNotification(NotificationDto input);
 
+        /// <summary>As ServicesBaseTransaction calls it: the notification of the owner, its detail lines kept as its description.</summary>
+        NotificationDto AddNotification(int ownerId, string notificationType, string title, string referenceUrl, bool isread, System.Collections.Generic.List<DetailKeyValuePairDto> detail, string reportXml = "");
+
         NotificationDto GetNotificationDetails(int notificationId);
 
         UpdateNotificationDto MarkAsReadNotification(UpdateNotificationDto input);

@@ -20,6 +20,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         StatusDto UpdateQueuedOperation(OperationsDto queuedOperation);
 
+        /// <summary>As ServicesBaseTransaction calls them: every queued operation, and the state of one set (when it is in the state searchFlag names, or any when empty), with an error detail logged.</summary>
+        List<QueuedOperationDto> GetQueuedOperationList();
+        StatusDto UpdateQueuedOperation(int queuedOperationId, string searchFlag, string operationStatus, string errorDetail = null);
+
         OperationsDto GetQueuedOperationDetails(int queuedOperationId);
 
         QueuedOperationsDto GetAllQueuedOperations(QueuedOperationSearchDto profileSearch);
