@@ -31,6 +31,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         private const string MobileNumberUpdateTemplate = "MobileNumberUpdate";
         private const string EmailAddressUpdateTemplate = "EmailAddressUpdate";
         private const string EventNotificationTemplate = "EventNotification";
+        private const string AddOnOrderTemplate = "AddOnOrderConfirmation";
         private const string SmsGatewaySetting = "SmsGatewayEmail";
 
         public EmailHelperTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
@@ -69,7 +70,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public bool SendOrderConfirmationEmailToCustomerFromAdminUsingGroup(int apiUserId, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto)
         {
-            return SendEmail("AddOnOrderConfirmation", emailDto.CustomerUserId, emailDto, apiUserId);
+            return SendEmail(AddOnOrderTemplate, emailDto.CustomerUserId, emailDto, apiUserId);
         }
 
         public bool SendOrderConfirmationEmailtoAdminUsingGroup(int apiUserId, string emailFlag, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto)
