@@ -1,4 +1,5 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.GlobalSettings.HcConfigurations;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -6,5 +6,9 @@ namespace BRARENEX.Workflow.Apis.GlobalSettings.HcConfigurations
         public string SettingName { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>The value, as Helper.Extensions.GetValue reads it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string SettingValue1 => Value;
     }
 }
