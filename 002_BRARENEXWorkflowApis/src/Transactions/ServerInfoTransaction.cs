@@ -7,7 +7,10 @@ using BRARENEX.Common.Provisioning.Dtos.ServerInfo;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Rbx;
 using BRARENEX.Workflow.Apis.Models.ServerInfo;
+using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -138,6 +141,71 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public void SetServiceStatusAutomatic(string cacheToken, string serverIp, string serviceName) => Done(SetServiceStatus(serviceName, serverIp, (int)ServiceStartMode.Automatic));
 
         public void SetServiceStatusDisable(string cacheToken, string serverIp, string serviceName) => Done(SetServiceStatus(serviceName, serverIp, (int)ServiceStartMode.Disabled));
+
+        #endregion
+
+        #region Licence
+
+        /// <summary>Made outside the container (the licence transaction's default).</summary>
+        public ServerInfoTransaction() : base(null, nameof(ServerInfoTransaction))
+        {
+        }
+
+        /// <summary>The local provisioning server with its licence.</summary>
+        public ServerDto GetServerInformation() => Licensed(x => x.VendorBindingName == Common.Constants.ProvisioningServerBindings.Local);
+
+        /// <summary>A server with its licence, named by its id, IP or licence GUID; null when there is none.</summary>
+        public ServerDto GetServerInformation(string server, bool withLicensingDetail = false) =>
+            string.IsNullOrEmpty(server) ? null : Licensed(x => x.Id.ToString() == server || x.Ip == server || x.ServerGuid == server);
+
+        public ServerDto GetServerInformationByGroupGuid(string groupGuid) =>
+            string.IsNullOrEmpty(groupGuid) ? null : Licensed(x => x.GroupGuid == groupGuid);
+
+        /// <summary>Keeps the server's licence members; the server as kept, null when it is not recorded.</summary>
+        public ServerDto SaveServerInformation(ServerDto serverDto, bool syncGroup = true)
+        {
+            return UpdateServer(serverDto.Id, x =>
+            {
+                x.LicenseGuid = serverDto.LicenseGuid;
+                x.IsLicensedGuidChanged = serverDto.IsLicensedGuidChanged;
+                x.ServerGuid = serverDto.ServerGuid;
+                x.GroupGuid = serverDto.GroupGuid;
+                x.IsClickAndInstallLicense = serverDto.IsClickAndInstallLicense;
+                x.HardwareId = serverDto.HardwareId;
+                x.ServerMessage = serverDto.ServerMessage;
+            }) ? serverDto : null;
+        }
+
+        public void UpdateLicenseStatus(int serverId, bool isBlocked) => UpdateServer(serverId, x =>
+        {
+            x.LicenseStatus = isBlocked;
+            x.IsClickAndInstallLicense = !isBlocked;
+        });
+
+        public void UpdateLicenseKey(int serverId, string licenseKey) => UpdateServer(serverId, x => x.LicenseKey = licenseKey);
+
+        public void UpdateLicenseFeatures(int serverId, List<string> features) => UpdateServer(serverId, x => x.LicensedFeatures = Newtonsoft.Json.JsonConvert.SerializeObject(features));
+
+        public StatusDto DeleteServer(int serverId) => (_serversTransaction ?? new ServersTransaction(null, nameof(ServersTransaction))).DeleteServer(serverId, 0);
+
+        private static ServerDto Licensed(Func<Server, bool> which) => ServersTransaction.Search(null).Where(which).Select(ServersTransaction.ToDto).FirstOrDefault();
+
+        private static bool UpdateServer(int serverId, Action<Server> update)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<Server>();
+                var server = repository.FirstOrDefault(x => x.Id == serverId);
+                if (server == null)
+                {
+                    return false;
+                }
+                update(server);
+                repository.Update(server);
+                scope.Complete();
+                return true;
+            }
+        }
 
         #endregion
 

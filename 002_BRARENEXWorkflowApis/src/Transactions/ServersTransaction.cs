@@ -429,7 +429,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The servers with their credentials and bindings, filtered by name and IP.</summary>
-        private static List<Server> Search(ServersSearchDto search)
+        internal static List<Server> Search(ServersSearchDto search)
         {
             using (var scope = new UnitOfWorkScope())
             {
@@ -491,7 +491,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             };
         }
 
-        private static ServerDto ToDto(Server server)
+        internal static ServerDto ToDto(Server server)
         {
             return new ServerDto
             {
@@ -503,6 +503,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 Domain = server.Domain,
                 IsRemotePowerShellEnabled = server.IsRemotePowerShellEnabled,
                 VendorBindingName = server.VendorBindingName,
+                LicenseGuid = server.LicenseGuid,
+                IsLicensedGuidChanged = server.IsLicensedGuidChanged,
+                ServerGuid = server.ServerGuid,
+                GroupGuid = server.GroupGuid,
+                IsClickAndInstallLicense = server.IsClickAndInstallLicense,
+                HardwareId = server.HardwareId,
+                ServerMessage = server.ServerMessage,
                 ServerCredential = (server.ServerCredential ?? new List<ServerCredential>()).Select(x => new ServerCredentialDto
                 {
                     Id = x.Id,

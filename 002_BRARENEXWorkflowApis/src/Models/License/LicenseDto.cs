@@ -25,12 +25,25 @@ namespace BRARENEX.Workflow.Apis.Models.License
         public int Status { get; set; }
         public int StatusCode { get; set; }
         public string Message { get; set; }
+
+        // What LicenseTransaction sends and reads: the server's group and keys, and the service's answer.
+        public string GroupKey { get; set; }
+        public string GroupGuid { get; set; }
+        public string hashGid { get; set; }
+        public string Password { get; set; }
+        public bool serverLicense { get; set; }
+        public LicenseDto License { get; set; }
+        public string Exception { get; set; }
+        public DateTime? ExpireDate { get; set; }
+        public DateTime? CreatedDate { get; set; }
+        public string FingerPrint { get; set; }
+        public double TotalMatch { get; set; }
     }
 
     /// <summary>A server's licence state as its server reports it.</summary>
     public class CheckLicenseDto
     {
-        public string ServerGuid { get; set; }
+        public string ServerGroupGuid { get; set; }
         public int? ServerStatus { get; set; }
         public string ServerMessage { get; set; }
     }

@@ -27,6 +27,37 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
 
         /// <summary>The port of the server's remote shell when it is not the panel's default: the server rows hold none, so the default applies.</summary>
         public int? RemotePowerShellPort => null;
+
+        // The server's licence as LicenseTransaction reads and keeps it (the IsLicensedGuidChanged
+        // field is passed by reference). No website of another product's is recorded: WebSites is empty.
+        public string IPAddress => Ip;
+        public bool IsLicensedGuidChanged;
+        public string LicenseGuid { get; set; }
+        public string ServerGuid { get; set; }
+        public string GroupGuid { get; set; }
+        public string ServerPassword { get; set; }
+        public string ApiKey { get; set; }
+        public string HardwareId { get; set; }
+        public bool IsClickAndInstallLicense { get; set; }
+        public bool IsActive { get; set; } = true;
+        public string ServerMessage { get; set; }
+        public string FingerPrintData { get; set; }
+        public double FingerPrintMatchedPercentage { get; set; }
+        public int WorkflowWebSiteId { get; set; }
+        public List<BindingDto> WebSites { get; set; } = new List<BindingDto>();
+    }
+
+    /// <summary>The licence data of a server the licence service answered for.</summary>
+    public class ServerSyncDataDto
+    {
+        public int ServerId { get; set; }
+        public string LicenseKey { get; set; }
+        public string LicensedFeatures { get; set; }
+        public System.DateTime LastModifiedDate { get; set; }
+        public System.DateTime? ExpirationDate { get; set; }
+        public bool IsDisabled { get; set; }
+        public int StatusCode { get; set; }
+        public string Message { get; set; }
     }
 
     public class ServerCredentialDto

@@ -122,6 +122,10 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public string Message { get; set; }
 
+        /// <summary>The GUID the answer is about (the licence checks answer the server's).</summary>
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public string Guid { get; set; }
+
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public List<string> Errors { get; set; }
 

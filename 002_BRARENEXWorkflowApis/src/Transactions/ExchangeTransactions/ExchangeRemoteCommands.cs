@@ -166,8 +166,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.ExchangeTransactions
 
         public bool CheckWhetherResourceCanAllowed(int subscriptionId, int action, int userType, string emailAddress, string exchangeOrgKey, string resource, bool isIncrement, int count)
         {
-            var guid = new UnitOfWork().Repository<Server>().Select(x => x.Ip).FirstOrDefault();
-            return _license != null && _license.CheckServerLisenceStatus(new CheckLicenseDto { ServerGuid = guid }).Success;
+            var guid = new UnitOfWork().Repository<Server>().Select(x => x.GroupGuid).FirstOrDefault(x => x != null);
+            return _license != null && _license.CheckServerLisenceStatus(new CheckLicenseDto { ServerGroupGuid = guid }).StatusCode == System.Net.HttpStatusCode.OK;
         }
     }
 

@@ -27,6 +27,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         ClickAppStatusDto GetClickAndInstallAppsStatus();
 
+        /// <summary>
+        /// isBlocked sets the blocked state for the given server id.
+        /// </summary>
+        StatusDto UpdateLicenseStatus(int serverId, bool isBlocked);
+
         /// <summary>The subscription an organization (by its system name) holds the product under, and its use counted up.</summary>
         int GetResourceSubscriptionId(string exchangeOrgKey, string resource);
         void IncrementResourceUtilizationCounter(int subscriptionId, int action, string details, string resource, int count);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Rbx;
 using BRARENEX.Workflow.Apis.Models.ServerInfo;
+using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
@@ -64,5 +65,26 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void SetServiceStatusAutomatic(string cacheToken, string serverIp, string serviceName);
 
         void SetServiceStatusDisable(string cacheToken, string serverIp, string serviceName);
+    
+        /// <summary>
+        /// A server with its licence: the local provisioning server, or one named by its id, IP or
+        /// licence GUID, or by its licence group's GUID; null when there is none.
+        /// </summary>
+        ServerDto GetServerInformation();
+
+        ServerDto GetServerInformation(string server, bool withLicensingDetail = false);
+
+        ServerDto GetServerInformationByGroupGuid(string groupGuid);
+
+        /// <summary>Keeps the server's licence members; null when the server is not recorded.</summary>
+        ServerDto SaveServerInformation(ServerDto serverDto, bool syncGroup = true);
+
+        void UpdateLicenseStatus(int serverId, bool isBlocked);
+
+        void UpdateLicenseKey(int serverId, string licenseKey);
+
+        void UpdateLicenseFeatures(int serverId, List<string> features);
+
+        StatusDto DeleteServer(int serverId);
     }
 }

@@ -18,5 +18,18 @@ namespace BRARENEX.DAL.Entities
         public string VendorBindingName { get; set; }
         public bool IsRemotePowerShellEnabled { get; set; }
         public List<ServerCredential> ServerCredential { get; set; }
+
+        // The server's licence: its GUIDs, key and features as the licence service gave them.
+        public string LicenseGuid { get; set; }
+        public bool IsLicensedGuidChanged { get; set; }
+        public string ServerGuid { get; set; }
+        public string GroupGuid { get; set; }
+        public string GroupId { get; set; }
+        public bool LicenseStatus { get; set; }
+        public bool IsClickAndInstallLicense { get; set; }
+        public string LicenseKey { get; set; }
+        public string LicensedFeatures { get; set; }
+        public string HardwareId { get; set; }
+        public string ServerMessage { get; set; }
     }
 }
