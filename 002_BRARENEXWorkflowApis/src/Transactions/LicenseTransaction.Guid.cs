@@ -8,7 +8,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// <summary>
     /// What LicenseTransaction's bodies call and its first-commit file lacks: the constructor the
     /// container calls, the panel's data (DbContext: the servers' rows through Repository&lt;Server&gt;(),
-    /// each write made at once), a server's licence GUID and the date the licence service gives a
+    /// its writes kept at SaveChanges), a server's licence GUID and the date the licence service gives a
     /// licence; and the forms other transactions call.
     /// </summary>
     public partial class LicenseTransaction
@@ -17,7 +17,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
         }
 
-        private UnitOfWork DbContext => new UnitOfWork();
+        private UnitOfWork _dbContext;
+
+        private UnitOfWork DbContext => _dbContext ?? (_dbContext = new UnitOfWork());
 
         /// <summary>
         /// The licence GUID the server of the IP holds (the one given when it holds none);

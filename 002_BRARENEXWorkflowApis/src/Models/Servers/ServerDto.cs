@@ -39,12 +39,12 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
         public string ApiKey { get; set; }
         public string HardwareId { get; set; }
         public bool IsClickAndInstallLicense { get; set; }
-        public bool IsActive { get; set; } = true;
+        public bool IsActive { get; set; }
         public string ServerMessage { get; set; }
         public string FingerPrintData { get; set; }
         public double FingerPrintMatchedPercentage { get; set; }
         public int WorkflowWebSiteId { get; set; }
-        public List<BindingDto> WebSites { get; set; } = new List<BindingDto>();
+        public readonly List<BindingDto> WebSites = new List<BindingDto>();
     }
 
     /// <summary>The licence data of a server the licence service answered for.</summary>

@@ -31,5 +31,13 @@ namespace BRARENEX.DAL.Entities
         public string LicensedFeatures { get; set; }
         public string HardwareId { get; set; }
         public string ServerMessage { get; set; }
+        public string ApiKey { get; set; }
+        public bool IsActive { get; set; }
+        public string FingerPrintData { get; set; }
+        public double FingerPrintMatchedPercentage { get; set; }
+        public int WorkflowWebSiteId { get; set; }
+
+        /// <summary>The password the licence service knows the server by: its first credential's.</summary>
+        public string ServerPassword => ServerCredential?.Count > 0 ? ServerCredential[0].Password : null;
     }
 }
