@@ -2,10 +2,11 @@
 // Directory, Exchange, DNS, Skype for Business, SQL) and command those servers; they are not rebuilt
 // here. This one plain console process takes their place: it hosts the WCF service contracts that the
 // 004 proxies call (IActiveDirectoryService, IExchangeServerService, IDnsServerService, ISkypeService, ISharePointServerService,
-// IDatabasesService, IServerInfoService, IMailServerService, IIOService, IFtpServerService, IVirtualizationService, ICloudVirtualizationService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
+// IDatabasesService, IServerInfoService, IMailServerService, IIOService, IFtpServerService, IWebServerService, IVirtualizationService, ICloudVirtualizationService) over BasicHttpBinding at http://127.0.0.1:<port>/<Service>.svc, keeps its state
 // in memory, and answers only for what it models (see the *Agent classes). Any other operation answers
 // with a failed StatusPDto, or with a SOAP fault when the operation returns no status: it never reports
-// work it did not do. Run: mono stubs/Agents/bin/Agents.exe [port]   (port 8090 by default)
+// work it did not do. Run: mono stubs/Agents/bin/Agents.exe [port] [IIS configuration file]   (port 8090 by default;
+// the web server's sites are read from the file, see WebServerAgent.cs)
 using System;
 using System.Linq;
 using System.Reflection;
@@ -24,6 +25,7 @@ namespace Agents
 
         public static void Main(string[] args)
         {
+            WebServerAgent.ConfigFile = args.Length > 1 ? args[1] : null;
             var hosts = Start(args.Length > 0 ? int.Parse(args[0]) : DefaultPort);
             Console.WriteLine("Agents' stand-in listening on " + string.Join(", ", hosts.Select(h => h.BaseAddresses[0])));
             using (var stop = new ManualResetEvent(false))
@@ -37,6 +39,8 @@ namespace Agents
         /// <summary>Opens one service host per agent contract on 127.0.0.1:port.</summary>
         public static ServiceHost[] Start(int port)
         {
+            var io = new IOAgent();
+            var web = new WebServerAgent(io);
             return new[]
             {
                 Open(port, "ActiveDirectoryService", typeof(BRARENEX.Provisioning.Endpoints.ActiveDirectoryService.IActiveDirectoryService), new ActiveDirectoryAgent()),
@@ -45,10 +49,11 @@ namespace Agents
                 Open(port, "SkypeService", typeof(BRARENEX.Provisioning.Endpoints.SkypeService.ISkypeService), new SkypeAgent()),
                 Open(port, "SharePointServerService", typeof(BRARENEX.Provisioning.Endpoints.SharePointServerService.ISharePointServerService), new SharePointAgent()),
                 Open(port, "ServerInfoService", typeof(BRARENEX.Provisioning.Endpoints.ServerInfoService.IServerInfoService), new ServerInfoAgent()),
-                Open(port, "IOService", typeof(BRARENEX.Provisioning.Endpoints.IOService.IIOService), new IOAgent()),
+                Open(port, "IOService", typeof(BRARENEX.Provisioning.Endpoints.IOService.IIOService), io),
                 Open(port, "DatabasesService", typeof(BRARENEX.Provisioning.Endpoints.DatabasesService.IDatabasesService), new DatabasesAgent()),
                 Open(port, "MailServerService", typeof(BRARENEX.Provisioning.Endpoints.MailServerService.IMailServerService), new MailServerAgent()),
-                Open(port, "FtpServerService", typeof(BRARENEX.Provisioning.Endpoints.FtpServerService.IFtpServerService), new FtpServerAgent()),
+                Open(port, "FtpServerService", typeof(BRARENEX.Provisioning.Endpoints.FtpServerService.IFtpServerService), new FtpServerAgent(web)),
+                Open(port, "WebServerService", typeof(BRARENEX.Provisioning.Endpoints.WebServerService.IWebServerService), web),
                 Open(port, "Office365Service", typeof(BRARENEX.Provisioning.Endpoints.Office365Service.IOffice365Service), new Office365Agent()),
                 Open(port, "VirtualizationService", typeof(BRARENEX.Provisioning.Endpoints.VirtualizationService.IVirtualizationService), new VirtualizationAgent()),
                 Open(port, "CloudVirtualizationService", typeof(BRARENEX.Provisioning.Endpoints.CloudVirtualizationService.ICloudVirtualizationService), new CloudVirtualizationAgent()),
@@ -130,7 +135,8 @@ namespace Agents
             var handler = _agent.GetType().GetMethod(name, parameters.Select(p => p.ParameterType).ToArray());
             if (handler != null)
             {
-                try { result = handler.Invoke(_agent, args); }
+                // An agent that others share (the file system, the web server) answers one call at a time.
+                try { lock (_agent) result = handler.Invoke(_agent, args); }
                 catch (TargetInvocationException e) { throw new FaultException(e.InnerException.Message); }
             }
             else if (operation.ReturnType == typeof(StatusPDto))

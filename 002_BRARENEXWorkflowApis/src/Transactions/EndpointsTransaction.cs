@@ -7,7 +7,6 @@ using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Provisioning.Endpoints;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
-using BRARENEX.Provisioning.Endpoints.Linux;
 using BRARENEX.Provisioning.Endpoints.Windows;
 using BRARENEX.Workflow.Apis.Models.ServerInfo;
 using BRARENEX.Workflow.Apis.Models.Servers;
@@ -103,18 +102,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>
-        /// LinWebServerEndpoint keeps the connection details only: the web server has no agent
-        /// contract here, so its operations answer null.
+        /// The web server's (IIS) agent. The server rows name no operating system and only Windows
+        /// servers run an agent, so every web server is reached through WinWebServerEndpoint.
         /// </summary>
         public IWebServerEndpoint GetWebServerEndpoint(int serverId)
         {
-            var endpoint = new LinWebServerEndpoint();
+            var endpoint = new WinWebServerEndpoint();
             endpoint.ConnectTo(Agent(ServerById(serverId), false));
             return endpoint;
         }
         public IWebServerEndpoint GetWebServerEndpoint(string serverIp)
         {
-            var endpoint = new LinWebServerEndpoint();
+            var endpoint = new WinWebServerEndpoint();
             endpoint.ConnectTo(Agent(ServerByIp(serverIp), false));
             return endpoint;
         }

@@ -15,5 +15,25 @@ namespace BRARENEX.Provisioning.Endpoints.FtpServerService {
         public BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpSitesPDto GetFtpSites(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpSitePDto ftpSite) {
             return base.Channel.GetFtpSites(ftpSite);
         }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto CreateFtpUser(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.CreateFtpUser(ftpUser);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUsersPDto GetFtpUsers(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.GetFtpUsers(ftpUser);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto UpdateFtpUserStatus(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.UpdateFtpUserStatus(ftpUser);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto ChangeFtpUserPassword(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.ChangeFtpUserPassword(ftpUser);
+        }
+        
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteFtpUser(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.DeleteFtpUser(ftpUser);
+        }
     }
 }

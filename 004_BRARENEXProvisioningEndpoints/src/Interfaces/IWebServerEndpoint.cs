@@ -124,5 +124,6 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         Rbx.RbxErrorsPDto RbxBackupWebServer(Rbx.RbxWebsitesPDto input);
         StatusPDto CreateCandIWebsite(CandISitePDto input);
         LetsencryptPDto GetLetsencryptSettings(WebServerInputPDto input);
+        GenerateCsrPDto CreateCsr(GenerateCsrPDto sslHelper);
     }
 }

@@ -28,6 +28,31 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.GetFtpSites(ftpSite);
         }
 
+        public StatusPDto CreateFtpUser(FtpUserPDto ftpUser)
+        {
+            return _client.CreateFtpUser(ftpUser);
+        }
+
+        public FtpUsersPDto GetFtpUsers(FtpUserPDto ftpUser)
+        {
+            return _client.GetFtpUsers(ftpUser);
+        }
+
+        public StatusPDto UpdateFtpUserStatus(FtpUserPDto ftpUser)
+        {
+            return _client.UpdateFtpUserStatus(ftpUser);
+        }
+
+        public StatusPDto ChangeFtpUserPassword(FtpUserPDto ftpUser)
+        {
+            return _client.ChangeFtpUserPassword(ftpUser);
+        }
+
+        public StatusPDto DeleteFtpUser(FtpUserPDto ftpUser)
+        {
+            return _client.DeleteFtpUser(ftpUser);
+        }
+
         public void Dispose()
         {
             AgentConnection.Release(_client);

@@ -6,9 +6,22 @@ using System.Runtime.Serialization;
 
 namespace BRARENEX.Common.Provisioning.Dtos.FtpServer
 {
+    /// <summary>An FTP user of a website: its home folder, permission (Read, Write or ReadWrite) and state.</summary>
     [DataContract]
     public class FtpUserPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
+        [DataMember] public string HomeFolder { get; set; }
+        [DataMember] public string Permission { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
+    }
+
+    [DataContract]
+    public class FtpUsersPDto
+    {
+        [DataMember] public List<FtpUserPDto> Users { get; set; }
     }
 
     /// <summary>An FTP site of the FTP server; as a request, the server type asked about.</summary>

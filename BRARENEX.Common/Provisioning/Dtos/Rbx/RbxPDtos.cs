@@ -14,11 +14,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.Rbx
     [DataContract]
     public class RbxErrorsPDto
     {
+        [DataMember] public List<string> Errors { get; set; }
+        [DataMember] public List<string> BackupFiles { get; set; }
     }
 
     [DataContract]
     public class RbxWebsitesPDto
     {
+        [DataMember] public List<string> Websites { get; set; }
+        [DataMember] public string BackupFolder { get; set; }
     }
 
 }

@@ -9,16 +9,25 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class AnonymousUserExistencePDto
     {
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public bool Exists { get; set; }
     }
 
     [DataContract]
     public class AnonymousUserPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Password { get; set; }
     }
 
     [DataContract]
     public class ApplicationPoolPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string FrameworkVersion { get; set; }
+        [DataMember] public string PipelineMode { get; set; }
+        [DataMember] public string State { get; set; }
     }
 
     [DataContract]
@@ -29,11 +38,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class ApplicationPoolWithVDPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public List<string> VirtualDirectories { get; set; }
     }
 
     [DataContract]
     public class ApplicationPoolsWithVDPDto
     {
+        [DataMember] public List<ApplicationPoolWithVDPDto> ApplicationPools { get; set; }
     }
 
     [DataContract]
@@ -54,16 +67,25 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class CronJobPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string Command { get; set; }
+        [DataMember] public string Schedule { get; set; }
     }
 
     [DataContract]
     public class CustomErrorPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public int StatusCode { get; set; }
+        [DataMember] public string Path { get; set; }
+        [DataMember] public string ResponseMode { get; set; }
     }
 
     [DataContract]
     public class CustomErrorsPDto
     {
+        [DataMember] public List<CustomErrorPDto> CustomErrors { get; set; }
     }
 
     [DataContract]
@@ -89,16 +111,32 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class GenerateCsrPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string CommonName { get; set; }
+        [DataMember] public string Organization { get; set; }
+        [DataMember] public string OrganizationUnit { get; set; }
+        [DataMember] public string City { get; set; }
+        [DataMember] public string State { get; set; }
+        [DataMember] public string Country { get; set; }
+        [DataMember] public string Email { get; set; }
+        [DataMember] public int KeySize { get; set; }
+        [DataMember] public string Csr { get; set; }
     }
 
     [DataContract]
     public class HostHeaderPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string HostHeader { get; set; }
+        [DataMember] public string IpAddress { get; set; }
+        [DataMember] public int Port { get; set; }
+        [DataMember] public bool IsParkedDomain { get; set; }
     }
 
     [DataContract]
     public class HostHeadersPDto
     {
+        [DataMember] public List<HostHeaderPDto> HostHeaders { get; set; }
     }
 
     [DataContract]
@@ -124,11 +162,13 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class ServerIpsPDto
     {
+        [DataMember] public List<string> IpAddresses { get; set; }
     }
 
     [DataContract]
     public class ServerWebsitesPDto
     {
+        [DataMember] public List<WebsitePDto> Websites { get; set; }
     }
 
     [DataContract]
@@ -139,16 +179,24 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class SystemUsersPDto
     {
+        [DataMember] public List<string> Users { get; set; }
     }
 
     [DataContract]
     public class VirtualDirectoriesPDto
     {
+        [DataMember] public List<VirtualDirectoryPDto> VirtualDirectories { get; set; }
     }
 
     [DataContract]
     public class VirtualDirectoryPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string PhysicalPath { get; set; }
+        [DataMember] public string ApplicationPoolName { get; set; }
+        [DataMember] public bool RequireSsl { get; set; }
+        [DataMember] public bool Exists { get; set; }
     }
 
     [DataContract]
@@ -184,21 +232,34 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class WebsiteExistencePDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public bool Exists { get; set; }
     }
 
     [DataContract]
     public class WebsiteListPDto
     {
+        [DataMember] public List<WebsitePDto> Websites { get; set; }
     }
 
     [DataContract]
     public class WebsitePDto
     {
+        [DataMember] public long SiteId { get; set; }
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public string PhysicalPath { get; set; }
+        [DataMember] public string ApplicationPoolName { get; set; }
+        [DataMember] public string IpAddress { get; set; }
+        [DataMember] public int Port { get; set; }
+        [DataMember] public string State { get; set; }
     }
 
     [DataContract]
     public class WebsiteStatePDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string State { get; set; }
     }
 
 }
