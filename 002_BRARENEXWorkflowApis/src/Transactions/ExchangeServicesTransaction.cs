@@ -128,12 +128,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             int completed = 0, failed = 0;
             foreach (var operation in pending)
             {
-                var job = QueuedJob(operation);
-                if (job == null)
-                    continue;
+                Func<string> job;
                 string outcome;
                 try
                 {
+                    job = QueuedJob(operation);
+                    if (job == null)
+                        continue;
                     outcome = job();
                 }
                 catch (Exception e)
@@ -186,7 +187,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         return rule == null ? "the organization has no journal rule" : Failure(ExchangeJournalRuleTransaction.EnableDisableJournalRule(new ExchangeJournalRuleEnableDisableDto { OrganizationId = args.OrganizationId, IsEnabled = rule.IsEnabled }));
                     };
                 default:
-                    var exchange = operation.OperationTypeId == 0 ? Newtonsoft.Json.JsonConvert.DeserializeObject<BRARENEX.DAL.Models.Exchange.QueuedOperation>(operation.Data ?? "{}") : null;
+                    var exchange = operation.OperationTypeId == 0 && (operation.Data ?? "").StartsWith("{") ? Newtonsoft.Json.JsonConvert.DeserializeObject<BRARENEX.DAL.Models.Exchange.QueuedOperation>(operation.Data) : null;
                     return exchange?.ModuleName == "ExchangePublicFolder" ? PublicFolderJob(exchange) : null;
             }
         }
