@@ -1,5 +1,22 @@
 namespace BRARENEX.Common.Constants
 {
+    /// <summary>How a payment is made (OTH: otherwise).</summary>
+    public enum PaymentMethod
+    {
+        CARD,
+        CHQ,
+        TRF,
+        OTH
+    }
+
+    /// <summary>What a payment of an order is: a first or second confirmation, or a coupon.</summary>
+    public enum PaymentTypeId
+    {
+        FirstOrderConfirmation = 1,
+        SecondOrderConfirmation,
+        Coupon
+    }
+
     /// <summary>What a user does to an item (ItemHelpers checks it).</summary>
     public enum UserActions
     {

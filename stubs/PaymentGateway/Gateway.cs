@@ -6,6 +6,7 @@
 // callback route checks with ValidateSignature.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -41,6 +42,84 @@ namespace PaymentGateway
         {
             return new Gateway(string.IsNullOrEmpty(channel) ? "Gateway" : channel);
         }
+
+        /// <summary>The gateway of a channel as a company has it set up (one stand-in for all).</summary>
+        public static Gateway CreateGateway(string channel, int companyId)
+        {
+            return CreateGateway(channel);
+        }
+    }
+
+    public enum GatewayCallMode
+    {
+        Local,
+        Remote
+    }
+
+    public enum VConnectResultStatus
+    {
+        OK,
+        Failed
+    }
+
+    /// <summary>A payment asked of the gateway in its own terms (amount in cents, the key, the times).</summary>
+    public class VPOSPaymentDto
+    {
+        public string Amount { get; set; }
+        public int CurrencyId { get; set; }
+        public string TransactionKey { get; set; }
+        public string RegistrationTime { get; set; }
+        public string TransactionDate { get; set; }
+        public string PaymentMethod { get; set; }
+        public string Other { get; set; }
+    }
+
+    /// <summary>What the gateway answers to a VPOS payment: accepted, and the page the payer is sent to.</summary>
+    public class VConnectResponse
+    {
+        public VConnectResultStatus StatusCode { get; set; }
+        public RedirectionResponse RedirectionResponse { get; set; }
+        public VConnectError Error { get; set; }
+        public Exception Exception { get; set; }
+    }
+
+    public class RedirectionResponse
+    {
+        public string Url { get; set; }
+        public List<RedirectionInput> Inputs { get; set; } = new List<RedirectionInput>();
+    }
+
+    public class RedirectionInput
+    {
+        public string Name { get; set; }
+        public string Value { get; set; }
+    }
+
+    public class VConnectError
+    {
+        public string ExceptionMessage { get; set; }
+    }
+
+    /// <summary>The data the gateway posts back about a payment ("key|status|signature"): its signature is checked.</summary>
+    public class VPOSResponse
+    {
+        private readonly string _data;
+
+        public VPOSResponse(string data)
+        {
+            _data = data ?? "";
+            var parts = _data.Split('|');
+            Data = new Dictionary<string, string>
+            {
+                ["vads_trans_id"] = parts[0],
+                ["vads_trans_status"] = parts.Length > 1 ? parts[1] : ""
+            };
+        }
+
+        public Dictionary<string, string> Data { get; }
+
+        /// <summary>True when the gateway signed the data and holds the payment paid.</summary>
+        public bool CheckSignature() => new Gateway("Gateway").ValidateSignature(_data);
     }
 
     public class Gateway
@@ -54,6 +133,30 @@ namespace PaymentGateway
         }
 
         public string Channel { get; }
+
+        /// <summary>The payer pays on the gateway's own page: a payment is answered with the page's address.</summary>
+        public bool RequiresRedirection => true;
+
+        public VPOSPaymentDto GetVPOSPaymentDto(string amount, int currencyId, string transactionKey, string registrationTime, string transactionDate, string paymentMethod)
+        {
+            return new VPOSPaymentDto { Amount = amount, CurrencyId = currencyId, TransactionKey = transactionKey, RegistrationTime = registrationTime, TransactionDate = transactionDate, PaymentMethod = paymentMethod };
+        }
+
+        /// <summary>Records the payment, not paid, and answers the page where the payer would pay it.</summary>
+        public VConnectResponse Pay(VPOSPaymentDto payment, bool isRedirect, string returnUrl, string callMode)
+        {
+            decimal.TryParse(payment.Amount, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out var cents);
+            var response = Pay(new GatewayRequest { TransactionKey = payment.TransactionKey, Amount = cents / 100, Description = payment.Other });
+            return new VConnectResponse
+            {
+                StatusCode = VConnectResultStatus.OK,
+                RedirectionResponse = new RedirectionResponse
+                {
+                    Url = "gateway:" + Channel + "/pay/" + response.TransactionKey,
+                    Inputs = { new RedirectionInput { Name = "vads_trans_id", Value = response.TransactionKey } }
+                }
+            };
+        }
 
         /// <summary>Records the payment; it is not paid until the gateway confirms it.</summary>
         public GatewayResponse Pay(GatewayRequest request)

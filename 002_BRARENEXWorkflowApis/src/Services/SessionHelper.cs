@@ -31,6 +31,9 @@ namespace BRARENEX.Workflow.Apis.Services
 
         public static int UserId { get { return _userId; } }
 
+        /// <summary>The company of the signed-in user: its owner.</summary>
+        public static int CompanyId => new UnitOfWork().Repository<User>().Where(u => u.Id == _userId).Select(u => u.OwnerId).FirstOrDefault();
+
         public static UserType UserType { get { return _userType; } }
 
         public static byte[] UserPermissions { get { return _userPermissions ?? new byte[0]; } }

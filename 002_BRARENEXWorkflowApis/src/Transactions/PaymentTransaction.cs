@@ -2,185 +2,246 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Net;
+using AutoMapper;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.FileTransfer;
+using BRARENEX.Common.Logging;
+using BRARENEX.Workflow.Apis.Services;
+using PaymentGateway;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Amazon;
+using BRARENEX.Workflow.Apis.Models.Appointments;
+using BRARENEX.Workflow.Apis.Models.Contacts;
 using BRARENEX.Workflow.Apis.Models.Gateway;
+using BRARENEX.Workflow.Apis.Models.Inventory;
+using BRARENEX.Workflow.Apis.Models.Invoices;
+using BRARENEX.Workflow.Apis.Models.InvoiceTemplates;
 using BRARENEX.Workflow.Apis.Models.Payments;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using PaymentGateway;
+using DynamicExpresso;
+using BRARENEX.Workflow.Apis.Models.ReferenceValues;
 using Payment = BRARENEX.DAL.Entities.Payment;
+using StatusDto = BRARENEX.Workflow.Apis.Models.Payments.PaymentStatusDto;
+using SuccessDto = BRARENEX.Workflow.Apis.Models.Shared.StatusDto;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// Payments of invoices (Payment table): through a payment gateway, paid once the gateway's
-    /// signed callback says so, or registered by hand. Each paid payment adds to its invoice's
-    /// PaidAmount; a covered invoice is Paid. The gateway requests are kept in GatewayTransactions.
-    /// </summary>
-    public class PaymentTransaction : TransactionBase, IPaymentTransaction
+    public partial class PaymentTransaction : TransactionBase, IPaymentTransaction
     {
-        public const string Pending = "Pending";
-        public const string Paid = "Paid";
-        public const string Failed = "Failed";
-        public const string ManualChannel = "Manual";
-
-        public PaymentTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
-        {
-        }
-
         #region Public Methods
 
         /// <summary>
-        ///     Process payment: asks the gateway of the channel for the invoice's open balance (or
-        ///     Amount); the payment waits, pending, for the gateway's callback.
+        ///     Process payment
         /// </summary>
         /// <param name="paymentDto"></param>
         /// <returns></returns>
-        public PaymentResponseDto PaymentNow(PaymentDto paymentDto)
+        public PaymentResponseDto PayNow(PaymentDto paymentDto)
         {
             var response = new PaymentResponseDto();
-            using (var scope = new UnitOfWorkScope())
+            string status = TransactionStatus.Failed.GetStringValue();
+
+            using (var scope = DbContextScopeFactory.CreateReadOnly())
             {
-                var uow = new UnitOfWork();
-                var invoice = uow.Repository<Invoice>().Get(paymentDto.InvoiceId);
-                if (invoice == null || invoice.Status != InvoiceTransaction.Unpaid)
-                {
-                    response.StatusId = (int)HttpStatusCode.BadRequest;
-                    response.StatusMessage = invoice == null ? "invoice not found" : "the invoice is " + invoice.Status;
-                    response.Code = response.StatusId.ToString();
-                    return response;
-                }
-
-                string tranKey = "PAY" + Guid.NewGuid().ToString("N");
+                string tranKey = PaymentHelper.GetTranKey(getInput(scope, paymentDto.ContactId));
                 response.Vads_trans_id = tranKey;
-                response.RegistationTime = DateTime.Now.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
-                var amount = paymentDto.Amount > 0 ? paymentDto.Amount : invoice.Total - invoice.PaidAmount;
 
-                var gateway = GatewayFactory.CreateGateway(paymentDto.Channel);
-                var gatewayResponse = gateway.Pay(new GatewayRequest { TransactionKey = tranKey, Amount = amount, Description = "Invoice " + invoice.Id });
-
-                var payment = uow.Repository<Payment>().Add(new Payment
+                if (!IsValidSubmit(paymentDto.LeadContactId, out string message))
                 {
-                    InvoiceId = invoice.Id,
-                    UserId = invoice.UserId,
-                    Amount = amount,
-                    Date = DateTime.Now,
-                    Status = Pending,
-                    Channel = gateway.Channel,
-                    TransactionKey = tranKey,
-                    CreatedBy = paymentDto.UserId
-                });
-                uow.Repository<GatewayTransactions>().Add(new GatewayTransactions
-                {
-                    UserId = invoice.UserId,
-                    PaymentId = payment.Id,
-                    GatewayName = gateway.Channel,
-                    Amount = amount,
-                    TransactionKey = tranKey,
-                    Status = gatewayResponse.Status.ToString(),
-                    Request = "Invoice " + invoice.Id,
-                    Response = gatewayResponse.Message,
-                    DateAdded = DateTime.Now
-                });
-                scope.Complete();
+                    response.StatusId = TransactionStatus.Cancel.GetIntValue();
+                    response.StatusMessage = message;
 
-                response.StatusId = (int)HttpStatusCode.OK;
-                response.StatusMessage = gatewayResponse.Message;
-                response.Code = response.StatusId.ToString();
-                response.Success = true;
+                    SaveTransaction(scope, paymentDto.ContactId, tranKey, paymentDto.Channel, paymentDto.Amount, paymentDto.CurrencyId, PaymentMethod.OTH.ToString(), TransactionStatus.Cancel.ToString(),
+                        GetOtherInfo(paymentDto, false, message));
+                }
+                else
+                {
+                    response.RegistationTime = DateTime.Now.ToString("yyyyMMddhhmmss");
+                    string trans_date = DateTime.ParseExact(response.RegistationTime, "yyyyMMddhhmmss", CultureInfo.InvariantCulture).ToString("yyyyMMdd");
+
+                    string iTranAmount = PaymentHelper.ComputeAmountFromCurrency(paymentDto.Amount, paymentDto.CurrencyId);
+                    var gateway = GatewayFactory.CreateGateway(paymentDto.Channel, SessionHelper.CompanyId);
+                    var vpos = gateway.GetVPOSPaymentDto(iTranAmount, paymentDto.CurrencyId, tranKey, response.RegistationTime, trans_date, paymentDto.PaymentMethod);
+                    vpos.Other = JsonHelper.Convert(paymentDto);
+
+                    string url = "";
+                    if (paymentDto.IsVirtualTerminal)
+                    {
+                        AmazonSwfHelpers.PauseRequest(paymentDto.AmazonMessage.TaskToken, paymentDto);
+                        status = TransactionStatus.Pending.GetStringValue();
+                    }
+                    else
+                    {
+                        var vconnectResponse = gateway.Pay(vpos, true, "", GatewayCallMode.Remote.GetStringValue());
+                        if (vconnectResponse.StatusCode == VConnectResultStatus.OK)
+                        {
+                            response.StatusId = TransactionStatus.Success.GetIntValue();
+
+                            if (gateway.RequiresRedirection)
+                            {
+                                url = vconnectResponse.RedirectionResponse.Url;
+                                var hasInputs = vconnectResponse.RedirectionResponse.Inputs != null &&
+                                                vconnectResponse.RedirectionResponse.Inputs.Any();
+
+                                response.Inputs = hasInputs ? vconnectResponse.RedirectionResponse.Inputs.Select(a => new KeyValuePair<string, string>(a.Name, a.Value)) : new List<KeyValuePair<string, string>>();
+                                status = TransactionStatus.Redirected.GetStringValue();
+                            }
+
+                            response.Url = url;
+
+                        }
+                        else
+                        {
+                            status = TransactionStatus.Failed.GetStringValue();
+                            response.StatusMessage = vconnectResponse.Error == null ? vconnectResponse.Exception.Message : vconnectResponse.Error.ExceptionMessage;
+                            response.StatusId = TransactionStatus.Failed.GetIntValue();
+                        }
+                    }
+
+
+                    var scopeOption = DataHelpers.GetScopeOption(getInput(scope, paymentDto.ContactId));
+                    using (var subScope = DbContextScopeFactory.Create(scopeOption))
+                    {
+                        PaymentHelper.SavePayment(subScope, paymentDto.ContactId, tranKey, paymentDto.Channel, paymentDto.Amount, paymentDto.CurrencyId, paymentDto.PaymentMethod, status, paymentDto);
+
+                        if (!string.IsNullOrWhiteSpace(url) ||
+                            paymentDto.IsVirtualTerminal || status == TransactionStatus.Successful.GetStringValue())
+                            SaveTransaction(subScope, paymentDto.ContactId, tranKey, paymentDto.Channel, paymentDto.Amount, paymentDto.CurrencyId, paymentDto.PaymentMethod, status,
+                                GetOtherInfo(paymentDto, false));
+                    }
+                }
             }
+
+            if (paymentDto.IsHTTPResponse)
+                HttpContextHelper.RedirectUser(response.Url);
+
+            if (!string.IsNullOrEmpty(response.Url) && response.Url.Contains("#"))
+            {
+                var redirect_uri = response.Inputs.SingleOrDefault(a => a.Key == "redirect_uri");
+                if (redirect_uri.Key != null)
+                    response.Url = redirect_uri.Value;
+            }
+
             return response;
         }
 
-        /// <summary>
-        ///     The gateway's callback: the pending payment of the transaction key is paid when the
-        ///     gateway's signed data says so; otherwise it stays pending.
-        /// </summary>
-        public StatusDto AddPayment(PaymentResponseDto paymentResponseDto)
+        public StatusDto PaymentResponse(string tranKey, string responsedata)
         {
             var statusDto = new StatusDto();
-            string tranKey = paymentResponseDto?.Vads_trans_id;
-            using (var scope = new UnitOfWorkScope())
+            string message = "";
+
+            using (var scope = DbContextScopeFactory.CreateReadOnly())
             {
-                var uow = new UnitOfWork();
-                var payment = string.IsNullOrEmpty(tranKey) ? null : uow.Repository<Payment>().Where(a => a.TransactionKey == tranKey).FirstOrDefault();
-                if (payment == null)
+                var items = tranKey.Split(new string[] { "CT" }, StringSplitOptions.None);//This to find contact code
+                if (items.Length > 1)
                 {
-                    statusDto.Code = ((int)HttpStatusCode.NotFound).ToString();
-                    statusDto.Message = "Invalid transaction request";
-                    return statusDto;
-                }
-                if (payment.Status != Pending)
-                {
-                    statusDto.Code = ((int)HttpStatusCode.Conflict).ToString();
-                    statusDto.Message = "Transaction Token has already been updated with status " + payment.Status;
-                    return statusDto;
-                }
+                    var contact = scope.DbContexts.Get<HCoreContext>().tbContact.SingleOrDefault(a => a.ContactCode == items[1]);
+                    var input = getInput(scope, contact.Id);
 
-                var gateway = GatewayFactory.CreateGateway(payment.Channel);
-                if (!gateway.ValidateSignature(paymentResponseDto.ResponseData))
-                {
-                    statusDto.Code = ((int)HttpStatusCode.OK).ToString();
-                    statusDto.Message = "Payment not confirmed by the gateway: it stays pending.";
-                    return statusDto;
-                }
+                    var payments = scope.DbContexts.Get<WorkflowContext>().Payment.Where(a => a.CustomVariable == tranKey).ToList();
+                    if (payments.Any() && payments[0].StatusId == TransactionStatus.Pending.GetIntValue())
+                    {
+                        var posResponse = new VPOSResponse(responsedata);
+                        bool isValidData = posResponse.CheckSignature() ? true : false;
+                        if (isValidData)
+                        {
+                            int pStatusId = TransactionStatus.Successful.GetIntValue();
+                            using (var db = DbContextScopeFactory.Create())
+                            {
+                                payments = db.DbContexts.Get<WorkflowContext>().Payment.Where(a => a.CustomVariable == tranKey).ToList();
+                                foreach (var payment in payments)
+                                {
+                                    payment.StatusId = pStatusId;
+                                    payment.ChannelResponse = JsonHelper.Convert(posResponse.Data);
+                                }
 
-                payment.Status = Paid;
-                payment.ChannelResponse = paymentResponseDto.ResponseData;
-                uow.Repository<Payment>().Update(payment);
-                uow.Repository<GatewayTransactions>().Where(a => a.TransactionKey == tranKey).ToList().ForEach(a =>
-                {
-                    a.Status = Paid;
-                    uow.Repository<GatewayTransactions>().Update(a);
-                });
-                scope.Complete();
+                                statusDto.Id = db.SaveChanges(input.UserId).Count;
+                                statusDto.Message = displayMessageProvider.GetDisplayMessage("PA_7", "Payment successful.");
+                            }
+                        }
+                        else
+                        {
+                            using (var db = DbContextScopeFactory.Create())
+                            {
+                                var channel = scope.DbContexts.Get<WorkflowContext>().Payment.Where(a => a.CustomVariable == tranKey).Select(p => p.Channel).FirstOrDefault();
+                                var gateway = GatewayFactory.CreateGateway(channel, input.CompanyId);
+                                if (gateway.ValidateSignature(responsedata))
+                                {
+                                    payments = db.DbContexts.Get<WorkflowContext>().Payment.Where(a => a.CustomVariable == tranKey).ToList();
+                                    foreach (var payment in payments)
+                                    {
+
+                                        payment.ChannelResponse = responsedata;
+                                        payment.StatusId = TransactionStatus.Successful.GetIntValue();
+
+                                    }
+
+                                    statusDto.Id = db.SaveChanges(input.UserId).Count;
+                                }
+
+                            }
+                            statusDto.Message = displayMessageProvider.GetDisplayMessage("PA_8",
+                                "Payment processed but we detected a unauthorized update on your payment.");
+                        }
+
+                        return statusDto;
+                    }
+                    if (payments.Any())
+                        message = "Transaction Token has already been updated with status " +
+                                  payments[0].Status;
+                }
+                else
+                    message = "Invalid transaction request";
             }
-            AdjustInvoiceItems(0, 0);
-            statusDto.Code = ((int)HttpStatusCode.OK).ToString();
-            statusDto.Success = true;
-            statusDto.Message = "Payment successful.";
+
+            statusDto.Id = 0;
+            statusDto.Message = message;
+
             return statusDto;
         }
 
-        /// <summary>
-        ///     The payments of the owner and its customers (of UserId when given), newest first; of
-        ///     everyone when CanShowAllRecords.
-        /// </summary>
         public PaymentsDto GetAllPayments(PaymentsSearchDto paymentSearch)
         {
-            using (var scope = new UnitOfWorkScope())
+            using (var scope = DbContextScopeFactory.CreateReadOnly())
             {
-                var uow = new UnitOfWork();
-                var getPayments = uow.Repository<Payment>().AsQueryable();
-                if (paymentSearch.UserId > 0)
-                    getPayments = getPayments.Where(a => a.UserId == paymentSearch.UserId);
-                if (!paymentSearch.CanShowAllRecords && paymentSearch.OwnerId > 0)
-                {
-                    var userIds = uow.Repository<User>().Where(u => u.Id == paymentSearch.OwnerId || u.OwnerId == paymentSearch.OwnerId).Select(u => u.Id).ToList();
-                    getPayments = getPayments.Where(a => userIds.Contains(a.UserId));
-                }
-                if (!string.IsNullOrEmpty(paymentSearch.PaymentType))
-                    getPayments = getPayments.Where(a => a.Channel == paymentSearch.PaymentType);
-                if (paymentSearch.FromDate.HasValue)
-                    getPayments = getPayments.Where(a => a.Date >= paymentSearch.FromDate.Value);
-                if (paymentSearch.ToDate.HasValue)
-                    getPayments = getPayments.Where(a => a.Date <= paymentSearch.ToDate.Value);
+                var getPayments = scope.DbContexts.Get<WorkflowContext>().Payment.Where(a => !a.IsArchived);
+                getPayments = SearchPayments(getPayments, paymentSearch);
 
-                var total = getPayments.Count();
-                getPayments = getPayments.OrderByDescending(a => a.Date).ThenByDescending(a => a.Id);
-                if (paymentSearch.PageSize > 0)
-                    getPayments = getPayments.Skip(Math.Max(paymentSearch.Page - 1, 0) * paymentSearch.PageSize).Take(paymentSearch.PageSize);
+                if (paymentSearch.PaymentStatusId > 0)
+                    getPayments = getPayments.Where(a => a.StatusId == paymentSearch.PaymentStatusId);
+
+                getPayments = getPayments.OrderBy(a => a.InvoiceId).ThenByDescending(a => a.Date);
                 var payments = getPayments.ToList();
-                scope.Complete();
+
+                var paymentDtos = payments.Select(payment => PaymentHelper.ToDto(payment)).ToList();
+                paymentDtos.ForEach(a => a.Date = a.Date.ToUniversalTime());
+                if (paymentSearch.IsActivePayment)
+                {
+                    return new PaymentsDto
+                    {
+                        AscConfirmations = paymentDtos.Where(a => a.InvoiceId > 0 &&
+                            (a.PaymentTypeId == PaymentTypeId.FirstOrderConfirmation.GetIntValue() ||
+                            a.PaymentTypeId == PaymentTypeId.SecondOrderConfirmation.GetIntValue()))
+                            .OrderBy(a => a.InvoiceId).ToList(),
+                        AscCoupons = paymentDtos.Where(a => a.InvoiceId > 0 && a.PaymentTypeId == PaymentTypeId.Coupon.GetIntValue()).OrderBy(a => a.InvoiceId).ToList()
+                    };
+                }
+
+                var poSupplierPayments = paymentDtos.Where(a => a.PoId > 0).ToList();
+                if (poSupplierPayments.Any())
+                    paymentDtos = paymentDtos.Except(poSupplierPayments).ToList();
+
+                var appPayments = paymentDtos.Where(a => a.AppointmentId > 0).ToList();
+                if (appPayments.Any())
+                    paymentDtos = paymentDtos.Except(appPayments).ToList();
 
                 return new PaymentsDto
                 {
-                    Payments = payments.Select(ToDto).ToList(),
-                    TotalRecords = total,
-                    Code = ((int)HttpStatusCode.OK).ToString(),
-                    Success = true
+                    TotalRecords = paymentDtos.Count,
+                    PaymentDtos = paymentDtos,
+                    AscConfirmations = poSupplierPayments.OrderBy(a => a.PoId).ToList(),
+                    AscCoupons = appPayments.OrderBy(a => a.AppointmentId).ToList()
                 };
             }
         }
@@ -189,178 +250,444 @@ namespace BRARENEX.Workflow.Apis.Transactions
         ///     Get the details of a payment
         /// </summary>
         /// <returns></returns>            
-        public PaymentDto getPaymentDetail(int paymentId)
+        public PaymentDto GetPaymentDetails(int paymentId)
         {
-            using (var scope = new UnitOfWorkScope())
+            using (var scope = DbContextScopeFactory.CreateReadOnly())
             {
-                var dbPayment = new UnitOfWork().Repository<Payment>().Get(paymentId);
-                scope.Complete();
-                return dbPayment == null ? new PaymentDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "payment not found" } : ToDto(dbPayment);
+                var dbPayment = scope.DbContexts.Get<WorkflowContext>().Payment.Single(a => a.Id == paymentId);
+                var paymentDto = PaymentHelper.ToDto(dbPayment);
+                paymentDto.Date = paymentDto.Date.ToUniversalTime();
+
+                return paymentDto;
             }
         }
 
         /// <summary>
-        ///     Register Payment made by the user (a cheque or transfer): AmountToPay goes to the
-        ///     user's unpaid invoices, oldest first; what is left stays with the user as a credit.
+        ///     Register Payment made by the user.
         /// </summary>
         /// <param name="registerpaymentDto"></param>
         /// <returns></returns>
         public RegisterPaymentsDto RegisterPayment(RegisterPaymentsDto registerpaymentDto)
         {
-            if (registerpaymentDto.UserId <= 0 || registerpaymentDto.AmountToPay <= 0)
+            SuccessDto successDto;
+            if (registerpaymentDto.Payment == null)
+                return RegisterUserPayment(registerpaymentDto);
+            using (var scope = DbContextScopeFactory.Create())
             {
-                registerpaymentDto.Code = ((int)HttpStatusCode.BadRequest).ToString();
-                registerpaymentDto.Message = "Please give the user and an amount above 0.";
-                return registerpaymentDto;
-            }
-
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                var left = registerpaymentDto.AmountToPay;
-                var notes = string.Join(" ", new[] { registerpaymentDto.BankName, registerpaymentDto.ChequeNo, registerpaymentDto.AccountNo }.Where(x => !string.IsNullOrEmpty(x)));
-                var invoices = uow.Repository<Invoice>().Where(a => a.UserId == registerpaymentDto.UserId && a.Status == InvoiceTransaction.Unpaid)
-                    .OrderBy(a => a.InvoiceDate).ThenBy(a => a.Id).ToList();
-                Payment payment = null;
-                foreach (var invoice in invoices.Where(a => a.Total > a.PaidAmount))
+                var postedPayment = registerpaymentDto.Payment;
+                if (postedPayment.AppointmentId > 0)
                 {
-                    if (left <= 0)
-                        break;
-                    var part = Math.Min(left, invoice.Total - invoice.PaidAmount);
-                    payment = AddManual(uow, registerpaymentDto, invoice.Id, part, notes);
-                    left -= part;
+                    var getPayment =
+                        scope.DbContexts.Get<WorkflowContext>()
+                            .Payment.Where(a => a.AppointmentId == postedPayment.AppointmentId && a.StatusId == (int)TransactionStatus.Successful)
+                            .AsQueryable();
+
+                    if (postedPayment.PaymentTypeId > 0)
+                    {
+                        getPayment =
+                            getPayment.Where(a => a.PaymentTypeId == postedPayment.PaymentTypeId)
+                                .AsQueryable();
+                    }
+
+                    var paymentEntity = getPayment;
+
+                    if (paymentEntity.Any())
+                    {
+                        registerpaymentDto.RegisterStatus = new PostResponseDto();
+                        registerpaymentDto.RegisterStatus.Status = new StatusDto();
+                        registerpaymentDto.RegisterStatus.Status.Status = Failed;
+                        registerpaymentDto.RegisterStatus.Status.Message = "Payment already registered for the appointment";
+                        return registerpaymentDto;
+                    }
                 }
-                if (left > 0)
-                    payment = AddManual(uow, registerpaymentDto, 0, left, notes);
-                scope.Complete();
-                registerpaymentDto.PaymentID = payment.Id;
+                else if (postedPayment.PoId > 0)
+                {
+                    var getPayment =
+                       scope.DbContexts.Get<WorkflowContext>()
+                           .Payment.Where(a => a.PoId == postedPayment.PoId && a.StatusId == (int)TransactionStatus.Successful)
+                           .AsQueryable();
+
+                    if (postedPayment.PaymentTypeId > 0)
+                    {
+                        getPayment =
+                            getPayment.Where(a => a.PaymentTypeId == postedPayment.PaymentTypeId)
+                                .AsQueryable();
+                    }
+
+                    var paymentEntity = getPayment;
+
+                    if (paymentEntity.Any())
+                    {
+                        registerpaymentDto.RegisterStatus = new PostResponseDto();
+                        registerpaymentDto.RegisterStatus.Status = new StatusDto();
+                        registerpaymentDto.RegisterStatus.Status.Status = Failed;
+                        registerpaymentDto.RegisterStatus.Status.Message = "Payment already registered for the supplier";
+                        return registerpaymentDto;
+                    }
+                }
+                else
+                {
+                    registerpaymentDto.RegisterStatus = new PostResponseDto();
+                    registerpaymentDto.RegisterStatus.Status = new StatusDto();
+                    successDto = registerpaymentDto.RegisterStatus.Status;
+                    successDto.Status = Failed;
+                    successDto.Message = "Please select an appointment or supplier.";
+                    return registerpaymentDto;
+                }
+
+                #region Data Validations
+
+                if (postedPayment.Date != DateTime.MinValue)
+                {
+                    postedPayment.Date = postedPayment.Date.ToLocalTime();
+                }
+                if (registerpaymentDto.RegisterStatus == null)
+                {
+                    registerpaymentDto.RegisterStatus = new PostResponseDto();
+                    registerpaymentDto.RegisterStatus.Status = new StatusDto();
+                    successDto = registerpaymentDto.RegisterStatus.Status;
+                    successDto.Status = Failed;
+                    successDto.Message = "Please select an appointment or supplier.";
+                }
+
+                #endregion
+
+                #region Delete Payments
+
+                List<Payment> dbPaymentsEntityList;
+                if (registerpaymentDto.DeletedPayments != null && registerpaymentDto.DeletedPayments.Any())
+                {
+                    var idsdelete = registerpaymentDto.DeletedPayments.Select(x => x.Id).ToList();
+                    dbPaymentsEntityList =
+                        scope.DbContexts.Get<WorkflowContext>()
+                            .Payment.Where(x => idsdelete.Contains(x.Id))
+                            .ToList();
+                    foreach (var dbPayment in dbPaymentsEntityList)
+                        dbPayment.IsArchived = true;
+                }
+
+                #endregion
+
+                #region Add/Update Payments
+
+                if (registerpaymentDto.RegisterStatus == null)
+                    return registerpaymentDto;
+                dbPaymentsEntityList =
+                    scope.DbContexts.Get<WorkflowContext>()
+                        .Payment.Where(a => a.AppointmentId == postedPayment.AppointmentId && a.PoId == postedPayment.PoId).ToList();
+                int dbPaymentEntityCount = dbPaymentsEntityList.Count;
+                if (dbPaymentEntityCount > 0)
+                {
+                    Mapper.Map(postedPayment, dbPaymentsEntityList[0]);
+                    for (int i = 1; i < dbPaymentsEntityList.Count; i++)
+                    /*Update case. 
+                     * There may be some old record that also need to be updated, therefore these records are deleted immediately. 
+                     * Only one latest record will be maintained for the appointment.
+                     */
+                    {
+                        dbPaymentsEntityList[i].IsArchived = true;
+                        dbPaymentsEntityList[i].ArchivedDate = DateTime.UtcNow;
+                    }
+                }
+                #endregion
+
+                scope.DbContexts.Get<WorkflowContext>().SaveChanges();
+                var amazonMessage = new AmazonMessageDto();
+                if (registerpaymentDto.Payment.AppointmentId > 0)
+                {
+                    var appointment = scope.DbContexts.Get<WorkflowContext>().Appointment.SingleOrDefault(a => a.Id == registerpaymentDto.Payment.AppointmentId);
+                    var sendOrderRequest = new AmazonWorkflowDto();
+                    var portalUserId = appointment.PortalUserId > 0 ? appointment.PortalUserId : DataHelpers.GetPatientUserId();
+                    sendOrderRequest.InvoiceId = registerpaymentDto.Payment.InvoiceId;
+
+                    amazonMessage = AmazonSwfHelpers.GetAmazonOrderMessage(ActivityTypeContext.OrderPlaced, sendOrderRequest);
+                    AmazonSwfHelpers.AssignTaskToWorkers(amazonMessage);
+                }                
             }
 
-            AdjustInvoiceItems(registerpaymentDto.UserId, registerpaymentDto.ApiUserId);
-            registerpaymentDto.Code = ((int)HttpStatusCode.OK).ToString();
-            registerpaymentDto.Success = true;
-            registerpaymentDto.Message = "Payment registered.";
             return registerpaymentDto;
         }
 
         /// <summary>
-        ///     Adjust the invoices based on the payments recorded for each of them: PaidAmount is the
-        ///     sum of their paid payments, and an invoice so covered is Paid (of the user; all for 0).
+        ///     Adjust invoice items based on the payments recorded for each invoices of a patient
         /// </summary>
         /// <param name="userId"></param>
         /// <returns></returns>
         public StatusDto AdjustInvoiceItems(int userId, int modifiedBy)
         {
             var statusDto = new StatusDto();
-            var updated = 0;
-            using (var scope = new UnitOfWorkScope())
+            var successIds = new List<int>();
+            var failedIds = new List<int>();
+
+            if (modifiedBy == 0)
+                modifiedBy = SessionHelper.UserId;
+
+            using (var scope = DbContextScopeFactory.Create())
             {
-                var uow = new UnitOfWork();
-                var contactInvoices = uow.Repository<Invoice>().Where(a => (userId == 0 || a.UserId == userId)
-                    && (a.Status == InvoiceTransaction.Unpaid || a.Status == InvoiceTransaction.Paid)).ToList();
-                var ids = contactInvoices.Select(a => a.Id).ToList();
-                var paid = uow.Repository<Payment>().Where(a => ids.Contains(a.InvoiceId) && a.Status == Paid).ToList()
-                    .GroupBy(a => a.InvoiceId).ToDictionary(a => a.Key, a => a.Sum(b => b.Amount));
+                var contactInvoices = scope.DbContexts.Get<WorkflowContext>().Invoice
+                  .Where(a => a.UserId == userId && a.InvoiceItems.Any())
+                  .Select(a => new
+                  {
+                      InvoiceId = a.Id,
+                      PaidAmt = a.Payment.Where(b => b.Status == Paid).Sum(b => (decimal?)b.Amount) ?? 0,
+                      ItemIds = a.InvoiceItems.Select(b => b.Id),
+                  }).ToList();
+
+                var dbInvoiceItems = new List<InvoiceItems>();
+
+                if (contactInvoices.Any(a => a.PaidAmt > 0))
+                {
+                    var itemIds = contactInvoices.SelectMany(a => a.ItemIds).ToList();
+                    dbInvoiceItems = scope.DbContexts.Get<WorkflowContext>().InvoiceItems.Where(a => itemIds.Contains(a.Id)).ToList();
+                }
 
                 foreach (var item in contactInvoices)
                 {
-                    var paidAmt = paid.TryGetValue(item.Id, out var sum) ? sum : 0;
-                    var status = paidAmt >= item.Total && item.Total > 0 ? InvoiceTransaction.Paid : InvoiceTransaction.Unpaid;
-                    if (item.PaidAmount != paidAmt || item.Status != status)
+                    try
                     {
-                        item.PaidAmount = paidAmt;
-                        item.Status = status;
-                        uow.Repository<Invoice>().Update(item);
-                        updated++;
+                        foreach (var invItemId in item.ItemIds)
+                        {
+                            var dbInvoiceItem = dbInvoiceItems.Single(a => a.Id == invItemId);
+                            dbInvoiceItem.PaidQuantity = item.PaidAmt;
+                            dbInvoiceItem.ModifiedBy = modifiedBy;
+                            dbInvoiceItem.ModifiedDate = DateTime.UtcNow;
+
+                            var balanceQuantity = dbInvoiceItem.Quantity - item.PaidAmt;
+                            dbInvoiceItem.IsCompleted = balanceQuantity <= 0;
+                        }
+                        SetInvoicePaid(scope.DbContexts.Get<WorkflowContext>(), item.InvoiceId, item.PaidAmt);
+
+                        successIds.Add(item.InvoiceId);
+                    }
+                    catch (Exception ex)
+                    {
+                        failedIds.Add(item.InvoiceId);
                     }
                 }
-                scope.Complete();
+                statusDto.Id = scope.DbContexts.Get<WorkflowContext>().SaveChanges(modifiedBy).Count;
             }
 
-            statusDto.Code = ((int)HttpStatusCode.OK).ToString();
-            statusDto.Success = true;
-            statusDto.Message = string.Format("Updated {0} invoices successfully!", updated);
+            using (var scope = DbContextScopeFactory.Create())
+            {
+                statusDto.Id += scope.DbContexts.Get<WorkflowContext>().SaveChanges(modifiedBy).Count;
+            }
+
+            if (statusDto.Id > 0)
+            {
+                statusDto.Message = string.Format("Updated {0} invoices successfully!", statusDto.Id);
+                if (failedIds.Any())
+                    statusDto.Message += " Unable to update invoices " + string.Join(",", failedIds);
+            }
+            else if (statusDto.Id == 0 && successIds.Any())
+            {
+                statusDto.Message =
+                    GetDisplayMessage("NCDT", "Your request will be processed.");
+            }
+            else
+            {
+                statusDto.Message = GetDisplayMessage("NUR", "Unable to process your request. Please try later.");
+            }
+
             return statusDto;
         }
 
         #endregion
 
-        /// <summary>The gateway requests of a user (or a transaction key), newest first.</summary>
-        public GatewayTransactionsDto GetGatewayTransectionsHistory(GatewayTransactionsSearchDto searchDto)
+        public GatewayTransactionsDto GetAllGatewayTransactions(GatewayTransactionsSearchDto searchDto)
         {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                var contextQuery = uow.Repository<GatewayTransactions>().AsQueryable();
-                if (searchDto.UserId > 0)
-                    contextQuery = contextQuery.Where(a => a.UserId == searchDto.UserId);
-                if (!string.IsNullOrEmpty(searchDto.TransactionKey))
-                    contextQuery = contextQuery.Where(a => a.TransactionKey == searchDto.TransactionKey);
-                var count = contextQuery.Count();
-                contextQuery = contextQuery.OrderByDescending(a => a.Id);
-                if (searchDto.PageSize > 0)
-                    contextQuery = contextQuery.Skip(Math.Max(searchDto.Page - 1, 0) * searchDto.PageSize).Take(searchDto.PageSize);
-                var gateways = contextQuery.ToList();
-                var userIds = gateways.Select(a => a.UserId).Distinct().ToList();
-                var names = uow.Repository<User>().Where(u => userIds.Contains(u.Id)).ToList().ToDictionary(u => u.Id, u => u.UserName);
-                scope.Complete();
+            var gatewayTransactionsDto = new GatewayTransactionsDto();
 
-                return new GatewayTransactionsDto
+            using (var scope = DbContextScopeFactory.CreateReadOnly())
+            {
+                var contextQuery = scope.DbContexts.Get<WorkflowContext>().GatewayTransactions.Where(a =>
+                EntityFunctions.TruncateTime(a.RefundDate ?? a.DateRegistered) >=
+                EntityFunctions.TruncateTime(searchDto.FromDate) &&
+                EntityFunctions.TruncateTime(a.RefundDate ?? a.DateRegistered) <=
+                EntityFunctions.TruncateTime(searchDto.ToDate));
+
+                var gateways = QueryHelper.SortAndPaging(contextQuery.Cast<GatewayTransactions>(), a => a.Id, searchDto).ToList();
+
+                var transactions = gateways.Select(gateway => gateway.ToDto()).ToList();
+
+                var transItems = transactions.Where(a => a.IsBatchPayment && a.ShippingId == 0).ToList();
+                transItems.AddRange(transactions.Where(a => a.PaymentId > 0));
+
+                int count = 0;
+                var paymentDtos = transItems.GroupBy(a => new { a.PaymentId, a.DateRegisteredText }, (key, group) => new { Key1 = key, Group = group }).OrderBy(a => a.Key1.DateRegisteredText).Select(g => g.Group.ToList()).ToList();
+
+                var payments = new List<Payment>();
+                if (paymentDtos.Any())
                 {
-                    GatewayTransactions = gateways.Select(a => new GatewayTransactionDto
+                    gatewayTransactionsDto.GetGatewayTransactionDtos = new List<GetGatewayTransactionsDto>();
+                    count = paymentDtos.Count();
+                }
+
+                var searchExpr = StringHelper.ToSearchExpression(searchDto.Keyword);
+                var context = scope.DbContexts.Get<WorkflowContext>();
+                foreach (var gateways1 in paymentDtos)
+                {
+                    if (string.IsNullOrWhiteSpace(gateways1[0].TransactionId))
+                        continue;
+
+                    var item = searchDto.IsExactSearch ? context.Payment.SingleOrDefault(p => p.Id == gateways1[0].PaymentId) :
+                        context.Payment.SingleOrDefault(p => p.Id == gateways1[0].PaymentId && searchExpr.StringMatch(p.Id, p.Date.ToString(), p.Amount, p.CurrencyId));
+
+                    if (item == null)
+                        continue;
+
+                    payments.Add(item);
+                }
+
+                if (searchDto.ShowCustomerDetail && payments.Any())
+                {
+                    var contactIds = payments.Select(p => p.ContactId).ToList();
+                    var contacts = searchDto.IsExactSearch ? context.Contact.Where(p => contactIds.Contains(p.Id)).ToList() :
+                        context.Contact.Where(p => contactIds.Contains(p.Id) && searchExpr.StringMatch(p.Person.Firstname,
+                        p.Person.Lastname, p.Person.DisplayName, p.Reference)).ToList();
+
+                    if (contacts.Any())
                     {
-                        GatewayTransactionId = a.Id,
-                        UserId = a.UserId,
-                        UserName = names.TryGetValue(a.UserId, out var name) ? name : null,
-                        AmountToPay = a.Amount,
-                        Description = a.Request,
-                        TransactionKey = a.TransactionKey,
-                        RequestXML = a.Request,
-                        ResponseXML = a.Response,
-                        GatewayName = a.GatewayName,
-                        Status = a.Status,
-                        DateAdded = a.DateAdded
-                    }).ToList(),
-                    TotalRecords = count,
-                    Code = ((int)HttpStatusCode.OK).ToString(),
-                    Success = true
-                };
+                        gatewayTransactionsDto.GetGatewayTransactionDtos = new List<GetGatewayTransactionsDto>();
+                        count = contacts.Count();
+                        foreach (var gateways1 in paymentDtos)
+                        {
+
+                            if (string.IsNullOrWhiteSpace(gateways1[0].TransactionId))
+                                continue;
+
+                            var contactId = context.Payment.Single(p => p.Id == gateways1[0].PaymentId).ContactId;
+                            var item = contacts.SingleOrDefault(p => p.Id == contactId);
+
+                            if (item == null)
+                                continue;
+
+                            var customerDto = new GetGatewayTransactionsDto()
+                            {
+                                CustomerName = item.Person.DisplayName,
+                                CustomerCode = item.Reference,
+                                CustomerId = item.Id,
+                                TransactionId = gateways1[0].TransactionId,
+                                PaymentAmount = gateways1[0].PaymentAmount,
+                                AmountRefunded = gateways1[0].AmountRefunded,
+                                Date = searchDto.RefundDate ? (gateways1[0].RefundDate ?? gateways1[0].DateRegistered) : gateways1[0].DateRegistered,
+                                Gateway = gateways1.Select(t => t.PaymentGateway).Distinct().ToList(),
+                                PaymentId = gateways1[0].PaymentId,
+                                RefundDate = gateways1[0].RefundDate,
+                                DateRegistered = gateways1[0].DateRegistered,
+                                Channel = gateways1.Select(t => t.PaymentGateway).Distinct().ToList(),
+                                NotifySource = gateways1.Select(n => n.NotifySource).Distinct().ToList(),
+                                GatewayCustomVariablePostDto = gateways1.Select(n => n.GatewayCustomVariablePostDto).Distinct().ToList(),
+                                GatewayCustomPrimaryVariablePostDto = gateways1.Select(n => n.GatewayCustomPrimaryVariablePostDto).Distinct().ToList(),
+                                RefundStatus = gateways1.SelectMany(t => t.RefundStatuses).Distinct().ToList()
+                            };
+
+                            gatewayTransactionsDto.GetGatewayTransactionDtos.Add(customerDto);
+
+                            var dbItem = payments.SingleOrDefault(a => a.Id == gateways1[0].PaymentId);
+                            customerDto.StatusDescription = dbItem.StatusText.GetStringValue();
+                            customerDto.CurrencyId = dbItem.CurrencyId;
+                        }
+                    }
+                    else
+                    {
+                        gatewayTransactionsDto.GetGatewayTransactionDtos = new List<GetGatewayTransactionsDto>();
+                        count = payments.Count();
+                        foreach (var gateways1 in paymentDtos)
+                        {
+
+                            if (string.IsNullOrWhiteSpace(gateways1[0].TransactionId))
+                                continue;
+
+                            var paymentDto = new GetGatewayTransactionsDto()
+                            {
+                                TransactionId = gateways1[0].TransactionId,
+                                PaymentAmount = gateways1[0].PaymentAmount,
+                                AmountRefunded = gateways1[0].AmountRefunded,
+                                Date = searchDto.RefundDate ? (gateways1[0].RefundDate ?? gateways1[0].DateRegistered) : gateways1[0].DateRegistered,
+                                Gateway = gateways1.Select(t => t.PaymentGateway).Distinct().ToList(),
+                                PaymentId = gateways1[0].PaymentId,
+                                RefundDate = gateways1[0].RefundDate,
+                                DateRegistered = gateways1[0].DateRegistered,
+                                NotifySource = gateways1.Select(n => n.NotifySource).Distinct().ToList(),
+                                GatewayCustomVariablePostDto = gateways1.Select(n => n.GatewayCustomVariablePostDto).Distinct().ToList(),
+                                GatewayCustomPrimaryVariablePostDto = gateways1.Select(n => n.GatewayCustomPrimaryVariablePostDto).Distinct().ToList(),
+                                RefundStatus = gateways1.SelectMany(t => t.RefundStatuses).Distinct().ToList()
+                            };
+
+                            gatewayTransactionsDto.GetGatewayTransactionDtos.Add(paymentDto);
+
+                            var dbItem = payments.SingleOrDefault(a => a.Id == gateways1[0].PaymentId);
+                            paymentDto.StatusDescription = dbItem.StatusText.GetStringValue();
+                            paymentDto.CurrencyId = dbItem.CurrencyId;
+                            paymentDto.CustomerId = dbItem.ContactId;
+
+                            var dbContact = context.Contact.AsNoTracking().Single(c => c.Id == dbItem.ContactId);
+                            paymentDto.CustomerName = dbContact.Person.DisplayName;
+                            paymentDto.CustomerCode = dbContact.Reference;
+                        }
+                    }
+                }
+
+                if (gatewayTransactionsDto.GetGatewayTransactionDtos == null)
+                    gatewayTransactionsDto.GetGatewayTransactionDtos = new List<GetGatewayTransactionsDto>();
+
+                gatewayTransactionsDto.Count = count;
+                gatewayTransactionsDto.GetGatewayTransactionDtos = payments.Select(p => new GetGatewayTransactionsDto { Id = p.Id, PaymentId = p.Id }).ToList();
+                var idList = gatewayTransactionsDto.GetGatewayTransactionDtos.Select(a => a.PaymentId);
+                var custVariables = context.GatewayCustomVariable.Where(c => idList.Contains(c.PaymentId)).ToList();
+
+                gatewayTransactionsDto.GetGatewayTransactionDtos.ForEach(item =>
+                {
+                    var dbItem = payments.SingleOrDefault(a => a.Id == item.PaymentId);
+                    item.CurrencyId = dbItem.CurrencyId;
+
+                    var gateway = transactions.FirstOrDefault(gtwy => gtwy.PaymentId == item.PaymentId);
+                    item.NotifySource = gateway.NotifySource;
+                    item.GatewayCustomVariablePostDto = gateway.GatewayCustomVariablePostDto;
+                    item.GatewayCustomPrimaryCode = gateway.GatewayCustomPrimaryVariablePostDto.Select(i => i.CustomPrimaryCode).ToList();
+                    item.Method = ((PaymentMethod)(gateway.Method)).ToString();
+                    item.Reference = dbItem.Reference;
+                    item.Id = gateway.Id;
+
+                    if (item.NotifySource != null)
+                    {
+                        foreach (var t in item.NotifySource)
+                        {
+                            item.GatewayCustomVariablePostDto.AddRange(custVariables.Where(c => t.Key == c.PaymentGateway && c.PaymentId == item.PaymentId).Select(c => Mapper.Map<GatewayCustomVariablePostDto>(c)));
+                        }
+                    }
+
+                    if (item.CustomerId == 0)
+                    {
+                        item.CustomerId = dbItem.ContactId;
+                        var dbContact = context.Contact.AsNoTracking().Single(c => c.Id == dbItem.ContactId);
+                        item.CustomerName = dbContact.Person.DisplayName;
+                        item.CustomerCode = dbContact.Reference;
+                    }
+
+                    var invoices = dbItem.PaymentInvoices;
+
+                    decimal sum = invoices.Sum(i => i.Amount);
+                    item.StatusDescription = sum >= dbItem.Amount ? "FULLY PAID CREDITS" : "PARTCREDIT";
+                    if (dbItem.StatusId == TransactionStatus.Refund.GetIntValue())
+                        item.StatusDescription = "FULLY REFUNDED";
+
+                });
+                gatewayTransactionsDto.GetGatewayTransactionDtos = gatewayTransactionsDto.GetGatewayTransactionDtos.OrderByDescending(a => a.DateRegistered).ToList();
             }
+
+            return gatewayTransactionsDto;
         }
 
         #region Private Methods
 
-        private static Payment AddManual(UnitOfWork uow, RegisterPaymentsDto registerpaymentDto, int invoiceId, decimal amount, string notes)
+        private bool StrictSummationMethodToValidationShippingQty(int invoiceItem, int shippingInvoiceItem)
         {
-            return uow.Repository<Payment>().Add(new Payment
-            {
-                InvoiceId = invoiceId,
-                UserId = registerpaymentDto.UserId,
-                Amount = amount,
-                Date = DateTime.Now,
-                Status = Paid,
-                Channel = ManualChannel,
-                Notes = notes,
-                CreatedBy = registerpaymentDto.ApiUserId
-            });
+            return invoiceItem < shippingInvoiceItem;
         }
-
-        private static PaymentDto ToDto(Payment payment)
+        private bool StrictSummationMethodToValidationRefundQty(int invoiceItem, int shippingInvoiceItem)
         {
-            return new PaymentDto
-            {
-                PaymentId = payment.Id,
-                InvoiceId = payment.InvoiceId,
-                UserId = payment.UserId,
-                Amount = payment.Amount,
-                Date = payment.Date,
-                Status = payment.Status,
-                Channel = payment.Channel,
-                TransactionKey = payment.TransactionKey,
-                Notes = payment.Notes,
-                Code = ((int)HttpStatusCode.OK).ToString(),
-                Success = true
-            };
+            return invoiceItem > shippingInvoiceItem;
         }
         #endregion
     }

@@ -19,6 +19,23 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         public string Channel { get; set; }
         public string TransactionKey { get; set; }
         public string Notes { get; set; }
+
+        // The first commit's payment code: who pays (ContactId is UserId), in what currency and
+        // way, at a virtual terminal or through the browser, and what for (an appointment, a
+        // supplier's order).
+        [Newtonsoft.Json.JsonIgnore]
+        public int ContactId { get => UserId; set => UserId = value; }
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id { get => PaymentId; set => PaymentId = value; }
+        public int LeadContactId { get; set; }
+        public int CurrencyId { get; set; }
+        public string PaymentMethod { get; set; }
+        public bool IsVirtualTerminal { get; set; }
+        public BRARENEX.Workflow.Amazon.AmazonMessageDto AmazonMessage { get; set; }
+        public bool IsHTTPResponse { get; set; }
+        public int PaymentTypeId { get; set; }
+        public int PoId { get; set; }
+        public int AppointmentId { get; set; }
     }
 
     /// <summary>
@@ -46,3 +63,11 @@ namespace BRARENEX.Workflow.Apis.Models.Currency
 {
     // The namespace the payment routes import; the currencies' models live in Models.BillingConfig.
 }
+
+// The namespaces the payment transaction imports; its models live in Models.Payments and Models.Gateway.
+namespace BRARENEX.Workflow.Apis.Models.Appointments { }
+namespace BRARENEX.Workflow.Apis.Models.Contacts { }
+namespace BRARENEX.Workflow.Apis.Models.Inventory { }
+namespace BRARENEX.Workflow.Apis.Models.Invoices { }
+namespace BRARENEX.Workflow.Apis.Models.InvoiceTemplates { }
+namespace BRARENEX.Workflow.Apis.Models.ReferenceValues { }

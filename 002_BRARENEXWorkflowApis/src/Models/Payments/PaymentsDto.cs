@@ -18,6 +18,15 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         public DateTime? FromDate { get; set; }
         public int OwnerId { get; set; }
         public bool CanShowAllRecords { get; set; }
+        public int PaymentStatusId { get; set; }
+        /// <summary>Only the confirmations and coupons of invoices.</summary>
+        public bool IsActivePayment { get; set; }
+    }
+
+    /// <summary>A payment's status with the number it tells of (the payments or invoices changed); the status the payment transaction answers.</summary>
+    public class PaymentStatusDto : StatusDto
+    {
+        public int Id { get; set; }
     }
 
     public class PaymentsDto : StatusDto
@@ -27,5 +36,12 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         /// </summary>
         public IList<PaymentDto> Payments { get; set; }
         public int TotalRecords { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public List<PaymentDto> PaymentDtos { get => Payments as List<PaymentDto>; set => Payments = value; }
+        [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+        public List<PaymentDto> AscConfirmations { get; set; }
+        [Newtonsoft.Json.JsonProperty(NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+        public List<PaymentDto> AscCoupons { get; set; }
     }
 }

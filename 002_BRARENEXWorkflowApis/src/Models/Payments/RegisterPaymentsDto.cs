@@ -4,6 +4,12 @@ using System.Runtime.Serialization;
 
 namespace BRARENEX.Workflow.Apis.Models.Payments
 {
+    /// <summary>The status of what was posted.</summary>
+    public class PostResponseDto
+    {
+        public StatusDto Status { get; set; }
+    }
+
     public class RegisterPaymentsDto : StatusDto
     {
         /// <summary>
@@ -34,5 +40,10 @@ namespace BRARENEX.Workflow.Apis.Models.Payments
         public string RoutingNo { get; set; }
         [IgnoreDataMember]
         public bool IsRegisteredByAdmin { get; set; }
+
+        /// <summary>A payment of an appointment or a supplier's order (none: a payment of the user's invoices), and the payments it takes the place of.</summary>
+        public PaymentDto Payment { get; set; }
+        public System.Collections.Generic.List<PaymentDto> DeletedPayments { get; set; }
+        public PostResponseDto RegisterStatus { get; set; }
     }
 }

@@ -215,6 +215,10 @@ namespace BRARENEX.DAL.Core
             builder.Entity<UserPermission>().Association(x => x.PermissionCategory, x => x.PermissionCategoryId, y => y.Id);
             builder.Entity<PermissionCategoryPermissions>().Association(x => x.PermissionCategory, x => x.PermissionCategoryId, y => y.Id);
             builder.Entity<Server>().Association(x => x.ServerCredential, x => x.Id, y => y.ServerId);
+            builder.Entity<Invoice>()
+                .Association(x => x.InvoiceItems, x => x.Id, y => y.InvoiceId)
+                .Association(x => x.Payment, x => x.Id, y => y.InvoiceId);
+            builder.Entity<Payment>().Association(x => x.PaymentInvoices, x => x.InvoiceId, y => y.Id);
             builder.Entity<ServerCredential>().Association(x => x.Binding, x => x.BindingId, y => y.Id, true);
             builder.Entity<ServerRole>().Association(x => x.Binding, x => x.BindingId, y => y.Id, true);
             builder.Entity<ServerRoleSetting>().Association(x => x.ServerRole, x => x.ServerRoleId, y => y.Id);

@@ -8,5 +8,9 @@ namespace BRARENEX.DAL.Entities
     public class GatewayCustomVariable : BusinessBaseObject
     {
         public int Id { get; set; }
+        public int PaymentId { get; set; }
+        public string PaymentGateway { get; set; }
+        public string Name { get; set; }
+        public string Value { get; set; }
     }
 }

@@ -18,5 +18,10 @@ namespace BRARENEX.DAL.Entities
         public string Request { get; set; }
         public string Response { get; set; }
         public DateTime DateAdded { get; set; }
+        public DateTime? RefundDate { get; set; }
+
+        [LinqToDB.Mapping.NotColumn, LinqToDB.ExpressionMethod(nameof(DateRegisteredExpression))]
+        public DateTime DateRegistered { get => DateAdded; set => DateAdded = value; }
+        static System.Linq.Expressions.Expression<Func<GatewayTransactions, DateTime>> DateRegisteredExpression() => x => x.DateAdded;
     }
 }

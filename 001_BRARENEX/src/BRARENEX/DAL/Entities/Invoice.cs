@@ -20,5 +20,8 @@ namespace BRARENEX.DAL.Entities
         public string Status { get; set; }
         public string Blurb { get; set; }
         public int CreatedBy { get; set; }
+
+        public System.Collections.Generic.List<InvoiceItems> InvoiceItems { get; set; }
+        public System.Collections.Generic.List<Payment> Payment { get; set; }
     }
 }

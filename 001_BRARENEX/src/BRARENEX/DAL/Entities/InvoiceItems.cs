@@ -20,5 +20,11 @@ namespace BRARENEX.DAL.Entities
         public decimal TaxAmount { get; set; }
         public string Status { get; set; }
         public DateTime ItemDate { get; set; }
+
+        // What of the item is paid (the invoice's paid amount), and whether that covers it.
+        public decimal PaidQuantity { get; set; }
+        public bool IsCompleted { get; set; }
+        public int ModifiedBy { get; set; }
+        public DateTime? ModifiedDate { get; set; }
     }
 }
