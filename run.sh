@@ -75,7 +75,7 @@ case "${1:-start}" in
     stop
     dotnet build BRARENEX.slnx -nologo -v:q -clp:NoSummary
     start_db
-    mono stubs/Agents/bin/Agents.exe 8090 >"$RUN/agents.log" 2>&1 &
+    mono stubs/Agents/bin/Agents.exe 8090 "$RUN/applicationHost.config" >"$RUN/agents.log" 2>&1 &
     echo $! >"$RUN/agents.pid"
     mono stubs/Registrars/bin/Registrars.exe 8700 >"$RUN/registrars.log" 2>&1 &
     echo $! >"$RUN/registrars.pid"

@@ -10,12 +10,16 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using System.Security.Cryptography;
-using System.Security.Cryptography.X509Certificates;
 using System.Xml.Linq;
 using BRARENEX.Common.Provisioning.Dtos;
 using BRARENEX.Common.Provisioning.Dtos.WebServer;
 using BRARENEX.Common.Provisioning.Dtos.Rbx;
+using Org.BouncyCastle.Asn1;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Pkcs;
+using Org.BouncyCastle.Security;
 
 namespace Agents
 {
@@ -30,7 +34,7 @@ namespace Agents
         readonly Dictionary<string, WebsitePDto> _sites = Names.Map<WebsitePDto>();
         readonly Dictionary<string, ApplicationPoolPDto> _pools = Names.Map<ApplicationPoolPDto>();
         readonly Dictionary<string, AnonymousUserPDto> _users = Names.Map<AnonymousUserPDto>();
-        readonly Dictionary<string, RSA> _requestKeys = Names.Map<RSA>();
+        readonly Dictionary<string, AsymmetricCipherKeyPair> _requestKeys = Names.Map<AsymmetricCipherKeyPair>();
         readonly List<HostHeaderPDto> _headers = new List<HostHeaderPDto>();
         readonly List<VirtualDirectoryPDto> _dirs = new List<VirtualDirectoryPDto>();
         readonly List<CustomErrorPDto> _errors = new List<CustomErrorPDto>();
@@ -431,14 +435,15 @@ namespace Agents
         {
             if (string.IsNullOrWhiteSpace(sslHelper?.CommonName))
                 throw new InvalidOperationException("A certificate request needs a common name.");
-            var parts = new[] { "CN", sslHelper.CommonName, "O", sslHelper.Organization, "OU", sslHelper.OrganizationUnit, "L", sslHelper.City, "S", sslHelper.State, "C", sslHelper.Country, "E", sslHelper.Email };
-            var subject = string.Join(", ", Enumerable.Range(0, parts.Length / 2).Where(i => !string.IsNullOrWhiteSpace(parts[2 * i + 1]))
-                .Select(i => parts[2 * i] + "=\"" + parts[2 * i + 1].Replace("\"", "\"\"") + "\""));
-            var key = RSA.Create();
-            key.KeySize = sslHelper.KeySize > 0 ? sslHelper.KeySize : 2048;
-            var request = new CertificateRequest(new X500DistinguishedName(subject), key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var parts = new[] { "CN", sslHelper.CommonName, "O", sslHelper.Organization, "OU", sslHelper.OrganizationUnit, "L", sslHelper.City, "ST", sslHelper.State, "C", sslHelper.Country, "E", sslHelper.Email };
+            var names = Enumerable.Range(0, parts.Length / 2).Where(i => !string.IsNullOrWhiteSpace(parts[2 * i + 1])).ToList();
+            var subject = new X509Name(names.Select(i => (DerObjectIdentifier)X509Name.DefaultLookup[parts[2 * i].ToLowerInvariant()]).ToList(), names.Select(i => parts[2 * i + 1]).ToList());
+            var generator = new RsaKeyPairGenerator();
+            generator.Init(new KeyGenerationParameters(new SecureRandom(), sslHelper.KeySize > 0 ? sslHelper.KeySize : 2048));
+            var key = generator.GenerateKeyPair();
+            var request = new Pkcs10CertificationRequest("SHA256WITHRSA", subject, key.Public, null, key.Private);
             _requestKeys[sslHelper.SiteName ?? sslHelper.CommonName] = key;
-            sslHelper.Csr = "-----BEGIN CERTIFICATE REQUEST-----\n" + Convert.ToBase64String(request.CreateSigningRequest(), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE REQUEST-----";
+            sslHelper.Csr = "-----BEGIN CERTIFICATE REQUEST-----\n" + Convert.ToBase64String(request.GetDerEncoded(), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE REQUEST-----";
             return sslHelper;
         }
 
