@@ -131,6 +131,8 @@ namespace Agents
             public ResourceMailboxPropertiesPDto Resource = new ResourceMailboxPropertiesPDto();
             public bool Enabled = true;
             public readonly Dictionary<string, string> PstRequests = Names.Map<string>();
+            public int ItemCount;
+            public long ItemBytes;
             public byte[] Photo;
             public string Password;
             public ExchangeUpdateAccountExpiryDatePDto Expiry;
@@ -324,11 +326,15 @@ namespace Agents
                 return null;
             });
 
-        /// <summary>Nothing delivers mail to the stand-in: the statistics are those of the mailbox as it stands.</summary>
+        /// <summary>Nothing delivers mail to the stand-in: the mailbox holds what its PST imports brought in, sized as Exchange writes it.</summary>
         public ExchangeMailboxStatsPDto GetUserStatistics(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            Find(mailboxInfo);
-            return new ExchangeMailboxStatsPDto { ItemCount = 0, TotalItemSize = "0 B" };
+            var mailbox = Find(mailboxInfo);
+            return new ExchangeMailboxStatsPDto
+            {
+                ItemCount = mailbox.ItemCount,
+                TotalItemSize = mailbox.ItemBytes == 0 ? "0 B" : string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.##} MB ({1:N0} bytes)", mailbox.ItemBytes / 1048576.0, mailbox.ItemBytes)
+            };
         }
 
         public LitigationHoldSettingsPDto GetMailboxLitigationHoldSettings(ExchangeMailboxSettingsPDto mailboxInfo) => Find(mailboxInfo).Hold;
@@ -363,6 +369,11 @@ namespace Agents
             if (m.PstRequests.ContainsKey(kind))
                 return "The mailbox already has an " + kind.ToLowerInvariant() + " request";
             m.PstRequests[kind] = string.IsNullOrEmpty(name) ? identity + "\\" + kind : name;
+            if (kind == "Import" && System.IO.File.Exists(filePath))
+            {
+                m.ItemCount++;
+                m.ItemBytes += new System.IO.FileInfo(filePath).Length;
+            }
             return null;
         });
 

@@ -722,5 +722,55 @@ namespace BRARENEX.Workflow.Apis.Controllers
             server == null ? new Models.Servers.ServerDto() : Mapper.Map<Models.Servers.ServerDto>(server);
 
         #endregion
+        #region Scheduled services
+
+        /// <summary>The data context the scheduled services name.</summary>
+        protected readonly Data.PanelEntities _entity = new Data.PanelEntities();
+
+        public IEmailsTransaction EmailsTransaction { get; set; }
+        public IEmailServicesTransaction EmailServicesTransaction { get; set; }
+
+        /// <summary>Logs the job's run under its category, then answers with what the job returns (a status with its own code).</summary>
+        protected HttpResponseMessage LogAndExecuteOperation<T>(EventCategoryTypes category, Func<int, T> operation, string description)
+        {
+            var result = operation(ViewModelHelper.LogEvent(_entity, category, UserId, description));
+            return result is StatusDto status ? BuildResponse(status) : CreateHttpResponse(HttpStatusCode.OK, result);
+        }
+
+        protected HttpResponseMessage LogAndExecuteOperationForOffice365<T>(EventCategoryTypes category, Func<int, T> operation) => LogAndExecuteOperation(category, operation, null);
+
+        protected HttpResponseMessage OperationResponse(ControllerActionKeys action) =>
+            CreateHttpResponse(HttpStatusCode.OK, new StatusDto { Code = ((int)HttpStatusCode.OK).ToString(), Success = true, Message = action.ToString() });
+
+        /// <summary>Queues the mails (to ToAddress, else to each of Recipients), then sends every queued mail through the mail settings' delivery.</summary>
+        protected StatusDto SendEmails(List<EmailDto> emails, bool isSystemEmail = false)
+        {
+            foreach (var email in emails ?? new List<EmailDto>())
+            {
+                var addresses = string.IsNullOrWhiteSpace(email.ToAddress) ? (email.Recipients ?? "").Split(new[] { ',', ';' }, StringSplitOptions.RemoveEmptyEntries) : new[] { email.ToAddress };
+                foreach (var address in addresses.Select(a => a.Trim()).Where(a => a.Length > 0))
+                {
+                    EmailsTransaction.AddUpdateEmail(new EmailDto { ToAddress = address, Subject = email.Subject, Body = email.Body, EmailType = email.EmailType ?? (isSystemEmail ? "System" : null), UserId = email.UserId });
+                }
+            }
+            return EmailServicesTransaction.SendEmails();
+        }
+
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<int, DateTime> ServerNotified = new System.Collections.Concurrent.ConcurrentDictionary<int, DateTime>();
+
+        /// <summary>True when the pool server's last success mail is older than VmCreateNotifyMinutes (60 when unset); the time is then noted.</summary>
+        protected bool ServerNotifyCountLogic(int provisioningServerId)
+        {
+            var minutes = int.TryParse(ConfigurationManager.GetWebConfigValue("VmCreateNotifyMinutes"), out var value) ? value : 60;
+            var now = DateTime.UtcNow;
+            if (ServerNotified.TryGetValue(provisioningServerId, out var last) && now - last < TimeSpan.FromMinutes(minutes))
+            {
+                return false;
+            }
+            ServerNotified[provisioningServerId] = now;
+            return true;
+        }
+
+        #endregion
     }
 }

@@ -14,7 +14,7 @@ namespace BRARENEX.Workflow.Apis.Helper
        
         public DeviceNotificationHelper()
         {
-            var baseAddress = new Uri("https://fcm.googleapis.com");
+            var baseAddress = new Uri(System.Configuration.ConfigurationManager.AppSettings["DeviceNotificationUrl"] ?? "https://fcm.googleapis.com");
             _httpClient = new HttpClient { BaseAddress = baseAddress };
             _httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("key", "=" + ServerKey);
         }

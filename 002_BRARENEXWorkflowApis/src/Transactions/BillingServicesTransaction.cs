@@ -35,6 +35,29 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Status(HttpStatusCode.OK, string.Join("; ", new[] { recurring, usage, invoices }.Where(x => !string.IsNullOrEmpty(x))));
         }
 
+        public IEmailsTransaction EmailsTransaction { get; set; }
+
+        /// <summary>
+        /// The scheduled billing: every sold plan that is due is invoiced (as the host), and the customers whose
+        /// next invoice comes in billingAlertDays (a number of days, none when unset) get a reminder queued.
+        /// </summary>
+        public StatusDto ProcessBilling(string billingAlertDays)
+        {
+            var billed = PerformBillingOperations(0);
+            if (int.TryParse(billingAlertDays, out var days) && days > 0)
+            {
+                var day = System.DateTime.Today.AddDays(days);
+                var uow = new UnitOfWork();
+                var customers = uow.Repository<SoldPlan>().Where(x => !x.IsDisabled && x.NextInvoiceDate == day).Select(x => x.UserId).Distinct().ToList();
+                foreach (var user in uow.Repository<User>().Where(u => customers.Contains(u.Id)).ToList())
+                {
+                    EmailsTransaction.AddUpdateEmail(new Models.Emails.EmailDto { ToAddress = user.Email, UserId = user.Id, EmailType = "BillingAlert", Subject = "Your next invoice", Body = "Your next invoice is made on " + day.ToShortDateString() + "." });
+                }
+                billed.Message += "; " + customers.Count + " billing reminder(s) queued";
+            }
+            return billed;
+        }
+
         /// <summary>Resumes the billing cycle of the user, or of every user of the owner when none is named.</summary>
         public StatusDto ResumeLifeCycle(int apiUserId, int userId = 0)
         {

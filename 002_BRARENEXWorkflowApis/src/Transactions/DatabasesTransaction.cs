@@ -341,6 +341,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public StatusDto RestoreDatabase(int apiUserId) => RunTasks(apiUserId, RestoreTask, (endpoint, database, task) =>
             endpoint.RestoreDatabase(new DatabaseBasePDto { DatabaseName = database.DatabaseName, InstanceName = database.InstanceName, Provider = database.Provider, DevicePath = task.DatabaseFilePath }));
 
+        /// <summary>The scheduled backups and restores: every user's pending tasks.</summary>
+        public StatusDto DatabasesBackupRequest() => BackupDatabase(0);
+
+        public StatusDto DatabasesRestoreRequest() => RestoreDatabase(0);
+
         public StatusDto RestoreDatabaseImmediate(int databaseId, string backupFilePath)
         {
             var database = new UnitOfWork().Repository<Database>().FirstOrDefault(x => x.Id == databaseId);
@@ -361,7 +366,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
-                var tasks = uow.Repository<DatabaseTask>().Where(x => x.TaskName == taskName && x.TaskStatus == Pending && x.AddedBy == apiUserId).ToList();
+                var tasks = uow.Repository<DatabaseTask>().Where(x => x.TaskName == taskName && x.TaskStatus == Pending && (apiUserId == 0 || x.AddedBy == apiUserId)).ToList();
                 var errors = new List<string>();
                 foreach (var task in tasks)
                 {

@@ -27,6 +27,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return LogException(new ErrorLogDto { Source = source, Message = message, Details = details, UserId = userId });
         }
 
+        /// <summary>The error, with what it concerns (the ids and text given) as its source.</summary>
+        public void LogError(Exception ex, params object[] context)
+        {
+            var about = string.Join(", ", (context ?? new object[0]).Where(x => x != null).Select(x => x is System.Collections.IEnumerable list && !(x is string) ? string.Join(" ", list.Cast<object>()) : x.ToString()));
+            LogException(new ErrorLogDto { Source = string.IsNullOrEmpty(about) ? ex.Source : about, Message = ex.Message, Details = ex.ToString() });
+        }
+
         public string LogException(ErrorLogDto loggerDto)
         {
             using (var scope = new UnitOfWorkScope())

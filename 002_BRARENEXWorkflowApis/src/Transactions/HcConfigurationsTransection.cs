@@ -592,5 +592,39 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             return new TwoFASettingDto { UserId = x.UserId, AuthType = x.AuthType, IsEnabled = x.IsEnabled, IsSMSEnabled = x.IsSMSEnabled, IsEmailEnabled = x.IsEmailEnabled, IsAppEnabled = x.IsAppEnabled };
         }
+        #region The customer's subscription (ServicesController)
+
+        private const string SubscriptionSection = "Subscription";
+
+        /// <summary>
+        /// Asks the licence service for the customer GUID's subscription and keeps the answer (active or
+        /// not); true when that changed the kept status. A refusal is an inactive subscription.
+        /// </summary>
+        public bool SetSubscriptionInformation(string customerGuid)
+        {
+            bool active;
+            try
+            {
+                var license = new LicenseEndpoint().GetLicenseStatus(customerGuid);
+                active = license != null && license.StatusCode == 200 && license.Status > 0;
+            }
+            catch (System.Net.WebException)
+            {
+                active = false;
+            }
+            var kept = GetSectionSettings(SubscriptionSection).FirstOrDefault(x => x.SettingName == "CustomerGuid:" + customerGuid)?.Value;
+            if (kept == active.ToString())
+            {
+                return false;
+            }
+            SaveSectionSettings(SubscriptionSection, new[] { new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = "CustomerGuid:" + customerGuid, Value = active.ToString() } });
+            return true;
+        }
+
+        /// <summary>Whether the subscription last kept is active.</summary>
+        public System.Threading.Tasks.Task<bool> GetSubscriptionInformation() =>
+            System.Threading.Tasks.Task.FromResult(GetSectionSettings(SubscriptionSection).Any(x => x.SettingName.StartsWith("CustomerGuid:") && x.Value == true.ToString()));
+
+        #endregion
     }
 }

@@ -77,6 +77,45 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Result(new StatusDto(), HttpStatusCode.NotImplemented, "log rotation runs on the managed servers");
         }
 
+        /// <summary>
+        /// Rotates the log files of the folder LogRotationFolder (the API's logs folder when unset) as each
+        /// rotation setting says: its condition picks the files (Size: larger than SizeLimit MB; Count: all
+        /// but the FileCountLimit newest; else Days: older than DaysLimit days), its action deletes them
+        /// (Delete) or else compresses each to a .gz beside it.
+        /// </summary>
+        public StatusDto RotateBackupLogs()
+        {
+            var folder = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, System.Configuration.ConfigurationManager.AppSettings["LogRotationFolder"] ?? "logs");
+            var settings = new UnitOfWork().Repository<LogRotation>().ToList();
+            if (settings.Count == 0 || !System.IO.Directory.Exists(folder))
+            {
+                return Result(new StatusDto(), HttpStatusCode.OK, "nothing to rotate");
+            }
+            var rotated = 0;
+            foreach (var setting in settings)
+            {
+                var files = new System.IO.DirectoryInfo(folder).GetFiles("*.log").OrderByDescending(f => f.LastWriteTime).ToList();
+                var condition = (setting.ConditionType ?? "").ToLowerInvariant();
+                var picked = condition.Contains("size") ? files.Where(f => f.Length > setting.SizeLimit * 1024L * 1024L)
+                    : condition.Contains("count") ? files.Skip(Math.Max(setting.FileCountLimit, 0))
+                    : files.Where(f => f.LastWriteTime < DateTime.Now.AddDays(-setting.DaysLimit));
+                foreach (var file in picked.ToList())
+                {
+                    if (!(setting.ActionType ?? "").Equals("Delete", StringComparison.OrdinalIgnoreCase))
+                    {
+                        using (var source = file.OpenRead())
+                        using (var target = new System.IO.Compression.GZipStream(System.IO.File.Create(file.FullName + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".gz"), System.IO.Compression.CompressionMode.Compress))
+                        {
+                            source.CopyTo(target);
+                        }
+                    }
+                    file.Delete();
+                    rotated++;
+                }
+            }
+            return Result(new StatusDto(), HttpStatusCode.OK, rotated + " log file(s) rotated");
+        }
+
         private static void Copy(LogRotationDto input, LogRotation setting)
         {
             setting.ConditionType = input.ConditionType;

@@ -123,5 +123,63 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 NotificationId = x.Id, ConditionalApiUserId = x.UserId, Title = x.Title, Description = x.Description, ActionURL = x.ActionURL, IsRead = x.IsRead, CreatedDate = x.CreatedDate
             };
         }
+        #region As ServicesController calls them
+
+        /// <summary>Stores the message (a notification of no user) and returns its id.</summary>
+        public int SaveNotificationMessage(NotificationMessageDto message)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var row = new UnitOfWork().Repository<Notification>().Add(new Notification { UserId = 0, Title = "Notification", Description = message.EventMessage, CreatedDate = DateTime.Now });
+                scope.Complete();
+                return row.Id;
+            }
+        }
+
+        /// <summary>Who is notified of the panel's alerts: its active host administrators.</summary>
+        public List<NotifierDto> GetNotifirersForNAlert(int alertType, FrequencyType frequency) =>
+            new UnitOfWork().Repository<User>().Where(u => u.IsHost == true && u.IsActive).ToList().Select(u => new NotifierDto { NotifierId = u.Id, EmailAddress = u.Email }).ToList();
+
+        /// <summary>Gives each notifier its own unread copy of the message.</summary>
+        public void SaveNotificationDetails(List<NotificationNotifierDetailDto> details)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<Notification>();
+                foreach (var detail in details.Where(d => d.IsShowMessage))
+                {
+                    var message = rows.FirstOrDefault(x => x.Id == detail.NotificationMessageId);
+                    rows.Add(new Notification { UserId = detail.NotifierId, Title = message?.Title, Description = message?.Description, IsRead = detail.IsDelivered, CreatedDate = DateTime.Now });
+                }
+                scope.Complete();
+            }
+        }
+
+        /// <summary>
+        /// Pushes each unread notification to the devices its user signed in from, through the push service
+        /// (DeviceNotificationHelper); what reached every device is marked read.
+        /// </summary>
+        public StatusDto SendDeviceNotifications()
+        {
+            var uow = new UnitOfWork();
+            var devices = uow.Repository<UserDevices>().ToList().Where(d => !string.IsNullOrEmpty(d.DeviceId)).ToList();
+            var userIds = devices.Select(d => d.UserId).Distinct().ToList();
+            var unread = uow.Repository<Notification>().Where(n => !n.IsRead && userIds.Contains(n.UserId)).ToList();
+            var push = new BRARENEX.Workflow.Apis.Helper.DeviceNotificationHelper();
+            var sent = 0;
+            foreach (var notification in unread)
+            {
+                var all = devices.Where(d => d.UserId == notification.UserId).Aggregate(true, (ok, d) => push.SendNotifications(d.DeviceId,
+                    Newtonsoft.Json.JsonConvert.SerializeObject(new { to = d.DeviceId, notification = new { title = notification.Title, body = notification.Description } })) && ok);
+                if (all)
+                {
+                    MarkAsReadNotification(notification.Id, notification.UserId);
+                    sent++;
+                }
+            }
+            return Status(sent == unread.Count ? System.Net.HttpStatusCode.OK : System.Net.HttpStatusCode.BadGateway, sent + " of " + unread.Count + " notification(s) pushed");
+        }
+
+        #endregion
     }
 }

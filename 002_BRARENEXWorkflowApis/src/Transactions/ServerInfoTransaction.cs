@@ -213,5 +213,30 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+        #region As ServicesController calls them
+
+        /// <summary>A reseller's server information goes to the panel maker's reseller service, which is not part of this code: nothing is uploaded.</summary>
+        public StatusDto SyncReseller() => Status(HttpStatusCode.NotImplemented, "the reseller upload goes to the panel maker's service, which is not part of this code");
+
+        /// <summary>Reads each recorded server's system services through its agent; the servers that did not answer are named.</summary>
+        public StatusDto SyncServerDetails()
+        {
+            var servers = new BRARENEX.DAL.Core.UnitOfWork().Repository<BRARENEX.DAL.Entities.Server>().ToList();
+            var failed = new List<string>();
+            foreach (var server in servers)
+            {
+                try
+                {
+                    GetAllSystemServices(null, server.Ip);
+                }
+                catch (Exception ex)
+                {
+                    failed.Add(server.Name + ": " + ex.Message);
+                }
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (servers.Count - failed.Count) + " of " + servers.Count + " server(s) read" + (failed.Count == 0 ? "" : ": " + string.Join("; ", failed)));
+        }
+
+        #endregion
     }
 }

@@ -619,5 +619,75 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var sip = new UnitOfWork().Repository<SipDomain>().FirstOrDefault(x => x.ServerRoleId == poolId);
             return sip == null ? null : new Api_Pool { PoolId = poolId, OrganizationId = sip.OrganizationId };
         }
+        #region As ServicesController (the scheduled services) calls them
+
+        /// <summary>The virtual machines (not deleted) whose memory and processors are synchronised with their hosts.</summary>
+        public List<ServerDto> GetVmsForResourceSync() =>
+            new UnitOfWork().Repository<VirtualMachine>().Where(x => !x.IsDeleted).ToList().Select(x => new ServerDto { Id = x.Id, Name = x.DisplayName, ActualName = x.VirtualMachineName }).ToList();
+
+        public List<ServiceResourceUsageDto> GetServicesResourceUsage(List<int> virtualMachineIds) =>
+            new UnitOfWork().Repository<VirtualMachine>().Where(x => virtualMachineIds.Contains(x.Id)).ToList()
+                .Select(x => new ServiceResourceUsageDto { Id = x.Id, ServerId = x.Id, MemorySize = x.Ram, ProcessorCount = x.Cores }).ToList();
+
+        /// <summary>Records the machines' memory and processors.</summary>
+        public void SetServicesResourceUsage(List<ServiceResourceUsageDto> usage)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<VirtualMachine>();
+                foreach (var item in usage)
+                {
+                    var row = rows.FirstOrDefault(x => x.Id == item.Id);
+                    if (row != null)
+                    {
+                        row.Ram = item.MemorySize;
+                        row.Cores = item.ProcessorCount;
+                        rows.Update(row);
+                    }
+                }
+                scope.Complete();
+            }
+        }
+
+        public ServerDto GetServer(int serverId) => GetServerDetails(serverId);
+
+        /// <summary>Each web server with the number of websites it holds.</summary>
+        public List<ServerWebsiteStatsDto> GetServerWebsiteStatsRequestStats()
+        {
+            var uow = new UnitOfWork();
+            var counts = uow.Repository<Website>().ToList().GroupBy(x => x.ServerId).ToDictionary(g => g.Key, g => g.Count());
+            return uow.Repository<Server>().Where(x => counts.Keys.Contains(x.Id)).ToList()
+                .Select(x => new ServerWebsiteStatsDto { ServerId = x.Id, ServerName = x.Name, WebsiteCount = counts[x.Id] }).ToList();
+        }
+
+        /// <summary>Notes when the websites' statistics were last sent.</summary>
+        public void UpdateWebAssesmentStats() =>
+            SaveSectionSettings("Web Stats", new[] { new GlobalSettings.HcConfigurations.ConfigurationItemDto { SettingName = "LastSent", Value = DateTime.Now.ToString("u") } });
+
+        /// <summary>Reads what each virtual machine used from its host's metering and records it.</summary>
+        public StatusDto CalculateVmResourceStats()
+        {
+            var failed = new List<string>();
+            var machines = new UnitOfWork().Repository<VirtualMachine>().Where(x => !x.IsDeleted).ToList();
+            foreach (var machine in machines)
+            {
+                try
+                {
+                    var stats = new EndpointsTransaction().GetVirtualizationEndpoint(machine.ServerId, false).CalculateResourceMetering(new Common.Provisioning.Dtos.VirtualizationServer.VmMeteringPDto { VirtualMachine = VirtualizationServerTransaction.ToPDto(machine) });
+                    using (var scope = new UnitOfWorkScope())
+                    {
+                        new UnitOfWork().Repository<VmResourceStats>().Add(new VmResourceStats { VirtualMachineId = machine.Id, RunningMinutes = stats.RunningMinutes, AverageRam = stats.AverageRam, TotalDisk = stats.TotalDisk, Date = DateTime.Now });
+                        scope.Complete();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    failed.Add(machine.VirtualMachineName + ": " + ex.Message);
+                }
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (machines.Count - failed.Count) + " of " + machines.Count + " virtual machine(s) metered" + (failed.Count == 0 ? "" : ": " + string.Join("; ", failed)));
+        }
+
+        #endregion
     }
 }

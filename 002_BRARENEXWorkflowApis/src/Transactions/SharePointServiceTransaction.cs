@@ -25,6 +25,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public Func<string, bool> LogCallback { get; set; }
 
+        /// <summary>As ServicesController calls it: every organization's sites (or orgId's).</summary>
+        public StatusDto SyncOrganizationResources(bool logging = false, int orgId = 0) => SyncSharePointResources(0, logging, orgId);
+
         public StatusDto SyncSharePointResources(int apiUserId, bool logging = false, int orgId = 0)
         {
             var sites = new UnitOfWork().Repository<SharePointSite>().Where(x => x.ParentSiteId == 0 && (orgId == 0 || x.OrganizationId == orgId)).ToList();

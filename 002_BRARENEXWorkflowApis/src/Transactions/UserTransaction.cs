@@ -406,6 +406,90 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        /// <summary>
+        /// The customers found past a limit of their plan (ViolatedResources) and not disabled for it yet, once
+        /// SuspendOverUsageAfterDays (0 when unset) have passed since; each with its first organization.
+        /// </summary>
+        public List<ArchiveUserDto> GetSuspendedArchiveUsers()
+        {
+            var days = int.TryParse(System.Configuration.ConfigurationManager.AppSettings["SuspendOverUsageAfterDays"], out var value) ? value : 0;
+            var before = DateTime.Now.AddDays(-days);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var ids = uow.Repository<ViolatedResources>().Where(v => v.DisabledDate == null && v.Date <= before).Select(v => v.UserId).Distinct().ToList();
+                var users = ArchiveUsers(uow, uow.Repository<User>().Where(u => ids.Contains(u.Id) && u.IsActive).ToList());
+                scope.Complete();
+                return users;
+            }
+        }
+
+        /// <summary>Disables the user and notes it on its open over-usage records.</summary>
+        public bool DisableUser(int userId)
+        {
+            var disabled = SetUserStatus(userId, UserStatus.Disabled).Success;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var violations = new UnitOfWork().Repository<ViolatedResources>();
+                foreach (var violation in violations.Where(v => v.UserId == userId && v.DisabledDate == null).ToList())
+                {
+                    violation.DisabledDate = DateTime.Now;
+                    violations.Update(violation);
+                }
+                scope.Complete();
+            }
+            return disabled;
+        }
+
+        /// <summary>The users disabled for over-usage more than DeleteOverUsageAfterDays ago; none when the setting is not set.</summary>
+        public List<ArchiveUserDto> GetAdvancedDeletedArchiveUsers()
+        {
+            if (!int.TryParse(System.Configuration.ConfigurationManager.AppSettings["DeleteOverUsageAfterDays"], out var days))
+            {
+                return new List<ArchiveUserDto>();
+            }
+            var before = DateTime.Now.AddDays(-days);
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var ids = uow.Repository<ViolatedResources>().Where(v => v.DisabledDate != null && v.DisabledDate <= before).Select(v => v.UserId).Distinct().ToList();
+                var users = ArchiveUsers(uow, uow.Repository<User>().Where(u => ids.Contains(u.Id) && !u.IsActive).ToList());
+                scope.Complete();
+                return users;
+            }
+        }
+
+        /// <summary>Deletes the user (as its owner) and its over-usage records.</summary>
+        public void ArchiveUserCleanUp(int userId)
+        {
+            var user = new UnitOfWork().Repository<User>().Get(userId);
+            if (user != null)
+            {
+                DeleteUser(user.OwnerId, userId);
+            }
+            using (var scope = new UnitOfWorkScope())
+            {
+                var violations = new UnitOfWork().Repository<ViolatedResources>();
+                foreach (var violation in violations.Where(v => v.UserId == userId).ToList())
+                {
+                    violations.Delete(violation);
+                }
+                scope.Complete();
+            }
+        }
+
+        private static List<ArchiveUserDto> ArchiveUsers(UnitOfWork uow, List<User> users)
+        {
+            var ids = users.Select(u => u.Id).ToList();
+            var organizations = uow.Repository<Organization>().Where(o => ids.Contains(o.OwnerId)).ToList();
+            return users.Select(u => new ArchiveUserDto
+            {
+                ArchiveUserId = u.Id,
+                UserName = u.UserName,
+                OrganizationalUnit = new ArchiveOrganizationDto { Id = organizations.Where(o => o.OwnerId == u.Id).Select(o => o.Id).FirstOrDefault(), Name = organizations.Where(o => o.OwnerId == u.Id).Select(o => o.SystemName).FirstOrDefault() }
+            }).ToList();
+        }
+
         /// <summary>Sets IsActive of the user: disabled users cannot sign in.</summary>
         public StatusDto SetUserStatus(int userId, UserStatus status)
         {

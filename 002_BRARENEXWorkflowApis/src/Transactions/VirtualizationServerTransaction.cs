@@ -63,7 +63,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         };
 
         /// <summary>The machine as its host knows it; with a template (and password) to make it from.</summary>
-        private static VirtualMachinePDto ToPDto(VirtualMachine row, VmOsTemplate template = null, string adminPassword = null) => new VirtualMachinePDto
+        internal static VirtualMachinePDto ToPDto(VirtualMachine row, VmOsTemplate template = null, string adminPassword = null) => new VirtualMachinePDto
         {
             VirtualMachineName = row.VirtualMachineName,
             VirtualMachineGuid = row.VirtualMachineGuid,
@@ -1585,6 +1585,30 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ServerDto GetFailOverClusterEndpointSettings(FailoverCluster failoverClusterSetting) => throw NoOperation(nameof(GetFailOverClusterEndpointSettings));
 
         public StatusDto CalculateVmResourceStats() => throw NoOperation(nameof(CalculateVmResourceStats));
+
+        /// <summary>
+        /// Removes the finished queued operations (completed, failed, reverted or cancelled) queued more than
+        /// CleanUpOperationsAfterDays ago (0 when unset), with their jobs.
+        /// </summary>
+        public StatusDto CleanUpOperations()
+        {
+            var days = int.TryParse(System.Configuration.ConfigurationManager.AppSettings["CleanUpOperationsAfterDays"], out var value) ? value : 0;
+            var before = DateTime.UtcNow.AddDays(-days);
+            var finished = new[] { BRARENEX.Common.Constants.QueuedOperationStatus.Completed, BRARENEX.Common.Constants.QueuedOperationStatus.Failed, BRARENEX.Common.Constants.QueuedOperationStatus.Reverted, BRARENEX.Common.Constants.QueuedOperationStatus.Cancelled }.Select(x => (int)x).ToList();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var operations = uow.Repository<QueuedOperation>().Where(x => finished.Contains(x.StatusId) && x.DateQueuedUtc <= before).ToList();
+                foreach (var operation in operations)
+                {
+                    foreach (var job in uow.Repository<OperationJobs>().Where(j => j.QueuedOperationId == operation.Id).ToList())
+                        uow.Repository<OperationJobs>().Delete(job);
+                    uow.Repository<QueuedOperation>().Delete(operation);
+                }
+                scope.Complete();
+                return Status(HttpStatusCode.OK, operations.Count + " finished queued operation(s) removed");
+            }
+        }
 
         private static NotSupportedException NoOperation(string name) => new NotSupportedException(name + " has no operation in the virtualization agent's contract");
 

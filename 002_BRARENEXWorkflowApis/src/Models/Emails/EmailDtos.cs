@@ -15,6 +15,9 @@ namespace BRARENEX.Workflow.Apis.Models.Emails
         public int UserId { get; set; }
         public bool IsSent { get; set; }
         public DateTime SentDate { get; set; }
+        /// <summary>Who the mail goes to when ToAddress is not set: comma- or semicolon-separated addresses.</summary>
+        public string Recipients { get; set; }
+        public int? EmailDomainId { get; set; }
     }
 
     public class EmailsSearchDto : PaginationDto

@@ -16,6 +16,9 @@ namespace BRARENEX.Workflow.Apis.Models.Servers
         public string Domain { get; set; }
         public bool IsRemotePowerShellEnabled { get; set; }
         public string VendorBindingName { get; set; }
+        /// <summary>The name the server has on its host (the scheduled services read it); its recorded name when unset.</summary>
+        public string ActualName { get => _actualName ?? Name; set => _actualName = value; }
+        private string _actualName;
 
         /// <summary>The vendor binding, by its name.</summary>
         public BindingDto VendorBinding => VendorBindingName == null ? null : new BindingDto { Name = VendorBindingName };

@@ -65,5 +65,11 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto StartSechduledAzureVirtualMachine();
         StatusDto ShutDownSechduledAzureVirtualMachine();
         StatusDto RestartAzureSechduledVirtualMachine();
+        // As ServicesController calls them
+        void MarkServersAsStarted(System.Collections.Generic.List<int> serverIds);
+        StatusDto CompleteCreationJob(int serverId, string storageHost, BRARENEX.Workflow.Apis.Models.Servers.AzureCreationResult result);
+        bool AddSecondaryDisk(int serverId);
+        void TryCompleteVmCreationJob(BRARENEX.Workflow.Apis.Models.Servers.ServerDto server, System.Collections.Generic.List<int> serverIds = null);
+        void InstallLmUsingSsh(int serverId);
     }
 }

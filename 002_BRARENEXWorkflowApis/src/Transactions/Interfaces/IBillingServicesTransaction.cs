@@ -15,5 +15,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// userId defaults to 0 when the caller does not name a user.
         /// </summary>
         StatusDto ResumeLifeCycle(int apiUserId, int userId = 0);
+        StatusDto ProcessBilling(string billingAlertDays);
     }
 }

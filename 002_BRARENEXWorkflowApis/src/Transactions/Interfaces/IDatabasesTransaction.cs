@@ -121,5 +121,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// </summary>
         StatusDto RestoreDatabaseRbx(int serverId, string sourcePath, DatabaseDto dbDetails);
         StatusDto BackupMasterDatabaseRbx(int serverId, string databaseName, string backupFileName, string targetPath, string serverName, string adminName, string adminPassword);
+        // As ServicesController calls them
+        StatusDto DatabasesBackupRequest();
+        StatusDto DatabasesRestoreRequest();
     }
 }

@@ -18,5 +18,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto CalculateDiskUsage(bool calculateoverusage = true);
 
         StatusDto CalculateDiskOverUsage();
+        // As ServicesController calls them
+        StatusDto CalculateBandwidthOverage(bool calculateoverusage);
+        StatusDto CalculateDiskOverage(bool calculateoverusage);
+        System.Collections.Generic.List<EmailDto> BandwidthDiskUsageOverageEmails();
     }
 }

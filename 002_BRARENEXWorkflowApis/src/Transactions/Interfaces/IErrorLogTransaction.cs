@@ -22,5 +22,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ErrorLogDetailDto GetErrorLogDetail(ApiUserContext apiUser, int errorLogId);
         ErrorLogsDto GetAllErrorLogs(ApiUserContext apiUser, ErrorLogSearchDto error);
         bool DeleteExceptionLog(ApiUserContext apiUser);
+        /// <summary>Logs the error with what it concerns (ids, the work it stopped), as ServicesController calls it.</summary>
+        void LogError(System.Exception ex, params object[] context);
     }
 }

@@ -120,5 +120,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         GlobalSettings.HcConfigurations.HCConfigDTO GetHcConfigurationByKey(string section, string key);
         void UpdateConfigurations(System.Collections.Generic.IEnumerable<GlobalSettings.HcConfigurations.HCConfigDTO> configurations, int? organizationId);
         string PerfromPreDepedencTestsForConfiguration(string dataPath);
+        // As ServicesController calls them: the customer's subscription with the panel's maker
+        bool SetSubscriptionInformation(string customerGuid);
+        System.Threading.Tasks.Task<bool> GetSubscriptionInformation();
     }
 }

@@ -9,5 +9,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
   {
         StatusDto GetHostMessages();
         StatusDto PushSplaReport();
+        // As ServicesController calls them
+        HostMessageDto GetServerMessageById(int messageId);
+        StatusDto SyncVgHostMessages();
+        StatusDto SyncFailoverNodes();
+        StatusDto SyncAdObjectsCount();
     }
 }

@@ -21,5 +21,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Takes no arguments, so it acts on every platform at once.
         /// </summary>
         StatusDto RotateAllLogs();
+        StatusDto RotateBackupLogs();
     }
 }

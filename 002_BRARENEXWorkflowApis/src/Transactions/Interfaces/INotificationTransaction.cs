@@ -24,5 +24,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void MarkAsReadNotification(int notificationId, int apiUserId);
         void MarkAllAsRead(int apiUserId);
         ServiceModels.Results.ResultMessage DeleteNotification(int notificationId, int apiUserId, int conditionalApiUserId);
+        // As ServicesController calls them
+        int SaveNotificationMessage(NotificationMessageDto message);
+        System.Collections.Generic.List<NotifierDto> GetNotifirersForNAlert(int alertType, FrequencyType frequency);
+        void SaveNotificationDetails(System.Collections.Generic.List<NotificationNotifierDetailDto> details);
+        StatusDto SendDeviceNotifications();
     }
 }

@@ -64,5 +64,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void SetServiceStatusAutomatic(string cacheToken, string serverIp, string serviceName);
 
         void SetServiceStatusDisable(string cacheToken, string serverIp, string serviceName);
+        // As ServicesController calls them
+        StatusDto SyncReseller();
+        StatusDto SyncServerDetails();
     }
 }

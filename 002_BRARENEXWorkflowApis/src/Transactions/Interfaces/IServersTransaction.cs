@@ -118,5 +118,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         Models.Office365.O365IntegrationDetailsDto GetO365EnterpriseConfigAccessibleForApiUser(string identity, string organizationCode, BRARENEX.Common.Constants.GetOrganizationIntegrationUrlRequiredFor requiredFor, BRARENEX.Common.Constants.ServerRoleType roleType);
         /// <summary>A Skype registrar pool (a Skype server role) and the organization of its first SIP domain; null when no SIP domain is on it.</summary>
         Models.Servers.Api_Pool GetPoolFromPoolId(int poolId);
+        // As ServicesController (the scheduled services) calls them
+        System.Collections.Generic.List<ServerDto> GetVmsForResourceSync();
+        System.Collections.Generic.List<ServiceResourceUsageDto> GetServicesResourceUsage(System.Collections.Generic.List<int> virtualMachineIds);
+        void SetServicesResourceUsage(System.Collections.Generic.List<ServiceResourceUsageDto> usage);
+        ServerDto GetServer(int serverId);
+        System.Collections.Generic.List<ServerWebsiteStatsDto> GetServerWebsiteStatsRequestStats();
+        void UpdateWebAssesmentStats();
+        StatusDto CalculateVmResourceStats();
     }
 }

@@ -15,5 +15,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// own sink.
         /// </summary>
         Func<string, bool> LogCallback { get; set; }
+        StatusDto SyncOrganizationResources(bool logging = false, int orgId = 0);
     }
 }

@@ -14,5 +14,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Receives each log message while a sync runs; callers set it to collect progress.
         /// </summary>
         Func<string, bool> LogCallback { get; set; }
+        StatusDto SkypeSyncOrganizationResources(bool logging = false, int orgId = 0);
     }
 }

@@ -81,5 +81,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto UpdateUserDeviceId(int userId, string deviceId, string deviceTypeCode, string subscriptionId);
         StatusDto DeleteUserDeviceId(int userId, string deviceId);
         UserDevicesDto GetAllUserDevices(int userId);
+        // As ServicesController (the scheduled services) calls them
+        System.Collections.Generic.List<ArchiveUserDto> GetSuspendedArchiveUsers();
+        bool DisableUser(int userId);
+        System.Collections.Generic.List<ArchiveUserDto> GetAdvancedDeletedArchiveUsers();
+        void ArchiveUserCleanUp(int userId);
     }
 }

@@ -35,6 +35,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// Callers set this delegate to receive log text; it returns a bool for each message.
         /// </summary>
         System.Func<string, bool> LogCallback { get; set; }
+
+        // As ServicesController calls them
+        BRARENEX.Workflow.Apis.Models.Servers.OperationLogDto VmResourcesOpLog(System.Collections.Generic.List<int> serverIds, int jobId, System.DateTime date, int? operationDetailId);
+        System.Collections.Generic.List<BRARENEX.Workflow.Apis.Models.Servers.VirtualMachineCreationDto> CreateVirtualMachinesForService();
     }
 
     /// <summary>
@@ -143,5 +147,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto AddMachineToFailoverCluster(int ownerId, int serverRoleId, string machineName, int vmId);
         StatusDto RemoveMachineFromFOC(FailoverCluster foc, int vmId);
         VmWebConsoleTokenDto GetVMWebConsoleToken(int virtualMachineId);
+        /// <summary>Removes the finished queued operations (ServicesController's clean-up job).</summary>
+        StatusDto CleanUpOperations();
     }
 }

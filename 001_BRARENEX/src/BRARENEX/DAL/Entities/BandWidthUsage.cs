@@ -15,5 +15,7 @@ namespace BRARENEX.DAL.Entities
         public int ServerRoleId { get; set; }
         public double UsageQuantity { get; set; }
         public DateTime Date { get; set; }
+        /// <summary>The size the item had when this usage was read (the next reading's usage is what it grew by since).</summary>
+        public double Reading { get; set; }
     }
 }

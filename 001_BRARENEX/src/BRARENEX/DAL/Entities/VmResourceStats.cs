@@ -8,5 +8,11 @@ namespace BRARENEX.DAL.Entities
     public class VmResourceStats : BusinessBaseObject
     {
         public int Id { get; set; }
+        /// <summary>What a virtual machine used, as its host metered it when read.</summary>
+        public int VirtualMachineId { get; set; }
+        public double RunningMinutes { get; set; }
+        public double AverageRam { get; set; }
+        public int TotalDisk { get; set; }
+        public System.DateTime Date { get; set; }
     }
 }
