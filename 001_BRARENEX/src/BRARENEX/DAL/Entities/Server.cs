@@ -11,6 +11,8 @@ namespace BRARENEX.DAL.Entities
     {
         public int Id { get; set; }
         public string Name { get; set; }
+        /// <summary>The name the server has on its host: its recorded name (the scheduled services read it).</summary>
+        public string ActualName => Name;
         public string Ip { get; set; }
         public string InternalIpAddress { get; set; }
         public string ExternalIpAddress { get; set; }
