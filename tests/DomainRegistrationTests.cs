@@ -147,6 +147,8 @@ namespace BRARENEX.Tests
                 Assert.Equal(new[] { "ns1.example.com" }, details["NameServers"].Select(x => (string)x));
                 Assert.Equal("1", (string)details["RegistrantContactId"]);
                 Assert.False((bool)details["IsLocked"]);
+                Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
+                Assert.Equal(((DateTime)details["ExpirationDate"]).Year + 2, ((DateTime)Call(HttpMethod.Get, "domain-registration/" + id)["ExpirationDate"]).Year);
                 Call(HttpMethod.Delete, "domain-registration/" + id);
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }
@@ -261,7 +263,10 @@ namespace BRARENEX.Tests
                 var tldId = (int)Setup(registry, out var tld)["Id"];
 
                 using (FakeApi.InProcess(form, _token))
+                {
                     Assert.Contains("\"DomailAvailability\":true", form.Answer("free", tld));
+                    Assert.Contains(tldId.ToString(), form.ContactsPageTlds("Reflex").Split(' '));
+                }
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }
             finally
@@ -278,6 +283,10 @@ namespace BRARENEX.Tests
                 var result = (JsonResult)new DomainRegistrationController().CheckDomain(new CheckDomainModel { DomainName = name, TopLevelDomain = tld });
                 return Newtonsoft.Json.JsonConvert.SerializeObject(result.Data);
             }
+
+            /// <summary>The TLDs the registrant's contacts page offers (its registrant rows carry "Code":null).</summary>
+            public string ContactsPageTlds(string registrant) =>
+                string.Join(" ", ((List<SelectListItem>)((ViewResult)new DomainRegistrationController().ContactsIndex(registrant)).ViewBag.GandiClosetsList).Select(x => x.Value));
         }
     }
 }
