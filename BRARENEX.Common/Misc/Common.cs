@@ -101,7 +101,15 @@ namespace BRARENEX.Common.ErrorManager
     {
         public InputTypes Type { get; set; }
 
+        public InputModes Mode { get; set; }
+
         public string ClassName { get; set; }
+    }
+
+    /// <summary>Whether a form control may be edited.</summary>
+    public enum InputModes
+    {
+        Editable
     }
 }
 

@@ -42,6 +42,18 @@ namespace BRARENEX.Web.Common
             return CaptionProviders.Instance;
         }
 
+        /// <summary>The translator of a model's captions (those of the page named as its type).</summary>
+        public static CaptionDelegate CreateLocalizer(this object model)
+        {
+            return I().CreateCaptionProvider(model);
+        }
+
+        /// <summary>The page whose captions a type shows: the one named as the type.</summary>
+        public static string LoadCaptions(this System.Type type)
+        {
+            return type.Name;
+        }
+
         public class CaptionProviders
         {
             internal static readonly CaptionProviders Instance = new CaptionProviders();

@@ -43,6 +43,17 @@ namespace BRARENEX.Web.Attributes.Validation
         public string ErrorCaption { get; }
     }
 
+    public partial class BillingScaleAttribute
+    {
+        public BillingScaleAttribute(string pattern, string page, string errorCaption) : base(pattern)
+        {
+            T = Make(page);
+            ErrorCaption = errorCaption;
+        }
+
+        public string ErrorCaption { get; }
+    }
+
     public partial class LocalizedUrlAttribute
     {
         public const string UrlPattern = @"^(https?|ftp)://[^\s/$.?#][^\s]*$";

@@ -129,6 +129,11 @@ namespace BRARENEX.Web.Models.ActiveDirectory
     {
     }
 
+    /// <summary>The Active Directory part of the organizations' import (ImportOrganizationsModel, the import call of ActiveDirectoryOrganizationServiceClient).</summary>
+    public class ImportADOrganizationModel
+    {
+    }
+
     public class ActiveDirectorySelectedOuModel
     {
         public int Id { get; set; }

@@ -18,4 +18,9 @@ namespace BRARENEX.Web.Models.Gateway
         /// </summary>
         public int TotalRecords { get; set; }
     }
+
+    /// <summary>A variable of a payment gateway's configuration.</summary>
+    public class GatewayConfigVariableModel
+    {
+    }
 }

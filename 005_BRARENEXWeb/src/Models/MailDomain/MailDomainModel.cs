@@ -4,7 +4,7 @@ namespace BRARENEX.Web.Models.MailDomain
     using Newtonsoft.Json;
     using Shared;
     using Attributes.Validation;
-    using static Common.Localizer;
+    using static BRARENEX.Web.Common.Localizer;
 
     public class MailDomainModel : TemplateModel
     {

@@ -1,7 +1,7 @@
 using BRARENEX.Web.Attributes.Validation;
 using BRARENEX.Web.Common.Constants;
 using BRARENEX.Web.Common.Enums;
-using BRARENEX.Web.Configuration;
+using BRARENEX.Common.ErrorManager;
 using System;
 using System.ComponentModel.DataAnnotations;
 using System.Web;

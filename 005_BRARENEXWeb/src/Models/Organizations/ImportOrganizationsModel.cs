@@ -24,4 +24,8 @@ namespace BRARENEX.Web.Models.Organizations
         public bool IsActiveDirectory { get; set; }
     }
 
+    /// <summary>The SharePoint part of the organizations' import.</summary>
+    public class SharePointSiteModel
+    {
+    }
 }

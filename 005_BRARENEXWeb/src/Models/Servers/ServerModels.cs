@@ -144,4 +144,9 @@ namespace BRARENEX.Web.Models.Servers
         public int TotalRecordCount { get; set; }
         public ServerLogModel Model { get; set; }
     }
+
+    /// <summary>The servers a user may be given (DedicatedServerSettingsModel's AvailabeServers).</summary>
+    public class ServersModel
+    {
+    }
 }

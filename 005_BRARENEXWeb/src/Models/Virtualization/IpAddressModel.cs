@@ -4,7 +4,7 @@ namespace BRARENEX.Web.Models.Virtualization
 
     using System.Collections.Generic;
 
-    using BRARENEX.Web.Common.Models.IPAM;
+    using BRARENEX.Web.Models.IPAM;
     using BRARENEX.Web.Models.Shared;
 
     #endregion
