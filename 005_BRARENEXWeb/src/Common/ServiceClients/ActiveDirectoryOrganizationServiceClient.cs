@@ -22,12 +22,12 @@ namespace BRARENEX.Web.Common.ServiceClients
             // A client is created per call; whatever CreateWebClient configures (base address,
             // headers) applies to this request only.
             var webClient = CreateWebClient();
-            var search = JsonConvert.SerializeObject(orgSearch);
             // The route is the controller constant followed directly by the action constant, so
             // one of them must supply the separating slash.
-            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + ApiConstants.GetAllActiveDirectoryOrganizations));
-            var httpData = new StringContent(search, System.Text.Encoding.UTF8, "application/json");
-            var response = webClient.PostAsync(uri, httpData).Result;
+            // The API lists them on a GET with the search in the query (a POST there adds one).
+            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + ApiConstants.GetAllActiveDirectoryOrganizations
+                + "?searchTerm=" + Uri.EscapeDataString(orgSearch.SearchTerm ?? "") + "&pageNumber=" + orgSearch.PageNo + "&pageSize=" + orgSearch.PageSize));
+            var response = webClient.GetAsync(uri).Result;
 
             // The body is deserialized without checking the status code, so an error response is
             // parsed as this model; an empty body yields null.
@@ -44,13 +44,12 @@ namespace BRARENEX.Web.Common.ServiceClients
             return JsonConvert.DeserializeObject<ActiveDirectoryOrganizationModel>(response.Content.ReadAsStringAsync().Result);
         }
         /// <summary>
-        /// The id goes into the query string as organizationId, which must match the parameter name
-        /// the API action expects.
+        /// The id is a segment of the route (organizations/{id}/active-directory).
         /// </summary>
         public StatusModel DeleteOrganization(int organizationId)
         {
             var webClient = CreateWebClient();
-            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + ApiConstants.DeleteOrganization + "?organizationId=" + organizationId));
+            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + organizationId + ApiConstants.DeleteOrganization));
             var response = webClient.DeleteAsync(uri).Result;
 
             return JsonConvert.DeserializeObject<StatusModel>(response.Content.ReadAsStringAsync().Result);
@@ -58,7 +57,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ActiveDirectoryOrganizationModel GetOrganizationsDetail(int organizationId)
         {
             var webClient = CreateWebClient();
-            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + ApiConstants.GetOrganizationsDetail + "?organizationId=" + organizationId));
+            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryOrganizationController + organizationId));
             var response = webClient.GetAsync(uri).Result;
 
             return JsonConvert.DeserializeObject<ActiveDirectoryOrganizationModel>(response.Content.ReadAsStringAsync().Result);

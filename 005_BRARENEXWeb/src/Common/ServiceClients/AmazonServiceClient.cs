@@ -1,4 +1,3 @@
-using BRARENEX.Web.Common.WebUtilities;
 using BRARENEX.Web.Models.Shared;
 using BRARENEX.Web.Models.Amazon;
 using BRARENEX.Web.Models.CloudVirtualization;
@@ -8,13 +7,13 @@ namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
     /// The OS-template methods take a CloudOsTemplateModel or a template id and map straight onto
-    /// api/Amazon routes.
+    /// the API's amazon routes.
     /// </summary>
     public class AmazonServiceClient : ServiceClientBase
     {
         public AmazonDetailsModel GetAmazonSettings(AmazonModel input)
         {
-            return CallApi<AmazonDetailsModel>("api/Amazon/GetAmazonSettings", input);
+            return CallApi<AmazonDetailsModel>("POST amazon/details", input);
         }
 
         /// <summary>
@@ -23,12 +22,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public CloudOsTemplatesModel GetAllAmazonOsTemplates(CloudOsTemplateSearchModel input)
         {
-            return CallApi<CloudOsTemplatesModel>("api/Amazon/GetAllAmazonOsTemplates", input, false);
+            return CallApi<CloudOsTemplatesModel>("GET amazon/os-templates", input, false);
         }
 
         public CloudOsTemplateModel AddAmazonOsTemplate(CloudOsTemplateModel osTemplate)
         {
-            return CallApi<CloudOsTemplateModel>("api/Amazon/AddAmazonOsTemplate", osTemplate);
+            return CallApi<CloudOsTemplateModel>("POST amazon/os-templates", osTemplate);
         }
 
         /// <summary>
@@ -37,17 +36,17 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public CloudOsTemplateModel UpdateAmazonOsTemplate(CloudOsTemplateModel osTemplate)
         {
-            return CallApi<CloudOsTemplateModel>("api/Amazon/UpdateAmazonOsTemplate", osTemplate);
+            return CallApi<CloudOsTemplateModel>("PUT amazon/os-templates/{0}", osTemplate, osTemplate.CloudOsTemplateId);
         }
 
         public StatusModel DeleteAmazonOsTemplate(int osTemplateId)
         {
-            return CallApi<StatusModel>("api/Amazon/DeleteAmazonOsTemplate", osTemplateId);
+            return CallApi<StatusModel>("DELETE amazon/os-templates/{0}", osTemplateId);
         }
 
         public CloudOsTemplateModel GetAmazonOsTemplateDetails(int osTemplateId)
         {
-            return CallApi<CloudOsTemplateModel>("api/Amazon/GetAmazonOsTemplateDetails", osTemplateId);
+            return CallApi<CloudOsTemplateModel>("GET amazon/os-templates/{0}", osTemplateId);
         }
         /// <summary>
         /// This is keyed by the OS template id, not a disk id, and returns VHD details for that
@@ -55,7 +54,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public VHDDetailsModel GetDiskDetails(int osTemplateId)
         {
-            return CallApi<VHDDetailsModel>("api/Amazon/GetDiskDetails", osTemplateId);
+            return CallApi<VHDDetailsModel>("GET amazon/os-templates/{0}/inpect-disk", osTemplateId);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The update model is a separate type from the add model, yet the reply comes back as
             // a full ControlServerModel.
-            Task<ControlServerModel> response = CallPostAsJsonAsyncAndDeserialize<ControlServerModel, ControlServerUpdateModel>(WebApiUrls.UpdateControlServer, controlServerDetail);
+            Task<ControlServerModel> response = CallPostAsJsonAsyncAndDeserialize<ControlServerModel, ControlServerUpdateModel>(string.Format(WebApiUrls.UpdateControlServer, controlServerDetail.ControlServerId), controlServerDetail);
             return response.Result;
         }
 
@@ -98,7 +98,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Credentials go in the request body as JSON; the reply is only a status, not the
             // updated server.
-            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, ControlServerCredentialsUpdateModel>(WebApiUrls.UpdateControlServerPassword, controlServerDetail);
+            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, ControlServerCredentialsUpdateModel>(string.Format(WebApiUrls.UpdateControlServerPassword, controlServerDetail.ControlServerId), controlServerDetail);
             return response.Result;
         }
 
@@ -129,7 +129,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Sends the whole control server model; only a status is returned, so the caller must
             // reload data to see the effect.
-            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, ControlServerModel>(WebApiUrls.ControlServerAllOperation, controlServerDetail);
+            Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, ControlServerModel>(string.Format(WebApiUrls.ControlServerAllOperation, controlServerDetail.ControlServerId), controlServerDetail);
             return response.Result;
         }
 

@@ -101,7 +101,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
     }
 
-    /// <summary>The API's domain-registrant routes ("VERB route").</summary>
+    /// <summary>The API's routes ("VERB route") of the domain-registrant and control-server clients.</summary>
     public static class WebApiUrls
     {
         public const string DomainRegistrants = "GET domain-registrant";
@@ -112,5 +112,22 @@ namespace BRARENEX.Web.Common.ServiceClients
         public const string SetRegistrantPrivacy = "POST domain-registrant/privacy";
         public const string RegistrantPrivacy = "GET domain-registrant/privacy/{0}";
         public const string DeleteRegistrar = "DELETE domain-registrant/{0}";
+
+        public const string SearchControlServer = "GET control-servers";
+        public const string SearchLicensingControlServer = "GET control-servers/unlicensed";
+        public const string ConfiguredControlServers = "GET control-server/provisioning-servers";
+        public const string AddControlServer = "POST control-servers";
+        public const string UpdateControlServer = "PUT control-servers/{0}";
+        /// <summary>The API has no route that deletes a control server: the value is the name.</summary>
+        public const string DeleteControlServer = "DeleteControlServer";
+        public const string DetailControlServer = "GET control-servers/{0}";
+        public const string UpdateControlServerPassword = "PUT control-servers/{0}/credential";
+        public const string SearchControlServerConfiguredOperation = "GET control-server/configred-operation";
+        public const string SaveControlServer = "POST control-server/configuretask";
+        public const string ControlServerAllOperation = "POST control-server/{0}/updateallconfiguretask";
+        public const string ControlServerSettings = "POST control-server/generaloperation";
+        public const string ProvisioningServers = "GET control-servers/provisioning-servers";
+        public const string DeleteConfiguredControlServer = "DELETE control-server/{0}/{1}";
+        public const string GetProvisioningServerDetail = "GET control-server/{0}/provisioning-servers/{1}";
     }
 }

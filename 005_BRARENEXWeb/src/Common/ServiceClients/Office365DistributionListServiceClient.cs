@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BRARENEX.Web.Models.BulkUpload;
 using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Office365;
 using BRARENEX.Web.Models.Organizations;
@@ -48,67 +47,66 @@ namespace BRARENEX.Web.Common.ServiceClients
         private readonly string _setDistributionListEmailPrimaryUrl;
         
         /// <summary>
-        /// The default prefix "office365" gives paths such as "office365/distributionlist/add".
-        /// Another prefix, such as "tenant2", moves every route to "tenant2/distributionlist/...".
+        /// The default prefix "office365" gives the API's paths such as "office365/distribution-lists".
+        /// Another prefix, such as "tenant2", moves every route to "tenant2/distribution-lists/...".
         /// The prefix is joined as given, with no slash check, so a prefix ending in "/" would
         /// produce a doubled slash.
         /// </summary>
         public Office365DistributionListServiceClient(string routePrefix = "office365")
         {
-            _addDistributionListUrl = routePrefix + "/distributionlist/add";
-            _getAllDistributionListsUrl = routePrefix + "/distributionlists";
+            _addDistributionListUrl = routePrefix + "/distribution-lists";
+            _getAllDistributionListsUrl = routePrefix + "/distribution-lists";
 
             // The detail path is also the common stem of every other distribution list route.
             // Renaming it here does not rename the add, delete or sub-resource paths, which spell
             // out the stem on their own.
-            _getDistributionListDetailUrl = routePrefix + "/distributionlist";
-            _deleteDistributionListUrl = routePrefix + "/distributionlist/delete";
+            _getDistributionListDetailUrl = routePrefix + "/distribution-lists/{0}";
+            _deleteDistributionListUrl = routePrefix + "/distribution-lists/{0}";
 
-            _getDistributionListMemberUrl = routePrefix + "/distributionlist/members";
-            // Member deletion and addition are child segments of the members list path. Keep the
-            // three paths in step if the list segment changes.
-            _deleteDistributionListMemberUrl = routePrefix + "/distributionlist/members/delete";
-            _addDistributionListMemberUrl = routePrefix + "/distributionlist/members/add";
+            _getDistributionListMemberUrl = routePrefix + "/distribution-lists/{0}/members";
+            // Member listing, deletion and addition share the members path; the verb tells them
+            // apart. {0} in a path is the list's id.
+            _deleteDistributionListMemberUrl = routePrefix + "/distribution-lists/{0}/members";
+            _addDistributionListMemberUrl = routePrefix + "/distribution-lists/{0}/members";
 
-            // Reading and updating advanced properties use separate paths; the update path adds
-            // "/update" to the read path.
-            _getDistributionListDetailAdvancedPropertiesUrl = routePrefix + "/distributionlist/advancedproperties";
-            _updateDistributionListAdvancedPropertiesUrl = routePrefix + "/distributionlist/advancedproperties/update";
+            // Reading and updating advanced properties share one path (GET and PUT).
+            _getDistributionListDetailAdvancedPropertiesUrl = routePrefix + "/distribution-lists/{0}/properties";
+            _updateDistributionListAdvancedPropertiesUrl = routePrefix + "/distribution-lists/{0}/properties";
             
             // The e-mail address paths share one stem. Setting the primary address is assigned
             // near the end of the constructor but uses this same "email" stem.
-            _getDistributionListEmailUrl = routePrefix + "/distributionlist/email";
-            _addDistributionListEmailUrl = routePrefix + "/distributionlist/email/add";
-            _deleteDistributionListEmailUrl = routePrefix + "/distributionlist/email/delete";
+            _getDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
+            _addDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
+            _deleteDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
 
-            _getDistributionListSendAsUrl = routePrefix + "/distributionlist/sendaspermission";
-            _addDistributionListSendAsUrl = routePrefix + "/distributionlist/sendaspermission/add";
-            _deleteDistributionListSendAsUrl = routePrefix + "/distributionlist/sendaspermission/delete";
+            _getDistributionListSendAsUrl = routePrefix + "/distribution-lists/{0}/send-as-permission";
+            _addDistributionListSendAsUrl = routePrefix + "/distribution-lists/{0}/send-as-permission";
+            _deleteDistributionListSendAsUrl = routePrefix + "/distribution-lists/{0}/send-as-permission";
 
-            _getDistributionListSendOnBehalfUserUrl = routePrefix + "/distributionlist/sendonbehalfusers";
-            _addDistributionListSendOnBehalfUsersUrl = routePrefix + "/distributionlist/sendonbehalfusers/add";
-            _deleteDistributionListSendOnBehalfUsersUrl = routePrefix + "/distributionlist/sendonbehalfusers/delete";
+            _getDistributionListSendOnBehalfUserUrl = routePrefix + "/distribution-lists/{0}/send-on-behalf";
+            _addDistributionListSendOnBehalfUsersUrl = routePrefix + "/distribution-lists/{0}/send-on-behalf";
+            _deleteDistributionListSendOnBehalfUsersUrl = routePrefix + "/distribution-lists/{0}/send-on-behalf";
 
             // The accepted senders list path is assigned lower down, apart from its add and delete
             // paths. All three still share the "acceptedsenders" segment.
-            _addDistributionListAcceptedSendersUrl = routePrefix + "/distributionlist/acceptedsenders/add";
-            _deleteDistributionListAcceptedSendersUrl = routePrefix + "/distributionlist/acceptedsenders/delete";
+            _addDistributionListAcceptedSendersUrl = routePrefix + "/distribution-lists/{0}/accepted-senders";
+            _deleteDistributionListAcceptedSendersUrl = routePrefix + "/distribution-lists/{0}/accepted-senders";
 
             // Administrators have an edit path besides add and delete. Edit takes
             // Office365DistributionListAdminModel, while add and delete take
             // ExchangeRecipientsModel.
-            _editDistributionListAdministratorsUrl = routePrefix + "/distributionlist/administrators/edit";
+            _editDistributionListAdministratorsUrl = routePrefix + "/distribution-lists/{0}/administrator";
             _getDistributionListAdministratorsUrl = routePrefix + "/distributionlist/administrators";
             _deleteDistributionListAdministratorsUrl = routePrefix + "/distributionlist/administrators/delete";
             _addDistributionListAdministratorsUrl = routePrefix + "/distributionlist/administrators/add";
 
-            _getDistributionListAcceptedSendersUrl = routePrefix + "/distributionlist/acceptedsenders";
-            _deleteDistributionListRejectedSendersUrl = routePrefix + "/distributionlist/rejectedsenders/delete";
-            _addDistributionListRejectedSendersUrl = routePrefix + "/distributionlist/rejectedsenders/add";
-            _getDistributionListRejectedSendersUrl = routePrefix + "/distributionlist/rejectedsenders";
+            _getDistributionListAcceptedSendersUrl = routePrefix + "/distribution-lists/{0}/accepted-senders";
+            _deleteDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
+            _addDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
+            _getDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
             // This path is the "email" stem plus "/setprimary". It must stay under the same stem
             // as the other e-mail address routes.
-            _setDistributionListEmailPrimaryUrl = routePrefix + "/distributionlist/email/setprimary";
+            _setDistributionListEmailPrimaryUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
 
         }
 

@@ -1,4 +1,5 @@
 using System.Net.Http;
+using BRARENEX.Web.Models.Exchange;
 using BRARENEX.Web.Models.Office365;
 using BRARENEX.Web.Models.Organizations;
 using BRARENEX.Web.Models.Shared;
@@ -32,26 +33,31 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// The prefix defaults to "office365", giving routes such as
         /// "office365/office365publicfolder/publicfolder". Another prefix replaces only the first
         /// segment, for example "hosted" gives "hosted/office365publicfolder/publicfolder".
+        /// Those older routes are left only in the fields that no call reads; the calls read the
+        /// API's routes, "office365/public-folders" and, for a folder's parts,
+        /// "office365/public-folders/{0}/..." with the folder's id.
         /// </summary>
         public Office365PublicFolderServiceClient(string routePrefix = "office365")
         {
             // Shared by add (POST), update (PUT), get and delete, which differ only by HTTP verb
             // and by whether the id is appended as a path segment.
-            _publicFolderUrl = $"{routePrefix}/office365publicfolder/publicfolder";
+            _publicFolderUrl = $"{routePrefix}/public-folders";
             _getAllPublicFoldersUrl = $"{routePrefix}/office365publicfolder/get-all-publicfolders";
-            _publicFolderGeneralPropertiesUrl = $"{routePrefix}/office365publicfolder/publicfolder-general-properties";
-            _publicFolderAdvancedPropertiesUrl = $"{routePrefix}/office365publicfolder/publicfolder-advanced-properties";
-            _publicFolderEmailAddressesUrl = $"{routePrefix}/office365publicfolder/publicfolder-email-addresses";
+            _publicFolderGeneralPropertiesUrl = $"{routePrefix}/public-folders/{{0}}/general-properties";
+            _publicFolderAdvancedPropertiesUrl = $"{routePrefix}/public-folders/{{0}}/advanced-properties";
+            _publicFolderEmailAddressesUrl = $"{routePrefix}/public-folders/{{0}}/email-addresses";
             // Deleting e-mail addresses goes through its own route with POST rather than DELETE on
             // the e-mail addresses route, so the model travels in the request body.
             _deletePublicFolderEmailAddressesUrl = $"{routePrefix}/office365publicfolder/delete-publicfolder-email-addresses";
-            _publicFolderAcceptedSendersUrl = $"{routePrefix}/office365publicfolder/publicfolder-accepted-senders";
-            _publicFolderRejectedSendersUrl = $"{routePrefix}/office365publicfolder/publicfolder-rejected-senders";
+            // The API has no such route: the delete call sends a DELETE on the e-mail addresses route.
+            _publicFolderAcceptedSendersUrl = $"{routePrefix}/public-folders/{{0}}/accepted-senders";
+            _publicFolderRejectedSendersUrl = $"{routePrefix}/public-folders/{{0}}/rejected-senders";
             // Forwarding uses separate add and get routes instead of one route with different
             // verbs, so both fields must be kept in step with the back end.
-            _addPublicFolderForwardEmailAddressUrl = $"{routePrefix}/office365publicfolder/add-publicfolder-forward";
+            _addPublicFolderForwardEmailAddressUrl = $"{routePrefix}/public-folders/{{0}}/forwarding-address";
             _getPublicFolderForwardEmailAddressUrl = $"{routePrefix}/office365publicfolder/get-publicfolder-forward";
-            _publicFolderPermissionsUrl = $"{routePrefix}/office365publicfolder/publicfolder-permissions";
+            // The API sets (PUT) and reads (GET) forwarding on one route: both calls use the add field's.
+            _publicFolderPermissionsUrl = $"{routePrefix}/public-folders/{{0}}/permissions";
         }
 
         /// <summary>
@@ -100,9 +106,9 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// <param name="searchDetail">The search detail</param>
         public Office365PublicFoldersModel GetAllPublicFolders(Office365PublicFolderSearchModel searchDetail)
         {
-            // The search is sent as a POST body rather than a query string, so the search model's
+            // The search is sent as the query of a GET (a POST there adds a folder), so the search model's
             // fields reach the back end unchanged.
-            var task = ExecutePostTaskAsync<Office365PublicFolderSearchModel, Office365PublicFoldersModel>(_getAllPublicFoldersUrl, searchDetail);
+            var task = System.Threading.Tasks.Task.FromResult(CallApi<Office365PublicFoldersModel>("GET " + _publicFolderUrl, searchDetail));
             return task.Result;
         }
 
@@ -111,7 +117,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public UpdateOffice365PublicFolderGeneralPropertiesModel GetPublicFolderGeneralProperties(int publicFolderId)
         {
-            var task = ExecuteGetTaskAsync<UpdateOffice365PublicFolderGeneralPropertiesModel>($"{_publicFolderGeneralPropertiesUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<UpdateOffice365PublicFolderGeneralPropertiesModel>(string.Format(_publicFolderGeneralPropertiesUrl, publicFolderId));
             return task.Result;
         }
 
@@ -120,7 +126,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel UpdatePublicFolderGeneralProperties(UpdateOffice365PublicFolderGeneralPropertiesModel publicFodlerDetail)
         {
-            var task = ExecutePutTaskAsync<UpdateOffice365PublicFolderGeneralPropertiesModel, StatusModel>(_publicFolderGeneralPropertiesUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<UpdateOffice365PublicFolderGeneralPropertiesModel, StatusModel>(string.Format(_publicFolderGeneralPropertiesUrl, publicFodlerDetail.PublicFolderId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -131,7 +137,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The id is appended to the advanced properties route even though the parameter is
             // named mailboxId, so the caller must pass the id that route expects.
-            var task = ExecuteGetTaskAsync<Office365PublicFolderAdvancedPropertiesModel>($"{_publicFolderAdvancedPropertiesUrl}/{mailboxId}");
+            var task = ExecuteGetTaskAsync<Office365PublicFolderAdvancedPropertiesModel>(string.Format(_publicFolderAdvancedPropertiesUrl, mailboxId));
             return task.Result;
         }
 
@@ -140,7 +146,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel UpdatePublicFolderAdvancedProperties(Office365PublicFolderAdvancedPropertiesModel publicFodlerDetail)
         {
-            var task = ExecutePutTaskAsync<Office365PublicFolderAdvancedPropertiesModel, StatusModel>(_publicFolderAdvancedPropertiesUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<Office365PublicFolderAdvancedPropertiesModel, StatusModel>(string.Format(_publicFolderAdvancedPropertiesUrl, publicFodlerDetail.PublicFolderId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -149,7 +155,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public Office365PublicFolderEmailAddressesModel GetPublicFolderEmailAddresses(int publicFolderId)
         {
-            var task = ExecuteGetTaskAsync<Office365PublicFolderEmailAddressesModel>($"{_publicFolderEmailAddressesUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<Office365PublicFolderEmailAddressesModel>(string.Format(_publicFolderEmailAddressesUrl, publicFolderId));
             return task.Result;
         }
 
@@ -158,7 +164,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddPublicFolderEmailAddresses(Office365PublicFolderEmailAddressModel publicFodlerDetail)
         {
-            var task = ExecutePostTaskAsync<Office365PublicFolderEmailAddressModel, StatusModel>(_publicFolderEmailAddressesUrl, publicFodlerDetail);
+            var task = ExecutePostTaskAsync<Office365PublicFolderEmailAddressModel, StatusModel>(string.Format(_publicFolderEmailAddressesUrl, publicFodlerDetail.PublicFolderId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -168,7 +174,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel DeletePublicFolderEmailAddresses(Office365PublicFolderEmailAddressModel publicFodlerDetail)
         {
             // POST to the delete route; the model names the address to remove.
-            var task = ExecutePostTaskAsync<Office365PublicFolderEmailAddressModel, StatusModel>(_deletePublicFolderEmailAddressesUrl, publicFodlerDetail);
+            var task = ExecuteDeleteTaskAsync<Office365PublicFolderEmailAddressModel, StatusModel>(string.Format(_publicFolderEmailAddressesUrl, publicFodlerDetail.PublicFolderId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -179,7 +185,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // The DELETE carries the recipients model as a body, so the senders to remove are the
             // ones listed in the model, not every accepted sender.
-            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(_publicFolderAcceptedSendersUrl, publicFodlerDetail);
+            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_publicFolderAcceptedSendersUrl, publicFodlerDetail.RecipientId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -188,7 +194,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddPublicFolderAcceptedSenders(ExchangeRecipientsModel publicFodlerDetail)
         {
-            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(_publicFolderAcceptedSendersUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_publicFolderAcceptedSendersUrl, publicFodlerDetail.RecipientId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -197,7 +203,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeRecipientsModel GetPublicFolderAcceptedSenders(int publicFolderId)
         {
-            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>($"{_publicFolderAcceptedSendersUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>(string.Format(_publicFolderAcceptedSendersUrl, publicFolderId));
             return task.Result;
         }
 
@@ -208,7 +214,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Same DELETE-with-body pattern as accepted senders, against the rejected senders
             // route.
-            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(_publicFolderRejectedSendersUrl, publicFodlerDetail);
+            var task = ExecuteDeleteTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_publicFolderRejectedSendersUrl, publicFodlerDetail.RecipientId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -217,7 +223,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddPublicFolderRejectedSenders(ExchangeRecipientsModel publicFodlerDetail)
         {
-            var task = ExecutePostTaskAsync<ExchangeRecipientsModel, StatusModel>(_publicFolderRejectedSendersUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<ExchangeRecipientsModel, StatusModel>(string.Format(_publicFolderRejectedSendersUrl, publicFodlerDetail.RecipientId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -226,7 +232,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ExchangeRecipientsModel GetPublicFolderRejectedSenders(int publicFolderId)
         {
-            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>($"{_publicFolderRejectedSendersUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<ExchangeRecipientsModel>(string.Format(_publicFolderRejectedSendersUrl, publicFolderId));
             return task.Result;
         }
 
@@ -235,7 +241,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel AddPublicFolderForwardEmailAddress(ExchangeForwardEmailModel publicFodlerDetail)
         {
-            var task = ExecutePostTaskAsync<ExchangeForwardEmailModel, StatusModel>(_addPublicFolderForwardEmailAddressUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<ExchangeForwardEmailModel, StatusModel>(string.Format(_addPublicFolderForwardEmailAddressUrl, publicFodlerDetail.MailboxId), publicFodlerDetail);
             return task.Result;
         }
 
@@ -247,7 +253,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // The get result is a forwarding model, while the add call sends an
             // ExchangeForwardEmailModel to a different route, so the two shapes are not
             // interchangeable.
-            var task = ExecuteGetTaskAsync<Office365PublicFolderForwardingModel>($"{_getPublicFolderForwardEmailAddressUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<Office365PublicFolderForwardingModel>(string.Format(_addPublicFolderForwardEmailAddressUrl, publicFolderId));
             return task.Result;
         }
 
@@ -256,7 +262,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public Office365PfUsersListModel GetPublicFolderPermissions(int publicFolderId)
         {
-            var task = ExecuteGetTaskAsync<Office365PfUsersListModel>($"{_publicFolderPermissionsUrl}/{publicFolderId}");
+            var task = ExecuteGetTaskAsync<Office365PfUsersListModel>(string.Format(_publicFolderPermissionsUrl, publicFolderId));
             return task.Result;
         }
 
@@ -267,7 +273,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Updates one user's permission per call; the get returns the whole user list for the
             // folder.
-            var task = ExecutePutTaskAsync<Office365PfUserModel, StatusModel>(_publicFolderPermissionsUrl, publicFodlerDetail);
+            var task = ExecutePutTaskAsync<Office365PfUserModel, StatusModel>(string.Format(_publicFolderPermissionsUrl, publicFodlerDetail.PublicFolderId), publicFodlerDetail);
             return task.Result;
         }
     }

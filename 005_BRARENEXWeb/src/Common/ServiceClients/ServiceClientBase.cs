@@ -150,8 +150,10 @@ namespace BRARENEX.Web.Common.ServiceClients
             return new BRARENEX.Web.Models.Shared.StatusModel { Code = result.StatusCode, IsSuccessful = !result.OperationFailed(), Message = result.ErrorList.FirstOrDefault()?.Message };
         }
 
-        /// <summary>The Skype clients' calls: POST of the input as JSON, GET and DELETE of the route; the answer as it comes.</summary>
+        /// <summary>The Skype clients' calls: POST and PUT of the input as JSON, GET and DELETE of the route; the answer as it comes.</summary>
         protected HttpResponseMessage PostAsJsonAsync<T>(string route, T input) => HttpRequest.PostAsJsonAsync(route, input).Result;
+
+        protected HttpResponseMessage PutAsJsonAsync<T>(string route, T input) => HttpRequest.PutAsJsonAsync(route, input).Result;
 
         protected HttpResponseMessage GetAsync(string route) => HttpRequest.GetAsync(route).Result;
 

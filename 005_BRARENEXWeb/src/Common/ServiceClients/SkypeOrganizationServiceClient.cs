@@ -20,11 +20,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             // Empty model returned when the backend answers 500.
             SkypeOrganizationsModel model = new SkypeOrganizationsModel();
-            // The search is serialized to a string and posted as a string, so the body is a JSON
-            // string containing JSON.
-            HttpResponseMessage response = PostAsJsonAsync<string>(
-                                                      UrlConstants.URL_ORGANIZATIONS_LIST,
-                                                      JsonConvert.SerializeObject(orgSearch));
+            // The API lists them on a GET (a POST there adds one); the search model holds no field.
+            HttpResponseMessage response = GetAsync(UrlConstants.URL_ORGANIZATIONS_LIST);
 
             if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
             {
@@ -57,7 +54,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // Empty status returned when the backend answers 500.
             StatusModel result = new StatusModel();
             HttpResponseMessage response = DeleteAsync(
-                                                       UrlConstants.URL_DELETE_ORGANIZATION +
+                                                       UrlConstants.URL_DELETE_ORGANIZATION + organizationId + "/skype" +
                                                        "?organizationId=" + organizationId +
                                                        "&optionalparammeter=none");
 
@@ -75,7 +72,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // Empty model returned when the backend answers 500.
             SkypeOrganizationModel model = new SkypeOrganizationModel();
             HttpResponseMessage response = GetAsync(
-                                                    UrlConstants.URL_ORGANIZATION_DETAIL_GET + "?organizationId=" + organizationId +
+                                                    UrlConstants.URL_ORGANIZATION_DETAIL_GET + organizationId + "?organizationId=" + organizationId +
                                                    "&optionalparammeter=none");
             if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
             {
@@ -91,7 +88,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             // The result type is the general-profile model, not the ProfileDefaultModel that was
             // sent.
             ExgUserGeneralProfileModel result = new ExgUserGeneralProfileModel();
-            HttpResponseMessage response = PostAsJsonAsync<ProfileDefaultModel>(
+            HttpResponseMessage response = PutAsJsonAsync<ProfileDefaultModel>(
                                                        UrlConstants.URL_ORGSETDEFAULT_ADD, model);
 
             if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
@@ -123,8 +120,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         public StatusModel ImportSkypeOrganization(ImportSkypeOrganizationModel input)
         {
             StatusModel statusModel = new StatusModel();
-            // Sent inside the HttpRequestModel wrapper, unlike the other organization calls that
-            // post bare models.
+            // The wrapper below is not sent: the API takes the model bare, as the other calls post theirs.
             var request = new HttpRequestModel<ImportSkypeOrganizationModel>
             {
                 InputModel = input
@@ -132,8 +128,8 @@ namespace BRARENEX.Web.Common.ServiceClients
 
             // Uses HttpRequest directly and blocks with .Result, so a transport failure surfaces
             // as an AggregateException here.
-            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<HttpRequestModel<ImportSkypeOrganizationModel>>(
-                                                   UrlConstants.URL_ORGANIZATION_IMPORT, request).Result;
+            HttpResponseMessage response = HttpRequest.PostAsJsonAsync<ImportSkypeOrganizationModel>(
+                                                   UrlConstants.URL_ORGANIZATION_IMPORT, input).Result;
 
             if (response.StatusCode != System.Net.HttpStatusCode.InternalServerError)
             {

@@ -3,12 +3,12 @@ namespace BRARENEX.Web.Common.ServiceClients
     /// <summary>The API routes the Skype clients call (002's skype-server and organizations routes).</summary>
     public static class UrlConstants
     {
-        public const string URL_ORGANIZATIONS_LIST = "organizations";
-        public const string URL_ADD_ORGANIZATION = "organizations";
-        public const string URL_DELETE_ORGANIZATION = "organizations";
-        public const string URL_ORGANIZATION_DETAIL_GET = "organizations";
-        public const string URL_ORGANIZATION_IMPORT = "organizations/skype";
-        public const string URL_ORGSETDEFAULT_ADD = "organizations/general-profile-defaults";
+        public const string URL_ORGANIZATIONS_LIST = "organizations/skype";
+        public const string URL_ADD_ORGANIZATION = "organizations/skype";
+        public const string URL_DELETE_ORGANIZATION = "organizations/";
+        public const string URL_ORGANIZATION_DETAIL_GET = "organizations/";
+        public const string URL_ORGANIZATION_IMPORT = "organizations/skype/import";
+        public const string URL_ORGSETDEFAULT_ADD = "organizations/profile-defaults";
         public const string URL_ORGSETDEFAULT_GET = "organizations/general-profile-defaults";
         public const string URL_SKYPE_CONNECTIVITY_CHECK = "skype-server/connect";
         public const string URL_SKYPE_REGISTRAR_POOLS_GET = "skype-server/registrar-pools";
