@@ -86,5 +86,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void UpdateLicenseFeatures(int serverId, List<string> features);
 
         StatusDto DeleteServer(int serverId);
+
+        // As ServicesController calls them
+        StatusDto SyncReseller();
+        StatusDto SyncServerDetails();
     }
 }
