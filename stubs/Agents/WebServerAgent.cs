@@ -40,6 +40,7 @@ namespace Agents
         readonly List<CustomErrorPDto> _errors = new List<CustomErrorPDto>();
         readonly List<CronJobPDto> _jobs = new List<CronJobPDto>();
         readonly HashSet<string> _read = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        readonly HashSet<string> _sslRoots = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 
         public WebServerAgent(IOAgent io)
         {
@@ -174,6 +175,7 @@ namespace Agents
             _dirs.RemoveAll(d => Same(d.SiteName, websitePDto.SiteName));
             _errors.RemoveAll(e => Same(e.SiteName, websitePDto.SiteName));
             _jobs.RemoveAll(j => Same(j.SiteName, websitePDto.SiteName));
+            _sslRoots.Remove(websitePDto.SiteName);
             return Program.Succeeded();
         }
 
@@ -185,6 +187,23 @@ namespace Agents
             if (site == null)
                 return Program.Failed("The web site " + websitePDto?.SiteName + " does not exist.");
             site.State = state;
+            return Program.Succeeded();
+        }
+
+        /// <summary>The site's settings back to the server's defaults: no custom errors, no SSL required, its pool's defaults.</summary>
+        public StatusPDto RestoreDefault(WebsitePDto websitePDto)
+        {
+            var site = Site(websitePDto?.SiteName);
+            if (site == null)
+                return Program.Failed("The web site " + websitePDto?.SiteName + " does not exist.");
+            _errors.RemoveAll(e => Same(e.SiteName, site.SiteName));
+            _sslRoots.Remove(site.SiteName);
+            _dirs.Where(d => Same(d.SiteName, site.SiteName)).ToList().ForEach(d => d.RequireSsl = false);
+            if (_pools.TryGetValue(site.ApplicationPoolName, out var pool))
+            {
+                pool.FrameworkVersion = "v4.0";
+                pool.PipelineMode = "Integrated";
+            }
             return Program.Succeeded();
         }
 
@@ -255,8 +274,13 @@ namespace Agents
             return _pools.Remove(appPoolPDto?.Name ?? "") ? Program.Succeeded() : Program.Failed("The application pool " + appPoolPDto?.Name + " does not exist.");
         }
 
+        /// <summary>The pool named; none (null) when there is no such pool.</summary>
         public ApplicationPoolPDto GetApplicationPoolInfo(ApplicationPoolPDto appPoolPDto) =>
-            appPoolPDto?.Name != null && _pools.TryGetValue(appPoolPDto.Name, out var pool) ? pool : throw new InvalidOperationException("The application pool " + appPoolPDto?.Name + " does not exist.");
+            appPoolPDto?.Name != null && _pools.TryGetValue(appPoolPDto.Name, out var pool) ? pool : null;
+
+        /// <summary>No worker process runs here: a pool that exists has none; none (null) when there is no such pool.</summary>
+        public ApplicationPoolProcessInfoPDto GetApplicationPoolProcessInfo(string appPoolName) =>
+            appPoolName != null && _pools.TryGetValue(appPoolName, out var pool) ? new ApplicationPoolProcessInfoPDto { Name = pool.Name, State = pool.State, ProcessIds = new List<int>() } : null;
 
         public StatusPDto SetApplicationPoolInfo(ApplicationPoolPDto appPoolPDto)
         {
@@ -267,15 +291,23 @@ namespace Agents
             return Program.Succeeded();
         }
 
-        /// <summary>The pools a site uses, each with the site's virtual directories in it ("" is the site's root).</summary>
+        /// <summary>
+        /// The pools a site uses, each with the site's virtual directories in it ("" is the site's root);
+        /// with no site named, every pool of the server with the sites' roots and directories in it.
+        /// </summary>
         public ApplicationPoolsWithVDPDto GetApplicationPoolList(ApplicationPoolWithVDPDto appPooldto)
         {
-            var site = Known(appPooldto?.SiteName);
-            var dirs = new[] { new VirtualDirectoryPDto { Name = "", ApplicationPoolName = site.ApplicationPoolName } }.Concat(Dirs(site));
+            var one = !string.IsNullOrEmpty(appPooldto?.SiteName);
+            var sites = one ? new List<WebsitePDto> { Known(appPooldto.SiteName) } : _sites.Values.ToList();
+            var dirs = sites.SelectMany(site => new[] { new VirtualDirectoryPDto { SiteName = site.SiteName, Name = "", ApplicationPoolName = site.ApplicationPoolName } }.Concat(Dirs(site))).ToList();
+            var pools = one ? dirs.Select(d => d.ApplicationPoolName).Distinct(StringComparer.OrdinalIgnoreCase) : _pools.Keys;
             return new ApplicationPoolsWithVDPDto
             {
-                ApplicationPools = dirs.GroupBy(d => d.ApplicationPoolName, StringComparer.OrdinalIgnoreCase)
-                    .Select(g => new ApplicationPoolWithVDPDto { SiteName = site.SiteName, Name = g.Key, VirtualDirectories = g.Select(d => d.Name).ToList() }).ToList()
+                ApplicationPools = pools.Select(p => new ApplicationPoolWithVDPDto
+                {
+                    SiteName = appPooldto?.SiteName, Name = p,
+                    VirtualDirectories = dirs.Where(d => Same(d.ApplicationPoolName, p)).Select(d => one ? d.Name : d.SiteName + "/" + d.Name).ToList()
+                }).ToList()
             };
         }
 
@@ -292,6 +324,13 @@ namespace Agents
         #region Virtual directories
 
         VirtualDirectoryPDto Dir(VirtualDirectoryPDto input) => _dirs.FirstOrDefault(d => Same(d.SiteName, input?.SiteName) && Same(d.Name, input.Name?.Trim('/')));
+
+        /// <summary>The site's root ("" or "/"), made from the site; null for a directory or an unknown site.</summary>
+        VirtualDirectoryPDto Root(VirtualDirectoryPDto input)
+        {
+            var site = string.IsNullOrEmpty(input?.Name?.Trim('/')) ? Site(input?.SiteName) : null;
+            return site == null ? null : new VirtualDirectoryPDto { SiteName = site.SiteName, Name = "", PhysicalPath = site.PhysicalPath, ApplicationPoolName = site.ApplicationPoolName, RequireSsl = _sslRoots.Contains(site.SiteName), Exists = true };
+        }
 
         public StatusPDto CreateVirtualDirectory(VirtualDirectoryPDto virtualDirectory)
         {
@@ -314,10 +353,10 @@ namespace Agents
             _dirs.Remove(Dir(virtualDirectory) ?? new VirtualDirectoryPDto()) ? Program.Succeeded() : Program.Failed("The virtual directory " + virtualDirectory?.Name + " does not exist.");
 
         public VirtualDirectoryPDto VirtualDirectoryExists(VirtualDirectoryPDto virtualDirectory) =>
-            Dir(virtualDirectory) ?? new VirtualDirectoryPDto { SiteName = virtualDirectory?.SiteName, Name = virtualDirectory?.Name, Exists = false };
+            Dir(virtualDirectory) ?? Root(virtualDirectory) ?? new VirtualDirectoryPDto { SiteName = virtualDirectory?.SiteName, Name = virtualDirectory?.Name, Exists = false };
 
         public VirtualDirectoryPDto GetVirtualDirectoryInfo(VirtualDirectoryPDto virtualDirectory) =>
-            Dir(virtualDirectory) ?? throw new InvalidOperationException("The virtual directory " + virtualDirectory?.Name + " does not exist.");
+            Dir(virtualDirectory) ?? Root(virtualDirectory) ?? throw new InvalidOperationException("The virtual directory " + virtualDirectory?.Name + " does not exist.");
 
         public StatusPDto SetVirtualDirectoryInfo(VirtualDirectoryPDto virtualDirectory)
         {
@@ -334,8 +373,14 @@ namespace Agents
 
         List<VirtualDirectoryPDto> Dirs(WebsitePDto site) => _dirs.Where(d => Same(d.SiteName, site.SiteName)).ToList();
 
+        /// <summary>Whether the directory (or the site's root, "") requires SSL.</summary>
         StatusPDto RequireSsl(VirtualDirectoryPDto sslVirDir, bool require)
         {
+            if (Root(sslVirDir) != null)
+            {
+                if (require) _sslRoots.Add(sslVirDir.SiteName); else _sslRoots.Remove(sslVirDir.SiteName);
+                return Program.Succeeded();
+            }
             var directory = Dir(sslVirDir);
             if (directory == null)
                 return Program.Failed("The virtual directory " + sslVirDir?.Name + " does not exist.");

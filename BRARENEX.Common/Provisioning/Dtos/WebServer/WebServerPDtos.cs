@@ -33,6 +33,9 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class ApplicationPoolProcessInfoPDto
     {
+        [DataMember] public string Name { get; set; }
+        [DataMember] public string State { get; set; }
+        [DataMember] public List<int> ProcessIds { get; set; }
     }
 
     [DataContract]
