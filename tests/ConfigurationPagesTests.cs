@@ -84,6 +84,16 @@ namespace BRARENEX.Tests
                 return ((ViewResult)page.Index()).ViewName + " " + ((StatusModel)((JsonResult)page.SaveSettings(input)).Data).IsSuccessful;
             }
 
+            public string OpenAndSaveConfigurationPages()
+            {
+                var page = SignedIn(new ConfigurationController());
+                var auth = page.AuthenticationSettings();
+                var saved = ((JsonResult)page.SaveModuleNotificationSettings(new BRARENEX.Web.Models.ModuleNotification.EventNotificationsModel { ModuleNotifications = new List<BRARENEX.Web.Models.ModuleNotification.EventNotificationModel> { new BRARENEX.Web.Models.ModuleNotification.EventNotificationModel { EventName = "7", IsEnabled = true } } })).Data;
+                var events = ((BRARENEX.Web.Models.ModuleNotification.EventNotificationsModel)((ViewResult)page.ListModuleNotificationSettings()).Model).ModuleNotifications;
+                var twoFa = ((BRARENEX.Web.Models.Auth.TwoFASettingModel)((ViewResult)page.UserTwoFactorAuthSetting()).Model).MethodModel;
+                return auth.GetType().Name + " " + saved + " " + events.Single(e => e.EventName == "7").IsEnabled + " " + twoFa.SendEmail + twoFa.SendSms;
+            }
+
             public string SaveAndReadVmWebConsole(string ips)
             {
                 var client = new BRARENEX.Web.Common.ServiceClients.PanelConfigurationServiceClient();
@@ -126,6 +136,16 @@ namespace BRARENEX.Tests
                 Assert.Equal("Invoice 9 True", clients.SendListAndDeleteMail("billing-" + Guid.NewGuid().ToString("N") + "@example.test"));
                 Assert.Equal("read", clients.ReadLogValues(""));
                 Assert.Contains("500", clients.ReadLogValues("elsewhere.example.test"));
+            }
+        }
+
+        [Fact]
+        public void The_authentication_module_notification_and_two_factor_pages_open_and_save_through_the_api()
+        {
+            var pages = WebPage.Create<Pages>();
+            using (FakeApi.InProcess(pages, _token))
+            {
+                Assert.Equal("ViewResult { success = True, responseText = The settings were saved. } True FalseFalse", pages.OpenAndSaveConfigurationPages());
             }
         }
 

@@ -774,7 +774,7 @@ namespace BRARENEX.Web.Controllers
 						AuthenticationSection section = (AuthenticationSection)webConfig.GetSection("system.web/authentication");
 						if(section!=null)
 							section.Mode = AuthenticationMode.Forms;
-						webConfig.Save();
+						webConfig.Save(ConfigurationSaveMode.Full); // Mono drops the loaded appSettings from a Modified save
 						try
 						{
 							 if (itemKey.Key == "SP")
@@ -862,7 +862,7 @@ namespace BRARENEX.Web.Controllers
                         ConfigurationManager.AppSettings[CommonConstants.ActiveProviderKey] = "ADAuth";
                     }
 				}
-                webConfig2.Save();
+                webConfig2.Save(ConfigurationSaveMode.Full);
                 
 				return Json(new { redirectUrl = WebBaseControler.GetActionUrl("Login", "Account"), responseText = "" });
 			}

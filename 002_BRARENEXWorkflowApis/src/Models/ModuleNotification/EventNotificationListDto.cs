@@ -7,6 +7,7 @@ namespace BRARENEX.Workflow.Apis.Models.ModuleNotification
     /// Adds paging totals to the shared status fields; TotalRecords can exceed the count of
     /// EventNotifications when a page is returned.
     /// </summary>
+    [Newtonsoft.Json.JsonObject] // read and written as an object (a save sends its Items), its list as an array
     public class EventNotificationListDto : StatusDto, IEnumerable<EventNotificationListDto>
     {
         public List<EventNotificationDto> EventNotifications { get; set; }

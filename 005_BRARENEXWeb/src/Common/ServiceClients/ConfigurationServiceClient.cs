@@ -426,10 +426,13 @@ namespace BRARENEX.Web.Common.ServiceClients
             return GetContent<EventNotificationsModel>("GET panel-conf/module-notification", accept, byteArray);
         }
 
+        /// <summary>The API takes the settings as its list's Items (Id, Code, Active, Enable); a row without an event code names none.</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public ServiceResponse<StatusModel> SaveModuleNotificationSettings(EventNotificationsModel settings)
         {
-            return Respond<StatusModel>(CallOperation("POST panel-conf/module-notification", settings));
+            var answer = CallOperation("POST panel-conf/module-notification", new { Items = settings.ModuleNotifications.Where(n => n.EventName != null).Select(n => new { Id = n.EventNotificationId, Code = n.EventName, Active = true, Enable = n.IsEnabled }) });
+            answer.Data = null; // the saved list, not a status
+            return Respond<StatusModel>(answer);
         }
 
 
@@ -532,34 +535,39 @@ namespace BRARENEX.Web.Common.ServiceClients
             return new ServiceResponse<T> { Status = ResultStatus.Failed, Message = job + ": the API has no route for it" };
         }
 
+        /// <summary>The section's values saved on its route (a form's empty row names no setting).</summary>
         public ServiceResponse<StatusModel> SaveConfigSection(ConfigurationItemModel section)
         {
             if (!SectionRoutes.TryGetValue(section.Name, out var route)) return Unsupported<StatusModel>(section.Name);
-            var input = new ConfigurationItemsInputModel { ConfigurationItems = section.ItemValues.Select(i => new ConfigurationItemInputModel { SystemName = i.Name, Value = i.Value }).ToList() };
+            var input = new ConfigurationItemsInputModel { ConfigurationItems = section.ItemValues.Where(i => !string.IsNullOrEmpty(i.Name)).Select(i => new ConfigurationItemInputModel { SystemName = i.Name, Value = i.Value }).ToList() };
             return Respond<StatusModel>(CallOperation(route, input));
         }
 
-        /// <summary>The section as one item whose values are its settings; a section the API keeps under another name is read from its route.</summary>
+        /// <summary>The section as one item whose values are its settings; a section the API keeps under another name is read from its route (auth-settings answers a list of sections, each with its Settings; none is no record).</summary>
         public ServiceResponse<ConfigurationItemModel> GetConfigSection(string sectionName)
         {
             var route = SectionRoutes.TryGetValue(sectionName, out var save) ? "GET " + save.Split(' ')[1] : "GET panel-conf/auth-settings";
-            var result = Respond<ConfigurationItemsModel>(CallOperation(route, route.EndsWith("auth-settings") ? new { sectionName, metadata = false } : (object)new { metadata = false }));
+            var answer = CallOperation(route, route.EndsWith("auth-settings") ? new { sectionName, metadata = false } : (object)new { metadata = false });
+            if (answer.Data is JArray sections) answer.Data = new JObject { ["ConfigurationItems"] = new JArray(sections.SelectMany(s => s["Settings"])) };
+            var result = Respond<ConfigurationItemsModel>(answer);
             return new ServiceResponse<ConfigurationItemModel>
             {
-                Status = result.Status, Message = result.Message,
+                Status = result.IsSuccess && route.EndsWith("auth-settings") && result.Entity.ConfigurationItems.Count == 0 ? ResultStatus.NoRecordFound : result.Status, Message = result.Message,
                 Entity = result.Entity == null ? null : new ConfigurationItemModel { Name = sectionName, ItemValues = result.Entity.ConfigurationItems.Select(i => new ConfigurationItemInputModel { Name = i.SystemName, SystemName = i.SystemName, Value = i.Value }).ToList() }
             };
         }
 
+        /// <summary>The sign-in methods as SaveAuthSettings stores them: the API answers a list of sections, each setting a method and whether it is on.</summary>
         public ServiceResponse<AuthSettingsModel> GetAuthSettings()
         {
-            var result = Respond<List<AuthSettingModel>>(CallOperation("GET panel-conf/auth-setting-types"));
-            return new ServiceResponse<AuthSettingsModel> { Status = result.Status, Message = result.Message, Entity = new AuthSettingsModel { AuthSettings = result.Entity } };
+            var result = Respond<List<JObject>>(CallOperation("GET panel-conf/auth-setting-types"));
+            var settings = result.Entity?.SelectMany(s => s["Settings"]).Select(i => new AuthSettingModel { Code = (string)i["SystemName"], Status = (string)i["Value"] == "True" }).ToList();
+            return new ServiceResponse<AuthSettingsModel> { Status = result.Status, Message = result.Message, Entity = new AuthSettingsModel { AuthSettings = settings } };
         }
 
         public ServiceResponse<StatusModel> SaveAuthSettings(AuthSettingsModel settings)
         {
-            var input = new ConfigurationItemsInputModel { ConfigurationItems = settings.AuthSettings.Select(i => new ConfigurationItemInputModel { SystemName = i.Code, Value = i.Status.ToString() }).ToList() };
+            var input = new ConfigurationItemsInputModel { ConfigurationItems = settings.AuthSettings.Where(i => !string.IsNullOrEmpty(i.Code)).Select(i => new ConfigurationItemInputModel { SystemName = i.Code, Value = i.Status.ToString() }).ToList() };
             return Respond<StatusModel>(CallOperation("POST panel-conf/auth-settings?authType={0}", input, settings.AuthSettings.FirstOrDefault(i => i.Status)?.Code));
         }
 
@@ -593,9 +601,11 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Respond<StatusModel>(CallOperation("POST panel-conf/2fa/settings", model));
         }
 
+        /// <summary>The API's list of the events' settings (Id, Code, Desc, Enable) as the page's notifications (the code as the event's name).</summary>
         public ServiceResponse<EventNotificationsModel> ListModuleNotificationSettings()
         {
-            return Respond<EventNotificationsModel>(CallOperation("GET panel-conf/module-notification"));
+            var result = Respond<List<JObject>>(CallOperation("GET panel-conf/module-notification"));
+            return new ServiceResponse<EventNotificationsModel> { Status = result.Status, Message = result.Message, Entity = new EventNotificationsModel { ModuleNotifications = result.Entity?.Select(n => new EventNotificationModel { EventNotificationId = (int)n["Id"], EventName = (string)n["Code"], EventDisplayName = (string)n["Desc"], IsEnabled = (bool)n["Enable"] }).ToList() } };
         }
 
         public ServiceResponse<UserProfileDefaultsTemplateListModel> GetUserProfileTemplate(UserProfileDefaultsTemplateRequestModel request)

@@ -38,9 +38,15 @@ namespace BRARENEX.Web.Common.ServiceClients
                 .Select(x => new Models.Shared.StringKeyValuePair { Key = (string)x["Id"], Value = (string)x["UserName"] }).ToList();
         }
 
+        /// <summary>The device-notifications section as the screens' settings: each item a screen, its value "checked,forced"; the app path the page names it by.</summary>
         public ServiceResponse<UserScreenSettingsModel> GetScreenSettings()
         {
-            return Respond<UserScreenSettingsModel>(CallOperation("GET panel-conf/device-notifications"));
+            var result = Respond<ConfigurationItemsModel>(CallOperation("GET panel-conf/device-notifications"));
+            return new ServiceResponse<UserScreenSettingsModel>
+            {
+                Status = result.Status, Message = result.Message,
+                Entity = new UserScreenSettingsModel { ScreenSettings = result.Entity?.ConfigurationItems.Select(i => new UserNotificationScreenModel { ScreenName = i.SystemName, IsChecked = i.Value?.Split(',').First() == "True", IsForced = i.Value?.Split(',').Last() == "True", AppPath = Helpers.AppPathsConstants.NotificationAppPerfix + i.SystemName.ToLower() + Helpers.AppPathsConstants.NotificationAppPersuffix + "0" + Helpers.AppPathsConstants.NotificationAppSuffix }).ToList() }
+            };
         }
 
         public ServiceResponse<Models.Shared.StatusModel> SaveNotificationSettings(UserNotificationsModel model)

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BRARENEX.Web.Common.Enums;
 using BRARENEX.Web.Models.Shared;
 
@@ -28,7 +29,9 @@ namespace BRARENEX.Web.Models.Configurations
 
     public class UserUsageModel
     {
+        public int UserId { get; set; }
         public string UserName { get; set; }
+        public double Usage { get; set; }
     }
 
     public class UsersUsageReportModel
@@ -159,7 +162,11 @@ namespace BRARENEX.Web.Models.Auth
     public class UserTwoFactorAuthSettingModel
     {
         public string LoggedInUserName { get; set; }
-        public List<TwoFactorMethodTypeModel> MethodTypes { get; set; }
+        public List<TwoFactorMethodTypeModel> MethodTypes { get; set; } = new List<TwoFactorMethodTypeModel>();
+        // The API's user settings carry the methods as flags (read and saved as such).
+        public bool IsEmailEnabled { get => MethodTypes.Any(t => t.AuthType == "Email"); set { if (value && !IsEmailEnabled) MethodTypes.Add(new TwoFactorMethodTypeModel { AuthType = "Email" }); } }
+        public bool IsSMSEnabled { get => MethodTypes.Any(t => t.AuthType == "Phone"); set { if (value && !IsSMSEnabled) MethodTypes.Add(new TwoFactorMethodTypeModel { AuthType = "Phone" }); } }
+        public bool IsEnabled => MethodTypes.Any(t => t.AuthType != "None");
         public string PreferedAuthType { get; set; }
         public string Email { get; set; }
         public string PhoneNo { get; set; }
