@@ -7,7 +7,10 @@ using BRARENEX.Common.Provisioning.Dtos.ServerInfo;
 using BRARENEX.Provisioning.Endpoints.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Rbx;
 using BRARENEX.Workflow.Apis.Models.ServerInfo;
+using BRARENEX.Workflow.Apis.Models.Servers;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -141,6 +144,71 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         #endregion
 
+        #region Licence
+
+        /// <summary>Made outside the container (the licence transaction's default).</summary>
+        public ServerInfoTransaction() : base(null, nameof(ServerInfoTransaction))
+        {
+        }
+
+        /// <summary>The local provisioning server with its licence.</summary>
+        public ServerDto GetServerInformation() => Licensed(x => x.VendorBindingName == Common.Constants.ProvisioningServerBindings.Local);
+
+        /// <summary>A server with its licence, named by its id, IP or licence GUID; null when there is none.</summary>
+        public ServerDto GetServerInformation(string server, bool withLicensingDetail = false) =>
+            string.IsNullOrEmpty(server) ? null : Licensed(x => x.Id.ToString() == server || x.Ip == server || x.ServerGuid == server);
+
+        public ServerDto GetServerInformationByGroupGuid(string groupGuid) =>
+            string.IsNullOrEmpty(groupGuid) ? null : Licensed(x => x.GroupGuid == groupGuid);
+
+        /// <summary>Keeps the server's licence members; the server as kept, null when it is not recorded.</summary>
+        public ServerDto SaveServerInformation(ServerDto serverDto, bool syncGroup = true)
+        {
+            return UpdateServer(serverDto.Id, x =>
+            {
+                x.LicenseGuid = serverDto.LicenseGuid;
+                x.IsLicensedGuidChanged = serverDto.IsLicensedGuidChanged;
+                x.ServerGuid = serverDto.ServerGuid;
+                x.GroupGuid = serverDto.GroupGuid;
+                x.IsClickAndInstallLicense = serverDto.IsClickAndInstallLicense;
+                x.HardwareId = serverDto.HardwareId;
+                x.ServerMessage = serverDto.ServerMessage;
+            }) ? serverDto : null;
+        }
+
+        public void UpdateLicenseStatus(int serverId, bool isBlocked) => UpdateServer(serverId, x =>
+        {
+            x.LicenseStatus = isBlocked;
+            x.IsClickAndInstallLicense = !isBlocked;
+        });
+
+        public void UpdateLicenseKey(int serverId, string licenseKey) => UpdateServer(serverId, x => x.LicenseKey = licenseKey);
+
+        public void UpdateLicenseFeatures(int serverId, List<string> features) => UpdateServer(serverId, x => x.LicensedFeatures = Newtonsoft.Json.JsonConvert.SerializeObject(features));
+
+        public StatusDto DeleteServer(int serverId) => (_serversTransaction ?? new ServersTransaction(null, nameof(ServersTransaction))).DeleteServer(serverId, 0);
+
+        private static ServerDto Licensed(Func<Server, bool> which) => ServersTransaction.Search(null).Where(which).Select(ServersTransaction.ToDto).FirstOrDefault();
+
+        private static bool UpdateServer(int serverId, Action<Server> update)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                var repository = new UnitOfWork().Repository<Server>();
+                var server = repository.FirstOrDefault(x => x.Id == serverId);
+                if (server == null)
+                {
+                    return false;
+                }
+                update(server);
+                repository.Update(server);
+                scope.Complete();
+                return true;
+            }
+        }
+
+        #endregion
+
         #region Helpers
 
         /// <summary>Calls the agent of the server of the IP (the local provisioning server when it is empty).</summary>
@@ -210,6 +278,31 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 OperatingSystem = info.OperatingSystem,
                 Sessions = info.Sessions ?? new List<string>()
             };
+        }
+
+        #endregion
+        #region As ServicesController calls them
+
+        /// <summary>A reseller's server information goes to the panel maker's reseller service, which is not part of this code: nothing is uploaded.</summary>
+        public StatusDto SyncReseller() => Status(HttpStatusCode.NotImplemented, "the reseller upload goes to the panel maker's service, which is not part of this code");
+
+        /// <summary>Reads each recorded server's system services through its agent; the servers that did not answer are named.</summary>
+        public StatusDto SyncServerDetails()
+        {
+            var servers = new BRARENEX.DAL.Core.UnitOfWork().Repository<BRARENEX.DAL.Entities.Server>().ToList();
+            var failed = new List<string>();
+            foreach (var server in servers)
+            {
+                try
+                {
+                    GetAllSystemServices(null, server.Ip);
+                }
+                catch (Exception ex)
+                {
+                    failed.Add(server.Name + ": " + ex.Message);
+                }
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (servers.Count - failed.Count) + " of " + servers.Count + " server(s) read" + (failed.Count == 0 ? "" : ": " + string.Join("; ", failed)));
         }
 
         #endregion
