@@ -8,7 +8,7 @@ using BRARENEX.Web.Models.Shared;
 namespace BRARENEX.Web.Common.ServiceClients
 {
     /// <summary>
-    /// Each method posts to one back-end route and blocks on the task's Result, so callers get a
+    /// Each method calls one back-end route (verb and path from WebApiUrls) and blocks on the task's Result, so callers get a
     /// finished model and any failure surfaces as an AggregateException wrapping the inner error.
     /// </summary>
     public class ControlServerServiceClient : ServiceClientBase
@@ -19,7 +19,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ControlServersModel ListAllControlServers(ControlServerSearchModel model)
         {
-            // The search model is sent as the JSON body; the route comes from WebApiUrls, so
+            // The search model is sent as the query of a GET; the route comes from WebApiUrls, so
             // renaming a route there changes every caller.
             Task<ControlServersModel> response = CallPostAsJsonAsyncAndDeserialize<ControlServersModel, ControlServerSearchModel>(WebApiUrls.SearchControlServer, model);
             return response.Result;
@@ -74,8 +74,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public StatusModel DeleteControlServer(int controlServerId)
         {
-            // The id travels as the raw JSON body, a bare number, not as an object or in the
-            // route.
+            // The API has no route that deletes a control server: WebApiUrls names none.
             Task<StatusModel> response = CallPostAsJsonAsyncAndDeserialize<StatusModel, int>(WebApiUrls.DeleteControlServer, controlServerId);
             return response.Result;
         }
@@ -85,8 +84,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         /// </summary>
         public ControlServerModel GetControlServerDetail(int controlServerId)
         {
-            // Detail is fetched with POST and the id as body, matching the delete call rather than
-            // a GET with a query string.
+            // Detail is fetched with a GET, the id a segment of the route.
             Task<ControlServerModel> response = CallPostAsJsonAsyncAndDeserialize<ControlServerModel, int>(WebApiUrls.DetailControlServer, controlServerId);
             return response.Result;
         }

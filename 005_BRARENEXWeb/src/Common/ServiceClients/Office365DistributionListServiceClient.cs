@@ -74,7 +74,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             _updateDistributionListAdvancedPropertiesUrl = routePrefix + "/distribution-lists/{0}/properties";
             
             // The e-mail address paths share one stem. Setting the primary address is assigned
-            // near the end of the constructor but uses this same "email" stem.
+            // near the end of the constructor but uses this same "email-addresses" stem.
             _getDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
             _addDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
             _deleteDistributionListEmailUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
@@ -88,7 +88,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             _deleteDistributionListSendOnBehalfUsersUrl = routePrefix + "/distribution-lists/{0}/send-on-behalf";
 
             // The accepted senders list path is assigned lower down, apart from its add and delete
-            // paths. All three still share the "acceptedsenders" segment.
+            // paths. All three still share the "accepted-senders" segment.
             _addDistributionListAcceptedSendersUrl = routePrefix + "/distribution-lists/{0}/accepted-senders";
             _deleteDistributionListAcceptedSendersUrl = routePrefix + "/distribution-lists/{0}/accepted-senders";
 
@@ -104,7 +104,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             _deleteDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
             _addDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
             _getDistributionListRejectedSendersUrl = routePrefix + "/distribution-lists/{0}/rejected-senders";
-            // This path is the "email" stem plus "/setprimary". It must stay under the same stem
+            // This path is the e-mail addresses route (a PUT sets the primary); it stays under the same stem
             // as the other e-mail address routes.
             _setDistributionListEmailPrimaryUrl = routePrefix + "/distribution-lists/{0}/email-addresses";
 
