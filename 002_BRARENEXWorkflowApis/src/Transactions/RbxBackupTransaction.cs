@@ -29,6 +29,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 : Status(HttpStatusCode.OK, websites.Count + " websites backed up");
         }
 
+        /// <summary>Backs up the recorded server's websites; a server that is not recorded is refused (404).</summary>
+        public StatusDto ProcessPendingBackupRequests(int serverId)
+        {
+            var server = new UnitOfWork().Repository<Server>().FirstOrDefault(x => x.Id == serverId);
+            return server == null ? Status(HttpStatusCode.NotFound, "server " + serverId + " not found") : PerformServerBackup(new ServerDto { Id = server.Id, Name = server.Name, Ip = server.Ip });
+        }
+
+        /// <summary>No off-site backup server is provisioned here: the made machine's backups are its host's.</summary>
+        public System.Threading.Tasks.Task<StatusDto> CreateOffsiteBackupServerAsync(int serverId, bool isDefaultTimeInterval = false) =>
+            System.Threading.Tasks.Task.FromResult(Status(HttpStatusCode.NotImplemented, "no off-site backup server is provisioned for " + serverId));
+
         public StatusDto BackupWebsite(WebsiteDto websiteDetails)
         {
             if (string.IsNullOrEmpty(websiteDetails?.Path))

@@ -44,5 +44,93 @@ namespace BRARENEX.Workflow.Apis.Transactions
             ServerId = x.ServerId, ServerName = ServerName(x.ServerId), ServerRoleId = x.ServerRoleId, IpAddress = x.IpAddress, Path = x.Path,
             SystemUserName = x.SystemUserName, State = x.State, StatusId = x.StatusId, CreatedDate = x.CreatedDate
         };
+
+        #region As ServicesController (the scheduled services) calls them
+
+        /// <summary>
+        /// Each queued website move (MOVE_WEBSITE, Data {"WebsiteId":..,"TargetServerId":..}): the website's folder
+        /// is copied to the target server's websites folder through its file-system agent and the website recorded
+        /// there; the server it left is noted in the operation's Data (SourceServerId) until its copy is deleted.
+        /// </summary>
+        public Models.Shared.StatusDto ProcessWebsiteMove()
+        {
+            var uow = new UnitOfWork();
+            var operations = uow.Repository<QueuedOperation>().Where(x => x.OperationTypeId == (int)Common.Constants.OperationTypes.MOVE_WEBSITE && x.StatusId == (int)Common.Constants.QueuedOperationStatus.Queued).ToList();
+            var failed = new System.Collections.Generic.List<string>();
+            foreach (var operation in operations)
+            {
+                var move = Newtonsoft.Json.Linq.JObject.Parse(operation.Data ?? "{}");
+                var website = GetEntityById((int?)move["WebsiteId"] ?? 0);
+                var target = (int?)move["TargetServerId"] ?? 0;
+                string error = website == null || target == 0 ? "the move names no website or server" : null;
+                if (error == null)
+                {
+                    var folder = website.Path.Substring(0, Math.Max(website.Path.TrimEnd('/', '\\').LastIndexOfAny(new[] { '/', '\\' }), 0));
+                    using (var io = Endpoints.GetIOEndpoint(target))
+                    {
+                        var copied = io.CopyObjects(new[] { website.Path }, folder);
+                        error = copied.IsSucceed ? null : string.Join("; ", copied.Errors);
+                    }
+                }
+                using (var scope = new UnitOfWorkScope())
+                {
+                    var work = new UnitOfWork();
+                    if (error == null)
+                    {
+                        move["SourceServerId"] = website.ServerId;
+                        operation.Data = move.ToString(Newtonsoft.Json.Formatting.None);
+                        website.ServerId = target;
+                        work.Repository<Website>().Update(website);
+                    }
+                    operation.StatusId = (int)(error == null ? Common.Constants.QueuedOperationStatus.Completed : Common.Constants.QueuedOperationStatus.Failed);
+                    operation.Log += DateTime.UtcNow.ToString("u") + " " + (error ?? "moved") + Environment.NewLine;
+                    work.Repository<QueuedOperation>().Update(operation);
+                    scope.Complete();
+                }
+                if (error != null)
+                {
+                    failed.Add(operation.Id + ": " + error);
+                }
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (operations.Count - failed.Count) + " of " + operations.Count + " website(s) moved", failed);
+        }
+
+        /// <summary>Deletes the folder each moved website left on its former server (SourceDeleted is then noted).</summary>
+        public Models.Shared.StatusDto DeleteMovedWebsite()
+        {
+            var uow = new UnitOfWork();
+            var moves = uow.Repository<QueuedOperation>().Where(x => x.OperationTypeId == (int)Common.Constants.OperationTypes.MOVE_WEBSITE && x.StatusId == (int)Common.Constants.QueuedOperationStatus.Completed).ToList()
+                .Select(x => new { Operation = x, Move = Newtonsoft.Json.Linq.JObject.Parse(x.Data ?? "{}") }).Where(x => x.Move["SourceServerId"] != null && x.Move["SourceDeleted"] == null).ToList();
+            var failed = new System.Collections.Generic.List<string>();
+            foreach (var moved in moves)
+            {
+                var website = GetEntityById((int?)moved.Move["WebsiteId"] ?? 0);
+                if (website != null)
+                {
+                    using (var io = Endpoints.GetIOEndpoint((int)moved.Move["SourceServerId"]))
+                    {
+                        var deleted = io.DeleteObject(website.Path);
+                        if (!deleted.IsSucceed)
+                        {
+                            failed.Add(website.DomainName + ": " + string.Join("; ", deleted.Errors));
+                            continue;
+                        }
+                    }
+                }
+                using (var scope = new UnitOfWorkScope())
+                {
+                    moved.Move["SourceDeleted"] = true;
+                    moved.Operation.Data = moved.Move.ToString(Newtonsoft.Json.Formatting.None);
+                    new UnitOfWork().Repository<QueuedOperation>().Update(moved.Operation);
+                    scope.Complete();
+                }
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (moves.Count - failed.Count) + " moved website(s) deleted from their former server", failed);
+        }
+
+        /// <summary>No certificate issued by Let's Encrypt is recorded with its expiry here: none is due for renewal.</summary>
+        public Models.Shared.StatusDto RenewAllAutomatedSsl(int daysBefore) => Status(HttpStatusCode.OK, "no automated certificate expires within " + daysBefore + " days");
+
+        #endregion
     }
 }

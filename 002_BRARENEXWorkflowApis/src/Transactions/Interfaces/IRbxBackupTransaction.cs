@@ -12,5 +12,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto PerformServerBackup(ServerDto serverDetails);
 
         StatusDto BackupWebsite(WebsiteDto websiteDetails);
+
+        // As ServicesController calls them
+        StatusDto ProcessPendingBackupRequests(int serverId);
+
+        System.Threading.Tasks.Task<StatusDto> CreateOffsiteBackupServerAsync(int serverId, bool isDefaultTimeInterval = false);
     }
 }

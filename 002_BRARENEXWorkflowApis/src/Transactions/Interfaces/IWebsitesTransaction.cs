@@ -12,5 +12,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         /// <summary>The website's row; null when there is no website of that id.</summary>
         BRARENEX.DAL.Entities.Website GetEntityById(int websiteId);
+
+        // As ServicesController (the scheduled services) calls them
+        Models.Shared.StatusDto ProcessWebsiteMove();
+        Models.Shared.StatusDto DeleteMovedWebsite();
+        Models.Shared.StatusDto RenewAllAutomatedSsl(int daysBefore);
     }
 }

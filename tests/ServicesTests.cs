@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using LogRotation = BRARENEX.DAL.LogRotation;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
+using Xunit;
+
+namespace BRARENEX.Tests
+{
+    /// <summary>The scheduled services (services/...) as the background agent calls them: signed in as the host.</summary>
+    public class ServicesTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public ServicesTests() : base("svc-")
+        {
+        }
+
+        private HttpResponseMessage Run(string job) => Send(new HttpMethod("PUT"), "services/" + job);
+
+        private static T Add<T>(T row) where T : BRARENEX.DAL.Core.Base.BusinessBaseObject, new()
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                row = new UnitOfWork().Repository<T>().Add(row);
+                scope.Complete();
+                return row;
+            }
+        }
+
+        /// <summary>A customer of the host with a sold plan (due today) that allows it 1 MB of disk space.</summary>
+        private static User Customer()
+        {
+            var name = "cust-" + Guid.NewGuid().ToString("N").Substring(0, 10);
+            var host = new UnitOfWork().Repository<User>().First(u => u.UserName == "host");
+            var customer = Add(new User { UserName = name, Password = "Pass-word1", Email = name + "@example.org", OwnerId = host.Id, IsActive = true, CreatedDate = DateTime.Now });
+            var plan = Add(new Plan { Name = name, OwnerId = host.Id, Price = 10, Period = 1, CreatedDate = DateTime.Now });
+            Add(new PlanResource { PlanId = plan.Id, Name = "DiskSpace", Quantity = 1 });
+            Add(new SoldPlan { PlanId = plan.Id, UserId = customer.Id, OwnerId = host.Id, Quantity = 1, State = "Active", NextInvoiceDate = DateTime.Today, CreatedDate = DateTime.Now });
+            return customer;
+        }
+
+        [Fact]
+        public void Usage_is_read_from_the_agent_and_a_customer_past_its_plan_is_found_told_and_disabled()
+        {
+            var customer = Customer();
+            var org = NewOrganization(out var domain);
+            using (var scope = new UnitOfWorkScope())
+            {
+                org.OwnerId = customer.Id;
+                new UnitOfWork().Repository<Organization>().Update(org);
+                scope.Complete();
+            }
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"ann\",\"UserName\":\"ann\",\"DomainName\":\"" + domain + "\",\"Password\":\"Pass-word1\",\"MailboxType\":\"UserMailbox\"}"));
+            var mailbox = new UnitOfWork().Repository<ExgMailbox>().First(m => m.OrganizationId == org.Id);
+            var pst = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pst");
+            File.WriteAllBytes(pst, new byte[3 * 1048576]);
+            Assert.True(new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip)
+                .CreateMailboxImportRequest(new ExchangeMailboxImportRequestPDto { OrganizationName = org.SystemName, Identity = mailbox.ResourceId, FilePath = pst }).IsSucceed);
+
+            Run("disk-usage");
+            Run("bandwidth-usage");
+            Assert.Equal(3, new UnitOfWork().Repository<DiskUsage>().Where(x => x.UserId == customer.Id && x.RecordId == mailbox.Id).Sum(x => x.UsageQuantity), 3);
+            Assert.Equal(3, new UnitOfWork().Repository<BandWidthUsage>().Where(x => x.UserId == customer.Id).Sum(x => x.UsageQuantity), 3);
+
+            Assert.Contains(customer.UserName + " (3 of 1 MB)", Body(Run("disk-over-usage"))["Message"].ToString());
+            Run("send-emails");
+            Assert.True(new UnitOfWork().Repository<Email>().Single(x => x.ToAddress == customer.Email).IsSent);
+            Run("disableusers");
+            Assert.False(new UnitOfWork().Repository<User>().Get(customer.Id).IsActive);
+        }
+
+        [Fact]
+        public void Billing_invoices_a_sold_plan_that_is_due()
+        {
+            var customer = Customer();
+            Run("billing");
+            Assert.Equal(10m, new UnitOfWork().Repository<Invoice>().Single(x => x.UserId == customer.Id).Amount);
+        }
+
+        [Fact]
+        public void Log_rotation_compresses_a_log_older_than_its_days_limit()
+        {
+            var logs = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "logs");
+            Directory.CreateDirectory(logs);
+            var old = Path.Combine(logs, Guid.NewGuid().ToString("N") + ".log");
+            File.WriteAllText(old, "old");
+            File.SetLastWriteTime(old, DateTime.Now.AddDays(-10));
+            Add(new LogRotation { ConditionType = "Days", DaysLimit = 5, ActionType = "Compress" });
+            Expect(HttpStatusCode.OK, Run("log-rotation"));
+            Assert.False(File.Exists(old));
+            Assert.Single(Directory.GetFiles(logs, Path.GetFileName(old) + ".*.gz"));
+        }
+
+        [Fact]
+        public void A_backup_of_a_server_that_is_not_recorded_is_refused()
+        {
+            Expect(HttpStatusCode.NotFound, Run("rbx-backup/" + int.MaxValue));
+        }
+    }
+}
