@@ -417,14 +417,15 @@ namespace Agents
             return Program.Succeeded();
         }
 
+        /// <summary>A scheduled task of a site; one with no schedule does not run.</summary>
         CronJobPDto Job(CronJobPDto input) => _jobs.FirstOrDefault(j => Same(j.SiteName, input?.SiteName) && Same(j.Name, input.Name));
 
         public StatusPDto AddCronJob(CronJobPDto inputPDto)
         {
             if (Site(inputPDto?.SiteName) == null)
                 return Program.Failed("The web site " + inputPDto?.SiteName + " does not exist.");
-            if (string.IsNullOrWhiteSpace(inputPDto.Name) || string.IsNullOrWhiteSpace(inputPDto.Command) || string.IsNullOrWhiteSpace(inputPDto.Schedule))
-                return Program.Failed("A scheduled task needs a name, a command and a schedule.");
+            if (string.IsNullOrWhiteSpace(inputPDto.Name) || string.IsNullOrWhiteSpace(inputPDto.Command))
+                return Program.Failed("A scheduled task needs a name and a command.");
             if (Job(inputPDto) != null)
                 return Program.Failed("The scheduled task " + inputPDto.Name + " exists.");
             _jobs.Add(inputPDto);
