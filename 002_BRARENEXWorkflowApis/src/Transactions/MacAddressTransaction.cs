@@ -1,11 +1,12 @@
+using AutoMapper;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
+using BRARENEX.DAL.DomainModels.Virtualization;
+using BRARENEX.Virtualization.Dtos;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Models.Virtualization;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net;
 
 namespace BRARENEX.Workflow.Apis.Transactions
@@ -20,36 +21,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
     {
     }
 
-    /// <summary>
-    /// The caller gets back the same object it passed in, with the id of the stored row.
-    /// </summary>
+    /// <summary>The form MacAddressController calls.</summary>
     public MacAddressDto AddMacAddress(MacAddressDto macAddressDetails, int apiUserId = 0)
     {
-      using (UnitOfWorkScope unitOfWorkScope = new UnitOfWorkScope())
-      {
-        var entity = new MacAddress
-        {
-          MACAddress = macAddressDetails.MACAddress,
-          ServerRoleId = macAddressDetails.ServerRoleId,
-          ServerId = macAddressDetails.ServerId,
-          VirtualMachineId = macAddressDetails.VirtualMachineId,
-          OrganizationId = macAddressDetails.OrganizationId
-        };
-        macAddressDetails.MacAddressId = new UnitOfWork().Repository<MacAddress>().AddOrUpdate(entity);
-        unitOfWorkScope.Complete();
-        return macAddressDetails;
-      }
-    }
-
-    public MacAddressDto GetMacAddressDetails(int macAddressId)
-    {
-      using (UnitOfWorkScope unitOfWorkScope = new UnitOfWorkScope())
-      {
-        // The lookup is driven by the id alone; a deleted address is not found.
-        var entity = new UnitOfWork().Repository<MacAddress>().FirstOrDefault(x => x.Id == macAddressId && !x.IsDeleted);
-        unitOfWorkScope.Complete();
-        return entity == null ? null : ToDto(entity);
-      }
+      return AddMacAddress(macAddressDetails);
     }
 
     public MacAddressDto GetMacAddressBy(int macAddressId)
@@ -58,59 +33,61 @@ namespace BRARENEX.Workflow.Apis.Transactions
     }
 
     /// <summary>
-    /// The success status is built here, so any call that returns without throwing reports OK.
+    /// The result of Execute is not used; the caller gets back the same object it passed in.
     /// </summary>
-    public StatusDto DeleteMacAddress(int macAddressId, int apiUserId = 0)
+    public MacAddressDto AddMacAddress(MacAddressDto macAddressDetails)
     {
-      using (UnitOfWorkScope unitOfWorkScope = new UnitOfWorkScope())
+      using (UnitOfWorkScope unitOfWorkScope = this.Provider.GetUnitOfWorkScope())
       {
-        // The deleting user's id is kept with the record so the delete is attributed to the API
+        unitOfWorkScope.GetTransactionService<Provision_sp_MacAddressTransaction>().Execute<MacAddressDto>(macAddressDetails);
+        return macAddressDetails;
+      }
+    }
+
+    public MacAddressDto GetMacAddressDetails(int macAddressId)
+    {
+      using (UnitOfWorkScope unitOfWorkScope = this.Provider.GetUnitOfWorkScope())
+      {
+        // Only Id is set; the lookup is driven by the id alone.
+        MacAddressDto macAddressDto = new MacAddressDto();
+        macAddressDto.Id = macAddressId;
+        return unitOfWorkScope.GetTransactionService<Provision_sp_MacAddressTransaction>().Execute<MacAddressDto>(macAddressDto);
+      }
+    }
+
+    /// <summary>
+    /// The success status is built here rather than read from Execute, so any call that returns
+    /// without throwing reports OK.
+    /// </summary>
+    public StatusDto DeleteMacAddress(int macAddressId, int apiUserId)
+    {
+      using (UnitOfWorkScope unitOfWorkScope = this.Provider.GetUnitOfWorkScope())
+      {
+        // The deleting user's id is passed with the record so the delete is attributed to the API
         // user.
-        var repository = new UnitOfWork().Repository<MacAddress>();
-        var entity = repository.Get(macAddressId);
-        if (entity != null)
+        unitOfWorkScope.GetTransactionService<Provision_sp_DeleteMacAddressTransaction>().Execute<StatusDto>(new MacAddressDto()
         {
-          entity.IsDeleted = true;
-          entity.DeletedBy = apiUserId;
-          repository.Update(entity);
-        }
-        unitOfWorkScope.Complete();
-        return Status(HttpStatusCode.OK, null);
+          Id = macAddressId,
+          DeletedByUserId = new int?(apiUserId)
+        });
+        return new StatusDto()
+        {
+          Code = ((int)HttpStatusCode.OK).ToString(), Success = true
+        };
       }
     }
 
     public MacAddressesDto GetAllMacAddresses(MacAddressSearchDto searchDetails)
     {
-      using (UnitOfWorkScope unitOfWorkScope = new UnitOfWorkScope())
+      using (UnitOfWorkScope unitOfWorkScope = this.Provider.GetUnitOfWorkScope())
       {
-        var query = new UnitOfWork().Repository<MacAddress>().Where(x => !x.IsDeleted
-          && (searchDetails.VirtualMachineId == 0 || x.VirtualMachineId == searchDetails.VirtualMachineId)
-          && (searchDetails.ServerId == 0 || x.ServerId == searchDetails.ServerId)
-          && (searchDetails.OrganizationId == null || x.OrganizationId == searchDetails.OrganizationId)).OrderBy(x => x.Id);
-        List<MacAddressDto> source = Page(query, searchDetails).ToList().Select(ToDto).ToList();
-        var total = query.Count();
-        unitOfWorkScope.Complete();
+        // The search criteria go to the data layer serialized as an XML string, not as an object.
+        List<MacAddressDto> source = unitOfWorkScope.GetTransactionService<Provision_sp_MacAddresssBySearchCriteriaTransaction>().Execute<string, List<MacAddressDto>>(searchDetails.GetStringXML());
         return new MacAddressesDto()
         {
-          MacAddresses = source,
-          TotalRecords = total
+          MacAddresses = source
         };
       }
-    }
-
-    private MacAddressDto ToDto(MacAddress entity)
-    {
-      return new MacAddressDto
-      {
-        MacAddressId = entity.Id,
-        MACAddress = entity.MACAddress,
-        ServerRoleId = entity.ServerRoleId,
-        ServerId = entity.ServerId,
-        VirtualMachineId = entity.VirtualMachineId,
-        OrganizationId = entity.OrganizationId,
-        IsDeleted = entity.IsDeleted,
-        DeletedBy = entity.DeletedBy
-      };
     }
   }
 }

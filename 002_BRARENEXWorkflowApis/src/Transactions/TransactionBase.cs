@@ -31,6 +31,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 {
     public partial class TransactionBase
     {
+        /// <summary>The scopes of the first commit's stored-procedure transactions (Provider.GetUnitOfWorkScope()).</summary>
+        public BRARENEX.DAL.Core.UnitOfWorkScopeProvider Provider { get; } = new BRARENEX.DAL.Core.UnitOfWorkScopeProvider();
+
         protected string _transectionName;
         protected IErrorLogTransaction _logger;
         public IServersTransaction _serversTransaction { get; set; }

@@ -9,6 +9,14 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
     public class MacAddressDto : StatusDto
     {
         public int MacAddressId { get; set; }
+
+        /// <summary>The id, as the first commit's MAC-address procedures name it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int Id { get => MacAddressId; set => MacAddressId = value; }
+
+        /// <summary>Who deletes it, as the delete procedure takes it.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public int? DeletedByUserId { get => DeletedBy; set => DeletedBy = value ?? 0; }
         [Required]
         public string MACAddress { get; set; }
         public int ServerRoleId { get; set; }
