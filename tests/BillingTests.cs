@@ -249,5 +249,21 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "composite-resources/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Get, "composite-resources/" + id).StatusCode);
         }
+
+        [Fact]
+        public void An_exchange_custom_report_is_saved_listed_turned_off_and_deleted_and_a_taken_name_refused()
+        {
+            var name = "mbx-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            const string reports = "reports/exchange/custom-report";
+            Body(Send(HttpMethod.Post, reports, "{\"ReportName\":\"" + name + "\",\"ReportId\":1}"));
+            var taken = Body(Send(HttpMethod.Post, reports, "{\"ReportName\":\"" + name + "\",\"ReportId\":1}"));
+            Assert.False((bool)taken["Success"]);
+            Assert.Contains("already exists", (string)taken["ErrorMessage"]);
+            var id = (int)Body(Send(HttpMethod.Get, reports + "?ReportName=" + name))["ExchangeCustomReports"].Single()["Id"];
+            Body(Send(HttpMethod.Put, reports + "/" + id, "{\"ReportName\":\"" + name + "\",\"Active\":false}"));
+            Assert.False((bool)Body(Send(HttpMethod.Get, reports + "/" + id))["Active"]);
+            Body(Send(HttpMethod.Delete, reports + "/" + id));
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, reports + "/" + id).StatusCode);
+        }
     }
 }

@@ -1,28 +1,51 @@
 using System;
-using System.Collections.Generic;
+using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using BRARENEX.Common.Provisioning.Dtos.Exchange;
+using System.Web;
+using AutoMapper;
+using BRARENEX.Common.Helpers;
 using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
+using BRARENEX.Workflow.Apis.Helpers;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Workflow.Apis.Repositories.ExchangeServerReport.Interfaces;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
-using LinqToDB;
+using BRARENEX.Workflow.Apis.Repositories.ExchangeServerReport;
+using BRARENEX.Workflow.Apis.Resources.Logging;
+using tbl_ExchangeCustomReports = BRARENEX.DAL.Entities.ExchangeCustomReport;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// Exchange server reports: the mailboxes the panel holds (ExgMailbox), customers' saved
-    /// reports (ExchangeCustomReport) and message tracking, asked of the Exchange server of the
-    /// organization through its endpoint.
-    /// </summary>
     public class ExchangeServerReportTransaction : TransactionBase,IExchangeServerReportTransaction
     {
           public IEndpointsTransaction Endpoints { get; set; }
 
+          private readonly IExchangeServerReportRepository _exchangeServerReportRepo;
+
+          /// <summary>The scopes the report bodies open (BeginTransaction); each saves its work at its end.</summary>
+          private UnitOfWorkScopeProvider exUow => Provider;
+
           public ExchangeServerReportTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
           {
+              _exchangeServerReportRepo = new ExchangeServerReportRepository(Exchange);
+          }
+
+          /// <summary>Nothing to do here: the scope of BeginTransaction saves the changes at its end.</summary>
+          private static void CommitChanges()
+          {
+          }
+
+          /// <summary>The Exchange endpoint of the organization's server role; null when it has none.</summary>
+          private BRARENEX.Provisioning.Endpoints.Interfaces.IExchangeServerEndpoint Exchange(int organizationId)
+          {
+              int serverRoleId;
+              using (var scope = new UnitOfWorkScope())
+              {
+                  serverRoleId = new UnitOfWork().Repository<BRARENEX.DAL.Entities.Organization>().Where(o => o.Id == organizationId).Select(o => o.ServerRoleId).FirstOrDefault();
+                  scope.Complete();
+              }
+              var server = serverRoleId > 0 ? ExgConfTransaction.ServerOf(serverRoleId) : null;
+              return server == null ? null : (Endpoints ?? new EndpointsTransaction()).GetExchangeServerEndpoint(server.Ip);
           }
 
           #region Exchange server apis
@@ -30,18 +53,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
           public MailboxStatsReportDto GetExchangeServerMailboxStatsReport(MailboxReportSearchDto search)
           {
             MailboxStatsReportDto exMbxList;
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var mailboxes = Mailboxes(new UnitOfWork(), search).ToList();
-                exMbxList = new MailboxStatsReportDto
-                {
-                    ServerRoleId = search.ServerRoleId,
-                    Mailboxes = mailboxes.Count,
-                    Organizations = mailboxes.Select(x => x.OrganizationId).Distinct().Count(),
-                    Code = Ok,
-                    Success = true
-                };
-                scope.Complete();
+                exMbxList = _exchangeServerReportRepo.GetExchangeMailboxesStats(search);
             }
             return exMbxList;
           }
@@ -49,19 +63,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeMailboxReportListDto GetExchangeServerMailboxListReport(MailboxReportSearchDto search)
           {
              ExchangeMailboxReportListDto exMbxList;
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var query = Mailboxes(new UnitOfWork(), search).OrderBy(x => x.DisplayName);
-                var total = query.Count();
-                var page = search.PageSize > 0 ? query.Skip(Math.Max(search.Page - 1, 0) * search.PageSize).Take(search.PageSize).ToList() : query.ToList();
-                exMbxList = new ExchangeMailboxReportListDto
-                {
-                    Mailboxes = page.Select(x => new ExchangeMailboxReportDto { MailboxId = x.Id, DisplayName = x.DisplayName, EmailAddress = x.PrimarySmtpAddress, OrganizationId = x.OrganizationId }).ToList(),
-                    TotalRecords = total,
-                    Code = Ok,
-                    Success = true
-                };
-                scope.Complete();
+                exMbxList = _exchangeServerReportRepo.GetMailboxesReports(search);
             }
             return exMbxList;
           }
@@ -76,53 +80,52 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 return new ExchangeCustomReportDto()
                 {
-                    ErrorMessage = "A report of that name already exists",
-                    Code = ((int)HttpStatusCode.Conflict).ToString(),
+                    ErrorMessage = Errors.ReportAlReadExist,
                     Success = false
                 };
             }
 
-                using (var scope = new UnitOfWorkScope())
+                using (exUow.BeginTransaction())
                 {
-                    var addExReport = new ExchangeCustomReport()
+                    var addExReport = new tbl_ExchangeCustomReports()
                     {
                         Active = true,
-                        AddedDate = DateTime.UtcNow,
+                        AddedDate = DateTime.UtcNow.StandardDateTime(),
                         CreatedBy = exchangeCustomReport.ApiUserId,
                         CustomerId = exchangeCustomReport.CustomerId,
                         ReportName = exchangeCustomReport.ReportName.Trim().Replace(" ", "-"),
                         ReportId = exchangeCustomReport.ReportId,
                     };
 
-                    new UnitOfWork().Repository<ExchangeCustomReport>().Add(addExReport);
-                    scope.Complete();
-                    report = ToDto(addExReport);
+                    _exchangeServerReportRepo.Add(addExReport);
+                    CommitChanges();
                 }
+
+                report =  new ExchangeCustomReportDto()
+                {
+                    Success = true,
+                };
             return report;
         }
 
 
         public StatusDto UpdateExgCustomReport(ExchangeCustomReportDto exchangeCustomReport)
         {
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var reports = new UnitOfWork().Repository<ExchangeCustomReport>();
-                var exReport = reports.Get(exchangeCustomReport.Id);
-                if (exReport == null || exReport.IsDeleted)
-                {
-                    return new StatusDto() { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
-                }
-                exReport.ModifiedDate = DateTime.UtcNow;
+                var exReport = _exchangeServerReportRepo.Single(x=>x.Id==exchangeCustomReport.Id);
+                exReport.ModifiedDate = DateTime.UtcNow.StandardDateTime();
                 exReport.ModifiedBy = exchangeCustomReport.ApiUserId;
                 exReport.Active = exchangeCustomReport.Active;
 
-                reports.Update(exReport);
-                scope.Complete();
+                _exchangeServerReportRepo.Update(exReport);
+                CommitChanges();
+
+                CommitChanges();
 
                 return new StatusDto()
                 {
-                    Message = "Report Updated Sucessfully",
-                    Code = Ok,
+                    Status = "Report Updated Sucessfully",
                     Success = true
                 };
             }
@@ -131,38 +134,20 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeCustomReportsDto GetAllExchangeCustomReports(ExchangeCustomReportSearchDto exchangeCustomReport)
         {
             ExchangeCustomReportsDto allreports;
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var query = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => !x.IsDeleted);
-                if (exchangeCustomReport.UserId > 0)
-                    query = query.Where(x => x.CustomerId == exchangeCustomReport.UserId);
-                if (!string.IsNullOrEmpty(exchangeCustomReport.ReportName))
-                    query = query.Where(x => x.ReportName.Contains(exchangeCustomReport.ReportName));
-                var reports = query.OrderBy(x => x.ReportName).ToList();
-                scope.Complete();
-                allreports = new ExchangeCustomReportsDto { ExchangeCustomReports = reports.Select(ToDto).ToList(), TotalRecords = reports.Count, Code = Ok, Success = true };
+                allreports = _exchangeServerReportRepo.GetAllExReports(exchangeCustomReport);
             }
 
             return allreports;
         }
 
-        /// <summary>The saved report's mailboxes, one record each.</summary>
         public ExchangeGenericReportListDto CreateGenericReport(int reportId)
         {
             ExchangeGenericReportListDto columnNames;
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var uow = new UnitOfWork();
-                var report = uow.Repository<ExchangeCustomReport>().Get(reportId);
-                if (report == null || report.IsDeleted)
-                {
-                    return new ExchangeGenericReportListDto { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
-                }
-                var organizationIds = uow.Repository<Organization>().Where(o => o.AddedBy == report.CustomerId || o.OwnerId == report.CustomerId).Select(o => o.Id).ToList();
-                var records = uow.Repository<ExgMailbox>().Where(x => organizationIds.Contains(x.OrganizationId)).OrderBy(x => x.DisplayName).ToList()
-                    .Select(x => new Dictionary<string, string> { { "DisplayName", x.DisplayName }, { "PrimarySmtpAddress", x.PrimarySmtpAddress }, { "MailboxType", x.MailboxType } }).ToList();
-                scope.Complete();
-                columnNames = new ExchangeGenericReportListDto { ReportName = report.ReportName, Records = records, RecordCount = records.Count, Code = Ok, Success = true };
+                columnNames = _exchangeServerReportRepo.GetGenericReportColumnList(reportId);
             }
             return columnNames;
         }      
@@ -170,41 +155,33 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeCustomReportDto GetCustomReportDetails(int reportId)
         {
         ExchangeCustomReportDto exReportDetails;
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var report = new UnitOfWork().Repository<ExchangeCustomReport>().Get(reportId);
-                scope.Complete();
-                exReportDetails = report == null || report.IsDeleted
-                    ? new ExchangeCustomReportDto { Code = ((int)HttpStatusCode.NotFound).ToString(), ErrorMessage = "report not found" }
-                    : ToDto(report);
+                exReportDetails = _exchangeServerReportRepo.GetCustomReportDetailsByReportId(reportId);
             }
             return exReportDetails;
         }        
         
         public StatusDto DeleteCustomReport(int reportId,int apiUserId)
         {
-            using (var scope = new UnitOfWorkScope())
+            using (exUow.BeginTransaction())
             {
-                var updated = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => x.Id == reportId)
-                    .Set(x => x.IsDeleted, true).Set(x => x.Active, false).Set(x => x.ModifiedDate, DateTime.UtcNow).Set(x => x.ModifiedBy, apiUserId).Update();
-                scope.Complete();
-                if (updated == 0)
-                {
-                    return new StatusDto() { Code = ((int)HttpStatusCode.NotFound).ToString(), Message = "report not found" };
-                }
+                var exReport=_exchangeServerReportRepo.Single(x=>x.Id==reportId);
+                exReport.IsDeleted = true;
+                exReport.Active = false;
+                exReport.ModifiedDate = DateTime.UtcNow.StandardDateTime();
+                exReport.ModifiedBy = apiUserId;
+
+                _exchangeServerReportRepo.Update(exReport);
+                CommitChanges();
             }
-            return new StatusDto() { Code = Ok, Success = true };
+            return new StatusDto() { Status = "", Success = true };
         }
 
         private bool IsReportNameExist(string reportName, long customerId,int exId)
         {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var name = (reportName ?? "").Trim().Replace(" ", "-");
-                var report = new UnitOfWork().Repository<ExchangeCustomReport>().Where(x => x.ReportName == name && x.CustomerId == customerId && x.Id != exId && !x.IsDeleted).FirstOrDefault();
-                scope.Complete();
-                return report!=null;
-            }
+            var report=_exchangeServerReportRepo.GetExchangeCustomReport(reportName,customerId,exId);
+            return report!=null;
         }
 
 
@@ -215,8 +192,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public MessageTrackingListDto GetExchangeMessageTrackingReport(
             ExchangeMessageTraceReportsSearchDto input)
         {
-            var result = Exchange(input.OrganizationId)?.GetMessageTraceReport(new ExchangeMessageTraceReportsSearchPDto());
-            return new MessageTrackingListDto { MessageTrackingList = new List<MessageTrackingDto>(), Code = Ok, Success = result != null };
+            MessageTrackingListDto result;
+
+            using (exUow.BeginTransaction())
+            {
+                result = _exchangeServerReportRepo.GetMessageTrackingReports(input);
+            }
+
+            return result;
         }
         
         
@@ -224,54 +207,16 @@ namespace BRARENEX.Workflow.Apis.Transactions
        public TrackingEventListDto GetMessageTracking(
             ExchangeMessageTraceSearchDto input)
         {
-            var result = Exchange(input.OrganizationId)?.GetMessageTracking(new ExchangeMessageTraceSearchPDto());
-            return new TrackingEventListDto { TrackingEvents = new List<TrackingEventDto>(), Code = Ok, Success = result != null };
+            TrackingEventListDto result;
+
+            using (exUow.BeginTransaction())
+            {
+                result = _exchangeServerReportRepo.GetMessageTracking(input);
+            }
+
+            return result;
         }
         
         #endregion
-
-        private static string Ok => ((int)HttpStatusCode.OK).ToString();
-
-        private static IQueryable<ExgMailbox> Mailboxes(UnitOfWork uow, MailboxReportSearchDto search)
-        {
-            var query = uow.Repository<ExgMailbox>().AsQueryable();
-            if (search.ServerRoleId > 0)
-                query = query.Where(x => x.ServerRoleId == search.ServerRoleId);
-            if (!string.IsNullOrEmpty(search.OrganizationName))
-            {
-                var ids = uow.Repository<Organization>().Where(o => o.SystemName == search.OrganizationName || o.DisplayName == search.OrganizationName).Select(o => o.Id).ToList();
-                query = query.Where(x => ids.Contains(x.OrganizationId));
-            }
-            return query;
-        }
-
-        /// <summary>The Exchange endpoint of the organization's server role; null when it has none.</summary>
-        private BRARENEX.Provisioning.Endpoints.Interfaces.IExchangeServerEndpoint Exchange(int organizationId)
-        {
-            int serverRoleId;
-            using (var scope = new UnitOfWorkScope())
-            {
-                serverRoleId = new UnitOfWork().Repository<Organization>().Where(o => o.Id == organizationId).Select(o => o.ServerRoleId).FirstOrDefault();
-                scope.Complete();
-            }
-            var server = serverRoleId > 0 ? ExgConfTransaction.ServerOf(serverRoleId) : null;
-            return server == null ? null : (Endpoints ?? new EndpointsTransaction()).GetExchangeServerEndpoint(server.Ip);
-        }
-
-        private static ExchangeCustomReportDto ToDto(ExchangeCustomReport report)
-        {
-            return new ExchangeCustomReportDto
-            {
-                Id = report.Id,
-                ReportId = report.ReportId,
-                ReportName = report.ReportName,
-                CustomerId = report.CustomerId,
-                Active = report.Active,
-                ApiUserId = report.CreatedBy,
-                AddedDate = report.AddedDate,
-                Code = Ok,
-                Success = true
-            };
-        }
     }
 }

@@ -7,5 +7,6 @@ namespace BRARENEX.Workflow.Apis.Resources.Logging
         public const string errDeleteLogFileContents = "The log file could not be emptied.";
         public const string NoInputProvided = "No input provided.";
         public const string ObjectNotFound = "The object was not found.";
+        public const string ReportAlReadExist = "A report of that name already exists";
     }
 }

@@ -8,6 +8,9 @@ namespace BRARENEX.DAL.Core
     public class UnitOfWorkScopeProvider
     {
         public UnitOfWorkScope GetUnitOfWorkScope() => new UnitOfWorkScope(new UnitOfWork());
+
+        /// <summary>The same scope, as the Exchange report bodies open it.</summary>
+        public UnitOfWorkScope BeginTransaction() => GetUnitOfWorkScope();
     }
 
     public static class UnitOfWorkScopeTransactionServices
