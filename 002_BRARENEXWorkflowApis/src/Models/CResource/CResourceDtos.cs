@@ -19,6 +19,12 @@ namespace BRARENEX.Workflow.Apis.Models.CResource
         public string ApplicationName { get; set; }
         public int OwnerId { get; set; }
         public List<CResourceResourceDto> CResourceResources { get; set; } = new List<CResourceResourceDto>();
+
+        // The catalogue entry's members the first commit's CResourceTransaction reads and writes.
+        public string PayloadSchema { get; set; }
+        public string PayloadSchemaChecksum { get; set; }
+        public int? CreatedBy { get; set; }
+        public List<CResourceResourceComponentDto> CResourceResourceComponents { get; set; }
     }
 
     public class CResourceResourceDto
@@ -36,6 +42,7 @@ namespace BRARENEX.Workflow.Apis.Models.CResource
         [Required]
         public CResourceDto CResourceDetails { get; set; }
         public List<CResourceResourceDto> UpdatedResources { get; set; }
+        public int? UpdatedBy { get; set; }
     }
 
     public class CResourceSearchDto
@@ -44,6 +51,38 @@ namespace BRARENEX.Workflow.Apis.Models.CResource
         public int PageNumber { get; set; }
         public string NameKeyword { get; set; }
         public string Provider { get; set; }
+
+        // The catalogue search of the first commit's CResourceTransaction.
+        public int? ParentId { get; set; }
+        public int TimezoneMinutesOffset { get; set; }
+        public string ResourceTypeCode { get; set; }
+        public string SearchByNameKeyword { get; set; }
+        public bool? SearchByNameOnly { get; set; }
+        public string ResourceComponentTypeCode { get; set; }
+        public string ResourceComponentOverridenValue { get; set; }
+        public string ResourceComponentOverridenValueKeyword { get; set; }
+        public bool? NotEnoughResourceFilter { get; set; }
+    }
+
+    /// <summary>A component of a catalogue entry, in its sequence.</summary>
+    public class CResourceResourceComponentDto
+    {
+        public int Id { get; set; }
+        public int CResourceId { get; set; }
+        public string ResourceTypeName { get; set; }
+        public int OrganizationalImportance { get; set; }
+        public int? ResourceSequence { get; set; }
+        public int? NextSequence { get; set; }
+        public int? PreviousSequence { get; set; }
+        public int? OverridenBy { get; set; }
+        public string OverridenTime { get; set; }
+    }
+
+    /// <summary>The provisioning configuration item of a catalogue resource.</summary>
+    public class ProvisioningConfigItemsDto
+    {
+        public int ResourceId { get; set; }
+        public string ConfigItems { get; set; }
     }
 
     public class CResourcesDto : StatusDto

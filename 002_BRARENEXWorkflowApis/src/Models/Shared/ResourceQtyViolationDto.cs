@@ -43,6 +43,14 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
         public List<ResourceQtyViolationAffacteesDto> AffactedUsers { get; set; }
+
+        // A violation of a quota violation report (CResourceTransaction.ToViolation).
+        public int Quantity { get; set; }
+        public int AvailableQuantity { get; set; }
+        public string ResourceComponentType { get; set; }
+        public string ViolationType { get; set; }
+        [JsonProperty(NullValueHandling = NullValueHandling.Ignore)]
+        public IEnumerable<ResourceQtyViolationAffacteesDto> Affectees { get; set; }
     }
 
     public class SubResourceQtyViolationDto
@@ -74,5 +82,7 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public int AllocatedQty { get; set; }
         public int SoldQty { get; set; }
         public int UsedQty { get; set; }
+        public string ResourceTitle { get; set; }
+        public string ResourceTypeTitle { get; set; }
     }
 }

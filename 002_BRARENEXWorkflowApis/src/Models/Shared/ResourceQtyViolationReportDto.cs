@@ -6,6 +6,12 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
     {
         public List<ResourceQtyViolationDto> ViolatedResources { get; set; }
 
+        // A quota violation as CResourceTransaction reports it (FillQuotaViolationReport).
+        public const string DefaultMessage = "The quantities asked for exceed the quota.";
+        public const string DefaultCustomError = "QuotaViolation";
+        public List<ResourceQtyViolationDto> ViolationReports { get; set; }
+        public string CustomErrorEvent { get; set; }
+
         // The first violation TransactionBase.IsQuotaOk finds ("Inventory", "Quota" or
         // "ResourceNameMismatch" in Type).
         public string Type { get; set; }
