@@ -66,14 +66,24 @@ namespace BRARENEX.Workflow.Apis.Helpers
 
     /// <summary>
     /// Performs the provisioning tasks apart from the caller's database transaction (a first
-    /// commit's transaction may leave its scope uncompleted once the task is handed on); a failed
-    /// task throws its error to the caller.
+    /// commit's transaction may leave its scope uncompleted once the task is handed on): on a
+    /// thread of its own, as a queued task would run (a pool task waited for may run inline, inside
+    /// the caller's scope); a failed task throws its error to the caller.
     /// </summary>
     public static class Installer
     {
         public static void PerformTask(InstallerTask task)
         {
-            System.Threading.Tasks.Task.Run(task.Perform).GetAwaiter().GetResult();
+            Exception error = null;
+            var thread = new System.Threading.Thread(() =>
+            {
+                try { task.Perform(); }
+                catch (Exception e) { error = e; }
+            });
+            thread.Start();
+            thread.Join();
+            if (error != null)
+                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(error).Throw();
         }
     }
 
