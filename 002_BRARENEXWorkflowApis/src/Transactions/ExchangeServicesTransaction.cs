@@ -15,7 +15,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
     /// The scheduled Exchange work: the mailbox rows of the Exchange organizations brought in line
-    /// with the mailboxes their Exchange server holds, and the clean-up of finished queued operations.
+    /// with the mailboxes their Exchange server holds, the queued operations carried out, and the
+    /// clean-up of finished queued operations.
     /// </summary>
     public class ExchangeServicesTransaction : TransactionBase, IExchangeServicesTransaction
     {
