@@ -109,7 +109,7 @@ namespace BRARENEX.Tests
                 try
                 {
                     var sub = organizations.SaveActiveDirectorySubOrganization(new ActiveDirectorySubOrganizationDto { OrganizationId = organization.OrganizationId, SystemName = "Sales" }, host);
-                    ActiveDirectoryObjectDto Add(ActiveDirectoryObjectType type, string systemName, string upn, string email) => objects.AddActiveDirectoryObject(new ActiveDirectoryObjectDto
+                    ActiveDirectoryObjectDto Add(ActiveDirectoryObjectType type, string systemName, string upn, string email) => objects.CreateActiveDirectoryObject(new ActiveDirectoryObjectDto
                     {
                         OrganizationId = organization.OrganizationId, ActiveDirectoryObjectType = (int)type, SystemName = systemName, DisplayName = systemName, UPN = upn, Email = email, Password = "Secret1!"
                     }, Guid.NewGuid().ToString(), 0);
@@ -124,16 +124,16 @@ namespace BRARENEX.Tests
                     var group = Add(ActiveDirectoryObjectType.Group, "staff", null, "staff@" + name + ".example");
                     var again = Add(ActiveDirectoryObjectType.User, "asmith2", "asmith@" + name + ".example", null);
 
-                    objects.UpdateGroupMembers(new AdObjectsListDto { DistinguishedName = group.DistinguishedName, Items = new[] { new AdObjectDto { DistinguishedName = user.DistinguishedName, IsActive = true } } });
-                    objects.ChangeAdUserPassword(new AdUserPasswordDto { DistinguishedName = user.DistinguishedName, NewPassword = "Secret2!" });
-                    objects.ToggleAdUserState(new AdUsersDto { DistinguishedName = user.DistinguishedName });
+                    objects.UpdateGroupMembers(new AdObjectsListDto { Dn = group.DistinguishedName, Items = new[] { new AdObjectDto { Dn = user.DistinguishedName, IsActive = true, EndpointId = user.SiteId } } });
+                    objects.ChangeAdUserPassword(new AdUserPasswordDto { DistinguishedName = user.DistinguishedName, NewPassword = "Secret2!", Endpoint = user.SiteId });
+                    objects.ToggleAdUserState(new AdUsersDto { DistinguishedName = user.DistinguishedName, EndpointId = user.SiteId });
                     var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);
                     var body = listed.Content.ReadAsStringAsync().Result;
 
                     Assert.True(sub.Success, sub.Message);
                     Assert.Equal(HttpStatusCode.Created, posted.StatusCode);
                     Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
-                    Assert.Equal(user.DistinguishedName, Assert.Single(objects.GetGroupMembers(new AdObjectDto { DistinguishedName = group.DistinguishedName }).Items).DistinguishedName);
+                    Assert.Equal(user.DistinguishedName, Assert.Single(objects.GetGroupMembers(new AdObjectDto { Dn = group.DistinguishedName, EndpointId = user.SiteId }).Items).DistinguishedName);
                     Assert.True(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId).IsDisabled);
                     Assert.True(listed.StatusCode == HttpStatusCode.OK, body);
                     var items = JObject.Parse(body)["OrganizationObjects"];
@@ -143,7 +143,7 @@ namespace BRARENEX.Tests
 
                     foreach (var made in new[] { user, contact, group })
                         Assert.True(objects.DeleteActiveDirectoryObject(made.ActiveDirectoryObjectId).Success);
-                    Assert.Equal(HttpStatusCode.NotFound, objects.DeleteActiveDirectoryObject(user.ActiveDirectoryObjectId).HttpStatus);
+                    Assert.Null(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId));
                 }
                 finally
                 {

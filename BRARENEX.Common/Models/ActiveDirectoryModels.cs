@@ -23,6 +23,9 @@ namespace BRARENEX.Common.Models
     /// <summary>One page of results.</summary>
     public class PageResultDto<T>
     {
+        public List<T> Items { get; set; } = new List<T>();
+
+        public int TotalCount { get; set; }
     }
 
     public class NameValueModelDto

@@ -185,6 +185,7 @@ namespace Agents
             details.Company = input.Company ?? details.Company;
             details.JobTitle = input.JobTitle ?? details.JobTitle;
             details.PhoneNumber = input.PhoneNumber ?? details.PhoneNumber;
+            details.Description = input.Description ?? details.Description;
             return Program.Succeeded();
         }
 

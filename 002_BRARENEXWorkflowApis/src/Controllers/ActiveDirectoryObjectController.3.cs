@@ -44,7 +44,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             input.OU = string.IsNullOrEmpty(input.OU) ? ou : input.OU;
             input.ApiUserId = ApiUserId;
             SetEntityNameForAudit(auditOperation, input.DisplayName);
-            var added = _activeDirectoryTransaction.AddActiveDirectoryObject(input, Guid.NewGuid().ToString(), 0);
+            var added = _activeDirectoryTransaction.CreateActiveDirectoryObject(input, Guid.NewGuid().ToString(), 0);
             if (added.Success)
             {
                 added.Message = objectTypeName + " " + input.DisplayName + " added to " + ouName;
@@ -68,12 +68,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [NonAction]
         private HttpResponseMessage DeleteADObject(int adObjectId)
         {
+            DoesAdObjectExist(adObjectId.ToString(), "id");
             var status = _activeDirectoryTransaction.DeleteActiveDirectoryObject(adObjectId);
-            return Request.CreateResponse(status.HttpStatus, status);
+            return Request.CreateResponse(status.Success ? HttpStatusCode.OK : HttpStatusCode.BadRequest, status);
         }
 
         [NonAction]
-        private ActiveDirectoryObjectDto GetAdObject(int adObjectId) => _activeDirectoryTransaction.GetActiveDirectoryObjectDetails(adObjectId);
+        private ActiveDirectoryObjectDto GetAdObject(int adObjectId) => _activeDirectoryTransaction.GetActiveDirectoryObject(adObjectId);
 
         /// <summary>
         /// Answers 404 unless the object is known: kind "OU" an organization's or sub-OU's path,
@@ -98,8 +99,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
             else
             {
                 exists = !string.IsNullOrEmpty(value) && (int.TryParse(value, out var id)
-                    ? uow.Repository<ActiveDirectoryObject>().Any(x => x.Id == id)
-                    : uow.Repository<ActiveDirectoryObject>().Any(x => x.DistinguishedName == value));
+                    ? uow.Repository<ActiveDirectoryObject>().Any(x => x.Id == id && !x.Removed)
+                    : uow.Repository<ActiveDirectoryObject>().Any(x => x.DistinguishedName == value && !x.Removed));
             }
             if (!exists)
             {

@@ -1,602 +1,1598 @@
 using System;
 using System.Collections.Generic;
+using System.DirectoryServices;
+using System.DirectoryServices.AccountManagement;
+using System.IO;
 using System.Linq;
-using System.Net;
-using BRARENEX.Common.Provisioning.Dtos;
-using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
+using System.Text.RegularExpressions;
+using BRARENEX.Common.Constants;
+using BRARENEX.Common.Constants.ActiveDirectory;
+using BRARENEX.Common.Logging;
+using BRARENEX.Common.Models;
+using BRARENEX.Common.Models.ActiveDirectory;
 using BRARENEX.DAL.Core;
-using BRARENEX.Provisioning.Endpoints.Interfaces;
+using BRARENEX.Workflow.Apis.Models;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using BRARENEX.Workflow.Apis.Models.Organization;
+using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Exchange;
+using BRARENEX.Workflow.Apis.Models.User;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.DAL.Entities;
-using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
 
 namespace BRARENEX.Workflow.Apis.Transactions
 {
-    /// <summary>
-    /// The users, contacts and groups of the organizations' directories: each is made on the
-    /// organization's Active Directory (through its agent) and recorded in an ActiveDirectoryObject
-    /// row by its distinguished name. An object is named by its row id or by its distinguished name.
-    /// A directory operation that fails throws, with the directory's message.
-    /// </summary>
-    public class ActiveDirectoryObjectTransaction : TransactionBase, IActiveDirectoryObjectTransaction
+    public partial class ActiveDirectoryObjectTransaction : TransactionBase, IActiveDirectoryObjectTransaction
     {
         #region Properties
 
         public IEndpointsTransaction Endpoints { get; set; }
 
+        public ILicenseTransaction License { get; set; }
+
+        public IOrganizationTransaction OrganizationTransaction { get; set; }
         #endregion
-
-        public ActiveDirectoryObjectTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
-        {
-        }
-
         #region Private
 
-        private static Organization GetOrganization(int organizationId) =>
-            OrganizationDirectory.Find(organizationId) ?? throw new InvalidOperationException("Organization " + organizationId + " does not exist");
-
-        private static IQueryable<ActiveDirectoryObject> Rows(UnitOfWork uow) => uow.Repository<ActiveDirectoryObject>();
-
-        /// <summary>The row of an object, by its id or its distinguished name (null when there is none).</summary>
-        private static ActiveDirectoryObject FindRow(string idOrDn)
+        private Organization GetOrganization(int organizationId)
         {
-            var rows = Rows(new UnitOfWork());
-            return int.TryParse(idOrDn, out var id) ? rows.FirstOrDefault(x => x.Id == id) : rows.FirstOrDefault(x => x.DistinguishedName == idOrDn);
+            return UnitOfWorkService.Do<OrganizationRepository, Organization>(repo => repo.GetById(organizationId));
         }
 
-        private static ActiveDirectoryObject GetRow(string idOrDn) =>
-            FindRow(idOrDn) ?? throw new InvalidOperationException("Active Directory object " + idOrDn + " does not exist");
-
-        /// <summary>The organization given, else that of the object's row.</summary>
-        private static Organization OrganizationOf(int organizationId, string idOrDn) =>
-            GetOrganization(organizationId != 0 ? organizationId : GetRow(idOrDn).OrganizationId);
-
-        private static string DnOf(string idOrDn) => FindRow(idOrDn)?.DistinguishedName ?? idOrDn;
-
-        private T Call<T>(Organization organization, Func<IActiveDirectoryEndpoint, T> operation) =>
-            OrganizationDirectory.Call(Endpoints, organization, operation);
-
-        /// <summary>Runs a directory operation; its failure throws with the directory's message.</summary>
-        private StatusDto Run(Organization organization, Func<IActiveDirectoryEndpoint, StatusPDto> operation)
+        /// <summary>
+        /// Doubles every single quote, including the typographic variants that PowerShell also
+        /// treats as quotes, so the value can sit inside a single-quoted PowerShell string. For
+        /// example, O'Neil becomes O''Neil. A null value yields an empty string.
+        /// </summary>
+        private static string EscapeForSingleQuotes(string value)
         {
-            var status = Call(organization, operation);
-            if (status == null || !status.IsSucceed)
-            {
-                throw new InvalidOperationException(string.Join("; ", status?.Errors ?? new List<string>()));
-            }
-            return Ok(new StatusDto());
+            return Regex.Replace(value ?? string.Empty, "['\u2018\u2019\u201A\u201B]", "$0$0");
         }
 
-        private static string TypeName(int objectType) => ((ActiveDirectoryObjectType)objectType).ToString().ToLower();
-
-        private static void Change(int rowId, Action<ActiveDirectoryObject> change)
+        /// <summary>
+        /// Puts a backtick before each backtick, dollar sign and double quote, including the
+        /// typographic double quotes, so the value cannot end or expand a double-quoted PowerShell
+        /// string. For example, a$b becomes a`$b. A null value yields an empty string.
+        /// </summary>
+        private static string EscapeForDoubleQuotes(string value)
         {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var rows = new UnitOfWork().Repository<ActiveDirectoryObject>();
-                var row = rows.FirstOrDefault(x => x.Id == rowId);
-                if (row != null)
-                {
-                    change(row);
-                    rows.Update(row);
-                }
-                scope.Complete();
-            }
+            return Regex.Replace(value ?? string.Empty, "[`$\"\u201C\u201D\u201E]", "`$0");
         }
 
-        private static AdObjectDto ToAdObject(AdObjectPDto item) => new AdObjectDto
+        /// <summary>
+        /// Escapes the characters that are special in an LDAP filter value, using the RFC 4515 hex
+        /// form. The backslash must be replaced first, or the backslashes added by the later
+        /// replacements would be escaped again. For example, CN=A(1) becomes CN=A\281\29.
+        /// </summary>
+        private static string EscapeLdapFilterValue(string value)
         {
-            DdObjectGudId = FindRow(item.DistinguishedName)?.Id.ToString(),
-            Name = item.Name,
-            DisplayName = item.DisplayName,
-            ObjectType = item.ObjectType,
-            OuPath = item.OuPath,
-            DistinguishedName = item.DistinguishedName,
-            UserPrincipalName = item.UserPrincipalName,
-            EmailAddress = item.EmailAddress,
-            IsEnabled = item.IsEnabled
-        };
-
-        private static ActiveDirectoryObjectDto ToDto(ActiveDirectoryObject row, Organization organization) => new ActiveDirectoryObjectDto
-        {
-            ActiveDirectoryObjectId = row.Id,
-            ActiveDirectoryObjectType = row.ObjectType,
-            SystemName = row.SystemName,
-            DisplayName = row.DisplayName,
-            DistinguishedName = row.DistinguishedName,
-            UPN = row.UPN,
-            Email = row.Email,
-            OuPath = row.OuPath,
-            OU = row.OuPath,
-            IsDisabled = row.IsDisabled,
-            OrganizationId = row.OrganizationId,
-            OrganizationName = organization?.SystemName,
-            OwnerId = row.OwnerId,
-            DateAdded = row.DateAdded
-        };
-
+            return (value ?? string.Empty)
+                .Replace("\\", "\\5c")
+                .Replace("*", "\\2a")
+                .Replace("(", "\\28")
+                .Replace(")", "\\29")
+                .Replace("\0", "\\00");
+        }
 
         #endregion
 
         #region Public
 
-        /// <summary>
-        /// Makes the object (ActiveDirectoryObjectType: user, contact or group) in the OU given (else
-        /// the organization's OU) and records it; a group gets the ListMembers (distinguished names)
-        /// as members. guid is kept as the object's GUID; capacity, when above 0, is the most objects
-        /// of that type the organization may hold. A name (UPN for a user, e-mail for a contact or
-        /// group) that the organization already holds is refused (409).
-        /// </summary>
         public ActiveDirectoryObjectDto AddActiveDirectoryObject(ActiveDirectoryObjectDto input, string guid, int capacity)
         {
-            var organization = GetOrganization(input.OrganizationId);
-            var type = input.ActiveDirectoryObjectType;
-            var existing = Rows(new UnitOfWork()).Where(x => x.OrganizationId == organization.Id && x.ObjectType == type).ToList();
-            var key = type == (int)ActiveDirectoryObjectType.User ? input.UPN : type == (int)ActiveDirectoryObjectType.Contact ? input.Email : input.SystemName;
-            if (existing.Any(x => string.Equals(key, type == (int)ActiveDirectoryObjectType.User ? x.UPN : type == (int)ActiveDirectoryObjectType.Contact ? x.Email : x.SystemName, StringComparison.OrdinalIgnoreCase)))
-            {
-                return Fail(input, HttpStatusCode.Conflict, "Active Directory " + TypeName(type) + " " + key + " already exists");
-            }
-            if (capacity > 0 && existing.Count >= capacity)
-            {
-                return Fail(input, HttpStatusCode.Forbidden, "The organization holds the most " + TypeName(type) + "s it may");
-            }
+            var logkey = Helpers.GuidSplitter(guid);
+            logger.Info(logkey + "AddActiveDirectoryObject", "Started");
 
-            var ouPath = ContainerOf(organization, input.OU);
-            var made = Call(organization, directory => directory.CreateActiveDirectoryObject(new ActiveDirectoryObjectPDto
+            try
             {
-                OrganizationName = organization.SystemName,
-                OuPath = ouPath,
-                Name = input.SystemName,
-                ObjectType = TypeName(type),
-                DisplayName = input.DisplayName,
-                EmailAddress = input.Email,
-                UserPrincipalName = input.UPN,
-                Password = input.Password
-            }));
-            var row = new ActiveDirectoryObject
-            {
-                OrganizationId = organization.Id,
-                ObjectType = type,
-                SystemName = input.SystemName,
-                DisplayName = input.DisplayName,
-                DistinguishedName = made.DistinguishedName,
-                UPN = input.UPN,
-                Email = input.Email,
-                OuPath = made.OuPath,
-                IsDisabled = type == (int)ActiveDirectoryObjectType.User && !made.IsEnabled,
-                OwnerId = organization.OwnerId,
-                AddedBy = input.ApiUserId,
-                DateAdded = DateTime.Now
-            };
-            using (var scope = new UnitOfWorkScope())
-            {
-                new UnitOfWork().Repository<ActiveDirectoryObject>().Add(row);
-                scope.Complete();
-            }
-            if (input.IsDisabled && type == (int)ActiveDirectoryObjectType.User)
-            {
-                UpdateActiveDirectoryUserStatus(ToDto(row, organization), new ActiveDirectoryObjectStatusDto { IsEnabled = false });
-            }
-            if (input.ListMembers != null && input.ListMembers.Count > 0)
-            {
-                UpdateGroupMembers(new AdObjectsListDto
+                var endpoint = Endpoints.GetEndpointById(input.SiteId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var organization = GetOrganization(Convert.ToInt32(input.OuExternalId));
+
+                // The organization id is parsed from OuExternalId. Both a missing row and a
+                // non-numeric id end up as a KnownException.
+                if (organization == null)
+                    throw new KnownException("Cannot get OU from database.");
+
+                // Resource type 1 builds a SharePoint-style layout. First it creates the folder
+                // OrgName\Alias under the default share, then it creates the OU and links it to
+                // the organization's _Admins and _Users groups. This branch returns the filled-in
+                // input on its own.
+                if (Convert.ToInt32(input.ResourceType) == 1)
                 {
-                    OrganizationId = organization.Id,
-                    DistinguishedName = row.DistinguishedName,
-                    Items = input.ListMembers.Select(m => new AdObjectDto { DistinguishedName = DnOf(m), IsActive = true }).ToList()
-                });
+                    var ouStructure = "/" + organization.Name + "/" + input.Alias;
+                    var resourcePath = @"\\" + endpointDNS + @"\" + SharePointServerSyncFolder.Replace("$DomainName$", Helpers.GetFqdnForPowershell(endpointDNS));
+                    var localResourcePath = @"\\" + endpointDNS + @"\" + SharePointDefaultFolder;
+                    var dirStructure = new DirectoryInfo(localResourcePath);
+                    var op = dirStructure.CreateSubdirectory(organization.Name + @"\" + input.Alias);
+
+                    //update relations
+                    var spOuId = AddOu(input, new DirectoryEntry("LDAP://" + principalContext.ConnectedServer + "/" + input.OuUpn));
+
+                    var spOuAdminGroupId = Convert.ToInt32(GetAdObjectIdByName(principalContext, organization.Name + "_Admins"));
+                    var spOuExchangeAdminGroupId =  Convert.ToInt32(GetAdObjectIdByName(principalContext, organization.Name + "_Users"));
+
+                    // Each relation is recorded in both directions (OU to group and group to OU),
+                    // so a lookup from either side finds the other.
+                    var spOuAdminGroupListOwner = AddRelationData(spOuId, spOuAdminGroupId);
+                    var spOuAdminGroupListMember = AddRelationData(spOuAdminGroupId, spOuId);
+
+                    // The folder paths follow the pattern sync path + /OrgName/Alias, plus
+                    // /OrgName_Admins or /OrgName_Users for the group folders.
+                    var spOuAdminResourceFolderData = AddResourceFolderData(spOuId, resourcePath + ouStructure);
+                    var spOuAdminGroupResourceFolderData = AddResourceFolderData(spOuAdminGroupId, resourcePath + ouStructure + "/" + organization.Name + "_Admins");
+                    var spOuAdminGroupExchangeResourceFolderData = AddResourceFolderData(spOuExchangeAdminGroupId, resourcePath + ouStructure + "/" + organization.Name + "_Users");
+
+                    var spOuExchangeAdminGroupListOwner = AddRelationData(spOuId, spOuExchangeAdminGroupId);
+                    var spOuExchangeAdminGroupListMember = AddRelationData(spOuExchangeAdminGroupId, spOuId);
+
+                    // The DN is read back from the directory after creation, so the DN returned is
+                    // the one actually assigned.
+                    var ouProperties = GetActiveDirectoryObjectDetails(spOuId);
+
+                    input.DistinguishedName = ouProperties.ObjectPropertiesDto.DistingusiedName;
+                    input.ResourceAddress = input.DistinguishedName;
+                    return input;
+                }
+                else
+                {
+                    var principal = FindPrincipal(principalContext, input.ResourceAddress);
+                    var mailboxDn = PullProperty(principal, "distinguishedName");
+
+                    // A failure to set the description is only logged and does not stop the object
+                    // from being registered.
+                    if (EditProperties(null, input.ResourceAddress, string.Empty, new UserInfoValues
+                    {
+                        AttributeName = "description",
+                        Value = input.Description,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    }).IsSucceed == false)
+                    {
+                        logger.Info(logkey + "AddActiveDirectoryObject", "Error setting description for object in fixDescAfterMove");
+                    }
+
+                    // The objectGUID read from the directory is stored as the resource's identity
+                    // in the returned DTO.
+                    var mailboxObjectGuid = GetGuidFromString(PullProperty(principal, "objectGUID"));
+
+                    input.ResourceAdObjectGuid = mailboxObjectGuid.ToString();
+
+                    logger.Info(logkey + "AddActiveDirectoryObject", "input.OuUpn:" + input.OuUpn);
+                    logger.Info(logkey + "AddActiveDirectoryObject", "principalContext.BaseDn:" + principalContext.BaseDn);
+                }
+
+                return input;
             }
-            var result = ToDto(FindRow(row.Id.ToString()), organization);
-            result.Guid = guid;
-            result = Ok(result);
-            result.HttpStatus = HttpStatusCode.Created;
-            return result;
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+
+                throw new KnownException(ex.Message);
+            }
         }
 
-        /// <summary>
-        /// The OU path of ou: the organization's OU when empty, a path as given, else a container of
-        /// that name under the organization's OU, made when the directory lacks it.
-        /// </summary>
-        private string ContainerOf(Organization organization, string ou)
+        public ActiveDirectoryObjectDto GetActiveDirectoryObjectDetails(int adObjectId,
+            int objectType = 0)
         {
-            if (string.IsNullOrEmpty(ou))
+            logger.Info("GetActiveDirectoryObjectDetails", "Started");
+            try
             {
-                return organization.OuPath;
+                var adObject =
+                    UnitOfWorkService.Do(
+                        unitOfWork => unitOfWork.GetRepo<ActiveDirectoryObject>().GetById(adObjectId));
+                logger.Info("GetActiveDirectoryObjectDetails", "adObject:" + (adObject == null ? "" : adObject.Title));
+                if (adObject != null)
+                {
+                    // The requested objectType must equal the stored type, and it defaults to 0.
+                    // This stops a caller from reading an object through the wrong product.
+                    if (adObject.AdObjectTypeId != objectType)
+                    {
+                        logger.Info("GetActiveDirectoryObjectDetails", "Checking adObjectTypeId Mismatch");
+                        throw new KnownException(
+                            "The required item does not match the specified product, please check the specified product and try again.",
+                            new Exception());
+                    }
+
+                    var endpoint = Endpoints.GetEndpointById(adObject.EndpointId);
+                    var endpointDNS = endpoint.DnsHostName;
+
+                    var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                    var principal = FindPrincipal(principalContext, Helpers.GetAdObjectDn(adObject));
+
+                    if (principal != null)
+                    {
+                        logger.Info("GetActiveDirectoryObjectDetails", "Principal is found");
+
+                        var propertyCollection = principal.GetUnderlyingObject() as DirectoryEntry;
+
+                        if (propertyCollection != null)
+                        {
+                            logger.Info("principal.DistinguishedName", "Parent Path:" + propertyCollection.Parent.Path);
+                        }
+
+                        var objectProperties = GetObjectProperties(principalContext, principal);
+
+                        logger.Info("GetActiveDirectoryObjectDetails", "adObject.AdObjectTypeId" + adObject.AdObjectTypeId);
+                        var endpointServices = Endpoints.GetEndpointServices(adObject.EndpointId);
+
+                        var relatedMailbox = "";
+                        logger.Info("GetActiveDirectoryObjectDetails", "endpointServices" + endpointServices.Count());
+                        // RelatedMailbox is filled only when one of the endpoint's services
+                        // matches the service mapped to this object's type. Otherwise it stays an
+                        // empty string.
+                        foreach (var endpointService in endpointServices)
+                        {
+                            logger.Info("GetActiveDirectoryObjectDetails", "endpointService.ServiceId" + endpointService.ServiceId);
+                            //if this site supports this resource type then get details of the child ou that associated to this pro
+                            if (endpointService.ServiceId == EndpointsOuNamesBasedOnType((AdObjectType)adObject.AdObjectTypeId))
+                            {
+                                relatedMailbox = adObject.ExternalId;
+                                break;
+                            }
+                        }
+                        logger.Info("GetActiveDirectoryObjectDetails", "relatedMailbox:" + relatedMailbox);
+                        // Enabled Status.
+                        bool? isEnabled = true;
+                        logger.Info("GetActiveDirectoryObjectDetails", " (AdObjectType)objectType:" + ((AdObjectType)objectType));
+                        if (((AdObjectType)objectType) == AdObjectType.Exchange)
+                        {
+                            // The search result has the form name;value, and the flag is the
+                            // second part. A result without a separator throws, which reaches the
+                            // caller as a KnownException. An unparseable value leaves the flag
+                            // false.
+                            var isEnabledResult = SearchProperties(null, null, relatedMailbox, "AccountDisabled", ";");
+                            var isEnabledReslutParts = isEnabledResult.SearchResult.Split(';');
+                            bool isDisabled;
+                            bool.TryParse(isEnabledReslutParts[1], out isDisabled);
+                            isEnabled = isDisabled;
+                        }
+                        else
+                        {
+                            isEnabled =
+                                Convert.ToBoolean(
+                                    SearchProperties(null, Helpers.GetAdObjectDn(adObject), null, "AccountDisabled", ";")
+                                        .SearchResult);
+                        }
+
+                        return new ActiveDirectoryObjectDto
+                        {
+                            ObjectPropertiesDto = objectProperties,
+                            ObjectType = ((AdObjectType)objectType).ToString(),
+                            Id = adObject.Id,
+                            RelatedMailbox = relatedMailbox,
+                            Status = adObject.Removed ? "Orphaned" : "",
+                            IsEnabled = isEnabled
+                        };
+                    }
+                }
+
+                // This is reached both when the row is missing and when the directory object is
+                // not found.
+                throw new KnownException("The requested Office 365 User could not be found",
+                    new Exception());
             }
-            if (ou.Contains("="))
+            catch (Exception ex)
             {
-                return ou;
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
             }
-            var path = "OU=" + ou + "," + organization.OuPath;
-            var existing = Call(organization, directory => directory.GetChildOUs(new ActiveDirectorySettingsPDto(), organization.OuPath));
-            if (!(existing.OrganizationalUnits ?? new List<string>()).Contains(path, StringComparer.OrdinalIgnoreCase))
-            {
-                Run(organization, directory => directory.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = organization.SystemName, ParentOu = organization.OuPath, Name = ou }));
-            }
-            return path;
         }
 
-        /// <summary>The object with its state on the directory; null when there is no such row (or of another type than objectType, when given).</summary>
-        public ActiveDirectoryObjectDto GetActiveDirectoryObjectDetails(int adObjectId, int objectType = 0)
-        {
-            var row = FindRow(adObjectId.ToString());
-            if (row == null || (objectType != 0 && row.ObjectType != objectType))
-            {
-                return null;
-            }
-            var organization = GetOrganization(row.OrganizationId);
-            var details = Call(organization, directory => directory.GetObjectDetails(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = row.DistinguishedName }));
-            var dto = ToDto(row, organization);
-            dto.DisplayName = details.DisplayName;
-            dto.Email = details.EmailAddress ?? dto.Email;
-            dto.IsDisabled = row.ObjectType == (int)ActiveDirectoryObjectType.User && !details.IsEnabled;
-            dto.ManagedBy = details.ManagedBy;
-            dto.GeneralProfile = Profile(row, details);
-            if (row.ObjectType == (int)ActiveDirectoryObjectType.Group)
-            {
-                dto.ListMembers = GetGroupMembers(new AdObjectDto { DistinguishedName = row.DistinguishedName }).Items.Select(m => m.DistinguishedName).ToList();
-            }
-            return Ok(dto);
-        }
-
-        public ActiveDirectoryObjectDto GetActiveDirectoryObject(int adObjectId) => GetActiveDirectoryObjectDetails(adObjectId);
-
-        /// <summary>
-        /// Removes the object from the directory (one the directory no longer holds is only
-        /// forgotten) and its row.
-        /// </summary>
-        public StatusDto DeleteActiveDirectoryObject(int adObjectId)
-        {
-            var row = FindRow(adObjectId.ToString());
-            if (row == null)
-            {
-                return Fail(new StatusDto(), HttpStatusCode.NotFound, "Active Directory object " + adObjectId + " does not exist");
-            }
-            var organization = GetOrganization(row.OrganizationId);
-            Call(organization, directory => directory.DeleteActiveDirectoryObject(new ActiveDirectoryObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = row.DistinguishedName }));
-            using (var scope = new UnitOfWorkScope())
-            {
-                new UnitOfWork().Repository<ActiveDirectoryObject>().Delete(row);
-                scope.Complete();
-            }
-            return Ok(new StatusDto { Message = "Active Directory " + TypeName(row.ObjectType) + " " + row.SystemName + " deleted" });
-        }
-
-        /// <summary>The objects of the organization (of ActiveDirectoryObjectType ObjectType when given), by name or display name, a page at a time.</summary>
-        public ActiveDirectoryObjectListDto GetAllActiveDirectoryObjects(ActiveDirectoryObjectSearchDto searchDetails)
-        {
-            var organization = GetOrganization(searchDetails.OrganizationId);
-            var rows = Rows(new UnitOfWork()).Where(x => x.OrganizationId == organization.Id && (searchDetails.ObjectType == 0 || x.ObjectType == searchDetails.ObjectType)).ToList()
-                .Where(x => string.IsNullOrEmpty(searchDetails.SearchTerm) || (x.SystemName + " " + x.DisplayName + " " + x.UPN + " " + x.Email).IndexOf(searchDetails.SearchTerm, StringComparison.OrdinalIgnoreCase) >= 0)
-                .OrderBy(x => x.Id).ToList();
-            var page = searchDetails.PageSize > 0 ? rows.Skip(Math.Max(searchDetails.PageNumber - 1, 0) * searchDetails.PageSize).Take(searchDetails.PageSize) : rows;
-            return Ok(new ActiveDirectoryObjectListDto { Items = page.Select(x => ToDto(x, organization)).ToList(), TotalCount = rows.Count });
-        }
-
-        /// <summary>Sets the user's password (an empty one changes nothing) and its state to Enable.</summary>
         public StatusDto ChangeUserPassword(string userDn, ActiveDirectoryChangePasswordDto userPassDto)
         {
+            logger.Info("ChangeUserPassword", "Started");
+            // An empty or whitespace-only password is treated as "nothing to change". The method
+            // returns success without contacting the directory.
             if (string.IsNullOrWhiteSpace(userPassDto.NewPassword))
             {
-                return Ok(new StatusDto());
+                logger.Info("GetActiveDirectoryObjectDetails", "new password is empty and password is not required to set");
+                return new StatusDto()
+                {
+                    IsSucceed = true,
+                };
             }
-            var row = GetRow(userDn);
-            var organization = GetOrganization(row.OrganizationId);
-            Run(organization, directory => directory.ChangePassword(new AdUserPasswordPDto { OrganizationName = organization.SystemName, DistinguishedName = row.DistinguishedName, NewPassword = userPassDto.NewPassword }));
-            if (userPassDto.ForceChangePasswordNextLogon)
+            try
             {
-                var account = GetAccountSettings(new ADUserAccountSettingDto { OrganizationId = organization.Id, UserDn = row.DistinguishedName });
-                account.RequirePasswordOnNextLogon = true;
-                UpdateAccountSettings(account);
+                var endpoint = Endpoints.GetEndpointById(userPassDto.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindUser(principalContext, userDn);
+
+                if (principal != null)
+                {
+                    logger.Info("ChangeUserPassword", "Principal is found.");
+
+                    // The expiry, the unlock and the enabled flag are all applied to the same
+                    // principal and committed together by the single Save below.
+                    principal.SetPassword(userPassDto.NewPassword);
+
+                    if (userPassDto.ForceChangePasswordNextLogon)
+                    {
+                        principal.ExpirePasswordNow();
+                    }
+
+                    principal.UnlockAccount();
+
+                    principal.Enabled = userPassDto.Enable;
+                    principal.Save();
+
+                    return new StatusDto()
+                    {
+                        IsSucceed = true,
+                    };
+                }
+
+                throw new KnownException("The requested object could not be found",
+                    new Exception());
             }
-            return EnableDisableActiveDirectoryObject(organization.ServerRoleId, row.UPN, row.DistinguishedName, new ActiveDirectoryObjectStatusDto { IsEnabled = userPassDto.Enable });
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        public StatusDto ChangeActiveDirectoryPassword(ActiveDirectoryObjectDto adObject, ActiveDirectoryChangePasswordDto userPassDto) =>
-            ChangeUserPassword((adObject ?? throw new InvalidOperationException("Active Directory object does not exist")).DistinguishedName, userPassDto);
+        public StatusDto DeleteActiveDirectoryObject(int adObjectId)
+        {
+            logger.Info("DeleteActiveDirectoryObject", "Started");
 
-        /// <summary>Enables or disables the user (by its distinguished name, else its UPN).</summary>
+            var adObject =
+                UnitOfWorkService.Do(
+                    unitOfWork => unitOfWork.GetRepo<ActiveDirectoryObject>().GetById(adObjectId));
+
+            logger.Info("DeleteActiveDirectoryObject", "Found object to be removed.");
+
+            if (adObject != null)
+            {
+                var ouType = (AdObjectType)System.Enum.Parse(typeof(AdObjectType), adObject.AdObjectTypeId.ToString(), true);
+
+                //get object from AD and delete
+                var endpoint = Endpoints.GetEndpointById(adObject.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+                var principal = FindPrincipal(principalContext, exchangeResourceUPN: Helpers.GetAdObjectDn(adObject));
+
+                // The directory tree is deleted only for the ActiveDirectory type. Other types
+                // keep their directory object, and only the database row is flagged.
+                if (principal != null && ouType == AdObjectType.ActiveDirectory)
+                    ((DirectoryEntry)(principal.GetUnderlyingObject())).DeleteTree();
+
+                if (principal == null && ouType == AdObjectType.ActiveDirectory)
+                    logger.Info("DeleteActiveDirectoryObject", "Active directory object could not be found, deleting database data");
+
+                    logger.Info("DeleteActiveDirectoryObject", "Found object to be removed.");
+
+                    var unitOfWork = new UnitOfWorkScope();
+                    {
+                        var repository = unitOfWork.Resolve<ActiveDirectoryObjectRepository>();
+
+                        // The row is soft-deleted by setting Removed, which
+                        // GetActiveDirectoryObjectDetails later reports as Orphaned.
+                        adObject.Removed = true;
+
+                        unitOfWork.BeginTransaction();
+
+                        repository.Update(adObject);
+                        repository.Commit();
+                    }
+
+                return new StatusDto() { IsSucceed = true };
+            }
+
+            // An id with no database row is the only case that fails. A missing directory object
+            // still leads to success.
+            throw new KnownException("the required object could not be found.");
+        }
+
+        public ActiveDirectoryObjectListDto GetAllActiveDirectoryObjects(ActiveDirectoryObjectSearchDto searchDetails)
+        {
+            try
+            {
+                // 0 is passed as the related OU, resource or user filter for the repository query.
+                var relatedOuResourceOrUser = 0;
+
+                var allObjects =
+                    UnitOfWorkService.Do<ActiveDirectoryObjectRepository, PageResultDto<ActiveDirectoryObject>>(
+                        repo => repo.GetAll(searchDetails, relatedOuResourceOrUser));
+
+                return new ActiveDirectoryObjectListDto
+                {
+                    Items =
+                        allObjects.Items.Select(
+                            item => new ActiveDirectoryObjectDto
+                            {
+                                ObjectType = System.Enum.GetName(typeof(AdObjectType), item.AdObjectTypeId),
+                                EmailAddress = item.Title,
+                                Id = item.Id
+                            }).ToList(),
+                    TotalCount = allObjects.TotalCount
+                };
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
+        }
+
         public StatusDto EnableDisableActiveDirectoryObject(int serverRoleId, string userUPN, string userDN, ActiveDirectoryObjectStatusDto statusDto)
         {
-            var row = FindRow(userDN) ?? Rows(new UnitOfWork()).FirstOrDefault(x => x.UPN == userUPN) ?? throw new InvalidOperationException("User " + (userDN ?? userUPN) + " does not exist");
-            if (row.IsDisabled == !statusDto.IsEnabled)
+            logger.Info("EnableDisableActiveDirectoryObject", "Started");
+            try
             {
-                return Ok(new StatusDto());
+                var endpoint = Endpoints.GetEndpointById(serverRoleId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                // Get user by DN.
+                var principal = FindPrincipal(principalContext, userDN);
+                if (principal != null)
+                {
+                    // Check if mailbox is found, mark it as enabled / disabled.
+                    var isEnabled = principal.Enabled;
+                    principal.Enabled = statusDto.Enabled;
+                    principal.Save();
+
+                    // Mark related resource mailbox as enabled / disabled.
+                    var searchResult = SearchProperties(null, null, userUPN + Resource, "DistinguishedName;AccountDisabled", ";");
+
+                    // Log the change of status.
+                    logger.Debug("EnableDisableActiveDirectoryObject", "User DN, enabled: " + userDN + "; " + isEnabled);
+
+                    if (searchResult.IsSucceed)
+                    {
+                        // Get DN and AD status of resource mailbox.
+                        var searchResultParts = searchResult.SearchResult.Split(';');
+                        var relatedDN = searchResultParts[0];
+
+                        bool relatedAdStatus;
+                        // If the flag cannot be parsed, TryParse leaves it false.
+                        bool.TryParse(searchResultParts[1], out relatedAdStatus);
+
+                        // If related AD status is inversly different, edit.
+                        if (statusDto.Enabled != relatedAdStatus)
+                        {
+                            logger.Debug("EnableDisableActiveDirectoryObject", "Related DN: " + relatedDN);
+
+                            var props = new UserInfoValues
+                            {
+                                AttributeName = ADUsersProperties.AD_USERS_DISABLED,
+                                Value = statusDto.Enabled == false ? "true" : "false",
+                                IsMultivalue = false,
+                                WillAdd = false
+                            };
+
+                            // Set property of resource mailbox.
+                            EditProperties(null, relatedDN,
+                                "",
+                                props);
+                        }
+                    }
+
+                    return new StatusDto()
+                    {
+                        IsSucceed = true,
+                        IsSelfCompleted = true
+                    };
+                }
+
+                throw new KnownException("The requested object could not be found", new Exception());
             }
-            return ToggleAdUserState(new AdUsersDto { OrganizationId = row.OrganizationId, DistinguishedName = row.DistinguishedName });
-        }
-
-        public StatusDto UpdateActiveDirectoryUserStatus(ActiveDirectoryObjectDto adObject, ActiveDirectoryObjectStatusDto statusDto) =>
-            EnableDisableActiveDirectoryObject(0, adObject?.UPN, (adObject ?? throw new InvalidOperationException("Active Directory object does not exist")).DistinguishedName, statusDto);
-
-        public ActiveDirectoryGeneralProfileDto GetSharePointUserGeneralProfile(EnterpriseUserDto dto) => GeneralProfile(dto, true);
-
-        public ActiveDirectoryGeneralProfileDto GetSkypeUserGeneralProfile(EnterpriseUserDto dto, bool checkExistence) => GeneralProfile(dto, checkExistence);
-
-        public ActiveDirectoryGeneralProfileDto GetUserMailboxGeneralProfile(EnterpriseUserDto dto, bool checkExistence = true) => GeneralProfile(dto, checkExistence);
-
-        /// <summary>The directory user of the organization named UserName (its name or UPN); a missing one is 404 when checkExistence.</summary>
-        private ActiveDirectoryGeneralProfileDto GeneralProfile(EnterpriseUserDto dto, bool checkExistence)
-        {
-            var row = Rows(new UnitOfWork()).Where(x => x.OrganizationId == dto.OrganizationId && x.ObjectType == (int)ActiveDirectoryObjectType.User).ToList()
-                .FirstOrDefault(x => string.Equals(x.SystemName, dto.UserName, StringComparison.OrdinalIgnoreCase) || string.Equals(x.UPN, dto.UserName, StringComparison.OrdinalIgnoreCase));
-            if (row == null)
+            catch (Exception ex)
             {
-                var missing = new ActiveDirectoryGeneralProfileDto { UserPrincipalName = dto.UserName };
-                return checkExistence ? Fail(missing, HttpStatusCode.NotFound, "User " + dto.UserName + " does not exist") : Ok(missing);
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+
+                throw new KnownException(ex.Message);
             }
-            var profile = GetAdObjectGeneralProfile(new AdObjectDto { DistinguishedName = row.DistinguishedName });
-            return Ok(new ActiveDirectoryGeneralProfileDto { UserPrincipalName = row.UPN, DisplayName = profile.DisplayName, FirstName = profile.FirstName, LastName = profile.LastName, IsEnabled = !row.IsDisabled });
         }
 
-        public UserGeneralProfileDto GetAdObjectGeneralProfile(AdObjectDto input)
+        public ActiveDirectoryGeneralProfileDto GetSharePointUserGeneralProfile(EnterpriseUserDto dto)
         {
-            var row = GetRow(input.DdObjectGudId ?? input.DistinguishedName);
-            var organization = GetOrganization(row.OrganizationId);
-            var details = Call(organization, directory => directory.GetObjectDetails(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = row.DistinguishedName }));
-            return Ok(Profile(row, details));
+            logger.Info("GetSharePointUserGeneralProfile", "Started");
+            try
+            {
+                //get one random sharepoint server
+                var endpoint = Endpoints.GetEndpointServices(dto.OrganizationId).Where(item => item.ServerRoleId == 5).Select(item => item.EndpointId).FirstOrDefault();
+                return GetObjectProfile(endpoint, dto, AdObjectType.SharePoint);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        private static UserGeneralProfileDto Profile(ActiveDirectoryObject row, AdObjectDetailsPDto details) => new UserGeneralProfileDto
+        public ActiveDirectoryGeneralProfileDto GetSkypeUserGeneralProfile(EnterpriseUserDto dto, bool checkExistence)
         {
-            DdObjectGudId = row.Id.ToString(),
-            OrganizationId = row.OrganizationId,
-            FirstName = details.FirstName,
-            LastName = details.LastName,
-            DisplayName = details.DisplayName,
-            EmailAddress = details.EmailAddress,
-            Office = details.Office,
-            Department = details.Department,
-            Company = details.Company,
-            JobTitle = details.JobTitle,
-            PhoneNumber = details.PhoneNumber
-        };
+            logger.Info("GetSkypeUserGeneralProfile", "Started:" + dto.OrganizationId);
+            try
+            {
+                // The same selection is made, with server role 11.
+                var endpoint = Endpoints.GetEndpointServices(dto.OrganizationId).Where(item => item.ServerRoleId == 11).Select(item => item.EndpointId).FirstOrDefault();
 
-        /// <summary>The user's subOu / userName general profile; null when there is no such user.</summary>
-        public UserGeneralProfileDto GetActiveDirectoryGeneralProperties(string subOu, string userName, bool checkExistence)
-        {
-            var row = Rows(new UnitOfWork()).Where(x => x.ObjectType == (int)ActiveDirectoryObjectType.User).ToList()
-                .FirstOrDefault(x => (string.Equals(x.SystemName, userName, StringComparison.OrdinalIgnoreCase) || string.Equals(x.UPN, userName, StringComparison.OrdinalIgnoreCase))
-                    && (string.IsNullOrEmpty(subOu) || (x.DistinguishedName ?? "").EndsWith(subOu, StringComparison.OrdinalIgnoreCase)));
-            return row == null ? null : GetAdObjectGeneralProfile(new AdObjectDto { DdObjectGudId = row.Id.ToString() });
+                logger.Info("GetSkypeUserGeneralProfile", ":" + endpoint);
+
+                return GetObjectProfile(endpoint, dto, AdObjectType.SfB);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        public UserGeneralProfileDto GetADObjectGeneralProperties(int organizationId, string adObjectId) =>
-            GetAdObjectGeneralProfile(new AdObjectDto { OrganizationId = organizationId, DdObjectGudId = adObjectId });
+        public ActiveDirectoryGeneralProfileDto GetUserMailboxGeneralProfile(EnterpriseUserDto dto, bool checkExistence = true)
+        {
+            var logkey = helperslog.LogKey(Guid.NewGuid());
+            logger.Info(logkey + "тум-GetUserMailboxGeneralProfile", "Started");
 
-        /// <summary>Writes the general profile to the directory; the row keeps the display name.</summary>
+            try
+            {
+                // The same selection is made, with server role 8.
+                var endpoint = Endpoints.GetEndpointServices(dto.OrganizationId).Where(item => item.ServerRoleId == 8).Select(item => item.EndpointId).FirstOrDefault();
+                logger.Info(logkey + "тум-GetUserMailboxGeneralProfile", ":" + endpoint);
+
+                return GetObjectProfile(endpoint, dto, AdObjectType.Exchange);
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
+        }
+
+        private OrganizationalUnitPathDto GetMailboxOuNeedForProvision(string organizationName, int endpointId, string endpointDNS)
+        {
+            logger.Info("GetMailboxOuNeedForProvision", "Started");
+            var baseOuStructure = new OrganizationalUnitPathDto();
+            var mailboxOuPath = GetMailboxOuPath();
+
+            logger.Info("mailboxOuPath", "mailboxOuPath" + mailboxOuPath);
+
+            // An empty organization name yields a null OutPath, and the database is not consulted.
+            if (String.IsNullOrWhiteSpace(organizationName))
+            {
+                baseOuStructure.OutPath = null;
+                return baseOuStructure;
+            }
+
+            var organizationId = Endpoints.GetOrganizationIdListByEndpointId(endpointId);
+
+            logger.Info("GetMailboxOuNeedForProvision", "organizationId length:" + organizationId.Count);
+
+            try
+            {
+                var organizationExists = CheckOrganizationExistenceAndUpdateDatabaseIfNeeded(endpointDNS, organizationName, organizationId);
+
+                // The organization's DN is prefixed with Seperator. For example, OU=Acme,DC=x
+                // joined with the mailbox path gives OU=Acme,DC=x followed by Seperator and then
+                // the mailbox path. If the organization is not found, the bare mailbox path is
+                // returned.
+                if (organizationExists != null)
+                    mailboxOuPath = organizationExists.DistinguishedName + Seperator + mailboxOuPath; ;
+
+                baseOuStructure.OutPath = mailboxOuPath;
+                return baseOuStructure;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
+        }
+
         public StatusDto UpdateGeneralProperties(UserGeneralProfileDto userProfileDto)
         {
-            var row = GetRow(userProfileDto.DdObjectGudId);
-            var organization = GetOrganization(row.OrganizationId);
-            var status = Run(organization, directory => directory.SetObjectDetails(new AdObjectPDto
+            logger.Info("UpdateGeneralProperties", "Started");
+            try
             {
-                OrganizationName = organization.SystemName,
-                DistinguishedName = row.DistinguishedName,
-                FirstName = userProfileDto.FirstName,
-                LastName = userProfileDto.LastName,
-                DisplayName = userProfileDto.DisplayName,
-                EmailAddress = userProfileDto.EmailAddress,
-                Office = userProfileDto.Office,
-                Department = userProfileDto.Department,
-                Company = userProfileDto.Company,
-                JobTitle = userProfileDto.JobTitle,
-                PhoneNumber = userProfileDto.PhoneNumber
-            }));
-            if (!string.IsNullOrEmpty(userProfileDto.DisplayName))
-            {
-                Change(row.Id, x => x.DisplayName = userProfileDto.DisplayName);
+                var endpoint = Endpoints.GetEndpointById(userProfileDto.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindPrincipal(principalContext, userProfileDto.ProvisionedUser.RelatedExchangeUser.RelatedMailboxUpn);
+
+                var organization = OrganizationTransaction.GetOrganizationById(userProfileDto.OrganizationId);
+
+                if (principal != null)
+                {
+                    logger.Info("UpdateGeneralProperties", "Principal is found.");
+
+                    // Only the General property block is processed. If it is missing, First()
+                    // throws.
+                    var props = userProfileDto.Properties.First(
+                        item => item.PropertyName == Resources.Bands.HubConstants.General);
+
+                    // The company value must equal the organization name, with null treated as
+                    // empty. A mismatch rejects the whole update before anything is written.
+                    foreach (Property prop in props.AdditionalProps)
+                    {
+                        if (prop.PropertyName.ToLower() == "company")
+                        {
+                            if (prop.Value == null)
+                                prop.Value = "";
+                            if (prop.Value != organization.Name)
+                            {
+                                return new StatusDto
+                                {
+                                    IsSucceed = false,
+                                    IsSelfCompleted = false,
+                                    Extension = "The company must be the same as the associated organization"
+                                };
+                            }
+                        }
+
+                    }
+
+
+
+                    // The display name is written first. If it fails, no additional property is
+                    // touched.
+                    if (props.IsValueChanged)
+                    {
+                        var displayNameValues = new UserInfoValues
+                        {
+                            AttributeName = ADUsersProperties.AD_USERS_DISPLAY_NAME,
+                            Value = props.Value,
+                            IsMultivalue = false,
+                            WillAdd = false
+                        };
+
+                        var result = EditProperties(null,
+                            principal.DistinguishedName,
+                            "",
+                            displayNameValues);
+
+                        if (!result.IsSucceed)
+                            return new StatusDto()
+                            {
+                                IsSucceed = false,
+                                IsSelfCompleted = false,
+                                Extension = result.Extension
+                            };
+                    }
+
+                    StatusDto returnStatus = new StatusDto();
+
+                    foreach (var prop in from prop in props.AdditionalProps where prop.IsValueChanged let arrProp = prop.PropertyName.Split('|') select prop)
+                    {
+                        logger.Info("UpdateGeneralProperties", "prop.IsValueChanged" + prop.IsValueChanged);
+
+                        if (prop.PropertyName.ToLower() == "telephonenumber")
+                        {
+                            prop.Value = prop.Value == null ? "" : prop.Value;
+
+                            // This pattern allows digits, whitespace, dots, plus signs and
+                            // hyphens, for example +1 555-0100. An empty value skips the check,
+                            // which lets the attribute be cleared.
+                            Regex r = new Regex(@"^[\d\s.+-]+$");
+
+                            if (prop.Value != "")
+                            {
+                                if (!r.IsMatch(prop.Value))
+                                {
+                                    return new StatusDto
+                                    {
+                                        IsSucceed = false,
+                                        IsSelfCompleted = false,
+                                        Extension = "Invalid phone number format"
+                                    };
+                                }
+                            }
+                        }
+                        if (prop.PropertyName.ToLower() == "facsimiletelephonenumber")
+                        {
+                            prop.Value = prop.Value == null ? "" : prop.Value;
+
+                            Regex r = new Regex(@"^[\d\s.+-]+$");
+
+                            if (prop.Value != "")
+                            {
+                                if (!r.IsMatch(prop.Value))
+                                {
+                                    return new StatusDto
+                                    {
+                                        IsSucceed = false,
+                                        IsSelfCompleted = false,
+                                        Extension = "Invalid fax number format"
+                                    };
+                                }
+                            }
+                        }
+                        if (prop.PropertyName.ToLower() == "mobile")
+                        {
+                            prop.Value = prop.Value == null ? "" : prop.Value;
+
+                            // The mobile number must be exactly ten digits starting with 1, for
+                            // example 1234567890. An empty value is allowed.
+                            Regex r = new Regex(@"^[1]\d{9}$");
+
+                            if (prop.Value != "")
+                            {
+                                if (!r.IsMatch(prop.Value))
+                                {
+                                    return new StatusDto
+                                    {
+                                        IsSucceed = false,
+                                        IsSelfCompleted = false,
+                                        Extension = "Invalid mobile number format"
+                                    };
+                                }
+                            }
+                        }
+
+                        var propValues = new UserInfoValues
+                        {
+                            AttributeName = prop.PropertyName,
+                            Value = prop.Value,
+                            IsMultivalue = false,
+                            WillAdd = false
+                        };
+
+                        returnStatus = EditProperties(null,
+                            principal.DistinguishedName,
+                            "",
+                            propValues);
+
+                        // Properties are written one at a time, and the first failure stops the
+                        // loop. Properties already written stay written.
+                        if (!returnStatus.IsSucceed)
+                            return new StatusDto()
+                            {
+                                IsSucceed = false,
+                                IsSelfCompleted = false,
+                                Extension = returnStatus.Extension
+                            };
+
+
+                        // A non-empty telephone number is additionally added as a multi-value
+                        // entry. The result of that extra write is ignored.
+                        if (prop.PropertyName.ToLower() == "telephonenumber" && prop.Value != "")
+                        {
+                            EditProperties(null, principal.DistinguishedName, "",
+                                new UserInfoValues
+                                {
+                                    AttributeName = "telephoneNumber",
+                                    Value = prop.Value,
+                                    IsMultivalue = true,
+                                    WillAdd = true,
+                                    OldValue = ""
+                                });
+                        }
+                    }
+
+
+                    // If no additional property changed, this is a default StatusDto.
+                    return returnStatus;
+                }
+
+                throw new KnownException("The requested Office 365 User could not be found",
+                    new Exception());
             }
-            return status;
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        public StatusDto UpdateADObjectGeneralProperties(int organizationId, UserGeneralProfileDto userProfileDto) => UpdateGeneralProperties(userProfileDto);
-
-        /// <summary>Enables a disabled user, disables an enabled one.</summary>
         public StatusDto ToggleAdUserState(AdUsersDto input)
         {
-            var organization = OrganizationOf(input.OrganizationId, input.DistinguishedName);
-            var dn = DnOf(input.DistinguishedName);
-            var status = Run(organization, directory => directory.ToggleUserState(new AdObjectsPDto { OrganizationName = organization.SystemName, DistinguishedNames = new List<string> { dn } }));
-            var row = FindRow(dn);
-            if (row != null)
+            logger.Info("ToggleAdUserState", "Started");
+
+            try
             {
-                Change(row.Id, x => x.IsDisabled = !x.IsDisabled);
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindUser(principalContext, input.UserDn);
+
+                if (principal != null)
+                {
+                    // Enabled is nullable, and negating null leaves it null. Only an account that
+                    // ends up enabled is unlocked.
+                    principal.Enabled = !principal.Enabled;
+
+                    if (principal.Enabled == true)
+                        principal.UnlockAccount();
+
+                    principal.Save();
+                    logger.Info("ToggleAdUserState", "The requested Office 365 User state has been toggled.");
+
+                    return new StatusDto
+                    {
+                        IsSelfCompleted = true,
+                        IsSucceed = true,
+                        Extension = "The state of the requested office 365 user has been toggled successfully"
+                    };
+                }
+
+                // A user that is not found gives a failed status instead of an exception. Errors
+                // are rethrown without the original message.
+                return new StatusDto()
+                {
+                    IsSelfCompleted = false,
+                    IsSucceed = false
+                };
             }
-            status.Message = "The state of the user has been toggled";
-            return status;
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
         }
 
         public StatusDto ChangeAdUserPassword(AdUserPasswordDto input)
         {
-            var organization = OrganizationOf(input.OrganizationId, input.DistinguishedName);
-            var dn = DnOf(input.DistinguishedName);
-            var status = Run(organization, directory => directory.ChangePassword(new AdUserPasswordPDto { OrganizationName = organization.SystemName, DistinguishedName = dn, NewPassword = input.NewPassword }));
-            status.Message = "The password of the user has been updated";
-            return status;
-        }
+            logger.Info("ChangeAdUserState", "Started");
 
-        public StatusDto UpdateAccountSettings(ADUserAccountSettingDto accountExpiryDateDto)
-        {
-            var organization = OrganizationOf(accountExpiryDateDto.OrganizationId, accountExpiryDateDto.UserDn);
-            return Run(organization, directory => directory.SetAccountExpiryDate(new ADUpdateAccountExpiryDatePDto
+            try
             {
-                OrganizationName = organization.SystemName,
-                DistinguishedName = DnOf(accountExpiryDateDto.UserDn),
-                ExpiryDateTime = accountExpiryDateDto.ExpiryDateTime,
-                SetToNeverExpire = accountExpiryDateDto.SetToNeverExpire,
-                RequirePasswordOnNextLogon = accountExpiryDateDto.RequirePasswordOnNextLogon
-            }));
+                var endpoint = Endpoints.GetEndpointById(input.Endpoint);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindUser(principalContext, input.UserDn);
+
+                if (principal != null)
+                {
+                    // The user must change the new password at next logon. This is always applied
+                    // here, unlike ChangeUserPassword.
+                    principal.SetPassword(input.NewPassword);
+                    principal.ExpirePasswordNow();
+                    principal.Save();
+
+                    logger.Info("ToggleAdUserState", "The requested Office 365 User password has been updated.");
+
+                    return new StatusDto
+                    {
+                        IsSelfCompleted = true,
+                        IsSucceed = true,
+                        Extension = "The password of the requested office 365 user has been updated successfully"
+                    };
+                }
+
+                return new StatusDto()
+                {
+                    IsSelfCompleted = false,
+                    IsSucceed = false
+                };
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
         }
 
         public ADUserAccountSettingDto GetAccountSettings(ADUserAccountSettingDto input)
         {
-            var organization = OrganizationOf(input.OrganizationId, input.UserDn);
-            var dn = DnOf(input.UserDn);
-            var account = Call(organization, directory => directory.GetAdAccountExpiryDate(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn }));
-            return Ok(new ADUserAccountSettingDto
+            logger.Info("GetAccountSettings", "Started");
+
+            try
             {
-                OrganizationId = organization.Id,
-                UserDn = dn,
-                UserPrincipalName = FindRow(dn)?.UPN,
-                ExpiryDateTime = account.ExpiryDateTime,
-                SetToNeverExpire = account.SetToNeverExpire,
-                RequirePasswordOnNextLogon = account.RequirePasswordOnNextLogon
-            });
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindUser(principalContext, input.UserDn);
+
+                // A user that is not found surfaces as an exception here, which is rethrown as a
+                // KnownException without a message.
+                var props = GetObjectProperties(principalContext, principal, false).AdditionalProps;
+
+                var result = new ADUserAccountSettingDto
+                {
+                    Enabled = principal.Enabled,
+                    UserDn = input.UserDn
+                };
+
+                // The attribute names are matched case-insensitively. The name as stored is
+                // returned alongside each value, so UpdateAccountSettings writes back to the same
+                // attribute.
+                var temp = props.FirstOrDefault(prop => prop.PropertyName.ToLower() == "badpasswordtime");
+                if (temp != null)
+                {
+                    result.BadPasswordTime = temp.Value;
+                    result.BadPasswordTimeField = temp.PropertyName;
+                }
+
+                temp = props.FirstOrDefault(prop => prop.PropertyName.ToLower() == "lastlogon");
+                if (temp != null)
+                {
+                    result.LastLogon = temp.Value;
+                    result.LastLogonField = temp.PropertyName;
+                }
+
+                temp = props.FirstOrDefault(prop => prop.PropertyName.ToLower() == "lastlogoff");
+                if (temp != null)
+                {
+                    result.LastLogoffField = temp.PropertyName;
+                    result.LastLogoff = temp.Value;
+                }
+
+                temp = props.FirstOrDefault(prop => prop.PropertyName.ToLower() == "lastlogontimestamp");
+                if (temp != null)
+                {
+                    result.LastLogonTimestamp = temp.Value;
+                    result.LastLogonTimestampField = temp.PropertyName;
+                }
+
+                return result;
+
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
+
         }
 
-        public ADUserAccountSettingDto GetObjectAccountSettings(int organizationId, ADUserAccountSettingDto input)
+        public StatusDto UpdateAccountSettings(ADUserAccountSettingDto input)
         {
-            input.OrganizationId = organizationId;
-            input.UserDn = input.UserDn ?? input.DdObjectGudId;
-            return GetAccountSettings(input);
-        }
+            logger.Info("UpdateAccountSettings", "Started");
 
-        public StatusDto SetObjectAccountSettings(int organizationId, ADUserAccountSettingDto input)
-        {
-            input.OrganizationId = organizationId;
-            input.UserDn = input.UserDn ?? input.DdObjectGudId;
-            return UpdateAccountSettings(input);
+            try
+            {
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindUser(principalContext, input.UserDn);
+
+                // Save is called only when the enabled state actually differs.
+                if (principal.Enabled != input.Enabled)
+                {
+                    principal.Enabled = input.Enabled;
+                    principal.Save();
+                }
+
+                // The four attributes are written in order, and the first failure returns. Earlier
+                // writes are kept.
+                var result = EditProperties(null,
+                    input.UserDn,
+                    "",
+                    new UserInfoValues
+                    {
+                        AttributeName = input.BadPasswordTimeField,
+                        Value = input.BadPasswordTime,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    });
+
+                if (!result.IsSucceed)
+                    return new StatusDto()
+                    {
+                        IsSucceed = false,
+                        IsSelfCompleted = false,
+                        Extension = result.Extension
+                    };
+
+
+                result = EditProperties(null,
+                input.UserDn,
+                "",
+                    new UserInfoValues
+                    {
+                        AttributeName = input.LastLogonField,
+                        Value = input.LastLogon,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    });
+
+                if (!result.IsSucceed)
+                    return new StatusDto()
+                    {
+                        IsSucceed = false,
+                        IsSelfCompleted = false,
+                        Extension = result.Extension
+                    };
+
+                result = EditProperties(null,
+                input.UserDn,
+                "",
+                    new UserInfoValues
+                    {
+                        AttributeName = input.LastLogoffField,
+                        Value = input.LastLogoff,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    });
+
+                if (!result.IsSucceed)
+                    return new StatusDto()
+                    {
+                        IsSucceed = false,
+                        IsSelfCompleted = false,
+                        Extension = result.Extension
+                    };
+
+                result = EditProperties(null,
+                input.UserDn,
+                "",
+                    new UserInfoValues
+                    {
+                        AttributeName = input.LastLogonTimestampField,
+                        Value = input.LastLogonTimestamp,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    });
+
+                if (!result.IsSucceed)
+                    return new StatusDto()
+                    {
+                        IsSucceed = false,
+                        IsSelfCompleted = false,
+                        Extension = result.Extension
+                    };
+
+                return new StatusDto
+                {
+                    IsSelfCompleted = true,
+                    IsSucceed = true,
+                    Extension = "The password of the requested office 365 user has been updated successfully"
+                };
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
+
         }
 
         public AdObjectDetailsDto GetObjectDetails(AdObjectDto input)
         {
-            var idOrDn = input.DistinguishedName ?? input.DdObjectGudId;
-            var organization = OrganizationOf(input.OrganizationId, idOrDn);
-            var details = Call(organization, directory => directory.GetObjectDetails(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = DnOf(idOrDn) }));
-            return Ok(new AdObjectDetailsDto
-            {
-                Name = details.Name,
-                DisplayName = details.DisplayName,
-                ObjectType = details.ObjectType,
-                DistinguishedName = details.DistinguishedName,
-                EmailAddress = details.EmailAddress,
-                UserPrincipalName = details.UserPrincipalName,
-                IsEnabled = details.IsEnabled
-            });
-        }
+            logger.Info("GetObjectDetails", "Started");
 
-        public AdObjectDetailsDto GetObjectDetails(int organizationId, AdObjectDto input)
-        {
-            input.OrganizationId = organizationId;
-            return GetObjectDetails(input);
+            try
+            {
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var principal = FindPrincipal(principalContext, input.Dn);
+
+                var resourcePropertyCollection = GetObjectProperties(principalContext, principal, false);
+
+                var userCollection = principal.GetUnderlyingObject() as DirectoryEntry;
+
+                string parentDistinguishedName = "";
+                // The parent can be absent, so the parent DN falls back to an empty string.
+                if (userCollection != null)
+                {
+                    //Cannot remove the null check since this might be temporarily being added to database and not present on AD
+                    parentDistinguishedName = (userCollection.Parent == null
+                        ? "" : userCollection.Parent.Properties["distinguishedName"].Value).ToString();
+                }
+
+                logger.Info("GetObjectDetails", "Ou Dn from usercollection: " + parentDistinguishedName);
+
+                var resourceUser = new AdObjectDetailsDto
+                {
+                    DistinguishedName = parentDistinguishedName,
+                    EndpointDnsHostName = endpointDNS,
+                    Name = principal.Name,
+                    SamAccountName = principal.SamAccountName,
+                    IsEnabled = principal.Enabled,
+                    Description = resourcePropertyCollection.Description,
+                    Title = resourcePropertyCollection.DisplayName,
+                    AdditionalProperties = resourcePropertyCollection.AdditionalProps
+                        .Select(item => new NameValueModelDto
+                        {
+                            Name = item.PropertyName,
+                            Value = item.Value
+                        }).ToList()
+                };
+
+                logger.Info("GetObjectDetails", "Ended");
+                return resourceUser;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
         }
 
         public StatusDto SetObjectDetails(AdObjectDto input)
         {
-            var idOrDn = input.DistinguishedName ?? input.DdObjectGudId;
-            var organization = OrganizationOf(input.OrganizationId, idOrDn);
-            var dn = DnOf(idOrDn);
-            var status = Run(organization, directory => directory.SetObjectDetails(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn, DisplayName = input.DisplayName, EmailAddress = input.EmailAddress }));
-            var row = FindRow(dn);
-            if (row != null)
+            logger.Info("SetObjectDetails", "Started");
+
+            try
             {
-                Change(row.Id, x =>
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+                var principal = FindPrincipal(principalContext, input.Dn);
+
+                // When Dn is null, nothing is edited and success is reported.
+                if (input.Dn != null)
                 {
-                    x.DisplayName = input.DisplayName ?? x.DisplayName;
-                    x.Email = input.EmailAddress ?? x.Email;
-                });
+                    // title is excluded here because it is sent as the primary property in the
+                    // same edit call.
+                    var additionalProps = input.Props.Where(item => item.Name != "title")
+                    .Select(item => new UserInfoValues
+                    {
+                        AttributeName = item.Name,
+                        Value = item.Value,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    }).ToList();
+
+                    var titlePropInfo = input.Props.FirstOrDefault(item => item.Name == "title");
+
+                    // A missing title is sent as an empty string, which clears it.
+                    var title = titlePropInfo == null ? "" : titlePropInfo.Value;
+
+                    var props = new UserInfoValues
+                    {
+                        AttributeName = "title",
+                        Value = title,
+                        IsMultivalue = false,
+                        WillAdd = false
+                    };
+
+                    var result = EditProperties
+                    (
+                        null,
+                        principal.DistinguishedName,
+                        "",
+                        props,
+                        additionalProps
+                    );
+
+                    if (!result.IsSucceed)
+                        return new StatusDto()
+                        {
+                            IsSucceed = false,
+                            IsSelfCompleted = false,
+                            Extension = result.Extension
+                        };
+
+                    return new StatusDto
+                    {
+                        IsSelfCompleted = true,
+                        IsSucceed = true,
+                        Extension = result.Extension
+                    };
+                }
+
+                return new StatusDto()
+                {
+                    IsSucceed = true,
+                    IsSelfCompleted = true,
+                    Extension = ""
+                };
+
             }
-            return status;
-        }
-
-        public StatusDto SetObjectDetails(int organizationId, AdObjectDto input)
-        {
-            input.OrganizationId = organizationId;
-            return SetObjectDetails(input);
-        }
-
-        private AdObjectsListDto List(int organizationId, string idOrDn, Func<IActiveDirectoryEndpoint, Organization, string, AdObjectsListPDto> read)
-        {
-            var organization = OrganizationOf(organizationId, idOrDn);
-            var dn = DnOf(idOrDn);
-            var items = (Call(organization, directory => read(directory, organization, dn)).Objects ?? new List<AdObjectPDto>()).Select(ToAdObject).ToList();
-            return Ok(new AdObjectsListDto { OrganizationId = organization.Id, DistinguishedName = dn, Items = items, TotalCount = items.Count });
-        }
-
-        public AdObjectsListDto GetGroupMembers(AdObjectDto input) =>
-            List(input.OrganizationId, input.DistinguishedName ?? input.DdObjectGudId, (directory, organization, dn) => directory.GetGroupMembers(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn }));
-
-        public AdObjectsListDto GetObjectMemberDetails(AdObjectDto input) => GetGroupMembers(input);
-
-        public AdObjectsListDto GetObjectMemberOf(AdObjectDto input) =>
-            List(input.OrganizationId, input.DistinguishedName ?? input.DdObjectGudId, (directory, organization, dn) => directory.GetObjectMemberOf(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn }));
-
-        public AdObjectsListDto GetObjectMemberOfDetails(AdObjectDto input) => GetObjectMemberOf(input);
-
-        private StatusDto UpdateList(AdObjectsListDto input, Func<IActiveDirectoryEndpoint, AdObjectsListPDto, StatusPDto> update)
-        {
-            var organization = OrganizationOf(input.OrganizationId, input.DistinguishedName);
-            var list = new AdObjectsListPDto
+            catch (Exception ex)
             {
-                OrganizationName = organization.SystemName,
-                DistinguishedName = DnOf(input.DistinguishedName),
-                Objects = (input.Items ?? new List<AdObjectDto>()).Select(x => new AdObjectPDto { DistinguishedName = DnOf(x.DistinguishedName ?? x.DdObjectGudId), IsActive = x.IsActive }).ToList()
-            };
-            return Run(organization, directory => update(directory, list));
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        /// <summary>Adds the items marked IsActive to the group, removes the others.</summary>
-        public StatusDto UpdateGroupMembers(AdObjectsListDto input) => UpdateList(input, (directory, list) => directory.UpdateGroupMembers(list));
+        public AdObjectsListDto GetGroupMembers(AdObjectDto input)
+        {
+            logger.Info("GetGroupMembers", "Started");
 
-        /// <summary>Adds the object to the groups (items) marked IsActive, removes it from the others.</summary>
-        public StatusDto UpdateObjectMemberOf(AdObjectsListDto input) => UpdateList(input, (directory, list) => directory.UpdateObjectMemberOf(list));
+            try
+            {
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
 
-        public StatusDto UpdateObjectMemberOfDetails(AdObjectsListDto input) => UpdateObjectMemberOf(input);
+                //Required context to save later
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var groupResource = ((DirectoryEntry)FindPrincipal(principalContext, input.Dn).GetUnderlyingObject());
+
+                // Each member DN is bound again on the connected server. The display name falls
+                // back to cn when displayName is missing.
+                var members = groupResource.Properties["member"]
+                    .Cast<string>()
+                    .Select(item => new DirectoryEntry("LDAP://" + principalContext.ConnectedServer + "/" + item))
+                    .Select(item => new AdObjectDto
+                    {
+                        Dn = (string)item.Properties["distinguishedName"].Value,
+                        Name = (string)item.Properties["displayname"].Value
+                        ?? (string)item.Properties["cn"].Value,
+                        EndpointId = input.EndpointId
+                    })
+                    .ToList();
+
+                var adObjectsList = new AdObjectsListDto
+                {
+                    Items = members,
+                    TotalCount = members.Count,
+                    EndpointDnsHostName = endpointDNS
+                };
+
+                logger.Info("GetGroupMembers", "Ended");
+                return adObjectsList;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException();
+            }
+        }
+        public StatusDto UpdateGroupMembers(AdObjectsListDto input)
+        {
+            logger.Info("UpdateGroupMembers", "Started");
+
+            try
+            {
+                // The endpoint is taken from the first item, so every item is expected to belong
+                // to that endpoint. An empty Items list throws from First() and the caller
+                // receives a KnownException.
+                var endpointDnsHostName =
+                    Endpoints.GetEndpointById(input.Items.First().EndpointId).DnsHostName;
+                // IsActive decides the direction: active items are added to the group and inactive
+                // items are removed. Items are not deduplicated, so a DN listed twice produces two
+                // statements.
+                var toBeAdded = input.Items.Where(item => item.IsActive)
+                    .Select(item => item.Dn).ToList();
+                var toBeRemoved = input.Items.Where(item => !item.IsActive)
+                    .Select(item => item.Dn).ToList();
+
+                // When no item is listed, no script is run and the method still reports success.
+                if (toBeAdded.Any() || toBeRemoved.Any())
+                {
+                    // All adds and removes are concatenated into one script and run in a single
+                    // ExecuteAdBatch call. $obj is reset first so every statement starts from a
+                    // defined variable.
+                    var batch = "";
+
+                    // Declare one obj praram.
+                    batch += "$obj = \"\";";
+
+                    // adding username
+                    foreach (var selectedObj in toBeAdded)
+                    {
+                        // The DN is LDAP-escaped first and then PowerShell-escaped, because the
+                        // filter sits inside a double-quoted string. Swapping the order would
+                        // leave LDAP backslashes exposed to the wrong escaping. The group identity
+                        // is single-quoted, so it only needs the single-quote escape.
+                        batch +=
+                            @"$obj = get-ADObject -LDAPFilter ""(distinguishedName="
+                            + EscapeForDoubleQuotes(EscapeLdapFilterValue(selectedObj))
+                            + @")"";" +
+                             @" add-adgroupmember -identity '"
+                            + EscapeForSingleQuotes(input.Dn)
+                            + @"' -Members $obj; ";
+
+                    }
+
+                    // removing username
+                    foreach (var selectedObj in toBeRemoved)
+                    {
+                        // The member name passed to remove-adgroupmember is the first RDN with
+                        // "CN=" removed. For example, CN=Jo Smith,OU=Users,DC=x gives Jo Smith.
+                        var tempObjRow = selectedObj.Split(',');
+
+                        batch +=
+                            @"$obj = get-ADObject -LDAPFilter ""(distinguishedName="
+                            + EscapeForDoubleQuotes(EscapeLdapFilterValue(selectedObj))
+                            + @")"" | remove-adgroupmember -identity '"
+                            + EscapeForSingleQuotes(input.Dn)
+                            + @"' -members '" + EscapeForSingleQuotes(tempObjRow[0].Replace("CN=", ""))
+                            + @"' -confirm:$false;";
+                    }
+
+                    var result = ExecuteAdBatch(batch, input.EndpointId, new List<ADMoveObjectDto>(), Helpers.GetAdObjectDnForDomainPrinciple(input.Dn, endpointDnsHostName));
+
+                    // Any failure of the batch is raised as an exception, so callers never see a
+                    // StatusDto with IsSucceed set to false from this method.
+                    if (!result.IsSucceed)
+                        throw new KnownException("Updating members.");
+                }
+
+                return new StatusDto()
+                {
+                    IsSucceed = true,
+                    IsSelfCompleted = true,
+                    Extension = ""
+                };
+
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
+        }
 
         public GroupMangaedByDto GetGroupAdmin(AdObjectDto input)
         {
-            var idOrDn = input.DistinguishedName ?? input.DdObjectGudId;
-            var organization = OrganizationOf(input.OrganizationId, idOrDn);
-            var admin = Call(organization, directory => directory.GetGroupAdmin(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = DnOf(idOrDn) }));
-            return Ok(new GroupMangaedByDto { OrganizationId = organization.Id, DistinguishedName = admin.DistinguishedName, ManagedBy = admin.ManagedBy, GroupManagedBy = admin.ManagedBy });
+            logger.Info("GetGroupAdmin", "Started");
+
+            try
+            {
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                //Required context to save later
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var groupResource = (DirectoryEntry)FindPrincipal(principalContext, input.Dn).GetUnderlyingObject();
+
+                // The managedBy attribute is a single DN. When it is empty, the group's own DN is
+                // used instead, so the lookup always has an identity.
+                var groupPrinciple = GroupPrincipal.FindByIdentity(principalContext,
+                    IdentityType.DistinguishedName,
+                    groupResource.Properties[ADGroupsProperties.ADG_GROUPS_MANAGED_BY].Value as string ?? input.Dn);
+
+                logger.Info("GetGroupAdmin", "Group manager Found.");
+
+                AdObjectsListDto people = new AdObjectsListDto();
+
+                var groupMemberExplicitList = groupPrinciple.GetMembers().ToList();
+                // The recursive member list is reduced to entries that are not direct members,
+                // matched by Name. A nested member that shares a Name with a direct member is
+                // therefore dropped.
+                var groupMemberIndirectList = groupPrinciple.GetMembers(true).ToList();
+
+                groupMemberIndirectList = groupMemberIndirectList.Where(item => groupMemberExplicitList.All(item2 => item2.Name != item.Name)).ToList();
+
+                people.Items = groupMemberIndirectList.Select(item => new AdObjectDto { Dn = item.DistinguishedName, Name = item.Name }).ToList();
+                people.TotalCount = groupMemberIndirectList.Count;
+
+                var adObjectsList = new GroupMangaedByDto
+                {
+                    People = people,
+                    EndpointDnsHostName = endpointDNS,
+                    GrossPropertyBag = new GeneralProperity
+                    {
+                        IsSelfCompleted = true,
+                        IsSucceed = true,
+                        Extension = string.Empty
+                    }
+                };
+                logger.Info("GetGroupAdmin", "Ended");
+                return adObjectsList;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
-
-        public GroupMangaedByDto GetObjectAdmin(AdObjectDto input) => GetGroupAdmin(input);
-
-        /// <summary>The group is managed by ManagedBy; "org-admin" names the organization's administrators.</summary>
         public StatusDto UpdateGroupAdmin(GroupMangaedByDto input)
         {
-            var organization = OrganizationOf(input.OrganizationId, input.DistinguishedName);
-            var managedBy = string.Equals(input.GroupManagedBy, "org-admin", StringComparison.OrdinalIgnoreCase) ? organization.SystemName + " administrators" : DnOf(input.ManagedBy ?? input.GroupManagedBy);
-            return Run(organization, directory => directory.UpdateGroupAdmin(new GroupMangaedByPDto { OrganizationName = organization.SystemName, DistinguishedName = DnOf(input.DistinguishedName), ManagedBy = managedBy }));
+            logger.Info("UpdateGroupAdmin", "Started");
+
+            try
+            {
+                //Responsible to save the changes to directory
+                var endpointDnsHostName =
+                    Endpoints.GetEndpointById(input.People.Items.First().EndpointId).DnsHostName;
+
+                // Only the first item is used, both as the object being edited and as the
+                // managedBy value, because managedBy holds a single DN. An empty list throws from
+                // First() before the Value check is reached.
+                var resourcePath = input.People.Items.First().Dn;
+
+                //just set the managed by value is enough so no need to loop
+                var result =
+                    EditProperties(null,
+                        resourcePath,
+                        "",
+                        new UserInfoValues
+                        {
+                            AttributeName = ADGroupsProperties.ADG_GROUPS_MANAGED_BY,
+                            Value = input.People != null && input.People.Items != null && input.People.Items.Count > 0 ? input.People.Items.First().Dn : "",
+                            IsMultivalue = false,
+                            WillAdd = false
+                        }
+                    );
+
+                // The edit result is only logged. This method returns success whenever no
+                // exception is thrown.
+                logger.Info("UpdateGroupAdmin", "Edit Results:" + result);
+
+                return new StatusDto()
+                {
+                    IsSucceed = true,
+                    IsSelfCompleted = true,
+                    Extension = ""
+                };
+
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        public StatusDto UpdateObjectAdmin(GroupMangaedByDto input) => UpdateGroupAdmin(input);
-
-        public StatusDto UpdateObjectAdmin(string groupDn, GroupMangaedByDto input)
+        public AdObjectsListDto GetObjectMemberOf(AdObjectDto input)
         {
-            input.DistinguishedName = groupDn;
-            return UpdateGroupAdmin(input);
+            logger.Info("GetObjectMemberOf", "Started");
+
+            try
+            {
+                var endpoint = Endpoints.GetEndpointById(input.EndpointId);
+                var endpointDNS = endpoint.DnsHostName;
+
+                //Responsible to save the changes to directory
+                var principalContext = Helpers.GetDomainPrincipal("", endpointDNS);
+
+                var assocGroups =
+                    ((DirectoryEntry)FindPrincipal(principalContext, input.Dn).GetUnderlyingObject()).Properties[
+                        ADUsersProperties.AD_USERS_MEMBER_OF];
+
+                var people = new List<AdObjectDto>();
+
+                // Each group DN is resolved through GetRootPathAndParseDns, and name falls back to
+                // cn.
+                if (assocGroups != null)
+                    people = assocGroups.Cast<string>()
+                        .Select(adObjectDn => Helpers.GetRootPathAndParseDns(ref principalContext, adObjectDn))
+                        .Select(item => new AdObjectDto
+                        {
+                            Dn = (string)item.Properties["distinguishedName"].Value,
+                            Name = (string)item.Properties["name"].Value ?? (string)item.Properties["cn"].Value,
+                            EndpointId = input.EndpointId
+                        })
+                        .ToList();
+
+                var adObjectsList = new AdObjectsListDto
+                {
+                    Items = people,
+                    TotalCount = people.Count,
+                    EndpointDnsHostName = endpointDNS
+                };
+
+                logger.Info("GetObjectMemberOf", "Ended");
+                return adObjectsList;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
-        /// <summary>Moves the objects to DestinationOUPath; their rows follow them.</summary>
+        public StatusDto UpdateObjectMemberOf(AdObjectsListDto input)
+        {
+            logger.Info("UpdateObjectMemberOf", "Started");
+
+            try
+            {
+                var endpointDnsHostName =
+                    Endpoints.GetEndpointById(input.Items.First().EndpointId).DnsHostName;
+
+                // As in UpdateGroupMembers, active items are joined and inactive items are left.
+                var toBeAdded = input.Items.Where(item => item.IsActive)
+                    .Select(item => item.Dn).ToList();
+                var toBeRemoved = input.Items.Where(item => !item.IsActive)
+                    .Select(item => item.Dn).ToList();
+
+                if (toBeAdded.Any() || toBeRemoved.Any())
+                {
+                    var batch = "";
+
+                    // Declare one obj praram.
+                    batch += "$obj = \"\";";
+
+                    // adding username
+                    foreach (var selectedObj in toBeAdded)
+                    {
+                        // Here the listed DNs are the groups, and the member is resolved from the
+                        // object's DN through RetrieveLinks. This means every statement adds
+                        // or removes the same member.
+                        batch +=
+                            @"$obj = get-ADObject -LDAPFilter ""(distinguishedName="
+                            + EscapeForDoubleQuotes(EscapeLdapFilterValue(selectedObj))
+                            + @")"";" +
+                             @" add-adgroupmember -identity '"
+                             + EscapeForSingleQuotes(selectedObj)
+                             + @"' -Members '" + EscapeForSingleQuotes(Convert.ToString(Helpers.RetrieveLinks(input.Dn).First().LinkId)) + "'; ";
+
+                    }
+
+                    // removing username
+                    foreach (var selectedObj in toBeRemoved)
+                    {
+                        batch +=
+                            @"$obj = get-ADObject -LDAPFilter ""(distinguishedName="
+                            + EscapeForDoubleQuotes(EscapeLdapFilterValue(selectedObj))
+                            + @")"" | remove-adgroupmember -identity '"
+                            + EscapeForSingleQuotes(selectedObj)
+                            + @"' -members '" + EscapeForSingleQuotes(Convert.ToString(Helpers.RetrieveLinks(input.Dn).First().LinkId)) + "' -confirm:$false;";
+                    }
+
+                    // The batch runs against the first item's endpoint, with an empty target DN.
+                    var result = ExecuteAdBatch(batch, input.Items.First().EndpointId, new List<ADMoveObjectDto>(), "");
+
+                    if (!result.IsSucceed)
+                        throw new KnownException("Updating Object Member of list!");
+
+                    //However the member of structure is mentioned in SQL server service there is no need to do that at SQL
+                }
+
+                return new StatusDto()
+                {
+                    IsSucceed = true,
+                    IsSelfCompleted = true,
+                    Extension = ""
+                };
+
+            }
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
+        }
+
         public StatusDto MoveObjectToOu(ADMoveObjectListDto input)
         {
-            var organization = GetOrganization(input.OrganizationId);
-            var objects = (input.Objects ?? new List<AdObjectDto>()).Select(x => DnOf(x.DistinguishedName ?? x.DdObjectGudId)).ToList();
-            var status = Run(organization, directory => directory.MoveObjectToOu(new AdObjectsListPDto
+            logger.Info("MoveObjectToOu", "Started");
+
+            try
             {
-                OrganizationName = organization.SystemName,
-                TargetOu = input.DestinationOUPath,
-                Objects = objects.Select(dn => new AdObjectPDto { DistinguishedName = dn }).ToList()
-            }));
-            foreach (var row in objects.Select(FindRow).Where(x => x != null))
-            {
-                Change(row.Id, x =>
+                // The rollback task is registered before the move, with the same list of objects,
+                // so a later failure can move them back to their original OU.
+                AddDoRollBackTask("Moving Object back to its original OU", new
                 {
-                    x.DistinguishedName = "CN=" + x.SystemName + "," + input.DestinationOUPath;
-                    x.OuPath = input.DestinationOUPath;
+                    repeatDevice = input.RepeatDevice,
+                    moveObjectDtolist = input.MoveObjectDtolist
                 });
+
+                return MoveObjects(input);
             }
-            return status;
+            catch (Exception ex)
+            {
+                logger.Error(errorId: LoggingExceptionHandler.ExceptionHandling(ex, GetType().Namespace),
+                    ex: new KnownException(string.Format(ex.Message)));
+                throw new KnownException(ex.Message);
+            }
         }
 
         #endregion
+
     }
 }

@@ -15,7 +15,6 @@ using System.Text.RegularExpressions;
 using BRARENEX.DAL.Core;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using System.Net.NetworkInformation;
-using System.DirectoryServices.ActiveDirectory;
 using BRARENEX.Common.Models;
 
 namespace BRARENEX.Workflow.Apis.Transactions

@@ -18,5 +18,11 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public string TargetRelativeDistinguishedName { get => DestinationOUPath; set => DestinationOUPath = value; }
 
         public int OrganizationId { get; set; }
+
+        /// <summary>The objects and whether a failed move is tried again, as the first commit's transaction names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public IList<AdObjectDto> MoveObjectDtolist { get => Objects; set => Objects = value; }
+
+        public bool RepeatDevice { get; set; }
     }
 }

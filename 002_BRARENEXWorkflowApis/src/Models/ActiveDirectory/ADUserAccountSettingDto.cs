@@ -12,6 +12,18 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         /// <summary>The user's id in the panel (its ActiveDirectoryObject row) or its distinguished name.</summary>
         public string DdObjectGudId { get; set; }
 
+        /// <summary>The account's state and logon attributes (each with the attribute it is read from) as the first commit's transaction reads them.</summary>
+        public int EndpointId { get; set; }
+        public bool? Enabled { get; set; }
+        public string BadPasswordTime { get; set; }
+        public string BadPasswordTimeField { get; set; }
+        public string LastLogon { get; set; }
+        public string LastLogonField { get; set; }
+        public string LastLogoff { get; set; }
+        public string LastLogoffField { get; set; }
+        public string LastLogonTimestamp { get; set; }
+        public string LastLogonTimestampField { get; set; }
+
         /// <summary>
         /// ExpiryDateTime is a non-nullable DateTime, so it always holds a value even when
         /// SetToNeverExpire is true.

@@ -109,6 +109,21 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
         public string OuPath { get; set; }
 
+        /// <summary>The directory object as the first commit's transaction records and reads it: the server (SiteId), the organization (OuExternalId), the object by its address.</summary>
+        public int SiteId { get; set; }
+        public string OuExternalId { get; set; }
+        public string ResourceType { get; set; }
+        public string Alias { get; set; }
+        public string OuUpn { get; set; }
+        public string ResourceAddress { get; set; }
+        public string ResourceAdObjectGuid { get; set; }
+        public ObjectPropertiesDto ObjectPropertiesDto { get; set; }
+        public string ObjectType { get; set; }
+        public int Id { get; set; }
+        public string RelatedMailbox { get; set; }
+        public bool? IsEnabled { get; set; }
+        public string EmailAddress { get; set; }
+
         #endregion
     }
 }

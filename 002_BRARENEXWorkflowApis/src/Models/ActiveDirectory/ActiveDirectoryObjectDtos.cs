@@ -3,6 +3,7 @@ using System.Linq;
 using System.ComponentModel.DataAnnotations;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using BRARENEX.Workflow.Apis.Models.Shared;
+using BRARENEX.Common.Models;
 using Newtonsoft.Json;
 
 namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
@@ -39,6 +40,7 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
     public class ActiveDirectoryChangePasswordDto
     {
+        public int EndpointId { get; set; }
         public string NewPassword { get; set; }
         public bool ForceChangePasswordNextLogon { get; set; }
         public bool Enable { get; set; } = true;
@@ -47,6 +49,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
     public class ActiveDirectoryObjectStatusDto
     {
         public bool IsEnabled { get; set; }
+
+        [JsonIgnore]
+        public bool Enabled { get => IsEnabled; set => IsEnabled = value; }
     }
 
     public class ActiveDirectoryGeneralProfileDto : StatusDto
@@ -60,6 +65,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
     public class UserGeneralProfileDto : StatusDto
     {
+        public int EndpointId { get; set; }
+        public ProvisionedUserDto ProvisionedUser { get; set; }
+        public List<Property> Properties { get; set; }
         public string DdObjectGudId { get; set; }
         public int OrganizationId { get; set; }
         public string FirstName { get; set; }
@@ -75,6 +83,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
     public class AdUsersDto
     {
+        public int EndpointId { get; set; }
+        [JsonIgnore]
+        public string UserDn { get => DistinguishedName; set => DistinguishedName = value; }
         public int OrganizationId { get; set; }
         [Required]
         public string DistinguishedName { get; set; }
@@ -82,6 +93,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
     public class AdUserPasswordDto
     {
+        public int Endpoint { get; set; }
+        [JsonIgnore]
+        public string UserDn { get => DistinguishedName; set => DistinguishedName = value; }
         public int OrganizationId { get; set; }
         [Required]
         public string DistinguishedName { get; set; }
@@ -91,13 +105,17 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
 
     public class AdObjectDetailsDto : StatusDto
     {
+        public string EndpointDnsHostName { get; set; }
+        public string SamAccountName { get; set; }
+        public string Title { get; set; }
+        public List<NameValueModelDto> AdditionalProperties { get; set; }
         public string Name { get; set; }
         public string DisplayName { get; set; }
         public string ObjectType { get; set; }
         public string DistinguishedName { get; set; }
         public string EmailAddress { get; set; }
         public string UserPrincipalName { get; set; }
-        public bool IsEnabled { get; set; }
+        public bool? IsEnabled { get; set; }
     }
 
     /// <summary>Objects of a group (its members) or of an object (the groups it is a member of).</summary>
@@ -108,6 +126,11 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         public string DistinguishedName { get; set; }
         public IList<AdObjectDto> Items { get; set; }
         public int TotalCount { get; set; }
+        public string EndpointDnsHostName { get; set; }
+        public int EndpointId { get; set; }
+
+        [JsonIgnore]
+        public string Dn { get => DistinguishedName; set => DistinguishedName = value; }
 
         /// <summary>Items under the name the panel-users job reads.</summary>
         [JsonIgnore]
@@ -129,6 +152,9 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         /// <summary>"org-admin" for the organization's administrators, else the managing object.</summary>
         public string GroupManagedBy { get; set; }
         public string ManagedBy { get; set; }
+        public AdObjectsListDto People { get; set; }
+        public string EndpointDnsHostName { get; set; }
+        public GeneralProperity GrossPropertyBag { get; set; }
     }
 
     public static class ActiveDirectoryServerExtensions
@@ -171,5 +197,37 @@ namespace BRARENEX.Workflow.Apis.Models.ActiveDirectory
         /// <summary>The status itself, under the name the first commit's Active Directory transaction gives it.</summary>
         [Newtonsoft.Json.JsonIgnore]
         public new StatusDto Status { get => this; set => CopyStatus(value); }
+    }
+
+    /// <summary>An attribute of a directory object as the first commit's profile forms carry it (a block's AdditionalProps its attributes).</summary>
+    public class Property
+    {
+        public string PropertyName { get; set; }
+        public string Value { get; set; }
+        public bool IsValueChanged { get; set; }
+        public List<Property> AdditionalProps { get; set; } = new List<Property>();
+    }
+
+    /// <summary>The attributes of a directory object as read from the directory.</summary>
+    public class ObjectPropertiesDto
+    {
+        public string DistingusiedName { get; set; }
+        public string DisplayName { get; set; }
+        public string Description { get; set; }
+        public List<Property> AdditionalProps { get; set; } = new List<Property>();
+    }
+
+    public class ProvisionedUserDto
+    {
+        public RelatedExchangeUserDto RelatedExchangeUser { get; set; }
+    }
+
+    public class RelatedExchangeUserDto
+    {
+        public string RelatedMailboxUpn { get; set; }
+    }
+
+    public class GeneralProperity : StatusDto
+    {
     }
 }

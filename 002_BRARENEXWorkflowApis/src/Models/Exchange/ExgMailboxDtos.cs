@@ -266,5 +266,8 @@ namespace BRARENEX.Workflow.Apis.Models.ExchangeServer
     public class OrganizationalUnitPathDto
     {
         public string OUPath { get; set; }
+
+        [Newtonsoft.Json.JsonIgnore]
+        public string OutPath { get => OUPath; set => OUPath = value; }
     }
 }

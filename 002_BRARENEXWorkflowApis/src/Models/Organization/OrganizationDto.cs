@@ -160,6 +160,12 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public string DomainControllerAddress { get; set; }
         public string DomainControllerAdmin { get; set; }
         public string DomainControllerAdminPassword { get; set; }
+
+        /// <summary>The object and its server as the first commit's Active Directory object transaction names them.</summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public string Dn { get => DistinguishedName; set => DistinguishedName = value; }
+        public int EndpointId { get; set; }
+        public System.Collections.Generic.List<BRARENEX.Common.Models.NameValueModelDto> Props { get; set; }
     }
 
     public class ProfileDefaultDto

@@ -179,6 +179,13 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
         public bool IsError { get => !Success; set => Success = !value; }
 
+        /// <summary>Whether the step finished by itself, and the text the first commit's Active Directory object transaction answers.</summary>
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public bool IsSelfCompleted { get; set; }
+
+        [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
+        public string Extension { get => Message; set => Message = value; }
+
         [IgnoreDataMember, Newtonsoft.Json.JsonIgnore]
         public int SubErrorCode { get; set; }
 

@@ -64,6 +64,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto MoveObjectToOu(ADMoveObjectListDto input);
 
         // The forms in which ActiveDirectoryObjectController calls the transaction.
+        /// <summary>Makes the object on the organization's directory and records it (AddActiveDirectoryObject).</summary>
+        ActiveDirectoryObjectDto CreateActiveDirectoryObject(ActiveDirectoryObjectDto input, string guid, int capacity);
+
         ActiveDirectoryObjectDto GetActiveDirectoryObject(int adObjectId);
 
         StatusDto ChangeActiveDirectoryPassword(ActiveDirectoryObjectDto adObject, ActiveDirectoryChangePasswordDto userPassDto);

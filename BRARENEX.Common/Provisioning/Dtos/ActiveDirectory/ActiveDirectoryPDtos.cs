@@ -130,6 +130,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
         [DataMember] public string Company { get; set; }
         [DataMember] public string JobTitle { get; set; }
         [DataMember] public string PhoneNumber { get; set; }
+        [DataMember] public string Description { get; set; }
         [DataMember] public string ManagedBy { get; set; }
     }
 
@@ -153,6 +154,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.ActiveDirectory
         [DataMember] public string Company { get; set; }
         [DataMember] public string JobTitle { get; set; }
         [DataMember] public string PhoneNumber { get; set; }
+        [DataMember] public string Description { get; set; }
     }
 
     [DataContract]

@@ -22,5 +22,13 @@ namespace BRARENEX.DAL.Entities
         public int OwnerId { get; set; }
         public int AddedBy { get; set; }
         public DateTime DateAdded { get; set; }
+
+        // The object as the first commit's transaction records it: its product (AdObjectType), the
+        // server it is reached through, its title, its related object and whether it was removed.
+        public int AdObjectTypeId { get; set; }
+        public int EndpointId { get; set; }
+        public string Title { get; set; }
+        public string ExternalId { get; set; }
+        public bool Removed { get; set; }
     }
 }

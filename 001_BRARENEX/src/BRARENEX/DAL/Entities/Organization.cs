@@ -12,6 +12,7 @@ namespace BRARENEX.DAL.Entities
     {
         public int Id { get; set; }
         public string SystemName { get; set; }
+        public string Name => SystemName;
         /// <summary>The organization's id under the name the Exchange calls of the Office 365 public folders give it.</summary>
         public int CrmId => Id;
         public string DisplayName { get; set; }
