@@ -124,7 +124,7 @@ namespace BRARENEX.Tests
                     var group = Add(ActiveDirectoryObjectType.Group, "staff", null, "staff@" + name + ".example");
                     var again = Add(ActiveDirectoryObjectType.User, "asmith2", "asmith@" + name + ".example", null);
 
-                    objects.UpdateGroupMembers(new AdObjectsListDto { Dn = group.DistinguishedName, Items = new[] { new AdObjectDto { Dn = user.DistinguishedName, IsActive = true, EndpointId = user.SiteId } } });
+                    objects.UpdateGroupMembers(new AdObjectsListDto { Dn = group.DistinguishedName, EndpointId = user.SiteId, Items = new[] { new AdObjectDto { Dn = user.DistinguishedName, IsActive = true, EndpointId = user.SiteId } } });
                     objects.ChangeAdUserPassword(new AdUserPasswordDto { DistinguishedName = user.DistinguishedName, NewPassword = "Secret2!", Endpoint = user.SiteId });
                     objects.ToggleAdUserState(new AdUsersDto { DistinguishedName = user.DistinguishedName, EndpointId = user.SiteId });
                     var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);

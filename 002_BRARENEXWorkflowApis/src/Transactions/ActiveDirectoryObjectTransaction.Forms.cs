@@ -402,7 +402,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             if (input.IsDisabled && type == (int)ActiveDirectoryObjectType.User)
                 EnableDisableActiveDirectoryObject(row.EndpointId, row.UPN, row.DistinguishedName, new ActiveDirectoryObjectStatusDto { IsEnabled = false });
             if (input.ListMembers != null && input.ListMembers.Count > 0)
-                UpdateGroupMembers(new AdObjectsListDto { Dn = row.DistinguishedName, Items = input.ListMembers.Select(m => new AdObjectDto { Dn = DnOf(m), IsActive = true, EndpointId = row.EndpointId }).ToList() });
+                UpdateGroupMembers(new AdObjectsListDto { Dn = row.DistinguishedName, EndpointId = row.EndpointId, Items = input.ListMembers.Select(m => new AdObjectDto { Dn = DnOf(m), IsActive = true, EndpointId = row.EndpointId }).ToList() });
             var result = Ok(ToDto(row, organization));
             result.Guid = guid;
             result.HttpStatus = HttpStatusCode.Created;
@@ -568,6 +568,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var of = Named(input.OrganizationId, new AdObjectDto { DistinguishedName = input.DistinguishedName, EndpointId = input.EndpointId });
             input.Dn = of.Dn;
+            input.EndpointId = of.EndpointId;
             foreach (var item in input.Items ?? new List<AdObjectDto>())
             {
                 Named(input.OrganizationId, item);

@@ -251,12 +251,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             var isEnabledReslutParts = isEnabledResult.SearchResult.Split(';');
                             bool isDisabled;
                             bool.TryParse(isEnabledReslutParts[1], out isDisabled);
-                            isEnabled = isDisabled;
+                            isEnabled = !isDisabled;
                         }
                         else
                         {
                             isEnabled =
-                                Convert.ToBoolean(
+                                !Convert.ToBoolean(
                                     SearchProperties(null, Helpers.GetAdObjectDn(adObject), null, "AccountDisabled", ";")
                                         .SearchResult);
                         }
