@@ -213,6 +213,9 @@ namespace Agents
 
         public WebsiteStatePDto GetSiteStatus(WebsiteStatePDto websiteStatePDto) => new WebsiteStatePDto { SiteName = websiteStatePDto?.SiteName, State = Known(websiteStatePDto?.SiteName).State };
 
+        /// <summary>The web server is joined to no domain here: it names no domain controllers.</summary>
+        public DomainControllersPDto GetDomainControllers() => new DomainControllersPDto { DomainControllers = new List<string>() };
+
         /// <summary>The IPv4 addresses of this machine's network interfaces.</summary>
         public ServerIpsPDto GetServerIpList(ServerIpPDto serverIpDto) => new ServerIpsPDto
         {

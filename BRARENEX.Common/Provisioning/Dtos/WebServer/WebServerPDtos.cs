@@ -99,6 +99,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class DomainControllersPDto
     {
+        [DataMember] public List<string> DomainControllers { get; set; }
     }
 
     [DataContract]
