@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text;
+using BRARENEX.Common.Provisioning.Dtos.Exchange;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -55,6 +57,37 @@ namespace BRARENEX.Tests
                 scope.Complete();
                 Assert.Equal(Enumerable.Repeat((int)QueuedOperationStatus.Completed, 5), states);
             }
+        }
+    }
+
+    /// <summary>An Exchange route's queued operation (a public folder mail-enabled) carried out on the stand-in by the same processor.</summary>
+    public class QueuedExchangeOperationsTests : RecordedExchangeServer, IClassFixture<ConfiguredAgentsFixture>
+    {
+        public QueuedExchangeOperationsTests() : base("qo-")
+        {
+        }
+
+        [Fact]
+        public void A_public_folder_is_mail_enabled_on_its_server_once_the_queued_operation_runs()
+        {
+            var org = NewOrganization(out var domain);
+            var name = "news@" + domain;
+            Func<HttpMethod, string, string, HttpResponseMessage> local = (method, url, json) =>
+            {
+                var request = new HttpRequestMessage(method, url) { Content = new StringContent(json, Encoding.UTF8, "application/json") };
+                request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes("host:" + _token)));
+                request.Properties["MS_IsLocal"] = new Lazy<bool>(() => true);
+                return ApiStartTests.Send(request);
+            };
+            Expect(HttpStatusCode.Created, local(HttpMethod.Post, "exchange/public-folders", "{\"OrganizationId\":" + org.Id + ",\"PFName\":\"" + name + "\"}"));
+            var id = (int)Body(Send(HttpMethod.Get, "exchange/public-folders?OrganizationId=" + org.Id))["Items"][0]["Id"];
+            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
+            Func<int> addresses = () => exchange.GetPublicFolderEmailAddresses(new ExchangePFSettingPDto { OrganizationName = org.SystemName, Identity = name })?.EmailAddresses?.Count ?? 0;
+
+            Expect(HttpStatusCode.OK, local(HttpMethod.Put, "exchange/public-folders/" + id + "/enable-disable", "{\"OperationVerb\":2}"));
+            Assert.Equal(0, addresses());
+            AutofacWebApiConfig.Container.Resolve<IExchangeServicesTransaction>().DoQueuedOperationsSync(false);
+            Assert.NotEqual(0, addresses());
         }
     }
 }
