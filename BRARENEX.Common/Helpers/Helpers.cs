@@ -434,6 +434,9 @@ namespace BRARENEX.Common.Helpers
         {
             return DateTime.UtcNow.AddHours(2);
         }
+
+        /// <summary>The date, or SQL's smallest date (1753-01-01) when it is unset.</summary>
+        public static DateTime ToSqlMinDateTimeIfNull(this DateTime value) => value == default(DateTime) ? new DateTime(1753, 1, 1) : value;
     }
 
     public static class Enums

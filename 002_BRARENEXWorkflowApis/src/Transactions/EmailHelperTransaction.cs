@@ -322,5 +322,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             return client;
         }
+
+        public bool SendMailNotifications(System.Collections.Generic.List<Models.Organization.SubscriptionDto> subscriptions) =>
+            subscriptions.Select(s => SendEmail("SubscriptionRenewal", new UnitOfWork().Repository<Organization>().Where(x => x.Id == s.OrganizationId).Select(x => x.OwnerId).FirstOrDefault(), s)).ToList().All(sent => sent);
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using BRARENEX.Workflow.Apis.Models.Organization;
 using System.Linq;
 using System.Net;
 using BRARENEX.Common.Provisioning.Dtos;
@@ -268,6 +270,35 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var row = Row(mailDomainId);
             return row == null || !row.IsOffice365 ? Fail(new Office365MailDomainDto(), HttpStatusCode.NotFound, "mail domain not found") : Ok(ToO365(row));
+        }
+
+        public List<ExchangeMailDomain> GetAllExchangeMailDomains() => new UnitOfWork().Repository<ExchangeMailDomain>().ToList();
+
+        public List<ExchangeMailDomain> GetHostedDomains(int hostId) => new UnitOfWork().Repository<ExchangeMailDomain>().Where(x => x.OwnerId == hostId).ToList();
+
+        /// <summary>The domains the tenant of orgId holds, read from the Office 365 stand-in.</summary>
+        public O365DomainsSyncDto FetchAndSyncDomainsFromOffice365(int orgId, bool logging)
+        {
+            var org = new UnitOfWork().Repository<Organization>().Where(x => x.Id == orgId).FirstOrDefault();
+            return org == null ? null : new O365DomainsSyncDto { OrganizationId = org.Id, OwnerId = org.OwnerId, Domains = Office365Tenant.List(Endpoints, org, Office365Kinds.Domain).Select(x => x.Name).ToList() };
+        }
+
+        /// <summary>Records as Office 365 mail domains of the organization the fetched domains the panel does not hold.</summary>
+        public StatusDto UpdateExchangeDomainsFromOffice365(O365DomainsSyncDto domains, int apiUserId)
+        {
+            var repository = new UnitOfWork().Repository<ExchangeMailDomain>();
+            var known = new HashSet<string>(repository.Where(x => x.OrganizationId == domains.OrganizationId).Select(x => x.DomainName).ToList(), StringComparer.OrdinalIgnoreCase);
+            var added = 0;
+            foreach (var name in domains.Domains.Where(x => !known.Contains(x)))
+            {
+                using (var scope = new UnitOfWorkScope())
+                {
+                    repository.Add(new ExchangeMailDomain { DomainName = name, OrganizationId = domains.OrganizationId, OwnerId = domains.OwnerId, IsOffice365 = true, IsEnabled = true, IsVerified = true });
+                    scope.Complete();
+                }
+                added++;
+            }
+            return new StatusDto { Status = "Success", Success = true, Message = added + " domain(s) recorded" };
         }
     }
 }

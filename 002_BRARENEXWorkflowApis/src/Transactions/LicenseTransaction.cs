@@ -511,5 +511,26 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             return true;
         }
+
+        /// <summary>The licence SKUs the Office 365 organizations' tenants list on the stand-in.</summary>
+        public Models.Organization.O365LicensesSyncDto FetchAndSyncLicensesFromOffice365(List<Plan> plans) =>
+            new Models.Organization.O365LicensesSyncDto { Skus = GetLicenseDetails(0).Select(x => x.Id).ToList() };
+
+        /// <summary>The SKUs fetched that no subscription of the panel records yet are reported.</summary>
+        public StatusDto UpdateLicensesFromOffice365(Models.Organization.O365LicensesSyncDto licenses)
+        {
+            var known = GetSkuMappings(0).Select(x => x.SkuId).ToList();
+            return new StatusDto { Status = "Success", Success = true, Message = licenses.Skus.Count + " licence SKU(s), " + licenses.Skus.Count(x => !known.Contains(x)) + " not subscribed" };
+        }
+
+        /// <summary>The SKUs (products) the panel's Office 365 subscriptions record.</summary>
+        public List<Models.Organization.O365SkuDto> GetSkuMappings(int resourceTypeId) =>
+            new UnitOfWork().Repository<O365Subscription>().Select(x => x.ProductId).Distinct().ToList().Select(x => new Models.Organization.O365SkuDto { Id = x, SkuId = x }).ToList();
+
+        /// <summary>The licences the tenants of the Office 365 organizations list.</summary>
+        public List<Models.Organization.O365SkuDto> GetLicenseDetails(int resourceTypeId) =>
+            new UnitOfWork().Repository<Organization>().Where(x => x.OrganizationType == OrganizationTransaction.Office365).ToList()
+                .SelectMany(org => Office365Tenant.List(Endpoints, org, BRARENEX.Common.Provisioning.Dtos.Office365.Office365Kinds.License)).Select(x => x.Name).Distinct()
+                .Select(x => new Models.Organization.O365SkuDto { Id = x, SkuId = x }).ToList();
     }
 }

@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Provisioning.Dtos.Office365;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -253,7 +254,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
 
             // Indexes the first element directly. This throws if organization 1 does not exist.
-            var rootOrg = OrganizationTransaction.GetOrganizationById(1).ToList();
+            var rootOrg = OrganizationTransaction.GetAllOrganizationIds().Where(x => x.Id == 1).ToList();
 
             // The root account is set to the first user profile that has a group named "Onboarding
             // Administrator". If no profile has one, it is set to null.

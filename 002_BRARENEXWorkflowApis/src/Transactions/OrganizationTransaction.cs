@@ -1297,5 +1297,62 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return (emailAddresses ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
                 .All(address => domains.Contains(address.Split('@').Last(), StringComparer.OrdinalIgnoreCase));
         }
+
+        /// <summary>The mail domain of that name (apiUserId aside: the sync runs for the panel).</summary>
+        public ExchangeMailDomain GetProvisionDomainByDomain(string domainName, int apiUserId) =>
+            new UnitOfWork().Repository<ExchangeMailDomain>().Where(x => x.DomainName == domainName).FirstOrDefault();
+
+        /// <summary>The Office 365 organizations, with their parent and last sync (never synced: the smallest date).</summary>
+        public List<O365OrganizationDto> GetAllOrganizationIds() =>
+            new UnitOfWork().Repository<Organization>().Where(x => x.OrganizationType == Office365).ToList()
+                .Select(x => new O365OrganizationDto { Id = x.Id, SystemName = x.SystemName, OwnerId = x.OwnerId, ParentOrgId = x.ParentId, UTCLastSyncedDate = x.UTCLastSyncedDate ?? DateTime.MinValue }).ToList();
+
+        /// <summary>The plans sold to the organization's owner, on the server that holds the organization's role.</summary>
+        public List<O365PlanSubscriptionDto> GetAllSubscriptionByOrgId(int orgId)
+        {
+            var uow = new UnitOfWork();
+            var org = uow.Repository<Organization>().Where(x => x.Id == orgId).FirstOrDefault();
+            if (org == null)
+            {
+                return new List<O365PlanSubscriptionDto>();
+            }
+            var serverId = uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == org.ServerRoleId).Select(x => x.ServerId).FirstOrDefault();
+            return uow.Repository<SoldPlan>().Where(x => x.UserId == org.OwnerId).ToList()
+                .Select(x => new O365PlanSubscriptionDto { PlanId = x.PlanId, ServerId = serverId, Status = x.IsDisabled ? 0 : 1 }).ToList();
+        }
+
+        /// <summary>The panel users that hold permissions, each with its permission categories as groups.</summary>
+        public List<PanelUserProfileDto> GetUserProfiles()
+        {
+            var uow = new UnitOfWork();
+            var categories = uow.Repository<PermissionCategory>().ToList().ToDictionary(x => x.Id);
+            return uow.Repository<UserPermission>().ToList().GroupBy(x => x.UserId)
+                .Select(g => new PanelUserProfileDto { Id = g.Key, UserProfileGroups = g.Where(x => categories.ContainsKey(x.PermissionCategoryId)).Select(x => new PanelUserProfileGroupDto { PermissionGroup = categories[x.PermissionCategoryId] }).ToList() }).ToList();
+        }
+
+        /// <summary>Records the back-office organization of the Office 365 sync: the first Office 365 organization.</summary>
+        public void SetUserSettings()
+        {
+            var first = GetAllOrganizationIds().OrderBy(x => x.Id).FirstOrDefault();
+            if (first != null)
+            {
+                ProvisioningHelper.SetSetting(BRARENEX.Workflow.Apis.Transactions.Office365.BackOfficeOrgId, first.Id.ToString());
+            }
+        }
+
+        /// <summary>The Office 365 subscriptions that end within renewDays; an order on the tenant records no end, so none is found.</summary>
+        public List<SubscriptionDto> GetSubscriptionsExpire(int renewDays) =>
+            new UnitOfWork().Repository<BRARENEX.DAL.Entities.O365Subscription>().Where(x => x.IsActive).ToList()
+                .Select(x => new SubscriptionDto { SubscriptionId = x.Id, OrganizationId = x.OrganizationId, ProductId = x.ProductId, Quantity = x.Quantity, IsActive = x.IsActive })
+                .Where(x => x.EndDate > DateTime.UtcNow && x.EndDate <= DateTime.UtcNow.AddDays(renewDays)).ToList();
+
+        /// <summary>The organization's owner as the order's contact, and its default domain.</summary>
+        public O365BookingDetailsDto GetO365BookingDetails(int orgId)
+        {
+            var uow = new UnitOfWork();
+            var org = uow.Repository<Organization>().Where(x => x.Id == orgId).First();
+            var owner = uow.Repository<User>().Where(x => x.Id == org.OwnerId).FirstOrDefault();
+            return new O365BookingDetailsDto { Email = owner?.Email, CompanyName = org.DisplayName ?? org.SystemName, EmailList = new List<string> { owner?.Email }, PrimaryDomain = org.DefaultDomain };
+        }
     }
 }

@@ -696,5 +696,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         #endregion
+
+        /// <summary>The server with the resource type it serves: Hybrid when it also holds an Exchange role, else HeavyClient (Office 365 alone).</summary>
+        public Models.Organization.ServerResourceDetailsDto GetServerDetailsById(int serverId)
+        {
+            var uow = new UnitOfWork();
+            if (!uow.Repository<Server>().Where(x => x.Id == serverId).Any())
+            {
+                return null;
+            }
+            var roleIds = uow.Repository<ServerRoleSetting>().Where(x => x.ServerId == serverId).Select(x => x.ServerRoleId).ToList();
+            var hybrid = uow.Repository<ServerRole>().Where(x => roleIds.Contains(x.Id)).ToList().Any(x => x.Name.StartsWith("Exchange", StringComparison.OrdinalIgnoreCase));
+            var type = hybrid ? BRARENEX.Common.Helpers.Enums.ResourceType.Hybrid : BRARENEX.Common.Helpers.Enums.ResourceType.HeavyClient;
+            return new Models.Organization.ServerResourceDetailsDto { Id = serverId, ServerType = new Models.Organization.ServerTypeDetailsDto { ResourceType = new Models.Organization.ResourceTypeDetailsDto { ResourceTypeId = (int)type } } };
+        }
+
+        /// <summary>The first active server of that resource type.</summary>
+        public Models.Organization.ServerResourceDetailsDto GetProvisionedServer(int resourceTypeId) =>
+            new UnitOfWork().Repository<Server>().Where(x => x.IsActive).Select(x => x.Id).ToList()
+                .Select(GetServerDetailsById).FirstOrDefault(x => x.ServerType.ResourceType.ResourceTypeId == resourceTypeId);
     }
 }

@@ -55,6 +55,21 @@ namespace BRARENEX.Workflow.Apis.Models.Organization
         public string State { get; set; }
         #endregion
         #endregion
+        #region Reseller sync
+        [IgnoreDataMember]
+        public int Id { get => OrganizationId; set => OrganizationId = value; }
+        [IgnoreDataMember]
+        public int? ParentOrgId { get; set; }
+        [IgnoreDataMember]
+        public int SyncPriority { get; set; }
+        [IgnoreDataMember]
+        public bool MarkedForSubscriptionUpgradeorDowngrade { get; set; }
+        /// <summary>The panel user whose permission group is "Onboarding Administrator" (on the root organization).</summary>
+        [IgnoreDataMember]
+        public PanelUserProfileDto MicrosoftIndirectResellerAccount { get; set; }
+        [IgnoreDataMember]
+        public DateTime UTCLastSyncedDate { get; set; }
+        #endregion
         public int TotalMailDomains { get; set; }        
         public int TotalMailboxes { get; set; }
         public int TotalOffice365Users { get; set; }

@@ -52,5 +52,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool SendOrderConfirmationEmailToCustomerFromAdminUsingGroup(int apiUserId, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto);
         /// <summary>Sends the seller the mail of the flag's template about the order.</summary>
         bool SendOrderConfirmationEmailtoAdminUsingGroup(int apiUserId, string emailFlag, int? siteId, BRARENEX.Workflow.Apis.Models.AddOns.AddOnSellOrderEmailDto emailDto);
+        /// <summary>Mails each subscription's renewal notice to its organization's owner; true when all went.</summary>
+        bool SendMailNotifications(System.Collections.Generic.List<Models.Organization.SubscriptionDto> subscriptions);
     }
 }

@@ -47,5 +47,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ExchangeMailDomainDto UpdateMailDomain(ExchangeMailDomainDto mailDomain);
         /// <summary>The organization's accepted domain of that id; null when there is none.</summary>
         ExchangeMailDomainDto GetExchangeDomain(int exchangeDomainId);
+        // The Office 365 sync's domains (Office365ServicesTransaction).
+        System.Collections.Generic.List<BRARENEX.DAL.Entities.ExchangeMailDomain> GetAllExchangeMailDomains();
+        System.Collections.Generic.List<BRARENEX.DAL.Entities.ExchangeMailDomain> GetHostedDomains(int hostId);
+        O365DomainsSyncDto FetchAndSyncDomainsFromOffice365(int orgId, bool logging);
+        StatusDto UpdateExchangeDomainsFromOffice365(O365DomainsSyncDto domains, int apiUserId);
     }
 }

@@ -35,5 +35,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         /// <summary>The subscription an organization (by its system name) holds the product under, and its use counted up.</summary>
         int GetResourceSubscriptionId(string exchangeOrgKey, string resource);
         void IncrementResourceUtilizationCounter(int subscriptionId, int action, string details, string resource, int count);
+        // The Office 365 sync's licence SKUs (Office365ServicesTransaction).
+        Models.Organization.O365LicensesSyncDto FetchAndSyncLicensesFromOffice365(System.Collections.Generic.List<BRARENEX.DAL.Entities.Plan> plans);
+        StatusDto UpdateLicensesFromOffice365(Models.Organization.O365LicensesSyncDto licenses);
+        System.Collections.Generic.List<Models.Organization.O365SkuDto> GetSkuMappings(int resourceTypeId);
+        System.Collections.Generic.List<Models.Organization.O365SkuDto> GetLicenseDetails(int resourceTypeId);
     }
 }

@@ -270,5 +270,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool CheckEmailContactDomain(int? organizationId, string emailAddresses);
         /// <summary>The search term as it searches within the user's lineage; the panel keeps no lineage, so it stays as given.</summary>
         string TranslateToLineageSearchTerm(string lineage, string searchTerm);
+        // The Office 365 sync's reads (Office365ServicesTransaction).
+        BRARENEX.DAL.Entities.ExchangeMailDomain GetProvisionDomainByDomain(string domainName, int apiUserId);
+        List<O365OrganizationDto> GetAllOrganizationIds();
+        List<O365PlanSubscriptionDto> GetAllSubscriptionByOrgId(int orgId);
+        List<PanelUserProfileDto> GetUserProfiles();
+        void SetUserSettings();
+        List<SubscriptionDto> GetSubscriptionsExpire(int renewDays);
+        O365BookingDetailsDto GetO365BookingDetails(int orgId);
     }
 }

@@ -126,5 +126,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         System.Collections.Generic.List<ServerWebsiteStatsDto> GetServerWebsiteStatsRequestStats();
         void UpdateWebAssesmentStats();
         StatusDto CalculateVmResourceStats();
+        // The Office 365 sync's servers (Office365ServicesTransaction).
+        Models.Organization.ServerResourceDetailsDto GetServerDetailsById(int serverId);
+        Models.Organization.ServerResourceDetailsDto GetProvisionedServer(int resourceTypeId);
     }
 }

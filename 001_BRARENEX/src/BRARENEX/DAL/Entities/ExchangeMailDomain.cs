@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Collections.Generic;
 using BRARENEX.DAL.Core.Base;
 
 namespace BRARENEX.DAL.Entities
@@ -24,6 +25,13 @@ namespace BRARENEX.DAL.Entities
             ? new Core.UnitOfWork().Repository<O365Subscription>().Where(x => x.OrganizationId == OrganizationId && x.IsActive && x.ParentSubscriptionId == null)
                 .OrderBy(x => x.Id).Select(x => (int?)x.Id).FirstOrDefault()
             : null;
+
+        /// <summary>The host (owner) the domain is provisioned under.</summary>
+        public int HostId => OwnerId;
+
+        /// <summary>The Office 365 domains of the domain's organization.</summary>
+        public List<ExchangeMailDomain> LinkedO365Domains =>
+            new Core.UnitOfWork().Repository<ExchangeMailDomain>().Where(x => x.OrganizationId == OrganizationId && x.IsOffice365).ToList();
 
         /// <summary>The domain's id under the name the Office 365 public folders read it by.</summary>
         [LinqToDB.ExpressionMethod(nameof(IdExpression))]

@@ -21,6 +21,9 @@ namespace BRARENEX.DAL.Entities
         public int OwnerId { get; set; }
         public decimal Price { get; set; }
         public bool IsDisabled { get; set; }
+        /// <summary>The e-mail of the reseller that the Office 365 sync matches a resource by (not stored).</summary>
+        [LinqToDB.Mapping.NotColumn]
+        public string Email { get; set; }
         public ResourceComponent Component { get; set; }
         public List<CResourceResource> CResourceResources { get; set; }
     }

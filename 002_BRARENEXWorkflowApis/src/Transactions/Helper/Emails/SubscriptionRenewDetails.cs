@@ -17,5 +17,14 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.Emails
         /// </summary>
         [SimpleEmailTag(Name = "{{sub_server_name}}")]
         public string SubscriptionServerName { get; set; }
+
+        // The renewal notice's customer and subscription (Office365ServicesTransaction.GetRenewDetails).
+        public string Email { get; set; }
+        public string CompanyName { get; set; }
+        public int SubscriptionId { get; set; }
+        public System.DateTime ExpireDate { get; set; }
+        public System.Collections.Generic.List<string> EmailList { get; set; }
+        public string OrganizationName { get; set; }
+        public int OrgId { get; set; }
     }
 }
