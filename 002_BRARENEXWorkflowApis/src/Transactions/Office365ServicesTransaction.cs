@@ -225,7 +225,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Users are synced even when the subscription sync returned false.
                 SyncUsers(currentResellerOrg.Id, alertStatus, currentResellerOrg.MicrosoftIndirectResellerAccount);
             }
-            return new StatusDto { Status = "Success" };
+            return new StatusDto { Status = "Success", Success = true };
         }
 
         /// <summary>
@@ -253,8 +253,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return LicenseTransaction.UpdateLicensesFromOffice365(fetchSkus);
             }
 
-            // Indexes the first element directly. This throws if organization 1 does not exist.
-            var rootOrg = OrganizationTransaction.GetAllOrganizationIds().Where(x => x.Id == 1).ToList();
+            // The root organization is the first Office 365 organization; with none, there is nothing to import.
+            var rootOrg = OrganizationTransaction.GetAllOrganizationIds().OrderBy(x => x.Id).Take(1).ToList();
+            if (!rootOrg.Any())
+            {
+                return new StatusDto { Status = "Success", Success = true };
+            }
 
             // The root account is set to the first user profile that has a group named "Onboarding
             // Administrator". If no profile has one, it is set to null.
@@ -266,7 +270,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             SyncMicrosoftIndirectResellerO365Users(rootOrg);
 
-            return new StatusDto { Status = "Success" };
+            return new StatusDto { Status = "Success", Success = true };
         }
 
         private SyncStatusDto SyncOrg(int orgId, ResourceListDto resources)
