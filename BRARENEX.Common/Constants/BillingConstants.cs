@@ -26,5 +26,6 @@ namespace BRARENEX.Common.Constants
     public static class Permissions
     {
         public const string MakePayment = "MakePayment";
+        public const string InstallAutomatedSsl = "InstallAutomatedSsl";
     }
 }

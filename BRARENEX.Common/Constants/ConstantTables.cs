@@ -65,6 +65,8 @@ namespace BRARENEX.Common.Constants
         public const string Office365SharePoint = "Office365SharePoint";
         public const string Office365Skype = "Office365Skype";
         public const string SharePoint = "SharePoint";
+        /// <summary>A web server (IIS, with FTP): the websites are its sites.</summary>
+        public const string WebServer = "WebServer";
     }
 
     /// <summary>Endpoint locations.</summary>

@@ -23,7 +23,7 @@ using BRARENEX.Workflow.Apis.Models.ServerRoles;
 using System.IO;
 using BRARENEX.Workflow.Constants.Helpers;
 using BRARENEX.Common.Logging;
-using BRARENEX.Workflow.Apis.Common.Helpers;
+using BRARENEX.Common.Helpers;
 using System.ServiceModel;
 using System.Web;
 using System.Web.UI;

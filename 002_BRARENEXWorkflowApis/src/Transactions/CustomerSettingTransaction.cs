@@ -15,7 +15,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// Which users a server is dedicated to (DedicatedServerSetting rows) and each user's load
     /// balancer servers (LoadBalancerSetting rows).
     /// </summary>
-    public class CustomerSettingTransaction : TransactionBase, ICustomerSettingTransaction
+    public partial class CustomerSettingTransaction : TransactionBase, ICustomerSettingTransaction
     {
         public CustomerSettingTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {

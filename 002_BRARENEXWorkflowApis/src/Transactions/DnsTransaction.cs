@@ -19,7 +19,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// server settings (ResellerDns rows); the zones and records themselves live on the DNS server
     /// and are read and written through its agent (IDnsServerEndpoint).
     /// </summary>
-    public class DnsTransaction : HostingTransactionBase, IDnsTransaction
+    public partial class DnsTransaction : HostingTransactionBase, IDnsTransaction
     {
         public DnsTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {

@@ -205,6 +205,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>Saves the operation's state, data and log; false when there is no such operation.</summary>
+        /// <summary>Queued now, of the user, on the resource; its data names the server, the resource's type and the inputs.</summary>
+        public bool SaveQueuedOperation(int serverId, int resourceTypeId, int resourceId, int userId, int operationTypeId, List<Models.Website.QuedOperationInputs> inputs) =>
+            AddQueuedOperation(new QueuedOperationDto
+            {
+                ApiUserId = userId, UserId = userId, ItemSourceId = resourceId, OperationTypeId = operationTypeId,
+                Data = Newtonsoft.Json.JsonConvert.SerializeObject(new { ServerId = serverId, ResourceTypeId = resourceTypeId, Inputs = inputs })
+            }).Id > 0;
+
         public bool SaveQueuedOperation(QueuedOperationDto queuedOperation)
         {
             using (var scope = new UnitOfWorkScope())

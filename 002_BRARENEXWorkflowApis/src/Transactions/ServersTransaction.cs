@@ -24,7 +24,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// server itself (RAM, processor, .NET versions, restart) is not in what the code base's
     /// server-information contract carries (its summaries hold no values): those answer a failed status.
     /// </summary>
-    public class ServersTransaction : TransactionBase, IServersTransaction
+    public partial class ServersTransaction : TransactionBase, IServersTransaction
     {
         public const string ServerNotFound = "server not found";
         public const string RoleNotFound = "server role not found";

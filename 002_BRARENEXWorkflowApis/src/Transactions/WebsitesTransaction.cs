@@ -12,7 +12,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// The websites of the panel (Website rows), each hosted on the web server its role runs on;
     /// the work on that server goes through its agent (IWebServerEndpoint).
     /// </summary>
-    public class WebsitesTransaction : HostingTransactionBase, IWebsitesTransaction
+    public partial class WebsitesTransaction : HostingTransactionBase, IWebsitesTransaction
     {
         public WebsitesTransaction(IErrorLogTransaction logger, string transectionName) : base(logger, transectionName)
         {
@@ -38,11 +38,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
-        internal static WebsiteDto ToDto(Website x) => new WebsiteDto
+        internal static WebsiteDto ToDto(Website x)
         {
-            WebsiteId = x.Id, DisplayName = x.DisplayName, DomainName = x.DomainName, OwnerId = x.OwnerId, OwnerName = UserName(x.OwnerId),
-            ServerId = x.ServerId, ServerName = ServerName(x.ServerId), ServerRoleId = x.ServerRoleId, IpAddress = x.IpAddress, Path = x.Path,
-            SystemUserName = x.SystemUserName, State = x.State, StatusId = x.StatusId, CreatedDate = x.CreatedDate
-        };
+            var bindings = new UnitOfWork().Repository<ParkedDomain>().Where(b => b.WebsiteId == x.Id && b.IsHostHeader).ToList();
+            return new WebsiteDto
+            {
+                WebsiteId = x.Id, DisplayName = x.DisplayName, DomainName = x.DomainName, OwnerId = x.OwnerId, OwnerName = UserName(x.OwnerId),
+                ServerId = x.ServerId.ToString(), ServerName = ServerName(x.ServerId), ServerRoleId = x.ServerRoleId, IpAddress = x.IpAddress, Path = x.Path,
+                SystemUserName = x.SystemUserName, SysUserPassword = x.SysUserPassword, State = x.State, StatusId = x.StatusId, CreatedDate = x.CreatedDate,
+                Notes = x.Notes, WebsiteTagId = x.WebsiteTagId, SetupCompleted = x.StatusId != (int)BRARENEX.Workflow.Constants.WebsiteStatus.NotImported,
+                HostHeaders = bindings.Select(b => new Models.WebsiteDns.HostHeaderDto { HostHeaderId = b.Id, WebsiteId = b.WebsiteId, HostHeaderName = b.Name }).ToList(),
+                FtpUsers = new UnitOfWork().Repository<FtpUser>().Where(f => f.WebsiteId == x.Id).Select(f => f.UserName).ToList()
+            };
+        }
     }
 }

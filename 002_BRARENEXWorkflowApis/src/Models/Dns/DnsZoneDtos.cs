@@ -71,3 +71,15 @@ namespace BRARENEX.Workflow.Apis.Models.Dns
         public string DSKey { get; set; }
     }
 }
+
+namespace BRARENEX.Workflow.Apis.Models.Dns
+{
+    /// <summary>A DNS record a website is named by (WebsitesController's clean-up of a deleted website).</summary>
+    public class DomainsDnsDto
+    {
+        public int DnsServerId { get; set; }
+        public string DomainName { get; set; }
+        public BRARENEX.Workflow.Constants.DomainNameFormat DomainNameType { get; set; }
+        public string PlainDnsRecordType { get; set; }
+    }
+}

@@ -29,6 +29,8 @@ namespace BRARENEX.Workflow.Apis.Models.IO
     /// <summary>A network share and the account it is reached with.</summary>
     public class UncConnectivityDto
     {
+        /// <summary>The server the share is reached from (IIOTransaction's forms without a server id).</summary>
+        public int ServerId { get; set; }
         public string UncPath { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }
@@ -37,6 +39,8 @@ namespace BRARENEX.Workflow.Apis.Models.IO
     /// <summary>An FTP server and the account it is reached with.</summary>
     public class FtpConnectivityDto
     {
+        /// <summary>The server the FTP server is reached from (IIOTransaction's forms without a server id).</summary>
+        public int ServerId { get; set; }
         public string FtpServer { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }

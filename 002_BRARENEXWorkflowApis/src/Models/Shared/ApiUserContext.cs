@@ -52,6 +52,9 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
 
         public bool IsHost { get; set; }
 
+        /// <summary>The kind of account the websites' routes narrow their lists for: a user (none for the host and administrators).</summary>
+        public BRARENEX.Common.Constants.AccountType? UserType => IsAdmin ? (BRARENEX.Common.Constants.AccountType?)null : BRARENEX.Common.Constants.AccountType.User;
+
         /// <summary>The host or a user of the Admin role.</summary>
         public bool IsAdmin { get; set; }
         /// <summary>The host and the administrators manage the Exchange organizations.</summary>

@@ -44,5 +44,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         O365CustomerListDto GetO365Customer(bool hasApiUser, string companyName, int currentPage, int pageSize, string search, string authorizedUser, string adminName, string adminLicence);
         StatusDto ImportO365Customer(O365CustomerDto customerDto, int ownerId);
         ConfigurationItemInputDto GetConfigurationItemByCode(string code);
+
+        // The other names and folders of the websites, as the customer's settings keep them.
+        Models.WebsiteDns.ParkedDomainDto GetCustomerParkedDomainSetting(int parkedDomainId, int userId);
+        Models.WebsiteDns.HostHeaderDto GetCustomerHostHeaderSettingByName(string hostHeaderName, int userId);
+        Models.WebsiteDns.VirtualDirectorySettingDto GetCustomerVirtualDirectoryByName(string virtualDirectoryName, int userId);
     }
 }

@@ -122,5 +122,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         StatusDto DnsZoneInstallDnsSec(DnsZoneDto dnsSecZoneDetail, ServerRoleDto serverRoleDetails);
 
         DnsSecServerDto DnsZoneGetDnsSecKey(DnsZoneDto dnsSecZoneDetail, ServerRoleDto serverRoleDetails);
+
+        /// <summary>A DNS record a website is named by; the panel links no DNS record to a website, so null.</summary>
+        DomainsDnsDto GetDomainsDns(int dnsId);
+        /// <summary>The certificate request the website's web server makes for the common name.</summary>
+        Models.Website.CsrResultDto GetCsrResultFromWsWillSubmitForm(string commonName, int userId);
     }
 }

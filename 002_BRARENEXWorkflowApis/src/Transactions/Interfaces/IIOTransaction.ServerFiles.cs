@@ -3,8 +3,8 @@ using BRARENEX.Workflow.Apis.Models.User;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {
-    // The members IOController calls, in the form it calls them. IIOTransaction's own first-commit
-    // file is not built yet; it joins this part once it is made partial.
+    // What the first-commit IIOTransaction.cs lacks: the members IOController and WebsitesController
+    // call, in the forms they call them.
     public partial interface IIOTransaction
     {
         FileFoldersDto GetAllFilesAndFolders(UserDto apiUser, FileFolderSearchDto fileFolder);
@@ -14,5 +14,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool CheckUncConnectivity(UserDto apiUser, int serverId, UncConnectivityDto input);
 
         bool CheckFtpConnectivity(UserDto apiUser, int serverId, FtpConnectivityDto input);
+
+        /// <summary>Sends a web server's agent one of the requests WebsitesController makes of it.</summary>
+        Models.Shared.StatusDto InvokeIoOperation(string hostname, BRARENEX.Workflow.Constants.Helpers.WindowsServerHelper socketState, int userId, int serverId, string request,
+            BRARENEX.Workflow.Constants.AmazonOperationList operation, bool wait = false);
     }
 }

@@ -11,7 +11,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
     /// File, folder, zip, backup and connectivity operations run against a server chosen by
     /// serverId or IP.
     /// </summary>
-    public interface IIOTransaction
+    public partial interface IIOTransaction
     {
         FileFoldersDto GetSubFoldersStructure(FileFolderSearchDto fileFolderDto);
         FileFoldersDto GetRootFolders(FileFolderSearchDto fileFolderDto);

@@ -12,5 +12,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         ProviderDto GetProviderDetail(int providerId);
 
         ProviderDto[] GetPublicProviders(int roleTypeId);
+
+        /// <summary>The server of the role asked in a data centre; the panel keeps no data centres, so none.</summary>
+        Models.Servers.DatacenterDetailsDto GetDestinationDatacenterDetails(int dataCenterId, string zone, int serverRoleId, int apiUserId);
     }
 }

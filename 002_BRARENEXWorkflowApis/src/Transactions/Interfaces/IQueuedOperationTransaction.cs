@@ -44,6 +44,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 
         bool SaveQueuedOperation(QueuedOperationDto queuedOperation);
 
+        /// <summary>Records an operation on a server's resource (WebsitesController), with its inputs as its data.</summary>
+        bool SaveQueuedOperation(int serverId, int resourceTypeId, int resourceId, int userId, int operationTypeId, List<Models.Website.QuedOperationInputs> inputs);
+
         bool CheckValidOperationForBreak(int queuedOperationId);
 
         bool CancelQueuedOperation(int queuedOperationId);

@@ -118,5 +118,29 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         Models.Office365.O365IntegrationDetailsDto GetO365EnterpriseConfigAccessibleForApiUser(string identity, string organizationCode, BRARENEX.Common.Constants.GetOrganizationIntegrationUrlRequiredFor requiredFor, BRARENEX.Common.Constants.ServerRoleType roleType);
         /// <summary>A Skype registrar pool (a Skype server role) and the organization of its first SIP domain; null when no SIP domain is on it.</summary>
         Models.Servers.Api_Pool GetPoolFromPoolId(int poolId);
+
+        // The servers as resources of the websites (WebsitesController): a website's web server
+        // with the role it was given and what its agent holds.
+        ServerResourceDto GetServerDetailsByWebsiteId(int websiteId, string action);
+        ServerResourceDto GetServerDetailsForSharedSslByWebsiteId(int websiteId, string action);
+        ServerResourceDto GetServerDetailsWithoutClaimsCheck(int? serverId);
+        ServerResourceDto GetServerModuleById(int serverId);
+        ServerResourceDto GetServerResourceDetails(int serverId);
+        /// <summary>The state a server's web agent holds (T: WindowsServerHelper); null when the server is not known.</summary>
+        T GetServerSocketState<T>(int serverId) where T : class;
+        void MergeSocketState<T>(ResourceRecordDto resourceRecord, string socketState);
+        ServerResourceDto GetServersByResource(int serverId, string resourceType, int ownerId, int userId);
+        /// <summary>The web server holding the website of that id (imported or not); null when there is none.</summary>
+        ServerResourceDto GetTargetServerResourceByWebsiteId(int websiteId, int apiUserId);
+        ServerResourceDto GetTargetServerRoleResourceByWebsiteId(int websiteId);
+        IpAddressRecordDto GetIPAddressRecordDetails(int ipAddressRecordId);
+        bool IsValidIPAddress(int ipAddressId, int ownerId);
+        void ReleaseIpAddress(IpAddressRecordDto ipAddress);
+        bool RemoveWebsiteFromServersResources(Models.Website.WebsiteDto website, int userId, ServerResourceDto server);
+        void SaveResourceChanges(ResourceRecordDto resourceRecord);
+        void TransferWebsite(Models.Website.WebsiteDto website, ServerResourceDto destination, int userId);
+        bool ValidateMaxVirtualDirectories(ServerResourceDto server);
+        bool ValidateMaxVirtualDirectories(DatacenterDetailsDto datacenter);
+        bool ValidateServerCapacity(ServerResourceDto server);
     }
 }

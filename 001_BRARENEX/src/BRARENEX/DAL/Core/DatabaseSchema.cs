@@ -97,6 +97,8 @@ namespace BRARENEX.DAL.Core
                         Common.Constants.ServerRoleNames.Lync, Common.Constants.ServerRoleNames.HyperV, Common.Constants.ServerRoleNames.AzurePack, Common.Constants.ServerRoleNames.CloudPortal,
                         Common.Constants.ServerRoleNames.Office365Exchange })
                         db.Insert(new ServerRole { Name = role });
+                if (!db.GetTable<ServerRole>().Any(r => r.Name == Common.Constants.ServerRoleNames.WebServer))
+                    db.Insert(new ServerRole { Name = Common.Constants.ServerRoleNames.WebServer });
                 if (!db.GetTable<Binding>().Any(b => b.Name == Common.Constants.ProvisioningServerBindings.Local))
                     db.Insert(new Binding { Name = Common.Constants.ProvisioningServerBindings.Local });
                 if (!db.GetTable<Platform>().Any())

@@ -23,6 +23,8 @@ namespace BRARENEX.DAL.Entities
         public int CreatedBy { get; set; }
         public DateTime CreatedDate { get; set; }
         public bool LogicallyDeleted { get; set; }
+        public string Notes { get; set; }
+        public int? WebsiteTagId { get; set; }
 
         // The names the file manager (WebsiteIOController) reads: the owner, the website's folder
         // (with its separator, so that the website's own paths are appended to it), the site's name
