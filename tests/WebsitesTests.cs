@@ -40,7 +40,7 @@ namespace BRARENEX.Tests
             using (var webServer = new EndpointsTransaction().GetWebServerEndpoint(_server.Id))
                 Assert.True(webServer.CreateWebsite(new WebsitePDto { SiteName = _site, DomainName = _site + ".example", PhysicalPath = "/inetpub/wwwroot/" + _site }).IsSucceed);
 
-            var held = Ok(Call(HttpMethod.Get, "websites/system"))["Items"].Single(x => (string)x["DisplayName"] == _site);
+            var held = Ok(Call(HttpMethod.Get, "websites/system?Page=1"))["Items"].Single(x => (string)x["DisplayName"] == _site && (string)x["ServerId"] == _server.Id.ToString());
             _websiteId = (int)held["WebsiteId"];
             Ok(Call(HttpMethod.Post, "websites/import", new { WebsiteId = _websiteId, DisplayName = _site }));
         }
@@ -79,7 +79,7 @@ namespace BRARENEX.Tests
 
         string Website => "websites/" + _websiteId;
 
-        JToken Listed() => Ok(Call(HttpMethod.Get, "websites"))["Items"].Single(x => (int)x["WebsiteId"] == _websiteId);
+        JToken Listed() => Ok(Call(HttpMethod.Get, "websites?Page=1"))["Items"].Single(x => (int)x["WebsiteId"] == _websiteId);
 
         [Fact]
         public void An_imported_site_is_listed_read_stopped_started_and_deleted_and_is_not_imported_twice()
