@@ -30,7 +30,7 @@ namespace Agents
         readonly Dictionary<string, WebsitePDto> _sites = Names.Map<WebsitePDto>();
         readonly Dictionary<string, ApplicationPoolPDto> _pools = Names.Map<ApplicationPoolPDto>();
         readonly Dictionary<string, AnonymousUserPDto> _users = Names.Map<AnonymousUserPDto>();
-        readonly Dictionary<string, RSA> _requestKeys = Names.Map<RSA>();
+        readonly Dictionary<string, Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair> _requestKeys = Names.Map<Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair>();
         readonly List<HostHeaderPDto> _headers = new List<HostHeaderPDto>();
         readonly List<VirtualDirectoryPDto> _dirs = new List<VirtualDirectoryPDto>();
         readonly List<CustomErrorPDto> _errors = new List<CustomErrorPDto>();
@@ -431,14 +431,15 @@ namespace Agents
         {
             if (string.IsNullOrWhiteSpace(sslHelper?.CommonName))
                 throw new InvalidOperationException("A certificate request needs a common name.");
-            var parts = new[] { "CN", sslHelper.CommonName, "O", sslHelper.Organization, "OU", sslHelper.OrganizationUnit, "L", sslHelper.City, "S", sslHelper.State, "C", sslHelper.Country, "E", sslHelper.Email };
-            var subject = string.Join(", ", Enumerable.Range(0, parts.Length / 2).Where(i => !string.IsNullOrWhiteSpace(parts[2 * i + 1]))
-                .Select(i => parts[2 * i] + "=\"" + parts[2 * i + 1].Replace("\"", "\"\"") + "\""));
-            var key = RSA.Create();
-            key.KeySize = sslHelper.KeySize > 0 ? sslHelper.KeySize : 2048;
-            var request = new CertificateRequest(new X500DistinguishedName(subject), key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            var parts = new[] { "CN", sslHelper.CommonName, "O", sslHelper.Organization, "OU", sslHelper.OrganizationUnit, "L", sslHelper.City, "ST", sslHelper.State, "C", sslHelper.Country, "E", sslHelper.Email };
+            var subject = string.Join(",", Enumerable.Range(0, parts.Length / 2).Where(i => !string.IsNullOrWhiteSpace(parts[2 * i + 1]))
+                .Select(i => parts[2 * i] + "=" + parts[2 * i + 1].Replace("\\", "\\\\").Replace(",", "\\,").Replace("=", "\\=")));
+            var generator = new Org.BouncyCastle.Crypto.Generators.RsaKeyPairGenerator();
+            generator.Init(new Org.BouncyCastle.Crypto.KeyGenerationParameters(new Org.BouncyCastle.Security.SecureRandom(), sslHelper.KeySize > 0 ? sslHelper.KeySize : 2048));
+            var key = generator.GenerateKeyPair();
+            var request = new Org.BouncyCastle.Pkcs.Pkcs10CertificationRequest("SHA256WITHRSA", new Org.BouncyCastle.Asn1.X509.X509Name(subject), key.Public, null, key.Private);
             _requestKeys[sslHelper.SiteName ?? sslHelper.CommonName] = key;
-            sslHelper.Csr = "-----BEGIN CERTIFICATE REQUEST-----\n" + Convert.ToBase64String(request.CreateSigningRequest(), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE REQUEST-----";
+            sslHelper.Csr = "-----BEGIN CERTIFICATE REQUEST-----\n" + Convert.ToBase64String(request.GetEncoded(), Base64FormattingOptions.InsertLineBreaks) + "\n-----END CERTIFICATE REQUEST-----";
             return sslHelper;
         }
 
