@@ -110,6 +110,32 @@ namespace BRARENEX.DAL.Core
         private static void CreateTable<T>(DataConnection db) where T : class
         {
             db.CreateTable<T>(tableOptions: TableOptions.CreateIfNotExists);
+            AddMissingColumns<T>(db);
+        }
+
+        /// <summary>
+        /// A table made before its entity gained members gets their columns, each as the mapping
+        /// makes it (read from a scratch table made from the mapping, then dropped).
+        /// </summary>
+        private static void AddMissingColumns<T>(DataConnection db) where T : class
+        {
+            const string columnsOf = "SELECT COLUMN_NAME, COLUMN_TYPE, IS_NULLABLE FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = DATABASE() AND TABLE_NAME = @table";
+            var table = typeof(T).Name;
+            var existing = db.Query(r => r.GetString(0), columnsOf, new DataParameter("table", table)).ToList();
+            if (ColumnsOf(typeof(T)).All(p => existing.Contains(p.Name, StringComparer.OrdinalIgnoreCase)))
+                return;
+            var scratch = table + "__columns";
+            db.CreateTable<T>(tableName: scratch, tableOptions: TableOptions.CreateIfNotExists);
+            try
+            {
+                var columns = db.Query(r => new { Name = r.GetString(0), Type = r.GetString(1), Nullable = r.GetString(2) == "YES" }, columnsOf, new DataParameter("table", scratch)).ToList();
+                foreach (var column in columns.Where(c => !existing.Contains(c.Name, StringComparer.OrdinalIgnoreCase)))
+                    db.Execute("ALTER TABLE `" + table + "` ADD COLUMN `" + column.Name + "` " + column.Type + (column.Nullable ? " NULL" : " NOT NULL"));
+            }
+            finally
+            {
+                db.DropTable<T>(tableName: scratch);
+            }
         }
 
         /// <summary>
