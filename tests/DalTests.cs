@@ -27,6 +27,26 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void EnsureCreated_gives_a_table_made_before_its_entity_gained_members_their_columns()
+        {
+            using (var connection = new MySqlConnector.MySqlConnection(System.Configuration.ConfigurationManager.ConnectionStrings["BRARENEX"].ConnectionString))
+            using (var command = new MySqlConnector.MySqlCommand("ALTER TABLE `Ssl` DROP COLUMN Vips", connection))
+            {
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+            DatabaseSchema.EnsureCreated();
+            var vips = NewName();
+            using (var uow = new UnitOfWork())
+            using (var scope = new UnitOfWorkScope())
+            {
+                uow.Repository<Ssl>().Add(new Ssl { Name = vips, Vips = vips });
+                scope.Complete();
+                Assert.Equal(vips, uow.Repository<Ssl>().Single(x => x.Name == vips).Vips);
+            }
+        }
+
+        [Fact]
         public void Completed_scope_stores_an_entity_that_GetWithInclude_reads_back_with_its_navigation()
         {
             var provider = NewName();
