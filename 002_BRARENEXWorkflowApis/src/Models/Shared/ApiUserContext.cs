@@ -51,6 +51,8 @@ namespace BRARENEX.Workflow.Apis.Models.Shared
         public int AccountTypeId => CurrentUserRoleTypeId;
 
         public bool IsHost { get; set; }
+        /// <summary>No prospect-portal application signs in to the panel.</summary>
+        public bool IsProspectPortalApplicationUser => false;
 
         /// <summary>The kind of account the websites' routes narrow their lists for: a user (none for the host and administrators).</summary>
         public BRARENEX.Common.Constants.AccountType? UserType => IsAdmin ? (BRARENEX.Common.Constants.AccountType?)null : BRARENEX.Common.Constants.AccountType.User;
