@@ -34,6 +34,28 @@ namespace BRARENEX.Tests
 
         internal static JToken Body(HttpResponseMessage response) => JToken.Parse(response.Content.ReadAsStringAsync().Result);
 
+        /// <summary>Gives the server the role of that name (a row of the schema's seed) through servers/{id}/roles, as a user does: the server role answered.</summary>
+        internal static JToken GiveRole(int serverId, string roleName, string settings)
+        {
+            int roleId;
+            using (new UnitOfWorkScope())
+                roleId = new UnitOfWork().Repository<ServerRole>().Where(x => x.Name == roleName).OrderBy(x => x.Id).First().Id;
+            var given = Send(HttpMethod.Post, "servers/" + serverId + "/roles/" + roleId, new JObject { ["Settings"] = settings }.ToString());
+            Assert.True(given.StatusCode == HttpStatusCode.OK, given.Content.ReadAsStringAsync().Result);
+            return Body(given);
+        }
+
+        [Fact]
+        public void List_routes_called_without_a_query_string_answer_200()
+        {
+            DatabaseSchema.EnsureCreated();
+            foreach (var route in new[] { "sold-plans", "providers", "control-servers", "domain-registrant", "exchange/organizations/journal-rules" })
+            {
+                var listed = Send(HttpMethod.Get, route);
+                Assert.True(listed.StatusCode == HttpStatusCode.OK, route + ": " + listed.StatusCode + " " + listed.Content.ReadAsStringAsync().Result);
+            }
+        }
+
         [Fact]
         public void A_server_is_recorded_read_and_refused_without_a_name_through_control_servers()
         {
@@ -291,6 +313,10 @@ namespace BRARENEX.Tests
                 Assert.Equal("", page.AddRole(id, role.Id));
                 Assert.Equal(new[] { name + " | 127.0.0.1" }, page.Rows(name));
                 Assert.Equal(0, page.Add("", "127.0.0.1"));
+                var refused = page.Post("", "127.0.0.1");
+                Assert.DoesNotContain("redirecturl", refused);
+                Assert.Matches("\"message\":\"[^\"]+\"", refused);
+                Assert.Equal("Index", page.EditUnknown());
             }
             finally
             {
@@ -316,6 +342,13 @@ namespace BRARENEX.Tests
                 var model = new BRARENEX.Web.Models.Servers.ServerModel { ServerId = serverId, Roles = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<int, int>> { new System.Collections.Generic.KeyValuePair<int, int>(roleId, 0) } };
                 return new BRARENEX.Web.Common.ServiceClients.ServersServiceClient().SaveAddServerRolesApi<BRARENEX.Web.Models.Servers.ServerApiResponse>(model).ErrorMessage;
             }
+
+            /// <summary>Posts the server form as the page does (with no name, the API refuses it): what the page is answered.</summary>
+            public string Post(string name, string ip) => new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(((System.Web.Mvc.JsonResult)SignedIn(new BRARENEX.Web.Controllers.ServersController(), true)
+                .AddServer(new BRARENEX.Web.Models.Servers.ServerModel { ServerName = name, ServerIp = ip, UserName = "admin", Password = "pw" })).Data);
+
+            /// <summary>Opens the edit page of a server that does not exist: the action it sends the user to.</summary>
+            public string EditUnknown() => (string)((System.Web.Mvc.RedirectToRouteResult)SignedIn(new BRARENEX.Web.Controllers.ServersController()).EditServer(int.MaxValue)).RouteValues["action"];
 
             public string[] Rows(string name)
             {
