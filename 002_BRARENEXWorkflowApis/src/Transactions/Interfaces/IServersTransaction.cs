@@ -142,5 +142,13 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool ValidateMaxVirtualDirectories(ServerResourceDto server);
         bool ValidateMaxVirtualDirectories(DatacenterDetailsDto datacenter);
         bool ValidateServerCapacity(ServerResourceDto server);
+        // As ServicesController (the scheduled services) calls them
+        System.Collections.Generic.List<ServerDto> GetVmsForResourceSync();
+        System.Collections.Generic.List<ServiceResourceUsageDto> GetServicesResourceUsage(System.Collections.Generic.List<int> virtualMachineIds);
+        void SetServicesResourceUsage(System.Collections.Generic.List<ServiceResourceUsageDto> usage);
+        ServerDto GetServer(int serverId);
+        System.Collections.Generic.List<ServerWebsiteStatsDto> GetServerWebsiteStatsRequestStats();
+        void UpdateWebAssesmentStats();
+        StatusDto CalculateVmResourceStats();
     }
 }
