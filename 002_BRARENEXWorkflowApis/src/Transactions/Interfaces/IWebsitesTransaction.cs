@@ -87,5 +87,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         bool DeleteCronJob(WebsiteDto website, ServerResourceDto server, int cronJobId);
         bool InstallAutomatedSsl(AutomatedSslDto input);
         bool UninstallAutomatedSsl(int websiteId);
+        // As ServicesController (the scheduled services) calls them
+        Models.Shared.StatusDto ProcessWebsiteMove();
+        Models.Shared.StatusDto DeleteMovedWebsite();
+        Models.Shared.StatusDto RenewAllAutomatedSsl(int daysBefore);
     }
 }
