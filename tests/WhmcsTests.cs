@@ -16,14 +16,14 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void A_terminated_order_leaves_its_customer_no_mailbox_mail_domain_organization_sold_plan_or_machine()
+        public void A_terminated_order_leaves_its_customer_no_mailbox_mail_domain_organization_sold_plan_machine_or_website()
         {
             var customer = BillingTests.NewCustomer();
             var plan = "plan-" + Guid.NewGuid().ToString("N");
             var planId = (int)new BillingTests().AddPlan(plan)["PlanId"];
             var soldPlanId = (int)Body(Send(HttpMethod.Post, "sold-plans", "{\"PlanId\":" + planId + ",\"UserId\":" + customer.Id + "}"))["Id"];
             var org = NewOrganization(out var domain);
-            int roleId;
+            int roleId, website;
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
@@ -31,6 +31,8 @@ namespace BRARENEX.Tests
                 uow.Repository<Organization>().Update(org);
                 var server = uow.Repository<Server>().Add(new Server { Name = "hv-" + Guid.NewGuid().ToString("N"), Ip = "127.0.0.16" });
                 var role = uow.Repository<ServerRole>().Add(new ServerRole { Name = "HyperV" });
+                // a website made by the customer, kept under its account's owner (as an imported one is)
+                website = uow.Repository<Website>().Add(new Website { DisplayName = "shop", OwnerId = customer.OwnerId, CreatedBy = customer.Id, StatusId = 1, CreatedDate = DateTime.Now }).Id;
                 roleId = uow.Repository<ServerRoleSetting>().Add(new ServerRoleSetting { ServerId = server.Id, ServerRoleId = role.Id, Settings = "<VirtualizationServerRole />" }).Id;
                 scope.Complete();
             }
@@ -42,7 +44,7 @@ namespace BRARENEX.Tests
             var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"][0]["OsTemplateId"];
             var vm = (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"web01\",\"ServerRoleId\":" + roleId + ",\"OsTemplateId\":" + template + ",\"UserId\":" + customer.Id + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
             var order = "{\"PlanName\":\"" + plan + "\",\"ModuleName\":\"hosting\",\"OrderDate\":\"2026-01-01\",\"UserName\":\"" + customer.UserName + "\",\"OrganizationName\":\"" + org.SystemName
-                + "\",\"MailDomainName\":\"" + mailDomain + "\",\"MailBoxName\":\"ann\",\"VMachineName\":\"web01\"}";
+                + "\",\"MailDomainName\":\"" + mailDomain + "\",\"MailBoxName\":\"ann\",\"VMachineName\":\"web01\",\"WebsiteName\":\"shop\"}";
 
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Delete, "whmcs/terminate-order", order.Replace(customer.UserName, "no-such-user")));
             Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "whmcs/terminate-order", order));
@@ -52,6 +54,7 @@ namespace BRARENEX.Tests
             Assert.False(new UnitOfWork().Repository<Organization>().Any(o => o.Id == org.Id));
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, "sold-plans/" + soldPlanId));
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization/virtual-machines/" + vm));
+            Assert.False(new UnitOfWork().Repository<Website>().Any(w => w.Id == website));
         }
     }
 }

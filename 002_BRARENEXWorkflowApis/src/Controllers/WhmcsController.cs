@@ -95,6 +95,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     if (!status.Success)
                         return CreateResponseMessage(status);
                 }
+            if (!string.IsNullOrEmpty(orderDto.WebsiteName))
+            {
+                // A website is kept under its account's owner and made by the user.
+                var search = new WebsiteSearchDto { Filters = new List<Filter> { new Filter { Name = "OwnerId", Value = customer.OwnerId.ToString() }, new Filter { Name = "conditionalApiUserId", Value = userId.ToString() } } };
+                foreach (var website in _websitesTransaction.GetAllWebsites(search).Items.Where(w => w.DisplayName == orderDto.WebsiteName || w.DomainName == orderDto.WebsiteName).ToList())
+                    _websitesTransaction.DeleteWebsite(website.WebsiteId, CurrentApiUserId);
+            }
             orderDto.Success = true;
             orderDto.Code = ((int)HttpStatusCode.OK).ToString();
             orderDto.Message = "order terminated";
