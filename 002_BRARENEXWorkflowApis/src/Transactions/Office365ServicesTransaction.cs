@@ -5,6 +5,7 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 using BRARENEX.Common.Constants;
+using BRARENEX.Common.Helpers;
 using BRARENEX.Common.Provisioning.Dtos.Office365;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -224,7 +225,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Users are synced even when the subscription sync returned false.
                 SyncUsers(currentResellerOrg.Id, alertStatus, currentResellerOrg.MicrosoftIndirectResellerAccount);
             }
-            return new StatusDto { Status = "Success" };
+            return new StatusDto { Status = "Success", Success = true };
         }
 
         /// <summary>
@@ -252,8 +253,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return LicenseTransaction.UpdateLicensesFromOffice365(fetchSkus);
             }
 
-            // Indexes the first element directly. This throws if organization 1 does not exist.
-            var rootOrg = OrganizationTransaction.GetOrganizationById(1).ToList();
+            // The root organization is the first Office 365 organization; with none, there is nothing to import.
+            var rootOrg = OrganizationTransaction.GetAllOrganizationIds().OrderBy(x => x.Id).Take(1).ToList();
+            if (!rootOrg.Any())
+            {
+                return new StatusDto { Status = "Success", Success = true };
+            }
 
             // The root account is set to the first user profile that has a group named "Onboarding
             // Administrator". If no profile has one, it is set to null.
@@ -265,7 +270,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             SyncMicrosoftIndirectResellerO365Users(rootOrg);
 
-            return new StatusDto { Status = "Success" };
+            return new StatusDto { Status = "Success", Success = true };
         }
 
         private SyncStatusDto SyncOrg(int orgId, ResourceListDto resources)
