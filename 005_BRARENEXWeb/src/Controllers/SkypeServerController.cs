@@ -880,7 +880,7 @@ namespace BRARENEX.Web.Controllers
                         return Json(new
                         {
                             execute = "Custom",
-                            message = string.Format(responseContent.Length > 0 ? responseContent : response.ReasonPhrase, "SkypeAssignUserPolicies"),
+                            message = responseContent.Length > 0 ? responseContent : response.ReasonPhrase,
                             redirecturl = "",
                             redirect = false
                         }, JsonRequestBehavior.AllowGet);

@@ -639,7 +639,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public ServiceResponse<DiskUsageReportModel> DiskUsageDuration(UsageSearchModel model)
         {
-            return Respond<DiskUsageReportModel>(CallOperation("GET reports/disk-usage-report/{0}", new { UserId = model.OwnerId, ModuleName = model.FileTypeCode }, model.Flag ?? model.FileTypeCode ?? "TOTAL"));
+            return Respond<DiskUsageReportModel>(CallOperation("GET reports/disk-usage-report/{0}", new { UserId = model.OwnerId, ModuleName = model.FileTypeCode == "TOTAL" ? null : model.FileTypeCode }, model.Flag ?? model.FileTypeCode ?? "TOTAL"));
         }
 
         public ServiceResponse<BandwidthUsageReportModel> BandwidthUsageDuration(UsageSearchModel model)

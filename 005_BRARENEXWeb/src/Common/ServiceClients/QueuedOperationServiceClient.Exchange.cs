@@ -31,7 +31,7 @@ namespace BRARENEX.Web.Common.ServiceClients
                 case QueuedOperationKeys.CreateMailbox:
                     // One mailbox was made by the add form's own call; a bulk upload sends its list.
                     return op.ParamValue1 != null && op.ParamValue1.StartsWith("[")
-                        ? Send(HttpMethod.Post, Mailboxes + "/bulk", new { op.OrganizationId, MailboxType = ExchangeMailboxType.UserMailbox.ToString(), Mailboxes = BulkMailboxes(op.ParamValue1) })
+                        ? Send(HttpMethod.Post, Mailboxes + "/bulk", new { op.OrganizationId, MailboxType = ExchangeMailboxType.UserMailbox.ToString(), CsvUploadDetail = BulkMailboxes(op.ParamValue1) })
                         : new StatusModel { Code = 200, IsSuccessful = true };
                 case QueuedOperationKeys.UpdateExchangeMailboxes:
                     return Send(HttpMethod.Put, Mailboxes + "/" + op.OrganizationId + "/bulk", new { ExchangeRecipients = BulkMailboxes(op.ParamValue1).Select(x => new { x.EmailAddress, x.DisplayName }) });
@@ -89,7 +89,7 @@ namespace BRARENEX.Web.Common.ServiceClients
             new OperationResult<List<QueuedOperationModel>> { IsSuccess = true, Data = new List<QueuedOperationModel> { new QueuedOperationModel { OperationType = operationType } } };
 
         private static List<ExgMailboxModel> BulkMailboxes(string json) => JsonConvert.DeserializeObject<List<ExgMailboxModel>>(json ?? "[]")
-            .Select(x => new ExgMailboxModel { DisplayName = x.DisplayName, UserName = x.UserName ?? x.Name, EmailAddress = x.EmailAddress ?? x.SecondaryEmail }).ToList();
+            .Select(x => new ExgMailboxModel { OrganizationId = x.OrganizationId ?? 0, DisplayName = x.DisplayName, UserName = x.UserName ?? x.Name, EmailAddress = x.EmailAddress ?? x.SecondaryEmail, DomainName = x.DomainName ?? (x.EmailAddress ?? x.SecondaryEmail)?.Split('@').Last() }).ToList();
 
         private static T FromXml<T>(string xml)
         {

@@ -1297,7 +1297,7 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public HttpResponseMessage GetUsersSkypeServerPool(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_GET, serverRoleId);
 
-        public HttpResponseMessage AssignSkypeServerPool2User(AssignSkypeServerPoolListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_ASSIGN, input.UserId), new { input.UserId, input.ServerRoleId, ServerPools = new object[0] });
+        public HttpResponseMessage AssignSkypeServerPool2User(AssignSkypeServerPoolListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_SERVERREGISTRARPOOLS_ASSIGN, input.UserId), new { input.UserId, input.ServerRoleId, ServerPools = (input.SkypePool ?? "").Split(',').Where(x => x != "").Select(x => new { ServerPoolId = int.Parse(x) }) });
 
         public HttpResponseMessage GetUsersApplicationServices(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_SERVERAPPLICATIONSERVICES_GET, serverRoleId);
 
@@ -1314,9 +1314,16 @@ namespace BRARENEX.Web.Common.ServiceClients
 
         public HttpResponseMessage DeleteSkypePolicyProfile(int skypePolicyProfileId) => HttpRequest.DeleteAsync(string.Format(UrlConstants.URL_SKYPE_POLICYPROFILE_DELETE, skypePolicyProfileId)).Result;
 
-        public HttpResponseMessage GetUsersSkypeUserPolicies(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERPOLICIES_GET, serverRoleId, 0);
+        public HttpResponseMessage GetUsersSkypeUserPolicies(string userName, int serverRoleId) => Get(UrlConstants.URL_SKYPE_USERPOLICIES_GET, serverRoleId, userName ?? "0");
 
-        public HttpResponseMessage AssignedSkypeUserPolicies2User(SkypeUserPoliciesListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_USERPOLICIES_ASSIGN, input.UserId), input);
+        /// <summary>The user's policies by their ids (the API keeps a policy of each type by id): each policy field holds its id.</summary>
+        public HttpResponseMessage AssignedSkypeUserPolicies2User(SkypeUserPoliciesListModel input) => Send(HttpMethod.Post, string.Format(UrlConstants.URL_SKYPE_USERPOLICIES_ASSIGN, input.UserId), new
+        {
+            input.ServerRoleId,
+            Policies = new { APId = PolicyId(input.ArchivingPolicy), CFPId = PolicyId(input.ConferencingPolicy), LPId = PolicyId(input.LocationPolicy), MPId = PolicyId(input.MobilityPolicy), PPId = PolicyId(input.PINPolicy), VPId = PolicyId(input.VoicePolicy) }
+        });
+
+        private static int? PolicyId(string policy) => int.TryParse(policy, out var id) ? id : (int?)null;
 
         public HttpResponseMessage GetSkypeXmppFederatedPartnersList(int serverRoleId) => Get(UrlConstants.URL_SKYPE_XMPP_FEDERATED_PARTNER_LIST_GET, serverRoleId);
 

@@ -25,6 +25,7 @@ namespace BRARENEX.Web.Models.Configurations
     public class UsageModel
     {
         public double Value { get; set; }
+        public string Label { get; set; }
     }
 
     public class UserUsageModel
@@ -43,10 +44,13 @@ namespace BRARENEX.Web.Models.Configurations
     {
         public IList<UsageModel> Total { get; set; }
         public IList<UsageModel> Coutner { get; set; }
+        /// <summary>The API's usage over time (its DiskReport), the graph's series.</summary>
+        public IList<UsageModel> DiskReport { get => Total; set => Total = value; }
     }
 
     public class BandwidthUsageReportModel : DiskUsageReportModel
     {
+        public IList<UsageModel> BandwidthReport { get => Total; set => Total = value; }
     }
 
     public class HostPanelAccessListModel

@@ -90,9 +90,23 @@ namespace BRARENEX.Web.Models.Skype
     }
 
     /// <summary>A user's policies (SkypeUserPoliciesListModel) and, by policy kind, what the page shows of each.</summary>
+    [System.Web.Mvc.ModelBinder(typeof(SkypeUserPoliciesModelBinder))]
     public class SkypeUserPoliciesModel : Dictionary<string, SkypeUserPoliciesListModel>
     {
         public SkypeUserPoliciesListModel SkypeUserPoliciesListModel { get; set; }
+    }
+
+    /// <summary>Binds a posted SkypeUserPoliciesModel from its SkypeUserPoliciesListModel fields (the default binder fills a dictionary's entries, not its properties).</summary>
+    public class SkypeUserPoliciesModelBinder : System.Web.Mvc.DefaultModelBinder
+    {
+        public override object BindModel(System.Web.Mvc.ControllerContext controllerContext, System.Web.Mvc.ModelBindingContext bindingContext) => new SkypeUserPoliciesModel
+        {
+            SkypeUserPoliciesListModel = (SkypeUserPoliciesListModel)base.BindModel(controllerContext, new System.Web.Mvc.ModelBindingContext(bindingContext)
+            {
+                ModelName = nameof(SkypeUserPoliciesModel.SkypeUserPoliciesListModel),
+                ModelMetadata = System.Web.Mvc.ModelMetadataProviders.Current.GetMetadataForType(null, typeof(SkypeUserPoliciesListModel))
+            })
+        };
     }
 
     /// <summary>A policy of a kind the server lists by name only.</summary>
