@@ -23,6 +23,7 @@ namespace BRARENEX.Tests
             _api = new FakeApi(_pages, (route, body) =>
                 route == "PUT /panel-conf/password-complexity" ? (200, "")
                 : route == "GET /panel-conf/password-complexity" ? (200, "{\"Section\":\"Password Complexity Settings\",\"ConfigurationItems\":[{\"SystemName\":\"MinPasswordLength\",\"Value\":\"9\"}],\"Success\":true}")
+                : route == "GET /reports/disk-usage-report/TOTAL" ? (200, "{\"DiskReport\":[{\"Label\":\"2026-12-13\",\"Value\":0.0},{\"Label\":\"2026-12-14\",\"Value\":3.5}],\"Success\":true}")
                 : (404, "{\"Message\":\"not found\"}"));
         }
 
@@ -42,6 +43,13 @@ namespace BRARENEX.Tests
                 var result = new ConfigurationController().SavePasswordComplexity(itemValues) as JsonResult;
                 return result == null ? "nothing" : result.Data.ToString();
             }
+
+            /// <summary>The rows of a user's disk usage graph, as "period=usage".</summary>
+            public string DiskUsageGraph(int userId)
+            {
+                var model = (BRARENEX.Web.Models.Configurations.DiskUsageReportModel)new ConfigurationController().DiskUsageGraph(userId).Model;
+                return string.Join(",", model.Total.Select(x => x.Label + "=" + x.Value));
+            }
         }
 
         [Fact]
@@ -52,6 +60,15 @@ namespace BRARENEX.Tests
             Assert.Equal("{ success = True, responseText = The settings were saved. }", _pages.SavePasswordComplexity(new Dictionary<string, string> { { "MinPasswordLength", "12" } }));
             Assert.Contains("\"SystemName\":\"MinPasswordLength\",\"Value\":\"12\"", Assert.Single(_api.Bodies("PUT")));
             Assert.Equal("nothing", _pages.SavePasswordComplexity(null));
+        }
+
+        [Fact]
+        public void The_disk_usage_graph_page_shows_the_users_usage_of_all_modules()
+        {
+            Assert.Equal("2026-12-13=0,2026-12-14=3.5", _pages.DiskUsageGraph(7));
+            var asked = Assert.Single(_api.Requests, x => x.StartsWith("GET /reports/disk-usage-report/"));
+            Assert.Contains("UserId=7", asked);
+            Assert.DoesNotContain("ModuleName=TOTAL", asked);
         }
     }
 

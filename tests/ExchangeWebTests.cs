@@ -157,6 +157,15 @@ namespace BRARENEX.Tests
                 return disabled + " " + shown + " " + deleted + " " + new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().GetExgMailboxById(mailboxId).IsSuccess;
             }
 
+            /// <summary>Posts the rows of a bulk CSV ("user name,display name,address") as the bulk form's script does; whether SaveBulkMailbox succeeded.</summary>
+            public bool AddBulk(int organizationId, params string[] rows)
+            {
+                var model = new ExgBulkMailboxesModel { OrganizationId = organizationId, ExchangeMailboxes = new ExchangeMailboxesModel() };
+                foreach (var row in rows)
+                    model.ExchangeMailboxes.ExchangeMailboxList.Add(new ExgMailboxModel { Name = row.Split(',')[0], DisplayName = row.Split(',')[1], SecondaryEmail = row.Split(',')[2] });
+                return ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().SaveBulkMailbox(model)).Data).IsSuccessful;
+            }
+
             public int Id(int organizationId, string user) =>
                 new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
         }
@@ -172,6 +181,20 @@ namespace BRARENEX.Tests
                 Assert.StartsWith("Failure", page.Add(org.Id, "eve", domain));
                 Assert.Equal(new List<string> { "eve@" + domain }, page.List(org.Id));
                 page.DisableAndDelete(page.Id(org.Id, "eve"));
+            }
+        }
+
+        [Fact]
+        public void The_bulk_mailboxes_form_adds_the_csv_rows_and_the_mailboxes_are_listed()
+        {
+            var org = NewOrganization(out var domain);
+            var page = WebPage.Create<MailboxesPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                Assert.True(page.AddBulk(org.Id, "hal,Hal Ro,hal@" + domain, "ida,Ida Su,ida@" + domain));
+                Assert.Equal(new List<string> { "hal@" + domain, "ida@" + domain }, page.List(org.Id));
+                page.DisableAndDelete(page.Id(org.Id, "hal"));
+                page.DisableAndDelete(page.Id(org.Id, "ida"));
             }
         }
 

@@ -29,6 +29,7 @@ namespace BRARENEX.Tests
                 : route == "POST /skype-server/line-uris" ? (200, "{\"Id\":5,\"Success\":true}")
                 : route == "GET /skype-server/3/federated-domains" ? (200, "{\"ListOfDomains\":[{\"Id\":1,\"ActionType\":\"partner.example\"}]}")
                 : route == "POST /skype-server/3/federated-domains" ? (200, "{\"Success\":true}")
+                : route == "POST /skype-server/user-policies/7/assign" ? (200, "{\"Success\":true}")
                 : route != "POST /skype-server/voice-policy" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["Name"] == "local" ? (400, "{\"Success\":false,\"Message\":\"The policy local exists\"}")
                 : (200, "{\"Success\":true}"));
@@ -77,6 +78,21 @@ namespace BRARENEX.Tests
                 var result = (JsonResult)Controller().AddLineURI(new LineUriModel { ServerRoleId = 3, LineUri = lineUri });
                 return (string)JObject.FromObject(result.Data)["message"];
             }
+
+            /// <summary>Posts the user policies form (its fields, a query string, bound as MVC binds the post); gives the message the page shows.</summary>
+            public string AssignUserPolicies(string form)
+            {
+                var controller = Controller();
+                var binding = new ModelBindingContext
+                {
+                    ModelName = "skypeUserPolicies",
+                    FallbackToEmptyPrefix = true,
+                    ModelMetadata = ModelMetadataProviders.Current.GetMetadataForType(null, typeof(SkypeUserPoliciesModel)),
+                    ValueProvider = new NameValueCollectionValueProvider(System.Web.HttpUtility.ParseQueryString(form), System.Globalization.CultureInfo.InvariantCulture)
+                };
+                var posted = (SkypeUserPoliciesModel)ModelBinders.Binders.GetBinder(typeof(SkypeUserPoliciesModel)).BindModel(controller.ControllerContext, binding);
+                return (string)JObject.FromObject(((JsonResult)controller.SaveSkypeAssignUserPolicies(posted)).Data)["message"];
+            }
         }
 
         [Fact]
@@ -117,6 +133,17 @@ namespace BRARENEX.Tests
             var posted = JObject.Parse(Assert.Single(_api.Bodies("POST")));
             Assert.Equal("tel:+15550101", (string)posted["LineUri"]);
             Assert.Equal(3, (int)posted["ServerRoleId"]);
+        }
+
+        [Fact]
+        public void The_user_policies_form_assigns_the_policies_by_their_ids()
+        {
+            Assert.Equal("The policies of ann were saved.", _page.AssignUserPolicies("SkypeUserPoliciesListModel.ServerRoleId=3&SkypeUserPoliciesListModel.UserId=7&SkypeUserPoliciesListModel.Name=ann&SkypeUserPoliciesListModel.VoicePolicy=4&SkypeUserPoliciesListModel.PINPolicy="));
+
+            var posted = JObject.Parse(Assert.Single(_api.Bodies("POST")));
+            Assert.Equal(3, (int)posted["ServerRoleId"]);
+            Assert.Equal(4, (int)posted["Policies"]["VPId"]);
+            Assert.Equal(JTokenType.Null, posted["Policies"]["PPId"].Type);
         }
     }
     /// <summary>
