@@ -66,6 +66,9 @@ namespace Agents
         public StatusPDto ChangeFtpUserPassword(FtpUserPDto ftpUser) =>
             string.IsNullOrEmpty(ftpUser?.Password) ? Program.Failed("An FTP user needs a password.") : Change(ftpUser, u => u.Password = ftpUser.Password);
 
+        public StatusPDto UpdateFtpUserPermission(FtpUserPDto ftpUser) =>
+            string.IsNullOrEmpty(ftpUser?.Permission) ? Program.Failed("An FTP user needs a permission.") : Change(ftpUser, u => u.Permission = ftpUser.Permission);
+
         public StatusPDto DeleteFtpUser(FtpUserPDto ftpUser) => Change(ftpUser, u => _users.Remove(u));
     }
 }

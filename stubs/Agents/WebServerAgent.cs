@@ -4,6 +4,8 @@
 // (CreateWebsite). A site read from a file is recorded once; from then on what the agent holds is
 // kept in memory: application pools, bindings (host headers, parked domains), virtual directories,
 // custom errors, state, anonymous users and cron jobs. Its folders are the file-system agent's.
+// It keeps, by site, the scripting installed on it (PHP, Perl, ColdFusion; .NET is its pool's version)
+// and, by folder, the users' access rights set on it.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,6 +14,7 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Xml.Linq;
 using BRARENEX.Common.Provisioning.Dtos;
+using BRARENEX.Common.Provisioning.Dtos.IO;
 using BRARENEX.Common.Provisioning.Dtos.WebServer;
 using BRARENEX.Common.Provisioning.Dtos.Rbx;
 using Org.BouncyCastle.Asn1;
@@ -321,6 +324,87 @@ namespace Agents
             var pool = websitePDto?.ApplicationPoolName ?? site?.ApplicationPoolName;
             return pool != null && _pools.ContainsKey(pool) ? Program.Succeeded() : Program.Failed("The application pool " + pool + " does not exist.");
         }
+
+        #endregion
+
+        #region Scripting and folder access rights
+
+        readonly Dictionary<string, Dictionary<string, ScriptingPDto>> _scripting = Names.Map<Dictionary<string, ScriptingPDto>>();
+        readonly List<FolderSecurityPDto> _acl = new List<FolderSecurityPDto>();
+
+        /// <summary>The language is installed on the site with the version and arguments sent; once only.</summary>
+        StatusPDto Install(string language, ScriptingPDto input)
+        {
+            var site = Site(input?.SiteName);
+            if (site == null)
+                return Program.Failed("The web site " + input?.SiteName + " does not exist.");
+            if (!_scripting.TryGetValue(site.SiteName, out var installed))
+                _scripting[site.SiteName] = installed = Names.Map<ScriptingPDto>();
+            if (installed.ContainsKey(language))
+                return Program.Failed(language + " is installed on the web site " + site.SiteName + ".");
+            installed[language] = input;
+            return Program.Succeeded();
+        }
+
+        StatusPDto UnInstall(string language, ScriptingPDto input) =>
+            Site(input?.SiteName) != null && _scripting.TryGetValue(input.SiteName, out var installed) && installed.Remove(language)
+                ? Program.Succeeded() : Program.Failed(language + " is not installed on the web site " + input?.SiteName + ".");
+
+        ScriptingStatusPDto Installed(string language, ScriptingPDto input)
+        {
+            Known(input?.SiteName);
+            var script = _scripting.TryGetValue(input.SiteName, out var installed) && installed.TryGetValue(language, out var s) ? s : null;
+            return new ScriptingStatusPDto { IsInstalled = script != null, Version = script?.Version };
+        }
+
+        public StatusPDto PhpInstall(ScriptingPDto scriptingPDto) => Install("PHP", scriptingPDto);
+        public StatusPDto PhpUnInstall(ScriptingPDto scriptingPDto) => UnInstall("PHP", scriptingPDto);
+        public StatusPDto PerlInstall(ScriptingPDto scriptingPDto) => Install("Perl", scriptingPDto);
+        public StatusPDto PerlUnInstall(ScriptingPDto scriptingPDto) => UnInstall("Perl", scriptingPDto);
+        public ScriptingStatusPDto IsPerlInstalled(ScriptingPDto scriptingPDto) => Installed("Perl", scriptingPDto);
+        public StatusPDto ColdFusionInstall(ScriptingPDto scriptingPDto) => Install("ColdFusion", scriptingPDto);
+        public StatusPDto ColdFusionUnInstall(ScriptingPDto scriptingPDto) => UnInstall("ColdFusion", scriptingPDto);
+        public ScriptingStatusPDto IsColdFusionInstalled(ScriptingPDto scriptingPDto) => Installed("ColdFusion", scriptingPDto);
+
+        /// <summary>.NET of a site is its pool's framework version (v4.0 unless one is sent); removed, the pool runs no managed code ("").</summary>
+        StatusPDto SetDotNet(ScriptingPDto input, string version)
+        {
+            var site = Site(input?.SiteName);
+            if (site == null || !_pools.TryGetValue(site.ApplicationPoolName, out var pool))
+                return Program.Failed("The web site " + input?.SiteName + " does not exist.");
+            pool.FrameworkVersion = version;
+            return Program.Succeeded();
+        }
+
+        public StatusPDto DotNetInstall(ScriptingPDto scriptingPDto) => SetDotNet(scriptingPDto, string.IsNullOrEmpty(scriptingPDto?.Version) ? "v4.0" : scriptingPDto.Version);
+        public StatusPDto DotNetUnInstall(ScriptingPDto scriptingPDto) => SetDotNet(scriptingPDto, "");
+
+        public DotNetInstalledVersionsPDto GetInstalledDotnetVersion(ScriptingPDto scriptingPDto) => new DotNetInstalledVersionsPDto
+        {
+            Versions = new[] { _pools.TryGetValue(Known(scriptingPDto?.SiteName).ApplicationPoolName, out var pool) ? pool.FrameworkVersion : null }.Where(v => !string.IsNullOrEmpty(v)).ToList()
+        };
+
+        static string Folder(string path) => (path ?? "").Replace('\\', '/').TrimEnd('/');
+
+        /// <summary>The user's right on the folder (a FileSystemRights name, e.g. Read, Modify, FullControl), replacing the one it had.</summary>
+        public StatusPDto SetPermissions(FolderSecurityPDto folderSecurity)
+        {
+            if (string.IsNullOrWhiteSpace(folderSecurity?.FolderPath) || string.IsNullOrWhiteSpace(folderSecurity.UserName))
+                return Program.Failed("An access right needs a folder and a user.");
+            if (!Enum.TryParse<System.Security.AccessControl.FileSystemRights>(folderSecurity.Permission, true, out _))
+                return Program.Failed(folderSecurity.Permission + " is not a file system right.");
+            folderSecurity.FolderPath = Folder(folderSecurity.FolderPath);
+            _acl.RemoveAll(a => Same(a.FolderPath, folderSecurity.FolderPath) && Same(a.UserName, folderSecurity.UserName));
+            _acl.Add(folderSecurity);
+            return Program.Succeeded();
+        }
+
+        /// <summary>The access rights set on the folder and the folders in it.</summary>
+        public UserPermissionsPDto GetAclPermissions(string folderPath) => new UserPermissionsPDto
+        {
+            Permissions = _acl.Where(a => Same(a.FolderPath, Folder(folderPath)) || a.FolderPath.StartsWith(Folder(folderPath) + "/", StringComparison.OrdinalIgnoreCase))
+                .OrderBy(a => a.FolderPath).ThenBy(a => a.UserName).ToList()
+        };
 
         #endregion
 

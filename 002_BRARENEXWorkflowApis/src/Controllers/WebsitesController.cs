@@ -2223,7 +2223,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -2282,7 +2282,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAccessPermissionsSettings(int websiteId)
         {
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -2901,7 +2901,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var webSite = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (webSite.OwnerId != ApiUserInfo.OwnerId)
+            if (webSite != null && webSite.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }

@@ -125,16 +125,31 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return website != null && RecycleWebsiteApplicationPool(website, null);
         }
 
-        // Settings the web server's agent keeps no operation for (URL redirection, access rules
-        // of the site, PHP, scripting languages): refused as not offered.
+        // Settings the web server's agent keeps no operation for (URL redirection, PHP configuration): refused as not offered.
         public void SaveUrlRedirectionInfo(WebsiteDto website, ServerResourceDto server, UrlRedirectionDto input) => throw NotOffered("URL redirection");
 
         public UrlRedirectionDto GetUrlRedirectionSettings(WebsiteDto website) => new UrlRedirectionDto();
 
-        public void SaveAccessPermissionsSettings(WebsiteDto website, ServerResourceDto server, AccessPermissionDto input, out string errorMessage) =>
-            errorMessage = "Access permissions of a site are not set through its web server here.";
+        /// <summary>The user's right (Read, Modify, FullControl...) on the website's folder, or a folder in it (Path).</summary>
+        public void SaveAccessPermissionsSettings(WebsiteDto website, ServerResourceDto server, AccessPermissionDto input, out string errorMessage)
+        {
+            using (var webServer = WebServer(website))
+            {
+                var answer = webServer.SetPermissions(new Common.Provisioning.Dtos.IO.FolderSecurityPDto { FolderPath = Folder(website, input.Path), UserName = input.UserName, Permission = input.Permission });
+                errorMessage = answer?.IsSucceed == true ? null : string.Join("; ", answer?.Errors ?? new List<string> { "no answer" });
+            }
+        }
 
-        public List<AccessPermissionDto> GetAccessPermissionsSettings(WebsiteDto website) => new List<AccessPermissionDto>();
+        public List<AccessPermissionDto> GetAccessPermissionsSettings(WebsiteDto website)
+        {
+            if (website == null)
+                return null;
+            using (var webServer = WebServer(website))
+                return webServer.GetAclPermissions(Folder(website, null))?.Permissions?
+                    .Select(x => new AccessPermissionDto { Path = x.FolderPath.Substring(Folder(website, null).Length).TrimStart('/'), UserName = x.UserName, Permission = x.Permission }).ToList();
+        }
+
+        private static string Folder(WebsiteDto website, string path) => website.Path.TrimEnd('/', '\\') + (string.IsNullOrEmpty(path?.Trim('/', '\\')) ? "" : "/" + path.Trim('/', '\\'));
 
         public void SaveCustomErrors(WebsiteDto website, ServerResourceDto server, CustomErrorDto input)
         {
@@ -160,10 +175,42 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             using (var webServer = Endpoints.GetWebServerEndpoint(serverId))
                 return webServer.GetApplicationPoolList(new ApplicationPoolWithVDPDto())?.ApplicationPools == null ? null
-                    : new[] { webServer.GetApplicationPoolInfo(new ApplicationPoolPDto { Name = virtualDirectoryName })?.FrameworkVersion }.Where(x => x != null).ToList();
+                    : new[] { webServer.GetApplicationPoolInfo(new ApplicationPoolPDto { Name = virtualDirectoryName })?.FrameworkVersion }.Where(x => !string.IsNullOrEmpty(x)).ToList();
         }
 
-        public bool Scripting(WebsiteDto website, ServerResourceDto server, ScriptingInputModel input, string scriptingType) => throw NotOffered("Scripting (" + scriptingType + ")");
+        /// <summary>
+        /// Installs (Command install) or removes (uninstall) php, perl, coldfusion or dotnet on the website's site,
+        /// its arguments (Version=...) sent with it; true when the web server's check, where it has one, agrees.
+        /// </summary>
+        public bool Scripting(WebsiteDto website, ServerResourceDto server, ScriptingInputModel input, string scriptingType)
+        {
+            var install = string.Equals(input.Command, "install", StringComparison.OrdinalIgnoreCase);
+            if (!install && !string.Equals(input.Command, "uninstall", StringComparison.OrdinalIgnoreCase))
+                throw new ApiException("The scripting command is install or uninstall.", true);
+            var script = new ScriptingPDto
+            {
+                SiteName = website.DisplayName, Version = input.ArgumentsList.FirstOrDefault(x => string.Equals(x.Name, "Version", StringComparison.OrdinalIgnoreCase))?.Value,
+                Arguments = input.ArgumentsList.Select(x => x.Name + "=" + x.Value).ToList()
+            };
+            using (var webServer = WebServer(website))
+                switch ((scriptingType ?? "").ToLowerInvariant())
+                {
+                    case "php":
+                        Check(install ? webServer.PhpInstall(script) : webServer.PhpUnInstall(script));
+                        return true;
+                    case "perl":
+                        Check(install ? webServer.PerlInstall(script) : webServer.PerlUnInstall(script));
+                        return webServer.IsPerlInstalled(script)?.IsInstalled == install;
+                    case "coldfusion":
+                        Check(install ? webServer.ColdFusionInstall(script) : webServer.ColdFusionUnInstall(script));
+                        return webServer.IsColdFusionInstalled(script)?.IsInstalled == install;
+                    case "dotnet":
+                        Check(install ? webServer.DotNetInstall(script) : webServer.DotNetUnInstall(script));
+                        return webServer.GetInstalledDotnetVersion(script)?.Versions?.Count > 0 == install;
+                    default:
+                        throw new ApiException("Unknown scripting type " + scriptingType + ": php, perl, coldfusion or dotnet.", true);
+                }
+        }
 
         private static ApiException NotOffered(string what) => new ApiException(what + " is not offered by the web server's agent.", true);
 
@@ -208,22 +255,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public bool UpdateFtpUserPassword(WebsiteDto website, ServerResourceDto server, UpdateFtpUserPasswordDto input) =>
             ChangeFtpUser(input.FtpUserId, (ftp, x) => ftp.ChangeFtpUserPassword(new FtpUserPDto { SiteName = website.DisplayName, UserName = x.UserName, Password = input.Password }), x => { });
 
-        /// <summary>The permission is re-made on the web server: the user is made again with it (its password unchanged there).</summary>
+        /// <summary>The permission of the user on the web server, the user kept.</summary>
         public bool UpdateFtpUserPermission(int ftpUserId, UpdateFtpUserPermissionDto input)
         {
             var user = GetFtpUserById(ftpUserId);
             if (user == null)
                 return false;
             var website = GetWebsiteDetails(user.WebsiteId);
-            return ChangeFtpUser(ftpUserId, (ftp, x) =>
-            {
-                var held = ftp.GetFtpUsers(new FtpUserPDto { SiteName = website.DisplayName })?.Users?.FirstOrDefault(u => u.UserName == x.UserName);
-                if (held == null)
-                    return null;
-                ftp.DeleteFtpUser(held);
-                held.Permission = input.Permission;
-                return ftp.CreateFtpUser(held);
-            }, x => x.Permission = input.Permission);
+            return ChangeFtpUser(ftpUserId, (ftp, x) => ftp.UpdateFtpUserPermission(new FtpUserPDto { SiteName = website.DisplayName, UserName = x.UserName, Permission = input.Permission }), x => x.Permission = input.Permission);
         }
 
         /// <summary>The FTP user is deleted from the website's site, then forgotten.</summary>

@@ -32,6 +32,10 @@ namespace BRARENEX.Provisioning.Endpoints.FtpServerService {
             return base.Channel.ChangeFtpUserPassword(ftpUser);
         }
         
+        public BRARENEX.Common.Provisioning.Dtos.StatusPDto UpdateFtpUserPermission(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
+            return base.Channel.UpdateFtpUserPermission(ftpUser);
+        }
+        
         public BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteFtpUser(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser) {
             return base.Channel.DeleteFtpUser(ftpUser);
         }

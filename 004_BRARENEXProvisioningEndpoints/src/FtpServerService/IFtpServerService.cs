@@ -20,6 +20,9 @@ namespace BRARENEX.Provisioning.Endpoints.FtpServerService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IFtpServerService/ChangeFtpUserPassword", ReplyAction="http://tempuri.org/IFtpServerService/ChangeFtpUserPasswordResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto ChangeFtpUserPassword(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser);
         
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IFtpServerService/UpdateFtpUserPermission", ReplyAction="http://tempuri.org/IFtpServerService/UpdateFtpUserPermissionResponse")]
+        BRARENEX.Common.Provisioning.Dtos.StatusPDto UpdateFtpUserPermission(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser);
+        
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IFtpServerService/DeleteFtpUser", ReplyAction="http://tempuri.org/IFtpServerService/DeleteFtpUserResponse")]
         BRARENEX.Common.Provisioning.Dtos.StatusPDto DeleteFtpUser(BRARENEX.Common.Provisioning.Dtos.FtpServer.FtpUserPDto ftpUser);
     }

@@ -16,6 +16,7 @@ namespace BRARENEX.Provisioning.Endpoints.Interfaces
         FtpUsersPDto GetFtpUsers(FtpUserPDto ftpUser);
         StatusPDto UpdateFtpUserStatus(FtpUserPDto ftpUser);
         StatusPDto ChangeFtpUserPassword(FtpUserPDto ftpUser);
+        StatusPDto UpdateFtpUserPermission(FtpUserPDto ftpUser);
         StatusPDto DeleteFtpUser(FtpUserPDto ftpUser);
     }
 }

@@ -48,6 +48,11 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
             return _client.ChangeFtpUserPassword(ftpUser);
         }
 
+        public StatusPDto UpdateFtpUserPermission(FtpUserPDto ftpUser)
+        {
+            return _client.UpdateFtpUserPermission(ftpUser);
+        }
+
         public StatusPDto DeleteFtpUser(FtpUserPDto ftpUser)
         {
             return _client.DeleteFtpUser(ftpUser);

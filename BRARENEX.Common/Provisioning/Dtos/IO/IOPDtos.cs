@@ -31,11 +31,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.IO
     [DataContract]
     public class FolderSecurityPDto
     {
+        [DataMember] public string FolderPath { get; set; }
+        [DataMember] public string UserName { get; set; }
+        [DataMember] public string Permission { get; set; }
     }
 
     [DataContract]
     public class UserPermissionsPDto
     {
+        [DataMember] public List<FolderSecurityPDto> Permissions { get; set; }
     }
 
 }

@@ -105,6 +105,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class DotNetInstalledVersionsPDto
     {
+        [DataMember] public List<string> Versions { get; set; }
     }
 
     [DataContract]
@@ -151,11 +152,16 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class ScriptingPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string Version { get; set; }
+        [DataMember] public List<string> Arguments { get; set; }
     }
 
     [DataContract]
     public class ScriptingStatusPDto
     {
+        [DataMember] public bool IsInstalled { get; set; }
+        [DataMember] public string Version { get; set; }
     }
 
     [DataContract]
