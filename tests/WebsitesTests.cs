@@ -118,17 +118,40 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void An_ftp_user_is_added_listed_disabled_and_deleted_and_one_without_a_name_is_refused()
+        public void An_ftp_user_is_added_listed_its_permission_changed_disabled_and_deleted_and_one_without_a_name_is_refused()
         {
             Ok(Call(HttpMethod.Post, Website + "/ftp-users", new { FtpUserName = "ftp" + _site, Password = "Secret1!" }));
             var user = Ok(Call(HttpMethod.Get, Website + "/ftp-users"))["Items"].Single();
             var ftpUser = Website + "/ftp-users/" + (int)user["FtpUserId"];
+            Ok(Call(HttpMethod.Put, ftpUser + "/permissions", new { Permission = "Read" }));
+            Assert.Equal("Read", (string)Ok(Call(HttpMethod.Get, ftpUser))["Permission"]);
             Ok(Call(HttpMethod.Put, ftpUser + "/status", new { IsEnabled = false }));
             Assert.False((bool)Ok(Call(HttpMethod.Get, ftpUser))["IsEnabled"]);
             Ok(Call(HttpMethod.Delete, ftpUser));
             Assert.Empty(Ok(Call(HttpMethod.Get, Website + "/ftp-users"))["Items"]);
 
             Assert.Equal(HttpStatusCode.BadRequest, Call(HttpMethod.Post, Website + "/ftp-users", new { FtpUserName = "", Password = "Secret1!" }).StatusCode);
+        }
+
+        [Fact]
+        public void Php_and_perl_are_installed_on_the_site_and_php_removed_and_an_unknown_scripting_type_is_refused()
+        {
+            Ok(Call(HttpMethod.Put, Website + "/scripting/php", new { Command = "install" }));
+            Ok(Call(HttpMethod.Put, Website + "/scripting/perl", new { Command = "install" }));
+            Ok(Call(HttpMethod.Put, Website + "/scripting/php", new { Command = "uninstall" }));
+            Assert.Equal(HttpStatusCode.BadRequest, Call(HttpMethod.Put, Website + "/scripting/php", new { Command = "uninstall" }).StatusCode);
+            using (var webServer = new EndpointsTransaction().GetWebServerEndpoint(_server.Id))
+                Assert.True(webServer.IsPerlInstalled(new ScriptingPDto { SiteName = _site }).IsInstalled);
+
+            Assert.Equal(HttpStatusCode.BadRequest, Call(HttpMethod.Put, Website + "/scripting/cobol", new { Command = "install" }).StatusCode);
+        }
+
+        [Fact]
+        public void A_users_access_right_on_a_folder_of_the_site_is_set_and_read_back()
+        {
+            Ok(Call(HttpMethod.Post, Website + "/access-permissions", new { Path = "uploads", UserName = "u" + _site, Permission = "Modify" }));
+            var right = Ok(Call(HttpMethod.Get, Website + "/access-permissions")).Single();
+            Assert.Equal(new[] { "uploads", "u" + _site, "Modify" }, new[] { (string)right["Path"], (string)right["UserName"], (string)right["Permission"] });
         }
 
         [Fact]
