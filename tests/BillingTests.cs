@@ -239,13 +239,19 @@ namespace BRARENEX.Tests
         public void A_composite_resource_bundles_add_ons_and_its_name_is_unique()
         {
             var addon = Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Mailbox\",\"Price\":2}"));
+            var storage = Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Storage\",\"Price\":3}"));
             var name = "web-" + Guid.NewGuid().ToString("N");
-            var json = "{\"FriendlyName\":\"" + name + "\",\"Provider\":\"IIS\",\"CResourceResources\":[{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"QuotaMax\":10}]}";
+            var json = "{\"FriendlyName\":\"" + name + "\",\"Provider\":\"IIS\",\"CResourceResources\":[{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"QuotaMax\":10},{\"ResourceId\":" + (int)storage["ResourceId"] + ",\"QuotaMax\":50}]}";
             var id = (int)Body(Send(HttpMethod.Post, "composite-resources", json))["Id"];
 
             var composite = Body(Send(HttpMethod.Get, "composite-resources/" + id));
-            Assert.Equal("Mailbox", (string)composite["CResourceResources"].Single()["ResourceName"]);
+            Assert.Equal(new[] { "Mailbox", "Storage" }, composite["CResourceResources"].Select(r => (string)r["ResourceName"]));
+            Assert.Equal(id, (int)Body(Send(HttpMethod.Get, "composite-resources?NameKeyword=" + name))["CResources"].Single()["Id"]);
             Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Post, "composite-resources", json).StatusCode);
+            Body(Send(HttpMethod.Put, "composite-resources/" + id, "{\"CResourceDetails\":{\"FriendlyName\":\"" + name + "\",\"FQDN\":\"web.example\"},\"UpdatedResources\":[{\"ResourceId\":" + (int)addon["ResourceId"] + ",\"QuotaMax\":20}]}"));
+            composite = Body(Send(HttpMethod.Get, "composite-resources/" + id));
+            Assert.Equal("web.example", (string)composite["FQDN"]);
+            Assert.Equal(20, (int)composite["CResourceResources"].Single()["QuotaMax"]);
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "composite-resources/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.Conflict, Send(HttpMethod.Get, "composite-resources/" + id).StatusCode);
         }

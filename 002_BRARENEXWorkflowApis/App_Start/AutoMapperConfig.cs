@@ -64,6 +64,19 @@ namespace BRARENEX.Workflow.Apis
                     p.CreateMap<DAL.Entities.ExchangePublicFolder, Models.Exchange.ExchangePublicFolderEnableDisableDto>(MemberList.None);
                 });
                 cfg.CreateMap<Models.Exchange.ExchangePublicFoldersDto, System.Collections.Generic.List<Models.Exchange.ExchangePublicFolderDto>>().ConvertUsing(s => s.PublicFolders);
+                // CResourceTransaction's catalogue entry: its composite's details and resources are those of the entry's CResource
+                cfg.CreateMap<DAL.Entities.CResourceResource, Models.CResource.CResourceDto>(MemberList.None)
+                    .ForMember(d => d.FriendlyName, o => o.MapFrom(s => s.CResource.FriendlyName)).ForMember(d => d.Provider, o => o.MapFrom(s => s.CResource.Provider))
+                    .ForMember(d => d.FQDN, o => o.MapFrom(s => s.CResource.FQDN)).ForMember(d => d.ApplicationName, o => o.MapFrom(s => s.CResource.ApplicationName))
+                    .ForMember(d => d.OwnerId, o => o.MapFrom(s => s.CResource.OwnerId)).ForMember(d => d.CResourceResources, o => o.MapFrom(s => s.CResource.CResourceResources));
+                cfg.CreateMap<Models.CResource.CResourceResourceDto, DAL.Entities.CResourceResource>(MemberList.None);
+                cfg.CreateMap<Models.CResource.CResourceResourceComponentDto, DAL.Entities.CResourceResourceComponent>(MemberList.None);
+                cfg.CreateMap<Models.CResource.CResourceDto, DAL.Entities.CResourceResource>(MemberList.None).ForMember(d => d.CResource, o => o.Ignore())
+                    .AfterMap((s, d) => d.CResource = new DAL.Entities.CResource
+                    {
+                        FriendlyName = s.FriendlyName, Provider = s.Provider, FQDN = s.FQDN, ApplicationName = s.ApplicationName, OwnerId = s.OwnerId,
+                        CResourceResources = s.CResourceResources?.Select(r => new DAL.Entities.CResourceResource { ResourceId = r.ResourceId, Divisor = r.Divisor, QuotaMax = r.QuotaMax }).ToList()
+                    });
             });
             foreach (var type in Assembly.GetExecutingAssembly().GetTypes())
             {

@@ -22,11 +22,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private ResourceUnitOfWork UnitOfWork { get; } = new ResourceUnitOfWork();
 
-        /// <summary>An entry belongs to a composite (its CResourceId); a payload schema, when given, is XML or JSON text.</summary>
-        private static void ValidateCResource(CResourceDto cResourceDetails)
+        /// <summary>An entry is given, and its composite's name is not another active entry's of the same owner.</summary>
+        private void ValidateCResource(CResourceDto cResourceDetails)
         {
             if (cResourceDetails == null || cResourceDetails.Id < 0)
                 throw new BusinessRuleViolationException("The resource is missing.");
+            if (UnitOfWork.GetAllResource().Any(r => r.Id != cResourceDetails.Id && r.ParentId == null && !r.InActive
+                && r.CResource.OwnerId == cResourceDetails.OwnerId && r.CResource.FriendlyName == cResourceDetails.FriendlyName))
+                throw new BusinessRuleViolationException($"A composite resource named '{cResourceDetails.FriendlyName}' already exists.");
         }
 
         /// <summary>The active entries under the parent searched (top level: no parent), filtered by type and by their composite's name.</summary>

@@ -119,7 +119,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             // Get CResource
             var allResource = this.UnitOfWork.GetAllResource();
             // All resources are loaded, then searched in memory.
-            var cResource = allResource.Find(y => y.Id == cResourceId);
+            var cResource = allResource.Find(y => y.Id == cResourceId && !y.InActive);
 
             if (cResource == null)
             {
@@ -164,10 +164,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto DeleteCResource(int cResourceId, int apiUserId)
         {
-            var cResource = this.UnitOfWork.Find<CResourceResource>(r => r.Id == cResourceId).FirstOrDefault();
+            var cResource = this.UnitOfWork.Find<CResourceResource>(r => r.Id == cResourceId && !r.InActive).FirstOrDefault();
             // A missing resource is reported through a false status, not an exception.
             if (cResource != null)
             {
+                cResource.InActive = true;
                 this.UnitOfWork.Update(cResource);
                 this.UnitOfWork.SaveChanges();
 

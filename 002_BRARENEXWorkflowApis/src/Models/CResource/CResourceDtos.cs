@@ -18,7 +18,7 @@ namespace BRARENEX.Workflow.Apis.Models.CResource
         public string FQDN { get; set; }
         public string ApplicationName { get; set; }
         public int OwnerId { get; set; }
-        public List<CResourceResourceDto> CResourceResources { get; set; } = new List<CResourceResourceDto>();
+        public List<CResourceResourceDto> CResourceResources { get; set; }
 
         // The catalogue entry's members the first commit's CResourceTransaction reads and writes.
         public string PayloadSchema { get; set; }
