@@ -13,7 +13,9 @@ namespace BRARENEX.Common.LocalizationResources
         public const string InfoRecordSaved = "InfoRecordSaved";
         public const string InfoRecordUpdated = "InfoRecordUpdated";
         public const string InfoRecordExists = "InfoRecordExists";
-        public const string LabelServerDashboard = "LabelServerDashboard";
+        /// <summary>The server dashboard's heading: the caption "resources.LabelServerDashboard" of the front end's Captions resource file (its key when missing).</summary>
+        public static string LabelServerDashboard => new System.Resources.ResourceManager("BRARENEX.Web.Resources.Captions", System.Reflection.Assembly.Load("BRARENEX.Web"))
+            .GetString("resources." + nameof(LabelServerDashboard)) ?? nameof(LabelServerDashboard);
         public const string InfoMachineRboot = "InfoMachineRboot";
         public const string InfoMachineRbootDisabled = "InfoMachineRbootDisabled";
         public const string InfoLinuxMachineReboot = "InfoLinuxMachineReboot";

@@ -108,11 +108,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var items = Group("General");
             if (controlServerId > 0)
             {
-                if (!ControlServerExists(controlServerId))
+                var server = ControlServer(controlServerId);
+                if (server == null)
                 {
                     return NotFound(items, "control server not found");
                 }
-                Add(items, "Control server " + controlServerId, false, Unreachable, "General info is read on the control server; it is not reachable from " + Environment.MachineName);
+                Add(items, server.Name, false, Unreachable, server.Ip + ": general info is read on the control server; it is not reachable from " + Environment.MachineName);
                 return Done(items);
             }
             Add(items, "Machine name", true, Ok, Environment.MachineName);
@@ -214,11 +215,12 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public DiagnosticItems GetTaskSchedulerDetails(int controlServerId)
         {
             var items = Group("Task Scheduler");
-            if (!ControlServerExists(controlServerId))
+            var server = ControlServer(controlServerId);
+            if (server == null)
             {
                 return NotFound(items, "control server not found");
             }
-            Add(items, "Control server " + controlServerId, false, Unreachable, "The task scheduler of the control server is not reachable from " + Environment.MachineName);
+            Add(items, server.Name, false, Unreachable, server.Ip + ": the task scheduler of the control server is not reachable from " + Environment.MachineName);
             return Done(items);
         }
 
@@ -270,13 +272,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return items;
         }
 
-        private static bool ControlServerExists(int controlServerId)
+        /// <summary>The control server of that id: a recorded server, as `GET control-servers` lists them (null when there is none).</summary>
+        private static Server ControlServer(int controlServerId)
         {
             using (var scope = new UnitOfWorkScope())
             {
-                var exists = new UnitOfWork().Repository<ControlServers>().Any(x => x.Id == controlServerId);
+                var server = new UnitOfWork().Repository<Server>().FirstOrDefault(x => x.Id == controlServerId);
                 scope.Complete();
-                return exists;
+                return server;
             }
         }
 

@@ -139,11 +139,11 @@ namespace BRARENEX.Web.Common.ServiceClients
             return response;
         }
 
-        /// <summary>The servers of the combo boxes: every recorded server.</summary>
+        /// <summary>The servers of the combo boxes: those of the provider (the servers with its role, e.g. Amazon), every recorded server for none.</summary>
         public T GetServerCombo<T>(int activeDirectoryId, bool configuredOnly, string platform, string roleType = "", Provider provider = Provider.Other,
             bool isConfiguredOnly = false, bool isRepo = false, int providerId = 0) where T : ServersApiResponse, new()
         {
-            return Servers<T>("control-servers");
+            return provider == Provider.Other ? Servers<T>("control-servers") : GetAllServersCombo<T>(activeDirectoryId, provider.ToString(), true, provider.ToString(), configuredOnly);
         }
 
         /// <summary>The servers with a role whose name holds "Dns".</summary>
