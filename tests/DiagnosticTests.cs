@@ -78,6 +78,32 @@ namespace BRARENEX.Tests
             Assert.Contains("control server not found", response.Content.ReadAsStringAsync().Result);
         }
 
+        [Fact]
+        public void General_and_task_scheduler_info_of_a_recorded_control_server_name_it()
+        {
+            DatabaseSchema.EnsureCreated();
+            var token = (string)ApiCoreTests.SignIn("host", "host-password")["Token"];
+            var name = AddServer();
+            try
+            {
+                int id;
+                using (new UnitOfWorkScope())
+                    id = new UnitOfWork().Repository<Server>().Single(x => x.Name == name).Id;
+                foreach (var route in new[] { "/general-info", "/taskscheduler-info" })
+                {
+                    var response = ApiCoreTests.Get("diagnostic/" + id + route, "host", token);
+                    var body = response.Content.ReadAsStringAsync().Result;
+                    Assert.True(response.StatusCode == HttpStatusCode.OK, body);
+                    var item = JObject.Parse(body)["DiagnosticItems"].Single()["Items"].Single();
+                    Assert.Equal(name + " 127.0.0.1", (string)item["ComponentName"] + " " + ((string)item["Description"]).Split(':')[0]);
+                }
+            }
+            finally
+            {
+                RemoveServer(name);
+            }
+        }
+
         /// <summary>
         /// RbxController's child action in the web domain, its API the in-memory one (FakeApi.InProcess).
         /// </summary>

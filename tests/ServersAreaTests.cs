@@ -326,8 +326,56 @@ namespace BRARENEX.Tests
             }
         }
 
+        [Fact]
+        public void The_amazon_combo_lists_the_servers_with_the_amazon_role_only()
+        {
+            var (amazon, role, _) = ServersAreaTests.Record(0);
+            var (other, otherRole, _) = ServersAreaTests.Record(0);
+            var page = WebPage.Create<ServersPage>();
+            var api = FakeApi.InProcess(page, (string)ApiCoreTests.SignIn("host", "host-password")["Token"]);
+            try
+            {
+                ServersAreaTests.GiveRole(amazon.Id, "Amazon", null);
+                var combo = page.AmazonCombo();
+                Assert.Contains("\"" + amazon.Name + "\"", combo);
+                Assert.DoesNotContain(other.Name, combo);
+            }
+            finally
+            {
+                api.Dispose();
+                ServersAreaTests.Forget(amazon, role);
+                ServersAreaTests.Forget(other, otherRole);
+            }
+        }
+
+        [Fact]
+        public void The_server_dashboard_heading_reads_as_text()
+        {
+            var (server, role, _) = ServersAreaTests.Record(0);
+            var page = WebPage.Create<ServersPage>();
+            var api = FakeApi.InProcess(page, (string)ApiCoreTests.SignIn("host", "host-password")["Token"]);
+            try
+            {
+                Assert.Equal("Server dashboard " + server.Name, page.DashboardHeading(server.Id));
+            }
+            finally
+            {
+                api.Dispose();
+                ServersAreaTests.Forget(server, role);
+            }
+        }
+
         public class ServersPage : WebPage
         {
+            public string AmazonCombo() => new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(SignedIn(new BRARENEX.Web.Controllers.ServersController()).GetAmazonServersCombo().Data);
+
+            /// <summary>The dashboard's title and the server it shows.</summary>
+            public string DashboardHeading(int serverId)
+            {
+                var result = (System.Web.Mvc.ViewResult)SignedIn(new BRARENEX.Web.Controllers.ServersController()).ServerDashboard(serverId);
+                return result.ViewBag.Title + " " + ((BRARENEX.Web.Models.Servers.ServerModel)result.Model).ServerName;
+            }
+
             /// <summary>Records the server as the servers page's client does; its id, 0 when the API refuses it.</summary>
             public int Add(string name, string ip)
             {

@@ -86,6 +86,15 @@ namespace BRARENEX.Tests
                 return added + "; " + string.Join(",", listed.Select(p => p.BillingProfileId + " " + p.BillingCustomerName + " " + p.ReferenceUserId + " " + p.IsDefault));
             }
 
+            /// <summary>Opens the host's billing profile and the page its redirect names, as MVC finds it by name: that page's model.</summary>
+            public string HostBillingProfile()
+            {
+                var redirect = (RedirectToRouteResult)Controller().HostBillingProfile();
+                var controller = (Controller)Activator.CreateInstance(typeof(UserController).Assembly.GetType("BRARENEX.Web.Controllers." + redirect.RouteValues["controller"] + "Controller"));
+                var page = (ViewResult)controller.GetType().GetMethod((string)redirect.RouteValues["action"]).Invoke(SignedIn(controller), null);
+                return redirect.RouteValues["action"] + " " + page.Model.GetType().Name;
+            }
+
             public string ChangeOwnership()
             {
                 return Outcome(Controller().ChangeOwnership(new ChangeOwnershipModel { OwnerId = 5, UserName = "cust5" }));
@@ -145,6 +154,12 @@ namespace BRARENEX.Tests
         {
             Assert.Equal("UserDashboard", _pages.ChangeOwnership());
             Assert.Contains(_api.Requests, r => r.StartsWith("PUT /panel-users/5/change-ownership "));
+        }
+
+        [Fact]
+        public void The_host_billing_profile_ends_on_the_access_refused_page()
+        {
+            Assert.Equal("RestrictAccess TemplateModel", _pages.HostBillingProfile());
         }
 
         [Fact]
