@@ -166,6 +166,13 @@ namespace BRARENEX.Tests
                 return ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().SaveBulkMailbox(model)).Data).IsSuccessful;
             }
 
+            /// <summary>Saves the memberships form (the lists kept and those taken off); what the memberships page then reads.</summary>
+            public string SaveMemberships(int mailboxId, string[] lists, string[] removed)
+            {
+                var saved = ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().EditUserMailboxMemberShip(new ExchangeMemberShipModel { MailboxId = mailboxId, EmailAddresses = new List<string>(lists), RemovedEmailAddresses = new List<string>(removed) })).Data).IsSuccessful;
+                return saved + " " + string.Join(",", ((ExchangeMemberShipModel)((PartialViewResult)Controller().EditUserMailboxMemberShip(mailboxId)).Model).EmailAddresses);
+            }
+
             public int Id(int organizationId, string user) =>
                 new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
         }
@@ -195,6 +202,23 @@ namespace BRARENEX.Tests
                 Assert.Equal(new List<string> { "hal@" + domain, "ida@" + domain }, page.List(org.Id));
                 page.DisableAndDelete(page.Id(org.Id, "hal"));
                 page.DisableAndDelete(page.Id(org.Id, "ida"));
+            }
+        }
+
+        [Fact]
+        public void The_memberships_form_puts_the_mailbox_in_the_lists_and_takes_it_off()
+        {
+            var org = NewOrganization(out var domain);
+            foreach (var list in new[] { "sales", "desk" })
+                Expect(System.Net.HttpStatusCode.OK, Send(System.Net.Http.HttpMethod.Post, "exchange/distribution-lists", "{\"DisplayName\":\"" + list + "\",\"Email\":\"" + list + "@" + domain + "\",\"Organization\":{\"OrganizationId\":" + org.Id + ",\"SystemName\":\"" + org.SystemName + "\"}}"));
+            var page = WebPage.Create<MailboxesPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                page.Add(org.Id, "jo", domain);
+                var id = page.Id(org.Id, "jo");
+                Assert.Equal("True desk@" + domain + ",sales@" + domain, page.SaveMemberships(id, new[] { "sales@" + domain, "desk@" + domain }, new string[0]));
+                Assert.Equal("True sales@" + domain, page.SaveMemberships(id, new[] { "sales@" + domain }, new[] { "desk@" + domain }));
+                page.DisableAndDelete(id);
             }
         }
 

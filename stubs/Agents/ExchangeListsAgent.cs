@@ -82,6 +82,12 @@ namespace Agents
         };
 
         public StatusPDto AddMemberToList(ExchangeGroupSettingPDto groupInfo) => Add(groupInfo, Members, new[] { groupInfo.EmailAddress });
+
+        /// <summary>The addresses of the organization's lists that hold the mailbox as a member.</summary>
+        public ExchangeRecipientListPDto GetAllListsOfUser(ExchangeMailboxSettingsPDto mailboxInfo) => new ExchangeRecipientListPDto
+        {
+            EmailAddresses = Lists(mailboxInfo.OrganizationName).Values.Where(g => g.Of(Members).Contains(mailboxInfo.EmailAddress ?? "")).Select(g => g.PrimaryAddress).OrderBy(x => x).ToList()
+        };
         public StatusPDto RemoveMemberFromList(ExchangeGroupSettingPDto groupInfo) => Remove(groupInfo, Members, new[] { groupInfo.EmailAddress });
         public MemberListPDto GetListMembers(ExchangeGroupSettingPDto groupInfo) => new MemberListPDto { Members = Read(groupInfo, Members) };
 

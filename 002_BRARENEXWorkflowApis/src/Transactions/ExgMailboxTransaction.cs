@@ -334,9 +334,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>The distribution lists of the mailbox are the lists of its organization that hold it.</summary>
         public ExchangeRecipientListDto GetAllListsOfUserMailbox(int mailboxId) => Recipients(mailboxId, (e, s) => e.GetAllListsOfUser(s)?.EmailAddresses ?? throw ExgConfTransaction.Refusal(HttpStatusCode.BadRequest, "the Exchange server did not answer"));
 
-        public ExchangeRecipientListDto AddUserMailboxToList(ExchangeRecipientListDto model) => Lists(model, (e, s, list) => e.AddMemberToList(new ExchangeGroupSettingPDto()));
+        public ExchangeRecipientListDto AddUserMailboxToList(ExchangeRecipientListDto model) => Lists(model, (e, s, list) => e.AddMemberToList(new ExchangeGroupSettingPDto { OrganizationName = s.OrganizationName, GroupName = list, EmailAddress = s.EmailAddress }));
 
-        public ExchangeRecipientListDto RemoveUserMailboxFromList(ExchangeRecipientListDto model) => Lists(model, (e, s, list) => e.RemoveMemberFromList(new ExchangeGroupSettingPDto()));
+        public ExchangeRecipientListDto RemoveUserMailboxFromList(ExchangeRecipientListDto model) => Lists(model, (e, s, list) => e.RemoveMemberFromList(new ExchangeGroupSettingPDto { OrganizationName = s.OrganizationName, GroupName = list, EmailAddress = s.EmailAddress }));
 
         internal ExchangeRecipientListDto Recipients(int mailboxId, Func<IExchangeServerEndpoint, ExchangeMailboxSettingsPDto, List<string>> read)
         {

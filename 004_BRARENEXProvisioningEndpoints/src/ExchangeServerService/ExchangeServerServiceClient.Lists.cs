@@ -24,6 +24,10 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
             return base.Channel.GetListMembers(groupInfo);
         }
 
+        public ExchangeRecipientListPDto GetAllListsOfUser(ExchangeMailboxSettingsPDto mailboxInfo) {
+            return base.Channel.GetAllListsOfUser(mailboxInfo);
+        }
+
         public StatusPDto UpdateListSettings(ExchangeGroupSettingPDto groupInfo, ExchAdvancePropertiesPDto oProperties) {
             return base.Channel.UpdateListSettings(groupInfo, oProperties);
         }

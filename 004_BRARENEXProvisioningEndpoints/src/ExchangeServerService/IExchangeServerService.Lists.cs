@@ -20,6 +20,9 @@ namespace BRARENEX.Provisioning.Endpoints.ExchangeServerService {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetListMembers", ReplyAction="http://tempuri.org/IExchangeServerService/GetListMembersResponse")]
         MemberListPDto GetListMembers(ExchangeGroupSettingPDto groupInfo);
 
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/GetAllListsOfUser", ReplyAction="http://tempuri.org/IExchangeServerService/GetAllListsOfUserResponse")]
+        ExchangeRecipientListPDto GetAllListsOfUser(ExchangeMailboxSettingsPDto mailboxInfo);
+
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IExchangeServerService/UpdateListSettings", ReplyAction="http://tempuri.org/IExchangeServerService/UpdateListSettingsResponse")]
         StatusPDto UpdateListSettings(ExchangeGroupSettingPDto groupInfo, ExchAdvancePropertiesPDto oProperties);
 

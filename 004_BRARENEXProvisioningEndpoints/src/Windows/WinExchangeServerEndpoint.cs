@@ -246,7 +246,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public  ExchangeRecipientListPDto GetAllListsOfUser(ExchangeMailboxSettingsPDto mailboxInfo)
         {
-            return null;
+            return client.GetAllListsOfUser(mailboxInfo);
         }
 
         /// <summary>
