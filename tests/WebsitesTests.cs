@@ -9,6 +9,14 @@ using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Transactions;
 using Newtonsoft.Json.Linq;
+using Org.BouncyCastle.Asn1.X509;
+using Org.BouncyCastle.Crypto;
+using Org.BouncyCastle.Crypto.Generators;
+using Org.BouncyCastle.Crypto.Operators;
+using Org.BouncyCastle.Math;
+using Org.BouncyCastle.OpenSsl;
+using Org.BouncyCastle.Security;
+using Org.BouncyCastle.X509;
 using Xunit;
 
 namespace BRARENEX.Tests
@@ -149,6 +157,48 @@ namespace BRARENEX.Tests
             var io = Website + "/io";
             Ok(Call(HttpMethod.Post, io, new { FileName = "index.html", BinaryData = Encoding.UTF8.GetBytes("<h1>imported</h1>") }));
             Assert.Equal("<h1>imported</h1>", (string)Ok(Call(HttpMethod.Get, io + "/content?Path=index.html")));
+        }
+
+        [Fact]
+        public void Statistics_are_turned_on_read_and_off_and_those_of_an_unknown_website_refused()
+        {
+            Ok(Call(HttpMethod.Put, Website + "/stats/enable"));
+            Assert.Equal(_site + ".example", (string)Ok(Call(HttpMethod.Get, Website + "/stats/view"))["DomainName"]);
+            Ok(Call(HttpMethod.Put, Website + "/stats/disable"));
+            Assert.Equal(HttpStatusCode.BadRequest, Call(HttpMethod.Get, Website + "/stats/view").StatusCode);
+            Assert.Equal(HttpStatusCode.BadRequest, Call(HttpMethod.Put, "websites/" + int.MaxValue + "/stats/enable").StatusCode);
+        }
+
+        [Fact]
+        public void A_certificate_is_installed_listed_and_removed_and_automated_ssl_renewed_within_the_days_asked()
+        {
+            var key = new RsaKeyPairGenerator();
+            key.Init(new KeyGenerationParameters(new SecureRandom(), 1024));
+            var pair = key.GenerateKeyPair();
+            var certificate = new X509V3CertificateGenerator();
+            certificate.SetSerialNumber(BigInteger.One);
+            certificate.SetIssuerDN(new X509Name("CN=" + _site + ".example"));
+            certificate.SetSubjectDN(new X509Name("CN=" + _site + ".example"));
+            certificate.SetNotBefore(DateTime.UtcNow.AddDays(-1));
+            certificate.SetNotAfter(DateTime.UtcNow.AddDays(20));
+            certificate.SetPublicKey(pair.Public);
+            Ok(Call(HttpMethod.Post, Website + "/dedicated-ssl", new { CertificateText = Pem(certificate.Generate(new Asn1SignatureFactory("SHA256WITHRSA", pair.Private))), PrivateKeyText = Pem(pair.Private) }));
+            Assert.Equal("CN=" + _site + ".example", (string)Ok(Call(HttpMethod.Get, Website + "/shared-ssl")).Single()["Subject"]);
+            Ok(Call(HttpMethod.Delete, Website + "/dedicated-ssl"));
+            Assert.Empty(Ok(Call(HttpMethod.Get, Website + "/shared-ssl")));
+
+            Ok(Call(HttpMethod.Post, Website + "/automated-ssl", new { }));
+            var issued = (DateTime)Ok(Call(HttpMethod.Get, Website + "/shared-ssl")).Single()["IssuedDate"];
+            Assert.DoesNotContain(_site, (string)Ok(Call(HttpMethod.Put, "services/renew-letsencrypt-ssl"))["Message"]);
+            Assert.Contains(_site, (string)Ok(Call(HttpMethod.Put, "services/renew-letsencrypt-ssl?daysBefore=90"))["Message"]);
+            Assert.True((DateTime)Ok(Call(HttpMethod.Get, Website + "/shared-ssl")).Single()["IssuedDate"] > issued);
+        }
+
+        static string Pem(object value)
+        {
+            var text = new System.IO.StringWriter();
+            new PemWriter(text).WriteObject(value);
+            return text.ToString();
         }
     }
 }

@@ -3,7 +3,8 @@
 // [config file]) or is asked to read (GetServerWebsites), and those created through the endpoint
 // (CreateWebsite). A site read from a file is recorded once; from then on what the agent holds is
 // kept in memory: application pools, bindings (host headers, parked domains), virtual directories,
-// custom errors, state, anonymous users and cron jobs. Its folders are the file-system agent's.
+// custom errors, state, anonymous users, cron jobs, statistics sites and certificates (one given, or an
+// automated one recorded with its dates: no certificate authority is reached). Its folders are the file-system agent's.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -176,6 +177,8 @@ namespace Agents
             _errors.RemoveAll(e => Same(e.SiteName, websitePDto.SiteName));
             _jobs.RemoveAll(j => Same(j.SiteName, websitePDto.SiteName));
             _sslRoots.Remove(websitePDto.SiteName);
+            _stats.Remove(websitePDto.SiteName);
+            _certificates.Remove(websitePDto.SiteName);
             return Program.Succeeded();
         }
 
@@ -471,6 +474,123 @@ namespace Agents
             new AnonymousUserExistencePDto { UserName = inputPDto?.UserName, Exists = inputPDto?.UserName != null && _users.ContainsKey(inputPDto.UserName) };
 
         public SystemUsersPDto ListSystemUsers(string dcName) => new SystemUsersPDto { Users = _users.Keys.OrderBy(u => u).ToList() };
+
+        #endregion
+
+        #region Statistics and certificates
+
+        /// <summary>The statistics site of each site that has one, by site name, with the domain and aliases it counts.</summary>
+        readonly Dictionary<string, StatSiteInfoPDto> _stats = Names.Map<StatSiteInfoPDto>();
+
+        /// <summary>The certificate of each site that has one, by site name: one it was given, or an automated (Let's Encrypt) one recorded with its dates.</summary>
+        readonly Dictionary<string, DedicatedSslPDto> _certificates = Names.Map<DedicatedSslPDto>();
+
+        /// <summary>An automated certificate lasts 90 days from its issue, as Let's Encrypt's do.</summary>
+        static readonly TimeSpan AutomatedLifetime = TimeSpan.FromDays(90);
+
+        public StatusPDto CreateStatsSite(WebStatPDto statsPDto)
+        {
+            var site = Site(statsPDto?.SiteName);
+            if (site == null)
+                return Program.Failed("The web site " + statsPDto?.SiteName + " does not exist.");
+            if (_stats.ContainsKey(site.SiteName))
+                return Program.Failed("The web site " + site.SiteName + " has statistics.");
+            _stats[site.SiteName] = new StatSiteInfoPDto { SiteName = site.SiteName, DomainName = statsPDto.DomainName ?? site.DomainName, Aliases = statsPDto.Aliases ?? new List<string>(), CreatedDate = DateTime.UtcNow };
+            return Program.Succeeded();
+        }
+
+        /// <summary>The domain and aliases the site's statistics count, those given replacing those kept.</summary>
+        public StatusPDto UpdateSiteStats(WebStatPDto statsPDto)
+        {
+            if (statsPDto?.SiteName == null || !_stats.TryGetValue(statsPDto.SiteName, out var stats))
+                return Program.Failed("The web site " + statsPDto?.SiteName + " has no statistics.");
+            stats.DomainName = statsPDto.DomainName ?? stats.DomainName;
+            stats.Aliases = statsPDto.Aliases ?? stats.Aliases;
+            return Program.Succeeded();
+        }
+
+        public StatusPDto DeleteStatsSite(WebStatPDto statsPDto) =>
+            _stats.Remove(statsPDto?.SiteName ?? "") ? Program.Succeeded() : Program.Failed("The web site " + statsPDto?.SiteName + " has no statistics.");
+
+        /// <summary>None (null) when the site has no statistics.</summary>
+        public StatSiteInfoPDto GetStatsSiteInfo(WebStatPDto statsPDto) => statsPDto?.SiteName != null && _stats.TryGetValue(statsPDto.SiteName, out var stats) ? stats : null;
+
+        /// <summary>
+        /// Installs the X.509 certificate (PEM) sent on the site, with its private key (PEM), which must be
+        /// the certificate's; the certificate's subject, thumbprint and dates are kept with it.
+        /// </summary>
+        public StatusPDto InstallCertificate(DedicatedSslPDto dedicatedSsl)
+        {
+            var site = Site(dedicatedSsl?.SiteName);
+            if (site == null)
+                return Program.Failed("The web site " + dedicatedSsl?.SiteName + " does not exist.");
+            Org.BouncyCastle.X509.X509Certificate certificate;
+            try { certificate = new Org.BouncyCastle.X509.X509CertificateParser().ReadCertificate(System.Text.Encoding.ASCII.GetBytes(dedicatedSsl.CertificateText ?? "")); }
+            catch (Exception) { certificate = null; }
+            if (certificate == null)
+                return Program.Failed("The certificate sent is not an X.509 certificate.");
+            if (!IsKeyOf(certificate.GetPublicKey(), dedicatedSsl.PrivateKeyText))
+                return Program.Failed("The private key sent is not the certificate's.");
+            _certificates[site.SiteName] = new DedicatedSslPDto
+            {
+                SiteName = site.SiteName, CertificateText = dedicatedSsl.CertificateText, PrivateKeyText = dedicatedSsl.PrivateKeyText, Subject = certificate.SubjectDN.ToString(),
+                Thumbprint = BitConverter.ToString(DigestUtilities.CalculateDigest("SHA1", certificate.GetEncoded())).Replace("-", ""), IssuedDate = certificate.NotBefore.ToUniversalTime(), ExpiryDate = certificate.NotAfter.ToUniversalTime()
+            };
+            return Program.Succeeded();
+        }
+
+        /// <summary>Whether the PEM text is a private key whose public key is the one given.</summary>
+        static bool IsKeyOf(AsymmetricKeyParameter publicKey, string pem)
+        {
+            object key;
+            try { key = new Org.BouncyCastle.OpenSsl.PemReader(new StringReader(pem ?? "")).ReadObject(); }
+            catch (Exception) { return false; }
+            if (key is AsymmetricCipherKeyPair pair)
+                return pair.Public.Equals(publicKey);
+            if (key is Org.BouncyCastle.Crypto.Parameters.RsaPrivateCrtKeyParameters rsa)
+                return new Org.BouncyCastle.Crypto.Parameters.RsaKeyParameters(false, rsa.Modulus, rsa.PublicExponent).Equals(publicKey);
+            return key is Org.BouncyCastle.Crypto.Parameters.ECPrivateKeyParameters ec && publicKey is Org.BouncyCastle.Crypto.Parameters.ECPublicKeyParameters ecPublic && ecPublic.Q.Equals(ec.Parameters.G.Multiply(ec.D).Normalize());
+        }
+
+        public StatusPDto UnInstallCertificate(DedicatedSslPDto sslHelper) =>
+            sslHelper?.SiteName != null && _certificates.TryGetValue(sslHelper.SiteName, out var installed) && !installed.Automated && _certificates.Remove(sslHelper.SiteName)
+                ? Program.Succeeded() : Program.Failed("The web site " + sslHelper?.SiteName + " has no certificate installed.");
+
+        /// <summary>An automated certificate for the site's domain (or the one sent) is recorded as issued now; the site may hold no other certificate.</summary>
+        public StatusPDto InstallAutomatedSsl(AutomatedSslPDto input)
+        {
+            var site = Site(input?.SiteName);
+            if (site == null)
+                return Program.Failed("The web site " + input?.SiteName + " does not exist.");
+            var domain = string.IsNullOrWhiteSpace(input.DomainName) ? site.DomainName : input.DomainName;
+            if (string.IsNullOrWhiteSpace(domain))
+                return Program.Failed("An automated certificate needs a domain name.");
+            if (_certificates.ContainsKey(site.SiteName))
+                return Program.Failed("The web site " + site.SiteName + " has a certificate.");
+            _certificates[site.SiteName] = new DedicatedSslPDto { SiteName = site.SiteName, Subject = "CN=" + domain, Automated = true, IssuedDate = DateTime.UtcNow, ExpiryDate = DateTime.UtcNow + AutomatedLifetime };
+            return Program.Succeeded();
+        }
+
+        public StatusPDto UninstallAutomatedSsl(AutomatedSslPDto input) =>
+            input?.SiteName != null && _certificates.TryGetValue(input.SiteName, out var installed) && installed.Automated && _certificates.Remove(input.SiteName)
+                ? Program.Succeeded() : Program.Failed("The web site " + input?.SiteName + " has no automated certificate.");
+
+        /// <summary>The site's automated certificate issued again: its dates move to now and 90 days on.</summary>
+        public StatusPDto RenewAutomatedSslCertificates(AutomatedSslPDto input)
+        {
+            if (input?.SiteName == null || !_certificates.TryGetValue(input.SiteName, out var installed) || !installed.Automated)
+                return Program.Failed("The web site " + input?.SiteName + " has no automated certificate.");
+            installed.IssuedDate = DateTime.UtcNow;
+            installed.ExpiryDate = DateTime.UtcNow + AutomatedLifetime;
+            return Program.Succeeded();
+        }
+
+        /// <summary>The certificates held (of the site named, when one is), without their texts and keys.</summary>
+        public LetsencryptPDto GetLetsencryptSettings(WebServerInputPDto input) => new LetsencryptPDto
+        {
+            Certificates = _certificates.Values.Where(c => string.IsNullOrEmpty(input?.SiteName) || Same(c.SiteName, input.SiteName)).OrderBy(c => c.SiteName)
+                .Select(c => new DedicatedSslPDto { SiteName = c.SiteName, Subject = c.Subject, Thumbprint = c.Thumbprint, Automated = c.Automated, IssuedDate = c.IssuedDate, ExpiryDate = c.ExpiryDate }).ToList()
+        };
 
         #endregion
 

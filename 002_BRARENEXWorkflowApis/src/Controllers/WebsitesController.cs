@@ -867,7 +867,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
 
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -915,7 +915,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
 
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -1128,7 +1128,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
 
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -1153,9 +1153,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         ((int) AmazonKeyStoreLocation.WebHosting).ToString());
                     request = request.Replace(AmazonRequestConstants.WebServerHelperTag, "");
                     var serverSocket = _serversTransaction.GetServerSocketState<WindowsServerHelper>(server.ResourceEndpointReferenceId);
-                    _ioTransaction.InvokeIoOperation(server.Hostname, serverSocket, server.UserID, server.ResourceEndpointReferenceId,
-                        request, AmazonOperationList.InstallSsl);
-                    return Request.CreateResponse(HttpStatusCode.OK);
+                    return CreateResponseMessage(_ioTransaction.InvokeIoOperation(server.Hostname, serverSocket, server.UserID, server.ResourceEndpointReferenceId,
+                        request, AmazonOperationList.InstallSsl));
                 }
                 else
                 {
@@ -1259,7 +1258,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
 
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -3334,7 +3333,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -3396,7 +3395,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }

@@ -150,13 +150,13 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public void EnableStats(int websiteId, WebsiteDto website, ServerResourceDto server)
         {
             using (var webServer = WebServer(website))
-                Check(webServer.CreateStatsSite(new WebStatPDto()));
+                Check(webServer.CreateStatsSite(Stats(website)));
         }
 
         public void DisableStats(int websiteId, WebsiteDto website, ServerResourceDto server)
         {
             using (var webServer = WebServer(website))
-                Check(webServer.DeleteStatsSite(new WebStatPDto()));
+                Check(webServer.DeleteStatsSite(Stats(website)));
         }
 
         public HttpResponseMessage ViewStats(WebsiteDto website, ServerResourceDto server, out HttpResponseException responseException)
@@ -164,7 +164,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             responseException = null;
             using (var webServer = WebServer(website))
             {
-                var info = webServer.GetStatsSiteInfo(new WebStatPDto());
+                var info = webServer.GetStatsSiteInfo(Stats(website));
                 if (info == null)
                 {
                     responseException = new HttpResponseException(HttpStatusCode.BadRequest);
@@ -174,39 +174,55 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
         }
 
+        /// <summary>The site's statistics on its web server, counting the website's domain and host headers.</summary>
+        private static WebStatPDto Stats(WebsiteDto website) =>
+            new WebStatPDto { SiteName = website.DisplayName, DomainName = website.DomainName, Aliases = website.HostHeaders.Select(x => x.HostHeaderName).ToList() };
+
         // The panel keeps no shared or dedicated certificates, IP address records or automated
         // (Let's Encrypt) certificates of websites: the certificate jobs ask the web server only
-        // for what it holds (the site's binding requiring SSL).
+        // for what it holds (the site's binding requiring SSL, the site's certificate).
         public void AddSharedSsl(int websiteId, SslDto input, WebsiteDto website, ServerResourceDto server) => RequireSsl(website, true);
 
         public void RemoveSharedSsl(int sslId, WebsiteDto website, ServerResourceDto server) => RequireSsl(website, false);
 
-        public IEnumerable<SslDto> GetAllSharedSslsByWebsiteId(int websiteId) => new List<SslDto>();
+        /// <summary>The certificates the web server holds for the website's site.</summary>
+        public IEnumerable<SslDto> GetAllSharedSslsByWebsiteId(int websiteId)
+        {
+            var website = GetWebsiteDetails(websiteId);
+            using (var webServer = WebServer(website))
+                return (webServer.GetLetsencryptSettings(new WebServerInputPDto { SiteName = website.DisplayName })?.Certificates ?? new List<DedicatedSslPDto>())
+                    .Select(x => new SslDto { Subject = x.Subject, Thumbprint = x.Thumbprint, Automated = x.Automated, IssuedDate = x.IssuedDate, ExpiryDate = x.ExpiryDate }).ToList();
+        }
 
         public bool AddDedicatedSsl(int websiteId, DedicatedSslDto input, ServerResourceDto server)
         {
             var website = GetWebsiteDetails(websiteId);
             using (var webServer = WebServer(website))
-                return webServer.InstallCertificate(new DedicatedSslPDto())?.IsSucceed == true;
+                Check(webServer.InstallCertificate(new DedicatedSslPDto { SiteName = website.DisplayName, CertificateText = input.CertificateText, PrivateKeyText = input.PrivateKeyText }));
+            return true;
         }
 
         public void DeleteDedicatedSsl(int websiteId, ServerResourceDto server)
         {
             var website = GetWebsiteDetails(websiteId);
             using (var webServer = WebServer(website))
-                Check(webServer.UnInstallCertificate(new DedicatedSslPDto()));
+                Check(webServer.UnInstallCertificate(new DedicatedSslPDto { SiteName = website.DisplayName }));
         }
 
         public bool InstallAutomatedSsl(AutomatedSslDto input)
         {
-            using (var webServer = WebServer(GetWebsiteDetails(input.WebsiteId)))
-                return webServer.InstallAutomatedSsl(new AutomatedSslPDto())?.IsSucceed == true;
+            var website = GetWebsiteDetails(input.WebsiteId);
+            using (var webServer = WebServer(website))
+                Check(webServer.InstallAutomatedSsl(new AutomatedSslPDto { SiteName = website.DisplayName, DomainName = website.DomainName }));
+            return true;
         }
 
         public bool UninstallAutomatedSsl(int websiteId)
         {
-            using (var webServer = WebServer(GetWebsiteDetails(websiteId)))
-                return webServer.UninstallAutomatedSsl(new AutomatedSslPDto())?.IsSucceed == true;
+            var website = GetWebsiteDetails(websiteId);
+            using (var webServer = WebServer(website))
+                Check(webServer.UninstallAutomatedSsl(new AutomatedSslPDto { SiteName = website.DisplayName }));
+            return true;
         }
 
         private void RequireSsl(WebsiteDto website, bool require)

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Net;
+using BRARENEX.Common.Provisioning.Dtos.WebServer;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.Website;
@@ -135,8 +137,28 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (moves.Count - failed.Count) + " moved website(s) deleted from their former server", failed);
         }
 
-        /// <summary>No certificate issued by Let's Encrypt is recorded with its expiry here: none is due for renewal.</summary>
-        public Models.Shared.StatusDto RenewAllAutomatedSsl(int daysBefore) => Status(HttpStatusCode.OK, "no automated certificate expires within " + daysBefore + " days");
+        /// <summary>
+        /// The automated (Let's Encrypt) certificates that the web servers hold for the panel's websites and that expire
+        /// within daysBefore days, each renewed by its web server; the answer names the sites renewed.
+        /// </summary>
+        public Models.Shared.StatusDto RenewAllAutomatedSsl(int daysBefore)
+        {
+            var servers = new UnitOfWork().Repository<Server>().Select(x => x.Id).ToList();
+            var websites = new UnitOfWork().Repository<Website>().Where(x => x.StatusId != (int)BRARENEX.Workflow.Constants.WebsiteStatus.NotImported && !x.LogicallyDeleted && servers.Contains(x.ServerId)).ToList();
+            var renewed = new List<string>();
+            var failed = new List<string>();
+            foreach (var server in websites.GroupBy(x => x.ServerId))
+                using (var webServer = Endpoints.GetWebServerEndpoint(server.Key))
+                    foreach (var certificate in (webServer.GetLetsencryptSettings(new WebServerInputPDto())?.Certificates ?? new List<DedicatedSslPDto>())
+                        .Where(x => x.Automated && x.ExpiryDate <= DateTime.UtcNow.AddDays(daysBefore) && server.Any(w => string.Equals(w.DisplayName, x.SiteName, StringComparison.OrdinalIgnoreCase))))
+                    {
+                        var answer = webServer.RenewAutomatedSslCertificates(new AutomatedSslPDto { SiteName = certificate.SiteName });
+                        if (answer?.IsSucceed == true) renewed.Add(certificate.SiteName);
+                        else failed.Add(certificate.SiteName + ": " + string.Join("; ", answer?.Errors ?? new List<string> { "no answer" }));
+                    }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway,
+                renewed.Count + " automated certificate(s) expiring within " + daysBefore + " days renewed" + (renewed.Count > 0 ? ": " + string.Join(", ", renewed) : ""), failed);
+        }
 
         #endregion
     }

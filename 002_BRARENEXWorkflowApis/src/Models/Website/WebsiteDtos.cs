@@ -149,6 +149,12 @@ namespace BRARENEX.Workflow.Apis.Models.Website
     {
         [Range(1, int.MaxValue)]
         public int SslId { get; set; }
+        /// <summary>A certificate the web server holds for the site: its subject, thumbprint, dates and whether it is automated (Let's Encrypt).</summary>
+        public string Subject { get; set; }
+        public string Thumbprint { get; set; }
+        public bool Automated { get; set; }
+        public DateTime? IssuedDate { get; set; }
+        public DateTime? ExpiryDate { get; set; }
     }
 
     public class DedicatedSslDto

@@ -55,6 +55,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class AutomatedSslPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string DomainName { get; set; }
     }
 
     [DataContract]
@@ -94,6 +96,14 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class DedicatedSslPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string CertificateText { get; set; }
+        [DataMember] public string PrivateKeyText { get; set; }
+        [DataMember] public string Subject { get; set; }
+        [DataMember] public string Thumbprint { get; set; }
+        [DataMember] public bool Automated { get; set; }
+        [DataMember] public DateTime IssuedDate { get; set; }
+        [DataMember] public DateTime ExpiryDate { get; set; }
     }
 
     [DataContract]
@@ -146,6 +156,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class LetsencryptPDto
     {
+        [DataMember] public List<DedicatedSslPDto> Certificates { get; set; }
     }
 
     [DataContract]
@@ -178,6 +189,10 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class StatSiteInfoPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public List<string> Aliases { get; set; }
+        [DataMember] public DateTime CreatedDate { get; set; }
     }
 
     [DataContract]
@@ -211,11 +226,15 @@ namespace BRARENEX.Common.Provisioning.Dtos.WebServer
     [DataContract]
     public class WebServerInputPDto
     {
+        [DataMember] public string SiteName { get; set; }
     }
 
     [DataContract]
     public class WebStatPDto
     {
+        [DataMember] public string SiteName { get; set; }
+        [DataMember] public string DomainName { get; set; }
+        [DataMember] public List<string> Aliases { get; set; }
     }
 
     [DataContract]
