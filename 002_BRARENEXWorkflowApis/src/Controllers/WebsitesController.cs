@@ -2222,7 +2222,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -2281,7 +2281,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetAccessPermissionsSettings(int websiteId)
         {
             var website = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (website.OwnerId != ApiUserInfo.OwnerId)
+            if (website != null && website.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
@@ -2900,7 +2900,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             var server = _serversTransaction.GetServerDetailsByWebsiteId(websiteId, LogActionConstants.ModifyWebsite);
             var webSite = _webSiteTransaction.GetWebsiteDetails(websiteId);
-            if (webSite.OwnerId != ApiUserInfo.OwnerId)
+            if (webSite != null && webSite.OwnerId != ApiUserInfo.OwnerId)
             {
                 throw new HttpResponseException(HttpStatusCode.Forbidden);
             }
