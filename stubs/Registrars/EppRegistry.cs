@@ -271,7 +271,7 @@ namespace Registrars
         private XElement CreateContact(XElement create, string user)
         {
             var id = (string)create.Element(Con + "id");
-            if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty((string)create.Element(Con + "email")) || create.Element(Con + "postalInfo") == null)
+            if (string.IsNullOrEmpty(id) || string.IsNullOrEmpty((string)create.Element(Con + "email")) || string.IsNullOrEmpty((string)create.Element(Con + "postalInfo")?.Element(Con + "name")))
             {
                 return Result(2003, "Required parameter missing");
             }

@@ -45,10 +45,10 @@ namespace BRARENEX.Web.Models.Common
             return item == null ? new T() : item.ToObject<T>(Reader);
         }
 
-        /// <summary>The list in the body: the body itself, or its first array (Results, RegisteredDomains, ...).</summary>
+        /// <summary>The list in the body: the body itself, or its first array of rows (Results, RegisteredDomains, ...); an array of plain values, such as the contact handles beside ContactsWithDetails, is taken only when no other is there.</summary>
         public DataSetResult<T> GetDataSetResult<T>()
         {
-            var list = Data as JArray ?? (Data as JObject)?.Properties().Select(p => p.Value).OfType<JArray>().FirstOrDefault() ?? new JArray();
+            var list = Data as JArray ?? (Data as JObject)?.Properties().Select(p => p.Value).OfType<JArray>().OrderBy(a => a.First is JValue).FirstOrDefault() ?? new JArray();
             var total = (Data as JObject)?.Properties().FirstOrDefault(p => p.Name == "TotalRecords" || p.Name == "TotalCount")?.Value;
             return new DataSetResult<T> { DataList = list.ToObject<List<T>>(Reader), TotalCount = total?.Type == JTokenType.Integer ? (int)total : list.Count };
         }
