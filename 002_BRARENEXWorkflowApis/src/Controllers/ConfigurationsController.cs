@@ -274,10 +274,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         #region Other
 
         /// <summary>
-        /// The transaction returns an int, and -1 is mapped to 502 Bad Gateway rather than 500.
-        /// Every other value, including zero and other negatives, is returned as 200 with the
-        /// number as the body. accessType is bound from the query string and passed on as given,
-        /// including null when it is left out.
+        /// The addresses of that access type (every one when accessType is left out); a null list
+        /// is mapped to 502 Bad Gateway rather than 500. accessType is bound from the query string
+        /// and passed on as given, including null when it is left out.
         /// </summary>
         [Route("host-panel-access")]
         [HttpGet]
@@ -285,11 +284,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             try
             {
-                var result = _hcConfigurationsTransection.HostPanelAccess(accessType);
+                var result = _hcConfigurationsTransection.GetHostPanelAccess(accessType);
 
-                // The comparison is only against -1, so if the transaction adds another sentinel
-                // value it will still reach the client as 200.
-                return result == -1
+                return result == null
                     ? Request.CreateResponse(HttpStatusCode.BadGateway)
                     : Request.CreateResponse(HttpStatusCode.OK, result);
             }

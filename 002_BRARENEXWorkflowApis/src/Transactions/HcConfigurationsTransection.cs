@@ -296,9 +296,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public void SaveAdditionalServicesSettings(ConfigurationItemsInputDto settings) => SaveSection(ConfigurationSectionsEnum.AddionalServices, settings);
 
-        /// <summary>The count of addresses of that access type on the host panel's list.</summary>
-        public int HostPanelAccess(string accessType) => GetHostPanelAccess(accessType).HostPanelAccesses.Count;
-
         public void HostPanelAccessWhitelist(HostPanelAccessListDto input) => PermitHostPanelAccess(input);
 
         public void DeleteHostPanelAccess(HostPanelAccessDeleteDto input) => DeleteHostPanelAccessPermission(input);

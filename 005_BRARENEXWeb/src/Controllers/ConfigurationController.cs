@@ -415,7 +415,7 @@ namespace BRARENEX.Web.Controllers
 					IpAddress = model.PermitOrDenyFlag == "deny" ? model.DeniedIpAddresses : model.WhiteListedIpAddress,
 					LoggedInUser = UserDetails == null ? string.Empty : UserDetails.UserName
 				};
-				var jsonResult = _configurationServiceClient.SaveHostPanelAccessConf(itemmodel);
+				var jsonResult = _configurationServiceClient.PermitHostPanelAccess(itemmodel.IpAddress, model.PermitOrDenyFlag == "deny" ? "blacklist" : "whitelist");
 				if (jsonResult == null)
 				{
 					return Json(new { responseText = @Resources.GlobalResources.GeneralErrorMessage });
@@ -435,10 +435,10 @@ namespace BRARENEX.Web.Controllers
 		[HttpGet]
 		public PartialViewResult AllowedIpAddresses()
 		{
-			var confVal = _configurationServiceClient.GetConfigSection("WL_OR_BL_FLAG");
-			var val = confVal.Entity.ItemValues.FirstOrDefault().Value;
+			var confVal = _configurationServiceClient.GetConfigSection(ModuleConstants.HostPanelConf);
+			var val = confVal.Entity?.ItemValues.FirstOrDefault(i => i.Name == ModuleConstants.WlOrBdFlag)?.Value;
 			var whiteListIps = GetWhiteListIps();
-			if (val == "true")
+			if (val == "allow")
 			{
 				if (whiteListIps != null)
 					return PartialView("_AllowedIpAddresses", whiteListIps);

@@ -7,6 +7,7 @@ namespace BRARENEX.Workflow.Apis.Models.ClusterConfigurations
     public class HostPanelAccessDto
     {
         public int HostPanelAccessId { get; set; }
+        [System.ComponentModel.DataAnnotations.Required]
         public string IpAddress { get; set; }
         public string AccessType { get; set; }
     }

@@ -73,7 +73,6 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         void SaveGeneralSettings(ConfigurationItemsInputDto settings);
         ConfigurationItemsDto GetAdditionalServicesSettings(bool metdata = true);
         void SaveAdditionalServicesSettings(ConfigurationItemsInputDto settings);
-        int HostPanelAccess(string accessType);
         void HostPanelAccessWhitelist(HostPanelAccessListDto input);
         void DeleteHostPanelAccess(HostPanelAccessDeleteDto input);
         System.Collections.Generic.List<AuthSettingDto> GetAuthSettingTypes();

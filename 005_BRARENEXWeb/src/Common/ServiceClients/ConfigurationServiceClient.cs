@@ -586,9 +586,19 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Respond<StatusModel>(CallOperation("DELETE panel-conf/host-panel-access", new HostPanelAccessDeleteModel { ClearAll = true }));
         }
 
+        /// <summary>Puts the address on the host panel's list of that access type (whitelist, blacklist).</summary>
+        public ServiceResponse<StatusModel> PermitHostPanelAccess(string ipAddress, string accessType)
+        {
+            return Respond<StatusModel>(CallOperation("POST panel-conf/host-panel-access", new { AccessType = accessType, HostPanelAccesses = new[] { new { IpAddress = ipAddress } } }));
+        }
+
+        /// <summary>Takes the address off the list of that access type (the API deletes an entry by its id, read from the DELETE's JSON body).</summary>
         public ServiceResponse<StatusModel> DeleteHostPanelAccess(string ipAddress, string accessType)
         {
-            return Respond<StatusModel>(CallOperation("DELETE panel-conf/host-panel-access", new HostPanelAccessDeleteModel { IpAddresses = new List<string> { ipAddress } }));
+            var entry = HostPanelAccess(accessType)?.HostPanelAccesses?.FirstOrDefault(a => a.IpAddress == ipAddress);
+            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Delete, "panel-conf/host-panel-access") { Content = new System.Net.Http.StringContent(JsonConvert.SerializeObject(new { HostPanelAccessId = entry?.HostPanelAccessId ?? 0 }), Encoding.UTF8, "application/json") };
+            using (var response = HttpRequest.SendAsync(request).Result)
+                return Respond<StatusModel>(response.IsSuccessStatusCode ? new APIOperationResult() : APIOperationResult.Failed(response.ReasonPhrase));
         }
 
         public ServiceResponse<TwoFactorAuthConfigurationModel> GetTwoFactorAuthConfigurationSetting()
