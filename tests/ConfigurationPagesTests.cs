@@ -94,11 +94,45 @@ namespace BRARENEX.Tests
                 return auth.GetType().Name + " " + saved + " " + events.Single(e => e.EventName == "7").IsEnabled + " " + twoFa.SendEmail + twoFa.SendSms;
             }
 
+            /// <summary>The host panel access page's lists: the white list, the denied and the allowed addresses.</summary>
+            public string HostPanelAccessLists()
+            {
+                string Listed(PartialViewResult list) => string.Join(",", ((List<ConfigurationItemModel>)list.Model).Select(i => i.Value));
+                return Listed(SignedIn(new ConfigurationController()).WhiteListIpAddresses()) + " " + Listed(SignedIn(new ConfigurationController()).DeniedIpAddresses())
+                    + " " + Listed(SignedIn(new ConfigurationController()).AllowedIpAddresses());
+            }
+
             public string SaveAndReadVmWebConsole(string ips)
             {
                 var client = new BRARENEX.Web.Common.ServiceClients.PanelConfigurationServiceClient();
                 client.SetPanelConfigurations(new Dictionary<string, string> { { "VmWebIps", ips } });
                 return client.GetPanelConfigurations().WhiteIps;
+            }
+        }
+
+        /// <summary>
+        /// The host panel access page's form and delete, whose answers name the page through HttpContext.Current:
+        /// once made, System.Web's HttpRequest takes App.config away, so the page's client is made before.
+        /// </summary>
+        public class HostPanelAccessForm : WebPage
+        {
+            private readonly ConfigurationController _page;
+
+            public HostPanelAccessForm() => _page = SignedIn(new ConfigurationController());
+
+            private static void Request() => System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://127.0.0.1:8080/", ""), new System.Web.HttpResponse(System.IO.TextWriter.Null));
+
+            public string Add(string flag, string address)
+            {
+                Request();
+                var input = new BRARENEX.Web.Models.Configurations.HostPanelAccessModel { WlOrBlFlag = "addresses", PermitOrDenyFlag = flag, WhiteListedIpAddress = address, DeniedIpAddresses = address };
+                return ((JsonResult)_page.PermitHostPanelAccess(input)).Data.ToString();
+            }
+
+            public string Delete(string address, string accessType)
+            {
+                Request();
+                return ((JsonResult)_page.DeleteHostPanelAccess(address, accessType)).Data.ToString();
             }
         }
 
@@ -156,6 +190,26 @@ namespace BRARENEX.Tests
             using (FakeApi.InProcess(pages, _token))
             {
                 Assert.Equal("127.0.0.1,127.0.0.2", pages.SaveAndReadVmWebConsole("127.0.0.1,127.0.0.2"));
+            }
+        }
+
+        [Fact]
+        public void The_host_panel_access_page_lists_the_addresses_added_under_their_access_type_and_deletes_one()
+        {
+            var pages = WebPage.Create<Pages>();
+            var form = WebPage.Create<HostPanelAccessForm>();
+            var allowed = "10.7." + new Random().Next(256) + "." + new Random().Next(256);
+            var denied = "192.0.2." + new Random().Next(256);
+            using (FakeApi.InProcess(pages, _token))
+            {
+                Assert.Contains("The request is invalid.", form.Add("permit", null));
+                Assert.Contains("redirectUrl", form.Add("permit", allowed) + form.Add("deny", denied));
+                var text = pages.HostPanelAccessLists();
+                var lists = text.Split(' ').Select(list => list.Split(',')).ToList();
+                Assert.True(lists[0].Contains(allowed) && lists[1].Contains(denied) && lists[2].Contains(allowed) && !lists[0].Contains(denied), text);
+
+                Assert.Contains("redirectUrl", form.Delete(denied, "blacklist"));
+                Assert.DoesNotContain(denied, pages.HostPanelAccessLists().Split(' ')[1].Split(','));
             }
         }
 

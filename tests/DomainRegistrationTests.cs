@@ -276,6 +276,53 @@ namespace BRARENEX.Tests
             }
         }
 
+        /// <summary>
+        /// The contacts page in the web domain (its API the in-memory one): its form adds .za contacts by their first and
+        /// last name (one without a name is refused by the registry), and the page's list reads them with their details.
+        /// </summary>
+        [Fact]
+        public void Web_contacts_page_adds_contacts_and_lists_them_with_their_details()
+        {
+            var registry = EppRegistry.Start(0);
+            var page = WebPage.Create<ContactsPage>();
+            try
+            {
+                var tldId = (int)Setup(registry, out _)["Id"];
+                var id = Guid.NewGuid().ToString("N").Substring(0, 8);
+                using (FakeApi.InProcess(page, _token))
+                {
+                    Assert.Contains("status = False", page.Add("n" + id, "", ""));
+                    Assert.Contains("status = True", page.Add("a" + id, "Ann", "Lee"));
+                    Assert.Contains("status = True", page.Add("b" + id, "Bob", "Ray"));
+                    var listed = page.Listed();
+                    Assert.Contains("a" + id + " Ann Lee a" + id + "@example.co.za", listed);
+                    Assert.Contains("b" + id + " Bob Ray b" + id + "@example.co.za", listed);
+                    Assert.DoesNotContain("n" + id, listed);
+                }
+                Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
+            }
+            finally
+            {
+                Restore();
+                registry.Stop();
+            }
+        }
+
+        public class ContactsPage : WebPage
+        {
+            public string Add(string handle, string firstName, string lastName)
+            {
+                var page = SignedIn(new DomainRegistrationController());
+                page.Url = new UrlHelper(page.ControllerContext.RequestContext, new System.Web.Routing.RouteCollection());
+                var contact = new DomainContactModel { RegistrantAccount = "Reflex", Handle = handle, FName = firstName, LName = lastName, Address1 = "1 Long St", City = "Cape Town", CountryAbbrevation = "ZA", Phone = "+27.21", EmailAddress = handle + "@example.co.za" };
+                return ((JsonResult)page.AddGandiContact(contact)).Data.ToString();
+            }
+
+            /// <summary>The contacts the page lists: handle, name and e-mail address of each.</summary>
+            public string Listed() => string.Join(", ", JObject.FromObject(((JsonResult)SignedIn(new DomainRegistrationController()).GetAllContacts("Reflex", 0)).Data)["ContactOptions"]
+                .Select(c => c["Handle"] + " " + c["FullName"] + " " + c["EmailAddress"]));
+        }
+
         public class CheckForm : WebPage
         {
             public string Answer(string name, string tld)

@@ -141,7 +141,7 @@ namespace BRARENEX.Tests
             if (body.Length > 0)
                 message.Content = new StringContent(body, Encoding.UTF8, "application/json");
             var answer = ApiStartTests.Send(message);
-            return ((int)answer.StatusCode, answer.Content.ReadAsStringAsync().Result);
+            return ((int)answer.StatusCode, answer.Content?.ReadAsStringAsync().Result ?? "");
         });
 
         public void Dispose() => _listener.Close();
