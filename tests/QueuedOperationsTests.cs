@@ -89,5 +89,26 @@ namespace BRARENEX.Tests
             AutofacWebApiConfig.Container.Resolve<IExchangeServicesTransaction>().DoQueuedOperationsSync(false);
             Assert.NotEqual(0, addresses());
         }
+
+        [Fact]
+        public void A_pst_import_queued_for_a_mailbox_is_made_on_its_server_once_the_queued_operation_runs_and_one_for_an_unknown_mailbox_refused()
+        {
+            var org = NewOrganization(out var domain);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"pia\",\"UserName\":\"pia\",\"DomainName\":\"" + domain + "\",\"Password\":\"Pass-word1\",\"MailboxType\":\"UserMailbox\"}"));
+            var mailbox = new UnitOfWork().Repository<ExgMailbox>().First(m => m.OrganizationId == org.Id);
+            Func<int, string> import = id => "{\"MailboxId\":" + id + ",\"ServerRoleId\":" + _role.Id + ",\"RequestNameGuid\":\"pia-import\",\"PstImportPath\":\"x\",\"ImportDetails\":{\"UploadNSPath\":\"\\\\\\\\share\\\\pia.pst\"}}";
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Post, "exchange/mailboxes/pst-import", import(int.MaxValue)));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes/pst-import", import(mailbox.Id)));
+            var status = "exchange/mailboxes/" + _role.Id + "/" + mailbox.Id + "/pst-import";
+            Assert.True((bool)Body(Send(HttpMethod.Get, status))["IsPstImportAlreadyInProgress"]);
+
+            AutofacWebApiConfig.Container.Resolve<IExchangeServicesTransaction>().DoQueuedOperationsSync(false);
+            Expect(HttpStatusCode.NoContent, Send(HttpMethod.Get, status));
+            var operation = new UnitOfWork().Repository<QueuedOperation>().Single(q => q.ItemSourceId == mailbox.Id && q.OperationTypeId == 402);
+            var listed = Body(Send(HttpMethod.Get, "queued-operations?OperationTypeId=402"))["data"]["QueuedOperations"].Single(q => (int)q["Id"] == operation.Id);
+            Assert.Equal((int)QueuedOperationStatus.Completed, (int)listed["StatusId"]);
+            var exchange = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetExchangeServerEndpoint(_server.Ip);
+            Assert.Equal("pia-import", exchange.GetExgMbImportReqStat(new ExgMbImportExportReqStatInputPDto { OrganizationName = org.SystemName, Identity = mailbox.ResourceId }).Name);
+        }
     }
 }

@@ -2559,6 +2559,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             logDetails = new ExgMbPstFileImportDetailsDto();
 
             logDetails.ExgMailboxId = mbxDetailsResult.Id;
+            logDetails.RequestNameGuid = inputDto.RequestNameGuid;
             logDetails.LocalMachinePath = inputDto.ImportDetails.LocalMachinePath;
             logDetails.UploadNSPath = inputDto.ImportDetails.UploadNSPath;
 

@@ -187,6 +187,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         var rule = ExchangeJournalRuleTransaction.GetAllJournalRules(new ExchangeJournalRuleSearchDto { OrganizationId = args.OrganizationId }).JournalRules.FirstOrDefault();
                         return rule == null ? "the organization has no journal rule" : Failure(ExchangeJournalRuleTransaction.EnableDisableJournalRule(new ExchangeJournalRuleEnableDisableDto { OrganizationId = args.OrganizationId, IsEnabled = rule.IsEnabled }));
                     };
+                case OperationTypes type when (int)type == Commands.OperationExecution.StepOperationTypes.MbxPstImportRequest:
+                    var import = Newtonsoft.Json.JsonConvert.DeserializeObject<ExgMbPstFileImportDetailsDto>(operation.Data ?? "{}");
+                    return () =>
+                    {
+                        var mailbox = Mailboxes.Row(import.ExgMailboxId);
+                        var status = Mailboxes.Exchange(mailbox.ServerRoleId).CreateMailboxImportRequest(new ExchangeMailboxImportRequestPDto { OrganizationName = Mailboxes.Settings(mailbox).OrganizationName, Identity = mailbox.ResourceId, FilePath = import.UploadNSPath, RequestName = import.RequestNameGuid });
+                        return status.IsSucceed ? null : string.Join("; ", status.Errors ?? new List<string>());
+                    };
                 default:
                     var exchange = operation.OperationTypeId == 0 && (operation.Data ?? "").StartsWith("{") ? Newtonsoft.Json.JsonConvert.DeserializeObject<BRARENEX.DAL.Models.Exchange.QueuedOperation>(operation.Data) : null;
                     return exchange?.ModuleName == "ExchangePublicFolder" ? PublicFolderJob(exchange) : null;

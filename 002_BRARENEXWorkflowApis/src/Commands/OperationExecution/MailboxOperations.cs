@@ -115,7 +115,7 @@ namespace BRARENEX.Workflow.Apis.Commands.OperationExecution
         public static StatusDto CreateOperation(this IQueuedOperationTransaction queuedOperations, QueuedOperationDto operation)
         {
             var data = operation.OperationItemDataContainer;
-            var added = queuedOperations.AddQueuedOperation(new QueuedOperationDto { ItemSourceId = operation.ItemSourceId, OperationTypeId = operation.OperationType, Data = JsonConvert.SerializeObject(data?.GetType().GetProperty("Data")?.GetValue(data)) });
+            var added = queuedOperations.AddQueuedOperation(new QueuedOperationDto { ApiUserId = BRARENEX.Common.Helpers.UserClaimHelper.GetUserId(), ItemSourceId = operation.ItemSourceId, OperationTypeId = operation.OperationType, Data = JsonConvert.SerializeObject(data?.GetType().GetProperty("Data")?.GetValue(data)) });
             return new StatusDto { Success = true, Code = "200", Message = "queued", ReferenceNumber = added.HashId };
         }
 
