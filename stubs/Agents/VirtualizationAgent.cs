@@ -245,5 +245,8 @@ namespace Agents
             machine.Node = virtualMachinePDto.TargetNode;
             return virtualMachinePDto;
         }
+
+        /// <summary>The failover cluster node the machine is on (none until it is placed on one).</summary>
+        public virtualMachineOwnerPDto GetMachineOwner(VirtualMachinePDto virtualMachinePDto) => new virtualMachineOwnerPDto { OwnerNode = Find(virtualMachinePDto).Node };
     }
 }

@@ -50,7 +50,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             Ram = row.Ram,
             HardDisk = row.HardDisk,
             VLanId = row.VLanId,
-            VirtualMachineState = (VirtualMachineStateDto)row.State
+            VirtualMachineState = (VirtualMachineStateDto)row.State,
+            ClusterNodeId = row.ClusterNodeId
         };
 
         private static SnapShotDetailDto ToDto(SnapShots row) => new SnapShotDetailDto

@@ -112,7 +112,37 @@ namespace BRARENEX.Workflow.Apis.Transactions
             return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (machines.Count - failed.Count) + " of " + machines.Count + " machine(s) synchronised" + (failed.Count == 0 ? "" : ": " + string.Join("; ", failed)));
         }
 
-        /// <summary>The failover clusters' nodes are kept by the cluster transaction: nothing is read here.</summary>
-        public StatusDto SyncFailoverNodes(int vmId = 0) => Status(HttpStatusCode.NotImplemented, "the failover clusters' nodes are synchronised by the failover cluster jobs");
+        /// <summary>Reads from its failover cluster the node each clustered machine (or that one) is on, and records it.</summary>
+        public StatusDto SyncFailoverNodes(int vmId = 0)
+        {
+            var failed = new List<string>();
+            var uow = new UnitOfWork();
+            var machines = uow.Repository<VirtualMachine>().Where(x => !x.IsDeleted && x.ClusterNodeId != 0 && (vmId == 0 || x.Id == vmId)).ToList();
+            using (var scope = new UnitOfWorkScope())
+            {
+                var rows = new UnitOfWork().Repository<VirtualMachine>();
+                foreach (var machine in machines)
+                {
+                    try
+                    {
+                        var clusterId = uow.Repository<ClusterNode>().First(x => x.ClusterNodeId == machine.ClusterNodeId).FailoverClusterId;
+                        var cluster = uow.Repository<FailoverCluster>().First(x => x.FailoverClusterId == clusterId);
+                        string owner;
+                        using (var endpoint = new EndpointsTransaction().GetFailoverClusterEndpoint(cluster.IpAddress, null, null))
+                            owner = endpoint.GetMachineOwner(VirtualizationServerTransaction.ToPDto(machine)).OwnerNode;
+                        var servers = uow.Repository<Server>().Where(x => x.Name == owner).Select(x => x.Id).ToList();
+                        machine.ClusterNodeId = (uow.Repository<ClusterNode>().FirstOrDefault(x => x.FailoverClusterId == clusterId && servers.Contains(x.ServerId))
+                            ?? throw new InvalidOperationException("its node '" + owner + "' is not a node of failover cluster " + cluster.Name)).ClusterNodeId;
+                        rows.Update(machine);
+                    }
+                    catch (Exception ex)
+                    {
+                        failed.Add(machine.VirtualMachineName + ": " + ex.Message);
+                    }
+                }
+                scope.Complete();
+            }
+            return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway, (machines.Count - failed.Count) + " of " + machines.Count + " clustered machine(s) synchronised" + (failed.Count == 0 ? "" : ": " + string.Join("; ", failed)));
+        }
     }
 }

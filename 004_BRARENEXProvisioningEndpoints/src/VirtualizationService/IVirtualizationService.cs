@@ -85,5 +85,8 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
 
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/ChangeVmNodeManually", ReplyAction="http://tempuri.org/IVirtualizationService/ChangeVmNodeManuallyResponse")]
         BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto ChangeVmNodeManually(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto virtualMachinePDto);
+
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/IVirtualizationService/GetMachineOwner", ReplyAction="http://tempuri.org/IVirtualizationService/GetMachineOwnerResponse")]
+        BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.virtualMachineOwnerPDto GetMachineOwner(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto);
     }
 }

@@ -113,5 +113,9 @@ namespace BRARENEX.Provisioning.Endpoints.VirtualizationService {
         public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto ChangeVmNodeManually(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto virtualMachinePDto) {
             return base.Channel.ChangeVmNodeManually(virtualMachinePDto);
         }
+
+        public BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.virtualMachineOwnerPDto GetMachineOwner(BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto virtualMachinePDto) {
+            return base.Channel.GetMachineOwner(virtualMachinePDto);
+        }
     }
 }

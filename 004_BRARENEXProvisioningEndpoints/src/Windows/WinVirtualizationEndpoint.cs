@@ -242,7 +242,7 @@ namespace BRARENEX.Provisioning.Endpoints.Windows
 
         public virtualMachineOwnerPDto GetMachineOwner(VirtualMachinePDto virtualMachinePDto)
         {
-            throw new NotSupportedException("GetMachineOwner has no operation in the agent's VirtualizationService contract");
+            return _client.GetMachineOwner(virtualMachinePDto);
         }
 
         public StatusPDto AddVirtualMachineToFailover(VirtualMachinePDto virtualMachinePDto)

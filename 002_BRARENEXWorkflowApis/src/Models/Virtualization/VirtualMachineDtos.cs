@@ -23,6 +23,8 @@ namespace BRARENEX.Workflow.Apis.Models.Virtualization
         public int HardDisk { get; set; }
         public int VLanId { get; set; }
         public VirtualMachineStateDto VirtualMachineState { get; set; }
+        /// <summary>The failover cluster node the machine is on (0 when it is not clustered).</summary>
+        public int ClusterNodeId { get; set; }
     }
 
     public class VirtualMachinesDto : StatusDto

@@ -156,6 +156,8 @@ namespace BRARENEX.Common.Provisioning.Dtos.VirtualizationServer
     [DataContract]
     public class virtualMachineOwnerPDto
     {
+        // The failover cluster node (server name) that owns the machine.
+        [DataMember] public string OwnerNode { get; set; }
     }
 
 }
