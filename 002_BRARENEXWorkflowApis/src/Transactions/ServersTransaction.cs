@@ -247,21 +247,19 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         /// <summary>
         /// The roles configured on servers, optionally of one role name (404 when no role has that
-        /// name) and of one binding (rolesType, "Local" for roles without one). Cluster membership
-        /// of servers is not recorded, so clusterEnabled asks what cannot be answered.
+        /// name) and of one binding (rolesType, "Local" for roles without one); with clusterEnabled,
+        /// only those of servers that are nodes of a failover cluster (not deleted).
         /// </summary>
         public RolesDto GetRolesNew(string rolesType, string roleName = "", bool clusterEnabled = false)
         {
-            if (clusterEnabled)
-            {
-                return Fail(new RolesDto(), HttpStatusCode.NotImplemented, "The cluster membership of servers is not recorded");
-            }
+            var clusters = new UnitOfWork().Repository<FailoverCluster>().Where(x => x.DeletedDate == null).Select(x => x.FailoverClusterId).ToList();
+            var nodes = new UnitOfWork().Repository<ClusterNode>().Where(x => clusters.Contains(x.FailoverClusterId)).Select(x => x.ServerId).ToList();
             if (!string.IsNullOrEmpty(roleName) && !Roles().Any(x => x.Name == roleName))
             {
                 return Fail(new RolesDto(), HttpStatusCode.NotFound, RoleNotFound);
             }
             var roles = ServerRoles(0, 0).Where(x => (string.IsNullOrEmpty(roleName) || x.RoleName == roleName)
-                && (string.IsNullOrEmpty(rolesType) || x.BindingName == rolesType)).ToList();
+                && (string.IsNullOrEmpty(rolesType) || x.BindingName == rolesType) && (!clusterEnabled || nodes.Contains(x.ServerId))).ToList();
             return Ok(new RolesDto { Roles = roles });
         }
 
