@@ -156,5 +156,40 @@ namespace BRARENEX.Tests
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Put, move, "{\"ServerRoleId\":" + toRole + "}").StatusCode);
             Send(HttpMethod.Delete, "virtualization/virtual-machines/" + id);
         }
+
+        [Fact]
+        public void A_clustered_machines_node_after_a_failover_is_read_from_its_cluster_and_recorded()
+        {
+            var fromRole = HyperVRole("127.0.0.27", out var fromServer);
+            var toRole = HyperVRole("127.0.0.28", out var toServer);
+            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"foc-sync\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[{\"ServerId\":" + fromServer + "},{\"ServerId\":" + toServer + "}]}");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + fromRole + "}");
+            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + fromRole))["VmOsTemplates"].First()["OsTemplateId"];
+            var vm = "virtualization/virtual-machines/" + (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"sync\",\"ServerRoleId\":" + fromRole + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/fail-over-server", "{\"ServerRoleId\":" + toRole + ",\"OldServerRoleId\":" + fromRole + "}").StatusCode);
+
+            var fromNode = new UnitOfWork().Repository<ClusterNode>().Single(x => x.ServerId == fromServer);
+            var name = (string)Body(Send(HttpMethod.Get, vm))["VirtualMachineName"];
+            new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetVirtualizationEndpoint(toServer).ChangeVmNodeManually(new BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachineNodeMovePDto
+            {
+                VirtualMachine = new BRARENEX.Common.Provisioning.Dtos.VirtualizationServer.VirtualMachinePDto { VirtualMachineName = name },
+                TargetNode = new UnitOfWork().Repository<Server>().Single(x => x.Id == fromServer).Name
+            });
+            Assert.NotEqual(fromNode.ClusterNodeId, (int)Body(Send(HttpMethod.Get, vm))["ClusterNodeId"]);
+            Send(HttpMethod.Put, "services/sync-failover-nodes");
+            Assert.Equal(fromNode.ClusterNodeId, (int)Body(Send(HttpMethod.Get, vm))["ClusterNodeId"]);
+            Send(HttpMethod.Delete, vm);
+        }
+
+        [Fact]
+        public void The_roles_of_a_failover_clusters_servers_are_listed_and_those_of_a_server_outside_any_cluster_not()
+        {
+            HyperVRole("127.0.0.29", out var node);
+            HyperVRole("127.0.0.30", out var lone);
+            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"foc-roles\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[{\"ServerId\":" + node + "}]}");
+            var roles = Body(Send(HttpMethod.Get, "Server-Roles?clusterEnabled=true"))["Roles"];
+            Assert.Contains(roles, x => (int)x["ServerId"] == node);
+            Assert.DoesNotContain(roles, x => (int)x["ServerId"] == lone);
+        }
     }
 }
