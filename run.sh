@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Builds and starts the control panel from a checkout: MariaDB (private data dir, 127.0.0.1:3306),
-# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the registry stand-in (stubs/Registrars, EPP on 127.0.0.1:8700, Gandi XML-RPC on 8701), the licence service stand-in (stubs/Licensing, 127.0.0.1:8702, always refuses), the push notification stand-in (stubs/PushNotifications, 127.0.0.1:8703), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
+# the agents' stand-in (stubs/Agents, 127.0.0.1:8090), the registry stand-in (stubs/Registrars, EPP on 127.0.0.1:8700, Gandi XML-RPC on 8701), the licence service stand-in (stubs/Licensing, 127.0.0.1:8702, always refuses), the push notification stand-in (stubs/PushNotifications, 127.0.0.1:8703), the metadata service stand-in (stubs/MetadataService, 127.0.0.1:8704), the API at http://127.0.0.1:8081/ and the web front end at http://127.0.0.1:8080/
 # (fastcgi-mono-server4 behind nginx). `./run.sh stop` stops what it started; `./run.sh db` starts
 # MariaDB alone (for the tests).
 set -euo pipefail
@@ -83,6 +83,8 @@ case "${1:-start}" in
     echo $! >"$RUN/licensing.pid"
     (cd "$RUN" && exec mono "$ROOT/stubs/PushNotifications/bin/PushNotifications.exe" 8703) >"$RUN/push.log" 2>&1 &
     echo $! >"$RUN/push.pid"
+    (cd "$RUN" && exec mono "$ROOT/stubs/MetadataService/bin/MetadataService.exe" 8704) >"$RUN/metadata.log" 2>&1 &
+    echo $! >"$RUN/metadata.pid"
     mkdir -p "$RUN/nginx"
     cat >"$RUN/nginx.conf" <<CONF
 daemon off;

@@ -73,6 +73,19 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void The_websites_statistics_are_sent_to_the_metadata_service()
+        {
+            // The metadata service stand-in on the port of HcInfoServiceUrl in App.config.
+            if (_metadata == null) _metadata = MetadataService.WebsitesMetadataService.Start(18704);
+            Add(new Website { DisplayName = "stats", DomainName = "stats.example", ServerId = _server.Id, CreatedDate = DateTime.Now });
+            Expect(HttpStatusCode.OK, Run("web-stats"));
+            var sent = Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllLines("websites-metadata.jsonl").Last());
+            Assert.Equal(1, (int)sent.Single(x => (int)x["ServerId"] == _server.Id)["WebsiteCount"]);
+        }
+
+        private static MetadataService.WebsitesMetadataService _metadata;
+
+        [Fact]
         public void Billing_invoices_a_sold_plan_that_is_due()
         {
             var customer = Customer();

@@ -61,8 +61,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
     /// <summary>
     /// Sends the websites' statistics to the panel maker's metadata service, whose address is the
-    /// setting HcInfoServiceUrl; that service is not part of this code and no stand-in takes its
-    /// place, so without the setting nothing is sent and the caller is told so.
+    /// setting HcInfoServiceUrl (here the stand-in of stubs/MetadataService); without the setting
+    /// nothing is sent and the caller is told so.
     /// </summary>
     public class HcInfoSender
     {
