@@ -12,7 +12,9 @@ using BRARENEX.Workflow.Apis;
 using BRARENEX.Workflow.Apis.Models.ActiveDirectory;
 using BRARENEX.Workflow.Apis.Models.Organization;
 using Newtonsoft.Json.Linq;
+using BRARENEX.Workflow.Apis.Transactions;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
+using BRARENEX.Common.Provisioning.Dtos.ActiveDirectory;
 using Xunit;
 
 namespace BRARENEX.Tests
@@ -124,16 +126,25 @@ namespace BRARENEX.Tests
                     var group = Add(ActiveDirectoryObjectType.Group, "staff", null, "staff@" + name + ".example");
                     var again = Add(ActiveDirectoryObjectType.User, "asmith2", "asmith@" + name + ".example", null);
 
-                    objects.UpdateGroupMembers(new AdObjectsListDto { Dn = group.DistinguishedName, EndpointId = user.SiteId, Items = new[] { new AdObjectDto { Dn = user.DistinguishedName, IsActive = true, EndpointId = user.SiteId } } });
-                    objects.ChangeAdUserPassword(new AdUserPasswordDto { DistinguishedName = user.DistinguishedName, NewPassword = "Secret2!", Endpoint = user.SiteId });
-                    objects.ToggleAdUserState(new AdUsersDto { DistinguishedName = user.DistinguishedName, EndpointId = user.SiteId });
+                    // The routes name no server: the transaction finds the organization's.
+                    string Route(string path) => "active-directory/organizations/" + organization.OrganizationId + "/" + path;
+                    string Member(ActiveDirectoryObjectDto made, bool add) => "{\"DistinguishedName\":\"" + made.DistinguishedName + "\",\"IsActive\":" + (add ? "true" : "false") + "}";
+                    var joined = ServersAreaTests.Send(HttpMethod.Put, Route("groups/members"), "{\"DistinguishedName\":\"" + group.DistinguishedName + "\",\"Items\":[" + Member(user, true) + "," + Member(contact, true) + "]}");
+                    var both = objects.GetObjectMemberDetails(new AdObjectDto { DdObjectGudId = group.ActiveDirectoryObjectId.ToString() }).Items.Count;
+                    var left = ServersAreaTests.Send(HttpMethod.Put, Route("groups/members"), "{\"DistinguishedName\":\"" + group.DistinguishedName + "\",\"Items\":[" + Member(contact, false) + "]}");
+                    var password = ServersAreaTests.Send(HttpMethod.Put, Route("users/password"), "{\"DistinguishedName\":\"" + user.DistinguishedName + "\",\"NewPassword\":\"Secret2!\"}");
+                    var toggled = ServersAreaTests.Send(HttpMethod.Put, Route("users/enable-disable"), "{\"DistinguishedName\":\"" + user.DistinguishedName + "\"}");
                     var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);
                     var body = listed.Content.ReadAsStringAsync().Result;
 
                     Assert.True(sub.Success, sub.Message);
                     Assert.Equal(HttpStatusCode.Created, posted.StatusCode);
                     Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
+                    Assert.Equal(new[] { HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK }, new[] { joined.StatusCode, left.StatusCode, password.StatusCode, toggled.StatusCode });
+                    Assert.Equal(2, both);
                     Assert.Equal(user.DistinguishedName, Assert.Single(objects.GetGroupMembers(new AdObjectDto { Dn = group.DistinguishedName, EndpointId = user.SiteId }).Items).DistinguishedName);
+                    Assert.True(OrganizationDirectory.Call(lifetime.Resolve<IEndpointsTransaction>(), OrganizationDirectory.Find(organization.OrganizationId), directory => directory.GetAdAccountExpiryDate(
+                        new AdObjectPDto { OrganizationName = name, DistinguishedName = user.DistinguishedName })).RequirePasswordOnNextLogon);
                     Assert.True(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId).IsDisabled);
                     Assert.True(listed.StatusCode == HttpStatusCode.OK, body);
                     var items = JObject.Parse(body)["OrganizationObjects"];
@@ -159,6 +170,58 @@ namespace BRARENEX.Tests
                         uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
                         scope.Complete();
                     }
+                }
+            }
+        }
+
+        [Fact]
+        public void Sub_OU_user_is_read_disabled_and_deleted()
+        {
+            Assert.NotNull(ApiStartTests.Client);
+            int roleId, host;
+            using (var scope = new UnitOfWorkScope())
+            {
+                roleId = DirectoryRole(new UnitOfWork());
+                host = new UnitOfWork().Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                scope.Complete();
+            }
+            var organizations = AutofacWebApiConfig.Container.Resolve<IOrganizationTransaction>();
+            var objects = AutofacWebApiConfig.Container.Resolve<IActiveDirectoryObjectTransaction>();
+            var organization = organizations.SaveActiveDirectoryOrganization(new ActiveDirectoryOrganizationDto { SystemName = "so" + Guid.NewGuid().ToString("N").Substring(0, 8), ServerRoleId = roleId }, host);
+            try
+            {
+                organizations.SaveActiveDirectorySubOrganization(new ActiveDirectorySubOrganizationDto { OrganizationId = organization.OrganizationId, SystemName = "Audit" }, host);
+                var user = objects.CreateActiveDirectoryObject(new ActiveDirectoryObjectDto
+                {
+                    OrganizationId = organization.OrganizationId, ActiveDirectoryObjectType = (int)ActiveDirectoryObjectType.User, SystemName = "ivo", DisplayName = "Ivo",
+                    UPN = "ivo@" + organization.SystemName + ".example", Password = "Secret1!", OU = "OU=Audit," + organization.OuPath
+                }, Guid.NewGuid().ToString(), 0);
+                var read = objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId);
+                objects.UpdateActiveDirectoryUserStatus(read, new ActiveDirectoryObjectStatusDto { IsEnabled = false });
+                var disabled = objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId);
+                objects.DeleteActiveDirectoryObject(user.ActiveDirectoryObjectId);
+                var gone = ServersAreaTests.Send(HttpMethod.Get, "active-directory/users/" + user.ActiveDirectoryObjectId);
+                var listed = ServersAreaTests.Body(ServersAreaTests.Send(HttpMethod.Get, "active-directory/organizations/" + organization.OrganizationId + "/objects"))["OrganizationObjects"];
+
+                Assert.Equal("CN=ivo,OU=Audit," + organization.OuPath, read.DistinguishedName);
+                Assert.True(read.IsEnabled);
+                Assert.False(disabled.IsEnabled);
+                Assert.Equal(HttpStatusCode.NotFound, gone.StatusCode);
+                Assert.DoesNotContain(user.DistinguishedName, listed.Select(x => (string)x["DistinguishedName"]));
+            }
+            finally
+            {
+                organizations.DeleteActiveDirectoryOrganization(organization.OrganizationId, host);
+                using (var scope = new UnitOfWorkScope())
+                {
+                    var uow = new UnitOfWork();
+                    foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
+                    {
+                        uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId));
+                        uow.Repository<ServerRoleSetting>().Delete(setting);
+                    }
+                    uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
+                    scope.Complete();
                 }
             }
         }

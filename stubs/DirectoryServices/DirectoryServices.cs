@@ -3,10 +3,11 @@
 // Mono lacks AccountManagement, its DirectoryEntry binds over LDAP, and no directory server can be had
 // here: this stand-in, compiled into the API, does the work on the Active Directory agent of the server
 // that the LDAP path or the context names (by address or name; else of the organization whose OU holds
-// the object). An object is named by its distinguished name in the directory of the organization
-// whose OU path it ends with. Its objectGUID is the name-based GUID of its distinguished name (the
-// agent keeps none); an account is never locked there, so unlocking changes nothing. Every object
-// found is an account (AuthenticablePrincipal), a group too, whose state the agent answers.
+// the object). An object is named by its distinguished name in the directory of the top organization
+// whose OU path it ends with (the agent keeps a sub-OU's objects there). Its objectGUID is the
+// name-based GUID of its distinguished name (the agent keeps none); an account is never locked there,
+// so unlocking changes nothing. Every object found is an account (AuthenticablePrincipal), a group
+// too, whose state the agent answers.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,7 +28,7 @@ namespace System.DirectoryServices
     internal static class Directory
     {
         public static Organization OrganizationOf(string dn) =>
-            new UnitOfWork().Repository<Organization>().Where(x => x.OuPath != null && x.OuPath != "").ToList()
+            new UnitOfWork().Repository<Organization>().Where(x => x.OuPath != null && x.OuPath != "" && x.ParentId == 0).ToList()
                 .Where(x => (dn ?? "").EndsWith(x.OuPath, StringComparison.OrdinalIgnoreCase)).OrderByDescending(x => x.OuPath.Length).FirstOrDefault();
 
         /// <summary>The operation on the agent, told the organization of the object (null for one outside any organization).</summary>

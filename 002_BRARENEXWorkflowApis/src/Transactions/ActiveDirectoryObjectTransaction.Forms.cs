@@ -579,6 +579,33 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto UpdateObjectMemberOfDetails(AdObjectsListDto input) => Ok(UpdateObjectMemberOf(NamedList(input)));
 
+        // The controller's forms of the first-commit bodies of the same name: the body gets the object (named by
+        // row id or distinguished name) and, when it carries none, the object's server.
+        StatusDto IActiveDirectoryObjectTransaction.UpdateGroupMembers(AdObjectsListDto input) => Ok(UpdateGroupMembers(NamedList(input)));
+
+        StatusDto IActiveDirectoryObjectTransaction.ToggleAdUserState(AdUsersDto input)
+        {
+            var named = Named(input.OrganizationId, new AdObjectDto { DistinguishedName = input.DistinguishedName, EndpointId = input.EndpointId });
+            input.DistinguishedName = named.Dn;
+            input.EndpointId = named.EndpointId;
+            var status = ToggleAdUserState(input);
+            var row = FindRow(input.DistinguishedName);
+            if (status.IsSucceed && row != null)
+            {
+                row.IsDisabled = !row.IsDisabled;
+                Save(row);
+            }
+            return status;
+        }
+
+        StatusDto IActiveDirectoryObjectTransaction.ChangeAdUserPassword(AdUserPasswordDto input)
+        {
+            var named = Named(input.OrganizationId, new AdObjectDto { DistinguishedName = input.DistinguishedName, EndpointId = input.Endpoint });
+            input.DistinguishedName = named.Dn;
+            input.Endpoint = named.EndpointId;
+            return ChangeAdUserPassword(input);
+        }
+
         public GroupMangaedByDto GetObjectAdmin(AdObjectDto input) => Ok(GetGroupAdmin(Named(0, input)));
 
         /// <summary>The group (DistinguishedName) is managed by ManagedBy (a row id or distinguished name).</summary>
