@@ -5,6 +5,7 @@ using System.Web.Mvc;
 using BRARENEX.Web.Controllers;
 using BRARENEX.Web.Models.ActiveDirectory;
 using BRARENEX.Web.Models.Organizations;
+using BRARENEX.Web.Models.Shared;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -30,6 +31,9 @@ namespace BRARENEX.Tests
                                                               + "{\"Name\":\"staff\",\"DistinguishedName\":\"CN=staff,OU=acme\",\"ObjectType\":\"group\"}],\"Success\":true}")
                 : route == "GET /organizations/7" ? (200, "{\"OrganizationId\":7,\"ParentId\":0,\"DisplayName\":\"Acme\",\"OrganizationType\":\"ActiveDirectory\",\"OuPath\":\"OU=acme\"}")
                 : route == "DELETE /organizations/7/active-directory" ? (200, "{\"Success\":true,\"Message\":\"Deleted\"}")
+                : route == "POST /organizations/active-directory/sub-ou" ? (201, "{\"OrganizationId\":7,\"SystemName\":\"north\",\"Code\":\"200\",\"Success\":true}")
+                : route == "GET /active-directory/organizations/7/groups/members" ? (302, "{\"Items\":[{\"DistinguishedName\":\"CN=jane,OU=acme\",\"Name\":\"jane\"},{\"DistinguishedName\":\"CN=joe,OU=acme\",\"Name\":\"joe\"}],\"Success\":true}")
+                : route == "PUT /active-directory/organizations/7/groups/members" ? (200, "{}")
                 : route != "POST /organizations/active-directory" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["SystemName"] == "acme" ? (409, "{\"Code\":\"409\",\"Success\":false,\"Message\":\"An organization named acme already exists\"}")
                 : (200, "{\"OrganizationId\":9,\"SystemName\":\"globex\",\"Success\":true}"));
@@ -63,6 +67,20 @@ namespace BRARENEX.Tests
                 return string.Join("\n", ((List<ActiveDirectoryListingModel>)result.Model).Select(o => o.Name + " " + o.ObjectClass));
             }
 
+            /// <summary>The members the group's members page shows checked, as their values.</summary>
+            public string GroupMembers(int organizationId, string group)
+            {
+                var result = (PartialViewResult)SignedIn(new ActiveDirectoryController()).GroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group });
+                return string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)result.ViewBag.AssignedValues).Select(x => x.id));
+            }
+
+            /// <summary>Saves the members page with those names checked or typed in; gives the answer's Success.</summary>
+            public bool SaveGroupMembers(int organizationId, string group, params string[] names)
+            {
+                var result = (JsonResult)SignedIn(new ActiveDirectoryController()).UpdateGroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group }, names.ToList());
+                return (bool)((Dictionary<string, object>)result.Data)["Success"];
+            }
+
             /// <summary>Deletes the organization; gives the message the next page shows.</summary>
             public string DeleteOrganization(int organizationId)
             {
@@ -72,12 +90,33 @@ namespace BRARENEX.Tests
             }
 
             /// <summary>Posts the add form; gives the answer's Success and the message the next page shows.</summary>
-            public string AddOrganization(string name)
+            public string AddOrganization(string name, int parentId = 0)
             {
                 var controller = SignedIn(new ActiveDirectoryController());
-                var answer = (Dictionary<string, object>)((JsonResult)controller.AddOrganization(new ActiveDirectoryOrganizationModel { SystemName = name, DisplayName = name })).Data;
+                var answer = (Dictionary<string, object>)((JsonResult)controller.AddOrganization(new ActiveDirectoryOrganizationModel { SystemName = name, DisplayName = name, ParentId = parentId })).Data;
                 return answer["Success"] + " " + (controller.TempData["FailureMessage"] ?? controller.TempData["ConfirmationMessage"]);
             }
+        }
+
+        [Fact]
+        public void The_add_form_makes_an_organization_given_a_parent_a_sub_ou_of_it()
+        {
+            Assert.StartsWith("True ", _page.AddOrganization("north", 7));
+
+            Assert.Contains(_api.Requests, r => r.StartsWith("POST /organizations/active-directory/sub-ou "));
+            var posted = JObject.Parse(_api.Bodies("POST").Single());
+            Assert.Equal(7, (int)posted["OrganizationId"]);
+            Assert.Equal("north", (string)posted["SystemName"]);
+        }
+
+        [Fact]
+        public void The_group_members_page_lists_the_members_and_its_save_adds_and_removes_them_through_the_api()
+        {
+            Assert.Equal("CN=jane,OU=acme\nCN=joe,OU=acme", _page.GroupMembers(7, "CN=staff,OU=acme"));
+
+            Assert.True(_page.SaveGroupMembers(7, "CN=staff,OU=acme", "CN=jane,OU=acme", "CN=ann,OU=acme", ""));
+            var items = JObject.Parse(_api.Bodies("PUT").Single())["Items"];
+            Assert.Equal(new[] { "CN=ann,OU=acme True", "CN=joe,OU=acme False" }, items.Select(x => x["DistinguishedName"] + " " + x["IsActive"]));
         }
 
         [Fact]

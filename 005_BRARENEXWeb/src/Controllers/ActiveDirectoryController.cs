@@ -1377,7 +1377,7 @@ namespace BRARENEX.Web.Controllers
         {
             var operation =
                 _activeDirectoryServiceClient.UpdateGroupMembers(
-                    Mapper.Map<ActiveDirectoryGroupMembersModel>(input));
+                    Mapper.Map<ActiveDirectoryGroupMembersModel>(input), RecipientsAddresses);
 
             var viewBag = new DynamicViewBag();
             if (operation != null && !operation.ErrorMessages.Any())

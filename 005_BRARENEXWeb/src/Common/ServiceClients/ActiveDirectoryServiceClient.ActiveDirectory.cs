@@ -105,9 +105,12 @@ namespace BRARENEX.Web.Common.ServiceClients
             };
         }
 
+        /// <summary>An organization given a parent (ParentId) is made a sub-OU of it: the sub-OU route reads the parent as OrganizationId.</summary>
         public ActiveDirectoryOrganizationOperationModel SaveOrganization(ActiveDirectoryOrganizationOperationModel organization, int currentOrganizationId)
         {
-            return Run<ActiveDirectoryOrganizationOperationModel>("POST organizations/active-directory", organization);
+            return organization.ParentId > 0
+                ? Run<ActiveDirectoryOrganizationOperationModel>("POST organizations/active-directory/sub-ou", new { OrganizationId = organization.ParentId, organization.SystemName })
+                : Run<ActiveDirectoryOrganizationOperationModel>("POST organizations/active-directory", organization);
         }
 
         public ActiveDirectorySubOuModel SaveSubOu(ActiveDirectorySubOuOperationModel subOu, int currentOrganizationId)
@@ -274,14 +277,28 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Run<Operation>("PUT active-directory/organizations/{0}/groups/admin", managedBy, managedBy.OrganizationId);
         }
 
+        /// <summary>The group's members (each by its distinguished name): the API names the group DdObjectGudId and answers them as found (302).</summary>
         public GroupMembersModel GetGroupMembers(string distinguishedName, int organizationId)
         {
-            return Run<GroupMembersModel>("GET active-directory/organizations/{0}/groups/members", new { OrganizationId = organizationId, DistinguishedName = distinguishedName }, organizationId);
+            var answer = CallOperation("GET active-directory/organizations/{0}/groups/members", new { OrganizationId = organizationId, DdObjectGudId = distinguishedName }, organizationId);
+            var members = answer.StatusCode == 302 ? ((JObject)answer.Data).ToObject<GroupMembersModel>(Reader) : Read<GroupMembersModel>(answer);
+            members.GroupMembers.ForEach(member => member.Id = member.Id ?? member.DistinguishedName);
+            return members;
         }
 
         public Operation UpdateGroupMembers(ActiveDirectoryGroupMembersModel members)
         {
             return Run<Operation>("PUT active-directory/organizations/{0}/groups/members", members, members.OrganizationId);
+        }
+
+        /// <summary>The group's members become those named (distinguished names, blanks left out): the names it lacks are added, its other members removed.</summary>
+        public Operation UpdateGroupMembers(ActiveDirectoryGroupMembersModel members, List<string> names)
+        {
+            var wanted = (names ?? new List<string>()).Where(name => !string.IsNullOrWhiteSpace(name)).Select(name => name.Trim()).ToList();
+            var current = GetGroupMembers(members.DistinguishedName, members.OrganizationId).GroupMembers.Select(member => member.DistinguishedName).ToList();
+            members.Items = wanted.Except(current, StringComparer.OrdinalIgnoreCase).Select(name => new AdObjectModel { DistinguishedName = name, IsActive = true })
+                .Concat(current.Except(wanted, StringComparer.OrdinalIgnoreCase).Select(name => new AdObjectModel { DistinguishedName = name })).ToList();
+            return members.Items.Count == 0 ? new Operation() : UpdateGroupMembers(members);
         }
 
         /// <summary>Moves the objects to the destination OU (or, across organizations, to the destination organization's OU).</summary>

@@ -25,5 +25,7 @@ namespace BRARENEX.Web.Models.Organizations
         public string LithiumAccountType { get; set; }
         public string ServerRoles { get; set; }
         public string ServerType { get; set; }
+        /// <summary>In a group's member list sent to the API: true to add the object, false to remove it.</summary>
+        public bool IsActive { get; set; }
     }
 }
