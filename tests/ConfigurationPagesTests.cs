@@ -151,6 +151,12 @@ namespace BRARENEX.Tests
                 Request();
                 return ((JsonResult)_page.DeleteHostPanelAccess(address, accessType)).Data.ToString();
             }
+
+            public string DeleteAll(string accessType)
+            {
+                Request();
+                return ((JsonResult)_page.DeleteAllHostPanelAccess(accessType)).Data.ToString();
+            }
         }
 
         public class Clients : WebPage
@@ -225,6 +231,9 @@ namespace BRARENEX.Tests
                 var lists = text.Split(' ').Select(list => list.Split(',')).ToList();
                 Assert.True(lists[0].Contains(allowed) && lists[1].Contains(denied) && lists[2].Contains(allowed) && !lists[0].Contains(denied), text);
 
+                Assert.Contains("redirectUrl", form.DeleteAll("whitelist"));
+                var after = pages.HostPanelAccessLists().Split(' ');
+                Assert.True(after[0] == "" && after[1].Split(',').Contains(denied), string.Join(" ", after));
                 Assert.Contains("redirectUrl", form.Delete(denied, "blacklist"));
                 Assert.DoesNotContain(denied, pages.HostPanelAccessLists().Split(' ')[1].Split(','));
             }

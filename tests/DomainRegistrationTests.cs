@@ -146,6 +146,8 @@ namespace BRARENEX.Tests
                 var details = Call(HttpMethod.Get, "domain-registration/" + id);
                 Assert.Equal(new[] { "ns1.example.com" }, details["NameServers"].Select(x => (string)x));
                 Assert.Equal("1", (string)details["RegistrantContactId"]);
+                Assert.True((bool)Call(HttpMethod.Post, "domain-registration/Gandi/contact", new { FName = "Bob", LName = "Ray", Address1 = "2 Main", City = "Berlin", CountryAbbrevation = "DE", Phone = "+49.1", EmailAddress = "b@example.de" })["success"]);
+                Assert.Equal("DE", (string)Call(HttpMethod.Get, "domain-registration/Gandi/contact/2")["CountryAbbrevation"]);
                 Assert.False((bool)details["IsLocked"]);
                 Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
                 Assert.Equal(((DateTime)details["ExpirationDate"]).Year + 2, ((DateTime)Call(HttpMethod.Get, "domain-registration/" + id)["ExpirationDate"]).Year);
@@ -292,7 +294,7 @@ namespace BRARENEX.Tests
                 using (FakeApi.InProcess(page, _token))
                 {
                     Assert.Contains("status = False", page.Add("n" + id, "", ""));
-                    Assert.Contains("status = True", page.Add("a" + id, "Ann", "Lee"));
+                    Assert.Matches("status = True, .*message = Done\\.", page.Add("a" + id, "Ann", "Lee"));
                     Assert.Contains("status = True", page.Add("b" + id, "Bob", "Ray"));
                     var listed = page.Listed();
                     Assert.Contains("a" + id + " Ann Lee a" + id + "@example.co.za", listed);

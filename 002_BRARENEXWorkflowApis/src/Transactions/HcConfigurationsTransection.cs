@@ -126,6 +126,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto DeleteHostPanelAccessPermission(HostPanelAccessDeleteDto input)
         {
+            if (input.ClearAll)
+            {
+                return PermitHostPanelAccessRevert(GetHostPanelAccess(input.AccessType));
+            }
             using (var scope = new UnitOfWorkScope())
             {
                 var repository = new UnitOfWork().Repository<HcConfigurations>();

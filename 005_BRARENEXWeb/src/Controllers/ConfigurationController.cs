@@ -523,9 +523,9 @@ namespace BRARENEX.Web.Controllers
 
 		#region DeleteAllHostPanelAccess
 
-		public ActionResult DeleteAllHostPanelAccess()
+		public ActionResult DeleteAllHostPanelAccess(string accessType)
 		{
-			var jsonResult = _configurationServiceClient.DeleteAllHostPanelAccess();
+			var jsonResult = _configurationServiceClient.DeleteAllHostPanelAccess(accessType);
 
 			if (jsonResult == null)
 			{

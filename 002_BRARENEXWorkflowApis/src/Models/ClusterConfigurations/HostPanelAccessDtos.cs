@@ -19,9 +19,12 @@ namespace BRARENEX.Workflow.Apis.Models.ClusterConfigurations
         public List<HostPanelAccessDto> HostPanelAccesses { get; set; } = new List<HostPanelAccessDto>();
     }
 
+    /// <summary>One entry by its id, or with ClearAll every address of AccessType (all of them when it is empty).</summary>
     public class HostPanelAccessDeleteDto
     {
         public int HostPanelAccessId { get; set; }
+        public bool ClearAll { get; set; }
+        public string AccessType { get; set; }
     }
 
     /// <summary>Whether the host panel's access list is applied.</summary>

@@ -581,9 +581,10 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Respond<StatusModel>(CallOperation("POST panel-conf/host-panel-access-conf", model));
         }
 
-        public ServiceResponse<StatusModel> DeleteAllHostPanelAccess()
+        /// <summary>Takes every address of that access type off the list (ClearAll, read from the DELETE's JSON body).</summary>
+        public ServiceResponse<StatusModel> DeleteAllHostPanelAccess(string accessType)
         {
-            return Respond<StatusModel>(CallOperation("DELETE panel-conf/host-panel-access", new HostPanelAccessDeleteModel { ClearAll = true }));
+            return DeleteHostPanelAccessEntries(new { ClearAll = true, AccessType = accessType });
         }
 
         /// <summary>Puts the address on the host panel's list of that access type (whitelist, blacklist).</summary>
@@ -596,7 +597,12 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ServiceResponse<StatusModel> DeleteHostPanelAccess(string ipAddress, string accessType)
         {
             var entry = HostPanelAccess(accessType)?.HostPanelAccesses?.FirstOrDefault(a => a.IpAddress == ipAddress);
-            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Delete, "panel-conf/host-panel-access") { Content = new System.Net.Http.StringContent(JsonConvert.SerializeObject(new { HostPanelAccessId = entry?.HostPanelAccessId ?? 0 }), Encoding.UTF8, "application/json") };
+            return DeleteHostPanelAccessEntries(new { HostPanelAccessId = entry?.HostPanelAccessId ?? 0 });
+        }
+
+        private ServiceResponse<StatusModel> DeleteHostPanelAccessEntries(object input)
+        {
+            var request = new System.Net.Http.HttpRequestMessage(System.Net.Http.HttpMethod.Delete, "panel-conf/host-panel-access") { Content = new System.Net.Http.StringContent(JsonConvert.SerializeObject(input), Encoding.UTF8, "application/json") };
             using (var response = HttpRequest.SendAsync(request).Result)
                 return Respond<StatusModel>(response.IsSuccessStatusCode ? new APIOperationResult() : APIOperationResult.Failed(response.ReasonPhrase));
         }

@@ -53,10 +53,10 @@ namespace BRARENEX.Web.Models.Common
             return new DataSetResult<T> { DataList = list.ToObject<List<T>>(Reader), TotalCount = total?.Type == JTokenType.Integer ? (int)total : list.Count };
         }
 
-        /// <summary>The body's message, else the given resource key.</summary>
+        /// <summary>The body's message, else the caption of the given resource key (the domain pages' captions, as BackendResourceList says).</summary>
         public string GetMessage(string resourceKey)
         {
-            return (string)(Data as JObject)?["Message"] ?? (string)(Data as JObject)?["message"] ?? resourceKey;
+            return (string)(Data as JObject)?["Message"] ?? (string)(Data as JObject)?["message"] ?? BRARENEX.Web.Common.BrowserResourceManager.GetLocalResource(resourceKey);
         }
 
         /// <summary>Leaves the page's model for the view that the action returns next.</summary>

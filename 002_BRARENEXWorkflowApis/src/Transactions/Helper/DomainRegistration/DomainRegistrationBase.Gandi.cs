@@ -35,7 +35,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
         {
             var owner = contact.OwnerInfo ?? new ContactOwnerInfoDto();
             var status = gandi.CreateContact(contact.FName, contact.LName, contact.Address1, contact.City, contact.StateProvince, contact.State,
-                contact.PostalCode, contact.Country, contact.Phone, contact.Fax, contact.EmailAddress, contact.Organization,
+                contact.PostalCode, contact.Country ?? contact.CountryAbbrevation, contact.Phone, contact.Fax, contact.EmailAddress, contact.Organization,
                 owner.Country, owner.BirthDate, owner.BirthCity, owner.BirthDepartement, owner.BirthCountry);
             var id = Regex.Match(status ?? "", @"new_id\D*(\d+)");
             if (id.Success)

@@ -385,6 +385,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                 domainContactDto = FillRealNames(domainContactDto);
                 // CompanyNumber is filled from the organization name.
                 domainContactDto.CompanyNumber = info.OrganizationName;
+                domainContactDto.CountryAbbrevation = info.Country;
                 return domainContactDto;
             }
             return null;
