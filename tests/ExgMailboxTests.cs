@@ -73,6 +73,22 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_mailboxs_archive_is_enabled_read_and_disabled_and_a_second_one_is_refused()
+        {
+            var org = NewOrganization(out var domain);
+            var id = Add(org.Id, "liv", domain);
+            var url = "exchange/mailboxes/" + id + "/archive-mailbox";
+            Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, url));
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, url, "{\"ArchiveName\":\"Liv archive\"}"));
+            Assert.True((bool)Body(Send(HttpMethod.Get, url))["IsEnabled"]);
+            Expect(HttpStatusCode.BadRequest, Send(HttpMethod.Post, url, "{\"ArchiveName\":\"Liv archive\"}"));
+            Expect(HttpStatusCode.OK, Send(Put, url + "/enable-disable", "{\"IsDisabledArchiveMailbox\":true}"));
+            var archive = Body(Send(HttpMethod.Get, url));
+            Assert.Equal("Liv archive False", (string)archive["ArchiveName"] + " " + (bool)archive["IsEnabled"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, "exchange/mailboxes/" + id));
+        }
+
+        [Fact]
         public void A_mailboxs_photo_is_set_read_and_removed_once()
         {
             var org = NewOrganization(out var domain);

@@ -1,7 +1,7 @@
 // The Exchange agent's stand-in, part two (see Program.cs and Agents.cs): the server-wide configuration
 // that the Exchange configuration jobs command (mailbox databases, ActiveSync and OWA mailbox
 // policies, Outlook Anywhere) and the mailboxes of the organizations (user, room and equipment
-// mailboxes with their addresses, permissions, forwarding, holds and booking policies), kept in
+// mailboxes with their addresses, permissions, forwarding, holds, booking policies and archives), kept in
 // memory by name like the rest of the agent.
 using System;
 using System.Collections.Generic;
@@ -136,6 +136,7 @@ namespace Agents
             public byte[] Photo;
             public string Password;
             public ExchangeUpdateAccountExpiryDatePDto Expiry;
+            public ExchangeArchiveMailboxPDto Archive;
 
             public List<string> List(string name) => Lists.TryGetValue(name, out var list) ? list : Lists[name] = new List<string>();
         }
@@ -446,6 +447,47 @@ namespace Agents
 
         public StatusPDto RemoveUserPhoto(ExchangeMailboxUserPhotoPdto pDto) =>
             Change(new ExchangeMailboxSettingsPDto { Identity = pDto.Identity }, m => { var had = m.Photo != null; m.Photo = null; return had ? null : "The mailbox has no photo"; });
+
+        #endregion
+
+        #region The archive of a mailbox
+
+        // A mailbox has at most one archive, named as asked (else after the mailbox); disabling it keeps
+        // it, with its GUID and quota, so that it can be enabled again.
+
+        public StatusPDto CreateArchiveMailbox(ExchangeMailboxSettingsPDto mailboxInfo) => Change(mailboxInfo, m =>
+        {
+            if (m.Archive != null && m.Archive.IsEnabled)
+                return "Mailbox " + m.Settings.Identity + " already has an archive";
+            m.Archive = new ExchangeArchiveMailboxPDto
+            {
+                OrganizationName = m.Settings.OrganizationName,
+                Identity = m.Settings.Identity,
+                ArchiveName = string.IsNullOrEmpty(mailboxInfo.ArchiveName) ? "Archive - " + m.General.DisplayName : mailboxInfo.ArchiveName,
+                ArchiveQuota = m.Archive?.ArchiveQuota,
+                IsEnabled = true,
+                ArchiveGuid = m.Archive?.ArchiveGuid ?? Guid.NewGuid().ToString()
+            };
+            return null;
+        });
+
+        public StatusPDto UpdateArchiveMailbox(ExchangeMailboxSettingsPDto mailboxInfo, bool isEnabled) =>
+            Change(mailboxInfo, m => { if (m.Archive == null) return "Mailbox " + m.Settings.Identity + " has no archive"; m.Archive.IsEnabled = isEnabled; return null; });
+
+        public ExchangeArchiveMailboxListPDto GetArchiveMailboxSetting(ExchangeMailboxSettingsPDto mailboxInfo)
+        {
+            var archive = Find(mailboxInfo).Archive;
+            return new ExchangeArchiveMailboxListPDto { ArchiveMailboxes = archive == null ? new List<ExchangeArchiveMailboxPDto>() : new List<ExchangeArchiveMailboxPDto> { archive } };
+        }
+
+        public StatusPDto UpdateArchiveMailboxQuota(ExchangeArchiveMailboxPDto mailboxInfo) =>
+            Change(new ExchangeMailboxSettingsPDto { Identity = mailboxInfo.Identity }, m =>
+            {
+                if (m.Archive == null) return "Mailbox " + m.Settings.Identity + " has no archive";
+                if (string.IsNullOrEmpty(mailboxInfo.ArchiveQuota)) return "No archive quota given";
+                m.Archive.ArchiveQuota = mailboxInfo.ArchiveQuota;
+                return null;
+            });
 
         #endregion
     }

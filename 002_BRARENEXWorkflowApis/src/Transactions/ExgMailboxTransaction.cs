@@ -470,21 +470,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public ExchangeArchiveMailboxDto AddArchiveMailbox(CreateArchiveMailboxDto arcMbxDet)
         {
             var row = Row(arcMbxDet.MailboxId);
-            ExgConfTransaction.Check(Exchange(row.ServerRoleId).CreateArchiveMailbox(Settings(row)), HttpStatusCode.BadRequest);
+            var mailbox = Settings(row);
+            mailbox.ArchiveName = arcMbxDet.ArchiveName;
+            ExgConfTransaction.Check(Exchange(row.ServerRoleId).CreateArchiveMailbox(mailbox), HttpStatusCode.BadRequest);
             return Ok(new ExchangeArchiveMailboxDto { MailboxId = row.Id, ArchiveName = arcMbxDet.ArchiveName, IsEnabled = true }, "archive mailbox added");
         }
 
         public ExchangeArchiveMailboxListDto GetArchiveMailboxSettings(GetArchiveMailboxSettingsDto mbcArcSettings)
         {
             var row = Row(mbcArcSettings.MailboxId);
-            Exchange(row.ServerRoleId).GetArchiveMailboxSetting(Settings(row));
-            return Ok(new ExchangeArchiveMailboxListDto { ArchiveMailboxes = new List<ExchangeArchiveMailboxDto>() }, null);
+            var archives = Exchange(row.ServerRoleId).GetArchiveMailboxSetting(Settings(row)).ArchiveMailboxes ?? new List<ExchangeArchiveMailboxPDto>();
+            return Ok(new ExchangeArchiveMailboxListDto { ArchiveMailboxes = archives.Select(x => Ok(new ExchangeArchiveMailboxDto { MailboxId = row.Id, ArchiveName = x.ArchiveName, ArchiveQuota = x.ArchiveQuota, IsEnabled = x.IsEnabled, ArchiveGuid = x.ArchiveGuid }, null)).ToList() }, null);
         }
 
         public ExchangeArchiveMailboxDto UpdateArchiveMailboxQuota(UpdateArchiveMailboxDto mailboxInfo)
         {
             var row = Row(mailboxInfo.MailboxId);
-            ExgConfTransaction.Check(Exchange(row.ServerRoleId).UpdateArchiveMailboxQuota(new ExchangeArchiveMailboxPDto()), HttpStatusCode.BadRequest);
+            var mailbox = Settings(row);
+            ExgConfTransaction.Check(Exchange(row.ServerRoleId).UpdateArchiveMailboxQuota(new ExchangeArchiveMailboxPDto { OrganizationName = mailbox.OrganizationName, Identity = mailbox.Identity, ArchiveQuota = mailboxInfo.ArchiveQuota }), HttpStatusCode.BadRequest);
             return Ok(new ExchangeArchiveMailboxDto { MailboxId = row.Id, ArchiveQuota = mailboxInfo.ArchiveQuota }, "archive quota updated");
         }
 

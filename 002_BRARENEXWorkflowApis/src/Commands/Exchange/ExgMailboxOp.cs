@@ -112,7 +112,7 @@ namespace BRARENEX.Workflow.Apis.Commands.Exchange
         public MailboxOpResult<ExchangeMailboxEmailSignatureDto> GetEmailSignature(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) => Read(_tx.GetEmailSignature(mailbox.Id));
 
         public MailboxOpResult<ExchangeArchiveMailboxDto> GetArchiveMailboxDetailsAsync(ExgMailboxDto mailbox, ExgConfigurationOpContext ctx) =>
-            Read(_tx.GetArchiveMailboxSettings(new GetArchiveMailboxSettingsDto { MailboxId = mailbox.Id }).ArchiveMailboxes.FirstOrDefault() ?? new ExchangeArchiveMailboxDto { MailboxId = mailbox.Id });
+            Read(_tx.GetArchiveMailboxSettings(new GetArchiveMailboxSettingsDto { MailboxId = mailbox.Id }).ArchiveMailboxes.FirstOrDefault() ?? new ExchangeArchiveMailboxDto { MailboxId = mailbox.Id, ArchiveGuid = System.Guid.Empty.ToString() });
 
         public Task<MailboxActiveSyncSettingsDto> GetMailboxASyncPolicyAsync(int mailboxId, ExgConfigurationOpContext ctx) =>
             Task.FromResult(_tx.GetExgMailboxASyncPolicy(new GetExgMailboxASyncPolicyDto { MailboxId = mailboxId }));

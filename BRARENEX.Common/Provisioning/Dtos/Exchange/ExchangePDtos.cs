@@ -84,11 +84,18 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
     [DataContract]
     public class ExchangeArchiveMailboxListPDto
     {
+        [DataMember] public List<ExchangeArchiveMailboxPDto> ArchiveMailboxes { get; set; }
     }
 
     [DataContract]
     public class ExchangeArchiveMailboxPDto
     {
+        [DataMember] public string OrganizationName { get; set; }
+        [DataMember] public string Identity { get; set; }
+        [DataMember] public string ArchiveName { get; set; }
+        [DataMember] public string ArchiveQuota { get; set; }
+        [DataMember] public bool IsEnabled { get; set; }
+        [DataMember] public string ArchiveGuid { get; set; }
     }
 
     [DataContract]
@@ -326,6 +333,7 @@ namespace BRARENEX.Common.Provisioning.Dtos.Exchange
         [DataMember] public string MailboxType { get; set; }
         [DataMember] public string MailboxDatabase { get; set; }
         [DataMember] public int MailboxSize { get; set; }
+        [DataMember] public string ArchiveName { get; set; }
     }
 
     [DataContract]
