@@ -332,7 +332,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                         // Sends the details through CreateContact, not an update call. OwnerInfo
                         // is used without a null check, so it must be present.
                         string gndiRes = _gandi.CreateContact(input.FName, input.LName, input.Address1, input.City,
-                            input.StateProvince, input.State, input.PostalCode, input.Country, input.Phone, input.Fax,
+                            input.StateProvince, input.State, input.PostalCode, input.Country ?? input.CountryAbbrevation, input.Phone, input.Fax,
                             input.EmailAddress, input.Organization, input.OwnerInfo.Country, input.OwnerInfo.BirthDate, input.OwnerInfo.BirthCity,
                             input.OwnerInfo.BirthDepartement, input.OwnerInfo.BirthCountry);
                         if (!gndiRes.Contains(DomainRegistrationStatus.Success))
