@@ -34,6 +34,8 @@ namespace BRARENEX.Tests
                 : route == "POST /organizations/active-directory/sub-ou" ? (201, "{\"OrganizationId\":7,\"SystemName\":\"north\",\"Code\":\"200\",\"Success\":true}")
                 : route == "GET /active-directory/organizations/7/groups/members" ? (302, "{\"Items\":[{\"DistinguishedName\":\"CN=jane,OU=acme\",\"Name\":\"jane\"},{\"DistinguishedName\":\"CN=joe,OU=acme\",\"Name\":\"joe\"}],\"Success\":true}")
                 : route == "PUT /active-directory/organizations/7/groups/members" ? (200, "{}")
+                : route == "GET /active-directory/organizations/7/objects/memberof" ? (302, "{\"Items\":[{\"DistinguishedName\":\"CN=staff,OU=acme\",\"Name\":\"staff\"},{\"DistinguishedName\":\"CN=sales,OU=acme\",\"Name\":\"sales\"}],\"Success\":true}")
+                : route == "PUT /active-directory/organizations/7/objects/memberof" ? (200, "{}")
                 : route != "POST /organizations/active-directory" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["SystemName"] == "acme" ? (409, "{\"Code\":\"409\",\"Success\":false,\"Message\":\"An organization named acme already exists\"}")
                 : (200, "{\"OrganizationId\":9,\"SystemName\":\"globex\",\"Success\":true}"));
@@ -81,6 +83,20 @@ namespace BRARENEX.Tests
                 return (bool)((Dictionary<string, object>)result.Data)["Success"];
             }
 
+            /// <summary>The groups the object's member-of page shows checked, as their values.</summary>
+            public string MemberOf(int organizationId, string distinguishedName)
+            {
+                var result = (PartialViewResult)SignedIn(new ActiveDirectoryController()).GetObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName });
+                return string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)result.ViewBag.AssignedValues).Select(x => x.id));
+            }
+
+            /// <summary>Saves the member-of page with those groups checked or typed in; gives the answer's Success.</summary>
+            public bool SaveMemberOf(int organizationId, string distinguishedName, params string[] names)
+            {
+                var result = (JsonResult)SignedIn(new ActiveDirectoryController()).UpdateObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName }, names.ToList());
+                return (bool)((Dictionary<string, object>)result.Data)["Success"];
+            }
+
             /// <summary>Deletes the organization; gives the message the next page shows.</summary>
             public string DeleteOrganization(int organizationId)
             {
@@ -117,6 +133,18 @@ namespace BRARENEX.Tests
             Assert.True(_page.SaveGroupMembers(7, "CN=staff,OU=acme", "CN=jane,OU=acme", "CN=ann,OU=acme", ""));
             var items = JObject.Parse(_api.Bodies("PUT").Single())["Items"];
             Assert.Equal(new[] { "CN=ann,OU=acme True", "CN=joe,OU=acme False" }, items.Select(x => x["DistinguishedName"] + " " + x["IsActive"]));
+        }
+
+        [Fact]
+        public void The_member_of_page_lists_the_objects_groups_and_its_save_takes_it_off_those_unchecked_through_the_api()
+        {
+            Assert.Equal("CN=staff,OU=acme\nCN=sales,OU=acme", _page.MemberOf(7, "CN=jane,OU=acme"));
+
+            Assert.True(_page.SaveMemberOf(7, "CN=jane,OU=acme", "CN=staff,OU=acme", ""));
+            Assert.Contains("GET /active-directory/organizations/7/objects/memberof?OrganizationId=7&DdObjectGudId=CN%3Djane%2COU%3Dacme ", _api.Requests);
+            var posted = JObject.Parse(_api.Bodies("PUT").Single());
+            Assert.Equal("CN=jane,OU=acme", (string)posted["DistinguishedName"]);
+            Assert.Equal(new[] { "CN=sales,OU=acme False" }, posted["Items"].Select(x => x["DistinguishedName"] + " " + x["IsActive"]));
         }
 
         [Fact]

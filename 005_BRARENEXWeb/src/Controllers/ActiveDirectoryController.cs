@@ -1269,7 +1269,7 @@ namespace BRARENEX.Web.Controllers
         public ActionResult UpdateMemberOf(AdObjectModel input, List<string> RecipientsAddresses)
         {
             var updateMemberOfModel = Mapper.Map<ActiveDirectoryMemberOfsModel>(input);
-            var result = _activeDirectoryServiceClient.UpdateObjectMemberOf(updateMemberOfModel, Identity.OrgId);
+            var result = _activeDirectoryServiceClient.UpdateObjectMemberOf(updateMemberOfModel, RecipientsAddresses);
             var dynamicViewBag = new DynamicViewBag();
             if (result != null && !result.ErrorMessages.Any())
             {
@@ -1301,10 +1301,10 @@ namespace BRARENEX.Web.Controllers
         }
 
         [HttpPost]
-        public ActionResult UpdateObjectDetails(AdObjectModel input)
+        public ActionResult UpdateObjectDetails(AdObjectModel input, List<string> RecipientsAddresses)
         {
             var updateMemberOfModel = Mapper.Map<ActiveDirectoryMemberOfsModel>(input);
-            var result = _activeDirectoryServiceClient.UpdateObjectMemberOf(updateMemberOfModel, Identity.OrgId);
+            var result = _activeDirectoryServiceClient.UpdateObjectMemberOf(updateMemberOfModel, RecipientsAddresses);
             var dynamicViewBag = new DynamicViewBag();
             if (result != null && !result.ErrorMessages.Any())
             {

@@ -22,6 +22,8 @@ namespace BRARENEX.Web.Controllers
         {
             cfg.CreateMissingTypeMaps = true;
             cfg.ValidateInlineMaps = false;
+            // A group's members get their own map: else a map made first to its base (an object's groups) is taken for it.
+            cfg.CreateMap<Models.Organizations.AdObjectModel, Models.ActiveDirectory.ActiveDirectoryGroupMembersModel>();
         }).CreateMapper();
 
         /// <summary>The signed-in user: an administrator is of the user type "admn"; the product tells an Exchange panel.</summary>

@@ -252,9 +252,16 @@ namespace BRARENEX.Web.Common.ServiceClients
             };
         }
 
+        /// <summary>The groups the object is a member of (each by its distinguished name), read as the group's members are.</summary>
         public ObjectMemberOfModel GetObjectMemberOf(int organizationId, string distinguishedName)
         {
-            return Run<ObjectMemberOfModel>("GET active-directory/organizations/{0}/objects/memberof", new { OrganizationId = organizationId, DistinguishedName = distinguishedName }, organizationId);
+            return Found<ObjectMemberOfModel>("GET active-directory/organizations/{0}/objects/memberof", distinguishedName, organizationId, memberOf => memberOf.ObjectMemberOf);
+        }
+
+        /// <summary>The object's groups become those named (distinguished names), as a group's members do.</summary>
+        public Operation UpdateObjectMemberOf(ActiveDirectoryMemberOfsModel memberOf, List<string> names)
+        {
+            return Changed(memberOf, names, GetObjectMemberOf(memberOf.OrganizationId, memberOf.DistinguishedName).ObjectMemberOf, () => UpdateObjectMemberOf(memberOf, memberOf.OrganizationId));
         }
 
         public Operation UpdateObjectMemberOf(ActiveDirectoryMemberOfsModel memberOf, int currentOrganizationId)
@@ -277,13 +284,19 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Run<Operation>("PUT active-directory/organizations/{0}/groups/admin", managedBy, managedBy.OrganizationId);
         }
 
-        /// <summary>The group's members (each by its distinguished name): the API names the group DdObjectGudId and answers them as found (302).</summary>
+        /// <summary>The group's members (each by its distinguished name).</summary>
         public GroupMembersModel GetGroupMembers(string distinguishedName, int organizationId)
         {
-            var answer = CallOperation("GET active-directory/organizations/{0}/groups/members", new { OrganizationId = organizationId, DdObjectGudId = distinguishedName }, organizationId);
-            var members = answer.StatusCode == 302 ? ((JObject)answer.Data).ToObject<GroupMembersModel>(Reader) : Read<GroupMembersModel>(answer);
-            members.GroupMembers.ForEach(member => member.Id = member.Id ?? member.DistinguishedName);
-            return members;
+            return Found<GroupMembersModel>("GET active-directory/organizations/{0}/groups/members", distinguishedName, organizationId, members => members.GroupMembers);
+        }
+
+        /// <summary>The objects (items) the route lists for the object: the API names it DdObjectGudId and answers them as found (302); an item's Id is its distinguished name.</summary>
+        private T Found<T>(string route, string distinguishedName, int organizationId, Func<T, List<AdObjectModel>> items) where T : Operation, new()
+        {
+            var answer = CallOperation(route, new { OrganizationId = organizationId, DdObjectGudId = distinguishedName }, organizationId);
+            var found = answer.StatusCode == 302 ? ((JObject)answer.Data).ToObject<T>(Reader) : Read<T>(answer);
+            items(found).ForEach(item => item.Id = item.Id ?? item.DistinguishedName);
+            return found;
         }
 
         public Operation UpdateGroupMembers(ActiveDirectoryGroupMembersModel members)
@@ -291,14 +304,20 @@ namespace BRARENEX.Web.Common.ServiceClients
             return Run<Operation>("PUT active-directory/organizations/{0}/groups/members", members, members.OrganizationId);
         }
 
-        /// <summary>The group's members become those named (distinguished names, blanks left out): the names it lacks are added, its other members removed.</summary>
+        /// <summary>The group's members become those named (distinguished names).</summary>
         public Operation UpdateGroupMembers(ActiveDirectoryGroupMembersModel members, List<string> names)
         {
+            return Changed(members, names, GetGroupMembers(members.DistinguishedName, members.OrganizationId).GroupMembers, () => UpdateGroupMembers(members));
+        }
+
+        /// <summary>The list's objects (listed now) become those named (distinguished names, blanks left out): the names it lacks are added, its other objects removed, through update.</summary>
+        private static Operation Changed(ActiveDirectoryMemberOfsModel list, List<string> names, List<AdObjectModel> listed, Func<Operation> update)
+        {
             var wanted = (names ?? new List<string>()).Where(name => !string.IsNullOrWhiteSpace(name)).Select(name => name.Trim()).ToList();
-            var current = GetGroupMembers(members.DistinguishedName, members.OrganizationId).GroupMembers.Select(member => member.DistinguishedName).ToList();
-            members.Items = wanted.Except(current, StringComparer.OrdinalIgnoreCase).Select(name => new AdObjectModel { DistinguishedName = name, IsActive = true })
+            var current = listed.Select(item => item.DistinguishedName).ToList();
+            list.Items = wanted.Except(current, StringComparer.OrdinalIgnoreCase).Select(name => new AdObjectModel { DistinguishedName = name, IsActive = true })
                 .Concat(current.Except(wanted, StringComparer.OrdinalIgnoreCase).Select(name => new AdObjectModel { DistinguishedName = name })).ToList();
-            return members.Items.Count == 0 ? new Operation() : UpdateGroupMembers(members);
+            return list.Items.Count == 0 ? new Operation() : update();
         }
 
         /// <summary>Moves the objects to the destination OU (or, across organizations, to the destination organization's OU).</summary>
