@@ -175,7 +175,7 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void Sub_OU_user_is_read_disabled_and_deleted()
+        public void Sub_OU_user_is_read_disabled_and_deleted_and_objects_and_a_sub_OU_are_made_with_its_id()
         {
             Assert.NotNull(ApiStartTests.Client);
             int roleId, host;
@@ -202,15 +202,28 @@ namespace BRARENEX.Tests
                 objects.DeleteActiveDirectoryObject(user.ActiveDirectoryObjectId);
                 var gone = ServersAreaTests.Send(HttpMethod.Get, "active-directory/users/" + user.ActiveDirectoryObjectId);
                 var listed = ServersAreaTests.Body(ServersAreaTests.Send(HttpMethod.Get, "active-directory/organizations/" + organization.OrganizationId + "/objects"))["OrganizationObjects"];
+                var subOu = new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.ParentId == organization.OrganizationId).Id;
+                var own = ServersAreaTests.Send(HttpMethod.Post, "active-directory/organizations/" + subOu + "/users", "{\"SystemName\":\"eva\",\"DisplayName\":\"Eva\",\"UPN\":\"eva@x.example\",\"Password\":\"Secret1!\"}");
+                var group = ServersAreaTests.Send(HttpMethod.Post, "active-directory/groups", "{\"OrganizationId\":" + subOu + ",\"SystemName\":\"auditors\",\"Email\":\"auditors@x.example\"}");
+                var nested = ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory/sub-ou", "{\"OrganizationId\":" + subOu + ",\"SystemName\":\"Field\"}");
+                var subOuObjects = ServersAreaTests.Body(ServersAreaTests.Send(HttpMethod.Get, "active-directory/organizations/" + subOu + "/objects"))["OrganizationObjects"].Select(x => (string)x["DistinguishedName"]);
 
                 Assert.Equal("CN=ivo,OU=Audit," + organization.OuPath, read.DistinguishedName);
                 Assert.True(read.IsEnabled);
                 Assert.False(disabled.IsEnabled);
                 Assert.Equal(HttpStatusCode.NotFound, gone.StatusCode);
                 Assert.DoesNotContain(user.DistinguishedName, listed.Select(x => (string)x["DistinguishedName"]));
+                Assert.Equal(HttpStatusCode.Created, own.StatusCode);
+                Assert.Equal(HttpStatusCode.Created, group.StatusCode);
+                Assert.Equal(HttpStatusCode.Created, nested.StatusCode);
+                Assert.Contains("CN=eva,OU=Users,OU=Audit," + organization.OuPath, subOuObjects);
+                Assert.Contains("CN=auditors,OU=Groups,OU=Audit," + organization.OuPath, subOuObjects);
+                Assert.Contains(new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == subOu).ToList(), x => x.OuPath == "OU=Field,OU=Audit," + organization.OuPath);
             }
             finally
             {
+                foreach (var sub in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == organization.OrganizationId).ToList())
+                    organizations.DeleteActiveDirectoryOrganization(sub.Id, host);
                 organizations.DeleteActiveDirectoryOrganization(organization.OrganizationId, host);
                 using (var scope = new UnitOfWorkScope())
                 {

@@ -188,7 +188,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var parent = entry.Path.Substring(entry.Path.LastIndexOf('/') + 1);
             var organization = GetOrganization(Convert.ToInt32(input.OuExternalId));
-            Call(organization, directory => directory.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = organization.SystemName, ParentOu = parent, Name = input.Alias }));
+            Call(organization, directory => directory.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, ParentOu = parent, Name = input.Alias }));
             return Record(new ActiveDirectoryObject
             {
                 OrganizationId = organization.Id, SystemName = input.Alias, DisplayName = input.Alias, DistinguishedName = "OU=" + input.Alias + "," + parent, OuPath = parent,
@@ -384,7 +384,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             var made = Call(organization, directory => directory.CreateActiveDirectoryObject(new ActiveDirectoryObjectPDto
             {
-                OrganizationName = organization.SystemName, OuPath = ContainerOf(organization, input.OU), Name = input.SystemName, ObjectType = TypeName(type),
+                OrganizationName = OrganizationDirectory.Top(organization).SystemName, OuPath = ContainerOf(organization, input.OU), Name = input.SystemName, ObjectType = TypeName(type),
                 DisplayName = input.DisplayName, EmailAddress = input.Email, UserPrincipalName = input.UPN, Password = input.Password
             }));
             input.SiteId = Endpoints.GetEndpointIdOfOrganization(organization);
@@ -422,7 +422,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var path = "OU=" + ou + "," + organization.OuPath;
             var existing = Call(organization, directory => directory.GetChildOUs(new ActiveDirectorySettingsPDto(), organization.OuPath));
             if (!(existing.OrganizationalUnits ?? new List<string>()).Contains(path, StringComparer.OrdinalIgnoreCase))
-                Call(organization, directory => directory.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = organization.SystemName, ParentOu = organization.OuPath, Name = ou }));
+                Call(organization, directory => directory.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, ParentOu = organization.OuPath, Name = ou }));
             return path;
         }
 

@@ -144,7 +144,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var organization = GetOrganization(organizationId);
             var dn = GroupDn(organization, groupName);
-            var members = OnOrganization(organization, directory => directory.GetGroupMembers(new AdObjectPDto { OrganizationName = organization.SystemName, DistinguishedName = dn }));
+            var members = OnOrganization(organization, directory => directory.GetGroupMembers(new AdObjectPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, DistinguishedName = dn }));
             var items = (members.Objects ?? new List<AdObjectPDto>()).Select(x => new AdObjectDto
             {
                 Name = x.Name, DisplayName = x.DisplayName, ObjectType = x.ObjectType, OuPath = x.OuPath, DistinguishedName = x.DistinguishedName,
@@ -163,7 +163,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 DistinguishedName = x.DistinguishedName ?? rows.FirstOrDefault(r => r.SystemName == x.Name || r.Id.ToString() == x.DdObjectGudId)?.DistinguishedName ?? x.Name,
                 IsActive = x.IsActive
             }).ToList();
-            return Run(organization, directory => directory.UpdateGroupMembers(new AdObjectsListPDto { OrganizationName = organization.SystemName, DistinguishedName = GroupDn(organization, groupName), Objects = objects }));
+            return Run(organization, directory => directory.UpdateGroupMembers(new AdObjectsListPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, DistinguishedName = GroupDn(organization, groupName), Objects = objects }));
         }
 
         /// <summary>The objects of the organization's directory (in ouPath, of objectType, named like objName when given; pageSize of them when above 0).</summary>
@@ -172,7 +172,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var organization = GetOrganization(organizationId);
             var found = OnOrganization(organization, directory => directory.GetOrganizationObjects(new OrganizationObjectSearchPDto
             {
-                OrganizationName = organization.SystemName,
+                OrganizationName = OrganizationDirectory.Top(organization).SystemName,
                 OuPath = string.IsNullOrEmpty(input?.OuPath) ? organization.OuPath : input.OuPath,
                 ObjectType = input?.ObjectType,
                 SearchKey = input?.ObjectName
@@ -210,7 +210,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var organization = GetOrganization(organizationId);
             var dns = GetAdGroupMembers(organizationId, null, groupName).Items.Select(x => x.DistinguishedName).Where(x => !string.IsNullOrEmpty(x)).ToList();
-            var status = Run(organization, directory => directory.DeleteMultipleObjects(new AdObjectsPDto { OrganizationName = organization.SystemName, DistinguishedNames = dns }));
+            var status = Run(organization, directory => directory.DeleteMultipleObjects(new AdObjectsPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, DistinguishedNames = dns }));
             using (var scope = new UnitOfWorkScope())
             {
                 var rows = new UnitOfWork().Repository<ActiveDirectoryObject>();
@@ -277,7 +277,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         private StatusDto DeleteMultipleAdObjects(AdObjectDto item, string domainController, bool isManagedInformation, string objectType, int orgId, int apiUserId)
         {
             var organization = GetOrganization(orgId);
-            var status = Run(organization, directory => directory.DeleteMultipleObjects(new AdObjectsPDto { OrganizationName = organization.SystemName, DistinguishedNames = new List<string> { item.DistinguishedName } }));
+            var status = Run(organization, directory => directory.DeleteMultipleObjects(new AdObjectsPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, DistinguishedNames = new List<string> { item.DistinguishedName } }));
             using (var scope = new UnitOfWorkScope())
             {
                 var rows = new UnitOfWork().Repository<ActiveDirectoryObject>();
@@ -326,7 +326,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
 
             public static Organization OrganizationOf(string dn) =>
-                new UnitOfWork().Repository<Organization>().Where(x => x.OuPath != null && x.OuPath != "").ToList()
+                new UnitOfWork().Repository<Organization>().Where(x => x.OuPath != null && x.OuPath != "" && x.ParentId == 0).ToList()
                     .FirstOrDefault(x => (dn ?? "").EndsWith(x.OuPath, StringComparison.OrdinalIgnoreCase));
 
             public static T OnDirectory<T>(DirectoryEntry entry, Func<IActiveDirectoryEndpoint, ActiveDirectorySettingsPDto, Organization, T> operation)
@@ -411,7 +411,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     .FirstOrDefault(x => x.ObjectType == (int)ActiveDirectoryObjectType.Group && (x.SystemName == groupName || x.DistinguishedName == groupName));
                 var members = OnDirectory(entry, (directory, settings, organization) => directory.GetGroupMembers(new AdObjectPDto
                 {
-                    OrganizationName = (organization ?? (group == null ? null : OrganizationDirectory.Find(group.OrganizationId)))?.SystemName,
+                    OrganizationName = (organization ?? (group == null ? null : OrganizationDirectory.Top(OrganizationDirectory.Find(group.OrganizationId))))?.SystemName,
                     DistinguishedName = group?.DistinguishedName ?? groupName
                 })).Objects ?? new List<AdObjectPDto>();
                 var items = members.Where(x => string.IsNullOrEmpty(objectClass) || string.Equals(x.ObjectType, objectClass, StringComparison.OrdinalIgnoreCase))

@@ -501,7 +501,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return SubOuResult(orgInfo, Fail(new StatusDto(), HttpStatusCode.NotFound, OrganizationNotFound));
             }
             var parentOu = string.IsNullOrEmpty(orgInfo.ParentOu) ? parent.OuPath : orgInfo.ParentOu;
-            var status = OnDirectory(parent, ad => ad.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = parent.SystemName, ParentOu = parentOu, Name = orgInfo.SystemName }));
+            var status = OnDirectory(parent, ad => ad.CreateAdSubOu(new OrganizationSubOuPDto { OrganizationName = OrganizationDirectory.Top(parent).SystemName, ParentOu = parentOu, Name = orgInfo.SystemName }));
             if (status.Success)
             {
                 using (var scope = new UnitOfWorkScope())

@@ -20,6 +20,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public static Organization Find(int organizationId) =>
             new UnitOfWork().Repository<Organization>().FirstOrDefault(x => x.Id == organizationId);
 
+        /// <summary>The top organization of a sub-OU (itself when top): the agent keeps a sub-OU's objects in it, under the sub-OU's OU path.</summary>
+        public static Organization Top(Organization organization) =>
+            organization == null || organization.ParentId == 0 ? organization : Top(Find(organization.ParentId));
+
         /// <summary>The address of the server holding the role, null when none does.</summary>
         public static string ServerIp(int serverRoleId)
         {
