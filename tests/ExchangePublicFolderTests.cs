@@ -55,5 +55,16 @@ namespace BRARENEX.Tests
             Expect(HttpStatusCode.NotFound, Send(HttpMethod.Get, "exchange/public-folders/" + id));
             Assert.False(exchange.DeletePublicFolder(new ExchangePFSettingPDto { OrganizationName = org.SystemName, Identity = name }).IsSucceed);
         }
+
+        [Fact]
+        public void A_public_folder_is_added_beside_an_exchange_composite_of_add_ons()
+        {
+            var addon = (int)Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Storage\",\"Price\":1}"))["ResourceId"];
+            var archive = (int)Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Archive\",\"Price\":1}"))["ResourceId"];
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "composite-resources", "{\"FriendlyName\":\"pf-" + Guid.NewGuid().ToString("N") + "\",\"Provider\":\"Exchange\",\"CResourceResources\":[{\"ResourceId\":" + addon + "},{\"ResourceId\":" + archive + "}]}"));
+            var org = NewOrganization(out var domain);
+
+            Expect(HttpStatusCode.Created, SendLocal(HttpMethod.Post, "exchange/public-folders", "{\"OrganizationId\":" + org.Id + ",\"PFName\":\"team@" + domain + "\"}"));
+        }
     }
 }

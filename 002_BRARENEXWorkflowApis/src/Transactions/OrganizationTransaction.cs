@@ -93,7 +93,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var org = Find(organizationId);
             var uow = new UnitOfWork();
             var resources = uow.Repository<CResource>().Where(x => x.Provider == service).Select(x => x.Id).ToList();
-            var linked = uow.Repository<CResourceResource>().Where(x => resources.Contains(x.CResourceId)).Select(x => x.CResourceId).Distinct().ToList();
+            var linked = uow.Repository<CResourceResource>().Where(x => resources.Contains(x.CResourceId) && x.Resource.Component != null).Select(x => x.CResourceId).Distinct().ToList();
             return org != null && linked.All(id => IsQuotaOk(uow, org.OwnerId, id, "1", 0));
         }
 

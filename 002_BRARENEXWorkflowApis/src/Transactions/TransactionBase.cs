@@ -358,7 +358,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Returns true when the owner has no quota reports for the resource, because the
                 // loop then never runs. A missing link row throws a NullReferenceException on the
                 // next line.
-                var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component, x => x.Resource.CResourceResources.First().CResource).FirstOrDefault(x => x.CResourceId == cResourceId);
+                var cResourceResource = uow.Repository<CResourceResource>().GetWithInclude(x => x.CResource, x => x.Resource, x => x.Resource.Component, x => x.Resource.CResourceResources.First().CResource).FirstOrDefault(x => x.CResourceId == cResourceId && x.Resource.Component != null);
                 var defaultProvider = ProvisioningSetting.SetGlobalProvider(cResourceResource.CResource.Provider);
                 // The link's provider must map to the component's provider type; otherwise the
                 // check throws instead of returning false.
