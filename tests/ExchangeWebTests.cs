@@ -173,6 +173,18 @@ namespace BRARENEX.Tests
                 return saved + " " + string.Join(",", ((ExchangeMemberShipModel)((PartialViewResult)Controller().EditUserMailboxMemberShip(mailboxId)).Model).EmailAddresses);
             }
 
+            /// <summary>The PST import form sent with a file of that name once its name check passes: "refused", else whether the import was queued.</summary>
+            public string ImportPst(int mailboxId, string fileName) =>
+                !((BRARENEX.Web.Models.Fantas.OperationResult)((JsonResult)Controller().CheckPstFeasibilty(fileName, mailboxId)).Data).IsSuccess ? "refused"
+                : ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().CreateExchangePstImportRequest(new[] { new PostedFile(fileName) }, mailboxId)).Data).IsSuccessful.ToString();
+
+            private class PostedFile : System.Web.HttpPostedFileBase
+            {
+                public PostedFile(string name) => FileName = name;
+
+                public override string FileName { get; }
+            }
+
             public int Id(int organizationId, string user) =>
                 new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
         }
@@ -202,6 +214,23 @@ namespace BRARENEX.Tests
                 Assert.Equal(new List<string> { "hal@" + domain, "ida@" + domain }, page.List(org.Id));
                 page.DisableAndDelete(page.Id(org.Id, "hal"));
                 page.DisableAndDelete(page.Id(org.Id, "ida"));
+            }
+        }
+
+        [Fact]
+        public void The_pst_import_form_queues_a_pst_files_import_that_the_queued_operations_complete_and_refuses_a_zip()
+        {
+            var org = NewOrganization(out var domain);
+            var page = WebPage.Create<MailboxesPage>();
+            using (FakeApi.InProcess(page, _token))
+            {
+                page.Add(org.Id, "kim", domain);
+                var id = page.Id(org.Id, "kim");
+                Assert.Equal("refused", page.ImportPst(id, "kim.zip"));
+                Assert.Equal("True", page.ImportPst(id, "kim.pst"));
+                Autofac.ResolutionExtensions.Resolve<BRARENEX.Workflow.Apis.Transactions.Interfaces.IExchangeServicesTransaction>(BRARENEX.Workflow.Apis.AutofacWebApiConfig.Container).DoQueuedOperationsSync(false);
+                Assert.Equal("Completed", (string)Body(Send(System.Net.Http.HttpMethod.Get, "queued-operations?OperationTypeId=402"))["data"]["QueuedOperations"].Single(q => (int)q["ItemSourceId"] == id)["Status"]);
+                page.DisableAndDelete(id);
             }
         }
 

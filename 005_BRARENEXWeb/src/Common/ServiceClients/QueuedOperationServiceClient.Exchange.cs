@@ -42,7 +42,7 @@ namespace BRARENEX.Web.Common.ServiceClients
                     return Send(HttpMethod.Post, Mailboxes + "/pst-export", new { export.MailboxId, export.PstExportPath, export.ServerRoleId });
                 case QueuedOperationKeys.ImportPstFileToExchangeMailbox:
                     var import = FromXml<ExchangeMailboxImportRequestModel>(op.ParamValue3);
-                    return Send(HttpMethod.Post, Mailboxes + "/pst-import", new { MailboxId = import.ID, PstImportPath = import.ImportPath });
+                    return Send(HttpMethod.Post, Mailboxes + "/pst-import", new { MailboxId = import.ID, PstImportPath = import.ImportPath, import.ServerRoleId, RequestNameGuid = Guid.NewGuid().ToString(), ImportDetails = new { UploadNSPath = import.ImportPath } });
                 case QueuedOperationKeys.SetUserPhoto:
                     var photo = JsonConvert.DeserializeObject<ExchangeMailboxSetUserPhotoRequesModel>(op.ParamValue1);
                     return !File.Exists(photo.PhotoPath)

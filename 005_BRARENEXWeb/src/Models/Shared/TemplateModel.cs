@@ -15,6 +15,7 @@ namespace BRARENEX.Web.Models.Shared
         /// <summary>
         /// Toolbar buttons as markup; null shows no toolbar.
         /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
         public List<MvcHtmlString> Buttons { get; set; }
     }
 }
