@@ -348,7 +348,7 @@ namespace BRARENEX.Tests
         }
 
         /// <summary>Removes a role made for a test with its servers and their settings.</summary>
-        private static void RemoveRole(int roleId)
+        internal static void RemoveRole(int roleId)
         {
             using (var scope = new UnitOfWorkScope())
             {

@@ -102,7 +102,8 @@ namespace Agents
 
         public OrganizationStatsPDto GetOrganizationStats(OrganizationStatsInputPDto input)
         {
-            var objects = Of(input.OrganizationName).Objects.Values.Select(o => o.Details.ObjectType).ToList();
+            var objects = Of(input.OrganizationName).Objects.Values.Where(o => string.IsNullOrEmpty(input.OuPath) || input.OuPath == RootOu(input.OrganizationName) || o.Details.DistinguishedName.EndsWith("," + input.OuPath, StringComparison.OrdinalIgnoreCase))
+                .Select(o => o.Details.ObjectType).ToList();
             int Count(string type) => objects.Count(t => string.Equals(t, type, StringComparison.OrdinalIgnoreCase));
             return new OrganizationStatsPDto
             {

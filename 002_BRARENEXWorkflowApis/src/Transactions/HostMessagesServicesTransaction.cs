@@ -72,22 +72,18 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         public StatusDto SyncFailoverNodes() => VirtualizationServicesTransaction.SyncFailoverNodes();
 
-        /// <summary>Counts each organization's directory objects on the directory server of its server role.</summary>
+        /// <summary>Counts each Active Directory organization's directory objects on its directory, a sub-OU's under its top organization (as the AD object routes ask); one that no directory server holds is not asked.</summary>
         public StatusDto SyncAdObjectsCount()
         {
-            var organizations = new UnitOfWork().Repository<Organization>().Where(o => o.ServerRoleId > 0).ToList();
+            var organizations = new UnitOfWork().Repository<Organization>().Where(o => o.OrganizationType == OrganizationTransaction.ActiveDirectory).ToList().Where(o => OrganizationDirectory.ServerIp(o.ServerRoleId) != null);
             var counted = new List<string>();
             var failed = new List<string>();
             foreach (var organization in organizations)
             {
                 try
                 {
-                    var server = ExgConfTransaction.ServerOf(organization.ServerRoleId) ?? throw new InvalidOperationException("no server");
-                    using (var directory = new EndpointsTransaction().GetActiveDirectoryEndpoint(server.Ip))
-                    {
-                        var stats = directory.GetOrganizationStats(new OrganizationStatsInputPDto { OrganizationName = organization.SystemName, OuPath = organization.OuPath });
-                        counted.Add(organization.SystemName + ": " + stats.TotalUsers + " user(s), " + stats.TotalGroups + " group(s), " + stats.TotalContacts + " contact(s)");
-                    }
+                    var stats = OrganizationDirectory.Call(new EndpointsTransaction(), organization, directory => directory.GetOrganizationStats(new OrganizationStatsInputPDto { OrganizationName = OrganizationDirectory.Top(organization).SystemName, OuPath = organization.OuPath }));
+                    counted.Add(organization.SystemName + ": " + stats.TotalUsers + " user(s), " + stats.TotalGroups + " group(s), " + stats.TotalContacts + " contact(s)");
                 }
                 catch (Exception ex)
                 {
