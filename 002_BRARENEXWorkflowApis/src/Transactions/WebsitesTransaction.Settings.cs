@@ -99,7 +99,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (var webServer = WebServer(website))
             {
                 var answer = webServer.ChangeUserPassword(new AnonymousUserPDto { SiteName = website.DisplayName, UserName = website.SystemUserName, Password = input.NewPassword });
-                errMessage = answer?.IsSucceed == true ? null : string.Join("; ", answer?.Errors ?? new List<string> { "no answer" });
+                errMessage = Refusal(answer);
                 return errMessage == null && Change(website.WebsiteId, x => x.SysUserPassword = input.NewPassword);
             }
         }
@@ -136,7 +136,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             using (var webServer = WebServer(website))
             {
                 var answer = webServer.SetPermissions(new Common.Provisioning.Dtos.IO.FolderSecurityPDto { FolderPath = Folder(website, input.Path), UserName = input.UserName, Permission = input.Permission });
-                errorMessage = answer?.IsSucceed == true ? null : string.Join("; ", answer?.Errors ?? new List<string> { "no answer" });
+                errorMessage = Refusal(answer);
             }
         }
 
@@ -144,9 +144,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             if (website == null)
                 return null;
+            var folder = Folder(website, null);
             using (var webServer = WebServer(website))
-                return webServer.GetAclPermissions(Folder(website, null))?.Permissions?
-                    .Select(x => new AccessPermissionDto { Path = x.FolderPath.Substring(Folder(website, null).Length).TrimStart('/'), UserName = x.UserName, Permission = x.Permission }).ToList();
+                return webServer.GetAclPermissions(folder)?.Permissions?
+                    .Select(x => new AccessPermissionDto { Path = x.FolderPath.Substring(folder.Length).TrimStart('/'), UserName = x.UserName, Permission = x.Permission }).ToList();
         }
 
         private static string Folder(WebsiteDto website, string path) => website.Path.TrimEnd('/', '\\') + (string.IsNullOrEmpty(path?.Trim('/', '\\')) ? "" : "/" + path.Trim('/', '\\'));

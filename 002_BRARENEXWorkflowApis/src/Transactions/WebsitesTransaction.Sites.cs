@@ -318,11 +318,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         private static WebsitePDto Site(WebsiteDto website) => new WebsitePDto { SiteName = website.DisplayName };
 
+        /// <summary>The errors of the web server's answer when it refused (or gave none); null when it succeeded.</summary>
+        private static string Refusal(StatusPDto answer) => answer?.IsSucceed == true ? null : string.Join("; ", answer?.Errors ?? new List<string> { "no answer" });
+
         /// <summary>A refusal of the web server answers 400 with its errors.</summary>
         private static void Check(StatusPDto answer)
         {
             if (answer == null || !answer.IsSucceed)
-                throw new ApiException("The web server refused: " + string.Join("; ", answer?.Errors ?? new List<string> { "no answer" }), true);
+                throw new ApiException("The web server refused: " + Refusal(answer), true);
         }
 
         private static void Check(Models.Shared.StatusDto status)

@@ -152,9 +152,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     foreach (var certificate in (webServer.GetLetsencryptSettings(new WebServerInputPDto())?.Certificates ?? new List<DedicatedSslPDto>())
                         .Where(x => x.Automated && x.ExpiryDate <= DateTime.UtcNow.AddDays(daysBefore) && server.Any(w => string.Equals(w.DisplayName, x.SiteName, StringComparison.OrdinalIgnoreCase))))
                     {
-                        var answer = webServer.RenewAutomatedSslCertificates(new AutomatedSslPDto { SiteName = certificate.SiteName });
-                        if (answer?.IsSucceed == true) renewed.Add(certificate.SiteName);
-                        else failed.Add(certificate.SiteName + ": " + string.Join("; ", answer?.Errors ?? new List<string> { "no answer" }));
+                        var refusal = Refusal(webServer.RenewAutomatedSslCertificates(new AutomatedSslPDto { SiteName = certificate.SiteName }));
+                        if (refusal == null) renewed.Add(certificate.SiteName);
+                        else failed.Add(certificate.SiteName + ": " + refusal);
                     }
             return Status(failed.Count == 0 ? HttpStatusCode.OK : HttpStatusCode.BadGateway,
                 renewed.Count + " automated certificate(s) expiring within " + daysBefore + " days renewed" + (renewed.Count > 0 ? ": " + string.Join(", ", renewed) : ""), failed);
