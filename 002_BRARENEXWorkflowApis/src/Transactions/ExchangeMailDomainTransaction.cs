@@ -279,7 +279,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>The domains the tenant of orgId holds, read from the Office 365 stand-in.</summary>
         public O365DomainsSyncDto FetchAndSyncDomainsFromOffice365(int orgId, bool logging)
         {
-            var org = new UnitOfWork().Repository<Organization>().Where(x => x.Id == orgId).FirstOrDefault();
+            var org = OrganizationDirectory.Find(orgId);
             return org == null ? null : new O365DomainsSyncDto { OrganizationId = org.Id, OwnerId = org.OwnerId, Domains = Office365Tenant.List(Endpoints, org, Office365Kinds.Domain).Select(x => x.Name).ToList() };
         }
 

@@ -101,7 +101,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>Records the users that the organization's tenant holds and the panel does not.</summary>
         private bool SyncUsers(int orgId, bool? alertStatus, Models.Organization.PanelUserProfileDto resellerAccount = null)
         {
-            var org = new UnitOfWork().Repository<Organization>().Where(x => x.Id == orgId).FirstOrDefault();
+            var org = Find(orgId);
             if (org == null)
             {
                 return false;
@@ -127,7 +127,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>Single sign-on through the reseller's account is another product's sign-in service: the stand-in only needs the back-office organization to exist.</summary>
-        private bool CreateMicrosoftSso(int backOfficeOrgId) => new UnitOfWork().Repository<Organization>().Where(x => x.Id == backOfficeOrgId).Any();
+        private bool CreateMicrosoftSso(int backOfficeOrgId) => Find(backOfficeOrgId) != null;
 
         /// <summary>The reseller's organizations (the root ones and those under parentId): their domains and subscriptions.</summary>
         private void SyncMicrosoftIndirectResellerOrganizations(List<Models.Organization.O365OrganizationDto> rootOrg, int parentId)

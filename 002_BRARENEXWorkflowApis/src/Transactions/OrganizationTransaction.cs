@@ -1311,7 +1311,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public List<O365PlanSubscriptionDto> GetAllSubscriptionByOrgId(int orgId)
         {
             var uow = new UnitOfWork();
-            var org = uow.Repository<Organization>().Where(x => x.Id == orgId).FirstOrDefault();
+            var org = Find(orgId);
             if (org == null)
             {
                 return new List<O365PlanSubscriptionDto>();
@@ -1341,10 +1341,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         }
 
         /// <summary>The Office 365 subscriptions that end within renewDays; an order on the tenant records no end, so none is found.</summary>
-        public List<SubscriptionDto> GetSubscriptionsExpire(int renewDays) =>
-            new UnitOfWork().Repository<BRARENEX.DAL.Entities.O365Subscription>().Where(x => x.IsActive).ToList()
-                .Select(x => new SubscriptionDto { SubscriptionId = x.Id, OrganizationId = x.OrganizationId, ProductId = x.ProductId, Quantity = x.Quantity, IsActive = x.IsActive })
-                .Where(x => x.EndDate > DateTime.UtcNow && x.EndDate <= DateTime.UtcNow.AddDays(renewDays)).ToList();
+        public List<SubscriptionDto> GetSubscriptionsExpire(int renewDays) => new List<SubscriptionDto>();
 
         /// <summary>The organization's owner as the order's contact, and its default domain.</summary>
         public O365BookingDetailsDto GetO365BookingDetails(int orgId)

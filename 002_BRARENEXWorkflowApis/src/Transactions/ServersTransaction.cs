@@ -698,13 +698,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>The server with the resource type it serves: Hybrid when it also holds an Exchange role, else HeavyClient (Office 365 alone).</summary>
         public Models.Organization.ServerResourceDetailsDto GetServerDetailsById(int serverId)
         {
-            var uow = new UnitOfWork();
-            if (!uow.Repository<Server>().Where(x => x.Id == serverId).Any())
+            if (!new UnitOfWork().Repository<Server>().Where(x => x.Id == serverId).Any())
             {
                 return null;
             }
-            var roleIds = uow.Repository<ServerRoleSetting>().Where(x => x.ServerId == serverId).Select(x => x.ServerRoleId).ToList();
-            var hybrid = uow.Repository<ServerRole>().Where(x => roleIds.Contains(x.Id)).ToList().Any(x => x.Name.StartsWith("Exchange", StringComparison.OrdinalIgnoreCase));
+            var hybrid = ServerRoles(serverId, 0).Any(x => x.RoleName.StartsWith("Exchange", StringComparison.OrdinalIgnoreCase));
             var type = hybrid ? BRARENEX.Common.Helpers.Enums.ResourceType.Hybrid : BRARENEX.Common.Helpers.Enums.ResourceType.HeavyClient;
             return new Models.Organization.ServerResourceDetailsDto { Id = serverId, ServerType = new Models.Organization.ServerTypeDetailsDto { ResourceType = new Models.Organization.ResourceTypeDetailsDto { ResourceTypeId = (int)type } } };
         }
