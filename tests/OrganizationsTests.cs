@@ -159,7 +159,7 @@ namespace BRARENEX.Tests
                 finally
                 {
                     organizations.DeleteActiveDirectoryOrganization(organization.OrganizationId, host);
-                    RemoveRole(roleId);
+                    SkypeTests.RemoveRole(roleId);
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace BRARENEX.Tests
                 foreach (var sub in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == organization.OrganizationId).ToList())
                     organizations.DeleteActiveDirectoryOrganization(sub.Id, host);
                 organizations.DeleteActiveDirectoryOrganization(organization.OrganizationId, host);
-                RemoveRole(roleId);
+                SkypeTests.RemoveRole(roleId);
             }
         }
 
@@ -344,22 +344,6 @@ namespace BRARENEX.Tests
                     uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
                     scope.Complete();
                 }
-            }
-        }
-
-        /// <summary>Removes a role made for a test with its servers and their settings.</summary>
-        internal static void RemoveRole(int roleId)
-        {
-            using (var scope = new UnitOfWorkScope())
-            {
-                var uow = new UnitOfWork();
-                foreach (var setting in uow.Repository<ServerRoleSetting>().Where(x => x.ServerRoleId == roleId).ToList())
-                {
-                    uow.Repository<Server>().Delete(uow.Repository<Server>().FirstOrDefault(x => x.Id == setting.ServerId));
-                    uow.Repository<ServerRoleSetting>().Delete(setting);
-                }
-                uow.Repository<ServerRole>().Delete(uow.Repository<ServerRole>().FirstOrDefault(x => x.Id == roleId));
-                scope.Complete();
             }
         }
     }

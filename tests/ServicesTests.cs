@@ -134,7 +134,7 @@ namespace BRARENEX.Tests
             {
                 foreach (var id in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == org).Select(x => x.Id).ToList().Concat(new[] { org }))
                     Send(HttpMethod.Delete, "organizations/" + id + "/active-directory");
-                OrganizationsTests.RemoveRole(roleId);
+                SkypeTests.RemoveRole(roleId);
             }
         }
 
