@@ -70,32 +70,26 @@ namespace BRARENEX.Tests
             }
 
             /// <summary>The members the group's members page shows checked, as their values.</summary>
-            public string GroupMembers(int organizationId, string group)
-            {
-                var result = (PartialViewResult)SignedIn(new ActiveDirectoryController()).GroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group });
-                return string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)result.ViewBag.AssignedValues).Select(x => x.id));
-            }
+            public string GroupMembers(int organizationId, string group) =>
+                Checked(SignedIn(new ActiveDirectoryController()).GroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group }));
 
             /// <summary>Saves the members page with those names checked or typed in; gives the answer's Success.</summary>
-            public bool SaveGroupMembers(int organizationId, string group, params string[] names)
-            {
-                var result = (JsonResult)SignedIn(new ActiveDirectoryController()).UpdateGroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group }, names.ToList());
-                return (bool)((Dictionary<string, object>)result.Data)["Success"];
-            }
+            public bool SaveGroupMembers(int organizationId, string group, params string[] names) =>
+                Saved(SignedIn(new ActiveDirectoryController()).UpdateGroupMembers(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = group }, names.ToList()));
 
             /// <summary>The groups the object's member-of page shows checked, as their values.</summary>
-            public string MemberOf(int organizationId, string distinguishedName)
-            {
-                var result = (PartialViewResult)SignedIn(new ActiveDirectoryController()).GetObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName });
-                return string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)result.ViewBag.AssignedValues).Select(x => x.id));
-            }
+            public string MemberOf(int organizationId, string distinguishedName) =>
+                Checked(SignedIn(new ActiveDirectoryController()).GetObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName }));
 
             /// <summary>Saves the member-of page with those groups checked or typed in; gives the answer's Success.</summary>
-            public bool SaveMemberOf(int organizationId, string distinguishedName, params string[] names)
-            {
-                var result = (JsonResult)SignedIn(new ActiveDirectoryController()).UpdateObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName }, names.ToList());
-                return (bool)((Dictionary<string, object>)result.Data)["Success"];
-            }
+            public bool SaveMemberOf(int organizationId, string distinguishedName, params string[] names) =>
+                Saved(SignedIn(new ActiveDirectoryController()).UpdateObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName }, names.ToList()));
+
+            /// <summary>The values a members or member-of page shows checked.</summary>
+            private static string Checked(ActionResult page) => string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)((PartialViewResult)page).ViewBag.AssignedValues).Select(x => x.id));
+
+            /// <summary>The Success of a members or member-of page's save.</summary>
+            private static bool Saved(ActionResult answer) => (bool)((Dictionary<string, object>)((JsonResult)answer).Data)["Success"];
 
             /// <summary>Deletes the organization; gives the message the next page shows.</summary>
             public string DeleteOrganization(int organizationId)
