@@ -51,6 +51,15 @@ namespace BRARENEX.Tests
             }
         }
 
+        /// <summary>A failover cluster of those servers, named so, and a machine of that name made on the role; the machine's id.</summary>
+        private static int ClusteredMachine(string name, int roleId, params int[] nodes)
+        {
+            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"" + name + "\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[" + string.Join(",", nodes.Select(n => "{\"ServerId\":" + n + "}")) + "]}");
+            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + roleId + "}");
+            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + roleId))["VmOsTemplates"].First()["OsTemplateId"];
+            return (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"" + name + "\",\"ServerRoleId\":" + roleId + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+        }
+
         [Fact]
         public void A_hyper_v_servers_switches_and_data_stores_are_its_agents_and_an_unrecorded_server_is_not_found()
         {
@@ -141,11 +150,7 @@ namespace BRARENEX.Tests
         {
             var fromRole = HyperVRole("127.0.0.25", out _);
             var toRole = HyperVRole("127.0.0.26", out var toServer);
-            var cluster = "foc-" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"" + cluster + "\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[{\"ServerId\":" + toServer + "}]}");
-            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + fromRole + "}");
-            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + fromRole))["VmOsTemplates"].First()["OsTemplateId"];
-            var id = (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"" + cluster + "\",\"ServerRoleId\":" + fromRole + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+            var id = ClusteredMachine("foc-" + Guid.NewGuid().ToString("N").Substring(0, 8), fromRole, toServer);
             var move = "virtualization/virtual-machines/" + id + "/fail-over-server";
 
             var moved = Send(HttpMethod.Put, move, "{\"ServerRoleId\":" + toRole + ",\"OldServerRoleId\":" + fromRole + "}");
@@ -162,10 +167,7 @@ namespace BRARENEX.Tests
         {
             var fromRole = HyperVRole("127.0.0.27", out var fromServer);
             var toRole = HyperVRole("127.0.0.28", out var toServer);
-            Send(HttpMethod.Post, "virtualization-server/failover-cluster", "{\"DisplayName\":\"foc-sync\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[{\"ServerId\":" + fromServer + "},{\"ServerId\":" + toServer + "}]}");
-            Send(HttpMethod.Post, "virtualization/os-templates", "{\"DisplayName\":\"Server 2019\",\"OsTemplateName\":\"win2019\",\"ServerRoleId\":" + fromRole + "}");
-            var template = (int)Body(Send(HttpMethod.Get, "virtualization/os-templates?ServerRoleId=" + fromRole))["VmOsTemplates"].First()["OsTemplateId"];
-            var vm = "virtualization/virtual-machines/" + (int)Body(Send(HttpMethod.Post, "virtualization/virtual-machines", "{\"DisplayName\":\"sync\",\"ServerRoleId\":" + fromRole + ",\"OsTemplateId\":" + template + ",\"Cores\":1,\"Ram\":1024,\"HardDisk\":20}"))["VirtualMachineId"];
+            var vm = "virtualization/virtual-machines/" + ClusteredMachine("foc-sync", fromRole, fromServer, toServer);
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/fail-over-server", "{\"ServerRoleId\":" + toRole + ",\"OldServerRoleId\":" + fromRole + "}").StatusCode);
 
             var fromNode = new UnitOfWork().Repository<ClusterNode>().Single(x => x.ServerId == fromServer);
