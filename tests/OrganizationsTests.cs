@@ -220,6 +220,42 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void Sub_OU_sync_counts_its_own_objects_and_records_its_sync_date()
+        {
+            int roleId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                roleId = DirectoryRole(new UnitOfWork());
+                scope.Complete();
+            }
+            var name = "sy" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var org = (int)ServersAreaTests.Body(ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory", "{\"SystemName\":\"" + name + "\",\"ServerRoleId\":" + roleId + "}"))["OrganizationId"];
+            try
+            {
+                ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory/sub-ou", "{\"OrganizationId\":" + org + ",\"SystemName\":\"" + name + "s\"}");
+                var sub = new UnitOfWork().Repository<Organization>().First(x => x.ParentId == org).Id;
+                foreach (var (owner, user) in new[] { (org, "ada"), (sub, "eva"), (sub, "ivo") })
+                    ServersAreaTests.Send(HttpMethod.Post, "active-directory/organizations/" + owner + "/users", "{\"SystemName\":\"" + user + "\",\"DisplayName\":\"User\",\"UPN\":\"" + user + "@" + name + ".example\",\"Password\":\"Secret1!\"}");
+                ServersAreaTests.Send(HttpMethod.Post, "active-directory/groups", "{\"OrganizationId\":" + sub + ",\"SystemName\":\"staff\",\"Email\":\"staff@x.example\"}");
+
+                var synced = ServersAreaTests.Send(HttpMethod.Put, "organizations/" + sub + "/trigger-sync");
+                var top = ServersAreaTests.Send(HttpMethod.Put, "organizations/" + org + "/trigger-sync");
+
+                Assert.Equal(HttpStatusCode.OK, synced.StatusCode);
+                Assert.Equal("Organization synchronized: 2 users, 1 groups, 0 contacts", (string)ServersAreaTests.Body(synced));
+                Assert.NotNull(new UnitOfWork().Repository<Organization>().First(x => x.Id == sub).UTCLastSyncedDate);
+                Assert.Equal("Organization synchronized: 3 users, 1 groups, 0 contacts", (string)ServersAreaTests.Body(top));
+                Assert.Equal(HttpStatusCode.NotFound, ServersAreaTests.Send(HttpMethod.Put, "organizations/" + int.MaxValue + "/trigger-sync").StatusCode);
+            }
+            finally
+            {
+                foreach (var id in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == org).Select(x => x.Id).ToList().Concat(new[] { org }))
+                    ServersAreaTests.Send(HttpMethod.Delete, "organizations/" + id + "/active-directory");
+                SkypeTests.RemoveRole(roleId);
+            }
+        }
+
+        [Fact]
         public void SharePoint_site_gets_a_group_with_its_owner_as_member()
         {
             Assert.NotNull(ApiStartTests.Client);

@@ -380,7 +380,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             OrganizationStatsPDto stats = null;
             var status = OnDirectory(org, ad =>
             {
-                stats = ad.GetOrganizationStats(new OrganizationStatsInputPDto { OrganizationName = org.SystemName, OuPath = org.OuPath });
+                stats = ad.GetOrganizationStats(new OrganizationStatsInputPDto { OrganizationName = OrganizationDirectory.Top(org).SystemName, OuPath = org.OuPath });
                 return new StatusPDto { IsSucceed = stats != null };
             });
             if (!status.Success)
