@@ -219,8 +219,11 @@ namespace BRARENEX.Tests
             }
         }
 
-        [Fact]
-        public void Sub_OU_sync_counts_its_own_objects_and_records_its_sync_date()
+        /// <summary>
+        /// Runs the job on a new Active Directory organization (its name and id) that holds a sub-OU (its id), made
+        /// through the API on a directory role of their own; the organizations and the role are removed after.
+        /// </summary>
+        internal static void WithSubOu(string prefix, Action<string, int, int> job)
         {
             int roleId;
             using (var scope = new UnitOfWorkScope())
@@ -228,12 +231,26 @@ namespace BRARENEX.Tests
                 roleId = DirectoryRole(new UnitOfWork());
                 scope.Complete();
             }
-            var name = "sy" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var name = prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
             var org = (int)ServersAreaTests.Body(ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory", "{\"SystemName\":\"" + name + "\",\"ServerRoleId\":" + roleId + "}"))["OrganizationId"];
             try
             {
-                ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory/sub-ou", "{\"OrganizationId\":" + org + ",\"SystemName\":\"" + name + "s\"}");
-                var sub = new UnitOfWork().Repository<Organization>().First(x => x.ParentId == org).Id;
+                Assert.Equal(HttpStatusCode.Created, ServersAreaTests.Send(HttpMethod.Post, "organizations/active-directory/sub-ou", "{\"OrganizationId\":" + org + ",\"SystemName\":\"" + name + "s\"}").StatusCode);
+                job(name, org, new UnitOfWork().Repository<Organization>().First(x => x.ParentId == org).Id);
+            }
+            finally
+            {
+                foreach (var id in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == org).Select(x => x.Id).ToList().Concat(new[] { org }))
+                    ServersAreaTests.Send(HttpMethod.Delete, "organizations/" + id + "/active-directory");
+                SkypeTests.RemoveRole(roleId);
+            }
+        }
+
+        [Fact]
+        public void Sub_OU_sync_counts_its_own_objects_and_records_its_sync_date()
+        {
+            WithSubOu("sy", (name, org, sub) =>
+            {
                 foreach (var (owner, user) in new[] { (org, "ada"), (sub, "eva"), (sub, "ivo") })
                     ServersAreaTests.Send(HttpMethod.Post, "active-directory/organizations/" + owner + "/users", "{\"SystemName\":\"" + user + "\",\"DisplayName\":\"User\",\"UPN\":\"" + user + "@" + name + ".example\",\"Password\":\"Secret1!\"}");
                 ServersAreaTests.Send(HttpMethod.Post, "active-directory/groups", "{\"OrganizationId\":" + sub + ",\"SystemName\":\"staff\",\"Email\":\"staff@x.example\"}");
@@ -246,13 +263,7 @@ namespace BRARENEX.Tests
                 Assert.NotNull(new UnitOfWork().Repository<Organization>().First(x => x.Id == sub).UTCLastSyncedDate);
                 Assert.Equal("Organization synchronized: 3 users, 1 groups, 0 contacts", (string)ServersAreaTests.Body(top));
                 Assert.Equal(HttpStatusCode.NotFound, ServersAreaTests.Send(HttpMethod.Put, "organizations/" + int.MaxValue + "/trigger-sync").StatusCode);
-            }
-            finally
-            {
-                foreach (var id in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == org).Select(x => x.Id).ToList().Concat(new[] { org }))
-                    ServersAreaTests.Send(HttpMethod.Delete, "organizations/" + id + "/active-directory");
-                SkypeTests.RemoveRole(roleId);
-            }
+            });
         }
 
         [Fact]

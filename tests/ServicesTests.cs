@@ -111,31 +111,15 @@ namespace BRARENEX.Tests
         public void Directory_objects_are_counted_for_an_organization_and_its_sub_OU_beside_an_Exchange_organization()
         {
             NewOrganization(out _);
-            int roleId;
-            using (var scope = new UnitOfWorkScope())
+            OrganizationsTests.WithSubOu("cnt", (name, org, sub) =>
             {
-                roleId = OrganizationsTests.DirectoryRole(new UnitOfWork());
-                scope.Complete();
-            }
-            var name = "cnt" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            var org = (int)Body(Send(HttpMethod.Post, "organizations/active-directory", "{\"SystemName\":\"" + name + "\",\"ServerRoleId\":" + roleId + "}"))["OrganizationId"];
-            try
-            {
-                Expect(HttpStatusCode.Created, Send(HttpMethod.Post, "organizations/active-directory/sub-ou", "{\"OrganizationId\":" + org + ",\"SystemName\":\"" + name + "s\"}"));
-                var sub = new UnitOfWork().Repository<Organization>().First(x => x.ParentId == org).Id;
                 Expect(HttpStatusCode.Created, Send(HttpMethod.Post, "active-directory/organizations/" + sub + "/users", "{\"SystemName\":\"eva\",\"DisplayName\":\"Eva\",\"UPN\":\"eva@" + name + ".example\",\"Password\":\"Secret1!\"}"));
                 Expect(HttpStatusCode.Created, Send(HttpMethod.Post, "active-directory/groups", "{\"OrganizationId\":" + org + ",\"SystemName\":\"staff\",\"Email\":\"staff@" + name + ".example\"}"));
                 var counted = Run("sync-adobject-count");
                 Expect(HttpStatusCode.OK, counted);
                 Assert.Contains(name + ": 1 user(s), 1 group(s)", Body(counted)["Message"].ToString());
                 Assert.Contains(name + "s: 1 user(s), 0 group(s)", Body(counted)["Message"].ToString());
-            }
-            finally
-            {
-                foreach (var id in new UnitOfWork().Repository<Organization>().Where(x => x.ParentId == org).Select(x => x.Id).ToList().Concat(new[] { org }))
-                    Send(HttpMethod.Delete, "organizations/" + id + "/active-directory");
-                SkypeTests.RemoveRole(roleId);
-            }
+            });
         }
 
         [Fact]
