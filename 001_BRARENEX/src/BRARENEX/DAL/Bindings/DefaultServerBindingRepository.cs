@@ -34,8 +34,8 @@ namespace BRARENEX.DAL.Bindings
                 new SqlParameter(DbParameterNames.Comments, binding.Comments),
                 new SqlParameter(DbParameterNames.CreatedBy, binding.CreatedBy),
                 new SqlParameter(DbParameterNames.UpdatedBy, binding.UpdatedBy),
-                new SqlParameter(DbParameterNames.RetValue, System.Data.DbType.Int32, null,
-                    ParameterDirection.Output, 4));
+                new SqlParameter(DbParameterNames.RetValue, SqlDbType.Int, 4)
+                    { Direction = ParameterDirection.Output });
 
 
             // A null scalar result becomes 0, which a caller should read as nothing being saved
