@@ -21,11 +21,15 @@ namespace BRARENEX.DAL.Extensions
         /// <returns></returns>
         public static EmailDeliverySettings GetAncestorsMailDeliverySettings(this IRepository<EmailDeliverySettings> repo, int userId)
         {
-            // CreatedBy.Value throws when no customer setting is found or when CreatedBy is null,
-            // so the user must have a setting with a creator.
+            // Returns null when no customer setting is found or when CreatedBy is null,
+            // since the settings are looked up through the setting's creator.
             var customerSetting = repo.MongoContext.GetCollection<CustomerSetting>("customersettings")
                                         .Find(repo.VisibilityCriteria & Builders<CustomerSetting>.Filter.Where(c => c.UserId == userId))
                                                 .FirstOrDefault();
+            if (customerSetting?.CreatedBy == null)
+            {
+                return null;
+            }
             // Settings the creator defined for this particular child user take precedence.
             EmailDeliverySettings mailDeliverySettings = repo.GetCollection<EmailDeliverySettings>()
                                         .Find(Builders<EmailDeliverySettings>.Filter.Where(m => m.OwnerId == customerSetting.CreatedBy.Value &&
