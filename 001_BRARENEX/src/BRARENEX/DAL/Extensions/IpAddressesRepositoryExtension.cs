@@ -59,10 +59,10 @@ namespace BRARENEX.DAL.Extensions
         {
             // Matches by Id within the visibility criteria.
             FilterDefinition<IpAddress> ip = Builders<IpAddress>.Filter.Where(ips => ips.Id == ipAddressId) & repo.VisibilityCriteria;
-            // Follows the same rule as the MAC update: a positive Id goes to serverid, anything
-            // else to virtualmachineid. isCloudVm has no effect.
+            // Follows the same rule as the MAC update: the Id goes to virtualmachineid, and serverid
+            // is never written. isCloudVm has no effect.
             UpdateDefinition<IpAddress> updateDef =
-                virtualMachineId > 0 ? Builders<DAL.Entities.IpAddress>.Update.Set("serverid", virtualMachineId) : Builders<DAL.Entities.IpAddress>.Update.Set("virtualmachineid", virtualMachineId);
+                Builders<DAL.Entities.IpAddress>.Update.Set("virtualmachineid", virtualMachineId);
             // The result is not checked.
             repo.MongoCollection.FindOneAndUpdate(ip, updateDef);
         }
