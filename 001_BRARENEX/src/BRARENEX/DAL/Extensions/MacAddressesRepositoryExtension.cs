@@ -42,10 +42,10 @@ namespace BRARENEX.DAL.Extensions
         {
             // Matches by Id within the visibility criteria.
             FilterDefinition<MacAddress> mac = Builders<MacAddress>.Filter.Where(mc => mc.Id == macAddressId) & repo.VisibilityCriteria;
-            // A positive virtualMachineId is written to serverid. Zero or a negative value goes to
-            // virtualmachineid instead, so the other field is never written.
+            // virtualMachineId, positive, zero or negative, is written to virtualmachineid; serverid
+            // is never written.
             UpdateDefinition<MacAddress> updateDef = 
-                virtualMachineId > 0 ? Builders<DAL.Entities.MacAddress>.Update.Set("serverid", virtualMachineId) : Builders<DAL.Entities.MacAddress>.Update.Set("virtualmachineid", virtualMachineId);
+                Builders<DAL.Entities.MacAddress>.Update.Set("virtualmachineid", virtualMachineId);
             repo.MongoCollection.FindOneAndUpdate(mac, updateDef);
         }
     }
