@@ -21,13 +21,13 @@ namespace BRARENEX.DAL.Extensions
         /// <returns></returns>
         public static int GetPlatformId(this IRepository<Platform> repo, string platformName)
         {
-            // The filter always includes platforms whose Guid is Guid.Empty, and a named match is
-            // added as an OR.
+            // The filter matches platforms whose Guid is Guid.Empty, unless a name is given, in
+            // which case it matches by name instead.
             FilterDefinition<Platform> filter = Builders<Platform>.Filter.Where(m => m.Guid == Guid.Empty);
             if (!String.IsNullOrEmpty(platformName))
             {
                 // A null or empty name leaves only the Guid.Empty match.
-                filter = filter | Builders<Platform>.Filter.Where(m => m.Name == platformName.ToLower());
+                filter = Builders<Platform>.Filter.Where(m => m.Name == platformName.ToLower());
             }
             // Passes the built filter to the GetPlatformId overload that takes a filter.
             return repo.GetPlatformId(filter);
