@@ -66,7 +66,7 @@ namespace BRARENEX.DAL.Repositories
                     // Created before reading, so when no row matches the caller gets an empty
                     // AuthSetting instead of null.
                     authSetting = new AuthSetting();
-                    using (var sqlReader = cmd.ExecuteReader())
+                    using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                     {
                         while (sqlReader.Read())
                         {
@@ -105,7 +105,7 @@ namespace BRARENEX.DAL.Repositories
                 {
                     cmd.CommandType = System.Data.CommandType.StoredProcedure;
                     
-                    using (var sqlReader = cmd.ExecuteReader())
+                    using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                     {
                         while (sqlReader.Read())
                         {
