@@ -59,7 +59,7 @@ namespace BRARENEX.DAL.Repositories
 
                         // When no row is found, the result is an empty template instead of null.
                         osTemplate = new CloudOsTemplate();
-                        using (var sqlReader = cmd.ExecuteReader())
+                        using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                         {
                             while (sqlReader.Read())
                             {
@@ -107,7 +107,7 @@ namespace BRARENEX.DAL.Repositories
                     SqlHelper.AddInParameter(cmd, "@SORTEXPRESSION", System.Data.DbType.String, creteria.SortExpression);
                     SqlHelper.AddInParameter(cmd, "@SORTDIRECTION", System.Data.DbType.String, creteria.SortDirection);
                     SqlHelper.AddInParameter(cmd, "@FILTEREXPRESSION", System.Data.DbType.String, creteria.FilterExpression);
-                    using (var sqlReader = cmd.ExecuteReader())
+                    using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                     {
                         while (sqlReader.Read())
                         {
