@@ -64,7 +64,7 @@ namespace BRARENEX.DAL.Repositories
                         cmd.AddInParameter("CLOUDSNAPSHOTID", System.Data.DbType.Int32, snapShotsId);
                         // When no row is found, the result is an empty snapshot instead of null.
                         snapShot = new CloudSnapShots();
-                        using (var sqlReader = cmd.ExecuteReader())
+                        using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                         {
                             while (sqlReader.Read())
                             {
@@ -113,7 +113,7 @@ namespace BRARENEX.DAL.Repositories
                     SqlHelper.AddInParameter(cmd, "@MAXROW", System.Data.DbType.Int32, creteria.PageSize);
                     SqlHelper.AddInParameter(cmd, "@SORTEXPRESSION", System.Data.DbType.String, creteria.SortExpression);
                     SqlHelper.AddInParameter(cmd, "@SORTDIRECTION", System.Data.DbType.String, creteria.SortDirection);
-                    using (var sqlReader = cmd.ExecuteReader())
+                    using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                     {
 
                         while (sqlReader.Read())
