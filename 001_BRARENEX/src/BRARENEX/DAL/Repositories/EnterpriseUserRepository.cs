@@ -43,12 +43,10 @@ namespace BRARENEX.DAL.Repositories
                 
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.AddInParameter("@USERID", System.Data.DbType.Int32, id);
-                // This call runs the procedure once, and the ExecuteReader below runs it a second
-                // time to read the rows.
-                SqlHelper.ExecuteReader(cmd);
+                // The procedure runs once, through SqlHelper, to read the rows.
 
                 entUser = new EnterpriseUser();
-                using (var sqlReader = cmd.ExecuteReader())
+                using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                 {
 
                     while (sqlReader.Read())
@@ -82,7 +80,7 @@ namespace BRARENEX.DAL.Repositories
                 // Filtering uses FilterBy; no sort parameters are sent.
                 SqlHelper.AddInParameter(cmd, "@FILTERBY", System.Data.DbType.String, creteria.FilterBy);
 
-                using (var sqlReader = cmd.ExecuteReader())
+                using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                 {
 
                     while (sqlReader.Read())
