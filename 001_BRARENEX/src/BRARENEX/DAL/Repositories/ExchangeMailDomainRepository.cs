@@ -28,7 +28,7 @@ namespace BRARENEX.DAL.Repositories
                 new SqlParameter(DbParameterNames.Comments, obj.Comments),
                 new SqlParameter(DbParameterNames.CreatedBy, obj.CreatedBy),
                 new SqlParameter(DbParameterNames.UpdatedBy, obj.UpdatedBy),
-                new SqlParameter(DbParameterNames.RetValue, DbType.Int32, null, ParameterDirection.Output, 4));
+                new SqlParameter(DbParameterNames.RetValue, SqlDbType.Int, 4) { Direction = ParameterDirection.Output });
 
             // A null result gives 0; a non-int result makes the cast throw.
             obj.ExchangeMailDomainId = id == null ? 0 : (int)id;
