@@ -15,6 +15,7 @@ namespace BRARENEX.DAL.Repositories
             DbCommand dbCmd = DatabaseProvider.GetSPCommand("spExchangeOrganizationUsageReportAddUpdate");
 
             AddInputParameter(ref dbCmd, "@Id", DbType.Int32, messageUser.Id);
+            dbCmd.Parameters["@Id"].Direction = ParameterDirection.InputOutput;
             AddInputParameter(ref dbCmd, "@OrderId", DbType.Int32, messageUser.OrderId);
             AddInputParameter(ref dbCmd, "@TrasportStorage", DbType.Int32, messageUser.TrasportStorage);
             AddInputParameter(ref dbCmd, "@IOSLogons", DbType.Int32, messageUser.IOSLogons);
