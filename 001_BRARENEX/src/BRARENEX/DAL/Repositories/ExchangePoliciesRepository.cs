@@ -30,13 +30,15 @@ namespace BRARENEX.DAL.Repositories
                     SqlHelper.AddInParameter(cmd, "@QUOTASIZEMB", System.Data.DbType.Int32, obj.QuotaSize);
                     SqlHelper.AddInParameter(cmd, "@QUOTARECIPIENTLIMIT", System.Data.DbType.Int32, obj.QuotaRecipientLimit);
                     SqlHelper.AddInParameter(cmd, "@RETENTIONDAYS", System.Data.DbType.Int32, obj.RetentionDays);
-                    // The owner is always sent as 0 on save, whatever the entity holds, while List
+                    // The owner is sent as the entity holds it, and List
                     // filters by OwnerId.
-                    SqlHelper.AddInParameter(cmd, "@OWNERID", System.Data.DbType.Int32, 0);
+                    SqlHelper.AddInParameter(cmd, "@OWNERID", System.Data.DbType.Int32, obj.OwnerId);
 
                     SqlHelper.AddOutParameter(cmd, "@RETVAL", System.Data.DbType.Int32, sizeof(int));
                     SqlHelper.AddOutParameter(cmd, "@OUTEXCHANGEPOLICYID", System.Data.DbType.Int32, sizeof(int));
-                    SqlHelper.ExecuteReader(cmd);
+                    using (SqlHelper.ExecuteReader(cmd))
+                    {
+                    }
                     exchangePolicyId = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@OUTEXCHANGEPOLICYID"));
                     int retVal = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@RETVAL"));
                     base.EvaluateReturnValue(retVal);
@@ -64,13 +66,9 @@ namespace BRARENEX.DAL.Repositories
             
                     cmd.CommandType = System.Data.CommandType.StoredProcedure;
                     cmd.AddInParameter("@ID", System.Data.DbType.Int32, id);
-                    // This call runs the procedure once, and the ExecuteReader below runs it a
-                    // second time to read the row.
-                    SqlHelper.ExecuteReader(cmd);
-
                     // When no row is found, the result is an empty policy instead of null.
                     policy = new ExchangePolicy();
-                    using (var sqlReader = cmd.ExecuteReader())
+                    using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                     {
                         while (sqlReader.Read())
                         {
@@ -102,7 +100,7 @@ namespace BRARENEX.DAL.Repositories
                 SqlHelper.AddInParameter(cmd, "@SORTDIRECTION", System.Data.DbType.String, creteria.SortDirection);
                 SqlHelper.AddInParameter(cmd, "@OWNERID", System.Data.DbType.Int32, creteria.OwnerId);
                 SqlHelper.AddInParameter(cmd, "@FILTEREXPRESSION", System.Data.DbType.String, creteria.FilterExpression);
-                using (var sqlReader = cmd.ExecuteReader())
+                using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                 {
                     while (sqlReader.Read())
                     {
