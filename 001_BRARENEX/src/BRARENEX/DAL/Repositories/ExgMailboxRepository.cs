@@ -32,7 +32,7 @@ namespace BRARENEX.DAL.Repositories
                 new SqlParameter(DbParameterNames.Comments, obj.Comments),
                 new SqlParameter(DbParameterNames.CreatedBy, obj.CreatedBy),
                 new SqlParameter(DbParameterNames.UpdatedBy, obj.UpdatedBy),
-                new SqlParameter(DbParameterNames.RetValue, DbType.Int32, null, ParameterDirection.Output, 4));
+                new SqlParameter(DbParameterNames.RetValue, SqlDbType.Int, 4) { Direction = ParameterDirection.Output });
 
             // The id comes from the scalar result, not from the RetValue output parameter; a null
             // result leaves the id at 0, and a result that is not boxed as int throws on the cast.
