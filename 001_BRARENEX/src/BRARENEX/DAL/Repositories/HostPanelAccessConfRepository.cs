@@ -18,6 +18,8 @@ namespace BRARENEX.DAL.Repositories
         public int AddOrUpdate(HostPanelAccessConf accessConf)
         {
             DbCommand dbCmd = DatabaseProvider.GetSPCommand("spRegAccessConfAddUpdate");
+            AddInputParameter(ref dbCmd, "@Id", DbType.Int32, accessConf.Id);
+            dbCmd.Parameters["@Id"].Direction = ParameterDirection.InputOutput;
             AddInputParameter(ref dbCmd, "@RegistrantId", DbType.Int32, accessConf.RegistrantId);
             AddInputParameter(ref dbCmd, "@UserId", DbType.Int32, accessConf.UserId);
             AddInputParameter(ref dbCmd, "@AccountOverview", DbType.Boolean, accessConf.AccountOverview);
