@@ -18,6 +18,7 @@ namespace BRARENEX.DAL.Repositories
         {
             DbCommand dbCmd = DatabaseProvider.GetSPCommand("spRegMacAddressAddUpdate");
             AddInputParameter(ref dbCmd, "@Id", DbType.Int32, obj.Id);
+            dbCmd.Parameters["@Id"].Direction = ParameterDirection.InputOutput;
             AddInputParameter(ref dbCmd, "@Name", DbType.String, obj.Name);
             AddInputParameter(ref dbCmd, "@RegistrantId", DbType.Int32, obj.RegistrantId);
             AddInputParameter(ref dbCmd, "@ParentId", DbType.Int32, obj.ParentId);
