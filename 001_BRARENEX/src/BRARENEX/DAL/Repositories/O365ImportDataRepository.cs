@@ -18,6 +18,7 @@ namespace BRARENEX.DAL.Repositories
         {
             DbCommand dbCmd = DatabaseProvider.GetSPCommand("spO365ImportDataAddUpdate");
             AddInputParameter(ref dbCmd, "@Id", DbType.Int32, obj.Id);
+            dbCmd.Parameters["@Id"].Direction = ParameterDirection.InputOutput;
             AddInputParameter(ref dbCmd, "@OrderId", DbType.Int32, obj.OrderId);
             AddInputParameter(ref dbCmd, "@TotalMailBoxesNo", DbType.Int32, obj.TotalMailBoxesNo);
             AddInputParameter(ref dbCmd, "@AssignedMailBoxesNo", DbType.Int32, obj.AssignedMailBoxesNo);
@@ -43,7 +44,7 @@ namespace BRARENEX.DAL.Repositories
             DbCommand dbCmd;
             if (id > 0)
             {
-                dbCmd = DatabaseProvider.GetSPCommand("spO365ImportDataAddUpdate");
+                dbCmd = DatabaseProvider.GetSPCommand("spO365ImportDataDelete");
                 AddInputParameter(ref dbCmd, "@Id", DbType.Int32, id);
                 AddInputParameter(ref dbCmd, "@DeletedBy", DbType.Int32, deletedBy);
                 DatabaseProvider.ExecuteNonQuery(dbCmd);
