@@ -319,38 +319,38 @@ namespace BRARENEX.DAL.Repositories
                 DataType = typeof(Byte[])
             });
 
-           // Assigning C# null to a DataRow column throws ArgumentException, so every nullable
-           // property must hold a value or the assignment fails. Nullable ints that are null also
-           // throw.
+           // Assigning C# null to a DataRow column throws ArgumentException, so null property
+           // values are stored as DBNull.Value instead. Nullable ints that are null are mapped
+           // the same way.
            row = oDataTable.NewRow();
             row["ObjId"] = skypePolicyProfile.ObjId;
             row["Version"] = skypePolicyProfile.Version;
-            row["Name"] = (skypePolicyProfile.Name);
-            row["Description"] = (skypePolicyProfile.Description);
+            row["Name"] = ((object)skypePolicyProfile.Name ?? DBNull.Value);
+            row["Description"] = ((object)skypePolicyProfile.Description ?? DBNull.Value);
             row["ModifiedTime"] = skypePolicyProfile.ModifiedTime;
             row["EnableClientSoftwareUpdate"] = skypePolicyProfile.EnableClientSoftwareUpdate;
-            row["UpdateServiceUrl"] = skypePolicyProfile.UpdateServiceUrl;
+            row["UpdateServiceUrl"] = (object)skypePolicyProfile.UpdateServiceUrl ?? DBNull.Value;
             row["ClientSoftwareUpdatePromptType"] = skypePolicyProfile.ClientSoftwareUpdatePromptType;
             row["ExchangeID"] = skypePolicyProfile.ExchangeID;
             row["PinExchangeID"] = skypePolicyProfile.PinExchangeID;
-            row["ServiceID"] = skypePolicyProfile.ServiceID;
+            row["ServiceID"] = (object)skypePolicyProfile.ServiceID ?? DBNull.Value;
             row["id_Id"] = skypePolicyProfile.Id;
             row["EnableSoftPhone"] = skypePolicyProfile.EnableSoftPhone;
-            row["InitialPhoneNumberRegion"] = skypePolicyProfile.InitialPhoneNumberRegion;
+            row["InitialPhoneNumberRegion"] = (object)skypePolicyProfile.InitialPhoneNumberRegion ?? DBNull.Value;
             row["EnableExceptionReporting"] = skypePolicyProfile.EnableExceptionReporting;
-            row["ExceptionReportingUrl"] = skypePolicyProfile.ExceptionReportingUrl;
-            row["ClientCacheTombstoneDays"] = skypePolicyProfile.ClientCacheTombstoneDays;
-            row["ClientCacheSizeInMB"] = skypePolicyProfile.ClientCacheSizeInMB;
-            row["ClientLogLevel"] = skypePolicyProfile.ClientLogLevel;
-            row["ClientLogSizeInMB"] = skypePolicyProfile.ClientLogSizeInMB;
-            row["ClientLogFilterLevel"] = skypePolicyProfile.ClientLogFilterLevel;
+            row["ExceptionReportingUrl"] = (object)skypePolicyProfile.ExceptionReportingUrl ?? DBNull.Value;
+            row["ClientCacheTombstoneDays"] = (object)skypePolicyProfile.ClientCacheTombstoneDays ?? DBNull.Value;
+            row["ClientCacheSizeInMB"] = (object)skypePolicyProfile.ClientCacheSizeInMB ?? DBNull.Value;
+            row["ClientLogLevel"] = (object)skypePolicyProfile.ClientLogLevel ?? DBNull.Value;
+            row["ClientLogSizeInMB"] = (object)skypePolicyProfile.ClientLogSizeInMB ?? DBNull.Value;
+            row["ClientLogFilterLevel"] = (object)skypePolicyProfile.ClientLogFilterLevel ?? DBNull.Value;
             row["EnableSts"] = skypePolicyProfile.EnableSts;
-            row["StsUrl"] = skypePolicyProfile.StsUrl;
-            row["ClientLogFilterId"] = skypePolicyProfile.ClientLogFilterId;
+            row["StsUrl"] = (object)skypePolicyProfile.StsUrl ?? DBNull.Value;
+            row["ClientLogFilterId"] = (object)skypePolicyProfile.ClientLogFilterId ?? DBNull.Value;
             row["DomainId"] = skypePolicyProfile.DomainId;
             row["DomainType"] = skypePolicyProfile.DomainType;
             row["EnableSharePointIntegration"] = skypePolicyProfile.EnableSharePointIntegration;
-            row["EnableSkypeMebersSearch"] = skypePolicyProfile.EnableSkypeMebersSearch;
+            row["EnableSkypeMebersSearch"] = (object)skypePolicyProfile.EnableSkypeMebersSearch ?? DBNull.Value;
             row["EnableSmartErrorReport"] = skypePolicyProfile.EnableSmartErrorReport;
             row["EnableWebClient"] = skypePolicyProfile.EnableWebClient;
             row["IsIp"] = skypePolicyProfile.IsIp;
@@ -363,7 +363,7 @@ namespace BRARENEX.DAL.Repositories
             row["EnableFiddlerCapture"] = skypePolicyProfile.EnableFiddlerCapture;
             row["EnableSvcHostCapture"] = skypePolicyProfile.EnableSvcHostCapture;
             row["EnableWebClientDiagnostics"] = skypePolicyProfile.EnableWebClientDiagnostics;
-            row["EnableDocument"] = skypePolicyProfile.EnableDocument;
+            row["EnableDocument"] = (object)skypePolicyProfile.EnableDocument ?? DBNull.Value;
             // The EnableViewDocumentInside property maps to the EnableViewDocumentInline column
             // and parameter.
             row["EnableViewDocumentInline"] = skypePolicyProfile.EnableViewDocumentInside;
@@ -372,13 +372,13 @@ namespace BRARENEX.DAL.Repositories
             row["EnableP2PFileTransfer"] = skypePolicyProfile.EnableP2PFileTransfer;
             row["EnableQoEReport"] = skypePolicyProfile.EnableQoEReport;
             row["IsQoEReportSet"] = skypePolicyProfile.IsQoEReportSet;
-            row["PublicCloudClientSoftwareUpgradeUrl"] = skypePolicyProfile.PublicCloudClientSoftwareUpgradeUrl;
-            row["PublicCloudAccountRegistrationUrl"] = skypePolicyProfile.PublicCloudAccountRegistrationUrl;
-            row["ExchangeAutodiscoverUrl"] = skypePolicyProfile.ExchangeAutodiscoverUrl;
+            row["PublicCloudClientSoftwareUpgradeUrl"] = (object)skypePolicyProfile.PublicCloudClientSoftwareUpgradeUrl ?? DBNull.Value;
+            row["PublicCloudAccountRegistrationUrl"] = (object)skypePolicyProfile.PublicCloudAccountRegistrationUrl ?? DBNull.Value;
+            row["ExchangeAutodiscoverUrl"] = (object)skypePolicyProfile.ExchangeAutodiscoverUrl ?? DBNull.Value;
             row["IsModern"] = skypePolicyProfile.IsModern;
-            row["ModernModeType"] = skypePolicyProfile.ModernModeType;
-            row["ModernModeTypeValue"] = skypePolicyProfile.ModernModeTypeValue;
-            row["Identity"] = skypePolicyProfile.Identity;
+            row["ModernModeType"] = (object)skypePolicyProfile.ModernModeType ?? DBNull.Value;
+            row["ModernModeTypeValue"] = (object)skypePolicyProfile.ModernModeTypeValue ?? DBNull.Value;
+            row["Identity"] = (object)skypePolicyProfile.Identity ?? DBNull.Value;
             oDataTable.Rows.Add(row);
 
             // A structured parameter needs TypeName set to the table type's name, or SqlClient
