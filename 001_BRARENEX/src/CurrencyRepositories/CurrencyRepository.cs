@@ -62,7 +62,7 @@ namespace CurrencyRepositories
                         // A row being found leaves this Currency empty, and no row returns the
                         // same empty object, since nothing is mapped from the reader.
                         category = new Currency();
-                        using (var sqlReader = cmd.ExecuteReader())
+                        using (var sqlReader = SqlHelper.ExecuteReader(cmd))
                         {
                             while (sqlReader.Read())
                             {
