@@ -24,6 +24,11 @@ namespace LoginAttemptRepositories
             AddInputParameter(ref dbCmd, "@RegistrantId", DbType.Int32, attempt.RegistrantId);
             AddInputParameter(ref dbCmd, "@UserId", DbType.Int32, attempt.UserId);
              AddInputParameter(ref dbCmd, "@Attempts", DbType.Int32, attempt.Attempts);
+            DbParameter lastAttemptParam = dbCmd.CreateParameter();
+            lastAttemptParam.ParameterName = "@LastAttemptDate";
+            lastAttemptParam.DbType = DbType.Int32;
+            lastAttemptParam.Direction = ParameterDirection.Output;
+            dbCmd.Parameters.Add(lastAttemptParam);
              DatabaseProvider.ExecuteNonQuery(dbCmd);
             // The cast throws unless the procedure sets "@LastAttemptDate" to an Int32 value.
             return ((int)GetParameterValue(dbCmd, "@LastAttemptDate"));
