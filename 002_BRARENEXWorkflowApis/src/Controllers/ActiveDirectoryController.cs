@@ -172,7 +172,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage EditTrustedActiveDirectory(ActiveDirectoryDto input)
         {
             var apiUserId = GetCurrentApiUser();
-            if (_userPermTransaction.ValidateUserPermission(ApplicationObjects.ActiveDirectory, AuthorizationTypes.Update, apiUserId, input.DefaultOrgId))
+            var adTrustedFqdn = _activeDirectoryTransaction.GetTrustedActiveDirectoryServerFqdn(input.Id);
+            if (_userPermTransaction.ValidateUserPermission(ApplicationObjects.ActiveDirectory, AuthorizationTypes.Update, apiUserId, adTrustedFqdn.DefaultOrgId))
             {
                 _activeDirectoryTransaction.EditTrustedActiveDirectory(input.Id, input.DisplayName,
                 input.ActiveDirectoryServerFQDN);
