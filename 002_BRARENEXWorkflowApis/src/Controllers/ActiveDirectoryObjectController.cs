@@ -76,7 +76,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         [Route("users/{userId:int:min(1)}/general-profile", Name = "GetActiveDirectoryObjectGeneralProperties")]
-        [HttpGet]
+        [HttpPut]
         public HttpResponseMessage ChangeActiveDirectoryPassword(int userId, ActiveDirectoryChangePasswordDto userProfileDto)
         {
             // first check if the user is a system user or an ad user
@@ -155,7 +155,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         [Route("contacts/{contactId:int:min(1)}/general-profile", Name = "GetActiveDirectoryContactGeneralProperties")]
-        [HttpGet]
+        [Audit("ActiveDirectoryContact", "DeleteActiveDirectoryContact", "contactId", "")]
+        [HttpDelete]
         public HttpResponseMessage DeleteActiveDirectoryContact(int contactId)
         {
             return DeleteADObject(contactId);
