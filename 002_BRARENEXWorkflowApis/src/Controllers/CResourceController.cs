@@ -103,7 +103,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// <returns>Returns 200 if the record is deleted, else returns 409.</returns>
         [Route("{cResourceId:int:min(1)}")]
         [HttpDelete]
-        [Audit("CRess", "DeleteCRes", "cResourceId", "")]
+        [Audit("CResource", "DeleteCResource", "cResourceId", "")]
         public HttpResponseMessage DeleteCResource(int cResourceId)
         {
             // Every status other than OK from the transaction, including not found, is turned into
