@@ -215,11 +215,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage AddUpdateControlServerGeneralOperation(
             [FromBody] ControlServersConfiguredOperationsDto input)
         {
-            // Unlike the configured-operation endpoint, there is no ControlValue and add and
-            // update share one action name, so the rights check is not tied to one server.
+            // Unlike the configured-operation endpoint, add and update share one action name;
+            // ControlValue carries the target control server id, as in the other actions.
             var validationContext = new ValidationContext
             {
                 Action = "AddUpdateControlServerGeneralOperation",
+                ControlValue = (int)input.ControlServerId,
                 ResourceName = "ControlServersConfiguredOperations",
                 ControllerName = "ControlServersConfiguredOperations",
                 IsModelStateValid = ModelState.IsValid
