@@ -59,6 +59,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             
             // The caller's company replaces any CompanyId sent in the query string, so the list is
             // limited to the user's own company.
+            searchDto = searchDto ?? new ControlServersSearchDto();
             searchDto.CompanyId = HCUser.CompanyId;
            return GetHttpResponseMessageFromResult(_controlserversTransaction.GetAllControlServers(searchDto)); 
             
