@@ -97,12 +97,15 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 return this.Request.CreateErrorResponse(HttpStatusCode.Forbidden, CommonConstants.UserHasNotPermissionMsg);
 
             // Turning the background agent on needs a data path configured for the session's
-            // organization. A blank value or False in any of the three casings is rejected before
-            // anything is saved.
+            // organization. A blank value is rejected before anything is saved; False in any of the
+            // three casings turns the agent off without that check.
             foreach (var configurationItemInputDto in settings.ConfigurationItems.Where(x => x.Key == ConfigurationKeys.BackgroundAgentActive))
             {
-                if (configurationItemInputDto.Value == "" || configurationItemInputDto.Value == "False"
+                if (configurationItemInputDto.Value == "False"
                     || configurationItemInputDto.Value == "false" || configurationItemInputDto.Value == "FALSE")
+                    continue;
+
+                if (configurationItemInputDto.Value == "")
                 {
                     var response = new HttpResponseMessage(HttpStatusCode.BadRequest);
 
