@@ -470,9 +470,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             var registrant = _domainRegistrantsTransaction.GetDomainRegistrantByName(CurrentUser) as DomainRegistrantDto;
 
-            registrantId = registrant.Identity;
+            if (registrant != null)
+            {
+                registrantId = registrant.Identity;
+            }
 
             var userRight = _userPermTransaction.CheckIfUserHasAuthorization(ResourceActionEnum.Import, ApiModule).Result as UserPermissionResultDto;
+
+            if (userRight == null || !userRight.HasPermission)
+            {
+                return false;
+            }
 
             ownerId = userRight.Code;
 
