@@ -480,8 +480,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     return CommonHelper.GetResponseMessage(input, HttpStatusCode.Unauthorized);
                 }
                 // Any result other than Success or UnauthorizedAccess is returned as the migration
-                // summary with status 204.
-                return CommonHelper.GetResponseMessage(tLDResults, HttpStatusCode.NoContent);
+                // summary with status 200.
+                return CommonHelper.GetResponseMessage(tLDResults, HttpStatusCode.OK);
 
             }
             catch (Exception exception)
