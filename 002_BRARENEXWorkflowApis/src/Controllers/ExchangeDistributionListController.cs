@@ -1068,8 +1068,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     if (trustee != null)
                         if (trustee.Contains("dl.range"))
                         {
-                            var len2Remove = trustee.Length - 9;
-                            if (int.TryParse(trustee.Remove(len2Remove, trustee.Length - len2Remove), out var index))
+                            var len2Remove = trustee.IndexOf("dl.range") + "dl.range".Length;
+                            var numEnd = trustee.IndexOf('@', len2Remove);
+                            if (int.TryParse(trustee.Substring(len2Remove, (numEnd < 0 ? trustee.Length : numEnd) - len2Remove), out var index))
                                 nextFree = index;
                             if (index > maxAllocatedRange)
                             {
