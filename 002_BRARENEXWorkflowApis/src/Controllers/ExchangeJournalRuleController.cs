@@ -144,7 +144,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         {
             // The caller's id is set after mapping so any ApiUserId in the query string is
             // overwritten; which rules come back for that user is decided inside the transaction.
-            var searchParams = Mapper.Map<GetAllExchangeJournalRulePagedArgsDto>(searchDto);
+            var searchParams = Mapper.Map<GetAllExchangeJournalRulePagedArgsDto>(searchDto ?? new ExchangeJournalRuleSearchDto());
             searchParams.ApiUserId = ApiUserId;
             var pagedModel = _exchangeJournalRuleTransaction.GetAllExchangeJournalRule(searchParams);
             // A null page means the query failed, so 500 is returned rather than an empty set.
