@@ -70,7 +70,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 		[ValidateModel]
 		public HttpResponseMessage GetAllExchangePublicFolders([FromUri] ExchangePublicFolderSearchDto searchDto)
 		{
-			var key = string.Format("{0}_{1}", nameof(GetAllExchangePublicFolders), searchDto.ToJson().ToMd5());
+			var key = string.Format("{0}_{1}_{2}", nameof(GetAllExchangePublicFolders), ApiUserIdentity.UserId, searchDto.ToJson().ToMd5());
 			var opResult = CacheHelper.GetFromCache(key, searchDto.CacheTimeout, () =>
 			{
 				var pfSearchCriteria = searchDto.ToSearchCriteria(ApiUserIdentity);
@@ -519,7 +519,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
 			else
 			{
 				var clientPermInDb = _exgPublicFolderTransaction.GetExchPublicFolderClientOrgPerm(input.Id);
-				if (clientPermInDb == null)
+				if (clientPermInDb == null || !_exgPublicFolderTransaction
+					.GetAllExchPublicFolderClientOrgPerms(publicFolderInDb.PublicFolderId ?? 0)
+					.Any(p => p.Id == clientPermInDb.Id))
 					return Request.CreateErrorResponse(HttpStatusCode.Forbidden,
 						$"Forbidden to access this resource (ExgMbxPerm Id: {input.Id}).");
 
@@ -1546,7 +1548,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 			else
 			{
 				string[] adminUserIds = ConstantHelper.AllowedAdminIdsToUpdateMxFWAddress.Split(',');
-				string[] emailParts = input.ForwardingEmailAddress.Split('@');
+				string[] emailParts = (input.ForwardingEmailAddress ?? string.Empty).Split('@');
 
 				if (publicFolderId == Convert.ToInt32(ConstantHelper.DomainPublicFolder))
 				{
