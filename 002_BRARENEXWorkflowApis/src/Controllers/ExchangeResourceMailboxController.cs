@@ -630,9 +630,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("ExchangeResourceMailbox", "RemoveResourceMailboxBookInPolicyUsers", "mailboxId", "")]
         public HttpResponseMessage RemoveResourceMailboxBookInPolicyUsers(int mailboxId, [FromBody]ExchangeRecipientListDto input)
         {
-            // This removal calls the same transaction method as the request-in-policy removal with
-            // the same arguments. Nothing here tells the two lists apart.
-            return ResponseMessage(_exgResourceMailboxTransaction.RemoveResourceMailboxRequestInPolicyUsers(mailboxId, input, ConditionalApiUserId, UserPermissions));
+            // This removal calls the same transaction method as the request-in-policy removal. The
+            // flag pair true,false selects the book-in list, as on the PUT.
+            return ResponseMessage(_exgResourceMailboxTransaction.RemoveResourceMailboxRequestInPolicyUsers(mailboxId, input, ConditionalApiUserId, UserPermissions,true,false));
         }
         /// <summary>
         /// Add a recipient to RequestInPolicy users of Resource Mailbox
@@ -675,9 +675,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Audit("ExchangeResourceMailbox", "RemoveResourceMailboxRequestInPolicyUsers", "mailboxId", "")]
         public HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, [FromBody]ExchangeRecipientListDto input)
         {
-            // The call is the same as the book-in-policy removal. Which list it affects is decided
-            // inside the transaction, not by this action.
-            return ResponseMessage(_exgResourceMailboxTransaction.RemoveResourceMailboxRequestInPolicyUsers(mailboxId, input, ConditionalApiUserId, UserPermissions));
+            // The flag pair false,true selects the request-in-policy list, as on the PUT.
+            return ResponseMessage(_exgResourceMailboxTransaction.RemoveResourceMailboxRequestInPolicyUsers(mailboxId, input, ConditionalApiUserId, UserPermissions,false,true));
         }
         /// <summary>
         /// /Add a recipient to Out of RequestInPolicy users of Resource Mailbox
