@@ -78,6 +78,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
     [Route("{transportRuleId:int:min(1)}")]
     public HttpResponseMessage DeleteExchangeTransportRules(int transportRuleId)
     {
+      if (!UserSubscription.IsIpAccessAllowed)
+        return CreateHttpResponse(HttpStatusCode.Forbidden);
+
       var exchangeTransportRule =
         _exchangeTransportRuleTransaction.GetExchangeTransportRuleBy(transportRuleId, Identity.OrganizationId.GetValueOrDefault());
       if (!UserPermissions.IsAdmin && exchangeTransportRule?.OrganizationId != Identity.OrganizationId)
