@@ -202,7 +202,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 Task<ExgMailboxDto> mailboxResult = _exgMailboxTransaction.GetExgMailboxDetailsAsync(exgMailboxId, UserDto.Id);
                 var mbxDetails = mailboxResult.Result;
 
-                if (mbxDetails.IsValidMailboxWithOrg(out HttpResponseMessage Response))
+                if (!mbxDetails.IsValidMailboxWithOrg(out HttpResponseMessage Response))
                     return Response;
 
                 var exgMbxOp = new ExgMailboxOp(_exgMailboxTransaction);
@@ -2463,7 +2463,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 var servrPrsSttgResult = _exgPstFileTransaction.GetExchangeServerPstPermissionSettings(serverRoleId);
 
-                if (!servrPrsSttgResult.Result.Equals(String.Empty) || !servrPrsSttgResult.IsFaulted)
+                if (!servrPrsSttgResult.IsFaulted && servrPrsSttgResult.Result != null)
                 {
                     var srPrsSttngTxtDet = servrPrsSttgResult.Result;
 
@@ -2654,7 +2654,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     return httpResult;
 
                 var nspPath = exchangePstPermissionSettings.SharedLocation + prmSttgsResult.UploadNSPath;
-                var newlySharedWinAccTkn = Convert.ToBase64String(nspPath.HexStringToByteArray());
+                var newlySharedWinAccTkn = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(nspPath));
                 LoggingHelper.LogInfo("Successfully received the TOKEN");
 
                 var fleTransferToken = GenerateFileTransferToken(new FileTransferTokenDto()
