@@ -56,18 +56,14 @@ namespace BRARENEX.Workflow.Apis.Controllers
             // The address is added only when this flag ends up true. Every other path answers 400
             // without calling the transaction.
             var isValid = false;
-            // The subnet check runs only when the request gives no subnet mask.
-            if (string.IsNullOrEmpty(input.SubnetMask))
-            {
-                // Server address data is looked up for the given server and the current user, and
-                // it supplies the subnet and network the new address must fit.
-                var serverInformation = _serversTransaction.GetServerAddressInformation(input.ServerId, currentUser.SmallUser);
-                // The network address, server name and CIDR prefix from the request are checked
-                // against the server's subnet and network address.
-                isValid = IpAddressHelper.CheckSubnetIsValidForCurrentNetwork(input.NetworkAddress.ToString(),
-                    input.ServerName, Convert.ToInt32(input.CIDRNotation), serverInformation.SubnetId,
-                    serverInformation.NetworkAddress);
-            }
+            // Server address data is looked up for the given server and the current user, and
+            // it supplies the subnet and network the new address must fit.
+            var serverInformation = _serversTransaction.GetServerAddressInformation(input.ServerId, currentUser.SmallUser);
+            // The network address, server name and CIDR prefix from the request are checked
+            // against the server's subnet and network address.
+            isValid = IpAddressHelper.CheckSubnetIsValidForCurrentNetwork(input.NetworkAddress.ToString(),
+                input.ServerName, Convert.ToInt32(input.CIDRNotation), serverInformation.SubnetId,
+                serverInformation.NetworkAddress);
             if (isValid)
             {
                 // The transaction gets both the service URL and the CloudStack create URI. A
