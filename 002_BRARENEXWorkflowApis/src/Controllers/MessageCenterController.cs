@@ -210,7 +210,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 message.DeletedDate = null;
                 var messagee = _messageCenterTransaction.UpdateMessageStatus(message);
 
-                userEmailAddresses = new List<string> { senderDetails.EmailAddress };
+                userEmailAddresses = new List<string> { GetUserDetails(receiverId).EmailAddress };
                 emailContentArgs = new[] { "[OWNER]", senderDetails.FirstName + ' ' + senderDetails.Surname };
                 emailTemplate = "MsgMsgNotificationTemplate";
             }
