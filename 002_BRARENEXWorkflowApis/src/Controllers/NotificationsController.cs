@@ -76,8 +76,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpGet]
         public HttpResponseMessage GetNotificationDetail(int notificationId)
         {
-            // The lookup is by id only; whether the notification belongs to the caller is not
-            // checked here.
+            // The lookup is by id only; whether the notification belongs to the caller is
+            // checked below.
             NotificationResult result = _notificationTransaction.GetNotificationById(notificationId);
 
             /*
@@ -87,6 +87,11 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             if (returnedNotifictaion != null)
             {
+                if (!IsHost && returnedNotifictaion.ConditionalApiUserId != CurrentUser.ApiUserId)
+                {
+                    return ActionResultStatusCode("Not allowed", HttpStatusCode.Forbidden);
+                }
+
                 // Only notifications with an ActionURL are marked read on open. Others stay unread
                 // until the bulk PUT marks all of them.
                 if (returnedNotifictaion.ActionURL != null)
