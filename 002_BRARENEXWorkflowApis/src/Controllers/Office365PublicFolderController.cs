@@ -65,7 +65,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 if (_userPermTransaction.HasAccessToUser(authenticatedApiUser.Id, searchDto.PrincipalId))
                 {
-                    searchDto.PrincipalId = authenticatedApiUser.Id;
+                    if (searchDto.PrincipalId == 0)
+                    {
+                        searchDto.PrincipalId = authenticatedApiUser.Id;
+                    }
                     searchDto.SearchTerm = _organizationTransaction.TranslateToLineageSearchTerm(authenticatedApiUser.Organization.Lineage, searchDto.SearchTerm);
                 }
                 else
