@@ -274,6 +274,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("sharepoint-sites/{siteId:int:min(1)}/groups/{groupName}/group-members")]
         [HttpPut]
         [ValidateModel]
+        [Audit("Office365SharePointGroup", "AddSharePointGroupUsers", "siteId", "groupName")]
         public HttpResponseMessage AddSharePointGroupUsers(int siteId, string groupName, SharePointGroupMemberListDto userList)
         {
             var site = _sharePointSiteTransaction.GetById(siteId);
