@@ -75,6 +75,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 				if (outputModel==null)
 					return BadRequest("Failed in provision delete office 365 domain.");
 
+				var organizationId = mailDomain.OrganizationId;
 				mailDomain = _mailDomainTransaction.DeleteMailDomain(mailDomain);
 				if (mailDomain!=null)
 				{
@@ -86,7 +87,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 EssentialsInput essentialsInput = new EssentialsInput();
                 essentialsInput.ServerType = serverType;
                 essentialsInput.ServersBy = MailServerSource.OrganizationGlobal;
-                essentialsInput.OrganizationId = mailDomain.OrganizationId;
+                essentialsInput.OrganizationId = organizationId;
 				
 				var useMaxofDomain=false;
                 var assignedSyncServers = _serversTransaction.GetEssentialsServers(essentialsInput);
@@ -104,7 +105,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 				}
 				
 				if (useMaxofDomain)
-					_exgmailboxTransaction.TaskIncreaseMaxDomains(mailDomain.OrganizationId);
+					_exgmailboxTransaction.TaskIncreaseMaxDomains(organizationId);
 
                 return Ok(mailDomain);
 
@@ -130,7 +131,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 				Office365MailDomainDto outputModel = new Office365MailDomainDto();
 				outputModel=_mailDomainTransaction.GetOffice365MailDomainState(exgMaildomainId);
 				
-				if (outputModel !=null)
+				if (outputModel !=null && outputModel.Success)
 					mailDomain = _mailDomainTransaction.UpdateMailDomain(outputModel.MapToExchangeMailDomain());
 				
 				
