@@ -297,7 +297,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage GetOrganizationADGroups(int organizationId, [FromUri]OrganizationExistingRecipientsDto organizationExistingRecipients)
         {
             var apiUserId = ConditionalAccessAttribute.GetApiUserIdFromHeader(Request);
-            var existingGroup = _orgnizationTransaction.GetOrganizationADGroups(organizationId, apiUserId, organizationExistingRecipients.SearchKey);
+            var existingGroup = _orgnizationTransaction.GetOrganizationADGroups(organizationId, apiUserId, organizationExistingRecipients != null ? organizationExistingRecipients.SearchKey : null);
             // Only the SearchKey of the bound query object is passed on.
             return Request.CreateResponse(HttpStatusCode.OK, existingGroup, Configuration.Formatters.JsonFormatter);
         }
