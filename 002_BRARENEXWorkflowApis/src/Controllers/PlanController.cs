@@ -177,6 +177,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [Route("{planId:int:min(1)}/recurring-durations")]
         public HttpResponseMessage GetItemRecurringDurations(int planId)
         {
+            var authRes = _planTransaction.IsUserAuthorizedToViewPlan(planId, CurrentUserId);
+            if (!authRes.Value)
+            {
+                return Request.CreateUnauthorizedResponse();
+            }
+
             return Request.CreateResponse(HttpStatusCode.OK, _itemRecurringDurationsTransaction.GetPlanRecurringDurations(planId));
         }
     }
