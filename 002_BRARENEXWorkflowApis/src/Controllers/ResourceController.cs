@@ -122,7 +122,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         }
 
         [HttpGet]
-        [Route("{addonId:int:min(1)}/recurring-durations")]
+        [Route("{sourceItemId:int:min(1)}/recurring-durations")]
         public HttpResponseMessage GetItemRecurringDurations(int sourceItemId)
         {
             return Request.CreateResponse(System.Net.HttpStatusCode.OK, _itemRecurringDurationsTransaction.GetItemRecurringDurations(sourceItemId, "Addon", CurrentUserId));
