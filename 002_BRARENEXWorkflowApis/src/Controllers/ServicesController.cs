@@ -153,7 +153,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 			EmailDto emailDetail;
 			HostMessageDto vmCreationfailMsg = null;
 			// A config value of zero or less skips loading the failure message; vmCreationfailMsg
-			// then stays null and both failure paths read its EmailAddresses.
+			// then stays null and both failure paths skip the failure email.
 			var serverMessageId = Convert.ToInt32(ConfigurationManager.GetWebConfigValue("VmCreationFailMsgSrvId"));
 			if (serverMessageId > 0)
 			{
@@ -293,10 +293,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
 						{
 							// A failure for one server sends a failure email for that server id
 							// and logs the error; the loop then goes on with the next server.
-							emailDetail = OperationEmails.OperationEmails.VmCreationFailed(serverDetail.Id);
-							emailDetail.Recipients = vmCreationfailMsg.EmailAddresses;
-							emailDetail.EmailDomainId = null;
-							SendEmails(new List<EmailDto> { emailDetail }, true);
+							if (vmCreationfailMsg != null)
+							{
+								emailDetail = OperationEmails.OperationEmails.VmCreationFailed(serverDetail.Id);
+								emailDetail.Recipients = vmCreationfailMsg.EmailAddresses;
+								emailDetail.EmailDomainId = null;
+								SendEmails(new List<EmailDto> { emailDetail }, true);
+							}
 							_errorLogTransaction.LogError(exception, serverDetail.Id, provisioningserverid);
 						}
 					}
@@ -324,10 +327,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
 			{
 				// A failure outside the per-server handling sends one failure email keyed by the
 				// provisioning server id.
-				emailDetail = OperationEmails.OperationEmails.VmCreationFailed(provisioningserverid);
-				emailDetail.Recipients = vmCreationfailMsg.EmailAddresses;
-				emailDetail.EmailDomainId = null;
-				SendEmails(new List<EmailDto> { emailDetail }, true);
+				if (vmCreationfailMsg != null)
+				{
+					emailDetail = OperationEmails.OperationEmails.VmCreationFailed(provisioningserverid);
+					emailDetail.Recipients = vmCreationfailMsg.EmailAddresses;
+					emailDetail.EmailDomainId = null;
+					SendEmails(new List<EmailDto> { emailDetail }, true);
+				}
 				_errorLogTransaction.LogError(exception, provisioningserverid);
 			}
 			finally
