@@ -324,7 +324,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 if (userPropDto.LineUri == null) return SendBadRequestResponse("Lineuri required");
                 if (userPropDto.VoicePolicy != null) return SendBadRequestResponse("Voicepolicy is not required");
-                var result = ValidateLineUriInput((int)userPropDto.SkypeUserId, output.SipDomainId, userPropDto.LineUri);
+                var result = ValidateLineUriInput(userId, output.SipDomainId, userPropDto.LineUri);
                 if (result != null) return result;
             }
             if (userPropDto.VoiceType == SkypeVoiceType.VoicePolicy)
