@@ -1009,6 +1009,9 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 Validator.Skype.UpdateWorkflowWelcomeMessage updateSkypeWorkflowWelcomeMessage =
                     new Validator.Skype.UpdateWorkflowWelcomeMessage(_userPermissionsTransaction, _skypeWorkflowTransaction);
 
+                // The workflow id in the route decides which workflow is updated.
+                inputDto.WorkflowId = Convert.ToInt32(ControllerContext.RouteData.Values["workflowId"]);
+
                 // Validation and the update both use inputDto.WorkflowId, so the id checked is the
                 // id written.
                 Common.Validations.Validity validity = updateSkypeWorkflowWelcomeMessage.Valid(inputDto.WorkflowId, inputDto.WelcomeMessage);
