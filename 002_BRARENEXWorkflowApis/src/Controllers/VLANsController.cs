@@ -105,6 +105,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
         public HttpResponseMessage DeleteVLAN(int vLanId)
         {
             var vlan = vLANTransaction.GetAllVLANs(new VLANSearchDto()).Value.FirstOrDefault(x=>x.VLANId == vLanId);
+            if (vlan == null)
+                return Request.CreateResponse(HttpStatusCode.NotFound);
             var userId = vlan.ApiUserId;
             if (userId == 0)
                 userId = vlan.UserId;
@@ -141,7 +143,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpDelete]
         public HttpResponseMessage DeleteAssignedVLAN(int vLANId, int userId)
         {
-            var conditionalApiUserId = vLANTransaction.GetAllVLANs(new VLANSearchDto()).Value.FirstOrDefault(x => x.VLANId == vLANId).ApiUserId;
+            var conditionalVlan = vLANTransaction.GetAllVLANs(new VLANSearchDto()).Value.FirstOrDefault(x => x.VLANId == vLANId);
+            if (conditionalVlan == null)
+                return Request.CreateResponse(HttpStatusCode.NotFound);
+            var conditionalApiUserId = conditionalVlan.ApiUserId;
 
             int apiUserId = 0;
             int ownerId = Convert.ToInt32(Request.GetRouteData().Values["userId"]);
