@@ -169,6 +169,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             if (cResource != null)
             {
                 cResource.InActive = true;
+                cResource.IsActive = false;
                 this.UnitOfWork.Update(cResource);
                 this.UnitOfWork.SaveChanges();
 
