@@ -358,14 +358,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                 inputDto.Details.RegisteredDomainsId = registeredDomain.RegisteredDomainsId;
 
-                DayRep.Add(new DomainRegistrants
+                var domainRegistrant = DayRep.Add(new DomainRegistrants
                 {
                     RegistrantId = registrant.Contact.Id,
                     RegistrantName = registrant.Name,
                     AddedByUserId = inputDto.ApiUserId
                 });
 
-                DayRep.Add(new ItemDomainRegistrants() { DomainRegistrantsId = registrant.Contact.Id, RegisteredDomainsId = registeredDomain.RegisteredDomainsId, AddedBy = inputDto.ApiUserId });
+                DayRep.Add(new ItemDomainRegistrants() { DomainRegistrantsId = domainRegistrant.DomainRegistrantsId, RegisteredDomainsId = registeredDomain.RegisteredDomainsId, AddedBy = inputDto.ApiUserId });
 
                 #endregion
 
@@ -1865,7 +1865,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             parser.TextFieldType = FieldType.Delimited;
             parser.SetDelimiters(",");
             parser.ReadFields();
-            int counter = 0;
+            int counter = 1;
             var domainRegistrationDomainSrl = new DomainRegistrationDomainSrl();
             var validTlds = domainRegistrationDomainSrl.GetTldList();
             int totalDomainCount = 0;
@@ -1898,7 +1898,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     };
 
                     var domainRegistrationTransaction = new DomainRegistrationDomainSrl();
-                    var limitControl = false;
+                    var limitControl = true;
 
                     if (limitControl == false)
                         break;
@@ -1959,7 +1959,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             parser.TextFieldType = FieldType.Delimited;
             parser.SetDelimiters(",");
             parser.ReadFields();
-            int counter = 0;
+            int counter = 1;
 
             int totalContactCount = 0;
 
@@ -1993,7 +1993,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     };
                 }
 
-                var limitControl = false;
+                var limitControl = true;
 
                 if (limitControl == false)
                     break;
