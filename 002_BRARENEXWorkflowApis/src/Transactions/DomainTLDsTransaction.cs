@@ -314,7 +314,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                         priceEntity.Id = priceId;
                                         price.Id = priceId;
                                     }
-                                    else
+                                    else if (tldPriceInQuestion != null)
                                     {
                                         tldPriceInQuestion.LastModifiedAt = price.LastModifiedAt = price.EffectiveFrom.IsValidDate() ? ( DateTime? )price.EffectiveFrom : DateTime.UtcNow;
                                         tldPriceInQuestion.LastModifiedByUserId = price.LastModifiedByUserId = price.EffectiveFrom.IsValidDate() ? ApiUser.UserId : tldPriceInQuestion.LastModifiedByUserId;
@@ -490,13 +490,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     };
 
                                     // The currency format is stored as "code_symbol" and split on
-                                    // the underscore; an empty search result throws on index 0.
-                                    var curr = currencies[_searchResults.SearchResults[0].CustomerPrice.Currency].Split('_');
-                                    _submissionDto.DueAmountNow.Currency = new CurrencyDto
+                                    // the underscore; an empty search result leaves no currency set.
+                                    var firstSearchResult = _searchResults?.SearchResults?.FirstOrDefault();
+                                    if (firstSearchResult != null)
                                     {
-                                        Code = curr[0],
-                                        Symbol = curr[1]
-                                    };
+                                        var curr = currencies[firstSearchResult.CustomerPrice.Currency].Split('_');
+                                        _submissionDto.DueAmountNow.Currency = new CurrencyDto
+                                        {
+                                            Code = curr[0],
+                                            Symbol = curr[1]
+                                        };
+                                    }
 
                                     DateTime? lastStatusChange;
 
