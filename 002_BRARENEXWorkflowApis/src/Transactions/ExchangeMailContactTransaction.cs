@@ -441,6 +441,17 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                     // fetch mailContact details before updation else we won't be able to save in our database
                     var origMailContactDto = FetchExchangeMailContactFromDB(mailContactDto.LdapKey);
+                    // The stored contact must be the one whose distinguished name was authorised above.
+                    if (origMailContactDto == null || !string.Equals(origMailContactDto.DistinguishedName, mailContactDto.DistinguishedName, StringComparison.OrdinalIgnoreCase))
+                    {
+                        TransactionResponse response = new TransactionResponse
+                        {
+                            StatusCode = System.Net.HttpStatusCode.NotFound,
+                            StatusText = "OperationNotAllowed",
+                            TempUserAuthenticationCode = mailContactDto.TempUserAuthenticationCode
+                        };
+                        throw new NotAllowedException(response);
+                    }
                     Logger.Debug("After: ldapKEY " + mailContactDto.LdapKey);
                     Logger.Debug("After: selected ServerId " + mailContactDto.SelectedServerId);
                     Logger.Debug("**UpdateEXC mailContact " + SerializationHelper.ToJsonString(mailContactDto));
