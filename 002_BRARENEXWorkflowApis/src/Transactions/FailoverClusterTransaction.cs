@@ -56,6 +56,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             bool isAddVm = false;
             int virtualMachineGroupId = 0;
+            int failoverClusterId = 0;
 
             // The scope is opened up front so every SaveChanges below belongs to one unit of work;
             // nothing is kept unless Commit runs after the final save.
@@ -78,7 +79,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // Saved now so fc.FailoverClusterId is generated before the nodes and volumes
                 // below reference it.
                 _unitOfWork.SaveChanges();
+                failoverClusterId = (int)fc.FailoverClusterId;
 
+                var addedNodes = new Dictionary<ClusterNodeDto, ClusterNode>();
                 //Add Cluster nodes
                 foreach (var node in failoverCluter.AddClusterNode)
                 {
@@ -90,6 +93,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     clusternode.FailoverClusterId = fc.FailoverClusterId;
                     clusternode.MacIp = node.MacIp;
                     _unitOfWork.GetRepository<ClusterNode>().Add(clusternode);
+                    addedNodes[node] = clusternode;
                 }
                 // Nodes are saved before the volumes and VMs so later queries over ClusterNode see
                 // them.
@@ -399,7 +403,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             //Insert vm in database
                             VirtualMachine vm = new VirtualMachine()
                             {
-                                ClusterNodeId = node.ClusterNodeId,
+                                ClusterNodeId = addedNodes[node].ClusterNodeId,
                                 GroupId = virtualMachineGroupId,
                                 Name = vmName(fc.Name, node.SupportedRoles),
                                 VmServerRoleId = node.VmServerRoleId,
@@ -469,10 +473,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                             _unitOfWork.GetRepository<VirtualMachine>().Add(vm);
 
-                            // Reads the node by the id sent in the request, not the one created
-                            // above, so the update only happens when the caller passes an existing
-                            // ClusterNodeId.
-                            ClusterNode clusterNodeObj = _unitOfWork.GetRepository<ClusterNode>().GetQuery().Where(x => x.ClusterNodeId == node.ClusterNodeId).FirstOrDefault();
+                            // Reads the node row created above for this request node.
+                            var addedNodeId = addedNodes[node].ClusterNodeId;
+                            ClusterNode clusterNodeObj = _unitOfWork.GetRepository<ClusterNode>().GetQuery().Where(x => x.ClusterNodeId == addedNodeId).FirstOrDefault();
                             if (clusterNodeObj != null)
                             {
                                 _unitOfWork.GetRepository<ClusterNode>().AttachOnly(clusterNodeObj);
@@ -501,11 +504,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return null;
             }
 
-            // The id comes from the request object, not the row created above, so a new cluster is
-            // reported with whatever id the caller sent.
+            // The id is that of the cluster row created above.
             return new FailoverCluterDto
             {
-                FailoverClusterId = (int)failoverCluter.FailoverClusterId,
+                FailoverClusterId = failoverClusterId,
                 HasVirtualMachineGroupId = virtualMachineGroupId,
                 Status = new StatusDto
                 {
@@ -731,7 +733,6 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var added = AddFailoverClsuter(input, ApisContext.UserId);
             if (added == null)
                 return Answer(new FailoverCluterDto(), HttpStatusCode.InternalServerError, "The failover cluster could not be added");
-            added.FailoverClusterId = _unitOfWork.GetRepository<FailoverCluter>().GetQuery().Where(x => x.Name == input.Name && x.DeletedDate == null).OrderByDescending(x => x.FailoverClusterId).Select(x => x.FailoverClusterId).FirstOrDefault();
             return Answer(added, HttpStatusCode.OK, null);
         }
 
