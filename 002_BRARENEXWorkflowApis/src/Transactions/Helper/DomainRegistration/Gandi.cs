@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using System.Web.Http;
 using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
@@ -49,9 +50,9 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
             {
                 string status = _gandi.IsAvalaibleCompact(inputDto.Name, 1);
                 // The match is a case-insensitive substring test, so any status text containing
-                // "available" counts as free. That text is returned as it came back rather than as
+                // "available" but not "unavailable" counts as free. That text is returned as it came back rather than as
                 // a fixed constant.
-                if (!status.ToLower().Contains("available"))
+                if (!status.ToLower().Contains("available") || status.ToLower().Contains("unavailable"))
                 {
                     return DomainRegistrationStatus.NotAvalaible;
                 }
@@ -110,10 +111,10 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                     // registration period passed to the registrar.
                     string status = _gandi.CreateDomainCompact(inputDto.Name, 1, contact.Id, contact.Id, contact.Id, contact.Id, contact.Id, contact.Id
                         , contact.Id, contact.Id, contact.Id, contact.Id, contact.Id, contact.Id);
-                    // A status containing "waiting" or "ok" counts as accepted, because
+                    // A status containing "waiting" or the word "ok" counts as accepted, because
                     // registration can still be pending. Anything else is reported as
                     // NotAvalaible.
-                    if (!status.ToLower().Contains("waiting") && !status.ToLower().Contains("ok"))
+                    if (!status.ToLower().Contains("waiting") && !Regex.IsMatch(status, @"\bok\b", RegexOptions.IgnoreCase))
                     {
                         return DomainRegistrationStatus.NotAvalaible;
                     }
@@ -190,7 +191,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                 string status = _gandi.RenewCompact(inputDto.Name, inputDto.Period);
                 // Auto-renew and name servers are applied only after the renewal is accepted or
                 // pending. Otherwise the renewal status is returned as it came back.
-                if (status.ToLower().Contains("ok") || status.ToLower().Contains("waiting"))
+                if (Regex.IsMatch(status, @"\bok\b", RegexOptions.IgnoreCase) || status.ToLower().Contains("waiting"))
                 {
                     if (inputDto.AutoRenew)
                     {
