@@ -795,6 +795,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     Installer.PerformTask(task);
                     #endregion
 
+                    scope.Complete();
                     return new StatusDto() { Success = true, Message = "Mail enabled successfully" };
                 }
                 else
@@ -831,6 +832,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     Installer.PerformTask(task);
                     #endregion
 
+                    scope.Complete();
                     return new StatusDto() { Success = true, Message = "Delete pending successfully" };
                 }
                 statusDto = releaseResult;
