@@ -115,9 +115,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             foreach (var entDomains in domains)
             {
-                // Unlike the early check, this loop reads LinkedO365Domains without a null check.
-                // Every domain returned here must therefore have a non-null list.
-                if (
+                // Like the early check, this loop skips domains whose LinkedO365Domains is null.
+                if (entDomains.LinkedO365Domains != null &&
                     entDomains.LinkedO365Domains.Exists(
                         selDom => String.Compare(domainName, selDom.DomainName, StringComparison.OrdinalIgnoreCase) == 0))
                 {
