@@ -104,6 +104,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
       using (UnitOfWorkScope unitOfWorkScope = this.Provider.GetUnitOfWorkScope())
       {
         unitOfWorkScope.GetTransactionService<O365_sp_CreateUpdateO365AudioVideoSettingTransaction>().Execute<SkypeOnlineUserAudioVideoSettingsDto>(userAudioVideoSettingsDto);
+        unitOfWorkScope.Complete();
         return new StatusDto()
         {
           MessageKey = "RECORD_UPDATED",
