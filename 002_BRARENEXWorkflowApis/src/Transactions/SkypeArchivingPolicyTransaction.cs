@@ -61,8 +61,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return output;
             }
 
-            // When the endpoint fails the check, the method returns an empty StatusDto with no
-            // Error set. The caller cannot tell that case apart from success.
+            // When the endpoint fails the check, the method returns a StatusDto with Error set.
             if (endpoint.CheckEndpointValid())
             {
                 HciLogger.GetAuditLogger().Debug("Provision: Administering server endpoint [" + endpoint.GetType().Name + "]");
@@ -78,6 +77,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 // The extra return values are copied even when an error was set, so the caller may
                 // get both.
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
+            }
+            else
+            {
+                output.Error = "The endpoint is not valid";
             }
 
             return output;
@@ -120,6 +123,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
 
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
+            }
+            else
+            {
+                output.Error = "The endpoint is not valid";
             }
 
             return output;
@@ -200,21 +207,24 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
             }
+            else
+            {
+                output.Error = "The endpoint is not valid";
+            }
 
             return output;
         }
 
         /// <summary>
         /// Copies the server role fields into the settings dto that HardCodedEndpoints uses to
-        /// build an endpoint. ServerRoleType is checked for null only when reading RoleType. The
-        /// Version read just above it comes first and throws when ServerRoleType is null.
+        /// build an endpoint. ServerRoleType is checked for null when reading Version and RoleType.
         /// </summary>
         public static SkypeServerSettingsPDto SkypeServerSettingsPDto(SkypeServerRole serverDetails)
         {
             var output = new SkypeServerSettingsPDto
             {
                 Identity = serverDetails.Identity,
-                SkypeServerVersion = serverDetails.ServerRoleType.Version,
+                SkypeServerVersion = serverDetails.ServerRoleType == null ? string.Empty : serverDetails.ServerRoleType.Version,
                 SkypeServerType = serverDetails.ServerRoleType == null ? string.Empty : serverDetails.ServerRoleType.RoleType,
                 TopologyMode = serverDetails.TopologyMode.ToString(),
                 SipFqdn = serverDetails.SipFqdn,
