@@ -205,15 +205,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
         /// <summary>
         /// Builds the settings that HardCodedEndpoints needs to create an endpoint for this server
-        /// role. The null guard covers only RoleType. Version is read first and throws when
-        /// ServerRoleType is null.
+        /// role. The null guard covers RoleType and Version when ServerRoleType is null.
         /// </summary>
         public static SkypeServerSettingsPDto SkypeServerSettingsPDto(SkypeServerRole serverDetails)
         {
             var output = new SkypeServerSettingsPDto
             {
                 Identity = serverDetails.Identity,
-                SkypeServerVersion = serverDetails.ServerRoleType.Version,
+                SkypeServerVersion = serverDetails.ServerRoleType == null ? default : serverDetails.ServerRoleType.Version,
                 SkypeServerType = serverDetails.ServerRoleType == null ? string.Empty : serverDetails.ServerRoleType.RoleType,
                 TopologyMode = serverDetails.TopologyMode.ToString(),
                 SipFqdn = serverDetails.SipFqdn,
