@@ -79,6 +79,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             // Result blocks this thread until the endpoint call finishes. Any exception from it is
             // rethrown here as an AggregateException.
             var remoteResult = endpointTask.Result;
+            saveTask.Wait();
 
             if (remoteResult.IsSucceed)
             {
@@ -175,7 +176,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var remoteResult = endpointTask.Result;
 
             if (remoteResult.IsSucceed)
-                DeleteSkypePolicyProfiles2User(policyProfileId, userId);
+                deleteTask.Wait();
             return status;
         }
 
