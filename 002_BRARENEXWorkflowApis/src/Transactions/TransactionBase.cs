@@ -573,8 +573,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             var pIds = quotaReports.Select(x => x.Id);
                             var quotaReportProdItems = uow.Repository<QuotaProductItem>().Where(x => pIds.Contains(x.QuotaReportId)).ToList();
                             // Only the first product item across all matching reports is used. If
-                            // there is none, the quota-limit step below reads
-                            // existingQtyv.QuotaMax and throws.
+                            // there is none, the quota-limit step below takes the report's QuotaMax.
                             var existingQtyv = quotaReportProdItems.FirstOrDefault();
                             var strQty = "";
                             if (existingQtyv != null)
@@ -638,7 +637,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             // the product count: QuotaMax 50, Divisor 10 and a report QuotaMax 4
                             // give 20.
                             var resourceQuotaMax = (cResourceResource.QuotaMax / cResourceResource.Divisor) * qd.QuotaMax;
-                            var productQuotaMax = existingQtyv.QuotaMax;
+                            var productQuotaMax = existingQtyv != null ? existingQtyv.QuotaMax : qd.QuotaMax;
                             var finalQuotaMax = 0;
                             if (resourceQuotaMax > productQuotaMax)
                             {
@@ -657,7 +656,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                                     ResourceName = resourceName,
                                     ResourceValue = (desiredQty).ToString(),
                                     Type = "Quota",
-                                    ProductQtyAllowed = existingQtyv.QuotaMax,
+                                    ProductQtyAllowed = productQuotaMax,
                                     ResourceQtyAllowed = (cResourceResource.QuotaMax / cResourceResource.Divisor) * qd.QuotaMax,
                                     ApplicationName = qd.CResourceComponent.CResource.ApplicationName,
                                     FriendlyName = qd.CResourceComponent.CResource.FriendlyName,
