@@ -426,7 +426,7 @@ namespace BRARENEX.Web.Controllers
                     }
                     else
                     {
-                        dynamicViewBag.AddViewData("Success", false);
+                        dynamicViewBag.AddViewData("Success", true);
                         SetMessageForDisplay(Resources.Messages.OrganizationSaved);
                     }
                 }
@@ -1001,7 +1001,7 @@ namespace BRARENEX.Web.Controllers
                 }
                 ViewBag.ObjectSchema = serverIdOuObjectOperationsModel.ObjectAttributes;
 
-                if (objectDetail.ErrorMessages != null || !string.IsNullOrEmpty(objectDetail.ObjectDetail?.WhenCreated))
+                if (objectDetail.ErrorMessages != null && !string.IsNullOrEmpty(objectDetail.ObjectDetail?.WhenCreated))
                 {
                     var timeFormatModal = new TimeFormatModal();
                     ViewBag.WhenCreated = timeFormatModal.FormatDateTimeWithSeconds(objectDetail.ObjectDetail.WhenCreated);
