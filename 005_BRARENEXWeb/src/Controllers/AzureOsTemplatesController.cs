@@ -77,6 +77,10 @@ namespace BRARENEX.Web.Controllers
                     {
                         nameExistStatus = false;
                     }
+                    if (nameExistStatus && osTemplateModel.CloudOsTemplateId > 0)
+                    {
+                        nameExistStatus = _microsoftAzureServiceClient.GetOsTemplateModelById(osTemplateModel.CloudOsTemplateId).CloudOsTemplateName != osTemplateModel.CloudOsTemplateName;
+                    }
                     if (nameExistStatus)
                     {
                         customMessageObject.Message = CoreMessages.AlreadyExists;
