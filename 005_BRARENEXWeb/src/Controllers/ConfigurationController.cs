@@ -446,7 +446,7 @@ namespace BRARENEX.Web.Controllers
 			else
 			{
 				var notDeniedIps = GetNotDeniedIps();
-				if (notDeniedIps != null)
+				if (notDeniedIps != null && whiteListIps != null)
 				{
 					var allowedIps = whiteListIps.Select(o => o.Value).Intersect(notDeniedIps.Select(o => o.Value)).Select(o => new ConfigurationItemModel { Value = o }).ToList();
 					return PartialView("_AllowedIpAddresses", allowedIps);
@@ -720,7 +720,7 @@ namespace BRARENEX.Web.Controllers
                     var authMethodCsvs = System.Configuration.ConfigurationManager.AppSettings.GetValues("AuthMethods");
                     if (authMethodCsvs != null)
                     {
-                        newAuthMethods = newAuthMethods.Where(o => authMethodCsvs.Contains(o.Code)).ToList();
+                        newAuthMethods = newAuthMethods.Where(o => authMethodCsvs.SelectMany(s => s.Split(',')).Select(s => s.Trim()).Contains(o.Code)).ToList();
                     }
                 }
                 else
@@ -844,22 +844,26 @@ namespace BRARENEX.Web.Controllers
     if (itemValues.Keys.Contains(AppConsts.HCAuth) && Convert.ToBoolean(itemValues[AppConsts.HCAuth]))
 					{
 						section2.Mode = AuthenticationMode.None;
-                        ConfigurationManager.AppSettings[CommonConstants.ActiveProviderKey] = "AuthWebSite";
+                        webConfig2.AppSettings.Settings.Remove(CommonConstants.ActiveProviderKey);
+                        webConfig2.AppSettings.Settings.Add(CommonConstants.ActiveProviderKey, "AuthWebSite");
                     }
 					else if (itemValues.Keys.Contains("OP") && Convert.ToBoolean(itemValues["OP"]))
 					{
 						section2.Mode = AuthenticationMode.None;
-                        ConfigurationManager.AppSettings[CommonConstants.ActiveProviderKey] = "OpenID";
+                        webConfig2.AppSettings.Settings.Remove(CommonConstants.ActiveProviderKey);
+                        webConfig2.AppSettings.Settings.Add(CommonConstants.ActiveProviderKey, "OpenID");
                     }
 					else if (itemValues.Keys.Contains("SP") && Convert.ToBoolean(itemValues["SP"]))
 					{
 						section2.Mode = AuthenticationMode.None;
-                        ConfigurationManager.AppSettings[CommonConstants.ActiveProviderKey] = "CAuth";
+                        webConfig2.AppSettings.Settings.Remove(CommonConstants.ActiveProviderKey);
+                        webConfig2.AppSettings.Settings.Add(CommonConstants.ActiveProviderKey, "CAuth");
                     }
 					else
 					{
 						section2.Mode = AuthenticationMode.None;
-                        ConfigurationManager.AppSettings[CommonConstants.ActiveProviderKey] = "ADAuth";
+                        webConfig2.AppSettings.Settings.Remove(CommonConstants.ActiveProviderKey);
+                        webConfig2.AppSettings.Settings.Add(CommonConstants.ActiveProviderKey, "ADAuth");
                     }
 				}
                 webConfig2.Save(ConfigurationSaveMode.Full);
