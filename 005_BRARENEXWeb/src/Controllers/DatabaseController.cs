@@ -174,7 +174,7 @@ namespace BRARENEX.Web.Controllers
                     }
                     else
                     {
-                        return Redirect(input.CallBack);
+                        return Url.IsLocalUrl(input.CallBack) ? (ActionResult)Redirect(input.CallBack) : RedirectToAction("Index");
                     }
                 }
                 else
@@ -224,7 +224,7 @@ namespace BRARENEX.Web.Controllers
                 if (isSuccess == false)
                 {
                     Nofification(Notifications.DatabaseUpdateFailed, NotificationType.Error);
-                    return RedirectToAction("EditDatabase");
+                    return RedirectToAction("EditDatabase", new { databaseId = databaseModel.DatabaseId });
                 }
                 var model = _databaseServiceClient.GetDatabase(databaseModel.DatabaseId);
                 if (model != null)
@@ -852,7 +852,10 @@ namespace BRARENEX.Web.Controllers
                          new ServerModel();
             }
             else
-            server = _serversServiceClient.GetServerRecord(serverRoleId);
+            {
+                model = _serversServiceClient.GetServerRole(serverRoleId);
+                server = _serversServiceClient.GetServerRecord(model?.ServerId ?? 0) ?? new ServerModel();
+            }
             if (ownerId == 0)
             {
                 ownerId = server.OwnerId??0;
@@ -897,7 +900,7 @@ namespace BRARENEX.Web.Controllers
                             }
                             if (isSet == true)
                             {
-                                var dataSys1 = systemDatabase.First(p => p.DatabaseName == db.DatabaseName && p.Server == db.Server);
+                                var dataSys1 = systemDatabase.FirstOrDefault(p => p.DatabaseName == db.DatabaseName && p.Server == db.Server) ?? db;
                                 filtered.Add(dataSys1);
                                 isFound = true;
                             }
