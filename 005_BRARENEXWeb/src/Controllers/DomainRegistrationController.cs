@@ -102,7 +102,7 @@ namespace BRARENEX.Web.Controllers
             {
                 DomainRegId = domainRegId,
                 TLDId = tldId,
-                BillRegistrantId = domainRegistrantsModel.DataList.FirstOrDefault(m => m.IsDefault).RegistrantId,
+                BillRegistrantId = (domainRegistrantsModel.DataList?.FirstOrDefault(m => m.IsDefault) ?? new DomainRegistrantModel()).RegistrantId,
                 TopLevelDomain = topLevelDomain
             });
         }
