@@ -214,7 +214,7 @@ namespace BRARENEX.Web.Controllers
 
             return Json(new
             {
-                isDeleteSuccessful = true
+                isDeleteSuccessful = status.StatusCode == ResultStatusCode.Success
             }, JsonRequestBehavior.AllowGet);
 
         }
