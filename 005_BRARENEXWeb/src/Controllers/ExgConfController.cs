@@ -627,11 +627,9 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult UpdateOutlookAnywhr(int serverRoleId, string casServer, string serverText, string ipAddress)
         {
-            // SingleOrDefault throws when serverText holds more than one comma-separated entry, so
-            // this page only opens for a single-server list; with exactly one entry, ApplyServer
-            // is true only when that entry equals casServer. A null serverText throws before the
-            // model is built.
-            bool serverTxtRef = serverText.Split(',').SingleOrDefault() == casServer;
+            // ApplyServer is true when casServer equals one of the comma-separated entries in
+            // serverText. A null serverText throws before the model is built.
+            bool serverTxtRef = serverText.Split(',').Contains(casServer);
 
             OutlookAnywhrModel model = new OutlookAnywhrModel()
             {
@@ -654,10 +652,9 @@ namespace BRARENEX.Web.Controllers
         [LayoutInjecter(Layouts.Detail)]
         public ActionResult OutlookAnywhrDetail(int serverRoleId, string casServer, string serverDetails)
         {
-            // Same rule as the update page: with "a" and casServer "a" ApplyServer is true, while
-            // "a,b" throws InvalidOperationException from SingleOrDefault before the detail model
-            // is built.
-            bool serverTxtRef = serverDetails.Split(',').SingleOrDefault() == casServer;
+            // Same rule as the update page: ApplyServer is true when casServer is one of the
+            // comma-separated entries, so "a,b" with casServer "a" gives true.
+            bool serverTxtRef = serverDetails.Split(',').Contains(casServer);
 
             OutlookAnywhrModel model = new OutlookAnywhrModel()
             {
