@@ -862,7 +862,7 @@ namespace BRARENEX.Web.Controllers
                 }
 
                 #region exchange server management
-                exchangeServerFinalList = exchangeServers.Where(r => exgConfig.ExchangeServers.ToList().Where(b => b.Server.ServerID == r.ServerID && b.OrganizationId == r.OrganizationId).Any()
+                exchangeServerFinalList = exchangeServers.Where(r => exgConfig.ExchangeServers != null && exgConfig.ExchangeServers.ToList().Where(b => b.Server.ServerID == r.ServerID && b.OrganizationId == r.OrganizationId).Any()
                                                                                                                             ).Select(r => r as BRARENEX.Web.Models.ExchangeServer.ExchangeServerModel).ToList();
 
                 if (exchangeServerFinalList.Count() == 0)
@@ -1040,14 +1040,20 @@ namespace BRARENEX.Web.Controllers
                                                                 (int)Common.Enums.QueuedOperationKeys.ImportPstFileToExchangeMailbox
                                                             });
                 var qopRes = _queuedOperationServiceClient.GetOperationsInProgress(qks, mailboxId.ToString());
+                if (qopRes != null && qopRes.IsSuccess && qopRes.Data != null && qopRes.Data.Count > 0)
+                {
+                    return Json(ReturnOperationResult.Failure());
+                }
 
                 if (!FeasibilityOfPstExport(mailboxId, null, out model, out actionResult))
                 {
                     return actionResult;
                 }
+
+                return Json(ReturnOperationResult.Success());
             }
 
-            return Json(ReturnOperationResult.Success());
+            return Json(ReturnOperationResult.Failure());
         }
 
         #region Import
@@ -1082,6 +1088,10 @@ namespace BRARENEX.Web.Controllers
         {
 
             ExgMailboxModel exg;
+            if (FeasibilityOfPstImport(mailboxId, out exg, "Import") == null)
+            {
+                return Json(ReturnOperationResult.Failure());
+            }
             PowerShellLogModel log = new PowerShellLogModel();
             log.UserId = CommonHelpers.GetSessionUser().UserID;
             var queuedOperation = JsonConvert.SerializeObject(new QueuedOperationModel
@@ -1092,7 +1102,7 @@ namespace BRARENEX.Web.Controllers
                 ServerRoleID = null,
                 ServerType = (int)Common.Enums.UmbrellaServerType.Exchange,
                 QueuedOperationKeyID = (int)Common.Enums.QueuedOperationKeys.ImportPstFileToExchangeMailbox,
-                ParamValue1 = (FeasibilityOfPstImport(mailboxId, out exg, "Import") != null) ? exg.Name : "System fault",
+                ParamValue1 = exg.Name,
                 ParamValue2 = BRARENEX.Common.CommonFunctions.XmlSerializer.Serializer(typeof(PowerShellLogModel), log),
                 ParamValue3 = BRARENEX.Common.CommonFunctions.XmlSerializer.Serializer(typeof(ExchangeMailboxImportRequestModel), new ExchangeMailboxImportRequestModel
                 {
@@ -1417,6 +1427,10 @@ namespace BRARENEX.Web.Controllers
             {
                 mailbox = checkMailbox.Data;
             }
+            if (mailbox == null)
+            {
+                return Json(ReturnOperationResult.Failure());
+            }
             var queuedOperation = JsonConvert.SerializeObject(new QueuedOperationModel
             {
                 OperationType = (int)Common.Enums.OperationTypes.Update,
@@ -1448,6 +1462,10 @@ namespace BRARENEX.Web.Controllers
             if (checkMailbox.Data != null)
             {
                 mailbox = checkMailbox.Data;
+            }
+            if (mailbox == null)
+            {
+                return Json(ReturnOperationResult.Failure());
             }
 
             var queuedOperation = JsonConvert.SerializeObject(new QueuedOperationModel
@@ -1482,7 +1500,7 @@ namespace BRARENEX.Web.Controllers
             var mailboxType = _exhgMailboxClient.GetExgMailboxById(mailboxId);
             if (mailboxType.IsSuccess)
             {
-                _exhgMailboxClient.IsQueuedOperationInProgress(new ExgMailboxModel()
+                operationResult.IsSuccess = !_exhgMailboxClient.IsQueuedOperationInProgress(new ExgMailboxModel()
                 {
                     ID = (mailboxType.Data.MbxType == (int)Common.Enums.ExchangeMailboxType.UserMailbox)
                             ? (int)BRARENEX.Web.Common.Enums.QueuedOperationKeys.ChangeMailboxToShared
