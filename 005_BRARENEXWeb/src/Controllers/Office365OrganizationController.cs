@@ -151,7 +151,7 @@ namespace BRARENEX.Web.Controllers
                     model.SaveOrganizationResult = _office365OrganizationsServiceClient.ImportOfficeOrganization(new ActiveOrganizationImportModel() { CsvFile = csvFilePath.Replace("\\", "/"), O365AdminUser = model.O365AdminUser, FullAccessToken = model.FullAccessToken, ProvisioningAccessToken = model.ProvisioningAccessToken });
                     return this.AddUpdateCompleted();
                 }
-                else if (model.CsPartnerOrganizationCompanyName != string.Empty)
+                else if (!string.IsNullOrEmpty(model.CsPartnerOrganizationCompanyName))
                 {
                     model.SaveOrganizationResult = _office365OrganizationsServiceClient.ImportOfficeOrganization(new ActiveOrganizationImportModel() { CsvFile = model.CsvFile != null ? model.CsvFile.FileName : "Source is CS Partner", O365AdminUser = model.O365AdminUser, FullAccessToken = model.FullAccessToken, ProvisioningAccessToken = model.ProvisioningAccessToken });
                     return this.AddUpdateCompleted();
