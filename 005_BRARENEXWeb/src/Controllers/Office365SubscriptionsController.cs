@@ -143,7 +143,9 @@ namespace BRARENEX.Web.Controllers
 
             ModelState.AddModelError(string.Empty, "Unsuccessful request");
 
-            return RedirectToAction("Index");
+            var currentSubscription = this._office365SubscriptionsServiceClient.GetSubscription(subscriptionId);
+
+            return RedirectToAction("Index", new { organizationId = currentSubscription?.OrganizationId });
         }
 
         [LayoutInjecter(Layouts.List)]
@@ -242,7 +244,12 @@ namespace BRARENEX.Web.Controllers
 
             ModelState.AddModelError(string.Empty, "Unsuccessful request");
 
-            return RedirectToAction("Index");
+            var currentSubscription = this._office365SubscriptionsServiceClient.GetSubscription(subscriptionId);
+
+            return RedirectToAction("Index", new
+            {
+                organizationId = currentSubscription?.OrganizationId
+            });
         }
     }
 }
