@@ -643,7 +643,11 @@ namespace BRARENEX.Web.Controllers
             user.HasUserAccess = Convert.ToInt32(HttpContext.Request["FilterReport_User"] != null && Convert.ToBoolean(HttpContext.Request["FilterReport_User"]));
             user.HasClientAccess = Convert.ToInt32(HttpContext.Request["FilterReport_Client"] != null && Convert.ToBoolean(HttpContext.Request["FilterReport_Client"]));
 
-            user.Ord = Convert.ToInt32(HttpContext.Request["FilterReport_User"]);
+            int ord;
+            if (int.TryParse(HttpContext.Request["FilterReport_User"], out ord))
+            {
+                user.Ord = ord;
+            }
             user.SortExpression = "Ord";
             user.SortDirection = "asc";
 
@@ -1336,16 +1340,22 @@ namespace BRARENEX.Web.Controllers
             var continuationColumns = customReportList.Except(reportsModel);
 
             var allColumns = reportsModel.First().Columns;
+            var hiddenIndexes = new List<int>();
 
             if (!string.IsNullOrEmpty(customReportList.First().ReportGroup))
             {
                 if (HttpContext.Request["ReportSDFK5RX7O"] != reportsModel.First().ReportGroup && (customReportList.First().UserTypeIds.Contains(Convert.ToInt32(UserType.Vendor)) || customReportList.First().UserTypeIds.Contains(Convert.ToInt32(UserType.User))) && customReportList.First().HiddenColumns != null)
                 {
-                    int deleteColumns = customReportList.First().HiddenColumns.Count();
-                    for (int i = 0; i < deleteColumns; i++)
+                    var hiddenNames = customReportList.First().HiddenColumns.Select(h => h.Name).ToList();
+                    var columnList = allColumns.ToList();
+                    for (int i = 0; i < columnList.Count; i++)
                     {
-                        DynamicReportColumnModel column = allColumns.First();
-                        allColumns.Remove(column);
+                        DynamicReportColumnModel column = columnList[i];
+                        if (hiddenNames.Contains(column.Name))
+                        {
+                            hiddenIndexes.Add(i);
+                            allColumns.Remove(column);
+                        }
                     }
 
                     if ((customReportList.First().ReportParameter == ReportParameter.Vendor || customReportList.First().ReportParameter == ReportParameter.Client) && HttpContext.Request["ReportsFrequency"] != null)
@@ -1386,9 +1396,13 @@ namespace BRARENEX.Web.Controllers
                 {
                     List<string> _metrics = new List<string>();
 
+                    int metricIndex = 0;
                     foreach (var metric in result.Columns)
                     {
-                        _metrics.Add(metric.Value);
+                        if (!hiddenIndexes.Contains(metricIndex++))
+                        {
+                            _metrics.Add(metric.Value);
+                        }
                     }
 
                     if (_metrics != null)
@@ -1445,7 +1459,8 @@ namespace BRARENEX.Web.Controllers
 
                 if (customReportList != null)
                 {
-                    var selectedQuery = customReportList.Single();
+                    foreach (var selectedQuery in customReportList)
+                    {
                     List<string> _metrics = new List<string>
                 {
                     selectedQuery.Name!=null ? selectedQuery.Name.ToString() :"-",
@@ -1472,6 +1487,7 @@ namespace BRARENEX.Web.Controllers
                     selectedQuery.Name!=null ? selectedQuery.Name.ToString() :"-"
                 };
                     csvfile.WriteRow(_metrics);
+                    }
                 }
             }
 
@@ -2349,7 +2365,7 @@ namespace BRARENEX.Web.Controllers
                 {
                     ReferenceLoopHandling = ReferenceLoopHandling.Ignore
                 }));
-                if (actionName.Equals("AllreportUsage2") || toJson.Contains("null"))
+                if (actionName.Equals("AllreportUsage2") || model == null)
                 {
                     ExchangeUsageReportModel exchangeUsageReportModel = new ExchangeUsageReportModel { ReportId = 0, ReportName = null, ReportPeriod = null, ReportWeekDates = null, ReportResellerChange = 0, ReportResellerCount = 0, ReportArchiveCustomerCount = 0, ReportResourcesCustomerCount = 0, ReportSharedMailBoxChange = 0, ReportSharedMailBoxCustomerCount = 0, ReportMailBoxChange = 0, ReportMailBoxCustomerCount = 0, ReportClientVendorChange = 0, ReportClientVendorCount = 0, ReportUsers = 0, DataSeries = new DataseType { Count = 0 } };
                     var resultAllModel = new
