@@ -191,7 +191,7 @@ namespace BRARENEX.Web.Controllers
 
                 foreach (var serverModel in response.Models)
                 {
-                    if (serverIds != null && serverIds.Contains(serverModel.ServerId.ToString()))
+                    if (serverIds != null && serverIds.Split(',').Select(id => id.Trim()).Contains(serverModel.ServerId.ToString()))
                         serverModel.IsSelected = true;
                 }
             }
