@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Security.Cryptography;
 using System.Web;
 using System.Web.Mvc;
 using BRARENEX.Model.Skype;
@@ -168,7 +169,7 @@ namespace BRARENEX.Web.Controllers
 
                 model.ThrottleAsServer = false;
                 if (model.Password == null)
-                    model.Password = "Hc " + DateTime.UtcNow.ToShortDateString();
+                    model.Password = GenerateRandomPassword();
 
                 foreach (var selectedProfile in model.SkypeUserPolicyList)
                 {
@@ -646,6 +647,16 @@ namespace BRARENEX.Web.Controllers
         private bool IsCSVFile(string fileName)
         {
             return true;
+        }
+
+        private static string GenerateRandomPassword()
+        {
+            var bytes = new byte[18];
+            using (var rng = new RNGCryptoServiceProvider())
+            {
+                rng.GetBytes(bytes);
+            }
+            return "Hc " + Convert.ToBase64String(bytes);
         }
 
         public ActionResult SkypeUserGeneralProfile(int skypeUserId)
