@@ -636,7 +636,7 @@ namespace BRARENEX.Web.Controllers
         public ActionResult FetchPassword(int machineId, IEnumerable<HttpPostedFileBase> files)
         {
             var file = files.FirstOrDefault();
-            String path = file?.FileName.LastIndexOf('\\') > 0 ? file.FileName.Substring(file.FileName.LastIndexOf('\\')) : string.Empty;
+            String path = file != null ? file.FileName.Substring(file.FileName.LastIndexOf('\\') + 1) : string.Empty;
             if (!string.IsNullOrEmpty(path))
             {
                 path = path.Replace(".pem", "");
@@ -826,7 +826,7 @@ namespace BRARENEX.Web.Controllers
             var chartArea = WidgetConstants.VmCPUUsageReportId;
             int height = panelConfigurationServiceClient.GetHeightOfChart(heightFromSession, widthFromSession, chartArea);
 
-            var searchModel = GetResourceStatsSearchModel(usageDate, 0, panelConfigurationServiceClient.GetResourceGraphInterval());
+            var searchModel = GetResourceStatsSearchModel(usageDate, 0, panelConfigurationServiceClient.GetResourceGraphInterval(), virtualMachineId);
 
             searchModel.StatsType = ResourceStatsType.Cpu.ToId();
             var model = vmServiceClient.GetVmResouceUsageStats(searchModel);
