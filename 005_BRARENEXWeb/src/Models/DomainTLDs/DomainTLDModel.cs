@@ -84,22 +84,22 @@ namespace BRARENEX.Web.Models.DomainTLDs
         { get; set; }
 
         /// <summary>
-        /// Price of -1 means not offered and shows "Unavailable". Otherwise the value is rounded to
-        /// a whole number before "N2", so 12.75 displays as "13.00" (digit grouping follows the
+        /// Price of -1 means not offered and shows "Unavailable". Otherwise the value is formatted
+        /// with "N2", so 12.75 displays as "12.75" (digit grouping follows the
         /// current culture).
         /// </summary>
         public string PriceToDisplay
-        { get { return Price == -1 ? "Unavailable" : Math.Round(System.Convert.ToDecimal(Price)).ToString("N2"); } }
+        { get { return Price == -1 ? "Unavailable" : System.Convert.ToDecimal(Price).ToString("N2"); } }
 
         public string RenewalPriceToDisplay
-        { get { return RenewalPrice == -1 ? "Unavailable" : Math.Round(System.Convert.ToDecimal(RenewalPrice)).ToString("N2"); } }
+        { get { return RenewalPrice == -1 ? "Unavailable" : System.Convert.ToDecimal(RenewalPrice).ToString("N2"); } }
 
         /// <summary>
         /// TransferPrice is a non-nullable double, so the required check never fails on model
         /// binding; an omitted value binds as 0 and displays "0.00".
         /// </summary>
         public string TransferPriceToDisplay
-        { get { return TransferPrice == -1 ? "Unavailable" : Math.Round(System.Convert.ToDecimal(TransferPrice)).ToString("N2"); } }
+        { get { return TransferPrice == -1 ? "Unavailable" : System.Convert.ToDecimal(TransferPrice).ToString("N2"); } }
 
         /// <summary>
         /// Defaults to true, so a new model asks for SSL unless turned off.
