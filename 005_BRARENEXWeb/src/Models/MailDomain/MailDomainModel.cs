@@ -86,6 +86,8 @@ namespace BRARENEX.Web.Models.MailDomain
         {
             get
             {
+                if (this.MailAccessUrl == null)
+                    return null;
                 return $"{(this.MailAccessUrl.StartsWith("http") ? this.MailAccessUrl : "https://"+this.MailAccessUrl )}/mail";
             }
         }
