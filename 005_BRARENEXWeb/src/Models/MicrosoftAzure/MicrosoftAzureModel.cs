@@ -19,6 +19,7 @@ namespace BRARENEX.Web.Models.MicrosoftAzure
         public string UserName { get; set; }
 
         [ControlAttributes(Type = InputTypes.Text, Mode = InputModes.Editable, ClassName = "azure")]
+        [DataType(DataType.Password)]
         public string Password { get; set; }
 
         [ControlAttributes(Type = InputTypes.Hidden, ClassName = "form-control select2me azure")]
