@@ -12,6 +12,11 @@ namespace BRARENEX.Web.Models.Organizations
     /// </summary>
     public class MessageTrackingModel : TemplateModel
     {
+        public MessageTrackingModel()
+        {
+            T = this.CreateLocalizer();
+        }
+
         public int MessageTempId { get; set; }
 
         public int OrganizationId { get; set; }
@@ -80,8 +85,7 @@ namespace BRARENEX.Web.Models.Organizations
         }
 
         /// <summary>
-        /// The localizer is private and nothing here assigns it, so RecipientsToShow and Status
-        /// need it set elsewhere.
+        /// The localizer, created in the constructor; RecipientsToShow and Status rely on it.
         /// </summary>
         private CaptionDelegate T { get; set; }
 
