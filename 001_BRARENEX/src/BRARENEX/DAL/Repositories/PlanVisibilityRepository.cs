@@ -25,7 +25,7 @@ namespace BRARENEX.DAL.Repositories
                 new SqlParameter(DbParameterNames.Comments, plan.Comments),
                 new SqlParameter(DbParameterNames.CreatedBy, plan.CreatedBy),
                 new SqlParameter(DbParameterNames.UpdatedBy, plan.UpdatedBy),
-                new SqlParameter(DbParameterNames.RetValue, DbType.Int32, null, ParameterDirection.Output, 4));
+                new SqlParameter(DbParameterNames.RetValue, SqlDbType.Int, 4) { Direction = ParameterDirection.Output });
 
             // A null result stores 0 on plan and returns 0.
             plan.PlanVisibilityId = id == null ? 0 : (int)id;
