@@ -18,6 +18,7 @@ namespace BRARENEX.DAL.Repositories
         {
             DbCommand dbCmd = DatabaseProvider.GetSPCommand("spRegDomainAddUpdate");
             AddInputParameter(ref dbCmd, "@Id", DbType.Int32, domain.id);
+            dbCmd.Parameters["@Id"].Direction = ParameterDirection.InputOutput;
             AddInputParameter(ref dbCmd, "@RegistrantId", DbType.Int32, domain.registrantid);
 
             AddInputParameter(ref dbCmd, "@RoleHandle", DbType.String,  domain.RoleHandle);
