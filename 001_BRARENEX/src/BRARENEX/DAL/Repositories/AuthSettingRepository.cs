@@ -36,9 +36,11 @@ namespace BRARENEX.DAL.Repositories
                 SqlHelper.AddInParameter(cmd, "@ORGID", System.Data.DbType.Int32, obj.Organization.OrganizationId);
                 SqlHelper.AddOutParameter(cmd, "@RETVAL", System.Data.DbType.Int32, sizeof(int));
                 SqlHelper.AddOutParameter(cmd, "@OUTAUTHSETTINGID", System.Data.DbType.Int32, sizeof(int));
-                SqlHelper.ExecuteReader(cmd);
-                // The output parameters are read after the call, so they only hold the procedure's
-                // values once it has finished.
+                using (SqlHelper.ExecuteReader(cmd))
+                {
+                }
+                // The output parameters are read after the reader is closed, as they only hold the
+                // procedure's values once it has finished.
                 authSettingId = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@OUTAUTHSETTINGID"));
                 int retVal = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@RETVAL"));
                 // The return code is checked only after the id has been read, so a failing code
