@@ -33,7 +33,9 @@ namespace BRARENEX.DAL.Repositories
 
                 SqlHelper.AddOutParameter(cmd, "@RETVAL", System.Data.DbType.Int32, sizeof(int));
                 SqlHelper.AddOutParameter(cmd, "@OUTOSTEMPLATEID", System.Data.DbType.Int32, sizeof(int));
-                SqlHelper.ExecuteReader(cmd);
+                using (SqlHelper.ExecuteReader(cmd))
+                {
+                }
                 osTempId = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@OUTOSTEMPLATEID"));
                 int retVal = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@RETVAL"));
                 base.EvaluateReturnValue(retVal);
