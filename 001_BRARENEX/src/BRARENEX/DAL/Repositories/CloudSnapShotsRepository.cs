@@ -35,7 +35,9 @@ namespace BRARENEX.DAL.Repositories
                     SqlHelper.AddInParameter(cmd, "@ORGID", System.Data.DbType.Int32, obj.Organization.OrganizationId);
                     SqlHelper.AddOutParameter(cmd, "@RETVAL", System.Data.DbType.Int32, sizeof(int));
                     SqlHelper.AddOutParameter(cmd, "@OUTCLOUDSNAPSHOTID", System.Data.DbType.Int32, sizeof(int));
-                    SqlHelper.ExecuteReader(cmd);
+                    using (SqlHelper.ExecuteReader(cmd))
+                    {
+                    }
                     snapShotId = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@OUTCLOUDSNAPSHOTID"));
                     int retVal = Convert.ToInt32(SqlHelper.GetParameterValue(cmd, "@RETVAL"));
                     base.EvaluateReturnValue(retVal);
