@@ -33,7 +33,9 @@ namespace CurrencyRepositories
                     cmd.AddInParameter("@SYMBOL", System.Data.DbType.String, currency.Symbol);
                     cmd.AddOutParameter("@RETVAL", System.Data.DbType.Int32, sizeof(int));
                     cmd.AddOutParameter("@OUTCURRENCYID", System.Data.DbType.Int32, sizeof(int));
-                    SqlHelper.ExecuteReader(cmd);
+                    using (SqlHelper.ExecuteReader(cmd))
+                    {
+                    }
                     currencyId = Convert.ToInt32(cmd.GetParameterValue("@OUTCURRENCYID"));
                  
                 }
