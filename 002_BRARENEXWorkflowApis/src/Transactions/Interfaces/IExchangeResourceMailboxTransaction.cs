@@ -97,7 +97,7 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         HttpResponseMessage RemoveDelegatesForResourceMailbox(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
         HttpResponseMessage AddResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions, bool bookIn, bool requestIn);
         HttpResponseMessage GetResourceMailboxRequestInPolicyUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions, bool requestIn);
-        HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
+        HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions, bool bookIn, bool requestIn);
         HttpResponseMessage AddResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
         HttpResponseMessage GetResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions);
         HttpResponseMessage RemoveResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions);
