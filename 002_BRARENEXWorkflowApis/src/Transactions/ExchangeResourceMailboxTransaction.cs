@@ -245,19 +245,9 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public HttpResponseMessage GetResourceMailboxRequestInPolicyUsers(int mailboxId, int apiUserId, ApiUserContext userPermissions, bool requestIn) =>
             Answer(() => requestIn ? GetResourceMailboxRequestInPolicyUsers(mailboxId) : GetResourceMailboxBookInPolicyUsers(mailboxId));
 
-        /// <summary>Removes the users from the in-policy lists (book-in and request-in) that hold them.</summary>
-        public HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions) => Answer(() =>
-        {
-            var bookIn = GetResourceMailboxBookInPolicyUsers(mailboxId).PolicyUsers.Select(x => x.EmailAddress).ToList();
-            var asked = (input.ExchangeRecipients ?? new List<ExchangeRecipientDto>()).ToList();
-            var fromBookIn = asked.Where(x => bookIn.Contains(x.EmailAddress, StringComparer.OrdinalIgnoreCase)).ToList();
-            var fromRequestIn = asked.Except(fromBookIn).ToList();
-            if (fromBookIn.Count > 0)
-                RemoveResourceMailboxBookInPolicyUsers(new ExchangeRecipientListDto { MailboxId = mailboxId, ExchangeRecipients = fromBookIn });
-            if (fromRequestIn.Count > 0 || fromBookIn.Count == 0)
-                RemoveResourceMailboxRequestInPolicyUsers(new ExchangeRecipientListDto { MailboxId = mailboxId, ExchangeRecipients = fromRequestIn });
-            return ExgMailboxTransaction.Ok(new StatusDto(), "policy users removed");
-        });
+        /// <summary>bookIn removes the users from the book-in-policy list, requestIn from the request-in-policy list.</summary>
+        public HttpResponseMessage RemoveResourceMailboxRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions, bool bookIn, bool requestIn) =>
+            Answer(() => bookIn ? RemoveResourceMailboxBookInPolicyUsers(On(mailboxId, input)) : RemoveResourceMailboxRequestInPolicyUsers(On(mailboxId, input)));
 
         public HttpResponseMessage AddResourceMailboxAnyoneRequestInPolicyUsers(int mailboxId, ExchangeRecipientListDto input, int apiUserId, ApiUserContext userPermissions) =>
             Answer(() => AddResourceMailboxOutPolicyUsers(On(mailboxId, input)));
