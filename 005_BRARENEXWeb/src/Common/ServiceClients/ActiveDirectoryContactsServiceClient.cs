@@ -28,10 +28,10 @@ namespace BRARENEX.Web.Common.ServiceClients
                 new { DdObjectGudId = model.ContactId.ToString(), model.OrganizationId, model.DisplayName, model.EmailAddress }, model.OrganizationId);
         }
 
-        /// <summary>The API deletes a contact on a GET of its general-profile route.</summary>
+        /// <summary>The API deletes a contact on a DELETE of its general-profile route.</summary>
         public APIOperationResult DeleteActiveDirectoryContact(int contactId)
         {
-            return CallOperation("GET active-directory/contacts/{0}/general-profile", null, contactId);
+            return CallOperation("DELETE active-directory/contacts/{0}/general-profile", null, contactId);
         }
     }
 }
