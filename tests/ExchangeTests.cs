@@ -125,6 +125,23 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void A_user_taken_off_a_room_mailboxs_request_in_policy_list_stays_on_its_book_in_policy_list()
+        {
+            var org = NewOrganization(out var domain);
+            var added = Send(HttpMethod.Post, "exchange/resource-mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"Room 2\",\"UserName\":\"room2\",\"DomainName\":\"" + domain + "\",\"MailboxType\":\"RoomMailbox\"}");
+            Expect(HttpStatusCode.Created, added);
+            var url = "exchange/resource-mailboxes/" + (int)Body(added)["ID"];
+            var user = "{\"ExchangeRecipients\":[{\"EmailAddress\":\"room2@" + domain + "\"}]}";
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/book-in-policy-users", user));
+            Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), url + "/request-in-policy-users", user));
+
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url + "/request-in-policy-users", user));
+            Assert.Empty(Body(Send(HttpMethod.Get, url + "/request-in-policy-users"))["PolicyUsers"]);
+            Assert.Single(Body(Send(HttpMethod.Get, url + "/book-in-policy-users"))["PolicyUsers"]);
+            Expect(HttpStatusCode.OK, Send(HttpMethod.Delete, url));
+        }
+
+        [Fact]
         public void A_mailbox_on_a_domain_the_organization_does_not_have_is_refused()
         {
             var org = NewOrganization(out _);
