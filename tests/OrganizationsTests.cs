@@ -134,6 +134,7 @@ namespace BRARENEX.Tests
                     var left = ServersAreaTests.Send(HttpMethod.Put, Route("groups/members"), "{\"DistinguishedName\":\"" + group.DistinguishedName + "\",\"Items\":[" + Member(contact, false) + "]}");
                     var password = ServersAreaTests.Send(HttpMethod.Put, Route("users/password"), "{\"DistinguishedName\":\"" + user.DistinguishedName + "\",\"NewPassword\":\"Secret2!\"}");
                     var toggled = ServersAreaTests.Send(HttpMethod.Put, Route("users/enable-disable"), "{\"DistinguishedName\":\"" + user.DistinguishedName + "\"}");
+                    ServersAreaTests.Send(HttpMethod.Get, "active-directory/contacts/" + contact.ActiveDirectoryObjectId + "/general-profile");
                     var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);
                     var body = listed.Content.ReadAsStringAsync().Result;
 
@@ -146,6 +147,7 @@ namespace BRARENEX.Tests
                     Assert.True(OrganizationDirectory.Call(lifetime.Resolve<IEndpointsTransaction>(), OrganizationDirectory.Find(organization.OrganizationId), directory => directory.GetAdAccountExpiryDate(
                         new AdObjectPDto { OrganizationName = name, DistinguishedName = user.DistinguishedName })).RequirePasswordOnNextLogon);
                     Assert.True(objects.GetActiveDirectoryObject(user.ActiveDirectoryObjectId).IsDisabled);
+                    Assert.NotNull(objects.GetActiveDirectoryObject(contact.ActiveDirectoryObjectId));
                     Assert.True(listed.StatusCode == HttpStatusCode.OK, body);
                     var items = JObject.Parse(body)["OrganizationObjects"];
                     Assert.Equal(new[] { "OU=Sales," + organization.OuPath, "OU=Users," + organization.OuPath, user.DistinguishedName, contact.DistinguishedName, group.DistinguishedName }.OrderBy(x => x),
