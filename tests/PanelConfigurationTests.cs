@@ -271,13 +271,14 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void The_display_settings_are_saved_and_switching_the_background_agent_off_is_refused()
+        public void The_display_settings_are_saved_the_background_agent_is_switched_off_and_a_blank_value_for_it_refused()
         {
             var path = "/srv/sites-" + Guid.NewGuid().ToString("N");
             Assert.Equal(path, (string)Read(Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "WebsitePath", Value = path } } }))["WebsitePath"]);
             Assert.Equal(path, (string)Read(Send(HttpMethod.Get, "settings/display-settings"))["WebsitePath"]);
 
-            var refused = Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "BackgroundAgentActive", Value = "false" } } });
+            Read(Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "BackgroundAgentActive", Value = "false" } } }));
+            var refused = Send(HttpMethod.Put, "settings/display-settings", new { ConfigurationItems = new[] { new { Key = "BackgroundAgentActive", Value = "" } } });
             Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
             Assert.StartsWith("The Background agent is not configured", refused.Content.ReadAsStringAsync().Result);
         }
