@@ -19,6 +19,7 @@ namespace BRARENEX.Tests
             var planId = (int)new BillingTests().AddPlan("plan-" + Guid.NewGuid().ToString("N"))["PlanId"];
             var soldPlanId = (int)Body(Send(HttpMethod.Post, "sold-plans", "{\"PlanId\":" + planId + ",\"UserId\":" + customer.Id + "}"))["Id"];
             var addOnId = (int)Body(Send(HttpMethod.Post, "addons", "{\"Name\":\"Extra IP\",\"Price\":4}"))["ResourceId"];
+            Assert.Equal(addOnId, (int)Body(Send(HttpMethod.Get, "addons/" + addOnId + "/recurring-durations"))["ItemId"]);
 
             var sold = Send(HttpMethod.Post, "sold-addons", "{\"AddOnId\":\"" + addOnId + "\",\"Qty\":\"2\",\"SoldPlanId\":\"" + soldPlanId + "\"}");
             Assert.True(sold.StatusCode == HttpStatusCode.Accepted, sold.Content.ReadAsStringAsync().Result);
