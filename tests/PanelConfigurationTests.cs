@@ -137,8 +137,11 @@ namespace BRARENEX.Tests
             int host;
             using (new UnitOfWorkScope())
                 host = new UnitOfWork().Repository<BRARENEX.DAL.Entities.User>().FirstOrDefault(x => x.UserName == "host").Id;
-            // the reply is mailed (with the seeded template, to the host's address): "Sent!"
+            // the reply is mailed (with the seeded template, to the recipient's address): "Sent!"
+            Func<int> mailsToRecipient = () => new UnitOfWork().Repository<BRARENEX.DAL.Entities.Email>().Count(x => x.ToAddress == recipient.Email);
+            var mailed = mailsToRecipient();
             Read(Send(HttpMethod.Post, "message-center/" + sent["Id"] + "/message-replies", new { MessageId = (int)sent["Id"], SenderId = host, ReplySubject = "re: " + subject, ReplyMessage = "thanks" }));
+            Assert.Equal(mailed + 1, mailsToRecipient());
         }
 
         [Fact]
