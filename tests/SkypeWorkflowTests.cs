@@ -57,6 +57,8 @@ namespace BRARENEX.Tests
                 Assert.True((bool)ivrOnServer["Enabled"]);
                 Assert.Equal("Welcome", (string)ivrOnServer["WelcomeMessage"]["Message"]);
                 Assert.Equal("Default", (string)ivrOnServer["MusicOnHold"]["MOHPlayType"]);
+                Assert.Equal(HttpStatusCode.OK, SkypeTests.Call(HttpMethod.Put, "skype/workflows/" + id + "/welcome-message", token, "{\"WelcomeMessage\":{\"Message\":\"Good morning\"}}").StatusCode);
+                Assert.Equal("Good morning", (string)Json(SkypeTests.Call(HttpMethod.Get, "skype/workflows/" + id + "/ivr", token))["WelcomeMessage"]["Message"]);
                 Assert.Equal("Service desk", (string)Assert.Single(listed["Items"])["Name"]);
                 Assert.Equal(HttpStatusCode.NoContent, SkypeTests.Call(HttpMethod.Delete, "skype/workflows/" + id, token).StatusCode);
                 Assert.Equal(HttpStatusCode.BadRequest, SkypeTests.Call(HttpMethod.Delete, "skype/workflows/" + id, token).StatusCode);
