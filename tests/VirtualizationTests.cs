@@ -85,6 +85,8 @@ namespace BRARENEX.Tests
             Assert.Contains("already exists", again.Content.ReadAsStringAsync().Result);
 
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization/vlans/" + id).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Delete, "virtualization/vlans/" + id).StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Delete, "virtualization/vlans/" + id + "/user/1").StatusCode);
             Assert.DoesNotContain(Body(Send(HttpMethod.Get, "virtualization/vlans?Page=1"))["Value"], x => (int)x["VLANId"] == id);
         }
     
