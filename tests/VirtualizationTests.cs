@@ -250,6 +250,7 @@ namespace BRARENEX.Tests
 
             var unique = Guid.NewGuid().ToByteArray(); var network = "10." + (20 + unique[0] % 230) + "." + unique[1] + ".";
             Send(HttpMethod.Post, "virtualization/ip-addresses", "{\"IpAddress\":\"" + network + "9\",\"NetworkAddress\":\"" + network + "0\",\"CIDRNotation\":24,\"ServerId\":" + serverId + "}");
+            Assert.Equal(HttpStatusCode.Created, Send(HttpMethod.Post, "virtualization/ip-addresses", "{\"IpAddress\":\"" + network + "10\",\"NetworkAddress\":\"" + network + "0\",\"CIDRNotation\":24,\"SubnetMask\":\"255.255.255.0\",\"ServerId\":" + serverId + "}").StatusCode);
             var vm = "virtualization/virtual-machines/" + again;
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Put, vm + "/ip-addresses", "{\"IpAddresses\":[{\"IpAddress\":\"" + network + "9\"}]}").StatusCode);
             var assigned = Body(Send(HttpMethod.Get, vm + "/ip-addresses"))["IpAddresses"].Single();
