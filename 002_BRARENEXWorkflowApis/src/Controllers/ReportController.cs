@@ -550,7 +550,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
         /// The template's parameter name and the method parameter name are matched when binding, so
         /// any change to one must keep them in line.
         /// </summary>
-        [Route("billing/filters/{ReportId:int:min(1)}")]
+        [Route("billing/filters/{filterId:int:min(1)}")]
         [HttpPut]
         [ValidateModel]
         [Audit("Report", "UpdateBillingReportFilter", "filterId", "")]
