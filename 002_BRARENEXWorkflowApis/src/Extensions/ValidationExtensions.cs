@@ -39,8 +39,8 @@ namespace BRARENEX.Workflow.Apis.Extensions
         public static string FormatModelStateErrors(this System.Web.Http.ModelBinding.ModelStateDictionary modelState) =>
             string.Join(System.Environment.NewLine, modelState.GetErrorsList());
 
-        /// <summary>True, with a not-found answer, when there is no mailbox or it has no organization.</summary>
+        /// <summary>False, with a not-found answer, when there is no mailbox or it has no organization.</summary>
         public static bool IsValidMailboxWithOrg(this ExgMailboxDto mailbox, out HttpResponseMessage response) =>
-            ExgConfigurationOpContext.Refuse(mailbox == null || mailbox.OrganizationId == 0, HttpStatusCode.NotFound, "mailbox not found", out response);
+            !ExgConfigurationOpContext.Refuse(mailbox == null || mailbox.OrganizationId == 0, HttpStatusCode.NotFound, "mailbox not found", out response);
     }
 }
