@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
@@ -649,7 +650,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         /// <summary>Gandi answers the registry's own state of an operation: ok, or waiting while it is pending.</summary>
         private static bool Accepted(DomainRegistrationBase registrar, string status)
         {
-            return status == DomainRegistrationStatus.Success || registrar is Helper.DomainRegistration.Gandi && status != null && (status.ToLower().Contains("ok") || status.ToLower().Contains("waiting"));
+            return status == DomainRegistrationStatus.Success || registrar is Helper.DomainRegistration.Gandi && status != null && (Regex.IsMatch(status, @"\bok\b", RegexOptions.IgnoreCase) || status.ToLower().Contains("waiting"));
         }
 
         /// <summary>Runs a change at the registrar of the registration and records it; null when there is no registration.</summary>
