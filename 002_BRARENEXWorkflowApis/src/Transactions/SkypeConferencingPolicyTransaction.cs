@@ -61,8 +61,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return output;
             }
 
-            // If the validity check fails, the method returns a blank StatusDto with no Error. To
-            // the caller this looks the same as success.
+            // If the validity check fails, the method returns a StatusDto with Error set.
             if (endpoint.CheckEndpointValid())
             {
                 HciLogger.GetAuditLogger().Debug("Provision: Administering server endpoint [" + endpoint.GetType().Name + "]");
@@ -77,6 +76,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                 // The additional values are passed through whether or not an error was reported.
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
+            }
+            else
+            {
+                output.Error = "The endpoint is not valid";
             }
 
             return output;
@@ -120,6 +123,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
 
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
+            }
+            else
+            {
+                output.Error = "The endpoint is not valid";
             }
 
             return output;
@@ -198,6 +205,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
 
                 output.AdditionalReturnValues = status.AdditionalReturnValues;
+            }
+            else
+            {
+                output.Error = "The endpoint is not valid";
             }
 
             return output;
