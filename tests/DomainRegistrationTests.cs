@@ -152,6 +152,11 @@ namespace BRARENEX.Tests
                 Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
                 Assert.Equal(((DateTime)details["ExpirationDate"]).Year + 2, ((DateTime)Call(HttpMethod.Get, "domain-registration/" + id)["ExpirationDate"]).Year);
                 Call(HttpMethod.Delete, "domain-registration/" + id);
+
+                // The registrar keeps a name whose record is deleted here; its refusal ("Error: book... is registered") is no registration.
+                var book = "book." + tld;
+                Call(HttpMethod.Delete, "domain-registration/" + (int)Call(HttpMethod.Post, "domain-registration", new { DomainName = book, Years = 1, Contact = contact })["data"]["Id"]);
+                Call(HttpMethod.Post, "domain-registration", new { DomainName = book, Years = 1, Contact = contact }, HttpStatusCode.Forbidden);
                 Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "domain-tlds/" + tldId).StatusCode);
             }
             finally
