@@ -67,6 +67,8 @@ namespace BRARENEX.Tests
                 Assert.True(voice.RemoveSkypeVoicePolicy(roleId, name).Success);
                 Assert.Equal(HttpStatusCode.BadRequest, voice.RemoveSkypeVoicePolicy(roleId, name).HttpStatus);
                 Assert.Equal(HttpStatusCode.BadGateway, voice.ListSkypeVoicePolicies(int.MaxValue).HttpStatus);
+                Assert.NotNull(conferencing.AddConferencingPolicy(new ConferencingPolicyDto { SkypeServerRoleId = int.MaxValue, Name = "cp-" + name }).Error);
+                Assert.NotNull(lifetime.Resolve<ISkypeArchivingPolicyTransaction>().AddArchivingPolicy(new ArchivingPolicyDto { SkypeServerRoleId = int.MaxValue, Name = "ap-" + name }).Error);
             }
         }
 
