@@ -32,6 +32,7 @@ namespace BRARENEX.Tests
             Assert.Equal(5, (int)Body(Send(HttpMethod.Get, "virtualization-server/failover-cluster/" + id))["AddClusterNode"].Single()["ServerId"]);
             var machine = new UnitOfWork().Repository<VirtualMachine>().Single(x => x.VirtualMachineName == name + "-MsmqNlb");
             Assert.Equal(4096, machine.MaximumMemoryForVm);
+            Assert.Equal(machine.VirtualMachineName, (string)Body(Send(HttpMethod.Get, "virtualization-server/failover-cluster/" + id))["AddClusterNode"].Single()["Virtualmachines"]["Name"]);
 
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization-server/failover-cluster/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization-server/failover-cluster/" + id).StatusCode);
