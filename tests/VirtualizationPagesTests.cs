@@ -27,6 +27,8 @@ namespace BRARENEX.Tests
                 : route == "POST /virtualization/mac-addresses" ? (200, "{\"MacAddressId\":5}")
                 : route == "GET /msazure/os-templates" ? (200, "{\"CloudOsTemplates\":[{\"CloudOsTemplateId\":3,\"DisplayName\":\"Ubuntu 22.04\",\"CloudOsTemplateName\":\"Canonical:ubuntu\"}],\"TotalRecords\":1}")
                 : route == "POST /msazure/os-templates" ? (200, "\"Success\"")
+                : route == "GET /msazure/os-templates/3" ? (200, "{\"CloudOsTemplateId\":3,\"DisplayName\":\"Ubuntu 22.04\",\"CloudOsTemplateName\":\"Canonical:ubuntu\"}")
+                : route == "PUT /msazure/os-templates/3" ? (200, "\"Success\"")
                 : route == "GET /virtualization/os-templates" ? (200, "{\"VmOsTemplates\":[{\"OsTemplateId\":7,\"DisplayName\":\"Server 2019\",\"OsType\":\"Windows\"}]}")
                 : route == "GET /virtualization/virtual-machines" ? (200, "{\"VirtualMachines\":[{\"VirtualMachineId\":9,\"DisplayName\":\"web01\",\"OsTemplate\":\"Server 2019\",\"Cores\":2}],\"TotalRecords\":1}")
                 : route == "POST /virtualization/virtual-machines" ? (JObject.Parse(body)["OsTemplateId"].ToObject<int>() == 7 ? 200 : 400, "{\"VirtualMachineId\":10,\"Message\":\"The OS template is not one of the server role's\"}")
@@ -74,11 +76,11 @@ namespace BRARENEX.Tests
                 return string.Join("\n", model.CloudOsTemplates.Select(x => x.DisplayName + " " + x.CloudOsTemplateName));
             }
 
-            /// <summary>Posts the add form; gives the message the page shows next.</summary>
-            public string Add(string displayName, string image)
+            /// <summary>Posts the add form (the edit form, given the template's id); gives the message the page shows next.</summary>
+            public string Add(string displayName, string image, int id = 0)
             {
                 var controller = SignedIn(new AzureOsTemplatesController());
-                controller.AddOsTemplate(new CloudOsTemplateModel { DisplayName = displayName, CloudOsTemplateName = image, OsType = "Linux" });
+                controller.AddOsTemplate(new CloudOsTemplateModel { CloudOsTemplateId = id, DisplayName = displayName, CloudOsTemplateName = image, OsType = "Linux" });
                 return ((CustomMessage)controller.TempData[R.Default.CustomMessage]).Message;
             }
         }
@@ -93,6 +95,13 @@ namespace BRARENEX.Tests
 
             Assert.Equal(CoreMessages.AlreadyExists, _azurePage.Add("Ubuntu again", "Canonical:ubuntu"));
             Assert.Single(_api.Bodies("POST"));
+        }
+
+        [Fact]
+        public void The_azure_os_templates_edit_form_saves_a_template_under_its_own_image_name()
+        {
+            Assert.Equal(CoreMessages.SavedSuccessfully, _azurePage.Add("Ubuntu 22.04 LTS", "Canonical:ubuntu", 3));
+            Assert.Equal("Ubuntu 22.04 LTS", (string)JObject.Parse(Assert.Single(_api.Bodies("PUT")))["DisplayName"]);
         }
 
         /// <summary>VmController's actions in a signed-in session, made in the web domain.</summary>
