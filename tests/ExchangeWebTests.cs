@@ -47,6 +47,10 @@ namespace BRARENEX.Tests
                 return string.Join("\n", lines);
             }
 
+            /// <summary>Whether the Outlook Anywhere update page sets the CAS server's settings to apply on it, given the servers of the setting.</summary>
+            public bool AppliesOnServer(string casServer, string serverText) =>
+                ((OutlookAnywhrModel)((ViewResult)Controller().UpdateOutlookAnywhr(7, casServer, serverText, "")).Model).ApplyServer;
+
             /// <summary>Posts the add form; gives the result partial's view and message.</summary>
             public string AddDatabase(string name)
             {
@@ -62,6 +66,13 @@ namespace BRARENEX.Tests
             Assert.Equal("DB01 exch1 (192.0.2.5) Yes", _page.ListedDatabases());
             Assert.Equal("ActionResult True OK", _page.AddDatabase("DB02"));
             Assert.Equal("ActionResult False Mailbox database DB01 already exists", _page.AddDatabase("DB01"));
+        }
+
+        [Fact]
+        public void The_outlook_anywhere_update_page_opens_for_a_setting_of_several_servers()
+        {
+            Assert.True(_page.AppliesOnServer("exch2", "exch1,exch2"));
+            Assert.False(_page.AppliesOnServer("exch3", "exch1,exch2"));
         }
     }
 
