@@ -196,6 +196,9 @@ namespace BRARENEX.Tests
                 public override string FileName { get; }
             }
 
+            /// <summary>The mailbox page's type change (user to shared and back); its answer as JSON.</summary>
+            public string ChangeType(int mailboxId) => Newtonsoft.Json.JsonConvert.SerializeObject(Controller().ChangeMailboxType(mailboxId).Data);
+
             public int Id(int organizationId, string user) =>
                 new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
         }
@@ -242,6 +245,21 @@ namespace BRARENEX.Tests
                 Autofac.ResolutionExtensions.Resolve<BRARENEX.Workflow.Apis.Transactions.Interfaces.IExchangeServicesTransaction>(BRARENEX.Workflow.Apis.AutofacWebApiConfig.Container).DoQueuedOperationsSync(false);
                 Assert.Equal("Completed", (string)Body(Send(System.Net.Http.HttpMethod.Get, "queued-operations?OperationTypeId=402"))["data"]["QueuedOperations"].Single(q => (int)q["ItemSourceId"] == id)["Status"]);
                 page.DisableAndDelete(id);
+            }
+        }
+
+        [Fact]
+        public void The_mailbox_page_sends_the_change_of_a_user_mailbox_to_a_shared_one()
+        {
+            var page = WebPage.Create<MailboxesPage>();
+            using (var api = new FakeApi(page, (route, body) =>
+                route == "GET /exchange/mailboxes/5" ? (200, "{\"Mailbox\":{\"Id\":5,\"OrganizationId\":3,\"UserName\":\"lou\",\"MailboxType\":\"UserMailbox\"}}")
+                : route == "GET /queued-operations" ? (200, "{\"data\":{\"QueuedOperations\":[]}}")
+                : route == "PUT /exchange/mailboxes/5/change-type/SharedMailbox" ? (200, "{\"Message\":\"mailbox type changed\"}")
+                : ((int, string)?)null))
+            {
+                Assert.Contains("\"IsSuccessful\":true", page.ChangeType(5));
+                Assert.Contains(api.Requests, r => r.StartsWith("PUT /exchange/mailboxes/5/change-type/SharedMailbox"));
             }
         }
 
