@@ -315,6 +315,24 @@ namespace BRARENEX.Tests
             }
         }
 
+        /// <summary>The register-domain page opens while the API holds no registrant yet, offering none to bill.</summary>
+        [Fact]
+        public void Web_register_domain_page_opens_while_there_is_no_registrant()
+        {
+            var page = WebPage.Create<RegisterPage>();
+            using (new FakeApi(page, (route, body) => route == "GET /domain-registrant" ? (200, "[]") : ((int, string)?)null))
+            {
+                Assert.Equal(0, page.BillRegistrantId());
+            }
+        }
+
+        public class RegisterPage : WebPage
+        {
+            /// <summary>The registrant that the register-domain page bills by default.</summary>
+            public int BillRegistrantId() =>
+                ((RegisteredDomainModel)((ViewResult)SignedIn(new DomainRegistrationController()).RegisterDomain(1, "co.za", "shop", 2)).Model).BillRegistrantId;
+        }
+
         public class ContactsPage : WebPage
         {
             public string Add(string handle, string firstName, string lastName)
