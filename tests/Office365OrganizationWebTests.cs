@@ -40,9 +40,9 @@ namespace BRARENEX.Tests
             }
 
             /// <summary>Posts the add form; gives the action it goes to.</summary>
-            public string AddOrganization(string name, string domain)
+            public string AddOrganization(string name, string domain, string partnerCompany = "")
             {
-                var model = new Office365OrganizationModel { MailServerType = "office365", Provider = "office365", SystemName = name, DefaultDomain = domain };
+                var model = new Office365OrganizationModel { MailServerType = "office365", Provider = "office365", SystemName = name, DefaultDomain = domain, CsPartnerOrganizationCompanyName = partnerCompany };
                 return (string)((RedirectToRouteResult)Organizations().AddOrganization(model)).RouteValues["action"];
             }
 
@@ -76,6 +76,14 @@ namespace BRARENEX.Tests
             Assert.Equal("Index", _page.AddOrganization("fabrikam", "fabrikam.example"));
             var sent = JObject.Parse(_api.Bodies("POST")[0]);
             Assert.Equal("fabrikam fabrikam.example office365", sent["SystemName"] + " " + sent["DefaultDomain"] + " " + sent["Provider"]);
+        }
+
+        [Fact]
+        public void The_add_form_with_the_partner_company_left_blank_saves_the_organization()
+        {
+            // model binding makes the form's empty hidden field null
+            Assert.Equal("Index", _page.AddOrganization("fabrikam", "fabrikam.example", partnerCompany: null));
+            Assert.Equal("fabrikam", (string)JObject.Parse(Assert.Single(_api.Bodies("POST")))["SystemName"]);
         }
 
         [Fact]
