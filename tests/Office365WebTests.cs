@@ -22,6 +22,8 @@ namespace BRARENEX.Tests
             _api = new FakeApi(_page, (route, body) =>
                 route == "GET /office365/5/subscriptions" ? (200, "[{\"SubscriptionId\":2,\"OrganizationId\":5,\"OfferName\":\"E3\",\"Quantity\":3,\"IsActive\":true,\"IsPaid\":false}]")
                 : route == "POST /office365/5/subscriptions" ? (200, "")
+                : route == "GET /office365/subscriptions/2" ? (200, "{\"SubscriptionId\":2,\"OrganizationId\":5,\"OfferName\":\"E3\",\"IsActive\":true}")
+                : route == "PUT /office365/subscriptions/2/suspend" ? (400, "{\"Success\":false,\"Message\":\"The partner center refused\"}")
                 : route == "GET /office365/organizations/5/users" ? (200, "{\"Users\":[{\"O365UserId\":9,\"DisplayName\":\"Carl\",\"UserName\":\"carl\",\"EmailAddress\":\"carl@tenant.example\"}],\"TotalRecords\":1}")
                 : route == "POST /office365/organizations/5/users" ? (200, "")
                 : route == "GET /office365/mail-contacts" ? (200, "{\"MailContacts\":[{\"MailContactId\":3,\"OrganizationId\":5,\"DisplayName\":\"Ann\",\"ExternalEmailAddress\":\"ann@example.org\"}],\"TotalRecords\":1}")
@@ -50,6 +52,13 @@ namespace BRARENEX.Tests
                 var model = new SubscriptionsModel { OrganizationId = 5 };
                 model.Subscriptions.Add(new SubscriptionModel { OfferId = offerId, DesiredQuantity = quantity });
                 return (string)((RedirectToRouteResult)Subscriptions().AddSubscription(model)).RouteValues["action"];
+            }
+
+            /// <summary>Follows the suspend or resume link; gives the action and organization it redirects to.</summary>
+            public string ChangeActivation(int subscriptionId, bool activate)
+            {
+                var result = (RedirectToRouteResult)Subscriptions().ChangeActivationStatus(subscriptionId, activate);
+                return result.RouteValues["action"] + " " + result.RouteValues["organizationId"];
             }
 
             private Office365UserController Users() => SignedIn(new Office365UserController(), ajax: false);
@@ -91,6 +100,12 @@ namespace BRARENEX.Tests
             Assert.Equal("Index", _page.AddSubscription(7, 2));
             var sent = JObject.Parse(_api.Bodies("POST")[0]);
             Assert.Equal("7 2", sent["OfferId"] + " " + sent["Quantity"]);
+        }
+
+        [Fact]
+        public void A_suspension_the_api_refuses_goes_back_to_the_organizations_subscriptions()
+        {
+            Assert.Equal("Index 5", _page.ChangeActivation(2, false));
         }
 
         [Fact]
