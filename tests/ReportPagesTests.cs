@@ -23,6 +23,7 @@ namespace BRARENEX.Tests
                 : route == "GET /reports/billing/user-tax-reports" ? (200, "{\"UserTaxReports\":[{\"UserId\":3,\"UserName\":\"cust, ltd\",\"TaxAmount\":4.35}],\"TotalRecords\":1}")
                 : route == "POST /reports/dynamic-reports/2/filters" ? (200, "{\"FilterId\":7,\"ReportId\":2,\"ColumnName\":\"Total\",\"Operation\":\"greater\",\"Value\":\"10\"}")
                 : route == "PUT /reports/dynamic-reports/2/filters/7" ? (400, "{\"Success\":false,\"Code\":\"400\",\"Message\":\"unknown operation\"}")
+                : route == "POST /reports/billing/filters" ? (200, "{\"BillingFilterReportId\":3}")
                 : ((int, string)?)null);
         }
 
@@ -51,6 +52,17 @@ namespace BRARENEX.Tests
                 return string.Join("\n", list.Records.Select(x => $"{x.BillingNameString} {x.Value}")) + $"\n{list.Total}\n{file.ContentType}\n" + System.Text.Encoding.UTF8.GetString(file.FileContents).Split('\r')[1].Trim();
             }
 
+            /// <summary>Posts a customer group's filter report form with the user access box checked; gives the action it redirects to.</summary>
+            public string SaveFilterReportForUsers()
+            {
+                var controller = SignedIn(new ReportController());
+                controller.Request.Headers["FilterReport_User"] = "true";
+                return (string)((RedirectToRouteResult)controller.SetCustomerFilterReport(new AddBillingFilterReportModel { GroupId = 2, UserId = 3, ReportName = "usage" })).RouteValues["action"];
+            }
+
+            /// <summary>The inactive mailbox report's file, for all organizations.</summary>
+            public string InactiveMailboxReport() => SignedIn(new ReportController()).DownloadInActiveMailboxReport(30, null).ContentType;
+
             /// <summary>Posts the filter form of a dynamic report; gives what the page answers (JSON).</summary>
             public string SaveFilter(int filterId, string operation)
             {
@@ -66,6 +78,19 @@ namespace BRARENEX.Tests
             Assert.Contains("\"ColumnName\":\"Total\"", _api.Bodies("POST").Single());
 
             Assert.Equal("{\"Code\":400,\"IsSuccessful\":false,\"Message\":\"unknown operation\"}", _page.SaveFilter(7, "between"));
+        }
+
+        [Fact]
+        public void A_filter_report_for_users_is_saved_with_their_access()
+        {
+            Assert.Equal("EditRole", _page.SaveFilterReportForUsers());
+            Assert.Equal(1, (int)Newtonsoft.Json.Linq.JObject.Parse(_api.Bodies("POST").Single())["HasUserAccess"]);
+        }
+
+        [Fact]
+        public void The_inactive_mailbox_report_of_all_organizations_is_written_as_csv()
+        {
+            Assert.Equal("text/csv", _page.InactiveMailboxReport());
         }
 
         [Fact]
