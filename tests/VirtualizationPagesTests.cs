@@ -32,6 +32,7 @@ namespace BRARENEX.Tests
                 : route == "GET /virtualization/os-templates" ? (200, "{\"VmOsTemplates\":[{\"OsTemplateId\":7,\"DisplayName\":\"Server 2019\",\"OsType\":\"Windows\"}]}")
                 : route == "GET /virtualization/virtual-machines" ? (200, "{\"VirtualMachines\":[{\"VirtualMachineId\":9,\"DisplayName\":\"web01\",\"OsTemplate\":\"Server 2019\",\"Cores\":2}],\"TotalRecords\":1}")
                 : route == "POST /virtualization/virtual-machines" ? (JObject.Parse(body)["OsTemplateId"].ToObject<int>() == 7 ? 200 : 400, "{\"VirtualMachineId\":10,\"Message\":\"The OS template is not one of the server role's\"}")
+                : route == "PUT /virtualization/virtual-machines/9/fetchpassword" ? (200, "{\"Password\":\"Secret-9\"}")
                 : ((int, string)?)null);
         }
 
@@ -119,6 +120,25 @@ namespace BRARENEX.Tests
                 var result = (System.Web.Mvc.JsonResult)SignedIn(new VmController()).CreateVm(new VmModel { DisplayName = "web02", ServerRoleId = 3, OsTemplateId = osTemplateId, ProcessorCount = 2, RamSize = 2048, Hdd = 40, AdminPassword = " pw " });
                 return (string)JObject.FromObject(result.Data)["Result"];
             }
+
+            /// <summary>Uploads the machine's key file as a browser sends it (the name without its folder); gives the password the page answers.</summary>
+            public string FetchPassword(int machineId, string fileName)
+            {
+                var result = (System.Web.Mvc.JsonResult)SignedIn(new VmController()).FetchPassword(machineId, new[] { new PostedFile(fileName) });
+                return (string)JObject.FromObject(result.Data)["Password"];
+            }
+
+            /// <summary>Loads the CPU usage chart of one machine.</summary>
+            public void CpuUsageReport(int virtualMachineId) => SignedIn(new VmController()).VmCpuUsageReport(DateTime.Today, virtualMachineId);
+
+            private class PostedFile : System.Web.HttpPostedFileBase
+            {
+                private readonly string _fileName;
+
+                public PostedFile(string fileName) => _fileName = fileName;
+
+                public override string FileName => _fileName;
+            }
         }
 
         [Fact]
@@ -132,6 +152,20 @@ namespace BRARENEX.Tests
             Assert.Equal("pw", (string)sent["OsAdminPassword"]);
 
             Assert.Equal("ValidationError", _vmPage.Add(8));
+        }
+
+        [Fact]
+        public void The_password_of_a_machine_is_fetched_with_the_uploaded_key_files_name()
+        {
+            Assert.Equal("Secret-9", _vmPage.FetchPassword(9, "web01.pem"));
+            Assert.Equal("web01", (string)JObject.Parse(Assert.Single(_api.Bodies("PUT")))["PublicKeyUrl"]);
+        }
+
+        [Fact]
+        public void The_cpu_usage_chart_of_a_machine_asks_for_that_machines_usage()
+        {
+            _vmPage.CpuUsageReport(9);
+            Assert.Contains(_api.Requests, x => x.StartsWith("GET /virtualization/virtual-machines/resource-usage-report?VirtualMachineId=9"));
         }
 }
 }
