@@ -9,7 +9,7 @@ using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 
 
-namespace Repositories.UserBits2
+namespace Repositories.UserBits
 {
     /// <summary>
     /// Repository for usage allowances (available, full and used amounts per reporting period);

@@ -9,7 +9,7 @@ using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.Common;
 
-namespace Repositories.UserBillingConfig2
+namespace Repositories.UserBillingConfig
 {
     /// <summary>
     /// Repository for per-user billing plans, costs and low-balance alerts, scoped to the signed-in

@@ -8,7 +8,7 @@ using System.Data;
 using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 
-namespace Repositories.UserDevices2
+namespace Repositories.UserDevices
 {
     /// <summary>
     /// Repository for connected devices; it also implements IRepositoryNew, which adds deleting by

@@ -9,7 +9,7 @@ using BRARENEX.DAL.Core.Base;
 using BRARENEX.DAL.Core.Interfaces;
 using BRARENEX.Common;
 
-namespace Repositories.UserGatewayConfig2
+namespace Repositories.UserGatewayConfig
 {
     /// <summary>
     /// Repository for gateway and access options, using procedure names from Procedure and passing
