@@ -3,7 +3,7 @@ using BRARENEX.Common.Constants;
 using BRARENEX.Common.Helpers;
 using BRARENEX.DAL.CommonModel;
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Excention;
+using BRARENEX.Workflow.Apis.Extensions;
 using BRARENEX.Workflow.Apis.Models.Exchange;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 using BRARENEX.Workflow.Apis.Models.Office365;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using BRARENEX.Workflow.Apis.Models.ExchangeServer;
 
-namespace BRARENEX.Workflow.Apis.Excention
+namespace BRARENEX.Workflow.Apis.Extensions
 {
     /// <summary>A recipient list read as its recipients (the Office 365 public folder routes select their addresses and count them).</summary>
     public static class ExchangeRecipientListExtensions
