@@ -1,5 +1,5 @@
 using BRARENEX.Workflow.Apis.Attributes.Filters;
-using BRARENEX.Workflow.Apis.Models.Trigges;
+using BRARENEX.Workflow.Apis.Models.Triggers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using System.Net.Http;
 using System.Web.Http;

@@ -5,7 +5,7 @@ using System.Net;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Apis.Models.Trigges;
+using BRARENEX.Workflow.Apis.Models.Triggers;
 using BRARENEX.Workflow.Apis.Transactions.Interfaces;
 using LinqToDB;
 

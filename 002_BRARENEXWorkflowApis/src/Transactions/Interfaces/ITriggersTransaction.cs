@@ -1,5 +1,5 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
-using BRARENEX.Workflow.Apis.Models.Trigges;
+using BRARENEX.Workflow.Apis.Models.Triggers;
 
 namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
 {

@@ -1,7 +1,7 @@
 using System.Runtime.Serialization;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     public class TriggerEntityTagDto : StatusDto
     {

@@ -1,6 +1,6 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     /// <summary>
     /// Filters tags for one trigger entity and trigger, within the inherited paging settings.

@@ -1,7 +1,7 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Collections.Generic;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     public class TriggersDto : StatusDto
     {

@@ -1,4 +1,4 @@
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     /// <summary>
     /// Pairs a trigger with a trigger entity by their ids.

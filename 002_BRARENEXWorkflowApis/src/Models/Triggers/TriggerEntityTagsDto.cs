@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     public class TriggerEntityTagsDto : StatusDto
     {

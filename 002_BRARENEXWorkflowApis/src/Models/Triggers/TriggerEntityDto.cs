@@ -1,6 +1,6 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     /// <summary>
     /// Links a server role to a trigger entity and its name.

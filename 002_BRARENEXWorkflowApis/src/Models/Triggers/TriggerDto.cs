@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using System.Web.Mvc;
 using BRARENEX.Workflow.Apis.Models.Shared;
 using System.Runtime.Serialization;
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     public class TriggerDto : StatusDto
     {

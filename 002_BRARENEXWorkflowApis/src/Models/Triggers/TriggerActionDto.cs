@@ -1,6 +1,6 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     public class TriggerActionDto : StatusDto
     {

@@ -1,6 +1,6 @@
 using BRARENEX.Workflow.Apis.Models.Shared;
 
-namespace BRARENEX.Workflow.Apis.Models.Trigges
+namespace BRARENEX.Workflow.Apis.Models.Triggers
 {
     /// <summary>
     /// Paging fields come from PaginationDto; TriggerEntityId narrows which triggers are listed.
