@@ -19,8 +19,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
     /// <summary>
     /// The accepted mail domains of the Exchange and Office 365 organizations (ExchangeMailDomain
     /// rows); an Exchange domain is added to and removed from the organization on its Exchange server
-    /// through the agent. Written by the organizations issue because OrganizationsController injects
-    /// it; the Exchange recipients issue completes it.
+    /// through the agent.
     /// </summary>
     public class ExchangeMailDomainTransaction : TransactionBase, IExchangeMailDomainTransaction
     {

@@ -14,9 +14,7 @@ using static BRARENEX.Workflow.Apis.Transactions.OrganizationDirectory;
 namespace BRARENEX.Workflow.Apis.Transactions
 {
     /// <summary>
-    /// The SIP domains of the Skype organizations (SipDomain rows). Written by the organizations
-    /// issue for the members OrganizationsController needs; the Skype issue completes it (adding a
-    /// domain on the Skype server through its agent).
+    /// The SIP domains of the Skype organizations (SipDomain rows).
     /// </summary>
     public class SkypeSipDomainTransaction : TransactionBase, ISkypeSipDomainTransaction
     {
