@@ -27,7 +27,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             {
                 using (var dbContext = dbScope.CreateContext())
                 {
-                    return ToDto(DAL.UserRole.G8etAllUserRoles(dbContext, 0, flag, true));
+                    return ToDto(DAL.UserRole.GetAllUserRoles(dbContext, 0, flag, true));
                 }
             }
         }
@@ -63,7 +63,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             var userDetails = DAL.UserDetail.GetUserDetailByUserId(dbContext, ownerId,"","GET_USER_ROLE");
                             var IsPlateformAdmin = userDetails.UserRoleId == CConstants.SuperAdmin ||
                                             userDetails.UserRoleId == CConstants.Admin;
-                            return ToDto(DAL.UserRole.G8etAllUserRoles(dbContext, ownerId, flag, IsPlateformAdmin));
+                            return ToDto(DAL.UserRole.GetAllUserRoles(dbContext, ownerId, flag, IsPlateformAdmin));
                         }
                         catch (System.Exception ex)
                         {

@@ -12,7 +12,7 @@ namespace BRARENEX.DAL
         /// The roles the owner may hand out: every role for the host and the platform admins,
         /// the others without the SuperAdmin and Admin roles; a flag keeps the role of that name.
         /// </summary>
-        public static List<Entities.UserRole> G8etAllUserRoles(UnitOfWork dbContext, int ownerId, string flag, bool isPlatformAdmin)
+        public static List<Entities.UserRole> GetAllUserRoles(UnitOfWork dbContext, int ownerId, string flag, bool isPlatformAdmin)
         {
             var isHost = dbContext.Repository<Entities.User>().Any(u => u.Id == ownerId && u.IsHost == true);
             var roles = dbContext.Repository<Entities.UserRole>().AsQueryable();
