@@ -286,6 +286,23 @@ namespace BRARENEX.Tests
                 Ok(Call(HttpMethod.Get, io + "/content?Path=a.txt"), HttpStatusCode.BadRequest);
                 var refused = Ok(Call(HttpMethod.Get, "websites/" + others.Id + "/io?Path=/"), HttpStatusCode.BadRequest);
                 Assert.Equal("Not allowed this website operation.", (string)refused["Message"]);
+
+                // Customers on their own websites: one whose role may only read the files is refused a
+                // new folder and none is made; one whose role may also write them makes and deletes it.
+                var files = FileManagerCustomer(server, false);
+                var filesIo = "websites/" + files.Website.Id + "/io";
+                Assert.Equal(HttpStatusCode.Unauthorized, files.Call(HttpMethod.Post, filesIo + "/new", new { Path = "/made" }).StatusCode);
+                Assert.Empty(Ok(files.Call(HttpMethod.Get, filesIo + "?Path=/", null))["WebsiteFiles"]["Folders"]);
+                var writer = FileManagerCustomer(server, true);
+                var writerIo = "websites/" + writer.Website.Id + "/io";
+                Assert.Equal(HttpStatusCode.OK, writer.Call(HttpMethod.Post, writerIo + "/new", new { Path = "/made" }).StatusCode);
+                var listed = Ok(writer.Call(HttpMethod.Get, writerIo + "?Path=/", null));
+                Assert.Equal("made", (string)listed["WebsiteFiles"]["Folders"].Single()["Name"]);
+                Assert.True((bool)listed["Rights"]["IsWebsiteFilesCreate"]);
+                Assert.Equal(HttpStatusCode.OK, writer.Call(HttpMethod.Delete, writerIo + "?Path=/made", null).StatusCode);
+                Assert.Empty(Ok(writer.Call(HttpMethod.Get, writerIo + "?Path=/", null))["WebsiteFiles"]["Folders"]);
+                Forget(files.Website);
+                Forget(writer.Website);
             }
             finally
             {
@@ -293,6 +310,43 @@ namespace BRARENEX.Tests
                 Forget(others);
                 ServersAreaTests.Forget(server, role);
             }
+        }
+
+        /// <summary>
+        /// A signed-in customer owning a website on the server (holding index.html), whose role may
+        /// read the websites' files (WebsiteIO) and, when asked, write them; calls the API as itself.
+        /// </summary>
+        static (Website Website, Func<HttpMethod, string, object, HttpResponseMessage> Call) FileManagerCustomer(Server server, bool writes)
+        {
+            User customer;
+            Website website;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var roleId = 1000 + new Random().Next(100000);
+                customer = uow.Repository<User>().Add(new User { UserName = Name("c"), Password = "secret", RoleId = roleId, IsActive = true, CreatedDate = DateTime.Now });
+                var files = uow.Repository<PermissionCategory>().FirstOrDefault(x => x.Name == "WebsiteIO") ?? uow.Repository<PermissionCategory>().Add(new PermissionCategory { Name = "WebsiteIO" });
+                uow.Repository<PermissionCategoryPermissions>().Add(new PermissionCategoryPermissions { PermissionCategoryId = files.Id, RoleId = roleId, AllocatedOutput = true, AllocatedInput = writes });
+                var name = Name("w");
+                website = uow.Repository<Website>().Add(new Website { DisplayName = name, DomainName = name + ".example", OwnerId = customer.Id, ServerId = server.Id,
+                    Path = "/inetpub/wwwroot/" + name, SystemUserName = "iusr_" + name, CreatedDate = DateTime.Now });
+                scope.Complete();
+            }
+            using (var files = new BRARENEX.Workflow.Apis.Transactions.EndpointsTransaction().GetIOEndpoint(server.Id))
+            {
+                Assert.True(files.WriteFile(website.Path + "\\index.html", Encoding.UTF8.GetBytes("<h1>hello</h1>")).IsSucceed);
+            }
+            var token = (string)ApiCoreTests.SignIn(customer.UserName, "secret")["Token"];
+            return (website, (method, url, body) =>
+            {
+                var request = new HttpRequestMessage(method, url);
+                request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(customer.UserName + ":" + token)));
+                if (body != null)
+                {
+                    request.Content = new StringContent(JObject.FromObject(body).ToString(), Encoding.UTF8, "application/json");
+                }
+                return ApiStartTests.Send(request);
+            });
         }
 
         /// <summary>A website row on the server, of the host (or, offset, of another user id).</summary>

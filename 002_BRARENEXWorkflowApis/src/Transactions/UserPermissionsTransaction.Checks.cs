@@ -65,7 +65,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             Models.PermissionCategory.UserPermissionDto rights;
             try
             {
-                rights = ValidateUserRolePermissions(apiUserId, "WebsiteIO", HttpMethod.Get);
+                rights = GetAssignedModules(apiUserId).Get("WebsiteIO");
             }
             catch (Exception)
             {
