@@ -203,16 +203,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
-            //##################### WRITING FOLDER API #############
-            UncUser uncModel = null;
-            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
-            {
-                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
-            }
-            var reholeBasePath = EnsureWithinBase(websiteDb.DirectoryPhysicalPath, websiteDb.DirectoryPhysicalPath + VirutalPath);
-            uncModel.CreateDirectoryInUncPathByServerId(reholeBasePath, serverObj.Id);
-            //##################### END //#################
-
             //#################### USER RIGHTS #################
             var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
             if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
@@ -224,6 +214,16 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to create folder", true);
             }
             //#################### USER RIGHTS #################
+
+            //##################### WRITING FOLDER API #############
+            UncUser uncModel = null;
+            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
+            {
+                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
+            }
+            var reholeBasePath = EnsureWithinBase(websiteDb.DirectoryPhysicalPath, websiteDb.DirectoryPhysicalPath + VirutalPath);
+            uncModel.CreateDirectoryInUncPathByServerId(reholeBasePath, serverObj.Id);
+            //##################### END //#################
 
             return GetSuccessResponse();
 
@@ -278,6 +278,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
+
+            //#################### USER RIGHTS #################
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to upload files", true);
+            }
+            if (!userObj.IsWebsiteFilesCreate)
+            {
+                throw new ApiException("Current user does not have permissions to create file", true);
+            }
+            //#################### USER RIGHTS #################
 
             //##################### WRITING FILE API #############
             UncUser uncModel = null;
@@ -338,6 +350,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
+            //#################### USER RIGHTS #################
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to update content or create files", true);
+            }
+            if (!userObj.IsWebsiteFilesCreate)
+            {
+                throw new ApiException("Current user does not have permissions to create file", true);
+            }
+            //#################### USER RIGHTS #################
+
             //##################### WRITING FILE API #############
             UncUser uncModel = null;
             using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
@@ -353,18 +377,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
             uncModel.AddFileInUncPathByServerId(reholeBasePath, inputDto.FileName, contentBytes, serverObj.Id);
             //##################### END //#################
-
-            //#################### USER RIGHTS #################
-            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
-            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
-            {
-                throw new ApiException("Current user does not have permissions to update content or create files", true);
-            }
-            if (!userObj.IsWebsiteFilesCreate)
-            {
-                throw new ApiException("Current user does not have permissions to create file", true);
-            }
-            //#################### USER RIGHTS #################
 
             return GetSuccessResponse();
 
@@ -491,6 +503,20 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
+            //#################### USER RIGHTS #################
+
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId.ToInt() && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to view file", true);
+            }
+            if (!userObj.IsWebsiteFilesRename)
+            {
+                throw new ApiException("Current user does not have permissions to rename", true);
+            }
+
+            //#################### USER RIGHTS #################
+
             //##################### RENAME FILE API #############
             UncUser uncModel = null;
             using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
@@ -510,19 +536,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
             uncModel.RenameObjectInUncPathByIdServerId(reholeBasePath, inputDto.NewName, serverObj.Id);
 
             //##################### END //#################
-            //#################### USER RIGHTS #################
-
-            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
-            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId.ToInt() && userObj == null)
-            {
-                throw new ApiException("Current user does not have permissions to view file", true);
-            }
-            if (!userObj.IsWebsiteFilesRename)
-            {
-                throw new ApiException("Current user does not have permissions to rename", true);
-            }
-
-            //#################### USER RIGHTS #################
 
             return GetSuccessResponse();
 
@@ -570,18 +583,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("This website server not exists.", true);
             }
-            //##################### ZIP API #################
-            UncUser uncModel = null;
-            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
-            {
-                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
-            }
-
-
-            var basePath = websiteDb.DirectoryPhysicalPath;
-            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationVirtualPath), serverObj.Id);
-
-            //##################### END #################
             //#################### USER RIGHTS #################
 
             var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
@@ -596,6 +597,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
 
             //#################### USER RIGHTS #################
+
+            //##################### ZIP API #################
+            UncUser uncModel = null;
+            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
+            {
+                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
+            }
+
+
+            var basePath = websiteDb.DirectoryPhysicalPath;
+            uncModel.ZipFilesInUncPath(inputDto.SourceVirtualPaths.Select(p => EnsureWithinBase(basePath, basePath + p)), EnsureWithinBase(basePath, basePath + inputDto.DestinationVirtualPath), serverObj.Id);
+
+            //##################### END #################
             return GetSuccessResponse();
 
         }
@@ -643,18 +657,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
-            //##################### UNZIP API #################
-
-            var rehosebasePath = websiteDb.DirectoryPhysicalPath;
-            UncUser uncModel = null;
-            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
-            {
-                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
-            }
-
-            uncModel.UnzipFileInUncPath(EnsureWithinBase(rehosebasePath, rehosebasePath + inputDto.Path), serverObj.Id);
-
-            //##################### END #################
             //#################### USER RIGHTS #################
 
             var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
@@ -667,6 +669,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to view website file", true);
             }
             //#################### USER RIGHTS #################
+
+            //##################### UNZIP API #################
+
+            var rehosebasePath = websiteDb.DirectoryPhysicalPath;
+            UncUser uncModel = null;
+            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
+            {
+                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
+            }
+
+            uncModel.UnzipFileInUncPath(EnsureWithinBase(rehosebasePath, rehosebasePath + inputDto.Path), serverObj.Id);
+
+            //##################### END #################
             return GetSuccessResponse();
 
         }
@@ -718,18 +733,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
             virtualPath = virtualPath.ToSlashFirstOnly();
             var basePhysicalPath = EnsureWithinBase(websiteDb.DirectoryPhysicalPath, websiteDb.DirectoryPhysicalPath + virtualPath);
 
-            //##################### DELETE API #############
-
-            UncUser uncModel = null;
-            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
-            {
-                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
-            }
-
-
-            uncModel.DeleteFileObjectInUncPath(basePhysicalPath, serverObj.Id);
-
-            //##################### END #################
             //#################### USER RIGHTS #################
 
             var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
@@ -742,6 +745,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
             //#################### USER RIGHTS #################
+
+            //##################### DELETE API #############
+
+            UncUser uncModel = null;
+            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
+            {
+                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
+            }
+
+
+            uncModel.DeleteFileObjectInUncPath(basePhysicalPath, serverObj.Id);
+
+            //##################### END #################
 
             return GetSuccessResponse();
         }
@@ -793,18 +809,6 @@ namespace BRARENEX.Workflow.Apis.Controllers
             var basePath = websiteDb.DirectoryPhysicalPath;
             inputDto.Files = inputDto.Files.Select(f => EnsureWithinBase(basePath, basePath + f)).ToList();
 
-            //##################### DELETE API #############
-
-            UncUser uncModel = null;
-            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
-            {
-                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
-            }
-
-
-            uncModel.DeleteMultipleFileObjectInUncPath(inputDto.Files, serverObj.Id);
-
-            //##################### END #################
             //#################### USER RIGHTS #################
 
             var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
@@ -817,6 +821,19 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
             //#################### USER RIGHTS #################
+
+            //##################### DELETE API #############
+
+            UncUser uncModel = null;
+            using (var impersonation = new BRARENEX.Common.Impersonation.Impersonation())
+            {
+                uncModel = new UncUser() { Username = BRARENEX.Common.Impersonation.Impersonation.AdminUser, Password = BRARENEX.Common.Impersonation.Impersonation.AdminPassword };
+            }
+
+
+            uncModel.DeleteMultipleFileObjectInUncPath(inputDto.Files, serverObj.Id);
+
+            //##################### END #################
 
             return GetSuccessResponse();
         }
@@ -922,6 +939,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("This website server not exists.", true);
             }
+
+            //#################### USER RIGHTS #################
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to set permissions", true);
+            }
+            if (!userObj.IsWebsiteFilesUpdate)
+            {
+                throw new ApiException("Current user does not have permissions to update file", true);
+            }
+            //#################### USER RIGHTS #################
 
             //##################### WRITING FOLDER API #############
             UncUser uncModel = null;
@@ -1058,6 +1087,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("This website server not exists.", true);
             }
 
+            //#################### USER RIGHTS #################
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to set permissions", true);
+            }
+            if (!userObj.IsWebsiteFilesUpdate)
+            {
+                throw new ApiException("Current user does not have permissions to update file", true);
+            }
+            //#################### USER RIGHTS #################
+
             //##################### WRITING FOLDER API #############
             var iisApiprovider = new IISManager.WebApiConsumer.IISApiProvider();
 
@@ -1129,6 +1170,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("This website server not exists.", true);
             }
+
+            //#################### USER RIGHTS #################
+            var userObj = _userPermTransaction.GetByApiUserIdAndOwnerId(ApiContext.ApiUserId, ApiContext.ConditionalApiUserId.Value);
+            if (ApiContext.ApiUserId != webUser.ApiUserId && ApiContext.ApiUserId != ApiContext.ConditionalApiUserId && userObj == null)
+            {
+                throw new ApiException("Current user does not have permissions to copy files", true);
+            }
+            if (!userObj.IsWebsiteFilesCreate)
+            {
+                throw new ApiException("Current user does not have permissions to create file", true);
+            }
+            //#################### USER RIGHTS #################
 
             //##################### WRITING FOLDER API #############
             UncUser uncModel = null;
