@@ -86,8 +86,15 @@ namespace BRARENEX.Tests
                 var (_, listed) = Call(HttpMethod.Get, "office365/migration-batch?" + Query(org));
                 var (started, startedBody) = Call(HttpMethod.Put, "office365/migration-batch/start", "{" + org + ",\"Name\":\"" + name + "\"}");
                 Assert.True(started == HttpStatusCode.OK, startedBody.ToString());
-                var (completed, completedBody) = Call(HttpMethod.Put, "office365/migration-batch/complete", "{" + org + ",\"BatchId\":" + (int)startedBody["ExgMailboxId"] + ",\"CompleteImmediate\":true}");
+                var (completed, completedBody) = Call(HttpMethod.Put, "office365/migration-batch/complete", "{" + org + ",\"BatchId\":" + (int)startedBody["ExgMailboxId"] + ",\"CompleteImmediate\":true,\"BatchDescription\":\"cut over\"}");
                 Assert.True(completed == HttpStatusCode.OK, completedBody.ToString());
+                Assert.Equal((int)startedBody["ExgMailboxId"], (int)completedBody["ExgMailboxId"]);
+                Assert.Equal("cut over", new UnitOfWork().Repository<ExgMailboxStaging>().FirstOrDefault(x => x.Id == (int)startedBody["ExgMailboxId"]).Notes);
+                Call(HttpMethod.Post, "office365/migration-batch", "{" + org + ",\"Name\":\"" + name + "b\",\"EndpointName\":\"ep-" + name + "\",\"Users\":[\"cy@onprem.example\"]}");
+                var (_, restartedBody) = Call(HttpMethod.Put, "office365/migration-batch/start", "{" + org + ",\"Name\":\"" + name + "b\",\"BatchDescription\":\"second\"}");
+                Call(HttpMethod.Delete, "office365/migration-batch/" + name + "b", "{" + org + "}");
+                Assert.Equal((int)startedBody["ExgMailboxId"], (int)restartedBody["ExgMailboxId"]);
+                Assert.Equal("second", new UnitOfWork().Repository<ExgMailboxStaging>().FirstOrDefault(x => x.Id == (int)startedBody["ExgMailboxId"]).Notes);
                 var (_, users) = Call(HttpMethod.Get, "office365/migration-batch/users?" + Query(org) + "&Name=" + name);
                 var (removed, _) = Call(HttpMethod.Delete, "office365/migration-batch/" + name, "{" + org + "}");
                 var (_, after) = Call(HttpMethod.Get, "office365/migration-batch?" + Query(org));

@@ -14,6 +14,8 @@ using BRARENEX.Common.Helpers;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BRARENEX.Common;
+using BRARENEX.DAL.Core;
+using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -295,10 +297,15 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         existingMailbox.ExgScheduledTime = input.ExchangeScheduledDate;
                         existingMailbox.TotalUsersinBatch = input.TotalUsersInBatch;
 
-                        // These assignments only change the loaded object. Nothing in this branch
-                        // calls a save, and ret still carries the Succeeded value from the start
-                        // call, so the check below passes.
+                        using (var scope = new UnitOfWorkScope())
+                        {
+                            new UnitOfWork().Repository<ExgMailboxStaging>().Update(existingMailbox);
+                            scope.Complete();
+                        }
+                        // The record is saved above; ret still carries the Succeeded value from the
+                        // start call, so the check below passes.
                         ret.IsCreated = false;
+                        ret.ExgMailboxId = existingMailbox.Id;
                         ret.Message = string.Format(TransactionMessages.UpdatedSuccessfully, "Migration Batch status changed to start in DB with id", input.BatchId);
 
                     }
@@ -394,7 +401,13 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         existingMailbox.Notes = string.IsNullOrEmpty(input.BatchDescription) ? existingMailbox.Notes : input.BatchDescription;
                         existingMailbox.ExgScheduledTime = input.ExchangeScheduledDate;
                         existingMailbox.TotalUsersinBatch = input.TotalUsersInBatch;
+                        using (var scope = new UnitOfWorkScope())
+                        {
+                            new UnitOfWork().Repository<ExgMailboxStaging>().Update(existingMailbox);
+                            scope.Complete();
+                        }
                         ret.IsCreated = false;
+                        ret.ExgMailboxId = existingMailbox.Id;
                         ret.Message = string.Format(TransactionMessages.UpdatedSuccessfully, "Migration Batch status changed to complete in DB with id", input.BatchId);
 
                     }
