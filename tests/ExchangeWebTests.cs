@@ -25,7 +25,10 @@ namespace BRARENEX.Tests
         public ExchangeWebTests()
         {
             _api = new FakeApi(_page, (route, body) =>
-                route == "GET /exchange/7/mailbox-databases" ? (200, "{\"MailboxDatabases\":[{\"MailboxDatabaseName\":\"DB01\",\"ServerName\":\"exch1\",\"ServerIp\":\"192.0.2.5\",\"Mounted\":true}],\"TotalRecords\":1}")
+                route == "GET /panel-users" ? (200, "{\"Users\":[{\"Id\":5,\"UserName\":\"ann@example.org\"},{\"Id\":6,\"UserName\":\"bob@example.org\"}]}")
+                : route == "POST /exchange/5/user-policies" ? (204, "")
+                : route == "POST /exchange/6/user-policies" ? (404, "{\"Code\":\"404\",\"Success\":false,\"Message\":\"User bob@example.org has no mailbox\"}")
+                : route == "GET /exchange/7/mailbox-databases" ? (200, "{\"MailboxDatabases\":[{\"MailboxDatabaseName\":\"DB01\",\"ServerName\":\"exch1\",\"ServerIp\":\"192.0.2.5\",\"Mounted\":true}],\"TotalRecords\":1}")
                 : route != "POST /exchange/7/mailbox-databases" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["MailboxDatabaseName"] == "DB01" ? (409, "{\"Code\":\"409\",\"Success\":false,\"Message\":\"Mailbox database DB01 already exists\"}")
                 : (204, ""));
@@ -58,6 +61,14 @@ namespace BRARENEX.Tests
                 var model = (ActionResultModel)result.Model;
                 return result.ViewName + " " + model.IsSuccessful + " " + model.ResultMessage;
             }
+
+            /// <summary>Posts the assign-user-policies form; gives the result partial's view and message.</summary>
+            public string AssignPolicies(string email)
+            {
+                var result = (PartialViewResult)Controller().AssignUserPolicies(new UserPoliciesModel { Email = email, ExgView = { ExchangeSnapIn = "exch1", OrganizationType = { ServerRoleId = 7 } } });
+                var model = (ActionResultModel)result.Model;
+                return result.ViewName + " " + model.IsSuccessful + " " + model.ResultMessage;
+            }
         }
 
         [Fact]
@@ -66,6 +77,13 @@ namespace BRARENEX.Tests
             Assert.Equal("DB01 exch1 (192.0.2.5) Yes", _page.ListedDatabases());
             Assert.Equal("ActionResult True OK", _page.AddDatabase("DB02"));
             Assert.Equal("ActionResult False Mailbox database DB01 already exists", _page.AddDatabase("DB01"));
+        }
+
+        [Fact]
+        public void The_assign_user_policies_page_reports_whether_the_api_assigned_them()
+        {
+            Assert.Equal("ActionResult True OK", _page.AssignPolicies("ann@example.org"));
+            Assert.Equal("ActionResult False User bob@example.org has no mailbox", _page.AssignPolicies("bob@example.org"));
         }
 
         [Fact]

@@ -879,10 +879,7 @@ namespace BRARENEX.Web.Controllers
 
             ActionResultModel result = exgConfSvcClient.AssignUserPolicies(userPolicyParam);
 
-            // The response reports success = true regardless of the ActionResultModel returned by
-            // AssignUserPolicies, so the client cannot tell a failed assignment from a successful
-            // one.
-            return Json(new { success = true }, JsonRequestBehavior.AllowGet);
+            return PartialView("ActionResult", result);
         }
     }
 }
