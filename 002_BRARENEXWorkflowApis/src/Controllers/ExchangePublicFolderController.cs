@@ -1552,7 +1552,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
 				if (publicFolderId == Convert.ToInt32(ConstantHelper.DomainPublicFolder))
 				{
-					// restricted for the listed admin users
+					// restricted to the listed admin users
 					if (adminUserIds.Any(id => id.Trim() == ApiUserIdentity.UserId.ToString()))
 					{
 						bool hasPermissionToChangeMbxFW = ConstantHelper.AllowUpdateMxForwardingForAdminUser?.Trim().ToLower() == "true";
@@ -1560,6 +1560,8 @@ namespace BRARENEX.Workflow.Apis.Controllers
 						if (hasPermissionToChangeMbxFW == false)
 							return Request.CreateWarningResponse($"You don't have permission to change the forwarding address for this public folder.");
 					}
+					else
+						return Request.CreateWarningResponse($"You don't have permission to change the forwarding address for this public folder.");
 				}
 
 				if (emailParts.Length != 2 || string.IsNullOrEmpty(emailParts[0]) || string.IsNullOrEmpty(emailParts[1]))
