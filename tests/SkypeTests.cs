@@ -113,7 +113,7 @@ namespace BRARENEX.Tests
             Assert.NotNull(ApiStartTests.Client);
             var roleId = RecordedRole();
             var domain = "sfb" + Guid.NewGuid().ToString("N").Substring(0, 8) + ".example";
-            User admin;
+            User admin, outsider;
             using (var scope = new UnitOfWorkScope())
             {
                 var uow = new UnitOfWork();
@@ -121,6 +121,9 @@ namespace BRARENEX.Tests
                 uow.Repository<SipDomain>().Add(new SipDomain { OrganizationId = organizationId, Name = domain, ServerRoleId = roleId });
                 admin = uow.Repository<User>().Add(new User { UserName = "sfb-" + domain, Password = "secret", IsHost = true, IsActive = true, CreatedDate = DateTime.Now });
                 uow.Repository<UserOrganizations>().Add(new UserOrganizations { UserId = admin.Id, OrganizationId = organizationId });
+                // A user of another organization (on the same role: RemoveRole deletes that organization).
+                outsider = uow.Repository<User>().Add(new User { UserName = "sfb-other-" + domain, Password = "secret", IsHost = true, IsActive = true, CreatedDate = DateTime.Now });
+                uow.Repository<UserOrganizations>().Add(new UserOrganizations { UserId = outsider.Id, OrganizationId = uow.Repository<Organization>().Add(new Organization { SystemName = "other-" + domain, ServerRoleId = roleId, CreatedDate = DateTime.Now }).Id });
                 scope.Complete();
             }
             try
@@ -152,6 +155,9 @@ namespace BRARENEX.Tests
                 var advanced = call(HttpMethod.Put, "skype/users/" + ann + "/advanced-properties", "{\"SkypeUserId\":" + ann + ",\"VoiceType\":0,\"VoicePolicy\":{\"Id\":3}}");
                 var telephony = call(HttpMethod.Put, "skype/users/" + ann + "/telephony-settings", "{\"VoicePolicyDetails\":{\"Id\":4}}");
                 var pin = read(call(HttpMethod.Put, "skype/users/pin-policy", "{\"SkypeUserId\":" + ann + ",\"Pin\":\"2468\"}"));
+                var foreign = new HttpRequestMessage(HttpMethod.Put, "skype/users/pin-policy") { Content = new StringContent("{\"SkypeUserId\":" + ann + ",\"Pin\":\"1357\"}", Encoding.UTF8, "application/json") };
+                foreign.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(outsider.UserName + ":" + (string)ApiCoreTests.SignIn(outsider.UserName, "secret")["Token"])));
+                var foreignPin = ApiStartTests.Send(foreign);
                 var delegated = call(HttpMethod.Post, "skype/users/delegate", "{\"SkypeUserId\":" + ann + ",\"SkypeUserAssignedId\":" + bob + ",\"IsAccepted\":true}");
                 var forwarding = read(call(HttpMethod.Get, "skype/users/" + ann + "/forwarding", null));
                 var disabled = call(HttpMethod.Put, "skype/users/" + ann + "/status", "{\"Status\":1}");
@@ -163,6 +169,7 @@ namespace BRARENEX.Tests
                 Assert.Equal(HttpStatusCode.NoContent, advanced.StatusCode);
                 Assert.Equal(HttpStatusCode.NoContent, telephony.StatusCode);
                 Assert.True((bool)pin["HasCustomPin"]);
+                Assert.Equal(HttpStatusCode.BadRequest, foreignPin.StatusCode);
                 Assert.Equal(HttpStatusCode.NoContent, delegated.StatusCode);
                 Assert.Equal(bob, (int)Assert.Single(forwarding["Delegates"]));
                 Assert.Equal(HttpStatusCode.Created, disabled.StatusCode);

@@ -566,6 +566,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
         [HttpPut]
         public HttpResponseMessage UpdateSkypeUserPinPolicySettings(SkypeUserPinPolicySettingsDto dto)
         {
+            var output = _skypeUserTransaction.GetSkypeUserDetails(dto.SkypeUserId);
+            if (output == null) return SendNotFoundResponse();
+            if (RtUser.OrganizationId != null)
+            {
+                if (output.Organization.Id != RtUser.OrganizationId.Value) return SendBadRequestResponse("Action not allowed for this skypeuser");
+            }
             var result = _skypeUserTransaction.UpdateSkypeUserPinPolicySettings(dto);
             return SendOkResponse(result);
         }
