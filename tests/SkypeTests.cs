@@ -86,14 +86,18 @@ namespace BRARENEX.Tests
                     var mobility = lifetime.Resolve<ISkypeMobilityPolicyTransaction>();
                     var meeting = lifetime.Resolve<ISkypeMeetingConfigurationTransaction>();
 
-                    Assert.True(pin.AddSkypePinPolicy(new PinPolicyDto { ServerID = roleId, Name = "pin", IsDefault = true }, 0).Success);
+                    Assert.True(pin.AddSkypePinPolicy(new PinPolicyDto { ServerID = roleId, Name = "pin", IsDefault = true, IsHostedVoiceMailEnabled = true, IsMaliciousCallTracingEnabled = true }, 0).Success);
                     Assert.True(chat.AddSkypePersistentChatPolicy(new PersistentChatPolicyDto { ServerID = roleId, Name = "chat" }, 0).Success);
                     Assert.True(mobility.AddSkypeMobilityPolicy(new MobilityPolicyDto { ServerRoleId = roleId, Name = "mobile", EnableIPAudioVideo = true }, 0).Success);
                     Assert.True(meeting.AddSkypeMeetingConfiguration(new MeetingConfigurationDto { ServerRoleId = roleId, Name = "meet", LogoUrl = "http://logo.example" }, 0).Success);
                     var taken = Assert.Throws<System.Web.Http.HttpResponseException>(() => mobility.AddSkypeMobilityPolicy(new MobilityPolicyDto { ServerRoleId = roleId, Name = "mobile" }, 0));
 
                     Assert.Equal(HttpStatusCode.BadRequest, taken.Response.StatusCode);
-                    Assert.True(Assert.Single(pin.ListPinPolicies(roleId).PinPolicyItems).IsDefault);
+                    var pinPolicy = Assert.Single(pin.ListPinPolicies(roleId).PinPolicyItems);
+                    Assert.True(pinPolicy.IsDefault);
+                    Assert.True(pinPolicy.IsHostedVoiceMailEnabled && pinPolicy.IsMaliciousCallTracingEnabled);
+                    Assert.True(pin.UpdateSkypePinPolicy(new PinPolicyDto { Id = pinPolicy.Id, ServerID = roleId, Name = "pin", IsDefault = true, IsMaliciousCallTracingEnabled = true }, 0).Success);
+                    Assert.False(Assert.Single(pin.ListPinPolicies(roleId).PinPolicyItems).IsHostedVoiceMailEnabled);
                     Assert.Equal("chat", (string)Assert.Single(chat.ListSkypePersistentChatPolicies(roleId, 0).Items).ActionType);
                     Assert.Equal("mobile", Assert.Single(mobility.ListMobilityPolicies(roleId).MobilityPolicy).Name);
                     Assert.Equal("http://logo.example", Assert.Single(meeting.ListMeetingConfiguration(roleId).MeetingConfiguration).LogoURL);

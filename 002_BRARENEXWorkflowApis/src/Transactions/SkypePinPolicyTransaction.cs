@@ -94,6 +94,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                         temp.IsIPVideoTelephonyAllowed = dto.IsIPVideoTelephonyAllowed;
                         temp.IsLocationRestrictionEnabled = dto.IsLocationRestrictionEnabled;
+                        temp.IsHostedVoiceMailEnabled = dto.IsHostedVoiceMailEnabled;
+                        temp.IsMaliciousCallTracingEnabled = dto.IsMaliciousCallTracingEnabled;
 
                         // The insert and the cleared defaults are saved by one SaveChanges.
                         unitOfWork.Repository<SkypePinPolicy>().Insert(temp);
@@ -152,6 +154,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                 temp.IsIPVideoTelephonyAllowed = dto.IsIPVideoTelephonyAllowed;
                 temp.IsLocationRestrictionEnabled = dto.IsLocationRestrictionEnabled;
+                temp.IsHostedVoiceMailEnabled = dto.IsHostedVoiceMailEnabled;
+                temp.IsMaliciousCallTracingEnabled = dto.IsMaliciousCallTracingEnabled;
 
                 unitOfWork.Repository<SkypePinPolicy>().Insert(temp);
                 unitOfWork.SaveChanges();
@@ -228,6 +232,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                         temp.IsIPVideoTelephonyAllowed = dto.IsIPVideoTelephonyAllowed;
                         temp.IsLocationRestrictionEnabled = dto.IsLocationRestrictionEnabled;
+                        temp.IsHostedVoiceMailEnabled = dto.IsHostedVoiceMailEnabled;
+                        temp.IsMaliciousCallTracingEnabled = dto.IsMaliciousCallTracingEnabled;
 
                         unitOfWork.Repository<SkypePinPolicy>().Update(temp);
                         unitOfWork.SaveChanges();
@@ -286,6 +292,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
                 temp.IsIPVideoTelephonyAllowed = dto.IsIPVideoTelephonyAllowed;
                 temp.IsLocationRestrictionEnabled = dto.IsLocationRestrictionEnabled;
+                temp.IsHostedVoiceMailEnabled = dto.IsHostedVoiceMailEnabled;
+                temp.IsMaliciousCallTracingEnabled = dto.IsMaliciousCallTracingEnabled;
 
                 unitOfWork.Repository<SkypePinPolicy>().Update(temp);
                 unitOfWork.SaveChanges();
