@@ -137,8 +137,15 @@ namespace BRARENEX.Tests
                     ServersAreaTests.Send(HttpMethod.Get, "active-directory/contacts/" + contact.ActiveDirectoryObjectId + "/general-profile");
                     var listed = ApiCoreTests.Get("active-directory/organizations/" + organization.OrganizationId + "/objects", "host", token);
                     var body = listed.Content.ReadAsStringAsync().Result;
+                    // The OU read through its own server, whose domain is not among the configured controllers.
+                    var ous = lifetime.Resolve<IActiveDirectoryTransaction>().GetChildOUs(new OrganizationalUnitDto { DomainControllerConfiguredOu = new System.Collections.Generic.List<BRARENEX.Workflow.Apis.Models.ExchangeServer.DomainControllerDto>
+                    {
+                        new BRARENEX.Workflow.Apis.Models.ExchangeServer.DomainControllerDto { Fqdn = "dc1.corp.example", Connectivity = true }
+                    } }, "127.0.0.14/" + organization.OuPath);
 
                     Assert.True(sub.Success, sub.Message);
+                    Assert.Null(ous.Message);
+                    Assert.Equal(2, ous.OUList.Count);
                     Assert.Equal(HttpStatusCode.Created, posted.StatusCode);
                     Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
                     Assert.Equal(new[] { HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK }, new[] { joined.StatusCode, left.StatusCode, password.StatusCode, toggled.StatusCode });

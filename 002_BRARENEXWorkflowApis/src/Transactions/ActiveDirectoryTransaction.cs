@@ -241,11 +241,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             else
             {
-                // When the domain is not configured, the path is used unchanged. The
-                // local-controller lookup still requires a matching domain, or the next line
-                // throws.
+                // When the domain is not configured, the path is used unchanged, read through the
+                // local controller found as above.
                 remoteDC = ouPath;
-                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == targetDomain).DomainControllerPath;
+                localDC = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(d => Regex.Match(d.DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value == Regex.Match(organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault().DomainControllerPath, Constants.Constants.Regex.ExtractDomainRegex).Groups[1].Value).DomainControllerPath;
                 string tempOuPath = ouPath;
                 ouList = GetActiveDirectoryChildOUs(organizationalUnitDto, tempOuPath, localDC);
                 ouList.OrganizationalUnitPath = ouPath;
