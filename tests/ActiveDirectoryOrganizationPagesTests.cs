@@ -85,6 +85,9 @@ namespace BRARENEX.Tests
             public bool SaveMemberOf(int organizationId, string distinguishedName, params string[] names) =>
                 Saved(SignedIn(new ActiveDirectoryController()).UpdateObjectDetails(new AdObjectModel { OrganizationId = organizationId, DistinguishedName = distinguishedName }, names.ToList()));
 
+            /// <summary>Looks a user's general profile up by name and sub-OU through the users' service client.</summary>
+            public void UserProfile(string userName, string subOu) => new BRARENEX.Web.Common.ServiceClients.ActiveDirectoryUsersServiceClient().GetUserGeneralProfile(userName, subOu, true);
+
             /// <summary>The values a members or member-of page shows checked.</summary>
             private static string Checked(ActionResult page) => string.Join("\n", ((IEnumerable<AyncComboboxDataOptionModel>)((PartialViewResult)page).ViewBag.AssignedValues).Select(x => x.id));
 
@@ -136,6 +139,9 @@ namespace BRARENEX.Tests
 
             Assert.True(_page.SaveMemberOf(7, "CN=jane,OU=acme", "CN=staff,OU=acme", ""));
             Assert.Contains("GET /active-directory/organizations/7/objects/memberof?OrganizationId=7&DdObjectGudId=CN%3Djane%2COU%3Dacme ", _api.Requests);
+
+            _page.UserProfile("jane", "OU=R&D,OU=acme");
+            Assert.Contains("GET /ActiveDirectoryUsersControllerGetGeneralProfile?userName=jane&subOu=OU%3DR%26D%2COU%3Dacme&checkProfileExistence=True ", _api.Requests);
             var posted = JObject.Parse(_api.Bodies("PUT").Single());
             Assert.Equal("CN=jane,OU=acme", (string)posted["DistinguishedName"]);
             Assert.Equal(new[] { "CN=sales,OU=acme False" }, posted["Items"].Select(x => x["DistinguishedName"] + " " + x["IsActive"]));

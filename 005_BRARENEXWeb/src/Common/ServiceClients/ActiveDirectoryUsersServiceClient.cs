@@ -77,9 +77,8 @@ namespace BRARENEX.Web.Common.ServiceClients
         public ActiveDirectoryGeneralProfileModel GetUserGeneralProfile(string userName, string subOu, bool checkExistence)
         {
             var webClient = CreateWebClient();
-            // userName and subOu are concatenated without URL encoding, so characters such as &, #
-            // or spaces change the query the API receives. A bool renders as "True" or "False".
-            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryUsersController + ApiConstants.GetGeneralProfile + "?userName=" + userName + "&subOu=" + subOu + "&checkProfileExistence=" + checkExistence));
+            // userName and subOu are URL-encoded. A bool renders as "True" or "False".
+            var uri = new Uri(GetFullWebApiServiceUri(ApiConstants.ActiveDirectoryUsersController + ApiConstants.GetGeneralProfile + "?userName=" + Uri.EscapeDataString(userName ?? "") + "&subOu=" + Uri.EscapeDataString(subOu ?? "") + "&checkProfileExistence=" + checkExistence));
             var response = webClient.GetAsync(uri).Result;
 
             return JsonConvert.DeserializeObject<ActiveDirectoryGeneralProfileModel>(response.Content.ReadAsStringAsync().Result);
