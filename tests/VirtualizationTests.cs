@@ -279,6 +279,36 @@ namespace BRARENEX.Tests
             Assert.True(signedIn.StatusCode == HttpStatusCode.OK, signedIn.Content.ReadAsStringAsync().Result);
             Assert.Empty(Body(signedIn)["Regions"]);
             Assert.Equal(HttpStatusCode.BadRequest, Send(HttpMethod.Post, "amazon/details", "{\"AccessKeyId\":\"AKIA-NONE\"}").StatusCode);
+
+            // A customer of the host whose role may change the Amazon settings but not read them is refused them.
+            User customer;
+            PermissionCategoryPermissions right;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var host = uow.Repository<User>().FirstOrDefault(x => x.UserName == "host").Id;
+                var roleId = 1000 + new Random().Next(100000);
+                customer = uow.Repository<User>().Add(new User { UserName = "aws-" + Guid.NewGuid().ToString("N"), Password = "secret", RoleId = roleId, OwnerId = host, CreatedBy = host, IsActive = true, CreatedDate = DateTime.Now });
+                var amazon = uow.Repository<PermissionCategory>().FirstOrDefault(x => x.Name == "Amazon") ?? uow.Repository<PermissionCategory>().Add(new PermissionCategory { Name = "Amazon" });
+                right = uow.Repository<PermissionCategoryPermissions>().Add(new PermissionCategoryPermissions { PermissionCategoryId = amazon.Id, RoleId = roleId, AllocatedInput = true });
+                scope.Complete();
+            }
+            try
+            {
+                var request = new HttpRequestMessage(HttpMethod.Post, "amazon/details") { Content = new StringContent("{\"AccessKeyId\":\"AKIA-NONE\",\"SecretAccessKey\":\"secret\"}", System.Text.Encoding.UTF8, "application/json") };
+                request.Headers.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Basic", Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(customer.UserName + ":" + (string)ApiCoreTests.SignIn(customer.UserName, "secret")["Token"])));
+                var refused = ApiStartTests.Send(request);
+                Assert.Equal(HttpStatusCode.Forbidden, refused.StatusCode);
+                Assert.DoesNotContain("Regions", refused.Content.ReadAsStringAsync().Result);
+            }
+            finally
+            {
+                using (var scope = new UnitOfWorkScope())
+                {
+                    new UnitOfWork().Repository<PermissionCategoryPermissions>().Delete(right);
+                    scope.Complete();
+                }
+            }
         }
 
         [Fact]

@@ -15,8 +15,7 @@ using Enums = BRARENEX.Common.Helpers.Enums;
 namespace BRARENEX.Workflow.Apis.Controllers
 {
     /// <summary>
-    /// Same gate as the other controllers: a failed permission check is bypassed for the Callanex
-    /// owner.
+    /// A failed permission check is bypassed for the host only, not for the users the host owns.
     /// </summary>
     [RoutePrefix("amazon")]
     [ValidateRights]
@@ -45,7 +44,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 // Unlike the domain controller, the permission check passes the caller's ApiUserId
                 // explicitly and uses an instance of VariableHelper.
                 var roleResults = _amazonTransaction.CheckUserPermissions(new int?(ApiUserInfo.User.ApiUserId), new VariableHelper().Amazon);
-                if (!roleResults.HasPermission && ApiUserInfo.User.OwnerId != DefaultOwnerIdConstants.Callanex)
+                if (!roleResults.HasPermission && !ApiUserInfo.User.IsHost)
                 {
                     return CommonHelper.GetResponseMessage(null, roleResults.HttpStatusCode, roleResults.NoPermissionMessage);
                 }
