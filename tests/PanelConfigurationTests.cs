@@ -142,6 +142,28 @@ namespace BRARENEX.Tests
             var mailed = mailsToRecipient();
             Read(Send(HttpMethod.Post, "message-center/" + sent["Id"] + "/message-replies", new { MessageId = (int)sent["Id"], SenderId = host, ReplySubject = "re: " + subject, ReplyMessage = "thanks" }));
             Assert.Equal(mailed + 1, mailsToRecipient());
+
+            // the recipient replies without naming itself: the reply is stored as its own
+            var reply = new HttpRequestMessage(HttpMethod.Post, "message-center/" + sent["Id"] + "/message-replies") { Content = new StringContent(JObject.FromObject(new { MessageId = (int)sent["Id"], ReplySubject = "re: re: " + subject, ReplyMessage = "welcome" }).ToString(), Encoding.UTF8, "application/json") };
+            reply.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(recipient.UserName + ":" + token)));
+            Read(ApiStartTests.Send(reply));
+            Assert.Equal(recipient.Id, new UnitOfWork().Repository<BRARENEX.DAL.Entities.MessageReply>().Single(x => x.MessageId == (int)sent["Id"] && x.ReplySubject == "re: re: " + subject).SenderId);
+
+            // a user who is not party to the message may not reply to it
+            BRARENEX.DAL.Entities.User stranger;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var uow = new UnitOfWork();
+                var roleId = 1000 + new Random().Next(100000);
+                stranger = uow.Repository<BRARENEX.DAL.Entities.User>().Add(new BRARENEX.DAL.Entities.User { UserName = "msg-" + Guid.NewGuid().ToString("N"), Password = "secret", RoleId = roleId, OwnerId = host, CreatedBy = host, IsActive = true, CreatedDate = DateTime.Now });
+                var messages = uow.Repository<BRARENEX.DAL.Entities.PermissionCategory>().FirstOrDefault(x => x.Name == "MessageCenter") ?? uow.Repository<BRARENEX.DAL.Entities.PermissionCategory>().Add(new BRARENEX.DAL.Entities.PermissionCategory { Name = "MessageCenter" });
+                uow.Repository<BRARENEX.DAL.Entities.PermissionCategoryPermissions>().Add(new BRARENEX.DAL.Entities.PermissionCategoryPermissions { PermissionCategoryId = messages.Id, RoleId = roleId, AllocatedInput = true });
+                scope.Complete();
+            }
+            var intruding = new HttpRequestMessage(HttpMethod.Post, "message-center/" + sent["Id"] + "/message-replies") { Content = new StringContent(JObject.FromObject(new { MessageId = (int)sent["Id"], SenderId = stranger.Id, ReceiverId = recipient.Id, ReplySubject = "re: " + subject, ReplyMessage = "me too" }).ToString(), Encoding.UTF8, "application/json") };
+            intruding.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(stranger.UserName + ":" + (string)ApiCoreTests.SignIn(stranger.UserName, "secret")["Token"])));
+            Read(ApiStartTests.Send(intruding), HttpStatusCode.Forbidden);
+            Assert.Equal(0, new UnitOfWork().Repository<BRARENEX.DAL.Entities.MessageReply>().Count(x => x.MessageId == (int)sent["Id"] && x.SenderId == stranger.Id));
         }
 
         [Fact]

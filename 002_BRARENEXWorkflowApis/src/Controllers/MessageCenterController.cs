@@ -188,12 +188,17 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             int conditionalApiUserId = base.GetConditionalApiUserId(input.SenderId);
             var senderId = (conditionalApiUserId != 0) ? conditionalApiUserId : input.SenderId;
+            input.SenderId = senderId;
             var senderDetails = GetUserDetails(senderId);
 
             int receiverId = 0;
             input.SenderName = senderDetails.FirstName + " " + senderDetails.Surname;
             int dId = UserId;
             var validation = _messageCenterTransaction.ValidUsers(UserId, input.MessageId);
+            if (validation == null)
+            {
+                return Request.BuildResponse(HttpStatusCode.Forbidden, "Unauthorized Access!");
+            }
             if (validation != null)
             {
                 receiverId = validation.FirstOrDefault().OwnerId == senderId ? (int)validation.FirstOrDefault().ContactId : (int)validation.FirstOrDefault().OwnerId;
