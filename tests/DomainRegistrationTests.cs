@@ -97,6 +97,14 @@ namespace BRARENEX.Tests
             {
                 var tldId = (int)Setup(registry, out var tld)["Id"];
                 var name = "shop." + tld;
+
+                // a registrant that nothing uses is disabled and enabled again
+                var spare = (int)Call(HttpMethod.Post, "domain-registrant/configuration", new { RegistrantName = "spare-" + tld, VariableName = "ZACoZAHost", Value = "127.0.0.1" })["RegistrantId"];
+                Call(HttpMethod.Put, "domain-registrant/" + spare, new { RegistrantId = spare, Active = false });
+                Assert.False((bool)Call(HttpMethod.Get, "domain-registrant/" + spare)["Value"]["IsActive"]);
+                Call(HttpMethod.Put, "domain-registrant/" + spare, new { RegistrantId = spare, Active = true });
+                Assert.True((bool)Call(HttpMethod.Get, "domain-registrant/" + spare)["Value"]["IsActive"]);
+                Call(HttpMethod.Delete, "domain-registrant/" + spare);
                 Assert.True((bool)Call(HttpMethod.Get, "domain-registration/check-availabilty/" + name)["DomailAvailability"]);
                 Assert.True((bool)Call(HttpMethod.Post, "domain-registration/Reflex/contact", new { Handle = "h" + tld.Substring(1, 8), FullName = "Ann", Address1 = "1 Main", City = "Durban", CountryAbbrevation = "ZA", Phone = "+27.1", EmailAddress = "a@example.co.za" })["success"]);
 

@@ -98,7 +98,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                     return ReplySuccess(dependencies);
   			}
  
-            return ReplySuccess(new {});
+            return ReplySuccess(_domainRegistrantsTransaction.ActivateDeActivateRegistrant(input));
   		}
  
 		[MethodImpl(MethodImplOptions.NoInlining)]
