@@ -415,7 +415,7 @@ namespace BRARENEX.Web.Controllers
         public JsonResult Getoffice365CustomersFromDbJson()
         {
             var data = _office365OrganizationsServiceClient.GetO365Customers();
-            return Json(data.Select(m => new AyncComboboxDataOptionModel { text = m.O365Organization.Name, value = m.O365Organization.Name + "^" + m.O350OrganizationAdminUser + "^" + m.FullAccessToken + "^" + m.ProvisioningAccessToken, ParentParameter = "" }), JsonRequestBehavior.AllowGet);
+            return Json(data.Select(m => new AyncComboboxDataOptionModel { text = m.O365Organization.Name, value = m.O365Organization.Name + "^" + m.O350OrganizationAdminUser, ParentParameter = "" }), JsonRequestBehavior.AllowGet);
         }
 
         public PartialViewResult ListUserOffice365Organizations(int userId, string userName)
