@@ -32,8 +32,7 @@ namespace BRARENEX.DAL.Extensions
                                                     & Builders<IpAddress>.Filter.Where(ip => ip.ServerId == null))
                                                   & Builders<IpAddress>.Filter.Where(ip => ip.ServerRoleId == serverRoleId))
                                                   & repo.VisibilityCriteria;
-            // The userId argument never reaches the filter; ipType alone decides which pool is
-            // searched.
+            // ipType decides which pool is searched; the role pool is the given user's.
             if (ipType == IpAddressType.Controlserver.ToString())
             {
                 // Control server addresses are taken from their own pool type.
@@ -41,8 +40,8 @@ namespace BRARENEX.DAL.Extensions
             }
             else
             {
-                // Any other ipType draws from the role pool, limited to entries whose owner is 1.
-                filter = filter & Builders<IpAddress>.Filter.Where(ip => ip.IpType == IpAddressType.RolePool.ToString() && ip.OwnerId == 1);                
+                // Any other ipType draws from the role pool, limited to entries owned by userId.
+                filter = filter & Builders<IpAddress>.Filter.Where(ip => ip.IpType == IpAddressType.RolePool.ToString() && ip.OwnerId == userId);                
             }
             // Returns null when the pool is empty. The IP is not reserved here, so concurrent
             // callers may get the same one.
