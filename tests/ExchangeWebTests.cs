@@ -25,7 +25,7 @@ namespace BRARENEX.Tests
         public ExchangeWebTests()
         {
             _api = new FakeApi(_page, (route, body) =>
-                route == "GET /panel-users" ? (200, "{\"Users\":[{\"Id\":5,\"UserName\":\"ann@example.org\"},{\"Id\":6,\"UserName\":\"bob@example.org\"}]}")
+                route == "GET /panel-users" ? (200, "{\"Users\":[{\"UserId\":5,\"UserName\":\"ann@example.org\"},{\"UserId\":6,\"UserName\":\"bob@example.org\"}]}")
                 : route == "POST /exchange/5/user-policies" ? (204, "")
                 : route == "POST /exchange/6/user-policies" ? (404, "{\"Code\":\"404\",\"Success\":false,\"Message\":\"User bob@example.org has no mailbox\"}")
                 : route == "GET /exchange/7/mailbox-databases" ? (200, "{\"MailboxDatabases\":[{\"MailboxDatabaseName\":\"DB01\",\"ServerName\":\"exch1\",\"ServerIp\":\"192.0.2.5\",\"Mounted\":true}],\"TotalRecords\":1}")

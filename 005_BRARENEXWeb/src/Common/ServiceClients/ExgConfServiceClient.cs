@@ -174,7 +174,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         }
 
         private int UserId(string userName) =>
-            (int)((JArray)Get("panel-users?UserName=" + Uri.EscapeDataString(userName ?? ""))["Users"]).First(x => (string)x["UserName"] == userName)["Id"];
+            (int)((JArray)Get("panel-users?UserName=" + Uri.EscapeDataString(userName ?? ""))["Users"]).First(x => (string)x["UserName"] == userName)["UserId"];
 
         #endregion
 
