@@ -35,7 +35,7 @@ namespace BRARENEX.Web.Common.ServiceClients
         {
             var result = CallOperation("GET panel-users?PageSize=1000");
             return result.OperationFailed() ? null : (result.Data["Users"] ?? new Newtonsoft.Json.Linq.JArray())
-                .Select(x => new Models.Shared.StringKeyValuePair { Key = (string)x["Id"], Value = (string)x["UserName"] }).ToList();
+                .Select(x => new Models.Shared.StringKeyValuePair { Key = (string)x["UserId"], Value = (string)x["UserName"] }).ToList();
         }
 
         /// <summary>The device-notifications section as the screens' settings: each item a screen, its value "checked,forced"; the app path the page names it by.</summary>
