@@ -14,8 +14,6 @@ using BRARENEX.Common.Helpers;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using BRARENEX.Common;
-using BRARENEX.DAL.Core;
-using BRARENEX.DAL.Entities;
 
 namespace BRARENEX.Workflow.Apis.Controllers
 {
@@ -297,11 +295,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         existingMailbox.ExgScheduledTime = input.ExchangeScheduledDate;
                         existingMailbox.TotalUsersinBatch = input.TotalUsersInBatch;
 
-                        using (var scope = new UnitOfWorkScope())
-                        {
-                            new UnitOfWork().Repository<ExgMailboxStaging>().Update(existingMailbox);
-                            scope.Complete();
-                        }
+                        exgMailboxTransaction.UpdateExgMailBox(existingMailbox);
                         // The record is saved above; ret still carries the Succeeded value from the
                         // start call, so the check below passes.
                         ret.IsCreated = false;
@@ -401,11 +395,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         existingMailbox.Notes = string.IsNullOrEmpty(input.BatchDescription) ? existingMailbox.Notes : input.BatchDescription;
                         existingMailbox.ExgScheduledTime = input.ExchangeScheduledDate;
                         existingMailbox.TotalUsersinBatch = input.TotalUsersInBatch;
-                        using (var scope = new UnitOfWorkScope())
-                        {
-                            new UnitOfWork().Repository<ExgMailboxStaging>().Update(existingMailbox);
-                            scope.Complete();
-                        }
+                        exgMailboxTransaction.UpdateExgMailBox(existingMailbox);
                         ret.IsCreated = false;
                         ret.ExgMailboxId = existingMailbox.Id;
                         ret.Message = string.Format(TransactionMessages.UpdatedSuccessfully, "Migration Batch status changed to complete in DB with id", input.BatchId);

@@ -45,5 +45,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             }
             return new ExchangeMigrationBatchOpsDto { Succeeded = true, IsCreated = true, ExgMailboxId = row.Id };
         }
+
+        public void UpdateExgMailBox(ExgMailboxStaging staging)
+        {
+            using (var scope = new UnitOfWorkScope())
+            {
+                new UnitOfWork().Repository<ExgMailboxStaging>().Update(staging);
+                scope.Complete();
+            }
+        }
     }
 }

@@ -24,6 +24,8 @@ namespace BRARENEX.Workflow.Apis.Transactions.Interfaces
         BRARENEX.DAL.Entities.ExgMailboxStaging GetExgMailboxbyOrgandUserName(ApiUserContext user, int organizationId, string email);
         /// <summary>Records the staged migration batch; ExgMailboxId is its row.</summary>
         BRARENEX.Workflow.Dto.ExchangeMigrationBatchOpsDto CreateExgMailBox(BRARENEX.Workflow.Dto.ExchangeMailboxStagingDto staging);
+        /// <summary>Saves the changes made to a staged migration batch.</summary>
+        void UpdateExgMailBox(BRARENEX.DAL.Entities.ExgMailboxStaging staging);
         /// <summary>
         /// Takes the acting API user's id along with the mailbox id.
         /// </summary>
