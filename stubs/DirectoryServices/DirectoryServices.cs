@@ -53,6 +53,14 @@ namespace System.DirectoryServices
         public static Guid GuidOf(string dn) => new Guid(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes((dn ?? "").ToLowerInvariant())));
     }
 
+    [Flags]
+    public enum AuthenticationTypes
+    {
+        None = 0,
+        Secure = 1,
+        SecureSocketsLayer = 2
+    }
+
     public class DirectoryEntry : IDisposable
     {
         private PropertyCollection _properties;
@@ -68,7 +76,15 @@ namespace System.DirectoryServices
             Password = password;
         }
 
+        public DirectoryEntry(string path, string username, string password, AuthenticationTypes authenticationType) : this(path, username, password)
+        {
+            AuthenticationType = authenticationType;
+        }
+
         public string Path { get; set; }
+
+        /// <summary>How the entry binds (SecureSocketsLayer: over SSL); the agent is reached the same way whatever it asks.</summary>
+        public AuthenticationTypes AuthenticationType { get; set; } = AuthenticationTypes.Secure;
 
         public string Username { get; set; }
 
