@@ -246,7 +246,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             public static T GetTransaction<T>() => AutofacWebApiConfig.Container.Resolve<T>();
         }
 
-        private static string GetLdapPrefix(string domainController, bool useSsl) => (useSsl ? "LDAPS://" : "LDAP://") + domainController;
+        /// <summary>The LDAP path of the domain controller. ADSI has no LDAPS provider: the entry made with the path asks for SSL (useSsl) with AuthenticationTypes.SecureSocketsLayer.</summary>
+        private static string GetLdapPrefix(string domainController, bool useSsl) => "LDAP://" + domainController;
 
         /// <summary>The OU path with its data-protected part resolved: no data-protection entries are kept, so it is the path itself.</summary>
         private static string RetrieveSecuredDataProperty(string ouPath, string appType) => ouPath;
