@@ -125,7 +125,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     if (reply.Status == IPStatus.Success)
                     {
                         DirectoryEntry dirEntry = new DirectoryEntry(ldapOUPath, _Utilities.DecryptString(adSettingsDto.AdminUserName),
-                        _Utilities.DecryptString(adSettingsDto.AdminUserPassword));
+                        _Utilities.DecryptString(adSettingsDto.AdminUserPassword), adSettingsDto.retrieveSsl ? AuthenticationTypes.SecureSocketsLayer : AuthenticationTypes.Secure);
                         if (Helper.DoesPathExists(dirEntry))
                         {
                             isDcAccessible = true;
@@ -189,14 +189,14 @@ namespace BRARENEX.Workflow.Apis.Transactions
             var organizationalUnitDomainControllerDto = organizationalUnitDto.DomainControllerConfiguredOu.FirstOrDefault(c => c.IsDomainControllerAccessible && (c.DomainControllerPath.ToLower().Contains(dC) || dC.Contains(c.DomainControllerPath)));
             if (organizationalUnitDomainControllerDto != null)
             {
-                var directoryEntry = new DirectoryEntry(string.Concat(organizationalUnitDto.IsUseSSLConfigured ? "LDAPS://" : "LDAP://", ouPath), _Utilities.DecryptString(organizationalUnitDto.AdminUserName), _Utilities.DecryptString(organizationalUnitDto.AdminUserPassword));
+                var directoryEntry = new DirectoryEntry(string.Concat("LDAP://", ouPath), _Utilities.DecryptString(organizationalUnitDto.AdminUserName), _Utilities.DecryptString(organizationalUnitDto.AdminUserPassword), organizationalUnitDto.IsUseSSLConfigured ? AuthenticationTypes.SecureSocketsLayer : AuthenticationTypes.Secure);
 
                 foreach (DirectoryEntry child in directoryEntry.Children)
                 {
                     // Only children whose schema class is organizationalUnit are counted, and each
-                    // one adds a new empty entry to the list.
+                    // one adds an entry with its name and distinguished name to the list.
                     if (child.SchemaClassName == "organizationalUnit")
-                        ouList.OUList.Add(new OrganizationalUnitDto());
+                        ouList.OUList.Add(new OrganizationalUnitDto { Name = child.Properties["ou"].Value.ToString(), OuPath = child.Properties["distinguishedName"].Value.ToString() });
                 }
 
                 // OrganizationalUnitPath is filled only when the OU path exists, so a null path
@@ -691,7 +691,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     // begins at the first "DC" in the distinguished name.
                     string dc = item.DistinguishedName.Substring(item.DistinguishedName.IndexOf("DC"));
                     dc = $"{GetLdapPrefix(item.DomainControllerAddress, true)}/CN=Sites,CN=Configuration,{dc}";
-                    var ldapPath = new DirectoryEntry(dc, item.DomainControllerAdmin, item.DomainControllerAdminPassword);
+                    var ldapPath = new DirectoryEntry(dc, _Utilities.DecryptString(item.DomainControllerAdmin), _Utilities.DecryptString(item.DomainControllerAdminPassword), AuthenticationTypes.SecureSocketsLayer);
 
                     foreach (DirectoryEntry child in ldapPath.Children)
                     {
@@ -810,7 +810,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         {
             var adList = new AdObjectsListDto();
 
-            adList = Helper.GetADGroupMembers(new DirectoryEntry(GetLdapPrefix(dc, true) + rootOu, adAdmin, adAdminPwd), groupName, Constants.Constants.ActiveDirectoryConstants.AD_ObjectClass_User);
+            adList = Helper.GetADGroupMembers(new DirectoryEntry(GetLdapPrefix(dc, true) + "/" + rootOu, adAdmin, adAdminPwd, AuthenticationTypes.SecureSocketsLayer), groupName, Constants.Constants.ActiveDirectoryConstants.AD_ObjectClass_User);
 
             // Throws only when the list is empty and an error was flagged. An error together with
             // members still returns the members.
