@@ -464,7 +464,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         bool.TryParse(searchResultParts[1], out relatedAdStatus);
 
                         // If related AD status is inversly different, edit.
-                        if (statusDto.Enabled != relatedAdStatus)
+                        if (statusDto.Enabled == relatedAdStatus)
                         {
                             logger.Debug("EnableDisableActiveDirectoryObject", "Related DN: " + relatedDN);
 
@@ -1406,10 +1406,10 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 var endpointDnsHostName =
                     Endpoints.GetEndpointById(input.People.Items.First().EndpointId).DnsHostName;
 
-                // Only the first item is used, both as the object being edited and as the
-                // managedBy value, because managedBy holds a single DN. An empty list throws from
-                // First() before the Value check is reached.
-                var resourcePath = input.People.Items.First().Dn;
+                // The group (DistinguishedName) is the object being edited. Only the first item is
+                // used as the managedBy value, because managedBy holds a single DN. An empty list
+                // throws from First() before the Value check is reached.
+                var resourcePath = input.DistinguishedName;
 
                 //just set the managed by value is enough so no need to loop
                 var result =
