@@ -142,10 +142,18 @@ namespace BRARENEX.Tests
                     {
                         new BRARENEX.Workflow.Apis.Models.ExchangeServer.DomainControllerDto { Fqdn = "dc1.corp.example", Connectivity = true }
                     } }, "127.0.0.14/" + organization.OuPath);
+                    // The group's members read through its server (by address) from the domain's root; the group given its manager.
+                    var members = lifetime.Resolve<IActiveDirectoryTransaction>().GetGroupMembers("127.0.0.14", "DC=corp,DC=example", null, null, group.DistinguishedName);
+                    objects.UpdateGroupAdmin(new GroupMangaedByDto { DistinguishedName = group.DistinguishedName, People = new AdObjectsListDto { Items = new[] { new AdObjectDto { Dn = user.DistinguishedName, EndpointId = user.SiteId } } } });
 
                     Assert.True(sub.Success, sub.Message);
                     Assert.Null(ous.Message);
                     Assert.Equal(2, ous.OUList.Count);
+                    Assert.Equal(new[] { "OU=Sales," + organization.OuPath, "OU=Users," + organization.OuPath }, ous.OUList.Select(x => x.OuPath).OrderBy(x => x));
+                    Assert.Equal(new[] { "Sales", "Users" }, ous.OUList.Select(x => x.Name).OrderBy(x => x));
+                    Assert.Equal(user.DistinguishedName, Assert.Single(members.Items).DistinguishedName);
+                    Assert.Equal(user.DistinguishedName, OrganizationDirectory.Call(lifetime.Resolve<IEndpointsTransaction>(), OrganizationDirectory.Find(organization.OrganizationId), directory => directory.GetObjectDetails(
+                        new AdObjectPDto { OrganizationName = name, DistinguishedName = group.DistinguishedName })).ManagedBy);
                     Assert.Equal(HttpStatusCode.Created, posted.StatusCode);
                     Assert.Equal(HttpStatusCode.Conflict, again.HttpStatus);
                     Assert.Equal(new[] { HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK, HttpStatusCode.OK }, new[] { joined.StatusCode, left.StatusCode, password.StatusCode, toggled.StatusCode });
