@@ -94,7 +94,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     skypePolicyProfiles2UserDto.IsInLiveMode = true;
                     skypePolicyProfiles2UserDto.Id = existing.Id;
                     skypePolicyProfiles2UserDto.UserId = syncedItem.UserId;
-                    skypePolicyProfiles2UserDto.PolicyProfileId = syncedItem.Id;
+                    skypePolicyProfiles2UserDto.PolicyProfileId = syncedItem.PolicyProfileId;
                     UpdateSkypePolicyProfile2User(skypePolicyProfiles2UserDto);
                 }
             }
