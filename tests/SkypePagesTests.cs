@@ -64,6 +64,9 @@ namespace BRARENEX.Tests
                 return (string)JObject.FromObject(result.Data)["message"];
             }
 
+            /// <summary>The voice policies the PSTN usage picker offers for the named policy (empty when adding one).</summary>
+            public string OfferedPstnUsages(string policyName) => string.Join("\n", (List<string>)((JsonResult)Controller().ListPstnUsage(3, "PSTN", false, policyName)).Data);
+
             public string ListedFederatedDomains() => Rows(Controller().ListAllSIPFederatedDomains(3), x => ((SkypeFederatedDomainsForGridModel)x).DomainName);
 
             /// <summary>Posts the add form of a federated domain; gives the JSON the page answers.</summary>
@@ -99,6 +102,7 @@ namespace BRARENEX.Tests
         public void The_voice_policies_page_lists_the_servers_policies_and_its_add_form_creates_one_through_the_api()
         {
             Assert.Equal("local\nnational", _page.ListedVoicePolicies());
+            Assert.Equal("local\nnational", _page.OfferedPstnUsages(""));
 
             Assert.Equal("Voice policy saved.", _page.AddVoicePolicy("longdistance", "Long distance"));
 

@@ -1243,7 +1243,7 @@ namespace BRARENEX.Web.Controllers
             if (type == "PSTN")
             {
                 if (skypeVoicePolicyRes.Collection.Count > 0)
-                    ViewBag.pstnUsage = new SelectList(skypeVoicePolicyRes.Collection.Where(x => x.PolicyName == policyName && x.Pstn.Length > 0).FirstOrDefault().Pstn.Select(role => new SelectListItem { Value = role, Text = role }).Distinct(), "Value", "Text", "");
+                    ViewBag.pstnUsage = new SelectList((skypeVoicePolicyRes.Collection.Where(x => x.PolicyName == policyName && x.Pstn.Length > 0).FirstOrDefault()?.Pstn ?? new string[0]).Select(role => new SelectListItem { Value = role, Text = role }).Distinct(), "Value", "Text", "");
                 else
                     ViewBag.pstnUsage = new SelectList("");
             }
