@@ -20,7 +20,7 @@ namespace BRARENEX.Tests
         private readonly SkypeServerPage _page = WebPage.Create<SkypeServerPage>();
         private readonly FakeApi _api;
 
-        /// <summary>The API's answers: the voice policies and line URIs of server role 3, additions (400 for a name in use).</summary>
+        /// <summary>The API's answers: the voice policies and line URIs of server role 3, its policies by kind and policy profile 2, additions (400 for a name in use).</summary>
         public SkypePagesTests()
         {
             _api = new FakeApi(_page, (route, body) =>
@@ -30,6 +30,8 @@ namespace BRARENEX.Tests
                 : route == "GET /skype-server/3/federated-domains" ? (200, "{\"ListOfDomains\":[{\"Id\":1,\"ActionType\":\"partner.example\"}]}")
                 : route == "POST /skype-server/3/federated-domains" ? (200, "{\"Success\":true}")
                 : route == "POST /skype-server/user-policies/7/assign" ? (200, "{\"Success\":true}")
+                : route == "GET /skype-server/3/user-policies/0" ? (200, "{\"PINPolicyModel\":[{\"PolicyName\":\"pin-4\"}]}")
+                : route == "GET /skype-server/user-policy-profiles/2" ? (200, "{\"Profile\":{\"SkypePolicyProfileId\":2,\"ProfileName\":\"Sales\",\"ServerRoleId\":3,\"PinPolicy\":\"pin-4\"}}")
                 : route != "POST /skype-server/voice-policy" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["Name"] == "local" ? (400, "{\"Success\":false,\"Message\":\"The policy local exists\"}")
                 : (200, "{\"Success\":true}"));
@@ -66,6 +68,13 @@ namespace BRARENEX.Tests
 
             /// <summary>The voice policies the PSTN usage picker offers for the named policy (empty when adding one).</summary>
             public string OfferedPstnUsages(string policyName) => string.Join("\n", (List<string>)((JsonResult)Controller().ListPstnUsage(3, "PSTN", false, policyName)).Data);
+
+            /// <summary>The PIN policies the policy profile form offers, for a new profile (0) or the profile being edited.</summary>
+            public string OfferedPinPolicies(int profileId)
+            {
+                var lists = (IDictionary<string, object>)((JsonResult)Controller().GetSkypeUserPoliciesDetail(3, profileId)).Data;
+                return string.Join("\n", ((List<SelectListItem>)lists["policyPinPolicy"]).Select(x => x.Text));
+            }
 
             public string ListedFederatedDomains() => Rows(Controller().ListAllSIPFederatedDomains(3), x => ((SkypeFederatedDomainsForGridModel)x).DomainName);
 
@@ -110,6 +119,13 @@ namespace BRARENEX.Tests
             Assert.Equal("longdistance", (string)posted["Name"]);
             Assert.Equal(3, (int)posted["SkypeServerRoleId"]);
             Assert.Equal("Long distance", (string)Assert.Single((JArray)posted["PstnUsages"]));
+        }
+
+        [Fact]
+        public void The_policy_profile_form_offers_the_servers_policies_for_a_new_profile_and_for_one_being_edited()
+        {
+            Assert.Equal("pin-4\n[Global]", _page.OfferedPinPolicies(0));
+            Assert.Equal("pin-4\n[Global]", _page.OfferedPinPolicies(2));
         }
 
         [Fact]

@@ -482,15 +482,12 @@ namespace BRARENEX.Web.Controllers
         {
             var response = _skypeServerServiceClient.GetSkypeUserPoliciesDetail(serverRoleId);
             PoliciesModel skypeUserPolicyDetail = null;
-            if (profileId == 0)
-            {
-                if (!response.IsSuccessStatusCode)
-                    return Json("[\"Error gathering Policies\"]", JsonRequestBehavior.AllowGet);
+            if (!response.IsSuccessStatusCode)
+                return Json("[\"Error gathering Policies\"]", JsonRequestBehavior.AllowGet);
 
-                if (response.Content != null)
-                {
-                    skypeUserPolicyDetail = response.Content.ReadAsAsync<PoliciesModel>().Result;
-                }
+            if (response.Content != null)
+            {
+                skypeUserPolicyDetail = response.Content.ReadAsAsync<PoliciesModel>().Result;
             }
 
             List<SelectListItem> policyArchiving = skypeUserPolicyDetail != null ?
