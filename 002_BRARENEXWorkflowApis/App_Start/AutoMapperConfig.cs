@@ -71,6 +71,8 @@ namespace BRARENEX.Workflow.Apis
                     .ForMember(d => d.OwnerId, o => o.MapFrom(s => s.CResource.OwnerId)).ForMember(d => d.CResourceResources, o => o.MapFrom(s => s.CResource.CResourceResources));
                 cfg.CreateMap<Models.CResource.CResourceResourceDto, DAL.Entities.CResourceResource>(MemberList.None);
                 cfg.CreateMap<Models.CResource.CResourceResourceComponentDto, DAL.Entities.CResourceResourceComponent>(MemberList.None);
+                // PaymentTransaction.RegisterPayment's payment of an appointment or a supplier's order onto its row: only what the input holds (its Status, not the answer's StatusId; the row keeps its Id)
+                cfg.CreateMap<Models.Payments.PaymentDto, DAL.Entities.Payment>(MemberList.None).ForMember(d => d.StatusId, o => o.Ignore()).ForMember(d => d.Id, o => o.Ignore());
                 cfg.CreateMap<Models.CResource.CResourceDto, DAL.Entities.CResourceResource>(MemberList.None).ForMember(d => d.CResource, o => o.Ignore())
                     .AfterMap((s, d) => d.CResource = new DAL.Entities.CResource
                     {
