@@ -57,8 +57,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
                 else
                 {
-                    response.RegistationTime = DateTime.Now.ToString("yyyyMMddhhmmss");
-                    string trans_date = DateTime.ParseExact(response.RegistationTime, "yyyyMMddhhmmss", CultureInfo.InvariantCulture).ToString("yyyyMMdd");
+                    response.RegistationTime = DateTime.Now.ToString("yyyyMMddHHmmss");
+                    string trans_date = DateTime.ParseExact(response.RegistationTime, "yyyyMMddHHmmss", CultureInfo.InvariantCulture).ToString("yyyyMMdd");
 
                     string iTranAmount = PaymentHelper.ComputeAmountFromCurrency(paymentDto.Amount, paymentDto.CurrencyId);
                     var gateway = GatewayFactory.CreateGateway(paymentDto.Channel, SessionHelper.CompanyId);
@@ -77,6 +77,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         if (vconnectResponse.StatusCode == VConnectResultStatus.OK)
                         {
                             response.StatusId = TransactionStatus.Success.GetIntValue();
+                            status = TransactionStatus.Successful.GetStringValue();
 
                             if (gateway.RequiresRedirection)
                             {
@@ -389,6 +390,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         dbPaymentsEntityList[i].ArchivedDate = DateTime.UtcNow;
                     }
                 }
+                else
+                    new UnitOfWork().Repository<Payment>().Add(Mapper.Map<Payment>(postedPayment));
                 #endregion
 
                 scope.DbContexts.Get<WorkflowContext>().SaveChanges();
@@ -397,7 +400,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 {
                     var appointment = scope.DbContexts.Get<WorkflowContext>().Appointment.SingleOrDefault(a => a.Id == registerpaymentDto.Payment.AppointmentId);
                     var sendOrderRequest = new AmazonWorkflowDto();
-                    var portalUserId = appointment.PortalUserId > 0 ? appointment.PortalUserId : DataHelpers.GetPatientUserId();
+                    var portalUserId = appointment?.PortalUserId > 0 ? appointment.PortalUserId : DataHelpers.GetPatientUserId();
                     sendOrderRequest.InvoiceId = registerpaymentDto.Payment.InvoiceId;
 
                     amazonMessage = AmazonSwfHelpers.GetAmazonOrderMessage(ActivityTypeContext.OrderPlaced, sendOrderRequest);
@@ -632,7 +635,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     gatewayTransactionsDto.GetGatewayTransactionDtos = new List<GetGatewayTransactionsDto>();
 
                 gatewayTransactionsDto.Count = count;
-                gatewayTransactionsDto.GetGatewayTransactionDtos = payments.Select(p => new GetGatewayTransactionsDto { Id = p.Id, PaymentId = p.Id }).ToList();
+                if (!searchDto.ShowCustomerDetail)
+                    gatewayTransactionsDto.GetGatewayTransactionDtos = payments.Select(p => new GetGatewayTransactionsDto { Id = p.Id, PaymentId = p.Id }).ToList();
                 var idList = gatewayTransactionsDto.GetGatewayTransactionDtos.Select(a => a.PaymentId);
                 var custVariables = context.GatewayCustomVariable.Where(c => idList.Contains(c.PaymentId)).ToList();
 
