@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Linq.Expressions;
+using BRARENEX.Common.Constants;
 using BRARENEX.DAL.Core;
 using BRARENEX.DAL.Entities;
 using BRARENEX.Workflow.Apis.Models.Gateway;
@@ -23,7 +24,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
         public static string ComputeAmountFromCurrency(decimal amount, int currencyId) =>
             decimal.Round(amount * 100).ToString("0", CultureInfo.InvariantCulture);
 
-        /// <summary>Records the payment of the contact under the transaction key, in the scope, and keeps it.</summary>
+        /// <summary>Records the payment of the contact under the transaction key, in the scope, and keeps it (a Successful one as Paid).</summary>
         public static Payment SavePayment(DbContextScope scope, int contactId, string tranKey, string channel, decimal amount, int currencyId, string paymentMethod, string status, PaymentDto paymentDto)
         {
             var payment = new UnitOfWork().Repository<Payment>().Add(new Payment
@@ -33,7 +34,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 Amount = amount,
                 CurrencyId = currencyId,
                 Date = DateTime.Now,
-                Status = status,
+                Status = status == TransactionStatus.Successful.GetStringValue() ? PaymentTransaction.Paid : status,
                 Channel = channel,
                 TransactionKey = tranKey,
                 Notes = paymentMethod,
