@@ -141,6 +141,12 @@ namespace BRARENEX.Tests
             var forged = Body(Send(HttpMethod.Post, "billing/payments/payment-response", "{\"Vads_trans_id\":\"" + key + "\",\"ResponseData\":\"" + key + "|Paid|x\"}"));
             Assert.False((bool)forged["Success"]);
             Assert.Equal("Unpaid", (string)Body(Send(HttpMethod.Get, "billing/Invoices/" + invoiceId))["Status"]);
+            // The day's gateway transactions with the customers' details: the payment's row keeps its key, amount, gateway and customer
+            var search = new BRARENEX.Workflow.Apis.Models.Gateway.GatewayTransactionsSearchDto { FromDate = DateTime.Today, ToDate = DateTime.Today, ShowCustomerDetail = true, IsExactSearch = true };
+            var listed = new BRARENEX.Workflow.Apis.Transactions.PaymentTransaction(null, "test").GetAllGatewayTransactions(search).GetGatewayTransactionDtos.Single(x => x.TransactionId == key);
+            Assert.Equal(17.6m, listed.PaymentAmount);
+            Assert.Equal(new[] { "Card" }, listed.Gateway);
+            Assert.Equal(userId, listed.CustomerId);
 
             Body(Send(HttpMethod.Post, "billing/payments/registerpayment", "{\"UserId\":" + userId + ",\"AmountToPay\":17.6,\"ChequeNo\":\"42\"}"));
 
@@ -154,6 +160,17 @@ namespace BRARENEX.Tests
             }
             var payments = Body(Send(HttpMethod.Get, "billing/payments/all-payments?UserId=" + userId + "&OwnerId=" + hostId))["Payments"];
             Assert.Equal(new[] { "Paid", "Pending" }, payments.Select(x => (string)x["Status"]).OrderBy(x => x));
+
+            // The first payment of a supplier's order (PoId) or of an appointment is stored, a pending one is updated; the order's second paid one is refused
+            var register = "{\"Payment\":{\"UserId\":" + userId + ",\"Amount\":5,\"Status\":\"Paid\",\"Date\":\"2024-01-05T10:00:00Z\",";
+            Body(Send(HttpMethod.Post, "billing/payments/registerpayment", register + "\"PoId\":" + userId + "}}"));
+            Body(Send(HttpMethod.Post, "billing/payments/registerpayment", register.Replace("Paid", "Pending") + "\"AppointmentId\":" + userId + "}}"));
+            Body(Send(HttpMethod.Post, "billing/payments/registerpayment", register + "\"AppointmentId\":" + userId + "}}"));
+            var again = Body(Send(HttpMethod.Post, "billing/payments/registerpayment", register + "\"PoId\":" + userId + "}}"));
+            Assert.Equal("Payment already registered for the supplier", (string)again["RegisterStatus"]["Status"]["Message"]);
+            var all = Body(Send(HttpMethod.Get, "billing/payments/all-payments?UserId=" + userId + "&OwnerId=" + hostId));
+            Assert.Equal(5m, (decimal)all["AscConfirmations"].Single(x => (int)x["PoId"] == userId)["Amount"]);
+            Assert.Equal("Paid", (string)all["AscCoupons"].Single(x => (int)x["AppointmentId"] == userId)["Status"]);
         }
 
         [Fact]
