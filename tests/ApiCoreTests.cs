@@ -69,6 +69,20 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
+        public void The_envelope_formatter_wraps_a_result_as_OK_and_writes_an_error_bare()
+        {
+            var formatter = new BRARENEX.Workflow.Apis.Helper.MediaFormatters.CustomJsonFormatter();
+            Func<object, JObject> write = value => JObject.Parse(new ObjectContent(value.GetType(), value, formatter).ReadAsStringAsync().Result);
+
+            var result = write(new JObject { ["Id"] = 5 });
+            Assert.Equal(200, (int)result["StatusCode"]);
+            Assert.Equal(5, (int)result["Data"]["Id"]);
+            var error = write(new System.Web.Http.HttpError("mailbox not found"));
+            Assert.Null(error["StatusCode"]);
+            Assert.Equal("mailbox not found", (string)error["Message"]);
+        }
+
+        [Fact]
         public void A_wrong_password_gets_no_token()
         {
             // The controller answers 200 whatever; the body says why there is no token.

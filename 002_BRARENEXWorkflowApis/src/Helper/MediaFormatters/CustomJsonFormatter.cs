@@ -45,7 +45,7 @@ namespace BRARENEX.Workflow.Apis.Helper.MediaFormatters
         public override bool CanWriteType(Type type)
         {
             // Accepts every type, so every response written through this formatter is wrapped in
-            // the envelope.
+            // the envelope, but an error (HttpError).
             return true;
         }
 
@@ -91,9 +91,10 @@ namespace BRARENEX.Workflow.Apis.Helper.MediaFormatters
         /// <returns></returns>
         public override Task WriteToStreamAsync(Type type, object value, Stream writeStream, HttpContent content, System.Net.TransportContext transportContext)
         {
-            // Wrapping happens before serialization, so the JSON written is always the status,
-            // message and data envelope, never the bare value.
-            value = FormateResponse(type, value);
+            // Wrapping happens before serialization, so the JSON written is the status, message
+            // and data envelope; an error (HttpError) is written bare, not as an OK envelope.
+            if (!(value is System.Web.Http.HttpError))
+                value = FormateResponse(type, value);
 
             return Task.Factory.StartNew(() =>
             {
