@@ -96,8 +96,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 return dto;
             }
 
-            // The update branch refreshes only the visit fields; the picture is written only when
-            // a new row is inserted.
+            // The update branch writes the new picture and refreshes the visit fields.
+            rec.Picture = dto.PictuureBytes;
             rec.LastVisitDate = DateTime.UtcNow;
             rec.LastVisitAdUserId = dto.ExecutorAdUserId;
 
