@@ -2,6 +2,7 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
 {
     using System;
     using System.Collections.Generic;
+    using System.Text.RegularExpressions;
 
     /// <summary>
     /// Prooerties for the base <see cref="Operator"/>.
@@ -124,6 +125,26 @@ namespace BRARENEX.Workflow.Apis.Attributes.Validation
                         IsValid = (value, dependentValue) =>
                             dependentValue != null
                                 ? value != null && ((IComparable)value).CompareTo(dependentValue) <= 0
+                                : value != null
+                    }
+                },
+                {
+                    Operator.RegExMatch,
+                    new OperatorMetadata
+                    {
+                        IsValid = (value, dependentValue) =>
+                            dependentValue != null
+                                ? value != null && Regex.IsMatch((string)value, (string)dependentValue)
+                                : value != null
+                    }
+                },
+                {
+                    Operator.NotRegExMatch,
+                    new OperatorMetadata
+                    {
+                        IsValid = (value, dependentValue) =>
+                            dependentValue != null
+                                ? value == null || !Regex.IsMatch((string)value, (string)dependentValue)
                                 : value != null
                     }
                 }
