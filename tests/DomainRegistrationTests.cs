@@ -156,6 +156,8 @@ namespace BRARENEX.Tests
                 Assert.Equal("1", (string)details["RegistrantContactId"]);
                 Assert.True((bool)Call(HttpMethod.Post, "domain-registration/Gandi/contact", new { FName = "Bob", LName = "Ray", Address1 = "2 Main", City = "Berlin", CountryAbbrevation = "DE", Phone = "+49.1", EmailAddress = "b@example.de" })["success"]);
                 Assert.Equal("DE", (string)Call(HttpMethod.Get, "domain-registration/Gandi/contact/2")["CountryAbbrevation"]);
+                Assert.True((bool)Call(HttpMethod.Put, "domain-registration/Gandi/contact", new { Handle = "2", FName = "Bob", LName = "Ray", Address1 = "3 Main", City = "Munich", CountryAbbrevation = "DE", Phone = "+49.1", EmailAddress = "b@example.de", OwnerInfo = new { Country = "DE" } })["success"]);
+                Assert.Equal("Munich", (string)Call(HttpMethod.Get, "domain-registration/Gandi/contact/2")["City"]);
                 Assert.False((bool)details["IsLocked"]);
                 Call(HttpMethod.Put, "domain-registration/" + id + "/domain-renew", new { RegisterDuration = 2 });
                 Assert.Equal(((DateTime)details["ExpirationDate"]).Year + 2, ((DateTime)Call(HttpMethod.Get, "domain-registration/" + id)["ExpirationDate"]).Year);

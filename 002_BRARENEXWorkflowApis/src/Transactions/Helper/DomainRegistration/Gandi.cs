@@ -330,13 +330,16 @@ namespace BRARENEX.Workflow.Apis.Transactions.Helper.DomainRegistration
                     // The contact has to exist before anything is sent to the registrar.
                     if (gandiContact != null)
                     {
-                        // Sends the details through CreateContact, not an update call. OwnerInfo
-                        // is used without a null check, so it must be present.
-                        string gndiRes = _gandi.CreateContact(input.FName, input.LName, input.Address1, input.City,
-                            input.StateProvince, input.State, input.PostalCode, input.Country ?? input.CountryAbbrevation, input.Phone, input.Fax,
-                            input.EmailAddress, input.Organization, input.OwnerInfo.Country, input.OwnerInfo.BirthDate, input.OwnerInfo.BirthCity,
-                            input.OwnerInfo.BirthDepartement, input.OwnerInfo.BirthCountry);
-                        if (!gndiRes.Contains(DomainRegistrationStatus.Success))
+                        // Sends the details as an update of the contact under its handle, by the
+                        // names of the contact's fields. The answer is the contact as JSON, or the
+                        // fault's message.
+                        string gndiRes = base.TryUpdate(_settings, _gandi, CommandType.UpdateNcContact, handle, JsonConvert.SerializeObject(new
+                        {
+                            FirstName = input.FName, LastName = input.LName, Address = input.Address1, City = input.City, Region = input.StateProvince,
+                            State = input.State, Zip = input.PostalCode, Country = input.Country ?? input.CountryAbbrevation, PhoneNumber = input.Phone,
+                            Fax = input.Fax, Email = input.EmailAddress, OrganizationName = input.Organization
+                        }));
+                        if (!gndiRes.StartsWith("{"))
                         {
                             return new StatusDto()
                             {
