@@ -703,6 +703,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
 
             Task.Factory.StartNew(() =>
             {
+                var validRegisteredDomains = new List<DomainRegistrationDto>();
+
+                var erroredRegisteredDomains = new List<ErroredDomainRegistrationDto>();
+
                 BulkServiceHelper.BulkCall(input.RegisteredDomains, oneDomain =>
                 {
                     var processResult = ServiceUnitOfWork.DomainRegistrationService.MigrateRegisteredDomainContacts(new MigrateDomainRegistrationContactsInputDto
@@ -714,9 +718,35 @@ namespace BRARENEX.Workflow.Apis.Controllers
                         AddedBy = apiUserId
                     });
 
+                    if (processResult.IsSucceed)
+                    {
+                        validRegisteredDomains.Add(new DomainRegistrationDto { DomainName = oneDomain.DomainName, NewStatus = BillingConstants.Success });
+                    }
+                    else
+                    {
+                        erroredRegisteredDomains.Add(new ErroredDomainRegistrationDto { DomainName = oneDomain.DomainName, Exception = processResult.Exception, NewStatus = BillingConstants.Failed });
+                    }
+
                     return 0;
                 }, out string exceptionMessage);
 
+                BroadcastHook(new DomainRegistrationHookDto()
+                {
+                    Type = ServiceConstants.DOMAINTLDS,
+                    Action = HookConstants.MIGRATERESOURCES,
+                    Data = new
+                    {
+                        Valid = validRegisteredDomains,
+                        Errored = erroredRegisteredDomains,
+                        Exception = exceptionMessage
+                    },
+                    Control = new
+                    {
+                        ApiUserId = apiUserId,
+                        RegistrantId = registrantId,
+                        ResourceId = ownerId
+                    }
+                });
             });
 
             return StatusCode(HttpStatusCode.OK, new { success = true, message = "Migration process has started, it might take up to some seconds and delivered to you using our hook." });
