@@ -36,6 +36,23 @@ namespace BRARENEX.Tests
 
             Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization-server/failover-cluster/" + id).StatusCode);
             Assert.Equal(HttpStatusCode.NotFound, Send(HttpMethod.Get, "virtualization-server/failover-cluster/" + id).StatusCode);
+
+            // Two web nodes, checked with the administrator keys of the user the API acts for: the first does not answer and gets no machine, the second answers and gets its own.
+            var hostId = BRARENEX.Workflow.Apis.Models.Shared.ApisContext.UserId;
+            using (var scope = new UnitOfWorkScope())
+            {
+                var keys = new UnitOfWork().Repository<AppAdminUserKeys>();
+                if (!keys.Any(x => x.UserId == hostId))
+                    keys.Add(new AppAdminUserKeys { UserId = hostId, UserKey1 = BRARENEX.Common.Helpers.DecryptString.EncryptString("admin"), UserKey2 = BRARENEX.Common.Helpers.DecryptString.EncryptString("pw") });
+                scope.Complete();
+            }
+            var web = Send(HttpMethod.Post, "virtualization-server/failover-cluster",
+                "{\"DisplayName\":\"" + name + "w\",\"FailoverIp\":\"127.0.0.1\",\"FailoverUser\":\"admin\",\"FailoverPassword\":\"pw\",\"AddClusterNode\":[" +
+                "{\"ServerId\":5,\"SupportedRoles\":\"9\",\"VmServerRoleId\":9,\"MacIp\":\"no-such-host.invalid\"},{\"ServerId\":5,\"SupportedRoles\":\"10\",\"VmServerRoleId\":10,\"MacIp\":\"127.0.0.1\"}]}");
+            Assert.True(web.StatusCode == HttpStatusCode.OK, web.Content.ReadAsStringAsync().Result);
+            Assert.False(new UnitOfWork().Repository<VirtualMachine>().Any(x => x.VirtualMachineName == name + "w-WebServer"));
+            Assert.True(new UnitOfWork().Repository<VirtualMachine>().Any(x => x.VirtualMachineName == name + "w-WebServerCsv"));
+            Assert.Equal(HttpStatusCode.OK, Send(HttpMethod.Delete, "virtualization-server/failover-cluster/" + (int)Body(web)["FailoverClusterId"]).StatusCode);
         }
 
         private static int HyperVRole(string ip, out int serverId)

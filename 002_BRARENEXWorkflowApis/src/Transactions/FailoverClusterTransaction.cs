@@ -291,9 +291,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     }
                 }
 
-                // Counts nodes that reached the web/database branch, so the reachability check
-                // below runs only for the first such node and its outcome carries over to the
-                // rest.
+                // Counts nodes that reached the web/database branch; each of them gets its own
+                // reachability check below.
                 int i = 0;
                 foreach (var node in failoverCluter.AddClusterNode)
                 {
@@ -301,8 +300,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
                     if (int.TryParse(node.SupportedRoles, out serverRoleId1))
                     {
 
-                        // Always true, so the first branch below never applies and nodes after the
-                        // first simply keep isAddVm from the previous node.
+                        // Always true, so the first branch below never applies and every node runs
+                        // the check of the next branch.
                         bool ipAvailble = true;
                         // MasterDB, OracleDb, SlaveDatabase and SlaveDB are caught here, so for
                         // them the virtual IP check in the next branch is never reached; only the
@@ -313,7 +312,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                             {
                                 isAddVm = false;
                             }
-                            else if (i == 0)
+                            else
                             {
                                 // Credentials come from the owner's admin key row; if no row
                                 // exists, keys is null and the exception sends control to the
