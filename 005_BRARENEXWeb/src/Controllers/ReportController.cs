@@ -1801,7 +1801,7 @@ namespace BRARENEX.Web.Controllers
             }
             else
             {
-                return RedirectToAction( "FinancialReportFilter" );
+                return RedirectToAction( "FinancialReportFilter", new { organizationId = organizationClient.SelectAllOrganizations(new OrganizationSearchModel() { FilterId = 3 }).Where(o => o.Name == OrganizationName).Select(o => o.OrganizationKey).FirstOrDefault() } );
             }
         }
 
