@@ -24,6 +24,7 @@ namespace BRARENEX.Tests
                 : route == "POST /reports/dynamic-reports/2/filters" ? (200, "{\"FilterId\":7,\"ReportId\":2,\"ColumnName\":\"Total\",\"Operation\":\"greater\",\"Value\":\"10\"}")
                 : route == "PUT /reports/dynamic-reports/2/filters/7" ? (400, "{\"Success\":false,\"Code\":\"400\",\"Message\":\"unknown operation\"}")
                 : route == "POST /reports/billing/filters" ? (200, "{\"BillingFilterReportId\":3}")
+                : route == "GET /organizations" ? (200, "{\"Organizations\":[{\"OrganizationId\":4,\"SystemName\":\"Default\"},{\"OrganizationId\":5,\"SystemName\":\"Contoso\"}],\"TotalRecords\":2}")
                 : ((int, string)?)null);
         }
 
@@ -63,6 +64,16 @@ namespace BRARENEX.Tests
             /// <summary>The inactive mailbox report's file, for all organizations.</summary>
             public string InactiveMailboxReport() => SignedIn(new ReportController()).DownloadInActiveMailboxReport(30, null).ContentType;
 
+            /// <summary>The inactive mailbox report's file of the organization named, line by line.</summary>
+            public string[] InactiveMailboxReport(string organizationName) => System.Text.Encoding.UTF8.GetString(SignedIn(new ReportController()).DownloadInActiveMailboxReport(30, organizationName).FileContents).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+
+            /// <summary>Posts the financial report form with the organization named; gives the action it redirects to and the organization id it passes.</summary>
+            public string ShowFinancialReport(string organizationName)
+            {
+                var result = (RedirectToRouteResult)SignedIn(new ReportController()).ViewFinancialReport(organizationName);
+                return result.RouteValues["action"] + " " + result.RouteValues["organizationId"];
+            }
+
             /// <summary>Posts the filter form of a dynamic report; gives what the page answers (JSON).</summary>
             public string SaveFilter(int filterId, string operation)
             {
@@ -88,9 +99,20 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void The_inactive_mailbox_report_of_all_organizations_is_written_as_csv()
+        public void The_inactive_mailbox_report_is_written_as_csv()
         {
             Assert.Equal("text/csv", _page.InactiveMailboxReport());
+
+            var file = _page.InactiveMailboxReport("org1");
+            Assert.Equal(2, file.Length);
+            Assert.Equal(20, file[0].Split(',').Length);
+            Assert.Equal("org1," + string.Join(",", Enumerable.Repeat("-", 19)), file[1]);
+        }
+
+        [Fact]
+        public void The_financial_report_form_opens_the_filter_of_the_organization_chosen()
+        {
+            Assert.Equal("FinancialReportFilter 5", _page.ShowFinancialReport("Contoso"));
         }
 
         [Fact]
