@@ -72,7 +72,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
 
             do
             {
-                if (dirEntry.Parent.Name.ToLower() == "dc=peltavan")
+                if (dirEntry.Parent.Name.ToLower().StartsWith("dc="))
                 {
                     status.Message = dirEntry.Parent.Path.Split(new[] { "//" }, StringSplitOptions.None)[1];
                     break;
@@ -92,7 +92,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             // Only the first trusted directory returned for the owner is used, and its stored
             // credentials are decrypted before the bind.
             var adList = GetTrustedActiveDirectoryDetails(ownerId);
-            if (adList.TrustedActiveDirectoryList.Count > 0)
+            if (adList != null && adList.TrustedActiveDirectoryList.Count > 0)
             {
                 ExchangeSettingsDto exchandeSettings = new ExchangeSettingsDto();
                 exchandeSettings.ADAdministrator = _Utilities.DecryptString(adList.TrustedActiveDirectoryList[0].ActiveDirectoryAdmin);
@@ -440,8 +440,8 @@ namespace BRARENEX.Workflow.Apis.Transactions
             StatusDto manageAdOrganizationTrustStatus = new StatusDto();
             AuditAddDto auditData = new AuditAddDto();
 
-            // Existing links are loaded only when the request carries at least one organization.
-            if (trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList.Count > 0)
+            // Existing links are loaded whenever a request is given, an empty list included.
+            if (trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null)
             {
                 using (UnitOfWorkScope uowScope = new UnitOfWorkScope(GetGaltaLinDbEntities()))
                 {
@@ -452,7 +452,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
             List<int> addedRecords = new List<int>();
 
             if (activeDirectoryTrustOrganizationListDto != null && activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList != null && activeDirectoryTrustOrganizationListDto.ActiveDirectoryTrustOrganizationList.Count > 0
-                && trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList.Count > 0)
+                && trustOrganizationList != null && trustOrganizationList.ActiveDirectoryTrustOrganizationList != null)
             {
                 // Except works as a set difference, so duplicate ids in the request collapse into
                 // one. Added ids are those requested but not yet linked. Deleted ids are those
