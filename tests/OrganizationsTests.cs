@@ -81,12 +81,16 @@ namespace BRARENEX.Tests
                 trusts.AddRemoveTrustOrganizations(trust.ActiveDirectoryTrustId, new[] { new ActiveDirectoryTrustOrganizationDto { OrganizationId = organization.OrganizationId } });
                 var linked = trusts.GetActiveDirectoryTrustOrganizations(trust.ActiveDirectoryTrustId);
                 var stored = trusts.GetTrustedActiveDirectoryDetails(trust.ActiveDirectoryTrustId);
+                trusts.AddRemoveTrustOrganizations(trust.ActiveDirectoryTrustId, new ActiveDirectoryTrustOrganizationDto[0]);
 
                 Assert.True(trust.Success, trust.Message);
                 Assert.Equal(organization.OrganizationId, Assert.Single(linked.Organizations).OrganizationId);
+                Assert.Empty(trusts.GetActiveDirectoryTrustOrganizations(trust.ActiveDirectoryTrustId).Organizations);
                 Assert.Equal("admin", stored.ADAdmin);
                 Assert.True(trusts.DeleteTrustedActiveDirectory(trust.ActiveDirectoryTrustId).Success);
                 Assert.Null(trusts.GetTrustedActiveDirectoryDetails(trust.ActiveDirectoryTrustId));
+                Assert.Empty(trusts.GetSubOUs(organization.OrganizationId, trust.ActiveDirectoryTrustId).OUList);
+                Assert.Equal("dc1.corp.example/DC=corp,DC=example", trusts.GetADDomainDN(new BRARENEX.Workflow.Apis.Models.ExchangeServer.ExchangeSettingsDto { ADDomainController = "LDAP://dc1.corp.example", AdOUPath = "OU=Sales,DC=corp,DC=example" }).Message);
             }
         }
 
