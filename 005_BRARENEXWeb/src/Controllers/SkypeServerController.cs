@@ -457,12 +457,8 @@ namespace BRARENEX.Web.Controllers
 
             if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
             {
-                //In case any kind of ad exceptional we will append warning message in grid int searchbox
+                //In case any kind of ad exceptional we will show the warning message above the grid
                 ModelState.AddModelError("AdWarning", response.ErrorMessage);
-                return Json(new
-                {
-                    execute = "Custom",
-                });
             }
 
             var skypePolicyProfileModelResponse = new ApiResponse<SkypePolicyProfileModel>(response);
@@ -1326,7 +1322,7 @@ namespace BRARENEX.Web.Controllers
                 if (model.PstnUsage == null)
                     model.PstnUsage = string.Join(";", selectedCustom);
                 else
-                    model.PstnUsage = model.PstnUsage + string.Join(";", selectedCustom);
+                    model.PstnUsage = model.PstnUsage + ";" + string.Join(";", selectedCustom);
             }
             var response = _skypeServerServiceClient.EditSkypeVoicePolicy(model, selectedPstn);
             if (!response.IsSuccessStatusCode)
@@ -2082,7 +2078,7 @@ namespace BRARENEX.Web.Controllers
         }
 
         [HttpGet]
-        public List<string> GetPSTNUsage(int serverRoleId, string pre)
+        public JsonResult GetPSTNUsage(int serverRoleId, string pre)
         {
             //get pstn
             var response = _skypeServerServiceClient.GetSkypeLocationPoliciesList(serverRoleId);
@@ -2163,7 +2159,7 @@ namespace BRARENEX.Web.Controllers
 
             List<string> newlist = pstnLocationPolicies.Concat(pstnVoicePolicies).Concat(pstnPersistentChatPolicies).Concat(pstnDialPlaanPolicies).Distinct().ToList();
 
-            return newlist.Where(x => x != "^(?<digits>\\d+$)").ToList();
+            return Json(newlist.Where(x => x != "^(?<digits>\\d+$)").ToList(), JsonRequestBehavior.AllowGet);
         }
 
         [HttpPost]
@@ -2391,7 +2387,7 @@ namespace BRARENEX.Web.Controllers
                               serverPoolUsersModels,
                               "Text",
                               "Value",
-                              assignedresult.CurrentItem.SkypePool
+                              assignedresult.CurrentItem?.SkypePool
                           );
                     }
                 }
