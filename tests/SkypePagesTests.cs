@@ -20,17 +20,19 @@ namespace BRARENEX.Tests
         private readonly SkypeServerPage _page = WebPage.Create<SkypeServerPage>();
         private readonly FakeApi _api;
 
-        /// <summary>The API's answers: the voice policies and line URIs of server role 3, its policies by kind and policy profile 2, additions (400 for a name in use).</summary>
+        /// <summary>The API's answers: the voice policies and line URIs of server role 3, its policies by kind, policy profile 2 and the profiles (with a warning), user 7's registrar pools (none), additions (400 for a name in use).</summary>
         public SkypePagesTests()
         {
             _api = new FakeApi(_page, (route, body) =>
-                route == "GET /skype-server/voice-policy/3" ? (200, "{\"Policies\":[{\"Id\":1,\"ActionType\":\"local\"},{\"Id\":2,\"ActionType\":\"national\"}]}")
+                route == "GET /skype-server/voice-policy/3" ? (200, "{\"Policies\":[{\"Id\":1,\"ActionType\":\"local\",\"PstnUsages\":[\"Local\"]},{\"Id\":2,\"ActionType\":\"national\",\"PstnUsages\":[]}]}")
                 : route == "GET /skype-server/line-uris" ? (200, "{\"ListOfLineUris\":[{\"Id\":4,\"LineURI\":\"tel:+15550100\"}],\"TotalCount\":1}")
                 : route == "POST /skype-server/line-uris" ? (200, "{\"Id\":5,\"Success\":true}")
                 : route == "GET /skype-server/3/federated-domains" ? (200, "{\"ListOfDomains\":[{\"Id\":1,\"ActionType\":\"partner.example\"}]}")
                 : route == "POST /skype-server/3/federated-domains" ? (200, "{\"Success\":true}")
                 : route == "POST /skype-server/user-policies/7/assign" ? (200, "{\"Success\":true}")
                 : route == "GET /skype-server/3/user-policies/0" ? (200, "{\"PINPolicyModel\":[{\"PolicyName\":\"pin-4\"}]}")
+                : route == "GET /skype-server/user-policy-profiles" ? (200, "{\"Success\":false,\"Message\":\"AD is slow\",\"ListOfSkypePolicyProfiles\":[{\"Id\":2,\"Name\":\"Sales\"}],\"TotalCount\":1}")
+                : route == "GET /skype-server/3/registrar-pools/7" ? (200, "{\"RegistrarPools\":[]}")
                 : route == "GET /skype-server/user-policy-profiles/2" ? (200, "{\"Profile\":{\"SkypePolicyProfileId\":2,\"ProfileName\":\"Sales\",\"ServerRoleId\":3,\"PinPolicy\":\"pin-4\"}}")
                 : route != "POST /skype-server/voice-policy" ? ((int, string)?)null
                 : (string)JObject.Parse(body)["Name"] == "local" ? (400, "{\"Success\":false,\"Message\":\"The policy local exists\"}")
@@ -64,6 +66,22 @@ namespace BRARENEX.Tests
             {
                 var result = (JsonResult)Controller().CreateSkypeVoicePolicy(new VoicePolicyModel { ServerRoleId = 3, Name = name, EnableCallPark = true }, new[] { usage });
                 return (string)JObject.FromObject(result.Data)["message"];
+            }
+
+            /// <summary>Posts the edit form of voice policy local: its PSTN usage and the custom entries chosen.</summary>
+            public void EditVoicePolicy(string usage, params string[] custom) => Controller().EditSkypeVoicePolicy(new VoicePolicyModel { ServerRoleId = 3, Name = "local", PstnUsage = usage }, null, custom);
+
+            /// <summary>The PSTN usages of the server's policies (GetPSTNUsage).</summary>
+            public string ServersPstnUsages() => string.Join("\n", (List<string>)Controller().GetPSTNUsage(3, "").Data);
+
+            /// <summary>The count of the registrar pools offered to the user.</summary>
+            public int OfferedPools(int userId) => ((List<SelectListItem>)Controller().GetSkypeServerPools(3, userId).Data).Count;
+
+            /// <summary>The policy profiles grid's count of rows and its warning.</summary>
+            public string ListedPolicyProfiles()
+            {
+                var result = (PartialViewResult)Controller().ListAllSkypePolicyProfiles(new SkypePolicyProfileSearchModel());
+                return ((MvcGridResult)result.Model).Total + " " + result.ViewData.ModelState["AdWarning"].Errors[0].ErrorMessage;
             }
 
             /// <summary>The voice policies the PSTN usage picker offers for the named policy (empty when adding one).</summary>
@@ -108,10 +126,13 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void The_voice_policies_page_lists_the_servers_policies_and_its_add_form_creates_one_through_the_api()
+        public void The_voice_policies_page_lists_the_servers_policies_and_its_add_and_edit_forms_send_them_to_the_api()
         {
             Assert.Equal("local\nnational", _page.ListedVoicePolicies());
             Assert.Equal("local\nnational", _page.OfferedPstnUsages(""));
+            Assert.Equal("Local", _page.ServersPstnUsages());
+            _page.EditVoicePolicy("Local", "Intl", "Mobile");
+            Assert.Equal("[\"Local\",\"Intl\",\"Mobile\"]", JObject.Parse(Assert.Single(_api.Bodies("PUT")))["PstnUsages"].ToString(Newtonsoft.Json.Formatting.None));
 
             Assert.Equal("Voice policy saved.", _page.AddVoicePolicy("longdistance", "Long distance"));
 
@@ -122,8 +143,10 @@ namespace BRARENEX.Tests
         }
 
         [Fact]
-        public void The_policy_profile_form_offers_the_servers_policies_for_a_new_profile_and_for_one_being_edited()
+        public void The_policy_profiles_are_listed_with_the_apis_warning_their_form_offers_the_servers_policies_and_a_user_without_a_pool_the_servers_pools()
         {
+            Assert.Equal("1 AD is slow", _page.ListedPolicyProfiles());
+            Assert.Equal(0, _page.OfferedPools(7));
             Assert.Equal("pin-4\n[Global]", _page.OfferedPinPolicies(0));
             Assert.Equal("pin-4\n[Global]", _page.OfferedPinPolicies(2));
         }
