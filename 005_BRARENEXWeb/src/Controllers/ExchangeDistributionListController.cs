@@ -1672,7 +1672,7 @@ a.CountryCode.ToLower() != "fi" && a.PrimarySmtpAddress.ToLower().Contains("sg-s
                               .GetContactUpns,
                         new object[] { organizationGetId });
 
-                if (!upnStatus[0].UserAccountStatus)
+                if (upnStatus.Any(u => !u.UserAccountStatus && string.Equals(u.UserName, model.UserPrincipalName, StringComparison.OrdinalIgnoreCase)))
                 {
                     return Json(new
                     {
