@@ -1116,7 +1116,7 @@ namespace BRARENEX.Web.Controllers
         }
 
         [HttpPost]
-        public HttpResponseMessage PstFeasibility()
+        public ActionResult PstFeasibility()
         {
             if (System.Web.HttpContext.Current.User != null)
             {
@@ -1127,15 +1127,17 @@ namespace BRARENEX.Web.Controllers
                 {
                     if (feasibilityOfPstImport(pstFileToFeasibilty.FileName))
                     {
-                        return new HttpResponseMessage(HttpStatusCode.OK) { Content = new StringContent(JsonConvert.SerializeObject(ReturnOperationResult.Success()), Encoding.UTF8, "application/json") };
+                        return Content(JsonConvert.SerializeObject(ReturnOperationResult.Success()), "application/json", Encoding.UTF8);
                     }
                     else
                     {
-                        return new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent(JsonConvert.SerializeObject(ReturnOperationResult.Failure()), Encoding.UTF8, "application/json") };
+                        Response.StatusCode = (int)HttpStatusCode.InternalServerError;
+                        return Content(JsonConvert.SerializeObject(ReturnOperationResult.Failure()), "application/json", Encoding.UTF8);
                     }
                 }
             }
-            return new HttpResponseMessage(HttpStatusCode.InternalServerError) { Content = new StringContent(JsonConvert.SerializeObject(ReturnOperationResult.Failure()), Encoding.UTF8, "application/json") };
+            Response.StatusCode = (int)HttpStatusCode.InternalServerError;
+            return Content(JsonConvert.SerializeObject(ReturnOperationResult.Failure()), "application/json", Encoding.UTF8);
         }
 
         private QueuedOperationModel RetrieveQueuedOperation(int operationType)
