@@ -59,14 +59,14 @@ namespace BRARENEX.Tests
             }
 
             /// <summary>Posts the add form; its answer as JSON.</summary>
-            public string Add(int organizationId, string name, int mailboxKind)
+            public string Add(int organizationId, string name, int mailboxKind, string userPrincipalName = null)
             {
                 var controller = Opened(organizationId);
                 Assert.IsType<ViewResult>(controller.AddDistributionList(organizationId));
                 var answer = (JsonResult)controller.AddDistributionList(new ExchangeDistributionListModel
                 {
                     OrganizationId = organizationId, Name = name, EmailAddress = name, MavenMailBoxId = mailboxKind,
-                    RequireSenderAuthenticationEnabled = "true", MobileSms = "-1"
+                    RequireSenderAuthenticationEnabled = "true", MobileSms = "-1", UserPrincipalName = userPrincipalName
                 });
                 return Newtonsoft.Json.JsonConvert.SerializeObject(answer.Data);
             }
@@ -133,6 +133,15 @@ namespace BRARENEX.Tests
                 // Mailbox kinds 0 and 3 need a server in Finland; the panel records none.
                 Assert.Contains("GotAllErrorCode", page.Add(org.Id, "other", 0));
                 Assert.Equal(2, page.List(org.Id).Count);
+
+                // A user principal name given is looked up among the organization's mailboxes: one not there passes, a disabled one is refused.
+                Assert.Contains("\"success\":true", page.Add(org.Id, "upn", 1, "ann@" + domain));
+                Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mail-domains", "{\"OrganizationId\":" + org.Id + ",\"DomainName\":\"" + domain + "\"}"));
+                Expect(HttpStatusCode.OK, Send(HttpMethod.Post, "exchange/mailboxes", "{\"OrganizationId\":" + org.Id + ",\"DisplayName\":\"off\",\"UserName\":\"off\",\"DomainName\":\"" + domain + "\",\"Password\":\"Pass-word1\",\"MailboxType\":\"UserMailbox\"}"));
+                var off = (int)Body(Send(HttpMethod.Get, "exchange/mailboxes?OrganizationId=" + org.Id))["Mailboxes"][0]["Id"];
+                Expect(HttpStatusCode.OK, Send(new HttpMethod("PUT"), "exchange/mailboxes/" + off + "/enable-disable", "{\"MailboxAccountStatus\":false}"));
+                Assert.Contains("\"success\":true", page.Add(org.Id, "upn2", 1, "ann@" + domain));
+                Assert.Contains("not active", page.Add(org.Id, "upn3", 1, "off@" + domain));
             }
         }
 

@@ -207,7 +207,7 @@ namespace BRARENEX.Tests
                 !((BRARENEX.Web.Models.Fantas.OperationResult)((JsonResult)Controller().CheckPstFeasibilty(fileName, mailboxId)).Data).IsSuccess ? "refused"
                 : ((BRARENEX.Web.Models.Shared.StatusModel)((JsonResult)Controller().CreateExchangePstImportRequest(new[] { new PostedFile(fileName) }, mailboxId)).Data).IsSuccessful.ToString();
 
-            private class PostedFile : System.Web.HttpPostedFileBase
+            internal class PostedFile : System.Web.HttpPostedFileBase
             {
                 public PostedFile(string name) => FileName = name;
 
@@ -219,6 +219,52 @@ namespace BRARENEX.Tests
 
             public int Id(int organizationId, string user) =>
                 new BRARENEX.Web.Common.ServiceClients.ExgMailboxServiceClient().SearchMailboxes(new ExgMailboxSearchModel { OrganizationId = organizationId }).Find(x => x.Name == user).ID;
+        }
+
+        /// <summary>
+        /// The PST page's upload check (PstFeasibility), which reads HttpContext.Current: in a domain of its own, as
+        /// System.Web's HttpRequest, once made, takes App.config away; so the controller is made before.
+        /// </summary>
+        public class PstUploadCheck : WebPage
+        {
+            private readonly ExgMailboxController _controller = new ExgMailboxController();
+
+            /// <summary>Sends a file of that name; its answer carried out as MVC does: the status and body the browser gets.</summary>
+            public string Send(string fileName)
+            {
+                var output = new System.IO.StringWriter();
+                var context = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://127.0.0.1:8080/", ""), new System.Web.HttpResponse(output)) { User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity("host"), new string[0]) };
+                System.Web.HttpContext.Current = context;
+                _controller.ControllerContext = new ControllerContext(new Upload(context, new MailboxesPage.PostedFile(fileName)), new System.Web.Routing.RouteData(), _controller);
+                var answer = (object)_controller.PstFeasibility();
+                (answer as ActionResult ?? new ContentResult { Content = answer.ToString() }).ExecuteResult(_controller.ControllerContext);
+                return context.Response.StatusCode + " " + output;
+            }
+
+            private class Upload : System.Web.HttpContextWrapper
+            {
+                public Upload(System.Web.HttpContext context, System.Web.HttpPostedFileBase file) : base(context) => Request = new UploadRequest(context.Request, file);
+
+                public override System.Web.HttpRequestBase Request { get; }
+            }
+
+            private class UploadRequest : System.Web.HttpRequestWrapper
+            {
+                private readonly System.Web.HttpPostedFileBase _file;
+
+                public UploadRequest(System.Web.HttpRequest request, System.Web.HttpPostedFileBase file) : base(request) => _file = file;
+
+                public override System.Web.HttpFileCollectionBase Files => new OneFile(_file);
+            }
+
+            private class OneFile : System.Web.HttpFileCollectionBase
+            {
+                private readonly System.Web.HttpPostedFileBase _file;
+
+                public OneFile(System.Web.HttpPostedFileBase file) => _file = file;
+
+                public override System.Web.HttpPostedFileBase this[int index] => _file;
+            }
         }
 
         [Fact]
@@ -260,6 +306,9 @@ namespace BRARENEX.Tests
                 var id = page.Id(org.Id, "kim");
                 Assert.Equal("refused", page.ImportPst(id, "kim.zip"));
                 Assert.Equal("True", page.ImportPst(id, "kim.pst"));
+                var upload = WebPage.Create<PstUploadCheck>();
+                Assert.Equal("500 {\"IsSuccess\":false,\"SystemError\":null}", upload.Send("kim.zip"));
+                Assert.Equal("200 {\"IsSuccess\":true,\"SystemError\":null}", upload.Send("kim.pst"));
                 Autofac.ResolutionExtensions.Resolve<BRARENEX.Workflow.Apis.Transactions.Interfaces.IExchangeServicesTransaction>(BRARENEX.Workflow.Apis.AutofacWebApiConfig.Container).DoQueuedOperationsSync(false);
                 Assert.Equal("Completed", (string)Body(Send(System.Net.Http.HttpMethod.Get, "queued-operations?OperationTypeId=402"))["data"]["QueuedOperations"].Single(q => (int)q["ItemSourceId"] == id)["Status"]);
                 page.DisableAndDelete(id);
