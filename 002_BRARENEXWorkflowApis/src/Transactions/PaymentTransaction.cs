@@ -114,15 +114,15 @@ namespace BRARENEX.Workflow.Apis.Transactions
                 }
             }
 
-            if (paymentDto.IsHTTPResponse)
-                HttpContextHelper.RedirectUser(response.Url);
-
             if (!string.IsNullOrEmpty(response.Url) && response.Url.Contains("#"))
             {
                 var redirect_uri = response.Inputs.SingleOrDefault(a => a.Key == "redirect_uri");
                 if (redirect_uri.Key != null)
                     response.Url = redirect_uri.Value;
             }
+
+            if (paymentDto.IsHTTPResponse)
+                HttpContextHelper.RedirectUser(response.Url);
 
             return response;
         }
@@ -433,6 +433,7 @@ namespace BRARENEX.Workflow.Apis.Transactions
                   {
                       InvoiceId = a.Id,
                       PaidAmt = a.Payment.Where(b => b.Status == Paid).Sum(b => (decimal?)b.Amount) ?? 0,
+                      Total = a.Total,
                       ItemIds = a.InvoiceItems.Select(b => b.Id),
                   }).ToList();
 
@@ -451,11 +452,11 @@ namespace BRARENEX.Workflow.Apis.Transactions
                         foreach (var invItemId in item.ItemIds)
                         {
                             var dbInvoiceItem = dbInvoiceItems.Single(a => a.Id == invItemId);
-                            dbInvoiceItem.PaidQuantity = item.PaidAmt;
+                            dbInvoiceItem.PaidQuantity = item.Total > 0 ? Math.Min(dbInvoiceItem.Quantity, dbInvoiceItem.Quantity * item.PaidAmt / item.Total) : 0;
                             dbInvoiceItem.ModifiedBy = modifiedBy;
                             dbInvoiceItem.ModifiedDate = DateTime.UtcNow;
 
-                            var balanceQuantity = dbInvoiceItem.Quantity - item.PaidAmt;
+                            var balanceQuantity = dbInvoiceItem.Quantity - dbInvoiceItem.PaidQuantity;
                             dbInvoiceItem.IsCompleted = balanceQuantity <= 0;
                         }
                         SetInvoicePaid(scope.DbContexts.Get<WorkflowContext>(), item.InvoiceId, item.PaidAmt);

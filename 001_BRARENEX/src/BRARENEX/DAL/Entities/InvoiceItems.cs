@@ -21,7 +21,7 @@ namespace BRARENEX.DAL.Entities
         public string Status { get; set; }
         public DateTime ItemDate { get; set; }
 
-        // What of the item is paid (the invoice's paid amount), and whether that covers it.
+        // What of the item's quantity is paid (its share of the invoice's paid amount), and whether that covers it.
         public decimal PaidQuantity { get; set; }
         public bool IsCompleted { get; set; }
         public int ModifiedBy { get; set; }
