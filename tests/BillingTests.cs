@@ -157,6 +157,8 @@ namespace BRARENEX.Tests
             using (new UnitOfWorkScope())
             {
                 hostId = new UnitOfWork().Repository<User>().Where(u => u.UserName == "host").Select(u => u.Id).First();
+                // Each item of the paid invoice is paid in full: its paid quantity is its quantity
+                Assert.All(new UnitOfWork().Repository<InvoiceItems>().Where(x => x.InvoiceId == invoiceId).ToList(), x => Assert.True(x.IsCompleted && x.PaidQuantity == x.Quantity));
             }
             var payments = Body(Send(HttpMethod.Get, "billing/payments/all-payments?UserId=" + userId + "&OwnerId=" + hostId))["Payments"];
             Assert.Equal(new[] { "Paid", "Pending" }, payments.Select(x => (string)x["Status"]).OrderBy(x => x));
@@ -195,6 +197,9 @@ namespace BRARENEX.Tests
         {
             SellAndInvoice(out var userId);
             Body(Send(HttpMethod.Post, "billing/payments/registerpayment", "{\"UserId\":" + userId + ",\"AmountToPay\":10}"));
+            // A part payment completes none of the invoice's three items
+            using (new UnitOfWorkScope())
+                Assert.DoesNotContain(new UnitOfWork().Repository<InvoiceItems>().Where(x => x.UserId == userId).ToList(), x => x.IsCompleted || x.PaidQuantity >= x.Quantity);
 
             var billing = Body(Send(HttpMethod.Get, "reports/billing/customer-report?UserId=" + userId))["BillingReports"].Single();
             Assert.Equal(17.6m, (decimal)billing["Total"]);
