@@ -143,18 +143,18 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to view this information", true);
             }
 
-            if (!userObj.IsWebsiteFilesView)
+            if (userObj != null && !userObj.IsWebsiteFilesView)
             {
                 throw new ApiException("Current user does not have permissions to view website file", true);
             }
 
             UserRightsDto userAccessRightsObj = new UserRightsDto();
             userAccessRightsObj.IsFirstOrDefault = websiteContents.IsFirstOrDefault;
-            userAccessRightsObj.IsWebsiteFilesCreate = userObj.IsWebsiteFilesCreate;
-            userAccessRightsObj.IsWebsiteFilesDelete = userObj.IsWebsiteFilesDelete;
-            userAccessRightsObj.IsWebsiteFilesMove = userObj.IsWebsiteFilesMove;
-            userAccessRightsObj.IsWebsiteFilesRename = userObj.IsWebsiteFilesRename;
-            userAccessRightsObj.IsWebsiteFilesView = userObj.IsWebsiteFilesView;
+            userAccessRightsObj.IsWebsiteFilesCreate = userObj?.IsWebsiteFilesCreate ?? true;
+            userAccessRightsObj.IsWebsiteFilesDelete = userObj?.IsWebsiteFilesDelete ?? true;
+            userAccessRightsObj.IsWebsiteFilesMove = userObj?.IsWebsiteFilesMove ?? true;
+            userAccessRightsObj.IsWebsiteFilesRename = userObj?.IsWebsiteFilesRename ?? true;
+            userAccessRightsObj.IsWebsiteFilesView = userObj?.IsWebsiteFilesView ?? true;
             //#################### USER RIGHTS #################
             return GetSuccessResponse(new { Rights = userAccessRightsObj, WebsiteFiles = listDto });
         }
@@ -209,7 +209,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to create folders", true);
             }
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to create folder", true);
             }
@@ -285,7 +285,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to upload files", true);
             }
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to create file", true);
             }
@@ -356,7 +356,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to update content or create files", true);
             }
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to create file", true);
             }
@@ -444,12 +444,12 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to view file", true);
             }
-            if (!userObj.IsWebsiteFilesView && inputDto.OperationType == (int) WebsiteFileOperationType.Read)
+            if (userObj != null && !userObj.IsWebsiteFilesView && inputDto.OperationType == (int) WebsiteFileOperationType.Read)
             {
                 throw new ApiException("Current user does not have permissions to view file", true);
             }
 
-            if (!userObj.IsWebsiteFilesUpdate && inputDto.OperationType == (int) WebsiteFileOperationType.Write)
+            if (userObj != null && !userObj.IsWebsiteFilesUpdate && inputDto.OperationType == (int) WebsiteFileOperationType.Write)
             {
                 throw new ApiException("Current user does not have permissions to update file", true);
             }
@@ -510,7 +510,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to view file", true);
             }
-            if (!userObj.IsWebsiteFilesRename)
+            if (userObj != null && !userObj.IsWebsiteFilesRename)
             {
                 throw new ApiException("Current user does not have permissions to rename", true);
             }
@@ -591,7 +591,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to view this information", true);
             }
 
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to view website file", true);
             }
@@ -664,7 +664,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to view this information", true);
             }
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to view website file", true);
             }
@@ -740,7 +740,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
-            if (!userObj.IsWebsiteFilesDelete)
+            if (userObj != null && !userObj.IsWebsiteFilesDelete)
             {
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
@@ -755,7 +755,10 @@ namespace BRARENEX.Workflow.Apis.Controllers
             }
 
 
-            uncModel.DeleteFileObjectInUncPath(basePhysicalPath, serverObj.Id);
+            if (emptyFolder)
+                uncModel.DeleteMultipleFileObjectInUncPath(uncModel.GetFilesFromUncPathByServerId(basePhysicalPath, serverObj.Id).FileInfoList.Select(f => f.Path), serverObj.Id);
+            else
+                uncModel.DeleteFileObjectInUncPath(basePhysicalPath, serverObj.Id);
 
             //##################### END #################
 
@@ -816,7 +819,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
-            if (!userObj.IsWebsiteFilesDelete)
+            if (userObj != null && !userObj.IsWebsiteFilesDelete)
             {
                 throw new ApiException("Current user does not have permissions to delete file or folder", true);
             }
@@ -946,7 +949,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to set permissions", true);
             }
-            if (!userObj.IsWebsiteFilesUpdate)
+            if (userObj != null && !userObj.IsWebsiteFilesUpdate)
             {
                 throw new ApiException("Current user does not have permissions to update file", true);
             }
@@ -1033,7 +1036,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
                 throw new ApiException("Current user does not have permissions to view file", true);
             }
 
-            if (!userObj.IsWebsiteFilesView)
+            if (userObj != null && !userObj.IsWebsiteFilesView)
             {
                 throw new ApiException("Current user does not have permissions to view website file", true);
             }
@@ -1093,7 +1096,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to set permissions", true);
             }
-            if (!userObj.IsWebsiteFilesUpdate)
+            if (userObj != null && !userObj.IsWebsiteFilesUpdate)
             {
                 throw new ApiException("Current user does not have permissions to update file", true);
             }
@@ -1177,7 +1180,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             {
                 throw new ApiException("Current user does not have permissions to copy files", true);
             }
-            if (!userObj.IsWebsiteFilesCreate)
+            if (userObj != null && !userObj.IsWebsiteFilesCreate)
             {
                 throw new ApiException("Current user does not have permissions to create file", true);
             }
