@@ -180,6 +180,12 @@ namespace BRARENEX.Tests
             var io = Website + "/io";
             Ok(Call(HttpMethod.Post, io, new { FileName = "index.html", BinaryData = Encoding.UTF8.GetBytes("<h1>imported</h1>") }));
             Assert.Equal("<h1>imported</h1>", (string)Ok(Call(HttpMethod.Get, io + "/content?Path=index.html")));
+
+            // Emptying a folder (emptyFolder=true) deletes what it holds and keeps the folder.
+            Ok(Call(HttpMethod.Post, io, new { FileName = "a.txt", BasePath = "docs", BinaryData = Encoding.UTF8.GetBytes("a") }));
+            Ok(Call(HttpMethod.Delete, io + "?Path=/docs&emptyFolder=true"));
+            Assert.Empty(Ok(Call(HttpMethod.Get, io + "?Path=/docs"))["WebsiteFiles"]["Files"]);
+            Assert.Equal("docs", (string)Ok(Call(HttpMethod.Get, io + "?Path=/"))["WebsiteFiles"]["Folders"].Single()["Name"]);
         }
 
         [Fact]
