@@ -154,6 +154,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             userAccessRightsObj.IsWebsiteFilesDelete = userObj?.IsWebsiteFilesDelete ?? true;
             userAccessRightsObj.IsWebsiteFilesMove = userObj?.IsWebsiteFilesMove ?? true;
             userAccessRightsObj.IsWebsiteFilesRename = userObj?.IsWebsiteFilesRename ?? true;
+            userAccessRightsObj.IsWebsiteFilesUpdate = userObj?.IsWebsiteFilesUpdate ?? true;
             userAccessRightsObj.IsWebsiteFilesView = userObj?.IsWebsiteFilesView ?? true;
             //#################### USER RIGHTS #################
             return GetSuccessResponse(new { Rights = userAccessRightsObj, WebsiteFiles = listDto });
@@ -243,7 +244,7 @@ namespace BRARENEX.Workflow.Apis.Controllers
             var fileFullPath = inputDto.Path;
             var fileName1 = inputDto.Path.Split('\\')[inputDto.Path.Split('\\').Length - 1];
             var fileName = fileName1.ToLower().Replace("_eq_", "=");
-            var filePath = fileFullPath.Replace(fileName1, "");
+            var filePath = fileFullPath.Substring(0, fileFullPath.Length - fileName1.Length);
 
             if (websiteId <= 0)
             {
