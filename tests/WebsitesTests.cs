@@ -181,11 +181,14 @@ namespace BRARENEX.Tests
             Ok(Call(HttpMethod.Post, io, new { FileName = "index.html", BinaryData = Encoding.UTF8.GetBytes("<h1>imported</h1>") }));
             Assert.Equal("<h1>imported</h1>", (string)Ok(Call(HttpMethod.Get, io + "/content?Path=index.html")));
 
-            // Emptying a folder (emptyFolder=true) deletes what it holds and keeps the folder.
-            Ok(Call(HttpMethod.Post, io, new { FileName = "a.txt", BasePath = "docs", BinaryData = Encoding.UTF8.GetBytes("a") }));
+            // A file whose name is part of its folder's goes into that folder; emptying a folder (emptyFolder=true)
+            // deletes what it holds and keeps the folder.
+            Ok(Call(HttpMethod.Post, io, new { FileName = "doc", BasePath = "docs", BinaryData = Encoding.UTF8.GetBytes("a") }));
             Ok(Call(HttpMethod.Delete, io + "?Path=/docs&emptyFolder=true"));
             Assert.Empty(Ok(Call(HttpMethod.Get, io + "?Path=/docs"))["WebsiteFiles"]["Files"]);
-            Assert.Equal("docs", (string)Ok(Call(HttpMethod.Get, io + "?Path=/"))["WebsiteFiles"]["Folders"].Single()["Name"]);
+            var root = Ok(Call(HttpMethod.Get, io + "?Path=/"));
+            Assert.Equal("docs", (string)root["WebsiteFiles"]["Folders"].Single()["Name"]);
+            Assert.True((bool)root["Rights"]["IsWebsiteFilesUpdate"]);
         }
 
         [Fact]
