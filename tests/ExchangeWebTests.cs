@@ -236,8 +236,7 @@ namespace BRARENEX.Tests
                 var context = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://127.0.0.1:8080/", ""), new System.Web.HttpResponse(output)) { User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity("host"), new string[0]) };
                 System.Web.HttpContext.Current = context;
                 _controller.ControllerContext = new ControllerContext(new Upload(context, new MailboxesPage.PostedFile(fileName)), new System.Web.Routing.RouteData(), _controller);
-                var answer = (object)_controller.PstFeasibility();
-                (answer as ActionResult ?? new ContentResult { Content = answer.ToString() }).ExecuteResult(_controller.ControllerContext);
+                _controller.PstFeasibility().ExecuteResult(_controller.ControllerContext);
                 return context.Response.StatusCode + " " + output;
             }
 
